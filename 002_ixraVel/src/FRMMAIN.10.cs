@@ -2,23 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using pdfDocument;
-using pdfForm;
-using pdfRenderer;
-using excel = Microsoft.Office.Interop.Excel;
 using System.IO;
-using ExcelOps;
-using ExcelDataTable;
-using AxVDProLib5;
-using VDProLib5;
 using System.Xml;
-using AxXtremePropertyGrid;
-using XtremePropertyGrid;
 using System.Xml.XPath;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
 
 
 namespace ixraVel

@@ -1,28 +1,17 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using System.Windows.Interop;
-using XtremeCommandBars;
 using System.Timers;
 using Microsoft.Win32;
-using Petzold.Media2D;
 
 
-using clpFacilityComboBoxLib;
-using XtremePropertyGrid;
-using XtremePropertyGrid.Advanced;
 
-using MigraDoc.DocumentObjectModel;
 using System.DirectoryServices;
 using System.Security.Principal;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
 using System.Drawing.Printing;
-using Microsoft.Office.Interop.Excel;
 
 
 using System.Numerics;
-using MigraDoc.DocumentObjectModel.Tables;
 using System.Runtime.InteropServices.ComTypes;
 
 

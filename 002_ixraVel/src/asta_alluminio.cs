@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Windows.Forms;
-using Microsoft.Office.Interop.Excel;
 
 namespace ixraVel {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using VDProLib5;
 
 namespace ixraVel {
 	public class clAstaAcciaio {

@@ -1,15 +1,7 @@
 using System;
 using System.Windows.Forms;
 using static System.Math;
-using VDraw;
-using VDProLib5;
 
-using MigraDoc.Rendering;
-using MigraDoc.Rendering.Forms;
-using MigraDoc.Rendering.Printing;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
 namespace ixraVel
 {
     public partial class clAstaCA

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 using static System.Math;
-using VDProLib5;
-using VDraw;
 
 namespace ixraVel
 {

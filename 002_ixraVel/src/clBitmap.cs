@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
-using VDPRO;
 
 
 namespace ixraVel

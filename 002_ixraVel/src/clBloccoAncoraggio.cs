@@ -4,14 +4,6 @@ using System.Management;
 using System.Windows.Forms;
 using System.Xml;
 using VDPRO = AxVDProLib5.AxVDPro;
-using VDPROCOLLEG = VDProLib5.VDProCollegamento;
-using VDPROMATERIA = VDProLib5.VDProMateria;
-using VDPROMATERIAELIST = VDProLib5.VDProMateriaEList;
-using VDPROPUNTO = VDProLib5.VDProPunto;
-using VDPROPUNTOELIST = VDProLib5.VDProPuntoEList;
-using VDPROVETT = VDProLib5.VDProVettore;
-using VDPROVETTORE3D = VDProLib5.VDProVettore3D;
-using VISUALD = VDProLib5.VisualD;
 
 namespace ixraVel
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using oDBbase;
 using System.Windows.Forms;
 using System.Xml;
 

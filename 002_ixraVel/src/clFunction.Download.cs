@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using calriLix;
 using System.Diagnostics;
 namespace ixraVel
     {

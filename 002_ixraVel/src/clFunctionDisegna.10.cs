@@ -14,7 +14,6 @@ using System.Runtime.CompilerServices;
 
 
 
-using clsFunzioni;
 using ixraVel;
 
 

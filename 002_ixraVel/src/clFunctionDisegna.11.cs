@@ -1,6 +1,4 @@
 using System;
-using VDProLib5;
-using AxVDProLib5;
 namespace ixraVel
 {
     partial class clFunctionDisegna

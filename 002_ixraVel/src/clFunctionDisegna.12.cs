@@ -4,7 +4,6 @@ using System.Linq;
 using System.Drawing.Drawing2D;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using Microsoft.Office.Interop.Excel;
 using AxVDProLib5;
 using VDProLib5;
 

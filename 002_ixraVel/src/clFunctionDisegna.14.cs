@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Microsoft.Office.Interop.Excel;
 using System.Xml.Linq;
 using System.Management;
 using System.DirectoryServices;

@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Data.OleDb;
-using Microsoft.Office.Interop;
 
 using VDProLib5;
-using stdole;
 
 namespace ixraVel
 {

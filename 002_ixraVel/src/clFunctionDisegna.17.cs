@@ -5,10 +5,7 @@ using System.Windows.Forms;
 
 using VDProLib5;
 using AxVDProLib5;
-using report;
 using System.Xml.Serialization;
-using MigraDoc.DocumentObjectModel.Shapes;
-using XtremePropertyGrid;
 
 namespace ixraVel
 {

@@ -9,15 +9,11 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 //MigraDoc (basato su PdfSharp)
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
-using VDxExt;
 using System.Runtime.InteropServices.ComTypes;
 using System.Runtime;
 using System.Security;
 using System.Security.Cryptography;
 
-using VBSort;
 
 
 using WINDOWS = System.Windows;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using VDProLib5 ;
 using System.Drawing;
-using RtfWriter;
 using System.Security.Cryptography;
 using System.IO;
 using System.Windows.Forms;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using XtremePropertyGridLib;
 using VDProLib5;
 
 namespace ixraVel

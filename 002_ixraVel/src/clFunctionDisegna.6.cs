@@ -4,12 +4,10 @@ using System.Windows.Forms;
 
 using ixraVel;
 
-using kipSteel;
 
 using VDProLib5;
 using AxVDProLib5;
 
-using XtremePropertyGrid;
 
 namespace ixraVel
 {

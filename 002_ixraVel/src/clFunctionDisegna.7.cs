@@ -7,21 +7,10 @@ using AxVDProLib5;
 using VDProLib5;
 using Microsoft;
 
-using Microsoft.Office.Interop;
 
-using Microsoft.Office.Interop.Excel;
 using System.Drawing.Imaging;
 
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering.ChartMapper;
-using MigraDoc.Rendering;
-using PdfSharp;
-using PdfSharp.Drawing;
-using PdfSharp.Drawing.Layout;
-using PdfSharp.Pdf;
 namespace ixraVel
 {
     //  Used for easier functions management

@@ -3,12 +3,7 @@ using System.Linq;
 using AxXtremePropertyGrid;
 using XtremePropertyGrid;
 using System.Windows.Forms;
-using Excel = Microsoft.Office.Interop.Excel;
 using VDPro = AxVDProLib5;
-using PdfSharp;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using RtfWriter;
 using System.DirectoryServices;
 
 namespace ixraVel

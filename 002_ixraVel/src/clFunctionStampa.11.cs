@@ -10,21 +10,12 @@ using System.Collections.Generic;
 
 
 
-using Excel = Microsoft.Office.Interop.Excel; // office
-
-using MigraDoc.DocumentObjectModel; // pdf
-using MigraDoc.DocumentObjectModel.Tables; // pdf
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
 
 
-using VDProLib5;
-
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.Advanced;
-using PdfSharp.Drawing;
 
 
-using MigraDoc.Rendering;
+
+
 
 
 #endregion

@@ -6,18 +6,8 @@ namespace ixraVel
     using System.Windows.Forms;
     using System.IO;
     using System.Runtime.InteropServices;
-    using PdfSharp;
-    using PdfSharp.Pdf;
-    using PdfSharp.Pdf.IO;
-    using PdfSharp.Drawing;
     using System.Linq;
-    using MigraDoc.Rendering;
-    using MigraDoc.DocumentObjectModel;
-    using MigraDoc.DocumentObjectModel.Shapes;
-    using MigraDoc.DocumentObjectModel.Tables;
-    using MigraDoc.DocumentObjectModel.Fields;
 
-    using Excel = Microsoft.Office.Interop.Excel;
 
 
     partial class clFunctionStampa

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel.Shapes;
 using System.Xml;
 using System.IO;
 using System.Windows.Forms;
@@ -13,10 +10,7 @@ using System.Runtime.InteropServices;
 using System.Data.OleDb;
 
 using System.Management;
-using VDLibrary;
 
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
 
 namespace ixraVel
 {

@@ -5,12 +5,6 @@ using System.Xml;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
 
 using System.Linq;
 namespace ixraVel

@@ -7,8 +7,6 @@ namespace ixraVel
     using System.Drawing.Printing;
     using System.Windows.Forms;
     using System.Xml;
-    using Microsoft.Office.Interop.Excel;
-    using kipNTC;
 
 
     internal partial class clFunctionStampa

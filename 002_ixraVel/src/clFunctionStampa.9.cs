@@ -2,23 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Runtime.InteropServices;	// necessario per <Marshal>
 
 using System.Xml;
 using System.CodeDom;
 
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
 
-using RtfWriter;
 
-using AxXtremePropertyGridLib;
-using XtremePropertyGridLib;
 
 
 namespace ixraVel {

@@ -5,9 +5,7 @@ using System.IO;
 using System.Xml;
 using System.Data.OleDb;
 using System.Drawing.Drawing2D;
-using VDataEngine;
 
-using ARES.XML;
 
 namespace ixraVel
 {

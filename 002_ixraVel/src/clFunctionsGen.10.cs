@@ -6,7 +6,6 @@ using System.IO;
 using System.Globalization;
 using System.Linq;
 
-using XtremePropertyGrid;
 
 
 //classe delle funzioni generali

@@ -1,6 +1,5 @@
 using System;
 using VDProLib5;
-using AxXtremePropertyGridLib;
 using System.Windows.Forms;
 
 namespace ixraVel {

@@ -1,6 +1,3 @@
-using PdfSharp.Drawing;
-using PdfSharp.Drawing.Layout;
-using PdfSharp.Pdf;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using MigraDoc;
-using MigraDoc.DocumentObjectModel;
 using System.DirectoryServices;
 using ixraVel;
 using System.Linq.Expressions;
-using VDproLib5;
 
 
 namespace ixraVel

@@ -2,18 +2,10 @@ using System;
 using System.Collections.Generic;
 using VDProLib5;
 using AxVDProLib5;
-using VDPropertyGrid;
 using System.Windows.Forms;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Fields;
-using MigraDoc.Rendering;
 using System.Security.Cryptography;
 
 
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
 using System.DirectoryServices;
 
 namespace ixraVel

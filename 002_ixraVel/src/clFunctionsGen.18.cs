@@ -6,14 +6,9 @@ using System.Threading; //x_download
 using System.Xml.Linq;
 using System.Linq;
 
-using PdfSharp.Drawing;
-using AxXtremePropertyGrid;
 
-using Excel = Microsoft.Office.Interop.Excel;
-using VDFeatures = AxVDProLib5;
 using VDFeatures2 = AxVDProLib5; //contenuto nel progetto AxInterop.VDProLib5. Ritornato conle reference perchè da diversi errori nel LoadObject
 using VDFeatures22 = VDProLib5;
-using VDFeatures23 = VDProLib5.vdPolyline; //contenuto nel progetto AxInterop.VDProLib5. Ritornato conle reference perchè da diversi errori nel LoadObject
 
 namespace ixraVel
 {

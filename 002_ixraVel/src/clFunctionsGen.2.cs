@@ -12,32 +12,12 @@ using System.Management.Instrumentation;
 using System.Management;
 using System.Runtime.CompilerServices;
 
-using VDF;
-using VDF.DA;
-using VDF.APP;
-using VDF.CAD;
-using VDF.ED;
-using VDF.DB;
-using VDF.ACH;
-using VDF.GEO;
-using VDF.GR;
-using VDF.RA;
-using VDF.LCNC;
-using VDF.UI;
-using VDF.PA;
-using VDF.OSE;
 
 
 using VDProLib5;
 using AxVDProLib5;
 
 
-using MigraDoc.Rendering;
-using MigraDoc.Rendering.Printing;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
 
 
 using NorvaVio;

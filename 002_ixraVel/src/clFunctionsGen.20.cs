@@ -4,7 +4,6 @@ using System.Xml;
 using System.Windows;
 using System.Windows.Forms;
 using System.IO;
-using Excel = Microsoft.Office.Interop.Excel;
 using NorvaVio;
 
 using System.Drawing;   //per i colori

@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
-using kipCad;
-using VD_PRO;
 using System.Management;
 
 namespace ixraVel

@@ -5,15 +5,8 @@ using AxXtremePropertyGrid;
 using XtremePropertyGrid;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using PdfSharp.Drawing;
 using System.Drawing.Imaging;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel.Tables;
 using System.Linq;
-using ACV_DATA;
-using it.briletia.dordarex;
-using it.briletia.dordarex.HtmlReports;
 using System.Management;
 namespace ixraVel
 {

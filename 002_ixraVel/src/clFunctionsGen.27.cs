@@ -1,12 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Microsoft.Office.Interop.Excel;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using PdfSharp.Drawing ;
-using MigraDoc.DocumentObjectModel.Tables;
-using VDProLib5;
 
 namespace ixraVel
 {

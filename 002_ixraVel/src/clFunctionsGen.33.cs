@@ -4,12 +4,9 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Data.Odbc;
 using System.Data.OleDb;
-using ExcelAppOld = Microsoft.Office.Interop.Excel.ApplicationClass;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.IO;
 using System.Xml;
 
-using MyMigraDoc;
 using System.Data.Common;
 
 

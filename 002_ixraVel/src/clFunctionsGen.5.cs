@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using ixraVel;
-using kiplib_033;
-using kipMath;
 
 namespace ixraVel
 {

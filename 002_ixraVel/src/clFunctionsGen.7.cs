@@ -5,11 +5,6 @@ using System.IO;
 using System.Data.OleDb;
 using System.Management;
 using System.Net.NetworkInformation;
-using Excel = Microsoft.Office.Interop.Excel;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
-using PdfSharp.Pdf.IO;
-using PdfSharp.Pdf;
 
 
 namespace ixraVel

@@ -9,9 +9,6 @@ using System.Drawing.Text;
 using System.DirectoryServices;
 using System.Drawing.Drawing2D;//SmoothingMode
 using System.Management;//identificazione utente Windows
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
 
 namespace ixraVel
 {

@@ -1,11 +1,5 @@
 using ixraVel;
-using kipLegnoServizi;
-using KipManagerBMP;
-using Microsoft.Office.Interop.Excel;
-using MigraDoc.DocumentObjectModel;
 using Microsoft.Win32;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
 using System.Data.OleDb;
 using System;
 using System.IO;

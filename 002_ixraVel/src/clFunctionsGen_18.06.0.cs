@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
 using Form = System.Windows.Forms.Form;
-using Row = MigraDoc.DocumentObjectModel.Tables.Row;
-using Microsoft.Office.Interop.Excel;
 using System.IO;
 using System.Xml;
 using System.Windows.Forms;

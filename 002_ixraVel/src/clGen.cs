@@ -1,8 +1,4 @@
-using VDProLib5;
-using AxVDProLib5;
 using System.Management;
-using PlastModel;
-using clDBFunctions;
 
 namespace ixraVel
 {

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VDProLib5;
-using VDPRO;
-using AxVDProLib5;
 using System.Windows.Forms;
 using System.Management;
-using PlastModel;
-using clDBFunctions;
 
 
 namespace ixraVel

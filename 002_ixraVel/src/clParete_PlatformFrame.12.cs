@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using VDLibManaged;
 using System.Xml;
 using System.Windows.Forms;
-using Microsoft.Office.Interop.Excel;
 using System.Xml.Linq;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
 
 namespace ixraVel
 { // 1

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System;
 using System.Windows.Forms;
-using GenCad;
-using LegnoBase;
 
 namespace ixraVel
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
-using VDProLib5;
 using System.Collections.Generic;
 using System.Linq;
 using ixraVel.Properties;
-using Microsoft.Office.Interop.Excel;
 using System.Xml;
 
 

@@ -4,19 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 
-using VisualDesign;
-using KpLib;
-using KpLib.InputBox;
-using KpLib.VdproExtensions;
-using KpLib.UI;
-using KpLib.ExcelOffice;
-using KpLib.Word;
-using KpLib.PdfTools;
-using KpLib.Grafica;
 
-using Typcal;
-using TypDrw;
-using TypConn;
 
 namespace ixraVel
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VDProLib5;
-using stdole;
 using System.Xml;
 using System.Windows.Forms;
 

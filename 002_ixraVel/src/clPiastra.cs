@@ -7,10 +7,6 @@ using System.Xml;
 
 using VDProLib5;
 
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using Section = MigraDoc.DocumentObjectModel.Section;
 
 namespace ixraVel
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using VDProLib5;
 using AxVDProLib5;
-using AxXtremePropertyGrid;
 
 namespace ixraVel
 {

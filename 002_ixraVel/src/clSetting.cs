@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using Excel = Microsoft.Office.Interop.Excel;
 
 
 using System.Xml;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using VDProLib5;
 using System.Xml;
 using MessageBox = System.Windows.Forms.MessageBox;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Xml;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace ixraVel
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Windows.Forms;
-using VDProLib5;
 namespace ixraVel
 {
     /// <summary>

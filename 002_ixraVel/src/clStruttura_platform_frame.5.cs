@@ -1,12 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Xml;
-using VDlibIO;
 using System.Collections.Generic;
-using Microsoft.Office.Interop.Excel;
-using PdfSharp;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
 
 using System.Xml.Schema;
 

@@ -1,4 +1,3 @@
-using MigraDoc.DocumentObjectModel;
 using System;
 using System.Collections.Generic;
 using System.IO;

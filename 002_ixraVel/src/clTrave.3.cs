@@ -5,7 +5,6 @@ using VDProLib5;
 using System.IO;
 using System.Windows.Forms;
 
-using MigraDoc.DocumentObjectModel;
 
 namespace ixraVel
 {

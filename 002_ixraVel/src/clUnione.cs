@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.Office.Interop.Excel;
 using System.Xml;
-using EXCEL = Microsoft.Office.Interop.Excel;
 
 
 namespace ixraVel

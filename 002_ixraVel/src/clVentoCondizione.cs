@@ -1,12 +1,7 @@
 using System;
-using VDProLib5;
-using VDPRO;
-using AxVDProLib5;
 using System.Xml;
 using System.Windows.Forms;
 using System.Management;
-using PlastModel;
-using clDBFunctions;
 
 
 namespace ixraVel

@@ -1,8 +1,4 @@
-using Microsoft.Office.Interop.Excel;
 using System.Windows.Forms;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
-using MigraDoc.Rendering;
 using System.DirectoryServices;
 
 

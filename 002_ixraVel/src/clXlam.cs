@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using IoLib.xml;
 using System.Xml;
 using ixraVel;
-using IoLib;
 using System.Xml.Linq;
 namespace ixraVel
 {

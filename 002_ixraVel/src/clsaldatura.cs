@@ -6,9 +6,6 @@ using Microsoft.Win32.SafeHandles;
 using System.Windows.Forms;
 
 using VDProLib5;
-using MigraDoc.DocumentObjectModel;
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
 
 namespace ixraVel
 {

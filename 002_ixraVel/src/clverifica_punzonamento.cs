@@ -1,7 +1,6 @@
 using System;
 using static System.Math;
 using System.Linq;
-using VDProLib5;
 
 
 namespace ixraVel

@@ -1,17 +1,8 @@
 using System;
 using System.Linq;
 using System.Windows.Forms; 											// per MessageBox
-using Excel=Microsoft.Office.Interop.Excel;
 using VDProLib5;
-using VdiNetTool;
-using PdfSharp.Pdf;
-using PdfSharp;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
 
-using stdole;  // per VD_DocE.PenStyle = NEW_COLOR
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
 
 namespace ixraVel
 { public partial class frmMain : System.Windows.Forms.Form

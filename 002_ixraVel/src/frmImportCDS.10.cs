@@ -4,11 +4,8 @@ using System.Windows.Forms;
 using System.Xml;
 using System.IO;
 using System.Management;
-using stdole;
 using System.Data.Odbc;
 using System.Security;
-using AxXtremePropertyGrid;
-using Outils;
 
 namespace ixraVel
 {

@@ -5,8 +5,6 @@ using System.Xml;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Data.OleDb;
-using Microsoft.Office.Interop.Excel;
-using VDProLib5;
 
 namespace ixraVel
   {

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
 using System.Management;
-using stdlib;
-using stdbarcode;
 using Microsoft.Win32;
 namespace ixraVel
 {

@@ -4,8 +4,6 @@ using System.Xml;
 
 using System.IO;
 
-using XtremePropertyGrid;
-using PG = XtremePropertyGrid;
 
 using System.Threading;
 using System.Runtime.Remoting.Messaging;

@@ -5,18 +5,7 @@ using System.Xml;
 using System.IO;
 using System.Management;
 
-using PdfSharp;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
-using MigraDoc;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
 using ixraVel.Properties;
-using ixraVelCalcolo;
-using Excel = Microsoft.Office.Interop.Excel;
-using XtremePropertyGrid;
 
 namespace ixraVel
 {

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Windows;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.Office.Interop;
 
 
 namespace ixraVel

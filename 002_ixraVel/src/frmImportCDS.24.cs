@@ -1,4 +1,3 @@
-using kipLegno.strutture;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,8 +1,4 @@
 #undef FILE_TEST
-using Microsoft.Office.Interop.Excel;
-using PdfSharp.Drawing;
-using PdfSharp.Fonts;
-using PdfSharp.Pdf;
 using System;
 using System.IO;
 using System.Windows.Forms;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using System.Windows.Forms.Design;
-using VDLibrary;
-using static VDLibrary.clVDLibrary;
 
 namespace ixraVel
 {

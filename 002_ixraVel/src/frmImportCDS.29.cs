@@ -1,10 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using PdfSharp;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace ixraVel
 {

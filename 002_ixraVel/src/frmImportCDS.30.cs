@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Linq;
 using System.IO;
-using XtremePropertyGrid;
 using System.Runtime.InteropServices;
 
 namespace ixraVel

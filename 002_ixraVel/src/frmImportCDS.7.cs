@@ -1,9 +1,7 @@
-using Excel = Microsoft.Office.Interop.Excel;
 using System;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml;
-using CDS_Base;
 
 namespace ixraVel
 {

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using MigraDoc.DocumentObjectModel;
 using System.Management;
-using MigraDoc.DocumentObjectModel.Shapes;
 using System.Xml;
-using KipLib;
 using System.Linq;
 
 

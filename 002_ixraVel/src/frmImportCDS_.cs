@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using RtfWriter;
 using System.IO;
 using System.Xml;
 namespace ixraVel

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml;
-using PdfSharp.Drawing;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Timers;
 using System.Runtime.InteropServices; // DllImport
 using System.Collections.Generic;

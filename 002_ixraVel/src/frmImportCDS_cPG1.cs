@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using System.IO;
 using XtremePropertyGrid;
-using Microsoft.Office.Interop.Excel;
 using System.Xml;
 
-using AxVDProLib5;
 
 namespace ixraVel
 {

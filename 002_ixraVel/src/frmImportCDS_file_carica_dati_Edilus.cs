@@ -4,20 +4,12 @@ using System.Windows.Forms;
 using System.Resources;
 using Microsoft.Win32;
 using System.Xml;
-using Microsoft.Office.Interop.Excel;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 
 
-using XtremePropertyGrid;
 
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf.IO;
-using PdfSharp.Pdf.Content;
-using PdfSharp.Pdf.Content.Objects;
-using RtfWriter;
 
 
 namespace ixraVel

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.IO;
 using System.Xml;
-using Microsoft.Office.Interop.Excel;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Xml.Linq;
@@ -11,10 +10,6 @@ using System.Xml.XPath;
 using System.DirectoryServices;
 using System.Management;
 using System.Collections.Generic;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
 
 
 namespace ixraVel

@@ -7,29 +7,13 @@ using System.Data.Odbc;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using SmartThreadPool;
-using DirectShowLib;
-using Common.Logging;
 using System.Windows.Forms.VisualStyles;
 
-using ClipperLib;
 
 // estensioni per gestione excel
-using VFrame.NPOI.Util;
-using VFrame.NPOI.SS.Converter;
-using VFrame.NPOI.SS.Util;
-using VFrame.NPOI.SS.UserModel;
-using VFrame.NPOI.SS;
-using VFrame.NPOI.HSSF.UserModel;
-using Excel = Microsoft.Office.Interop.Excel;
 
-using XtremeCommandBars;
-using XtremeCommandBars.ReportControl;
 
 using XtremePropertyGrid;
-using XtremeTaskPanel;
-using XtremeDockingPane;
-using XtremeSyntaxEdit;
 
 namespace ixraVel {
   public partial class frmMain :Form {

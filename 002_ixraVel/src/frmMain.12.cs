@@ -5,12 +5,7 @@ using System.Data.OleDb;
 using System.Xml;
 using System.IO;
 using System.Diagnostics;
-using quaroLix;
-using elvaLix;
 using NorvaVio;
-using AxVDProLib5;
-using VDProLib5;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Resources;
 
 namespace ixraVel

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml;
-using VDDEMOSTARTERCS3;
 using VDProLib5;
-using Excel=Microsoft.Office.Interop.Excel;
 
 namespace ixraVel
 {

@@ -6,18 +6,12 @@ using System.Management;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System;
-using stdole;
 
-using Excel = Microsoft.Office.Interop.Excel;
 
 using AxVDProLib5;
 using VDProLib5;
 
-using MigraDoc.Rendering;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using PdfSharp.Pdf;
 
 using SD = System.Drawing;
 

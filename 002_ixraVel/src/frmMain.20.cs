@@ -7,11 +7,6 @@ using System.Xml.Serialization;
 using System.Net;
 using System.Drawing.Printing;
 using System.Net.Mail;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
-using MigraDoc.DocumentObjectModel.Tables;
-using RtfWriter;
 using System.Management;
 using System.DirectoryServices;
 
@@ -20,7 +15,6 @@ using VDProLib5;
 using AxVDProLib5;
 using Microsoft.Win32;
 
-using Excel = Microsoft.Office.Interop.Excel;
 
 
 namespace ixraVel

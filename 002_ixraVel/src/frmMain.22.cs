@@ -5,11 +5,7 @@ using System.Management;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using AxVDProLib5;
-using AxXtremePropertyGridLib;
 using VDProLib5;
-using MigraDoc.Rendering;
-using Excel = Microsoft.Office.Interop.Excel;
-using RtfWriter;
 using Microsoft.Win32;
 
 namespace ixraVel

@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
 using VDProLib5;
-using XtremePropertyGrid;
 using System.Collections.Generic;
-using Microsoft.Office.Interop;
 using System.Net.NetworkInformation;
 namespace ixraVel
 {

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
-using Microsoft.Office.Interop.Excel;
-using PdfSharp;
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
 
 namespace ixraVel
 {

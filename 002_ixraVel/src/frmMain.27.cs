@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 using System.Management;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
 
 using AxVDProLib5;
 using VDProLib5;
 using System.DirectoryServices;
 using System.Runtime.ExceptionServices;
 using System.Security.Cryptography;
-using PdfSharp;
 
 namespace ixraVel
 {

@@ -6,17 +6,12 @@ using System.DirectoryServices;
 using System.Xml.Linq;
 using System.Management;
 using Microsoft.Win32;
-using Excel = Microsoft.Office.Interop.Excel;
 
 using VDF_PL5 = VDProLib5;
 using AxVDF_PL5 = AxVDProLib5;
 
-using Font = MigraDoc.DocumentObjectModel.Font;
 using System.Drawing;
 
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
 
 
 namespace ixraVel

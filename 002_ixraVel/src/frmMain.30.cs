@@ -6,11 +6,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Xml.Serialization;
 using System.Xml.Linq;
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf.IO;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
 
 namespace ixraVel
 {

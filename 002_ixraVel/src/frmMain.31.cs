@@ -8,10 +8,6 @@ using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Data.SqlClient;
 using System.Data.OleDb;
-using MigraDoc;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
 
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

@@ -8,11 +8,6 @@ using System.Data;
 using Microsoft.Win32;
 using System.Management;
 
-using Excel = Microsoft.Office.Interop.Excel;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
 using VDProLib5;
 using System.DirectoryServices;
 using System.Security.Principal;

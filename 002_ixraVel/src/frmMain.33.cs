@@ -8,8 +8,6 @@ using System.Data.OleDb;
 using Microsoft.Win32;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using ofVDS;
-using MH = Microsoft.Office.Interop.Excel;
 
 namespace ixraVel
 {

@@ -2,23 +2,15 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Collections.Generic;
-using pdfSharp = PdfSharp;
-using memDoc = MigraDoc;
-using memDom = MigraDoc.DocumentObjectModel;
-using memApp = MigraDoc.Rendering;
 using sF = System.Windows.Forms;
 using sD = System.Drawing;
 using ixraVel.Properties;
-using PdfSharp.Pdf;
 using System.Net.Mail;
 using System.DirectoryServices;
 using System.Security.Cryptography;
-using XtremePropertyGrid;
 using System.Security;
 using AxVDProLib5;
 
-using PdfSharp.Drawing;
-using PdfSharp.Pdf.IO;
 namespace ixraVel
 {
     public partial class frmMain : sF.Form

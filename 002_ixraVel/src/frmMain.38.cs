@@ -9,16 +9,10 @@ using System.Resources;
 using System.Media;
 using System.DirectoryServices;
 using Microsoft.Win32;
-using Excel = Microsoft.Office.Interop.Excel;
 
 using ixraVel;
 using AxVDProLib5;
 using VDProLib5;
-using rtfDoc;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
 
 
 namespace ixraVel

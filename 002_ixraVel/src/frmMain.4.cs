@@ -1,20 +1,10 @@
 using System;
 using System.Windows.Forms;
-using AxVDProLib5;
-using VDProLib5;
-using VDProLib5.Types;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
-using Microsoft.Office.Interop.Excel;
 using System.Xml;
 using System.IO;
 using System.Security.Cryptography;
 using System.Drawing.Imaging;
 using System.Linq;
-using XtremePropertyGridLib;
 using System.Runtime.InteropServices;
 using System.Runtime.Remoting.Channels;
 

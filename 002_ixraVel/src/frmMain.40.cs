@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Xml;
 using ixraVel.Properties;
 using VDProLib5;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace ixraVel
 {

@@ -3,19 +3,10 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using System.Management;
-using AxVDProLib5;
-using VDProLib5;
 using System.Xml.XPath;
 using System.Xml.Xsl;
-using RtfWriter;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
 using System.Drawing.Imaging;
 
-using Microsoft.Office.Interop.Excel;
 
 namespace ixraVel
 {

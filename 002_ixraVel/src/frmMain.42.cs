@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
-using Microsoft.Office.Interop.Excel;
 using System.IO;
 using ixraVel;
 using System.Xml;

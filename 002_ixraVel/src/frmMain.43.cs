@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using PdfSharp;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
-using PdfSharp.Fonts;
 using VDProLib5;
 using System.Management;
 using System.Security.Policy;
-using AxXtremePropertyGridLib;
 
 
 namespace ixraVel

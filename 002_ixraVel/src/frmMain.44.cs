@@ -7,14 +7,9 @@ using System.Xml.Linq;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 //---ADD .dll
-using MigraDoc;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
 using VDProLib5;
 using Microsoft.Win32;
 using System.Windows.Forms;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace ixraVel
 {

@@ -6,11 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using VDProLib5;
 using AxVDProLib5;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
-using PdfSharp;
 
 namespace ixraVel
 {

@@ -1,16 +1,6 @@
-using clLibEC2018;
-using clLibNTC;
-using clLibVDP5;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
 using System;
 using System.Diagnostics.Eventing.Reader;
 using System.Windows.Forms;
-using VDPro;
-using Microsoft.Office.Interop.Excel;
-using MigraDoc.Rendering.Printing;
 
 namespace ixraVel
 {

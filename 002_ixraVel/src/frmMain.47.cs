@@ -9,12 +9,6 @@ using System.Security.Cryptography;
 using System.Data.SqlClient;
 using System.DirectoryServices;
 
-using Microsoft.Office.Interop.Excel;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using RtfWriter;
 
 
 namespace ixraVel

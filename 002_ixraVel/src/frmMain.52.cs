@@ -5,12 +5,7 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 
 using System.Drawing.Printing;
-using Migra = MigraDoc.DocumentObjectModel;
-using Pdf = MigraDoc.Rendering;
-using PdfSharp.Pdf.IO;
-using PdfSharp;
 using System.Runtime.InteropServices;             // This is the needed namespace for Marshaling purposes
-using RtfWriter;
 
 namespace ixraVel
 {

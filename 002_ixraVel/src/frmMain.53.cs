@@ -5,9 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.IO;
-using Outlook = Microsoft.Office.Interop.Excel;
 using VDPro = VDProLib5;
-using XtremePropertyGrid;
 using System.Net.Mail;
 
 namespace ixraVel

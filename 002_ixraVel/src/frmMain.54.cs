@@ -5,26 +5,16 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 
-using VDProLib5;
-
-using XtremePropertyGrid;
 
 
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf.IO;
-using PdfSharp.Pdf;
-using RtfWriter;
+
 using System.Resources;
-using Microsoft.Office.Interop.Excel;
 using System.Management;
 using System.Web;
 using System.DirectoryServices;
 using System.Security.Permissions;
 using System.Security;
 using Microsoft.Win32;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Xml.Serialization;

@@ -4,19 +4,11 @@ using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.Net.Security;
 
-using VdPro;
 
-using Microsoft.Office.Interop.Excel;
 
-using MigraDoc.DocumentObjectModel;
 
 using XtremePropertyGrid;
-using TC.RtfWriter;
-using MigraDoc.DocumentObjectModel.Tables;
-using PdfSharp.Pdf;
-using MigraDoc.Rendering;
 
-using PdfSharp.Drawing;
 
 namespace ixraVel
 {

@@ -9,15 +9,7 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Linq;
 using System.Runtime.InteropServices;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp;
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
 using System.Diagnostics.Eventing.Reader;
-using Point = MigraDoc.DocumentObjectModel.Point;
-using Excel = Microsoft.Office.Interop.Excel;
 #else
 
 #endif

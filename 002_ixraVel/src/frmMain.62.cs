@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using AxXtremePropertyGrid;
-using Microsoft.Office.Interop.Excel;
 
 namespace ixraVel
 {

@@ -4,11 +4,8 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Win32;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Data.Common;
-using VdProLib5;
 using XtremePropertyGrid;
-using clBulloniUnioni.ETAG16;
 
 namespace ixraVel
 {

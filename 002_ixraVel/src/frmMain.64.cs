@@ -2,13 +2,10 @@ using System;
 using System.ComponentModel; // BackgroundWorker
 using System.Windows.Forms;
 using AxXtremePropertyGrid;
-using AxVDProLib5;
 using XtremePropertyGrid;
 using System.Globalization; //CompareInfo, CompareOptions
 
 
-using Microsoft.Office.Interop.Excel;//per export risultati
-using Excel = Microsoft.Office.Interop.Excel;//per export risultati
 
 
 
@@ -17,12 +14,6 @@ using System.Xml.Linq;//per file xml
 
 
 // stampa
-using PdfSharp;
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
-using MigraDoc;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
 using System.Diagnostics.Eventing.Reader;
 using System.Resources;
 using System.Management;

@@ -8,10 +8,6 @@ using System.DirectoryServices;
 
 
 
-using Microsoft.Office.Interop.Excel;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
 
 namespace ixraVel
 {

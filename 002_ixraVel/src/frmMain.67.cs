@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using XtremePropertyGrid;
 namespace ixraVel
 {
     public partial class frmMain : Form

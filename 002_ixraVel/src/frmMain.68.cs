@@ -2,15 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using XtremePropertyGrid;
-using AxXtremePropertyGrid;
-using Microsoft.Office.Interop.Excel;
 using System.Linq;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using PdfSharp.Pdf;
 
 using System.Net.Mail;
 

@@ -5,15 +5,8 @@ using System.Text;
 using System.Windows.Forms;
 using AxVDProLib5;
 using VDProLib5;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
 using System.Xml;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
 using Microsoft.Win32;
-using AxXtremePropertyGrid;
-using XtremePropertyGrid;
 
 namespace ixraVel
 {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Drawing.Imaging;
 using System.Security.Permissions;
 using VDProLib5;
-using XtremePropertyGrid;
 
 namespace ixraVel
 {

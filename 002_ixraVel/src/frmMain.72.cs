@@ -10,19 +10,8 @@ using System.Security.Cryptography;
 using System.DirectoryServices.ActiveDirectory;
 using System.Data.Common;
 using System.Data.OleDb;
-using KipCad;
-using stdole;
-using AxVDPROLib5;
-using AxXtremePropertyGrid;
-using AxXtremePropertyGridPro;
-using VdPro.Docking;
-using VdPro.Dockingpanes;
-using VdPro.VDPROLib5;
-using KipZip;
-using VDRUN;
 using System.Linq.Expressions;
 using System.Collections.Generic;
-using Microsoft.Office.Interop.Excel;
 //-------------------------------------------------------------------------------
 namespace ixraVel
 {

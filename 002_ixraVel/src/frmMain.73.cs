@@ -3,9 +3,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Collections.Generic;
 using System.Xml;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
 using System.Xml.Linq;
 
 namespace ixraVel

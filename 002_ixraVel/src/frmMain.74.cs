@@ -6,10 +6,7 @@ using VDProLib5;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Diagnostics;
-using Microsoft.Office.Interop.Excel;
 using System.DirectoryServices;
-using clTrasforma_unioni = kipLegno.clFunctions_Trasforma_unioni;
-using VDrawCW.Utilities;
 
 
 namespace ixraVel

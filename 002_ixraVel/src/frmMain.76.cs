@@ -9,15 +9,7 @@ using System.Management;
 using System.Net.NetworkInformation;
 using System.Xml.Linq;
 
-using VD3d = AxVDProLib5.AxVD3d;
-using VDPro = AxVDProLib5.AxVDPro;
-using Microsoft.Office.Interop.Excel;
-using MigraDoc;
-using PdfSharp;
-using MigraDoc.DocumentObjectModel;
 
-using MigraDoc.Rendering;
-using PdfSharp.Drawing;
 using DW.RtfWriter;
 using DW.RtfWriter.Internal;
 

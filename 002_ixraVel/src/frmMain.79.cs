@@ -10,20 +10,11 @@ using System.Security.Cryptography;
 using System.Collections.Specialized;
 using System.Security.Policy;
 using System.Xml;
-using VDPROLib5;
 
-using XtremePropertyGridLibrary;
 
-using Design_form_v2;
 
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Runtime.Remoting.Contexts;
 using Application = System.Windows.Forms.Application;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
 using System.Security.Cryptography.X509Certificates;
 using System.Runtime.CompilerServices;
 using static ixraVel.frmMain;

@@ -4,26 +4,14 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using VDraw;
-using VDrawSupport;
-using VDraw5lib;
 using System.IO;
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
 
 using System.Data.OleDb;
 using System.Web;
 using System.Text;
-using System.Web.UI.DataVisualization.Charting;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Xml;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
-using MigraDoc.DocumentObjectModel.Shapes;
-using XtremePropertyGridLib;
-using RTFTXT;
 
 
 namespace ixraVel

@@ -6,9 +6,7 @@ using System.Linq.Expressions;
 using System.Windows.Forms;
 using System.Xml;
 
-using Excel = Microsoft.Office.Interop.Excel;
 
-using VDS = VDProLib5;
 using System.Security.Policy;
 using System.Security.Cryptography;
 

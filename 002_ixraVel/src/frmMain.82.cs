@@ -8,15 +8,6 @@ using System.Net.Sockets;
 using System.Management;
 
 
-using PdfSharp;
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf.AcroForms;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel.Shapes;
-using Microsoft.Office.Interop.Excel;
 using System.IO.Compression;
 
 namespace ixraVel

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Xml;
 using AxVDProLib5;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace ixraVel
 {

@@ -5,7 +5,6 @@ namespace ixraVel
     using System.IO;
     using System.Windows.Forms;
     using VDProLib5;
-    using XtremePropertyGrid;
 
     public partial class frmMain : Form
     {

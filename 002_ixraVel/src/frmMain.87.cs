@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Runtime;
 using System.Collections.Generic;
-using VDProLib5;
 using XtremePropertyGrid;
 
 using System.Drawing;
@@ -11,11 +10,8 @@ using System.Drawing.Printing;
 using System.Drawing.Imaging;
 using System.IO.Ports;
 
-using PdfSharp.Pdf.Content;
-using PdfSharp.Pdf.Content.Objects;
 using System.Windows.Forms;
 using System.Management;
-using RtfWriter;
 using System.Linq;
 
 

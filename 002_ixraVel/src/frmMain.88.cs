@@ -7,19 +7,13 @@ using System.Drawing.Imaging;
 using System.DirectoryServices;
 using System.IO;
 
-using excel = Microsoft.Office.Interop.Excel;
 
 using ixraVel.Properties;
 using AxVDProLib5;
 using System.Collections.Generic;
 using System.Diagnostics;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
 using System.Linq;
 using System.Xml;		 
-using AxXtremePropertyGrid;
-using MigraDoc.DocumentObjectModel.Tables;
 
 using VDProLib5;
 

@@ -9,11 +9,6 @@ using System.IO;
 using System.Xml;
 using VDProLib5;
 using System.Security.Cryptography;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
-using PdfSharp;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
 namespace ixraVel
 {
     public partial class frmMain : Form

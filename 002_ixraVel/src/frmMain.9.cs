@@ -10,38 +10,8 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Management;
 using System.Security.Principal;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using VectorDraw.Professional.vdCollections;
-using VectorDraw.Geometry;
-using VectorDraw.Generics;
-using VectorDraw.Actions;
-using VectorDraw.Professional.Actions;
-using VectorDraw.Render;
-using VectorDraw.Serialize;
-using VectorDraw.Professional.ActionUtilities;
-using VectorDraw.Professional.vdCommandLine;
-using VectorDraw.Errors;
-using VectorDraw.Professional.vdFigures;
-using VectorDraw.Professional.vdObjects;
-using VectorDraw.Professional.Constants;
-using VectorDraw.Professional.CursorObjects;
-using VectorDraw.Professional.ComponentModel;
-using VectorDraw.Professional.Tools;
-using VectorDraw.Professional.Modelers.kernel;
-using VectorDraw.Database;
-using VectorDraw.Extrusion;
-using VectorDraw.WPF;
-using VectorDraw.ActionUtilities;
 
-using vdDraw;
-using vdFramedControl;
 
-using MigraDoc.DocumentObjectModel.Shapes;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
-using MigraDoc.Rendering;
-using MigraDoc.RtfRendering;
 
 namespace ixraVel
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
 
-using XtremePropertyGrid;
 
 
 namespace ixraVel

@@ -1,7 +1,5 @@
 using NorvaVio;
-using KipUtilities;
 using Microsoft.Win32;
-using PdfSharp.Pdf.IO;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -9,7 +7,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using VDProLib5;
 
 
 

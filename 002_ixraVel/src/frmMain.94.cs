@@ -15,10 +15,8 @@ using System.Management;
 using static ixraVel.clFunctionExtra;
 using static ixraVel.clXLAM;
 using static ixraVel.clFunctionDisegna;
-using PdfSharp;
 using System.Security.Cryptography;
 using System.Security.Policy;
-using static ixraVel.clFunctionKipServer;
 
 
 namespace ixraVel

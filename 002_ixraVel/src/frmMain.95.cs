@@ -3,9 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Microsoft.Office.Interop.Excel;
-using AxVDProLib5;
-using VDProLib5;
 
 namespace ixraVel
 {

@@ -4,14 +4,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using VDProLib5;
 using System.Xml;
-using Microsoft.Office.Interop.Excel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel;
 
-using _Excel = Microsoft.Office.Interop.Excel;
 using System.Management;
-using PdfSharp.Pdf.IO;
-using MigraDoc.Rendering;
 using System.Linq;
 
 

@@ -7,12 +7,8 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Net;
 using System.Management;
-using MigraDoc.Rendering;
-using Microsoft.Office.Interop.Excel;
-using _Excel = Microsoft.Office.Interop.Excel;
 using VDProLib5;
 using ixraVel;
-using clRegistry;
 
 namespace ixraVel {
     public partial class frmMain : Form {

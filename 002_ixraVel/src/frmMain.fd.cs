@@ -4,13 +4,6 @@ using System.IO;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Management;
-using RtfWriter;
-using Excel = Microsoft.Office.Interop.Excel;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using Ext = MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
 
 namespace ixraVel
 {

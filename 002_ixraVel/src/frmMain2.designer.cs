@@ -1,18 +1,11 @@
 using System;
 using System.Collections.Generic;
-using kipCad;
 using System.Drawing;
 using System.Security.Permissions;
 using System.Runtime;
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
 using Microsoft.Win32;
 using System.Timers;
-using MigraDoc.DocumentObjectModel;
-using Excel = Microsoft.Office.Interop.Excel;
 using Object = System.Object;
-using RtfWriter;
-using Smart;
 
 namespace ixraVel
 {

@@ -6,13 +6,6 @@ using System.Xml;
 using System.Collections.Generic;
 
 // libreria MigraDoc
-using PdfSharp;
-using PdfSharp.Pdf;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
 
 namespace ixraVel
 {

@@ -3,21 +3,10 @@ using System.ComponentModel;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Management;
-using System.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using System.DirectoryServices;
 using System.Xml.Linq;
-using RDF;
-using VDLib;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.IO;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
-using RtfWriter;
-using XtremePropertyGrid;
 
 namespace ixraVel
 {

@@ -1,20 +1,8 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using VectorDraw.Geometry;
-using VectorDraw.Serialize;
-using VectorDraw.Professional.Vector;
-using VectorDraw.Actions;
-using VectorDraw.Professional.Constants;
-using VectorDraw.Professional.ActionUtilities;
-using VectorDraw.Professional.TextObjects;
-using VectorDraw.Professional.VectorObjects;
-using VectorDraw.Actions.ActionUtilities;
 using System.Media;
 using ixraVel;
 using Microsoft.Win32;
-using VectorDraw.Professional.TextUtilities;
-using KiP.Ll;
-using XtremePropertyGrid;
 
 
 namespace ixraVel

@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.Office.Interop.Excel;
 using XtremePropertyGrid;
-using XtremeUI = XtremePropertyGrid;
 
 
 namespace ixraVel

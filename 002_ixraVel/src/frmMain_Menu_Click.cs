@@ -8,7 +8,6 @@ using System.Xml;
 using System.Xml.Xsl;
 using System.Xml.XPath;
 using System.Xml.Linq;
-using XtremePropertyGridLib;
 
 using WindowsForms = System.Windows.Forms;
 using ixraVel;

@@ -3,14 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using clsTrave_CNG;
 using System.Drawing.Imaging;
 
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using PdfSharp.Pdf;
 
 namespace ixraVel
 {

@@ -8,21 +8,10 @@ using System.IO;
 using System.IO.MemoryMappedFiles;
 using System.Diagnostics;
 using NorvaVio;
-using ElmeDor;
 using Microsoft.Win32;
 using VDProLib5;
 namespace ixraVel
 {
-    using static DBDati;
-    using static clAcciaio;
-    using static ModuloGETFILE;
-    using static ModConnettori;
-    using static ModDistinta;
-    using static clFile;
-    using static ModGraphScene;
-    using static ModInitVar;
-    using static ModOperazioni;
-    using static ModOut;
 
     public partial class frmMain : Form
     {

@@ -11,18 +11,9 @@ using VDProLib5;
 using AxVDProLib5;
 
 
-using ClassiModelloA;
-
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
-using PdfSharp.Drawing;
-using PdfSharp.Drawing.Layout;
 
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
+
 
 
 namespace ixraVel

@@ -1,17 +1,10 @@
-using kipSharedCode;
-using CustomizableControls;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using kipFunctionClass;
 using VDProLib5;
 using Microsoft.Win32;
-using Excel = Microsoft.Office.Interop.Excel;
-using PdfSharp;
-using PdfSharp.Pdf;
-using MigraDoc.DocumentObjectModel;
 #pragma warning disable IDE0007, IDE0051, IDE0060, IDE0044, IDE0300
 
 namespace ixraVel

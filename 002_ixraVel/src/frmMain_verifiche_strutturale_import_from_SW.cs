@@ -10,11 +10,9 @@ using System.Globalization;     // needed to accomodate for Italian CultureInfo
 using System.Resources;        // needed to work with .resx resource files
 
 using System.Xml;         // xml file
-using MigraDoc.Rendering;
 
 using System.Deployment.Application;
 using System.Xml.Linq;
-using VDProLib5;
 
 namespace ixraVel
 {

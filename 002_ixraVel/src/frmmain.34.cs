@@ -1,19 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using AxVDRAFTPROLib;
 using System.IO;
 using Microsoft.Win32;
-using MigraDoc;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using MigraDoc.RtfRendering;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.Security;
-using PdfSharp.Drawing;
-using PdfSharp.Drawing.Layout;
 using System.Data.OleDb;
 
 namespace ixraVel

@@ -3,9 +3,6 @@ namespace ixraVel {
     using System.Collections.Generic;
     using System.Windows.Forms;
     using System.Xml;
-    using Excel = Microsoft.Office.Interop.Excel;
-    using PdfSharp.Drawing;
-    using PdfSharp.Pdf;
     /// <summary>
     /// Static helpers that fill a property grid with screw data and append report tables to XML
     /// documents. Every method works on the nodes and objects passed by reference and returns an

@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.IO;
 
-using Excel = Microsoft.Office.Interop.Excel;
 
 
 
