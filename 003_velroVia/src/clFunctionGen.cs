@@ -866,7 +866,7 @@ namespace velroVia
             if (bar == null) return 0;
 
             BriefFiniteElementNet.CoordinationSystem sistema = BriefFiniteElementNet.CoordinationSystem.Global;
-            if (riferimento.StartsWith("glob")) sistema = BriefFiniteElementNet.CoordinationSystem.Local;
+            if (riferimento.StartsWith("loc")) sistema = BriefFiniteElementNet.CoordinationSystem.Local;
 
             BriefFiniteElementNet.Loads.UniformLoad carico = new BriefFiniteElementNet.Loads.UniformLoad();
             carico.Case = loadcase;
@@ -909,7 +909,7 @@ namespace velroVia
             if (bar == null) return 0;
 
             BriefFiniteElementNet.CoordinationSystem sistema = BriefFiniteElementNet.CoordinationSystem.Global;
-            if (riferimento.StartsWith("glob")) sistema = BriefFiniteElementNet.CoordinationSystem.Local;
+            if (riferimento.StartsWith("loc")) sistema = BriefFiniteElementNet.CoordinationSystem.Local;
 
             BriefFiniteElementNet.Loads.ConcentratedLoad carico = new BriefFiniteElementNet.Loads.ConcentratedLoad();
             carico.Case = loadcase;
@@ -919,8 +919,8 @@ namespace velroVia
             // The element must be a BarElement, otherwise the cast throws out of this method.
             double lunghezza = bar_get_Length((BriefFiniteElementNet.Elements.BarElement)bar);
             // The absolute position is used only when pos_iso is outside [-1, 1] and pos_abs is
-            // strictly inside the bar. Example: length 4 and pos_abs 1 give pos_iso 0.75.
-            if ((pos_iso < -1 || pos_iso > 1) && (pos_abs > 0 && pos_abs < lunghezza) && lunghezza > 0) pos_iso = 1 - pos_abs / lunghezza;
+            // strictly inside the bar. Example: length 4 and pos_abs 1 give pos_iso -0.5.
+            if ((pos_iso < -1 || pos_iso > 1) && (pos_abs > 0 && pos_abs < lunghezza) && lunghezza > 0) pos_iso = 2 * pos_abs / lunghezza - 1;
 
             carico.ForceIsoLocation = new BriefFiniteElementNet.IsoPoint(pos_iso);
             bar.Loads.Add(carico);
@@ -946,7 +946,7 @@ namespace velroVia
             if (x_in >= x_fin) return 0;
 
             BriefFiniteElementNet.CoordinationSystem sistema = BriefFiniteElementNet.CoordinationSystem.Global;
-            if (riferimento.StartsWith("glob")) sistema = BriefFiniteElementNet.CoordinationSystem.Local;
+            if (riferimento.StartsWith("loc")) sistema = BriefFiniteElementNet.CoordinationSystem.Local;
 
             BriefFiniteElementNet.Loads.PartialNonUniformLoad carico = new BriefFiniteElementNet.Loads.PartialNonUniformLoad();
             carico.Case = loadcase;
@@ -1281,7 +1281,7 @@ namespace velroVia
 
 
         //Questa serve per scrivere i result list
-        public static string Brief_force_data_to_line(BriefFiniteElementNet.Force Force, string options, double x, string prefix, int round, string sep, string end)
+        public static string Brief_force_data_to_line(BriefFiniteElementNet.Force Force, string options, double x, string prefix, int round, string sep, string end = "")
         {
             //RESULTS
             string mymsg = "";
@@ -1310,7 +1310,7 @@ namespace velroVia
         }
 
         //Questa serve per scrivere i result list
-        public static string Brief_displacement_data_to_line(BriefFiniteElementNet.Displacement disp, string options, double x, string prefix, int round, string sep, string end)
+        public static string Brief_displacement_data_to_line(BriefFiniteElementNet.Displacement disp, string options, double x, string prefix, int round, string sep, string end = "")
         {
             //RESULTS
             string mymsg = "";

@@ -459,7 +459,7 @@ namespace velroVia
                                     // The material needs nonzero E, G and P after this fill-in
                                     // step. A value of 0 or less for P or G is taken as missing
                                     // and derived from the other two.
-                                    if (Poisson <= 0) Poisson = clFunctionGen.Materiale_G_from_PE(EL, Giprf);
+                                    if (Poisson <= 0) Poisson = clFunctionGen.Material_Poisson_fromEG(EL, Giprf);
                                     if(Giprf<=0) Giprf = clFunctionGen.Materiale_G_from_PE(EL, Poisson);
                                     // A zero product means at least one modulus is still zero
                                     // after the fill-in, and the whole read fails.
