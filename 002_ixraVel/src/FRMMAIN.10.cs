@@ -13,9 +13,6 @@ namespace ixraVel
     {
         
 
-        #region Variabili_globali
-        private clStruttura_platform_frame struttura_platformframe;
-        #endregion
        
 
         #region Proprietà globali
@@ -26,25 +23,15 @@ namespace ixraVel
 
         public String xmlFileDatiSwGen = "";
 
-        public static List<clMateriale> materiali;
-        public static List<clFilo> fili;
-        public static List<clTrave> aste_legno;
-        public static clProgetto Progetto;
-        public static clTrave asta_legno_glob;
 
-        public static string fileXML_DatiVerificaAsteLegno;
+        public static string fileXML_DatiVerificaAsteLegno = "DatiVerificaAsteLegno.xml";
 
 
-        private System.Windows.Forms.ToolStripButton VISW;
-
-        private System.Windows.Forms.RichTextBox RTB_verifica;
-
-        private AxVDProLib5.AxVDPro VD2;
-
-        private ToolStripMenuItem ProgettoJasp_stampaRelazioneVerificaAsteToolStripMenuItem;
 
 
-        private ToolStripMenuItem StampeProgettoJaspMain;
+
+
+
 
 
 
@@ -53,7 +40,7 @@ namespace ixraVel
         /// <summary>
         /// Importa da Jasp la sottostruttura in legno nella tabella aste_legno del progetto.
         /// </summary>
-        private bool importa_substruttura_JASP(string action)
+        private bool importa_substruttura_JASP(string action = "")
         {
             DialogResult rr;
             string ss, messaggio, msg;

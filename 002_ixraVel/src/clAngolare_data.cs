@@ -374,6 +374,8 @@ namespace ixraVel
         public string descrizione = "";
         public string note = "";
         public string[] ancoraggi_list = new string[] { "utente","VIN-FIX PRO", "EPO-FIX PLUS", "SKR" };
+        /// <summary>Largest spacing of the fasteners across the plate: 200 mm, the upper limit of EC3 Table 3.3.</summary>
+        public double interasse_pilastri_max_MAX { get { return 200; } }
         /// <summary>
         /// Index into ancoraggi_list. The default 3 selects "SKR", and 0 means values entered by
         /// the user.

@@ -967,7 +967,7 @@ namespace ixraVel
             xN.AppendChild(xDac);
             foreach (clParametro pr in Parametri)
             {
-                pr.xml_write(ref xDoc, xDac);
+                xDac.AppendChild(pr.xml_write(ref xDoc));
             }
             clPiastra p1 = piastre[0];
             clPiastra p2 = piastre[1];

@@ -5,7 +5,7 @@ using System.Xml;
 
 namespace ixraVel
 {
-    public class clCarico
+    public partial class clCarico
     {
         public string[] Arr_categoria = new string[15] { "peso proprio", "permanente", "A", "B", "C", "D", "E", "F", "G", "H", "vento", "neve<=1000 m", "neve>1000 m", "var. termiche", "eccez/sisma" };
         public string[] Arr_durate_carico = new string[5] { "permanente", "lunga durata", "media durata", "breve durata", "istantaneo" };
@@ -101,7 +101,7 @@ namespace ixraVel
                 xpos_iso = x;
             return x;
         }
-        public double xpos_abs_from_iso(double Lt,double x_iso, bool bset_xpos_abs)
+        public double xpos_abs_from_iso(double Lt,double x_iso, bool bset_xpos_abs = false)
         {
             if (Lt == 0)
                 return 0;

@@ -5,7 +5,7 @@ using System.Xml.Serialization;using System.IO;using System.Collections;using Sy
 namespace ixraVel
 {
 
-	public class clConnettore
+	public partial class clConnettore
 	{ 	public int numero;        
 		public string descrizione="";
 		public string nome;	    

@@ -176,7 +176,7 @@ namespace ixraVel
         /// plus the connector's own clearance, and the pitches come from dist_a1 and dist_a2 rather
         /// than from the connector's pattern.
         /// </summary>
-        public void copia_da_connettore(ref clConnettore connettore, int opt_inverti_sfalsamento)
+        public void copia_da_connettore(ref clConnettore connettore, int opt_inverti_sfalsamento = 0)
         {
             connettore_numero = connettore.numero;
             gioco = connettore.foratura.gioco;
@@ -1846,5 +1846,23 @@ namespace ixraVel
         }
 
         #endregion
+
+        /// <summary>Number of holes: those laid out, else rows times columns.</summary>
+        public int numero_fori_totali { get { return Fori.Count > 0 ? Fori.Count : numero_file_long * numero_file_trasv; } }
+
+        /// <summary>
+        /// How much the holes must move inward to keep 1.2 d from the edges of an h x b plate
+        /// (EC3 Table 3.3); 0 when every hole keeps it.
+        /// </summary>
+        public double delta_distanza_dal_bordo(double h, double b)
+        {
+            double dmin = 1.2 * d, delta = 0;
+            foreach (clForo fo in Fori)
+            {
+                double e = Math.Min(Math.Min(fo.Pin[0], b - fo.Pin[0]), Math.Min(fo.Pin[1], h - fo.Pin[1]));
+                delta = Math.Max(delta, dmin - e);
+            }
+            return delta;
+        }
     }
 }

@@ -223,7 +223,7 @@ namespace ixraVel
         /// Only "extra" and "corsi" are handled; any other mode does nothing and the created form
         /// is never shown. opt is not used.
         /// </summary>
-        public static void Show_weblink(string mode, int opt)
+        public static void Show_weblink(string mode, int opt = 0)
             {
             frmWeb f = new frmWeb();
             string link = "";

@@ -114,7 +114,7 @@ namespace ixraVel
             // loop still checks again before inserting.
             if (VD.ActiveDocument.Blocks.FindName(blk_name2D) == null) disegna_blk_connettore_2D(ref conn, false, ref VD);
 
-            string blk_dado_name = clFunctionsGen.settiungs_get_blkdado_name();
+            string blk_dado_name = libblk_dado_std_d1_name;
             // An empty nut block name means the nut and washer drawing for bars is skipped.
             if (VD.ActiveDocument.Blocks.FindName(blk_dado_name) == null) blk_dado_name = "";
 
@@ -503,7 +503,7 @@ namespace ixraVel
                     text = blk_tmp1.AddText(tmp_str, pt_tmp, Htext);
                     text.LayerName = ixraVel.clFunctionDisegna.Layer_testi;
 
-                    if ((conn.tipo == (int)clConnettore.enum_tipi_connessione.TC_VTCD_SCREWS) && (conn.riferimento_conn == 1) && (parete.tipo == (int)clParete_platform_frame.enum_TIPO_parete.NORMALE))
+                    if ((conn.tipo == (int)clConnettore.enum_tipi_connessione.TC_VTCD_SCREWS) && (conn.riferimento_conn == 1) && (parete.tipo == (int)clParete_PlatformFrame.enum_TIPO_parete.NORMALE))
                     {
                         pt_tmp[1] = pt_tmp[1] - 1.8 * Htext;
 

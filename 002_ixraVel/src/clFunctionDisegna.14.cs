@@ -41,8 +41,8 @@ namespace ixraVel
 			blk_down = VD.ActiveDocument.Blocks.Add("blk_down_" + parete.numero.ToString(), base_pt);
 
 			bool normale = true;
-			if (parete.piastra_tiedown.esiste) normale = false;
-			if (parete.pannello_doppio) normale = false;
+			if (parete.piastra_tiedown.esiste == 1) normale = false;
+			if (parete.pannello_doppio == 1) normale = false;
 
 			double AL = 0;
 

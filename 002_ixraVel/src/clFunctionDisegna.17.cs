@@ -30,7 +30,7 @@ namespace ixraVel
 
             if(VD.ActiveDocument.Layers.FindName(tirafondo.layername) == null)
             {
-                crea_layer(tirafondo.layername, tirafondo.layername,ref VD);
+                crea_Layer(tirafondo.layername, tirafondo.layername, "", ref VD);
             }
 
             //forzo il layer attivo come layer default
@@ -915,7 +915,7 @@ namespace ixraVel
         /// <param name="blk"></param>
         /// <param name="Pcentro"></param>
         /// <param name="d"></param>
-        public static void disegna_quota_diametro( ref vdBlock blk, double[] Pcentro, double d, int option,double alfa_1,double alfa_desc,double textH,string layername ,string DimStyleName)
+        public static void disegna_quota_diametro( ref vdBlock blk, double[] Pcentro, double d, int option,double alfa_1,double alfa_desc,double textH,string layername = "",string DimStyleName = "")
         {
             if(blk==null)
             {

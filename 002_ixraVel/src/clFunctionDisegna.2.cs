@@ -112,14 +112,14 @@ namespace ixraVel
 				}
 				// The 2D connector and anchor blocks are built before they are referenced by the
 				// plate drawing and the tables.
-				disegna_blk_connettore_2D(ref clConnettore, bReverse: true, ref VD);
+				disegna_blk_connettore_2D(ref clConnettore, true, ref VD);
 				if (clConnettore2.esiste == 1)
 				{
-					disegna_blk_connettore_2D(ref clConnettore2, bReverse: true, ref VD);
+					disegna_blk_connettore_2D(ref clConnettore2, true, ref VD);
 				}
 				if (clBloccoAncoraggio.esiste == 1)
 				{
-					disegna_tirafondo_blk2D(clBloccoAncoraggio.tirafondo, ref VD, bAxProp: true, bReverse: true);
+					disegna_tirafondo_blk2D(clBloccoAncoraggio.tirafondo, ref VD, true, true);
 				}
 				// num4 selects the far-side support: 1 for concrete member plus anchor block, 0
 				// for a supporting beam with a second connector, -1 for neither, in which case
@@ -1039,7 +1039,7 @@ namespace ixraVel
 			}
 			if (trave.carico_solaio_visualizza[0] == 1)
 			{
-				vdBlock = disegna_blk_sollecitazioni_trave(ref trave, 1.0, "", -1, -1, bAxLegnoSection: false, blkname, "", "", false, Htext, "", ref VD);
+				vdBlock = disegna_blk_sollecitazioni_trave(ref trave, 1.0, "", -1, -1, false, blkname, "", "", false, Htext, "", ref VD);
 			}
 			if (vdBlock == null)
 			{

@@ -623,7 +623,7 @@ namespace ixraVel
         /// <param name="margin_abs">  se ==0 viene inforntato al campo di MarginPerc</param>
         /// <param name="marging_perc"> in percentuale ala ddistnza massima tra h e b</param>
 
-        public static void VD_zoom_E(ref AxVDProLib5.AxVDPro VD, double margin_abs, double marging_perc)
+        public static void VD_zoom_E(ref AxVDProLib5.AxVDPro VD, double margin_abs = 0, double marging_perc = 0)
         {
             double[] Boundbox = (double[])VD.ActiveDocument.GetBoundExtends();
             double marg = margin_abs;

@@ -101,7 +101,7 @@ namespace ixraVel
         /// <summary>
         /// imposta la vista (dall'alto o 3D), la modalità di rendering e la visualizzazione degli assi
         /// </summary>
-        public static void VD_imposta_vista(ref AxVDProLib5.AxVDPro VD, string view_mode, string render_mode, bool bshowaxis)
+        public static void VD_imposta_vista(ref AxVDProLib5.AxVDPro VD, string view_mode, string render_mode = "", bool bshowaxis = false)
         {
             bool cambia_vista = false;
             string vista_attuale = VD.ActiveDocument.View3DMode.ToString();

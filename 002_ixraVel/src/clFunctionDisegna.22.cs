@@ -574,7 +574,7 @@ namespace ixraVel
             double[] p1, p2, p0;
 
              vdRect rect;
-             string color = clFunctionsGen.color_get_gen("grey");
+             string color = color_get_from_str("grey1");
             foreach (double[] row in listFiltered )
             {
                 p0 = new double[] { row[5], row[2] };

@@ -627,7 +627,7 @@ namespace ixraVel
             }
         }
 
-        public static string salva_IMG_VD(string mode, ref AxVDProLib5.AxVDPro VD, string nome, string directory, bool show, bool bopendir, bool bTemp, bool bShowMsgResultBmp, bool bblack)
+        public static string salva_IMG_VD(string mode, ref AxVDProLib5.AxVDPro VD, string nome, string directory = "", bool show = false, bool bopendir = false, bool bTemp = false, bool bShowMsgResultBmp = false, bool bblack = false)
         {
             string dir=directory;
 

@@ -54,7 +54,7 @@ namespace ixraVel {
 		/// connector, then the title and the optional border. Connettori takes precedence;
 		/// connettore1 is used only when the list is null.
 		/// </summary>
-		public static vdBlock disegna_tabella_connettori(string blkTabname, List<clConnettore> Connettori, clConnettore connettore1,int allineamento,  ref AxVDProLib5.AxVDPro VD, string header, int bordo) {
+		public static vdBlock disegna_tabella_connettori(string blkTabname, List<clConnettore> Connettori, clConnettore connettore1,int allineamento,  ref AxVDProLib5.AxVDPro VD, string header, int bordo = 0) {
 			
             double   dxt1_sec = frmMain.Progetto.settings.dxf_text_H1_sec;
             double   dxt2_sec = frmMain.Progetto.settings.dxf_text_H2_sec;

@@ -18,7 +18,7 @@ namespace ixraVel
         /// detail on the left and a column of text lines on its right. It returns the table block
         /// even when it is empty or when drawing fails partway.
         /// </summary>
-        public static vdBlock disegna_tabella_ancoraggi(string blkTabname, List<clBloccoAncoraggio> ListAncoraggi, clBloccoAncoraggio Ancoraggio1, List<clTirafondo> ListTirafondi, clTirafondo tirafondo1, ref AxVDPro VD, string header, int bordo)
+        public static vdBlock disegna_tabella_ancoraggi(string blkTabname, List<clBloccoAncoraggio> ListAncoraggi, clBloccoAncoraggio Ancoraggio1, List<clTirafondo> ListTirafondi, clTirafondo tirafondo1, ref AxVDPro VD, string header, int bordo = 0)
         {
             vdBlock blk = null;
 

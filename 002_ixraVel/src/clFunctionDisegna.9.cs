@@ -7,18 +7,8 @@ using VDProLib5;
 
 namespace ixraVel
 {
-    internal class clFunctionDisegna
+    internal partial class clFunctionDisegna
     {
-        public static vdDimstyle DimStyle2;
-
-        static public string Layer_quote;
-        static public string Layer_linee_costruzione;
-        static public string Layer_testi;
-
-	    static public string Layer_solai;
-
-        static public double PI;
-
         public static vdBlock disegna_blk_Xlam_connessione_solaio_parete(
         ref clParete_PlatformFrame parete,
         ref clStruttura_platform_frame struttura,

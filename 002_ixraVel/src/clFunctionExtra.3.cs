@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace ixraVel
 {
-  public class clFunctionExtra
+  public partial class clFunctionExtra
   {
     /// <summary>
     /// Applies one value edited in the property grid to the beam. The returned string tells the

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace ixraVel
 {
-    public class clFunctionExtra
+    public partial class clFunctionExtra
     {
         /// <summary>
         /// Fire check of one beam: shrinks b and h by the char depth, takes the lowest safety

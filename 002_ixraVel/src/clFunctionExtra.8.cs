@@ -662,7 +662,7 @@ namespace ixraVel
         }
 
 
-        public static double[] deformata_trave_max(double L , double E, double Gm, double A, double J, double M1, double M2, double q, List<double[]> ListF_pos, int vincoloI, int vincoloF, int opt_def_taglio, double xlam_ridE, double xlam_ridG)
+        public static double[] deformata_trave_max(double L , double E, double Gm, double A, double J, double M1, double M2, double q, List<double[]> ListF_pos, int vincoloI, int vincoloF, int opt_def_taglio, double xlam_ridE = 1, double xlam_ridG = 1)
         {
             //restituisce la posizione della deformazione massima
             if (L <= 0) return new double[2] {0, 0 };
@@ -835,7 +835,7 @@ namespace ixraVel
 
 
 
-        public static double deformata_trave(double x_abs, double x_iso, double L, double E, double Gm, double A, double J, double M1, double M2, double q, List<double[]> ListF_pos, int vincoloI, int vincoloF, int opt_def_taglio, double xlam_ridE, double xlam_ridG)
+        public static double deformata_trave(double x_abs, double x_iso, double L, double E, double Gm, double A, double J, double M1, double M2, double q, List<double[]> ListF_pos, int vincoloI, int vincoloF, int opt_def_taglio, double xlam_ridE = 1, double xlam_ridG = 1)
         {
             double val = 0;
             if (L <= 0)

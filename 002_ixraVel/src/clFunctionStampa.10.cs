@@ -301,7 +301,7 @@ namespace ixraVel
 		/// XParent is null. Size is written only when it is positive, newpage only when it is "1",
 		/// and align only when it is not empty.
 		/// </summary>
-		public static XmlNode stampa_xml_addText(string testo, ref XmlNode XParent, string newpage, string classe, int size, string style, string align, string border, string extra)
+		public static XmlNode stampa_xml_addText(string testo, ref XmlNode XParent, string newpage, string classe, int size = 0, string style = "", string align = "", string border = "", string extra = "")
         {
             if (XParent == null) return null;
             System.Xml.XmlNode xDoc = XParent.OwnerDocument.CreateElement("testo");

@@ -1483,7 +1483,7 @@ namespace ixraVel
         /// <param name="unioniList"></param>
         /// <param name="order_by"></param>
         /// <param name="order_asc"></param>
-        public static void unioni_sort_by(List<clUnione> unioniList, string order_by, string order_asc)
+        public static void unioni_sort_by(List<clUnione> unioniList, string order_by = "", string order_asc = "")
         {
             //ordina per numero
             unioniList.Sort(delegate(clUnione f1, clUnione f2)

@@ -308,8 +308,9 @@ namespace ixraVel
                     }
             return res;
             }
-        static public double[] Array_db_from_str(string str, char[] separator, bool b_last)
+        static public double[] Array_db_from_str(string str, char[] separator = null, bool b_last = false)
             {
+            if (separator == null) separator = new char[] { '|' };
             string[] arr = str.Split(separator);
             int len = arr.Length;
             // b_last false drops one trailing empty item, as from a trailing separator. Here the
@@ -368,7 +369,7 @@ namespace ixraVel
             stemp = stemp.Replace("a", "").Replace("b", "").Replace("c", "").Trim();
             return stemp;
             }
-        static public int[] Array_int_from_str(string str, char[] separator, bool b_last)
+        static public int[] Array_int_from_str(string str, char[] separator, bool b_last = false)
             {
             string[] arr = str.Split(separator);
             int len = arr.Length;
@@ -659,7 +660,7 @@ namespace ixraVel
             }
         #endregion
         #region CALCOLI 
-        static public double[] calcola_pressoflessione(double b, double h, double d, double fcd, double N_kN, double Mx_kNm, int opt_distrib)
+        static public double[] calcola_pressoflessione(double b, double h, double d, double fcd, double N_kN, double Mx_kNm, int opt_distrib = 0)
             {
             double[] res = new double[3];
             // A zero width, height or strength returns null rather than an array, so callers must

@@ -643,9 +643,9 @@ namespace ixraVel
                 if (scarpa.alette_lato == 0)
                     a = "interne";
 
-                scarpa.xData.SetAttribute("ali", a);
-                scarpa.xData.SetAttribute("ETA", scarpa.ETA);
-                scarpa.xData.SetAttribute("tipo_scarpa", ali_scarpa);
+                ((XmlElement)scarpa.xData).SetAttribute("ali", a);
+                ((XmlElement)scarpa.xData).SetAttribute("ETA", scarpa.ETA);
+                ((XmlElement)scarpa.xData).SetAttribute("tipo_scarpa", ali_scarpa);
             }
 
             if (scarpa.connettore_portata == null)

@@ -299,7 +299,7 @@ namespace ixraVel
         /// there, and measures how far along P3→P4 that perpendicular crosses. Only X and Y are
         /// used. Null, short or zero-length input returns xprog_orig unchanged.
         /// </summary>
-        public static double geom_progressiva_proiettata( double[] Porig1, double[] Porig2, double xprog_orig,  double[] Pprojected1, double[] Pprojected2, int opt)
+        public static double geom_progressiva_proiettata( double[] Porig1, double[] Porig2, double xprog_orig,  double[] Pprojected1, double[] Pprojected2, int opt = 0)
         {   //data un'asse e una progressiva x relativa alla retta dell'asse lo si vuole correlare con un'altra possibile progressiva x rispetto ad un'altra retta che si vuole calcolare proiettando orizzontalmente la 
             //retta solo orizzontalemente da come progressiva. ESEMPIO: due posizioni sulla traiettoria aerea assial e un punto indice all'esterno. si vuole la posizione proiettata rispetto all'asse traiettoria
             // opt ==> restituisce la posizione a partire dal primo punto di proiezione oppute dall'altro punto di proiezione
@@ -343,7 +343,7 @@ namespace ixraVel
         /// holds the distance. When n_lato &gt; 0 and that row exists, only the side from vertex
         /// n_lato−1 to vertex n_lato is used.
         /// </summary>
-        public static double[] geom_distanza_Pto_pl(double[] Pto, double[,] VertexList, double d, int n_lato)
+        public static double[] geom_distanza_Pto_pl(double[] Pto, double[,] VertexList, double d, int n_lato = 0)
         {
             //trova la distanza del punto esterno <<Pto>> (in coordinate cartesiane) rispetto al poligono definito dai vertici <<Vertexlist>>
             //il risultato è un array di 4 elementi che rappresentano la proiezione del punto al poligono rispetto alla direzione ortogonale esterna al lato più vicino ( se ci sono 2 lati messi internamente questo non è detto che funzioni)
@@ -517,7 +517,7 @@ namespace ixraVel
         /// perpendicular foot falls on that side. If the area grows beyond the original, P is taken
         /// as outside. Being within dist_min of a side also returns false.
         /// </summary>
-        public static bool func_Verifica_punto_interno_poligono(double[] P, double[,] Vertex, double dist_min)
+        public static bool func_Verifica_punto_interno_poligono(double[] P, double[,] Vertex, double dist_min = 0)
         {
             //principio di valutazione area triangolo chiuso da inserimento punto ed interno del poligono
             bool dich = false;            
@@ -885,7 +885,7 @@ namespace ixraVel
         /// ListVertex points if both are given. Null or short list entries are skipped. The area
         /// then comes from the shoelace formula. extra_data is not read.
         /// </summary>
-        public static double geom_get_Area_poligono_beta(double[,] VertexArray, List<double[]> ListVertex, string extra_data)
+        public static double geom_get_Area_poligono_beta(double[,] VertexArray, List<double[]> ListVertex, string extra_data = "")
         {   //solotanto ricrea l'elenco dei pto della progil. Per area vedi progil
             double area = 0;
             if (ListVertex == null && VertexArray == null) return area;

@@ -30,7 +30,7 @@ namespace ixraVel
         /// ListVertex, with points from both appended in that order. Returns null for fewer than
         /// two usable points and the midpoint for exactly two.
         /// </summary>
-        public static double[] geom_bericentro_poligono(double[,] VertexArray, List<double[]> ListVertex)
+        public static double[] geom_bericentro_poligono(double[,] VertexArray, List<double[]> ListVertex = null)
         {
             double[] Pcentro = null; // coordinate centro poligono
 
@@ -585,7 +585,7 @@ namespace ixraVel
                 return resis;
 
 
-            string classe_acc = piastra.acciaio.classe;
+            string classe_acc = piastra.acciaio.classe.ToString();
             int numero_piastre = piastra.num_piastre;
             double Rd = 0;
 

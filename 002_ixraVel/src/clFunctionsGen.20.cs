@@ -97,7 +97,7 @@ namespace ixraVel
                                                             ref List<clUnione> ListUnioni,
                                                             ref clProgetto Progetto,
                                                             string str_list,
-                                                            string fileOrig)
+                                                            string fileOrig = "")
         {
             int iNum = 0;
             int Auth = frmMain.Auth;
@@ -415,7 +415,7 @@ namespace ixraVel
                 return 0;
             }
 
-            string tipo = pf.tipo;
+            string tipo = pf.tipo.ToString();
 
             MessageBox.Show("Verifica piastra trazione incompleta!", "piastra trazione (holdown)", MessageBoxButtons.OK, MessageBoxIcon.Error);
             return 1;

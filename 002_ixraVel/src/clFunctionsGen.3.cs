@@ -636,7 +636,7 @@ namespace ixraVel
         /// written only when above 0, newpage only when exactly "1", and align only when not empty.
         /// XParent must belong to a document.
         /// </summary>
-        public static XmlNode stampa_xml_addText(string testo, ref XmlNode XParent, string newpage, string classe, int size, string style, string align, string extra, string borders)
+        public static XmlNode stampa_xml_addText(string testo, ref XmlNode XParent, string newpage, string classe, int size = 0, string style = "", string align = "", string extra = "", string borders = "")
         {
             if (XParent == null) { return null; }
             XmlNode XTesto = XParent.OwnerDocument.CreateElement("testo");

@@ -13,7 +13,7 @@ namespace ixraVel
     /// Static helpers for timber member checks and steel plate bolt rows; every method is pure
     /// arithmetic on its inputs except the rotation and the member checks that read clTrave fields.
     /// </summary>
-    class clFunctionsGen
+    partial class clFunctionsGen
     {
 
 

@@ -9,7 +9,7 @@ namespace ixraVel
     /// Static helpers that compute timber joint resistances and append the results as nodes to an
     /// XML report.
     /// </summary>
-    class clFunctionsGen
+    partial class clFunctionsGen
     {
 
 
@@ -25,7 +25,7 @@ namespace ixraVel
         /// <param name="ireport">flag per gestire i vari report: -1 nessun report, 0: report dettagliato, 1: report sintetico per tabulati esecutivi</param>
         /// <param name="duttilita_richiesta">significa le verifica di duttilitó che il connettore deve rispettare (0: no verifiche, 1: duttil, 2: dutt. ridotta</param>
         /// <returns></returns>
-        public static XmlNode calcolo_Rd_UB_acciaio_legno(clTrave trave1, double t1, double t2, clPiastra piastra, double kmod, double gammaMu, int num_piastre, clConnettore connettore, int ireport, int duttilita_richiesta, XmlDocument xDoc)
+        public static XmlNode calcolo_Rd_UB_acciaio_legno(clTrave trave1, double t1, double t2, clPiastra piastra, double kmod, double gammaMu, int num_piastre, clConnettore connettore, int ireport, int duttilita_richiesta, XmlDocument xDoc = null)
         {
 
             string msg = "";

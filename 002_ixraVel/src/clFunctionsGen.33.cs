@@ -238,7 +238,7 @@ namespace ixraVel
                                     int colonna_DM2018,
                                     int comb_tipo,
                                     int gM_sism_2018_opt,
-                                    int unione)
+                                    int unione = 0)
         {
             double gammaM=0;
             // Any non-fundamental combination (comb_tipo > 0) with the option set gives gM = 1,

@@ -10,7 +10,7 @@ namespace ixraVel {
 		/// Calcola le coordinate dei fori date numero e distanze
 		/// \param foratura foratura da aggiornare
 		/// 
-		public static void foratura_calcola_fori(clForatura foratura, double Lmax_fila, double[] Pin, double alfa_fila, double alfa_trasv_file, double dist_simm_X, double dist_simm_Y) {
+		public static void foratura_calcola_fori(clForatura foratura, double Lmax_fila, double[] Pin, double alfa_fila, double alfa_trasv_file, double dist_simm_X = 0, double dist_simm_Y = 0) {
 			if (foratura == null) {
 				return;
 			}

@@ -634,7 +634,7 @@ namespace ixraVel
                     double kmod = cr.Kmod(unione.Norma);
                     double gm_1 = cr.gammaMu(unione.Norma, legname_class, legname_colonna_DM18, unione.gM_sism_2018,
                                              1);
-                    double fc_risk = kec(kmod, gm_1, unione.beta_cicl_sism, cr.combinazione_tipo, unione.duttilita_richiesta,
+                    double fc_risk = cw(kmod, gm_1, unione.beta_cicl_sism, cr.combinazione_tipo, unione.duttilita_richiesta,
                                          unione.FC);
                     // Compression at the bottom face is limited by the weakest material: the
                     // supported beam along the grain, and either the supporting beam across the

@@ -290,7 +290,7 @@ namespace ixraVel
         }
 
         //Imposta i dati di una vite rispetto alla lista viti da archivio
-        public static void Viti_archivio_imposta_vite(clConnettore vite,string tipo, double d,double L, string fileArchivio, string extradata)
+        public static void Viti_archivio_imposta_vite(clConnettore vite,string tipo, double d = 0,double L = 0, string fileArchivio = "", string extradata = "")
         {
             if (vite == null) { return; }
             string s = "";

@@ -288,7 +288,7 @@ namespace ixraVel
 		/// Returns 1 if the file is gone afterwards, including when it never existed. Returns 0
 		/// after showing the error.
 		/// </summary>
-		public static int File_delete(string filename, int option)
+		public static int File_delete(string filename, int option = 0)
 		{
 			if (!(File.Exists (filename)) ) return 1;
 
@@ -304,7 +304,7 @@ namespace ixraVel
 			return 0;
 		}
 
-		public static int Directory_create(string dirpath, int option)
+		public static int Directory_create(string dirpath, int option = 0)
 		{
 			try
 			{

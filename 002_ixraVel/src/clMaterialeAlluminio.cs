@@ -164,7 +164,7 @@ namespace ixraVel
         /// returns "" on success, otherwise a message to show the user. A thickness of zero or less
         /// falls back to the stored spessore.
         /// </summary>
-        public string imposta_caratteristiche_meccaniche(double spess, string filename)
+        public string imposta_caratteristiche_meccaniche(double spess = 0, string filename = "")
         {
             // imposta spessore
             double spx = spessore;

@@ -466,7 +466,7 @@ public class clMaterialeLegno
 	/// π/2 until they fall in [0, π/2], so the sin² and cos² terms see an angle in the first
 	/// quadrant.
 	/// </summary>
-	public double fck_alfa(double alfa, double kc90)
+	public double fck_alfa(double alfa, double kc90 = 1)
 	{
 		while (alfa < 0.0)
 		{
@@ -523,7 +523,7 @@ public class clMaterialeLegno
 		return kdef0;
 	}
 	
-	public void caricadati_daArchivioXML(String filename)
+	public void caricadati_daArchivioXML(String filename = "")
 	{
 		// utilizza un file di archivio xml per determinare le proprietà di un materiale legno scegliendo tra le varie classi
 				

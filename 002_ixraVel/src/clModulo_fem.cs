@@ -249,7 +249,7 @@ namespace ixraVel
         public string Origine { get; private set; } // tag disposizione elemento
         public int segment { get; private set; } // numero elemento di riferimento
 
-        public TriangleElement(MeshNode n1, MeshNode n2, MeshNode n3, string Original_element, int num_element)
+        public TriangleElement(MeshNode n1, MeshNode n2, MeshNode n3, string Original_element = null, int num_element = 0)
         {
             Id = nextId++;
             Node1 = n1;
@@ -289,7 +289,7 @@ namespace ixraVel
         public string Origine { get; private set; } // tag disposizione elemento
         public int segment { get; private set; } // numero elemento di riferimento
 
-        public QuadElement(MeshNode n1, MeshNode n2, MeshNode n3, MeshNode n4, string Original_element, int num_element)
+        public QuadElement(MeshNode n1, MeshNode n2, MeshNode n3, MeshNode n4, string Original_element = null, int num_element = 0)
         {
             Id = nextId++;
             Node1 = n1;
@@ -330,7 +330,7 @@ namespace ixraVel
         public string Origine { get; private set; } // tag disposizione elemento
         public int segment { get; private set; } // numero elemento di riferimento
 
-        public LineElement(MeshNode n1, MeshNode n2, string Original_element, int num_element)
+        public LineElement(MeshNode n1, MeshNode n2, string Original_element = null, int num_element = 0)
         {
             Id = nextId++;
             Node1 = n1;
@@ -411,7 +411,7 @@ namespace ixraVel
             if (Original_element != null) Origine = Original_element;
             segment = num_element;
         }
-        public Line1D(string name, Point3D start, Point3D end, string Original_element, int num_element)
+        public Line1D(string name, Point3D start, Point3D end, string Original_element, int num_element = 0)
         {
             Name = name;
             Start = start;

@@ -753,7 +753,7 @@ namespace ixraVel
             {
                 try
                 {
-                    this.masch_estrem_auto = clFunctionsGen.get_array_int_from_str(xN.Attributes.GetNamedItem("mea").Value, new char[] { '|' });
+                    this.masch_estrem_auto = clFunctionsGen.Array_int_from_str(xN.Attributes.GetNamedItem("mea").Value, new char[] { '|' });
                     // Arrays of the wrong length go back to the default pair, because code that
                     // indexes them expects exactly two entries.
                     if (masch_estrem_auto.Length != 2) masch_estrem_auto = new int[] { 1, 1 };
@@ -895,7 +895,7 @@ namespace ixraVel
             {
                 try
                 {
-                    this.maschiature_efficaci = clFunctionsGen.get_array_db_from_str(xN.Attributes.GetNamedItem("meff").Value, new char[] { '|' });
+                    this.maschiature_efficaci = clFunctionsGen.Array_db_from_str(xN.Attributes.GetNamedItem("meff").Value, new char[] { '|' });
                 }
                 catch (Exception ex) { e.Add("Impossibile caricare correttamente i dati della parete.\n Errore in fase di lettura.\n\n" + errore++ + " : " + ex.Message); }
             }
@@ -989,7 +989,7 @@ namespace ixraVel
             {
                 try
                 {
-                    this.ntravi_solid = clFunctionsGen.get_array_int_from_str(xN.Attributes.GetNamedItem("ntsbt").Value, new char[] { '|' });
+                    this.ntravi_solid = clFunctionsGen.Array_int_from_str(xN.Attributes.GetNamedItem("ntsbt").Value, new char[] { '|' });
                     if (ntravi_solid.Length != 2) ntravi_solid = new int[] { 2, 2 };
                 }
                 catch (Exception ex) { e.Add("Impossibile caricare correttamente i dati della parete.\n Errore in fase di lettura.\n\n" + errore++ + " : " + ex.Message); }

@@ -8,8 +8,7 @@ using System.Xml;
 
 namespace ixraVel
 {
-    [Serializable()]
-    public class clParete_PlatformFrame
+    public partial class clParete_PlatformFrame
     {
         /// <summary>
         /// Reads the wall from its XML node and returns the collected error messages; the list is
@@ -349,8 +348,8 @@ namespace ixraVel
 
             // These arrays are parsed with no length check. A failure here pops up a message box
             // and is not added to the returned errors.
-            if (xN.Attributes.GetNamedItem("connettore_scorrimento_num") != null) {try { {  this.connettore_scorrimento_num = clFunctionsGen.get_array_int_from_str(xN.Attributes.GetNamedItem("connettore_scorrimento_num").Value, new char[] { '|' }); }; } catch (Exception err) { MessageBox.Show("Impossibile caricare correttamente i dati del sovraccarico.\n" + " Errore in fase di lettura.\n\n" + err.Message); } }
-            if (xN.Attributes.GetNamedItem("connettore_scorrimento_num_min") != null) {try { {  this.connettore_scorrimento_num_min = clFunctionsGen.get_array_int_from_str(xN.Attributes.GetNamedItem("connettore_scorrimento_num_min").Value, new char[] { '|' }); }; } catch (Exception err) { MessageBox.Show("Impossibile caricare correttamente i dati del sovraccarico.\n" + " Errore in fase di lettura.\n\n" + err.Message); } }
+            if (xN.Attributes.GetNamedItem("connettore_scorrimento_num") != null) {try { {  this.connettore_scorrimento_num = clFunctionsGen.Array_int_from_str(xN.Attributes.GetNamedItem("connettore_scorrimento_num").Value, new char[] { '|' }); }; } catch (Exception err) { MessageBox.Show("Impossibile caricare correttamente i dati del sovraccarico.\n" + " Errore in fase di lettura.\n\n" + err.Message); } }
+            if (xN.Attributes.GetNamedItem("connettore_scorrimento_num_min") != null) {try { {  this.connettore_scorrimento_num_min = clFunctionsGen.Array_int_from_str(xN.Attributes.GetNamedItem("connettore_scorrimento_num_min").Value, new char[] { '|' }); }; } catch (Exception err) { MessageBox.Show("Impossibile caricare correttamente i dati del sovraccarico.\n" + " Errore in fase di lettura.\n\n" + err.Message); } }
 
             xN1 = xN.SelectSingleNode("tirafondo");
             if (xN1 == null) { list_errors.Add("Impossibile leggere i dati della trave del solaio " + numero.ToString()); }
@@ -480,9 +479,9 @@ namespace ixraVel
             // Wind coefficients are kept as lists of any length. Each list is cleared only after
             // its values have parsed, so a parse failure keeps the old list and shows a message
             // box instead of adding to the returned errors.
-            if (xN.Attributes.GetNamedItem("vento_cp_diretto")  != null) { try { { double[] db_array = clFunctionsGen.get_array_db_from_str(xN.Attributes.GetNamedItem("vento_cp_diretto").Value, new char[] { '|' }); vento_cp_diretto.Clear(); for (int i = 0; i < db_array.Length; i++) { this.vento_cp_diretto.Add(db_array[i]); }; } } catch (Exception err) { MessageBox.Show("Impossibile caricare correttamente i dati del sovraccarico.\n" + " Errore in fase di lettura.\n\n" + err.Message); } }
-            if (xN.Attributes.GetNamedItem("vento_cp_copertura_falda_in") != null) { try { { double[] db_array = clFunctionsGen.get_array_db_from_str(xN.Attributes.GetNamedItem("vento_cp_copertura_falda_in").Value, new char[] { '|' }); vento_cp_copertura_falda_in.Clear(); for (int i = 0; i < db_array.Length; i++) { this.vento_cp_copertura_falda_in.Add(db_array[i]); }; } } catch (Exception err) { MessageBox.Show("Impossibile caricare correttamente i dati del sovraccarico.\n" + " Errore in fase di lettura.\n\n" + err.Message); } }
-            if (xN.Attributes.GetNamedItem("vento_cp_copertura_falda_fin") != null) { try { { double[] db_array = clFunctionsGen.get_array_db_from_str(xN.Attributes.GetNamedItem("vento_cp_copertura_falda_fin").Value, new char[] { '|' }); vento_cp_copertura_falda_fin.Clear(); for (int i = 0; i < db_array.Length; i++) { this.vento_cp_copertura_falda_fin.Add(db_array[i]); }; } } catch (Exception err) { MessageBox.Show("Impossibile caricare correttamente i dati del sovraccarico.\n" + " Errore in fase di lettura.\n\n" + err.Message); } }
+            if (xN.Attributes.GetNamedItem("vento_cp_diretto")  != null) { try { { double[] db_array = clFunctionsGen.Array_db_from_str(xN.Attributes.GetNamedItem("vento_cp_diretto").Value, new char[] { '|' }); vento_cp_diretto.Clear(); for (int i = 0; i < db_array.Length; i++) { this.vento_cp_diretto.Add(db_array[i]); }; } } catch (Exception err) { MessageBox.Show("Impossibile caricare correttamente i dati del sovraccarico.\n" + " Errore in fase di lettura.\n\n" + err.Message); } }
+            if (xN.Attributes.GetNamedItem("vento_cp_copertura_falda_in") != null) { try { { double[] db_array = clFunctionsGen.Array_db_from_str(xN.Attributes.GetNamedItem("vento_cp_copertura_falda_in").Value, new char[] { '|' }); vento_cp_copertura_falda_in.Clear(); for (int i = 0; i < db_array.Length; i++) { this.vento_cp_copertura_falda_in.Add(db_array[i]); }; } } catch (Exception err) { MessageBox.Show("Impossibile caricare correttamente i dati del sovraccarico.\n" + " Errore in fase di lettura.\n\n" + err.Message); } }
+            if (xN.Attributes.GetNamedItem("vento_cp_copertura_falda_fin") != null) { try { { double[] db_array = clFunctionsGen.Array_db_from_str(xN.Attributes.GetNamedItem("vento_cp_copertura_falda_fin").Value, new char[] { '|' }); vento_cp_copertura_falda_fin.Clear(); for (int i = 0; i < db_array.Length; i++) { this.vento_cp_copertura_falda_fin.Add(db_array[i]); }; } } catch (Exception err) { MessageBox.Show("Impossibile caricare correttamente i dati del sovraccarico.\n" + " Errore in fase di lettura.\n\n" + err.Message); } }
 
             // The log-house object is reset to defaults before it is read, so values not present
             // in the node do not carry over from an earlier load.

@@ -395,7 +395,7 @@ namespace ixraVel
       double hx=0, bx=0, hf=0;
       double passo_trasv, passo_long,deh;
       int numero_file_trasv, numero_file_long;
-      double[] simmetria ;
+      int[] simmetria ;
 
       numero_file_trasv = foratura.numero_file_trasv;
       numero_file_long = foratura.numero_file_long;
@@ -1809,6 +1809,23 @@ namespace ixraVel
     public clPiastra()
     {
 
+    }
+
+    /// <summary>
+    /// Characteristic tensile resistance of the plate in kN: the lesser of the gross section at
+    /// yield (b s fy) and the net section at 0.9 fu (EC3 6.2.3), the net width losing the holes
+    /// of one row across b.
+    /// </summary>
+    public double calcola_R1t()
+    {
+      if (this.acciaio.fy == 0)
+        this.acciaio.calcola_fu_fy();
+      double A = b * s;
+      double fori = 0;
+      foreach (clForatura f in Forature)
+        if (f != null && f.esiste != 0) fori += Math.Max(1, f.numero_file_trasv) * f.d;
+      double Anet = Math.Max(0, b - fori) * s;
+      return Math.Min(A * acciaio.fy, 0.9 * Anet * acciaio.fuk) / 1000;
     }
   }
 }

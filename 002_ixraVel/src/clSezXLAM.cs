@@ -131,7 +131,7 @@ namespace ixraVel
         /// here and in the shear-factor methods. Returns 0 if strati is null or the total thickness
         /// is 0; in the second case Layers has already been rebuilt.
         /// </summary>
-        public int calcola_parametri_meccanici(int dir, double bsez, double E0m, clMaterialeLegno legno, bool bfuoco)
+        public int calcola_parametri_meccanici(int dir, double bsez, double E0m, clMaterialeLegno legno, bool bfuoco = false)
         {
             if (strati == null) return 0;
             // A non-positive bsez keeps the current b. A positive one overwrites b for every later

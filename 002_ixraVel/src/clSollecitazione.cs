@@ -80,7 +80,7 @@ namespace ixraVel
         /// </summary>
         /// <param name="soll_origine"></param>
         /// <param name="opt"></param>
-        public void copia_da_sollecitazione(clSollecitazione soll_origine, int opt, string mode)
+        public void copia_da_sollecitazione(clSollecitazione soll_origine, int opt, string mode = "")
         {
             if (soll_origine == null)
                 return;

@@ -145,7 +145,7 @@ namespace ixraVel
         /// number is always found: with 1, 2, 4 in use the result is 3, and with 1, 2, 3 in use it
         /// is 4.
         /// </summary>
-        public int get_numero_parete_new(string tipo)
+        public int get_numero_parete_new(string tipo = "")
         {
             int numero = 0;
             if (tipo == "std")
@@ -176,7 +176,7 @@ namespace ixraVel
             int numero = 0;
             for (int i = 1; i < (Fili.Count + 2); i++)
             {
-                clFilo p = Fili.Find(x => (x.ID == i));
+                clFilo p = Fili.Find(x => (x.numero == i));
                 if (p == null)
                     return i;
             }

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 namespace ixraVel
 {
-    [Serializable()]
-    public class clStruttura_platform_frame
+    public partial class clStruttura_platform_frame
     {
         //************PROGETTI PLATFORM FRAME****************//
         public int numero;
@@ -12,90 +11,22 @@ namespace ixraVel
         public double fondazione_ca_cordolo_b;
         public double fondazione_ca_cordolo_h;
         public double fondazione_ca_cordolo_hdente;
-        public double Wtot;
+        public double Wtot; // peso elementi struttura
         public int piano_attivo;
         public double q_fondazione;
         public double dxf_h_colmo;
         public double dxf_colmo_alfa_sx;      //versione2.0.0.2_dxfcoprigiuntoxpensiline
         public double dxf_colmo_alfa_dx;      //versione2.0.0.2_dxfcoprigiuntoxpensiline
-        public int quota_aperture_opt;
-        public double quota_pavimento;
-        public int opt_calc_rig;
-        public double b_pannello_collab;
+        public int quota_aperture_opt; // 0: inizio altezze aperture su passo pareti / 1: inizio altezzea aperture su piano di riferimento;
+        public double quota_pavimento; // quota riferimento superiore del piano di posa parete in FF;
+        public int opt_calc_rig; // opzione per il calcolo della rigidezza: 0=FEM asolute / 1=relative
+        public double b_pannello_collab; // spessore collaborazione pannello in condizioni limite in presenza di forze parallele e ortogonali;
         public int IS_copertura_timpano;
         public int IS_copertura_orditura;
         public int IS_solai_orditura;
         public int IS_priorita_pareti_ext;
         public int IS_priorita_pareti_int;
         public int IS_pareti_ext_intere; //indica se le pareti estreme nelle API devono essere allungate fino allo spigolo
-        //dati identificativi del progetto
-        public string descrizione;     //descrizione del progetto
-        public string tag;            //per recupero dati esterni
-        //dati struttura
-        public List<clParete_PlatformFrame> Pareti; //lista delle pareti di piano
-        public List<clPiano> Piani;          //piao e altezza dei solai
-        public List<clSolaioLegno> SolaiLegno;
-        public List<clFilo> Fili;            //fili che nodalizzano la struttura 3D.
-        public List<clNodo3D> Nodi3D;        //nodi che nodalizzano la struttura 3D.
-        public List<clTrave> Travi;          //travi
-        public List<clTrave> Pilastri;          //pilastri
-        public List<clCapriata> Capriate;      //Capriate presenti in coperura
-        public clAstaCA fondazione_ca;    //fondazione
-        public clParete_PlatformFrame parete_std;
-        public int parete_std_active_num;                   //rappresenta il codice della parete_std ca figlia in archivio
-        public List<clParete_PlatformFrame> archivio_pareti;
-        public clTrave trave_tipo;
-        public clTrave pilastro_tipo;
-        //dati armature
-        public clBloccoPiastre angolare_scorrimento;
-        public List<clConnettore> Archivio_connettori_htd;
-        public List<clTirafondo> Archivio_connettori_scorrimento;
-        public List<clTirafondo> Archivio_tirafondi;
-        public List<clPiastra> Archivio_tiedown;
-        public List<clBloccoPiastre> Archivio_HoldDown;
-        public List<clBloccoPiastre> Archivio_Angolari_scorrimento;
-        //dati analisi
-        public List<clCondizioneCarico> Condizioni_Carico;
-        public List<clCombinazioneCarico> Combinazioni_Carico;
-        public int q_opzione;
-        public double q0;
-        public double q;
-        public double q_sld;
-        public double kr;
-        public int regH;
-        public int regPianta;
-        public double[] Fh;
-        //disegno
-        public double dxf_ug;
-        public double dxf_h_porta;
-        public double dxf_dist_fili_min;
-        public double dxf_h_sottofinestra;
-        public double dxf_h_finestra;
-        public double dxf_h_travi;
-        public double[] P_colmo_in;
-        public double[] P_colmo_fin;
-        public int opt_fori_taglio_montanti; //se vero elimina i centrali in corrispondenza di pareti tagliate o forate
-        //analisi geometrica
-        public double rbh_min;
-        //VERS 133 - input semplificato
-        public int IS_npiani;
-        public double IS_dimX;
-        public double IS_dimY;
-        public int IS_nparetiX;
-        public int IS_nparetiY;
-        public double IS_copertura_alfa;
-        public double IS_copertura_sporgenza;
-        public double IS_copertura_spiovente;
-        public int IS_copertura_genera_carichi;
-        public double IS_parete_max_len;      // lunghezza massima delle pareti generate
-        public int IS_apertura_esiste;
-        public int IS_aperture_numero;
-        public double IS_aperture_distanza_In;        // distanza dallo spigolo della ptima apertura generata
-        public double IS_aperture_passo;        // passo tra le aperture
-        public clApertura IS_apertura;
-        public double Teta_max;         //angolo massimo tra pareti in corrispondeanza delle intersezioni (vedi TIA) v131
-        public int Teta_print;          //indica se il valore di Teta deve essere stampato in basso a sx sul prospetto
-        public string stampa_voci;		//voci da stampare ad ogni piano
 
         public System.Xml.XmlNode xml_write(ref System.Xml.XmlDocument xDoc)
         {

@@ -13,32 +13,32 @@ namespace ixraVel {
     /// These start as empty strings rather than null, so they can be read or concatenated before
     /// any value is assigned.
     /// </summary>
-    public string descrizione = "";
-    public string tag = "";
+    public string descrizione = ""; //descrizione del progetto
+    public string tag = ""; //per recupero dati esterni
 
     /// <summary>
     /// Every collection starts as an empty list, so a freshly built structure can be iterated
     /// without null checks.
     /// </summary>
-    public List<clParete_PlatformFrame> Pareti = new List<clParete_PlatformFrame>();
-    public List<clPiano> Piani = new List<clPiano>();
+    public List<clParete_PlatformFrame> Pareti = new List<clParete_PlatformFrame>(); //lista delle pareti di piano
+    public List<clPiano> Piani = new List<clPiano>(); //piao e altezza dei solai
 
     public List<clSolaioLegno> SolaiLegno = new List<clSolaioLegno>();
     
-    public List<clFilo> Fili= new List<clFilo>();
-    public List<clNodo3D> Nodi3D = new List<clNodo3D>();
+    public List<clFilo> Fili= new List<clFilo>(); //fili che nodalizzano la struttura 3D.
+    public List<clNodo3D> Nodi3D = new List<clNodo3D>(); //nodi che nodalizzano la struttura 3D.
 
-    public List<clTrave> Travi= new List<clTrave>();
-    public List<clTrave> Pilastri= new List<clTrave>();
-    public List<clCapriata> Capriate= new List<clCapriata>();
+    public List<clTrave> Travi= new List<clTrave>(); //travi
+    public List<clTrave> Pilastri= new List<clTrave>(); //pilastri
+    public List<clCapriata> Capriate= new List<clCapriata>(); //Capriate presenti in coperura
 
-    public clAstaCA fondazione_ca = new clAstaCA();
+    public clAstaCA fondazione_ca = new clAstaCA(); //fondazione
 
     public List<clSezione> ListCrossSections_LOG = new List<clSezione>();
     public clcomputo computo = new clcomputo();
 
     public clParete_PlatformFrame parete_std = new clParete_PlatformFrame();
-    public int parete_std_active_num=1;
+    public int parete_std_active_num=1; //rappresenta il codice della parete_std ca figlia in archivio
     public List<clParete_PlatformFrame> archivio_pareti = new List<clParete_PlatformFrame>();
 
     public clTrave trave_tipo = new clTrave();
@@ -111,7 +111,7 @@ namespace ixraVel {
     /// <summary>
     /// This is an integer option (default 1) rather than a bool.
     /// </summary>
-    public int opt_fori_taglio_montanti = 1;
+    public int opt_fori_taglio_montanti = 1; //se vero elimina i centrali in corrispondenza di pareti tagliate o forate
 
     public double rbh_min = 0.25;//Coefficiente minimo rigidezza hold-down, se rigid.<3H/hmax allora oppure rigid.<0.2*tot_rig or rigid<0.25
 
@@ -129,7 +129,7 @@ namespace ixraVel {
     /// This is an integer switch (1 = on) rather than a bool, like the other option fields here.
     /// </summary>
     public int IS_copertura_genera_carichi = 1;
-    public double IS_parete_max_len = 10000;
+    public double IS_parete_max_len = 10000; // lunghezza massima delle pareti generate
     /// <summary>
     /// These are integer flags and counts; 1 switches an option on.
     /// </summary>
@@ -166,7 +166,7 @@ namespace ixraVel {
     public double status_ver_dist_chiodature = -1;
     public double status_ver_distHD = -1;//Distanza hold-down dai pannelli attigui
     public double status_ver_distTD = -1;//Distanza tiedown dalle aperture
-    public double status_ver_dist_conn_gen = -1;
+    public double status_ver_dist_conn_gen = -1; // se gia' calcolato vale 1, se non calcolato vale -1
 
 
 
@@ -213,15 +213,15 @@ namespace ixraVel {
     /// <summary>
     /// This uses the same -1 "not computed" convention as the status fields.
     /// </summary>
-    public double Teta_max = -1;
+    public double Teta_max = -1; //angolo massimo tra pareti in corrispondeanza delle intersezioni (vedi TIA) v131
     /// <summary>
     /// This is an integer flag that is separate from Teta_max and also starts at -1.
     /// </summary>
-    public int Teta_print = -1;
+    public int Teta_print = -1; //indica se il valore di Teta deve essere stampato in basso a sx sul prospetto
     /// <summary>
     /// The default "all" selects every item for printing.
     /// </summary>
-    public string stampa_voci = "all";
+    public string stampa_voci = "all"; //voci da stampare ad ogni piano
 
 
 

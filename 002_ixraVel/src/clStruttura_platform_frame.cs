@@ -10,72 +10,9 @@ namespace ixraVel
     public partial class clStruttura_platform_frame
     {
         // proprieta'
-        public int numero;
-        public int tipo;
         public bool bcalcolata;
-        public double fondazione_ca_cordolo_b;
-        public double fondazione_ca_cordolo_h;
-        public double fondazione_ca_cordolo_hdente;
-        public double Wtot; // peso elementi struttura
-        public string descrizione;
-        public string tag;
-        public int piano_attivo;
-        public double q_fondazione;
-        public double dxf_h_colmo;
-        public double dxf_colmo_alfa_sx;
-        public double dxf_colmo_alfa_dx;
-        public int quota_aperture_opt; // 0: inizio altezze aperture su passo pareti / 1: inizio altezzea aperture su piano di riferimento;
-        public double quota_pavimento; // quota riferimento superiore del piano di posa parete in FF;
-        public List<clParete_PlatformFrame> Pareti;
-        public List<clSolaioLegno> SolaiLegno;
-        public List<clNodo3D> Nodi3D;
-        public clAstaCA fondazione_ca;
-        public int opt_calc_rig; // opzione per il calcolo della rigidezza: 0=FEM asolute / 1=relative
-        public double b_pannello_collab; // spessore collaborazione pannello in condizioni limite in presenza di forze parallele e ortogonali;
-        public int IS_copertura_timpano;
-        public int IS_copertura_orditura;
-        public int IS_solai_orditura;
-        public int IS_priorita_pareti_ext;
-        public int IS_priorita_pareti_int;
-        public int IS_pareti_ext_intere;
-        public List<clCondizioneCarico> Condizioni_Carico;
-        public List<clCombinazioneCarico> Combinazioni_Carico;
         public double status_liv_dutt;
 
-        public double status_ver_generale;
-        public double status_ver_taglio;
-        public double status_ver_ribalt;
-        public double status_ver_ribalt_glob;
-        public double status_ver_scorrim;
-        public double status_ver_scorrim_fond;
-        public double status_ver_scorrim_dormfond;
-        public double status_ver_pf;
-        public double status_ver_SLD;
-        public double status_ver_N;
-        public double status_ver_sis_ort;
-        public double status_ver_fless;
-        public double status_ver_conn_trave_montante;
-        public double status_verifica_connessioni_pannelli_xlam;
-        public double status_verifica_connessioni_solai;
-        public double status_verifica_connessioni_cordolosolaio_travetelaio;
-        public double status_verifica_connessioni_montanti;
-        public double[] status_ver_ingobbam;
-        public double status_ver_dist_chiodature;
-        public double status_ver_distHD;
-        public double status_ver_distTD;
-        public double status_ver_dist_conn_gen; // se gia' calcolato vale 1, se non calcolato vale -1
-        public double status_ver_cl_serv;
-        public double status_ver_dutt;
-        public double status_ver_solai;
-        public double status_ver_cordoli_solai;
-        public double status_verifica_architravi;
-
-        public double csic_sisma_orto, csic_sisma_paral;
-
-        // valori per calcolo teta_max per fem2D
-        public double Teta_max;
-
-        public XmlDocument XmlDoc = null;
         public XmlNode xRoot;
         public XmlNode xMessaggi;
         public XmlNode xVerifiche;

@@ -472,7 +472,7 @@ namespace ixraVel
                     {
                         filetmpnsoll = filedati_carico_solaio_out_combined_f_bar_sec(trave.numero,opt_fire);
                     }
-                    List<double[]> dataNsoll = clFunctionExtra.trave_get_data_sollecitazione_da_file(trave.L, "My", filetmpnsoll, ncond, ncomb, DirlenSum);
+                    List<double[]> dataNsoll = clFunctionExtra.trave_get_data_sollecitazione_da_file(trave.L, "My", filetmpnsoll, ncond, ncomb, DirlenSum, 1, false);
 
                     
                     // Two rows are expected, one per end. A first value of -1 marks compression

@@ -459,7 +459,7 @@ namespace ixraVel
 		/// Deflection from SLE end moments and distributed load. When bar_number is positive, only
 		/// records of that bar are summed; otherwise only records of this beam are summed.
 		/// </summary>
-		public double[] calcolo_freccia(List<clSollecitazioni_SLE> ListSollSLE, List<clCombinazioneCarico> CombinazioniSLE, int bar_number)
+		public double[] calcolo_freccia(List<clSollecitazioni_SLE> ListSollSLE, List<clCombinazioneCarico> CombinazioniSLE = null, int bar_number = 0)
         {
             double[] risultato = new double[5];
             if (ListSollSLE == null) { return new double[5] { 999, 999, 0, 0, 0 }; }
@@ -718,8 +718,8 @@ namespace ixraVel
         /// Plan outline. It holds four corners, plus four vertices per slot, plus one per active
         /// chamfer, so nump must match the writes below.
         /// </summary>
-        public double[,] calcola_VertexList_top(bool ruotata, double Rot_PI,int num_fresature,double s_fresatura,double b_fresatura,double passo_fresature,
-            double extra,double scala_L)
+        public double[,] calcola_VertexList_top(bool ruotata = false, double Rot_PI = 0,int num_fresature = 0,double s_fresatura = 0,double b_fresatura = 0,double passo_fresature = 0,
+            double extra = 0,double scala_L = 1)
 		{
             if (s_fresatura <= 0)
             {

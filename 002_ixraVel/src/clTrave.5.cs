@@ -154,7 +154,7 @@ namespace ixraVel
                 // One trailing '|' is trimmed before splitting, so "1|2|3|" reads as three values
                 // and not four.
                 if (s.EndsWith("|")) s = s.Substring(0, s.Length - 1);
-                this.Pin = clFunctionsGen.get_array_db_from_str(s, new char[] { '|' });
+                this.Pin = clFunctionsGen.Array_db_from_str(s, new char[] { '|' });
 
                 // Any count other than three resets the point to the origin (0, 0, 0), without a
                 // message.
@@ -164,7 +164,7 @@ namespace ixraVel
             {
                 s = xN.Attributes.GetNamedItem("Pfin").Value;
                 if (s.EndsWith("|")) s = s.Substring(0, s.Length - 1);
-                this.Pfin = clFunctionsGen.get_array_db_from_str(s, new char[] { '|' });
+                this.Pfin = clFunctionsGen.Array_db_from_str(s, new char[] { '|' });
                 // Same three-component rule as Pin. A malformed end point silently becomes (0, 0,
                 // 0).
                 if (this.Pfin.Length != 3) this.Pfin = new double[3];

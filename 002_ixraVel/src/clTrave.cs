@@ -8,7 +8,7 @@ using VDProLib5;
 
 namespace ixraVel
 {
-    public class clTrave : IDisposable
+    public partial class clTrave : IDisposable
     {
         public int numero;
         /// <summary> tipo di trave: tipi previsti un legno lamellare</summary>
@@ -141,30 +141,6 @@ namespace ixraVel
         public double a2cg_ass;
         /// <summary> matrice di trasformazione da sistema locale a globale righe</summary> 
         public vdmatrix MatrX;
-
-        public string nome;
-        public int esiste;
-        public clMaterialeLegno legno;
-        public string tag;
-        public string gruppo;
-        public double inst_beta;
-
-        public List<clCarico> carichi;
-        public List<clCarico> carichiCDS;
-        public int carico_solaio_opt;
-
-        public double[] carico_solaio_sbalzi;
-        public int[] carico_solaio_visualizza;
-        public double solaio_passo_travi;
-
-        public clSovraccarico Carico_solaio;
-
-        public double b;
-        public double h;
-        public double L;
-
-        public double[] Pin;
-        public double[] Pfin;
 
         public void Dispose()
         {

@@ -431,7 +431,7 @@ namespace ixraVel
         /// and a final node for a right overhang. Support i sits at the sum of the Ldx values
         /// before it, along alfaT. Reads Appoggi[0], so the list must hold at least one support.
         /// </summary>
-        public List<clNodo3D> get_List_nodi3D(double alfaT, double X0, double Y0, int opt_link, int i_appoggio)
+        public List<clNodo3D> get_List_nodi3D(double alfaT, double X0 = 0, double Y0 = 0, int opt_link = 0, int i_appoggio = 0)
         {
             List<double[]> lista_coord = new List<double[]>();
             List<clNodo3D> lista = new List<clNodo3D>();

@@ -214,7 +214,7 @@ public void xml_add_msg_marked( string msg,
                                 string categoria,
                                 string titolo,
                                 string extra,
-                                bool marked)
+                                bool marked = false)
 {
     XmlNode oNode =    this.XmlDoc.CreateElement("messaggio");
     oNode.InnerText = msg;               
@@ -331,7 +331,7 @@ public void xml_add_msg_colored(    string msg,
 /// Clears every output section before a new run. If xData is null, inizializza_unione is called
 /// first and must create all five nodes.
 /// </summary>
-public void xmlData_inizializza(String mode)
+public void xmlData_inizializza(String mode = "")
 {
     List<String[]> VMSoluzioni = new List<String[]>();
 	String msg = "";

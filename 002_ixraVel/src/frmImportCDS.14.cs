@@ -12,7 +12,7 @@ namespace ixraVel
 #region Lettura SGen dall'exe SoftGen Default
 
 
-    private void file_carica_dati_Axis_rtf(string modo)
+    private void file_carica_dati_Axis(string modo)
     {
       #region dichiarazioni e inizializzazioni
       //dichiarazione e inizializzazioni

@@ -16,7 +16,7 @@ namespace ixraVel
         /// and the XML must already exist. Any other value clears the earlier data and reads it all
         /// again.
         /// </summary>
-        private void file_carica_dati_Sismicad(string modo)
+        private void file_carica_dati_Sismicad_full(string modo)
         {
             Random rnd = new Random();
             // The random suffix lets a repeated import write its text copy under a new name, for

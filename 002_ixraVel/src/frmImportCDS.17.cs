@@ -2432,7 +2432,7 @@ namespace ixraVel
                     return;
                 }
             }
-            else if (frmMain.Progetto.stampe_import_tipo == (int)EnumTipo_stampe.Jasp)
+            else if (frmMain.Progetto.stampe_import_tipo == (int)clGenerale.enum_stampe_import_tipo.Jasp)
             {
                 // se ci sono richiedi l'import delle aste automatico
                 // -------------------------------------------

@@ -15,14 +15,6 @@ namespace ixraVel
     /// </summary>
     public partial class frmImportCDS : Form
     {
-        public string fileDat = "";
-        public string fileRTF = "";
-        public string fileSwGen = "";
-        public string fileSwGen_Sollecitazioni = "";
-        public string fileXmlSwGen_temp = "";
-        public string xCombinazioni_name = "COMBINAZIONI";
-        public clTrave asta;
-
         /// <summary>
         /// Loads Dolmen printouts into the temporary XML at fileXmlSwGen_temp. Which stored blocks
         /// are cleared, and which reader runs, depends on modo.
@@ -220,7 +212,7 @@ namespace ixraVel
                         {
                             if(modo == "txt_old")
                             {
-                                file_carica_dati_Dolmen_Precedenti(vv_);
+                                fileSwGen = vv_; file_carica_dati_Dolmen_Precedenti("");
                             }
                             else
                             {
@@ -473,7 +465,7 @@ namespace ixraVel
                     {
                         if(modo == "txt_old")
                         {
-                            file_carica_dati_Dolmen_Precedenti(fileDat1);
+                            fileSwGen = fileDat1; file_carica_dati_Dolmen_Precedenti("");
                         }
                         else
                         {

@@ -423,7 +423,7 @@ namespace ixraVel
             splitContainer1.Panel2Collapsed = false;
         }
 
-        private void imposta_modalita_messaggio(string messaggio, List<string> ListMessages, int opt_salva_dati, int opt_web)
+        private void imposta_modalita_messaggio(string messaggio, List<string> ListMessages, int opt_salva_dati = 0, int opt_web = 1)
         {
             // A value of 0 hides the whole menu and 1 keeps only the item whose text is exactly
             // "Salva dati". Other values leave the menu as it is.

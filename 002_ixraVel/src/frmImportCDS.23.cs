@@ -18,7 +18,7 @@ namespace ixraVel
         /// problem is shown in a message box and the method returns normally. No exception reaches
         /// the caller.
         /// </summary>
-        private void file_carica_dati_Dolmen_txt_prec_2(string modo)
+        private void file_carica_dati_Dolmen_Precedenti(string modo)
         {
             // The random suffix ranges from 0 to 99999 and lowers the chance that two imports
             // write the same temporary copy. For example, "prog.dat" becomes
@@ -1168,7 +1168,7 @@ namespace ixraVel
                     carica_dati_SwGen("", "sollecitazioni", "Dolmen");
                 }
             }
-            else if (frmMain.Progetto.stampe_import_tipo == (int)enum_stampe_import_tipo.EC5_Dolmen)
+            else if (frmMain.Progetto.stampe_import_tipo == (int)clGenerale.enum_stampe_import_tipo.EC5_Dolmen)
             {
                 //lettura dati aste
                 if (ok_file_temp)

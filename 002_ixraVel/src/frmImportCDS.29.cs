@@ -6,25 +6,6 @@ namespace ixraVel
 {
     public partial  class frmImportCDS : Form
     {
-        OpenFileDialog openFileDialog1 ;        
-        frmImportCDS.Communicate kt ;
-
-        bool saved = false;
-
-        public string filePDFServizio = "";
-        public string fileTXTServizio = ""; 
-        public string fileRTFServizio = "";
-
-        public string fileRTFVerXlam = "";
-
-
-        public string fileRTFInput = "";
-        public string fileRTFOutput = "";
-        public string fileSwGen = "Output.rtf";
-
-        public string fileSwGen_Sollecitazioni = "Sollecitazioni.rtf";
- 
-        public string DirPrjCDS = "";
         void apri_dir_CDS(string mode)
         {
             DialogResult res;

@@ -3,10 +3,10 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
-using PdfSharp.Pdf.Content;
-using PdfSharp.Pdf.Content.Objects;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Pdf.IO;
+using PdfSharpCore.Pdf.Content;
+using PdfSharpCore.Pdf.Content.Objects;
 
 namespace ixraVel
 {
@@ -161,7 +161,7 @@ namespace ixraVel
                 using (PdfDocument document = PdfReader.Open(filePDF, PdfDocumentOpenMode.ReadOnly))
                 {
                     StringBuilder sb = new StringBuilder();
-                    foreach (PdfPage page in document.Pages.OfType<PdfPage>())
+                    foreach (PdfPage page in document.Pages)
                     {
                         // A new builder is made for each page, so each page's text is appended to
                         // the text box separately.

@@ -17,7 +17,7 @@ namespace ixraVel
 
 
         //====================================================================================================================
-        private void PG1_compila(string mode, string auxstr)
+        private void PG1_compila(string mode, string auxstr = "")
         {
             // Rebuilds grid PG1 for the requested mode. The modes handled are "sist_rif_aste",
             // "datielemento" or empty, "condizioni", "combinazioni" and "reazione_vincolare". Each

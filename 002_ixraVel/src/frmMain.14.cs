@@ -394,7 +394,7 @@ namespace ixraVel
             // recent-files list before the lists are cleared.
             if (Glob_mode == "nodi" && Progetto.demo == 0)
             {
-                if (this.unioni.Count > 0 || this.capriate.Count > 0)
+                if (unioni.Count > 0 || capriate.Count > 0)
                 {
                     DialogResult answ = MessageBox.Show("Vuoi salvare il progetto attuale?", "salva", MessageBoxButtons.YesNoCancel);
                     if (answ == DialogResult.Yes)
@@ -409,15 +409,15 @@ namespace ixraVel
                 }
                 // The lists are cleared even when the user answers No, and also when the lists are
                 // already empty.
-                this.unioni.Clear();
-                this.aste_legno.Clear();
-                this.capriate.Clear();
+                unioni.Clear();
+                aste_legno.Clear();
+                capriate.Clear();
 
                 this.TV1.Tag = "nodi";
             }
             if (Glob_mode == "struttura_PF" && Progetto.demo == 0)
             {
-                if (this.unioni.Count > 0 || this.struttura_platformframe != null)
+                if (unioni.Count > 0 || this.struttura_platformframe != null)
                 {
                     DialogResult answ = MessageBox.Show("Vuoi salvare il progetto attuale?", "salva", MessageBoxButtons.YesNoCancel);
                     if (answ == DialogResult.Yes)
@@ -430,9 +430,9 @@ namespace ixraVel
                         return;
                     }
                 }
-                this.unioni.Clear();
-                this.aste_legno.Clear();
-                this.capriate.Clear();
+                unioni.Clear();
+                aste_legno.Clear();
+                capriate.Clear();
             }
 
 
@@ -453,7 +453,7 @@ namespace ixraVel
             this.UnioneGlob = null;
 
             this.struttura_platformframe = null;
-            this.Pareti_PF.Clear();
+            Pareti_PF.Clear();
 
 
             this.inizializza_progetto();
@@ -985,7 +985,7 @@ namespace ixraVel
                     // joint number. A reduced copy with "rid" placed before ".bmp" is written at
                     // 300 x 300; any failure while saving or resizing is ignored so that drawing
                     // still completes.
-                    string nameFilebmp = this.StampaSetting_Gen.Nodo3D_name + "_" + unione.numero.ToString();
+                    string nameFilebmp = StampaSetting_Gen.Nodo3D_name + "_" + unione.numero.ToString();
                     string file = this.salva_DWG("bmp", ref this.VD2, nameFilebmp, false, false, true, false);
                     try
                     {

@@ -17,7 +17,7 @@ namespace ixraVel
         /// and refills parete.vento_aree_falda and the slab areas of each load. It also adds a stud
         /// spacing warning to the wall's message list.
         /// </summary>
-        private void disegna_parete_PF_3D(clParete_PlatformFrame parete, ref AxVDPro VD, bool clearALL, bool dettagli_esecutivi)
+        private void disegna_parete_PF_3D(clParete_PlatformFrame parete, ref AxVDPro VD, bool clearALL = false, bool dettagli_esecutivi = false)
         {
             if (parete == null)
             {

@@ -184,7 +184,7 @@ namespace ixraVel
                 }
             }
             catch { }
-            string xData = scarpa.xData;
+            System.Xml.XmlNode xData = scarpa.xData;
             // The anchor circle radius is half of (anchor bolt diameter + 1). For example, d = 12
             // gives a radius of 6.5.
             tr = (scarpa.ancoraggio.tirafondo.d + 1.0) / 2.0;

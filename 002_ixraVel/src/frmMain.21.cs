@@ -429,7 +429,7 @@ namespace ixraVel {
             else
                 VD.ShowWCSAxis = VDProLib5.VdConstUCSIcon.icoOFF;
 
-            this.clFunctionDisegna.VD_imposta_vista(ref VD, "VTOP", "WIRE", false);
+            clFunctionDisegna.VD_imposta_vista(ref VD, "VTOP", "WIRE", false);
             if (this.tsbNoZoom2D_U.Checked == false)
                 VD.CommandAction.Zoom("E", 0, 0);
             layer_imposta("0");
@@ -567,7 +567,7 @@ namespace ixraVel {
                 v = connettore.dist_a2;
                 w = 0;
                 x = connettore.foratura.numero_file_long / 2;
-                w = this.clFunctionsGen.connettore_calcola_extra_dist_centrale(ref connettore, 0);
+                w = clFunctionsGen.connettore_calcola_extra_dist_centrale(ref connettore, 0);
 
 
 
@@ -595,7 +595,7 @@ namespace ixraVel {
                 for (i = 0; i < connettore.foratura.numero_file_long; i++) {
                     beta = s;
                     l = x1;
-                    if (this.clFunctionsGen.func_is_dispari(i) == 1) {
+                    if (clFunctionsGen.func_is_dispari(i) == 1) {
                         l = y1;
                         beta = t;
                     }

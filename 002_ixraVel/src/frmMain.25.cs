@@ -7,10 +7,6 @@ namespace ixraVel
 {
     public partial class frmMain : System.Windows.Forms.Form
     {
-        private VDProLib5.vdDimstyle DimStyle2;
-        private double PenWidth ;
-        private static double PI = (Math.Atan(1.0) * 4);
-        private AxVDProLib5.AxVDPro VD2;
         private string Layer_quote = "quote";
         private string Layer_testi = "testi";
 
@@ -19,7 +15,6 @@ namespace ixraVel
 
 
         //----------------------------------
-        public double[] P0 = { 0, 0, 0 };
         //**********************************************
         //          PROGETTO
         //**********************************************

@@ -9,19 +9,11 @@ namespace ixraVel
     {
 
 
-        clStruttura_platform_frame struttura_platformframe;
-        System.Windows.Forms.ToolStripButton VISW;
-
-        private AxVDProLib5.AxVDPro VD2;
-        private AxVDProLib5.AxVDPro VD1;
-        private System.Windows.Forms.ToolStripComboBox cmbColormapVD2;
-        private string Glob_mode2;
 
 
-        private string Layer_testi;
 
 
-        public static clProgetto Progetto;
+
 
 
         private void stampa_xml_relazione_struttura_colormap_pareti_tipo(bool blegenda, ref System.Xml.XmlNode xStampa,  string dirImages, string align, string border, string styleH1, string voci)

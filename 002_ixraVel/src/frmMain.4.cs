@@ -79,7 +79,7 @@ namespace ixraVel
 
                 // nodo generale 
                 // nodo dati input
-                XmlNode nodoLast, nodoInputDatiNormali, nodoIn;
+                XmlNode nodoLast, nodoInputDatiNormali; int nodoIn;
 
                 // This is read from the current material before the import may replace asta.legno
                 // further down, and it is not used later in the method.
@@ -449,7 +449,7 @@ namespace ixraVel
         /// NB: chiamato in tutte le funzioni di import dati da est
         /// </summary>
         /// <param name="mode"> "nodi" o "orditure"</param>
-        private bool import_dati_check_classe_servizio(string mode)
+        private bool import_dati_check_classe_servizio(string mode = "")
         {
             int classe_serv_new;
             // This reads the general SW file, not the CDS file used by cerca_dati_trave_CDS.

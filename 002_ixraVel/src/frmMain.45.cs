@@ -1072,7 +1072,7 @@ namespace ixraVel
       C.dist_a3 = dxxx + T2.b / 2; ;
       C.dist_a4 = T2.b / 2;
       C.calcola_dist_min(0, T.legno.rok, 0);
-      XmlNode xDistanze = null;
+      List<string[]> xDistanze = null;
 
       sStore = "Verifica_distanze_connettore";
       err_desc = "verifica distanze " + Cn.tipi[Cn.tipo] + " \n";

@@ -11,7 +11,7 @@ namespace ixraVel
         /// reports and tree node. Returns 0 without doing anything when capriata is null, else the
         /// shared routine's result.
         /// </summary>
-        int verifica_geometria_capriata(ref clCapriata capriata, int iverifica_opt, int opt_write_data_file, bool bPG1)
+        int verifica_geometria_capriata(ref clCapriata capriata, int iverifica_opt, int opt_write_data_file, bool bPG1 = false)
         {
             if (capriata == null) return 0;
             // The shared routine works on Capriata_glob, not on capriata, so the two should refer

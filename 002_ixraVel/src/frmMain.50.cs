@@ -157,7 +157,7 @@ namespace ixraVel
 
                 // A return value of 0 from the congruence check of conditions and combinations
                 // stops the run before the cursor is changed.
-                i = struttura_platformframe.verifica_congruenza_condizioni_combinazioni(ref this.Progetto.ParametriCalcolo);
+                i = struttura_platformframe.verifica_congruenza_condizioni_combinazioni(ref Progetto.ParametriCalcolo);
                 if (i == 0) return 0;
 
                 this.Cursor = Cursors.WaitCursor;
@@ -205,7 +205,7 @@ namespace ixraVel
                     // A return value of 2 means the load conditions cannot be used. A return value
                     // of 1 means the combinations must be edited, so the combinations form is
                     // opened and the run stops.
-                    i = struttura_platformframe.verifica_condizioni_calcolo(ref this.Progetto.ParametriCalcolo);
+                    i = struttura_platformframe.verifica_condizioni_calcolo(ref Progetto.ParametriCalcolo);
 
                     if (i == 2)
                     {
@@ -230,7 +230,7 @@ namespace ixraVel
 
                     // The centroids must exist before the wall actions are computed, because the
                     // loop below uses the wall positions and angles.
-                    struttura_platformframe.calcola_baricentri(ref this.VD1, ref this.Progetto.ParametriCalcolo); //& (PF)
+                    struttura_platformframe.calcola_baricentri(ref this.VD1, ref Progetto.ParametriCalcolo); //& (PF)
 
                     //calcola sollecitazioni sismiche
                     foreach (clParete_PlatformFrame pw in struttura_platformframe.Pareti)  //& (PF):verifica_condizioni_calcolo
@@ -457,7 +457,7 @@ namespace ixraVel
                     {
                         // The conditions are checked again after the storey stiffnesses and masses
                         // exist, because this check runs on the updated structure.
-                        struttura_platformframe.verifica_condizioni_calcolo(ref this.Progetto.ParametriCalcolo);
+                        struttura_platformframe.verifica_condizioni_calcolo(ref Progetto.ParametriCalcolo);
                     }
 
                     H = (struttura_platformframe.H_edif()) / 1000;

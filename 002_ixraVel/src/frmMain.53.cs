@@ -287,7 +287,7 @@ namespace ixraVel
         }
 
         //  apertura progetto con registrazione dei dati di memoria del processo
-        private void apri_progetto(string filename, string demo_tipo)
+        private void apri_progetto(string filename, string demo_tipo = "")
         {
             List<string> dati_memoria = new List<string>();
             // Memory data is sampled before the load ("OP0") and after it ("OP1", taken twice) and
@@ -735,7 +735,7 @@ namespace ixraVel
                     tn = TV1_seleziona_nodo("archivio_holdown-" + bloccopiastre_lav.numero.ToString());
                     if (tn != null) { tn.Parent.Expand(); }
                     // The duplicated holdown is drawn in 2D on VD1 right after it is added.
-                    disegna_angolare_2D(ref bloccopiastre_lav, ref VD1, true, true, true, true);
+                    disegna_angolare_Blk2D(ref bloccopiastre_lav, ref VD1, true, true, true, true);
 
                     retval = bloccopiastre_lav.numero;
                     break;

@@ -11,7 +11,7 @@ namespace ixraVel
         /// <summary>
         /// costruisce il TreeView che descrive lo stato attuale del progetto
         /// </summary>
-        public int compila_TV(string mode)
+        public int compila_TV(string mode = "")
         {
             System.Windows.Forms.TreeNode nodoFiglio = new System.Windows.Forms.TreeNode();
             System.Windows.Forms.TreeNode nodoGruppo = new System.Windows.Forms.TreeNode();

@@ -1,4 +1,3 @@
-#if isWindows
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,9 +9,6 @@ using System.Xml.Linq;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Diagnostics.Eventing.Reader;
-#else
-
-#endif
 namespace ixraVel
 {
     public partial class frmMain : Form

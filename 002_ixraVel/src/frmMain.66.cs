@@ -18,7 +18,7 @@ namespace ixraVel
 		/// num is the selected item's number. Most actions are written into Tag as a keyword
 		/// followed by '-' or '|' and the number, for example "addpiano-3".
 		/// </summary>
-		private void compila_msTV(string tipo, int num) {
+		private void compila_msTV(string tipo, int num = 0) {
 			int i = 0;
 			// An empty tipo, a null PG1.Tag or "bloccoCAD" returns before the reset, so the menus
 			// keep whatever they showed last.

@@ -14,7 +14,6 @@ namespace ixraVel
 	/// </summary>
 	public partial class frmMain : System.Windows.Forms.Form
 	{
-        private clStruttura_platform_frame struttura_platformframe;
 
         /// <summary>
         /// Routes a property-grid edit to a generic member inside a connection. When numUnione is

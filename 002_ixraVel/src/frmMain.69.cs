@@ -11,7 +11,7 @@ namespace ixraVel
     public partial class frmMain : Form
     {
 //METODO PER L'AGGIORNAMENTO DEI PARAMETRI IN FUNZIONE DEI CAMPI MODIFICATI
-        private void PG1_change_connettore_ref_old(ref klsConnettore.clConnettore connettore, string voce,  object Value)
+        private void PG1_change_connettore_ref_old(ref clConnettore connettore, string voce,  object Value)
         {
             // Updates one field of the connector from a property-grid edit, where voce names the
             // field and Value holds the new value. Some edits also change related fields. A null

@@ -12,23 +12,8 @@ namespace ixraVel
 {
 	public partial class frmMain : Form
     {
-        private clStruttura_platform_frame struttura_platformframe;
-        private ToolStripButton VISW;
-        private ToolStripButton tsb_strutturaPF_VD2_3D_1piano;
-        private RichTextBox RTB_verifica;
-        internal string VisRender;
-        internal string Vis3D;
-        internal string VisZoom;
-        private clParete_PlatformFrame parete_PF_glob;
-        private string Glob_mode;
-        private string Glob_mode2;
         public static List<clFilo> fili;
-        public static List<clParete_PlatformFrame> Pareti_PF;
-        public static clProgetto Progetto;
-        public static string fileXML_DatiImportXLAM;
-        private AxVDPro VD2;
-        private AxVDPro VD1;
-        public static int Auth;
+        public static List<clParete_PlatformFrame> Pareti_PF = new List<clParete_PlatformFrame>();
 
         /// <summary>
         /// Imports the X-Lam wall substructure from the XML made from the Sismicad printouts. With

@@ -339,7 +339,7 @@ namespace ixraVel
 									if (_new_num_unione > 0)
 									{
 										NumActiveUnione = _new_num_unione;
-										this.UnioneGlob = this.func_Find_unione(this.NumActiveUnione, ref unioni);
+										this.UnioneGlob = this.func_Find_unione(NumActiveUnione, ref unioni);
 										compila_msTV("unione", UnioneGlob.numero);
 										imposta_global_mode("nodi");
 										this.tsbNoZoom2D_U.Checked = false;
@@ -368,8 +368,8 @@ namespace ixraVel
 
 					if (info[0] == "searchastaU")
 					{
-						this.asta_legno_glob = new clTrave();
-						this.asta_legno_glob.tag = "search";
+						asta_legno_glob = new clTrave();
+						asta_legno_glob.tag = "search";
 						compila_PG1_asta_legno(ref asta_legno_glob, 0);
 
 						return;
@@ -561,7 +561,7 @@ namespace ixraVel
 					if (_tag1 == "unione" )
 					{
 						imposta_global_mode("nodi");
-						if (this.NumActiveUnione != _parametro1 )
+						if (NumActiveUnione != _parametro1 )
 						{
 							clUnione _newunione = func_Find_unione(_parametro1, ref unioni);
 							if (_newunione != null)
@@ -585,7 +585,7 @@ namespace ixraVel
 									_n.ExpandAll();
 								}
 								NumActiveUnione = _parametro1;
-								this.UnioneGlob = this.func_Find_unione(this.NumActiveUnione, ref unioni);
+								this.UnioneGlob = this.func_Find_unione(NumActiveUnione, ref unioni);
 								compila_PG1_DG_unione(0, "");
 								compila_msTV("unione", UnioneGlob.numero);
 
@@ -643,7 +643,7 @@ namespace ixraVel
 									{
 										imposta_global_mode("nodi");
 										NumActiveUnione = _new_num_unione;
-										this.UnioneGlob = this.func_Find_unione(this.NumActiveUnione, ref unioni);
+										this.UnioneGlob = this.func_Find_unione(NumActiveUnione, ref unioni);
 										compila_msTV("unione", UnioneGlob.numero);
 										this.tsbNoZoom2D_U.Checked = false;
 										disegna_unione(this.UnioneGlob);
@@ -745,8 +745,8 @@ namespace ixraVel
 								{
 									if (UnioneGlob != null)
 									{
-										this.asta_legno_glob = new clTrave();
-										this.asta_legno_glob = clFunctionsGen.func_Find_trave_legno("", _parametro1, ref UnioneGlob.travi);
+										asta_legno_glob = new clTrave();
+										asta_legno_glob = clFunctionsGen.func_Find_trave_legno("", _parametro1, ref UnioneGlob.travi);
 										disegna_unione(UnioneGlob);
 									}
 								}
@@ -771,8 +771,8 @@ namespace ixraVel
 								{
 									if (UnioneGlob != null)
 									{
-										this.asta_legno_glob = new clTrave();
-										this.asta_legno_glob = clFunctionsGen.func_Find_trave_legno("", _parametro1, ref UnioneGlob.travi);
+										asta_legno_glob = new clTrave();
+										asta_legno_glob = clFunctionsGen.func_Find_trave_legno("", _parametro1, ref UnioneGlob.travi);
 										disegna_unione(UnioneGlob);
 									}
 								}
@@ -916,7 +916,7 @@ namespace ixraVel
 					if (UnioneGlob == null) return;
 					// Printing tables needs either Auth_CP equal to 1 or the extra module being
 					// enabled.
-					if ( (this.Auth_CP != 1) && ( this.Auth_extra_TA == 0 ))
+					if ( (Auth_CP != 1) && ( Auth_extra_TA == 0 ))
 					{
 						chiamamessaggio = "Attenzione! Stampe tabulati non disponibili:\n modulo EXTRA (include verifiche travi particolari) non attivo.\n\n";
 						chiamamessaggio += clFunctionsGen.string_get_message_assistenza(1);
@@ -1007,8 +1007,8 @@ namespace ixraVel
 				}
 				if (_tag1 == "pilastri" && Glob_mode == "struttura_PF")
 				{
-					this.asta_legno_glob = new clTrave();
-					this.asta_legno_glob.tag = "search_pilastro";// per Saldatura pilastri
+					asta_legno_glob = new clTrave();
+					asta_legno_glob.tag = "search_pilastro";// per Saldatura pilastri
 					compila_PG1("pilastro", 0, 0);
 					return;
 				}

@@ -14,33 +14,7 @@ namespace ixraVel
     public partial  class frmMain : Form
     {
         #region declare
-        clStruttura_platform_frame struttura_platformframe = null;
-        private ToolStripButton VISW;
-        private TreeView TV1;
-        private RichTextBox RTB1;
-        private ContextMenuStrip contextMenuStripTV;
-        private ToolStripMenuItem cmsTV1;
-        private ToolStripMenuItem msTV11;
-        private ToolStripMenuItem msTV12;
-        private ToolStripMenuItem msTV13;
-        private ToolStripMenuItem msTV14;
-        private ToolStripButton VLEFT;
-        private ToolStripButton VFRONT;
-        internal string Vis3D;
-        private ToolStripComboBox tsbTop_cboTipoNodoInsert;
-        private ToolStripMenuItem msTV15;
-        public static List<clCarico> carichi;
-        public static List<clFilo> fili;
-        public static List<clUnione> unioni;
-        string Glob_mode;
-        clUnione UnioneGlob;
-        public static clProgetto Progetto;
-        private SplitContainer split_VDRep_scelta;
-        private AxVDProLib5.AxVDPro VD2;
-        private ToolStripStatusLabel statusbar_VD1_label;
         public static bool VerificaAutomatica;
-        AxVDProLib5.AxVDPro VD1;
-        private System.Windows.Forms.ImageList imageListIco;
         public static int Auth;
         public static int Auth_PF = 0;
         public static int Auth_BH = 0;

@@ -2,9 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 using System.Xml;
 using System.Data.OleDb;
 
@@ -34,6 +35,8 @@ namespace ixraVel
             string Titolo_stampa = "Stampa Relazione";
             if (xStampa.Attributes.GetNamedItem("titolo") != null) Titolo_stampa = xStampa.Attributes.GetNamedItem("titolo").Value;
             document = new Document();
+            // MigraDocCore reads image files through ImageSharp.
+            if (ImageSource.ImageSourceImpl == null) ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
             document.Info.Title = Titolo_stampa;
             document.Info.Subject = "Stampa relazione di calcolo";
             document.Info.Author = "meltania engineering";
@@ -43,7 +46,7 @@ namespace ixraVel
             section.PageSetup.HeaderDistance = 10;
             section.PageSetup.FooterDistance = 10;
             section.PageSetup.LeftMargin = 15;
-            section.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
+            section.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Portrait;
             section.PageSetup.PageFormat = PageFormat.A4;
             section.PageSetup.RightMargin = 15;
             section.PageSetup.TopMargin = 40;
@@ -177,7 +180,7 @@ namespace ixraVel
                 }
 
             } //fine foreach xchild
-            PdfDocumentRenderer pdfRenderer = new PdfDocumentRenderer(false, PdfSharp.Pdf.PdfFontEmbedding.Default);
+            PdfDocumentRenderer pdfRenderer = new PdfDocumentRenderer(false);
             // Associate the MigraDoc document with a renderer
 
 
@@ -239,7 +242,7 @@ namespace ixraVel
         void PDF_DefineStyles()
         {
             // Get the predefined style Normal.
-            MigraDoc.DocumentObjectModel.Style style;
+            MigraDocCore.DocumentObjectModel.Style style;
             // Because all styles are derived from Normal, the next line changes the 
             // font of the whole document. Or, more exactly, it changes the font of
             // all styles and paragraphs that do not redefine the font.
@@ -249,10 +252,10 @@ namespace ixraVel
             // The right tab at 16 cm lets header text placed after a tab align to the right edge
             // of the text area.
             style = document.Styles["Header"];
-            style.ParagraphFormat.AddTabStop(MigraDoc.DocumentObjectModel.Unit.FromCentimeter(16), MigraDoc.DocumentObjectModel.TabAlignment.Right);
+            style.ParagraphFormat.AddTabStop(MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(16), MigraDocCore.DocumentObjectModel.TabAlignment.Right);
 
             style = document.Styles["Footer"];
-            style.ParagraphFormat.AddTabStop(MigraDoc.DocumentObjectModel.Unit.FromCentimeter(8), MigraDoc.DocumentObjectModel.TabAlignment.Center);
+            style.ParagraphFormat.AddTabStop(MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(8), MigraDocCore.DocumentObjectModel.TabAlignment.Center);
 
             // Create a new style called Table based on style Normal
             style = this.document.Styles.AddStyle("Table", "Normal");
@@ -264,7 +267,7 @@ namespace ixraVel
             style = this.document.Styles.AddStyle("Reference", "Normal");
             style.ParagraphFormat.SpaceBefore = "5mm";
             style.ParagraphFormat.SpaceAfter = "5mm";
-            style.ParagraphFormat.TabStops.AddTabStop("16cm", MigraDoc.DocumentObjectModel.TabAlignment.Right);
+            style.ParagraphFormat.TabStops.AddTabStop("16cm", MigraDocCore.DocumentObjectModel.TabAlignment.Right);
         }
 
         void PDF_addTable_fromXml(Section section, System.Xml.XmlNode xTabella)
@@ -355,7 +358,7 @@ namespace ixraVel
                     // column has no predecessor and falls through to the 10 mm default below.
                     if (awidth == 0 && c > 0) awidth = table.Columns[c - 1].Width.Millimeter;
                     if (awidth <= 0) awidth = 10;
-                    column = table.AddColumn(MigraDoc.DocumentObjectModel.Unit.FromMillimeter(awidth));
+                    column = table.AddColumn(MigraDocCore.DocumentObjectModel.Unit.FromMillimeter(awidth));
                     align_col = align_table;
                     if (align_col.StartsWith("r")) column.Format.Alignment = ParagraphAlignment.Right;
                     if (align_col.StartsWith("c")) column.Format.Alignment = ParagraphAlignment.Center;
@@ -404,7 +407,7 @@ namespace ixraVel
                                 // ich follows the order of td elements, so a row with more td than
                                 // declared columns throws here, and the inner catch skips the
                                 // extra cells.
-                                row.Cells[ich].AddImage(buffs);
+                                row.Cells[ich].AddImage(ImageSource.FromFile(buffs));
                             }
 
                             // An image cell takes no text, style, size or alignment, whether or
@@ -598,7 +601,7 @@ namespace ixraVel
             if (xImg.Attributes.GetNamedItem("img") == null) return;
             aBuffer = xImg.Attributes.GetNamedItem("img").Value;
             if (!System.IO.File.Exists(aBuffer)) return;
-            MigraDoc.DocumentObjectModel.Shapes.Image image = section.AddImage(aBuffer);
+            MigraDocCore.DocumentObjectModel.Shapes.Image image = section.AddImage(ImageSource.FromFile(aBuffer));
 
             double scale = image.Width;
             double newscale = 1;
@@ -623,16 +626,16 @@ namespace ixraVel
 
         }
 
-        void PDF_Add_watermark(PdfSharp.Pdf.PdfDocument doc)
+        void PDF_Add_watermark(PdfSharpCore.Pdf.PdfDocument doc)
         {
 
             if (doc.PageCount < 1) return;
-            PdfSharp.Pdf.PdfPage page = doc.Pages[0];
+            PdfSharpCore.Pdf.PdfPage page = doc.Pages[0];
             int i = 0;
             int ctrpage = doc.Pages.Count;
             string text = "VERSIONE DIMOSTRATIVA";
 
-            PdfSharp.Drawing.XFont font = new PdfSharp.Drawing.XFont("Verdana", 48);
+            PdfSharpCore.Drawing.XFont font = new PdfSharpCore.Drawing.XFont("Verdana", 48);
             // Only mode 1 runs; modes 2 and 3 draw outlined text and are reached only if this
             // value changes.
             int orientamento = 1;
@@ -647,8 +650,8 @@ namespace ixraVel
 
                     // Prepend draws the watermark before the existing page content, so the report
                     // text is drawn on top of it.
-                    PdfSharp.Drawing.XGraphics gfx = PdfSharp.Drawing.XGraphics.FromPdfPage(page, PdfSharp.Drawing.XGraphicsPdfPageOptions.Prepend);
-                    PdfSharp.Drawing.XSize size = gfx.MeasureString(text, font);
+                    PdfSharpCore.Drawing.XGraphics gfx = PdfSharpCore.Drawing.XGraphics.FromPdfPage(page, PdfSharpCore.Drawing.XGraphicsPdfPageOptions.Prepend);
+                    PdfSharpCore.Drawing.XSize size = gfx.MeasureString(text, font);
 
 
                     gfx.TranslateTransform(page.Width / 2, page.Height / 2);
@@ -658,16 +661,16 @@ namespace ixraVel
                     gfx.TranslateTransform(-page.Width / 2, -page.Height / 2);
 
 
-                    PdfSharp.Drawing.XStringFormat format = new PdfSharp.Drawing.XStringFormat();
-                    format.Alignment = PdfSharp.Drawing.XStringAlignment.Near;
-                    format.LineAlignment = PdfSharp.Drawing.XLineAlignment.Near;
+                    PdfSharpCore.Drawing.XStringFormat format = new PdfSharpCore.Drawing.XStringFormat();
+                    format.Alignment = PdfSharpCore.Drawing.XStringAlignment.Near;
+                    format.LineAlignment = PdfSharpCore.Drawing.XLineAlignment.Near;
 
                     // Create a red transparent brush (Alpha value is 128 out of 255)
-                    PdfSharp.Drawing.XBrush brush = new PdfSharp.Drawing.XSolidBrush(PdfSharp.Drawing.XColor.FromArgb(128, 255, 0, 0));
+                    PdfSharpCore.Drawing.XBrush brush = new PdfSharpCore.Drawing.XSolidBrush(PdfSharpCore.Drawing.XColor.FromArgb(128, 255, 0, 0));
 
                     // The text's top-left corner is placed so the measured string is centred on
                     // the page before the rotation.
-                    gfx.DrawString(text, font, brush, new PdfSharp.Drawing.XPoint((page.Width - size.Width) / 2, (page.Height - size.Height) / 2), format);
+                    gfx.DrawString(text, font, brush, new PdfSharpCore.Drawing.XPoint((page.Width - size.Width) / 2, (page.Height - size.Height) / 2), format);
 
                 }// end for (i=0; i<ctrpage; i++)
             }
@@ -678,8 +681,8 @@ namespace ixraVel
                 {
                     page = doc.Pages[i];
 
-                    PdfSharp.Drawing.XGraphics gfx = PdfSharp.Drawing.XGraphics.FromPdfPage(page, PdfSharp.Drawing.XGraphicsPdfPageOptions.Prepend);
-                    PdfSharp.Drawing.XSize size = gfx.MeasureString(text, font);
+                    PdfSharpCore.Drawing.XGraphics gfx = PdfSharpCore.Drawing.XGraphics.FromPdfPage(page, PdfSharpCore.Drawing.XGraphicsPdfPageOptions.Prepend);
+                    PdfSharpCore.Drawing.XSize size = gfx.MeasureString(text, font);
 
 
                     gfx.TranslateTransform(page.Width / 2, page.Height / 2);
@@ -688,9 +691,9 @@ namespace ixraVel
                     gfx.TranslateTransform(-page.Width / 2, -page.Height / 2);
 
 
-                    PdfSharp.Drawing.XGraphicsPath gp = new PdfSharp.Drawing.XGraphicsPath();
-                    gp.AddString(text, font.FontFamily, PdfSharp.Drawing.XFontStyle.BoldItalic, 150.0, new PdfSharp.Drawing.XPoint((page.Width - size.Width) / 2, (page.Height - size.Height) / 2), PdfSharp.Drawing.XStringFormats.TopLeft);
-                    PdfSharp.Drawing.XPen pen = new PdfSharp.Drawing.XPen(PdfSharp.Drawing.XColor.FromArgb(128, 255, 0, 0), 2);
+                    PdfSharpCore.Drawing.XGraphicsPath gp = new PdfSharpCore.Drawing.XGraphicsPath();
+                    gp.AddString(text, font.FontFamily, PdfSharpCore.Drawing.XFontStyle.BoldItalic, 150.0, new PdfSharpCore.Drawing.XPoint((page.Width - size.Width) / 2, (page.Height - size.Height) / 2), PdfSharpCore.Drawing.XStringFormats.TopLeft);
+                    PdfSharpCore.Drawing.XPen pen = new PdfSharpCore.Drawing.XPen(PdfSharpCore.Drawing.XColor.FromArgb(128, 255, 0, 0), 2);
                     gfx.DrawPath(pen, gp);
 
 
@@ -705,8 +708,8 @@ namespace ixraVel
                     page = doc.Pages[i];
 
                     // Append draws over the page content, unlike modes 1 and 2.
-                    PdfSharp.Drawing.XGraphics gfx = PdfSharp.Drawing.XGraphics.FromPdfPage(page, PdfSharp.Drawing.XGraphicsPdfPageOptions.Append);
-                    PdfSharp.Drawing.XSize size = gfx.MeasureString(text, font);
+                    PdfSharpCore.Drawing.XGraphics gfx = PdfSharpCore.Drawing.XGraphics.FromPdfPage(page, PdfSharpCore.Drawing.XGraphicsPdfPageOptions.Append);
+                    PdfSharpCore.Drawing.XSize size = gfx.MeasureString(text, font);
 
 
                     gfx.TranslateTransform(page.Width / 2, page.Height / 2);
@@ -715,10 +718,10 @@ namespace ixraVel
                     gfx.TranslateTransform(-page.Width / 2, -page.Height / 2);
 
 
-                    PdfSharp.Drawing.XGraphicsPath gp = new PdfSharp.Drawing.XGraphicsPath();
-                    gp.AddString(text, font.FontFamily, PdfSharp.Drawing.XFontStyle.BoldItalic, 150.0, new PdfSharp.Drawing.XPoint((page.Width - size.Width) / 2, (page.Height - size.Height) / 2), PdfSharp.Drawing.XStringFormats.TopLeft);
-                    PdfSharp.Drawing.XPen pen = new PdfSharp.Drawing.XPen(PdfSharp.Drawing.XColor.FromArgb(50, 75, 0, 130), 3);
-                    PdfSharp.Drawing.XBrush brush = new PdfSharp.Drawing.XSolidBrush(PdfSharp.Drawing.XColor.FromArgb(50, 106, 90, 205));
+                    PdfSharpCore.Drawing.XGraphicsPath gp = new PdfSharpCore.Drawing.XGraphicsPath();
+                    gp.AddString(text, font.FontFamily, PdfSharpCore.Drawing.XFontStyle.BoldItalic, 150.0, new PdfSharpCore.Drawing.XPoint((page.Width - size.Width) / 2, (page.Height - size.Height) / 2), PdfSharpCore.Drawing.XStringFormats.TopLeft);
+                    PdfSharpCore.Drawing.XPen pen = new PdfSharpCore.Drawing.XPen(PdfSharpCore.Drawing.XColor.FromArgb(50, 75, 0, 130), 3);
+                    PdfSharpCore.Drawing.XBrush brush = new PdfSharpCore.Drawing.XSolidBrush(PdfSharpCore.Drawing.XColor.FromArgb(50, 106, 90, 205));
                     gfx.DrawPath(pen, brush, gp);
 
                 }

@@ -11,7 +11,6 @@ using System.Xml.Linq;
 
 
 using DW.RtfWriter;
-using DW.RtfWriter.Internal;
 
 namespace ixraVel
 {

@@ -17,9 +17,9 @@ namespace ixraVel
 			// Only connectors with both esiste and stampa equal to 1 get a column. The source list
 			// is left untouched, so the filtering costs nothing outside this method.
 			List<clConnettore> connettori = new List<clConnettore>();
-			foreach (clConnettore c in connettoriX) {
-				if (c.esiste == 1 && c.stampa == 1) {
-					connettori.Add(c);
+			foreach (clConnettore cn in connettoriX) {
+				if (cn.esiste == 1 && cn.stampa == 1) {
+					connettori.Add(cn);
 				}
 			}
 			
@@ -215,10 +215,10 @@ namespace ixraVel
 		private System.Xml.XmlNode stampa_xml_tab_verifica_distanze_legno(ref clUnione unione, ref List<clConnettore> connettoriX, ref System.Xml.XmlNode XParent, bool b_numerazione)
 		{
 			List<clConnettore> connettori = new List<clConnettore>();
-			foreach (clConnettore c in connettoriX) {
+			foreach (clConnettore cn in connettoriX) {
 				// Connectors with a negative dist_status are left out, so they never get a column.
-				if (c.esiste == 1 && c.stampa == 1 && c.dist_status >= 0) {
-					connettori.Add(c);
+				if (cn.esiste == 1 && cn.stampa == 1 && cn.dist_status >= 0) {
+					connettori.Add(cn);
 				}
 			}
 			

@@ -10,13 +10,9 @@ namespace ixraVel
     public partial class frmMain : Form
     {
         /// <summary>
-        /// Static fields, shared by every form instance.
-        /// </summary>
-        public static List<clCarico> carichi = null;
-        /// <summary>
         /// Print settings that every table here reads for borders, page width and margins.
         /// </summary>
-        public static clStampaSetting StampaSetting_Gen = null;
+        public static clStampaSetting StampaSetting_Gen = new clStampaSetting();
 
         //**************  verifiche Unioni legno-legno  ***************
         private void stampa_xml_tab_verifiche_legno_legno(ref clUnione unione, ref System.Xml.XmlNode XParent)

@@ -56,7 +56,7 @@ namespace ixraVel
                 VD2.CommandAction.Zoom("E", "", "");
                 try
                 {
-                    fileImg = salva_DWG("bmp", ref VD2, StampaSetting_Gen.Nodo3D_name + "_visw_angolare_" + angolare.numero.ToString());
+                    fileImg = salva_DWG("bmp", ref VD2, StampaSetting_Gen.Nodo3D_name + "_visw_angolare_" + angolare.numero.ToString(), false, false, true, false);
                     ResizeImage(fileImg, fileImg.Replace(".bmp", ".bmp"), 150, 200, false);
                 }
                 catch
@@ -245,7 +245,7 @@ namespace ixraVel
                 VD2.CommandAction.View3D("VISW");
                 VD2.CommandAction.View3D("SHADEON");
                 VD2.CommandAction.Zoom("E", null, null);
-                fileImg = salva_DWG("bmp", ref VD2, StampaSetting_Gen.Nodo3D_name + "_scarpa_visw_shadeon_" + scarpa.numero.ToString() + "_n" + unione.numero.ToString());
+                fileImg = salva_DWG("bmp", ref VD2, StampaSetting_Gen.Nodo3D_name + "_scarpa_visw_shadeon_" + scarpa.numero.ToString() + "_n" + unione.numero.ToString(), false, false, true, false);
             }
             if (!File.Exists(fileImg))
                 num2 = 50;

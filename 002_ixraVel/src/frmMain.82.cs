@@ -16,11 +16,8 @@ namespace ixraVel
     {
 
         public static List<clMateriale> materiali;
-        public static List<clUnione> unioni;
 
-        public static clProgetto Progetto;
 
-        public static clStampaSetting StampaSetting_Gen;
 
         public static String DirImg; // per stampa imp sist rif locale aste legno
 

@@ -29,7 +29,7 @@ namespace ixraVel
        
         //
         //
-        string salva_DWG(string mode, ref AxVDProLib5.AxVDPro VD, string nome, bool show, bool bopendir, bool bTemp, bool bShowMsgResultBmp)
+        string salva_DWG(string mode, ref AxVDProLib5.AxVDPro VD, string nome = "", bool show = true, bool bopendir = true, bool bTemp = false, bool bShowMsgResultBmp = true)
         { //principale per il salvataggio di un disegno VD
             // il param mode possibile "dwgdxf", "dwg", "dxf", "bmp", "img"
             int bln_capriata;

@@ -25,14 +25,7 @@ namespace ixraVel
 
 		public 	List<int> ListIndexSelectedElements= new List<int>();
 
-		private	AxXtremePropertyGrid.AxPropertyGrid PG1;
-		private AxVDProLib5.AxVDPro VD2;
 
-		private System.Windows.Forms.ToolStripButton tsb_strutturaPF_VD2_2D;
-		private AxVDProLib5.AxVDPro VD1;
-		private System.Windows.Forms.PictureBox pictureBox1;
-		private System.Windows.Forms.ToolStripButton tsbVD1Rotate;
-		private System.Windows.Forms.Label LabelVD2;
 
 		private clUnione 		UnioneGlob=new clUnione();
 		private clParete_PlatformFrame		parete_PF_glob = new clParete_PlatformFrame();

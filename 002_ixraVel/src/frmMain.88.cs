@@ -1006,7 +1006,7 @@ namespace ixraVel
 
 		private void apriProgettoToolStripMenuItem1_Click(object sender, EventArgs e)
 		{
-			this.apri_file(this.KipExtension,"");
+			this.file_apri(this.KipExtension,"");
 		}
 
 		private void tsbVerificaUnione_Click(object sender, EventArgs e)

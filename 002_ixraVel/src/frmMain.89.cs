@@ -724,16 +724,11 @@ namespace ixraVel
         {
             if (e.ClickedItem.Tag == null) return;
             string tsf2 = e.ClickedItem.Tag.ToString();
-            // The "duplicaunione" tag starts both this duplicate_element call and the ToLower
-            // block below, so both run on the same click.
+            // "duplicaunione" is handled by the duplica block below.
             if (tsf2.StartsWith("deleteunione"))
             {
-                // UnioneGlob is dereferenced without a null check on these two branches.
+                // UnioneGlob is dereferenced without a null check on this branch.
                 elimina_elemento("unione", UnioneGlob.numero);
-            }
-            if (tsf2.StartsWith("duplicaunione"))
-            {
-                duplica_elemento("unione", UnioneGlob.numero);
             }
             // parete PF
             if (tsf2.StartsWith("paretePF_connessioni;"))

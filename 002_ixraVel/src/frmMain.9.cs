@@ -19,14 +19,14 @@ namespace ixraVel
     {
         //---------------------------
 
-        private bool importa_substruttura_XLAM_CDS(string action)
+        private bool importa_substruttura_XLAM_CDS(string action = "")
         {
             // se action = "sollecitazioni" importa solo le sollecitazioni, altrimenti esegue l'importazione completa
             string msg; DialogResult res;
             // The import runs only when Auth is 1, 2 or 3. The login prompt appears for any other
             // value up to 3, such as 0 or a negative number. Values above 3 skip both the prompt
             // and the import, and the method goes on.
-            if (this.Auth != 1 && this.Auth != 2 && this.Auth != 3 && this.Auth <= 3)
+            if (Auth != 1 && Auth != 2 && Auth != 3 && Auth <= 3)
             {
                 msg = "Attenzione! la funzione di caricamento dati da un progetto CDS è attiva solo nelle versioni full ";
                 msg += " o nelle versioni di test demo. \n Vuoi eseguire il login per attivare la versione full o demo test?";
@@ -40,7 +40,7 @@ namespace ixraVel
                 return false;
             }
             //
-            string filename = this.fileXML_DatiImportXLAM;
+            string filename = fileXML_DatiImportXLAM;
             XmlDocument myXML = new XmlDocument();
             XmlNode nodoXml;
             XmlNode root = null;
@@ -169,7 +169,7 @@ namespace ixraVel
             // The import goes on only when the printout type is 0 and no error message was built.
             // In every other case the user is offered the CDS reading form and the method returns
             // false.
-            if ((this.Progetto.stampe_import_tipo != 0) || (stmp != ""))
+            if ((Progetto.stampe_import_tipo != 0) || (stmp != ""))
             {
                 msg = "Per importare le pareti X-Lam da un progetto CDS";
                 msg += " occorre prima effettuare la lettura dei dati del progetto.";
@@ -251,15 +251,15 @@ namespace ixraVel
                     // The service class is forced into the range 1 to 3 before initialising. For
                     // example, 0 or 4 becomes 1. The per-material minimum at the setto step can
                     // only lower it from here.
-                    if (this.Progetto.ParametriCalcolo.classe_servizio <= 0 || this.Progetto.ParametriCalcolo.classe_servizio > 3)
+                    if (Progetto.ParametriCalcolo.classe_servizio <= 0 || Progetto.ParametriCalcolo.classe_servizio > 3)
                     {
-                        this.Progetto.ParametriCalcolo.classe_servizio = 1;
+                        Progetto.ParametriCalcolo.classe_servizio = 1;
                     }
-                    this.struttura_platformframe.inizializza(ref this.Progetto);
+                    this.struttura_platformframe.inizializza(ref Progetto);
                     this.struttura_platformframe.archivio_pareti = new List<clParete_PlatformFrame>();
                 }
                 //
-                this.Pareti_PF = new List<clParete_PlatformFrame>();                    
+                Pareti_PF = new List<clParete_PlatformFrame>();                    
                 //se action = sollecitazioni importa solo le sollecitazioni
                 if (action == "sollecitazioni")
                 {
@@ -423,7 +423,7 @@ namespace ixraVel
                                     daticds[5] = Node2.Attributes.GetNamedItem("larg").Value.Trim();
 
                                     string classelegnos = Node2.Attributes.GetNamedItem("classe_legno").Value.Trim();
-                                    foreach (clMaterialeLegno mater1 in this.ArchivioMaterialeLegno)
+                                    foreach (clMaterialeLegno mater1 in ArchivioMaterialeLegno)
                                     {
                                         if (mater1 != null)
                                         {
@@ -559,7 +559,7 @@ namespace ixraVel
                                                                 int izz = clFunctionsGen.func_converti_string_to_int(datisez[4]);
                                                                 // The project service class keeps the lowest value
                                                                 // found among the imported materials.
-                                                                this.Progetto.ParametriCalcolo.classe_servizio = Math.Min(this.Progetto.ParametriCalcolo.classe_servizio, izz);
+                                                                Progetto.ParametriCalcolo.classe_servizio = Math.Min(Progetto.ParametriCalcolo.classe_servizio, izz);
                                                                 PF.classe_servizio = izz;
                                                                 PF.trave.h = 10 * clFunctionsGen.func_converti_string_to_db(datisez[5]);
                                                                 PF.XLam.tavola_h = 10 * clFunctionsGen.func_converti_string_to_db(datisez[5]);
@@ -636,8 +636,8 @@ namespace ixraVel
                                                                 PF.scostamenti_fili[3] = a;
 
                                                                 //cambio la geometria del muro in funzione dei fili 
-                                                                PF.numero = clFunctionsGen.get_numero_paretePF_new(ref this.Pareti_PF);
-                                                                this.Pareti_PF.Add(PF);
+                                                                PF.numero = clFunctionsGen.get_numero_paretePF_new(ref Pareti_PF);
+                                                                Pareti_PF.Add(PF);
                                                                 // -> parete standard importata + verifica geometria
                                                                 clParete_PlatformFrame PareteStd = null;
                                                                 foreach (clParete_PlatformFrame P1 in this.struttura_platformframe.archivio_pareti)
@@ -760,7 +760,7 @@ namespace ixraVel
                                             && Node2.Attributes.GetNamedItem("y") != null)
                                         {
                                             string setto_num = Node2.Attributes.GetNamedItem("setto_num").Value;
-                                            foreach (clParete_PlatformFrame P1 in this.Pareti_PF)
+                                            foreach (clParete_PlatformFrame P1 in Pareti_PF)
                                             {
                                                 // An opening belongs to the setto with the same 2D
                                                 // number on the same floor. Its sizes and position
@@ -815,7 +815,7 @@ namespace ixraVel
                     foreach(clFilo F1 in this.struttura_platformframe.Fili)
                     {
                         bool trovato = false;
-                        foreach (clParete_PlatformFrame P1 in this.Pareti_PF)
+                        foreach (clParete_PlatformFrame P1 in Pareti_PF)
                         {
                             if ((P1.filo_in.numero == F1.numero) || (P1.filo_fin.numero == F1.numero))
                             {
@@ -1170,7 +1170,7 @@ namespace ixraVel
                                                                                 do
                                                                                 {
                                                                                     Lastb = 0;
-                                                                                    foreach (clParete_PlatformFrame P1 in this.Pareti_PF) //setti del piano
+                                                                                    foreach (clParete_PlatformFrame P1 in Pareti_PF) //setti del piano
                                                                                     {
                                                                                         InversoVett = false;
                                                                                         // idxfili holds "-n-" markers of setti already used,
@@ -1852,7 +1852,7 @@ namespace ixraVel
                     Nd1.InnerXml = root.InnerXml;
                     ((XmlElement)(Nd1)).SetAttribute("sw_imported", "Iperspace");
                     clFunctionsGen.xml_copia_dati_nodo(Nd1, root, true, false, false);
-                    XMLdoc1.Save(this.fileXML_DatiImportXLAM);                    
+                    XMLdoc1.Save(fileXML_DatiImportXLAM);                    
                 }
                 catch (Exception EX)
                 {
@@ -1896,7 +1896,7 @@ namespace ixraVel
                 //                                        
                 //mostra struttura
                 msg = "PARETI (" + Pareti_PF.Count.ToString() + "):\n\n";
-                foreach (clParete_PlatformFrame P1 in this.Pareti_PF)
+                foreach (clParete_PlatformFrame P1 in Pareti_PF)
                 {
                     msg = msg + ". parete " + P1.numero.ToString() + " - piano " + P1.piano.ToString() +
                         " - 2D num : " + P1.trave.CDS_asta2D_num + " tag : " + P1.tag +

@@ -1299,7 +1299,7 @@ namespace ixraVel
                 // add value in cell A1 of the worksheet
                 excelWorksheet.Cells[1, 1] = "test";
                
-                excelWorkbook.SaveAs(@"f:\progetti\sw\LegnoX\doc\csharp-Excel.xls",
+                excelWorkbook.SaveAs(System.IO.Path.Combine(Application.StartupPath, "csharp-Excel.xls"),
                     Excel.XlFileFormat.xlWorkbookNormal, misValue, misValue, misValue,
                     misValue, Excel.XlSaveAsAccessMode.xlExclusive, misValue, misValue,
                     misValue, misValue, misValue);
@@ -1319,7 +1319,7 @@ namespace ixraVel
 
 
 
-                System.Diagnostics.Process.Start(@"f:\\progetti\\sw\\LegnoX\\doc\\csharp-Excel.xls");
+                System.Diagnostics.Process.Start(System.IO.Path.Combine(Application.StartupPath, "csharp-Excel.xls"));
 
             }
             catch { }

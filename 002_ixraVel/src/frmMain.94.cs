@@ -23,35 +23,19 @@ namespace ixraVel
 {
     public partial class frmMain : System.Windows.Forms.Form
     {
-        clStruttura_platform_frame struttura_platformframe;
-        
-        System.Windows.Forms.RichTextBox RTB1;
-        System.Windows.Forms.RichTextBox RTB_report;
-        AxVDProLib5.AxVDPro VD2;
-        AxVDProLib5.AxVDPro VD1;
-        System.Windows.Forms.ToolStripDropDownButton mnu_unioni_base;
         
         
-        System.Windows.Forms.WebBrowser WBcontrolli;
+        
         
 
 
-        System.Windows.Forms.ToolStripButton tsbNoZoom2D_U;
         #region parametri generali
         string DirPrj = "";
-        string Glob_mode = "";
         string Glob_mode2 = "";
-        clParete_PlatformFrame parete_PF_glob;
-        public double[] P0 = { 0, 0, 0 };
         public static List<clMaterialeLegno> ArchivioMaterialeLegno = new List<clMaterialeLegno>();
-        public static List<clCarico> carichi = new List<clCarico>();
         public static List<clUnione> unioni = new List<clUnione>();
-        public static clProgetto Progetto;
-        public static clTrave asta_legno_glob;
 
-        public static clStampaSetting StampaSetting_Gen;
-        public static List<string> report;
-        public static string fileXML_DatiImportXLAM = "";
+        public static string fileXML_DatiImportXLAM = "DatiImportXLAM.xml";
         public static int Auth_extra_TA = 0;
         public static int Auth_XLam = 0;
         

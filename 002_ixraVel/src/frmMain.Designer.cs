@@ -15,13 +15,10 @@ namespace ixraVel
 	{
 		#region VARIABILI
 
-		private ToolStripButton VISW;
 
 
 		//STAMPA
-		public static clStampaSetting StampaSetting_Gen;
 
-		public static List<string> report = new List<string>();
 
 		#endregion
 
@@ -63,7 +60,7 @@ namespace ixraVel
 			double quotaY = 0d;//quota sull'asse generale Y
 			double quotaZ = 0d;//quota sull'asse generale Z
 
-			int tabella_borders = StampaSetting_Gen.tabella_borders;
+			string tabella_borders = StampaSetting_Gen.tabella_borders;
 
 
 			((XmlElement)unione.xStampa).SetAttribute("imgDG", "3D|VISW|WIRE|2D|");

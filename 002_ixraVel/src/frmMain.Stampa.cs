@@ -18,7 +18,7 @@ namespace ixraVel
 
 
         private XmlNode stampa_xml_addText(string testo, ref XmlNode XParent, string newpage,
-            string classe, int size, string style, string align, string extra)
+            string classe, int size = 0, string style = "", string align = "", string extra = "")
         {
 
             string imgTitle = StampaSetting_Gen.tabella_borders;

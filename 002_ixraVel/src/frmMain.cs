@@ -3,9 +3,9 @@ namespace ixraVel
     using AxVDProLib5;
     using AxXtremePropertyGrid;
     using ixraVel;
-    using MigraDoc.DocumentObjectModel;
-    using MigraDoc.DocumentObjectModel.Shapes;
-    using MigraDoc.Rendering;
+    using MigraDocCore.DocumentObjectModel;
+    using MigraDocCore.DocumentObjectModel.Shapes;
+    using MigraDocCore.Rendering;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.DirectoryServices;
@@ -28,7 +28,6 @@ namespace ixraVel
         /// with int values gives an int, and assigning back into this field needs an explicit cast.
         /// </summary>
         public short NumCollasso;
-        private clStruttura_platform_frame struttura_platformframe;
         /// <summary>
         /// Both counters are public and start at zero when the form is built. Other classes can
         /// read or reset them without going through this form.
@@ -456,22 +455,16 @@ namespace ixraVel
         private int VisRis_combn_num;
         private int VisRis_verifica;
         /// <summary>
-        /// PI and g are static doubles with no initializer in this declaration. They hold 0.0 until
-        /// they are assigned, and any formula that uses them before that gets zero terms or a
+        /// g is a static double with no initializer in this declaration. It holds 0.0 until
+        /// it is assigned, and any formula that uses it before that gets zero terms or a
         /// division by zero. With doubles, a division by zero gives Infinity or NaN rather than an
         /// exception.
         /// </summary>
-        private static double PI;
         private static double g;
         private int VisSoll_comb_num;
         private int VisSoll_tipo_soll;
         private int VisVentoCp_cond;
         private int VisVentoCp_tipo;
-        /// <summary>
-        /// This list is public and mutable, so other classes can add, remove or clear indices
-        /// directly. The field is null until it is assigned.
-        /// </summary>
-        public List<int> ListIndexSelectedElements;
         /// <summary>
         /// The MigraDoc document is held per form instance. The positioning fields below are
         /// MigraDoc value types, so each one holds its default enum value until it is set.

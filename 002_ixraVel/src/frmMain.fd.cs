@@ -9,7 +9,6 @@ namespace ixraVel
 {
 	public partial class frmMain : System.Windows.Forms.Form
 	{
-		public static List<clCarico>  carichi;
 		public static string VerbStr;
 		
 		/// <summary>

@@ -12,10 +12,10 @@ namespace ixraVel
 {
     public partial class frmMain : Form
     {
-        private List<string[]> stampa_esecutivi_singoli(string mode, 
-                                                        bool bopendir,  
-                                                        bool btestipiante, 
-                                                        bool btextscala)
+        private List<string[]> stampa_esecutivi_singoli(string mode = "", 
+                                                        bool bopendir = true,  
+                                                        bool btestipiante = true, 
+                                                        bool btextscala = true)
         {
             int j;
             string sfiles, snew, sfile, snome, stext, layer_name, layer_tabelle;
@@ -723,7 +723,7 @@ namespace ixraVel
         }
         private void apriProgettoToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            apri_file(this.KipExtension, "");
+            file_apri(this.KipExtension, "");
         }
         private void salvaConNomeToolStripMenuItem_Click(object sender, EventArgs e)
         {

@@ -1064,7 +1064,7 @@ namespace ixraVel
         /// </summary>
         private void caricaPtiCrossSectionsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            apri_file("dxf", "");
+            file_apri("dxf", "");
             // An empty file name means the dialog was cancelled.
             if (openFileDialog1.FileName == "") return;
             string path_dxf = openFileDialog1.FileName;
@@ -1107,7 +1107,8 @@ namespace ixraVel
 
         private void mapsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            frmMapsTest f = new frmMapsTest();
+            frmMappaINGV f = new frmMappaINGV();
+            f.CommunicateEvent += ComminicateFrm;
             f.Show();
         }
 

@@ -356,7 +356,7 @@ namespace ixraVel
 
 
         }
-        private bool cerca_carichi_asta_dat(clTrave asta,bool bdeletecarichi)
+        private bool cerca_carichi_asta_dat(clTrave asta,bool bdeletecarichi = true)
         {
             if (asta == null) { return false; }
             // Existing loads are kept, and the method returns false, unless the caller asks for

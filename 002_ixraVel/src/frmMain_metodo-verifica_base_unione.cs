@@ -54,7 +54,7 @@ namespace ixraVel
             if (flag1)
             {
                 str2 = "numero di travi non congruente con il tipo di unione";
-                this.report.Add(str2);
+                report.Add(str2);
                 MessageBox.Show(str2);
                 return false;
             }
@@ -72,14 +72,14 @@ namespace ixraVel
             if (unione.tipo.Contains("AL") && unione.blocchiPiastre.Count != 1)
             {
                 str2 = "piastra non definita o numero di piastre non corretto";
-                this.report.Add(str2);
+                report.Add(str2);
                 MessageBox.Show(str2);
                 return false;
             }
             if (unione.tipo.Contains("A2") && unione.blocchiPiastre.Count != 1)
             {
                 str2 = "piastra non definita o numero di piastre non corretto";
-                this.report.Add(str2);
+                report.Add(str2);
                 MessageBox.Show(str2);
                 return false;
             }
@@ -1408,7 +1408,7 @@ namespace ixraVel
                     str2 = "diametro esterno della rondella < 3*d_bullone, dmin consigliato = " + (3.0 * connettore.d).ToString() + " mm";
                     dialogResult = MessageBox.Show(str2 + "\n Vuoi adeguare il diametro automaticamente?", "warning", MessageBoxButtons.YesNo);
                     if (dialogResult == DialogResult.No)
-                        this.report.Add(str2);
+                        report.Add(str2);
                     else
                         connettore.rondella.dext = 3.0 * connettore.d;
                 }

@@ -26,7 +26,7 @@ namespace ixraVel
         /// step, including saving the verification data, has run. action "ask" lets the user choose
         /// to re-read the data.
         /// </summary>
-        private bool importa_substruttura_SISMICAD(string action)
+        private bool importa_substruttura_SISMICAD(string action = "")
         {
             DialogResult return_msgbox;
             string msg = "";

@@ -8,7 +8,7 @@ namespace ixraVel {
     /// documents. Every method works on the nodes and objects passed by reference and returns an
     /// int status, 1 for done and 0 for an early exit.
     /// </summary>
-    public class clFunctionExtra {
+    public partial class clFunctionExtra {
         /// <summary>
         /// Builds the screw rows of PG1 under Categ and returns 0 only when connettore is null.
         /// optVis selects the rows: an empty string shows the thread and catalogue rows, and the

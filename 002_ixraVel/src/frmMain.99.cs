@@ -1,0 +1,561 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using XtremePropertyGrid;
+
+namespace ixraVel
+{
+    public partial class frmMain : System.Windows.Forms.Form
+    {
+        #region PG1: compilazione della griglia per l'elemento corrente
+
+        /// <summary>Objects shown by the generic pages, by category index; their rows are tagged "campo|index|field".</summary>
+        private List<object> PG1_oggetti = new List<object>();
+
+        /// <summary>
+        /// Fills the property grid for the element named by tag (the tree and view tags, e.g.
+        /// "trave", "paretePF", "archivio_solai", "VisRis_1"); num1/num2 are the element numbers.
+        /// Elements with their own compila_PG1_* page use it; the data pages of the project and
+        /// of the structure list the object's values for editing.
+        /// </summary>
+        public void compila_PG1(string tag, int num1 = 0, int num2 = 0)
+        {
+            string key = tag ?? "";
+            int p = key.IndexOf('|');
+            if (p >= 0) key = key.Substring(0, p);
+            clStruttura_platform_frame s = struttura_platformframe;
+            try
+            {
+                switch (key)
+                {
+                    case "":
+                        PG1.Verbs.Clear();
+                        PG1.Categories.Clear();
+                        PG1.Tag = "";
+                        PG1_oggetti.Clear();
+                        return;
+                    case "progetto":
+                    case "dati progetto":
+                    case "progetto_datigen":
+                        compila_PG1_oggetti("progetto-0-0", Progetto, "dati progetto", null);
+                        return;
+                    case "settings":
+                        compila_PG1_oggetti("settings-0", Progetto.settings, "impostazioni", null);
+                        return;
+                    case "tavole_esecutivi":
+                        compila_PG1_oggetti("tavole_esecutivi-0", Progetto.settings, "tavole esecutivi", "tavole_dxf");
+                        return;
+                    case "param_stampa":
+                        compila_PG1_oggetti("param_stampa-0", StampaSetting_Gen, "parametri di stampa", null);
+                        return;
+                    case "dati_calcolo_generali":
+                        compila_PG1_oggetti("dati_calcolo_generali-0", Progetto.ParametriCalcolo, "dati di calcolo generali", "!vento_");
+                        return;
+                    case "dati_calcolo_vento":
+                    case "vento_cp":
+                        compila_PG1_oggetti(key + "-0", Progetto.ParametriCalcolo, "dati vento", "vento_");
+                        return;
+                    case "parametri_sismici":
+                    case "paramspettrali":
+                        compila_PG1_oggetti(key + "-0", Progetto.ParametriCalcolo.classificazione_sismica, "parametri sismici", null,
+                                            Progetto.ParametriCalcolo, "dati sisma", "sism");
+                        return;
+                    case "matlegno":
+                        compila_PG1_matlegno(num1, num2);
+                        return;
+                    case "piano":
+                    case "piani":
+                        if (s == null) return;
+                        if (num1 == 0 && s.Piani.Count > 0) num1 = s.piano_attivo > 0 ? s.piano_attivo : s.Piani[0].numero;
+                        compila_PG1_piano(num1);
+                        return;
+                    case "connettore":
+                        compila_PG1_connettore(num1, num2);
+                        return;
+                    case "bloccopiastre":
+                        if (UnioneGlob != null) compila_PG1_bloccopiastre(UnioneGlob.numero, num1, num2);
+                        return;
+                    case "bloccoancoraggio":
+                        compila_PG1_bloccoancoraggio(UnioneGlob == null ? -1 : UnioneGlob.numero, num1, num2);
+                        return;
+                    case "foratura":
+                        compila_PG1_foratura(num1, num2, 0);
+                        return;
+                    case "unione":
+                    case "parametriunione":
+                        compila_PG1_parametriunione(num1);
+                        return;
+                    case "dati_generali_unione":
+                        compila_PG1_DG_unione(num1, "");
+                        return;
+                    case "carichitrave":
+                        if (UnioneGlob != null) compila_PG1_carichiTrave(UnioneGlob.numero, num2, num1);
+                        return;
+                    case "carsoltrave":
+                        if (UnioneGlob == null) return;
+                        compila_PG1_trave(num1, UnioneGlob.numero);
+                        PG1.Tag = "carsoltrave-" + num1.ToString();
+                        return;
+                    case "asta_legno":
+                        if (asta_legno_glob != null) compila_PG1_asta_legno(ref asta_legno_glob, num2);
+                        return;
+                    case "trave":
+                    case "pilastro":
+                        if (Glob_mode == "nodi" && UnioneGlob != null && key == "trave")
+                        {
+                            compila_PG1_trave(num1, UnioneGlob.numero);
+                            return;
+                        }
+                        if (s != null && num1 > 0)
+                        {
+                            clTrave t = (key == "pilastro" ? s.Pilastri : s.Travi).Find(x => x.numero == num1);
+                            if (t != null) asta_legno_glob = t;
+                        }
+                        if (asta_legno_glob != null) compila_PG1_asta_legno(ref asta_legno_glob, 0);
+                        return;
+                    case "astaCA":
+                        compila_PG1_astaCA(num1);
+                        return;
+                    case "astaGen":
+                        compila_PG1_astaGen(num1);
+                        return;
+                    case "saldatura":
+                        compila_PG1_saldatura(SaldaturaGlob == null ? num1 : SaldaturaGlob.numero, num2, "saldatura");
+                        return;
+                    case "archiviosezionelog":
+                        compila_PG1_ArchivioSezioniLog("", num1);
+                        return;
+                    case "addnewarchivioangolare":
+                        compila_PG1_ArchivioAngolare("new", "ANGOLARI");
+                        return;
+                    case "paretePF":
+                    case "pareti":
+                        if (s == null) return;
+                        if (num1 > 0)
+                        {
+                            clParete_PlatformFrame par = s.Pareti.Find(x => x.numero == num1);
+                            if (par != null) parete_PF_glob = par;
+                        }
+                        if (parete_PF_glob == null && s.Pareti.Count > 0) parete_PF_glob = s.Pareti[0];
+                        compila_PG1_paretePF(vocePG_paretePF);
+                        return;
+                    case "strutturaPF":
+                        if (s != null) compila_PG1_oggetti("strutturaPF-0", s, "struttura", "!IS_|!status_|!csic_|!x");
+                        return;
+                    case "input_semplificato":
+                        if (s != null) compila_PG1_oggetti("input_semplificato-0", s, "input semplificato", "IS_");
+                        return;
+                    case "import_da_dxf":
+                        compila_PG1_oggetti("import_da_dxf-0", Progetto, "import da DXF", "dxf|layer_import",
+                                            s, "struttura", "dxf_");
+                        return;
+                    case "fondazione":
+                        if (s != null) compila_PG1_oggetti("fondazione-0", s.fondazione_ca, "fondazione c.a.", null, s, "cordolo", "fondazione_|q_fondazione");
+                        return;
+                    case "filifissi":
+                    case "filofisso":
+                    case "filifissi_trasla":
+                        if (s == null) return;
+                        compila_PG1_elemento_lista(key, s.Fili, num1, "filo fisso");
+                        return;
+                    case "archivio_solai":
+                    case "verifica_solaio":
+                        if (s == null) return;
+                        compila_PG1_elemento_lista(key, s.SolaiLegno, num1, "solaio");
+                        return;
+                    case "condizioni_carico":
+                        if (s == null) return;
+                        compila_PG1_elemento_lista(key, s.Condizioni_Carico, num1, "condizione di carico");
+                        return;
+                    case "combinazioni_carico":
+                        if (s == null) return;
+                        compila_PG1_elemento_lista(key, s.Combinazioni_Carico, num1, "combinazione di carico");
+                        return;
+                    case "archivio_angolari_scorrimento":
+                        if (s == null) return;
+                        compila_PG1_elemento_lista(key, s.Archivio_Angolari_scorrimento, num1, "angolare a taglio");
+                        return;
+                    case "archivio_piastre_taglio":
+                        if (s == null) return;
+                        compila_PG1_elemento_lista(key, s.Archivio_piastre_taglio, num1, "piastra a taglio");
+                        return;
+                    case "VisRis_1":
+                        compila_PG1_VisRis();
+                        return;
+                    case "capriata":
+                    case "capriata_tipo":
+                        compila_PG1_capriata(num1, key);
+                        return;
+                }
+            }
+            catch (Exception ex)
+            {
+                if (modeTest) MessageBox.Show("Errore nella compilazione della griglia (" + tag + "):\n" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// One category per object (given as object, title, field filter triples) listing its
+        /// numbers, texts and switches. A filter is a '|' list of name prefixes; a prefix starting
+        /// with '!' excludes, a bare word matches anywhere in the name.
+        /// </summary>
+        private void compila_PG1_oggetti(string tag, params object[] oggetti_titoli_filtri)
+        {
+            PG1.Verbs.Clear();
+            PG1.Categories.Clear();
+            PG1.HelpVisible = true;
+            butPG1.Visible = false;
+            buttonPG1.Visible = false;
+            PG1.Tag = tag;
+            PG1_oggetti.Clear();
+            for (int i = 0; i + 1 < oggetti_titoli_filtri.Length; i += 3)
+            {
+                object obj = oggetti_titoli_filtri[i];
+                if (obj == null) continue;
+                string titolo = (string)oggetti_titoli_filtri[i + 1];
+                string filtro = i + 2 < oggetti_titoli_filtri.Length ? (string)oggetti_titoli_filtri[i + 2] : null;
+                PG1_oggetti.Add(obj);
+                PropertyGridItem cat = PG1.AddCategory(titolo);
+                PG1_aggiungi_campi(cat, obj, PG1_oggetti.Count - 1, filtro);
+                cat.Expanded = true;
+                FieldInfo fp = obj.GetType().GetField("Parametri");
+                if (fp != null && fp.GetValue(obj) is List<clParametro>)
+                {
+                    List<clParametro> par = (List<clParametro>)fp.GetValue(obj);
+                    compila_PG1_parametri(ref par, "param");
+                }
+            }
+        }
+
+        private static bool PG1_campo_nel_filtro(string nome, string filtro)
+        {
+            if (string.IsNullOrEmpty(filtro)) return true;
+            bool incluso = false, inclusioni = false;
+            foreach (string f in filtro.Split('|'))
+            {
+                if (f.StartsWith("!"))
+                {
+                    if (nome.StartsWith(f.Substring(1))) return false;
+                    continue;
+                }
+                inclusioni = true;
+                if (nome.StartsWith(f) || nome.Contains(f)) incluso = true;
+            }
+            return incluso || !inclusioni;
+        }
+
+        private void PG1_aggiungi_campi(PropertyGridItem cat, object obj, int indice, string filtro)
+        {
+            foreach (FieldInfo f in obj.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!PG1_campo_nel_filtro(f.Name, filtro)) continue;
+                Type t = f.FieldType;
+                object v = f.GetValue(obj);
+                PropertyGridItem it;
+                if (t == typeof(bool))
+                {
+                    it = cat.AddChildItem(PropertyItemType.PropertyItemEnum, f.Name, (bool)v ? 1 : 0);
+                    it.Constraints.Add("NO", 0);
+                    it.Constraints.Add("SI", 1);
+                    it.Value = (bool)v ? 1 : 0;
+                }
+                else if (t == typeof(int) || t == typeof(double) || t == typeof(string) || t == typeof(short) || t == typeof(long) || t == typeof(float))
+                {
+                    it = cat.AddChildItem(PropertyItemType.PropertyItemString, f.Name, Convert.ToString(v));
+                    if (f.Name == "numero") it.ReadOnly = true;
+                }
+                else continue;
+                it.Tag = "campo|" + indice.ToString() + "|" + f.Name;
+            }
+        }
+
+        /// <summary>Writes an edited row of a generic page back into its object's field.</summary>
+        private bool PG1_imposta_campo(string voce, object value)
+        {
+            string[] v = voce.Split('|');
+            if (v.Length < 3) return false;
+            int i = clFunctionsGen.func_converti_string_to_int(v[1]);
+            if (i < 0 || i >= PG1_oggetti.Count) return false;
+            object obj = PG1_oggetti[i];
+            FieldInfo f = obj.GetType().GetField(v[2], BindingFlags.Public | BindingFlags.Instance);
+            if (f == null) return false;
+            string sv = value == null ? "" : value.ToString();
+            Type t = f.FieldType;
+            if (t == typeof(string)) f.SetValue(obj, sv);
+            else if (t == typeof(int)) f.SetValue(obj, clFunctionsGen.func_converti_string_to_int(sv));
+            else if (t == typeof(short)) f.SetValue(obj, (short)clFunctionsGen.func_converti_string_to_int(sv));
+            else if (t == typeof(long)) f.SetValue(obj, (long)clFunctionsGen.func_converti_string_to_int(sv));
+            else if (t == typeof(double)) f.SetValue(obj, clFunctionsGen.func_converti_string_to_db(sv));
+            else if (t == typeof(float)) f.SetValue(obj, (float)clFunctionsGen.func_converti_string_to_db(sv));
+            else if (t == typeof(bool)) f.SetValue(obj, sv == "1" || sv.ToLower() == "true" || sv.ToUpper() == "SI");
+            else return false;
+            return true;
+        }
+
+        /// <summary>Page of the element numbered num (the first one for 0) of a structure list.</summary>
+        private void compila_PG1_elemento_lista<T>(string key, List<T> lista, int num, string titolo)
+        {
+            object el = null;
+            foreach (T x in lista)
+            {
+                FieldInfo f = typeof(T).GetField("numero");
+                if (el == null && num <= 0) el = x;
+                if (f != null && Convert.ToInt32(f.GetValue(x)) == num) { el = x; break; }
+            }
+            if (el == null && lista.Count > 0) el = lista[0];
+            int n = 0;
+            if (el != null && typeof(T).GetField("numero") != null) n = Convert.ToInt32(typeof(T).GetField("numero").GetValue(el));
+            compila_PG1_oggetti(key + "-" + n.ToString(), el, titolo + " " + n.ToString(), null);
+        }
+
+        /// <summary>Result view choices: level (1 summary, 2 detail), combination and type of check.</summary>
+        private void compila_PG1_VisRis()
+        {
+            PG1.Verbs.Clear();
+            PG1.Categories.Clear();
+            PG1.Tag = "VisRis_1";
+            PG1_oggetti.Clear();
+            PropertyGridItem cat = PG1.AddCategory("visualizzazione risultati");
+            PropertyGridItem it = cat.AddChildItem(PropertyItemType.PropertyItemEnum, "livello", VisRis_liv);
+            it.Constraints.Add("sintesi", 1);
+            it.Constraints.Add("dettaglio", 2);
+            it.Value = VisRis_liv;
+            it.Tag = "VisRis_liv";
+            it = cat.AddChildItem(PropertyItemType.PropertyItemEnum, "combinazione", VisRis_combn_num);
+            it.Constraints.Add("inviluppo", 0);
+            if (struttura_platformframe != null)
+                foreach (clCombinazioneCarico c in struttura_platformframe.Combinazioni_Carico)
+                    it.Constraints.Add(c.numero.ToString() + " " + c.descrizione, c.numero);
+            it.Value = VisRis_combn_num;
+            it.Tag = "VisRis_combn_num";
+            it = cat.AddChildItem(PropertyItemType.PropertyItemEnum, "verifica", VisRis_verifica);
+            for (int i = 0; i < VisRis_Verifiche_tipi.Length; i++) it.Constraints.Add(VisRis_Verifiche_tipi[i], i);
+            it.Value = VisRis_verifica;
+            it.Tag = "VisRis_verifica";
+            cat.Expanded = true;
+        }
+
+        private void compila_PG1_astaCA(int num)
+        {
+            if (UnioneGlob == null) return;
+            clAstaCA a = UnioneGlob.asteCA.Find(x => x.numero == num);
+            if (a == null) return;
+            PG1.Verbs.Clear();
+            clFunctionsGen.compila_PG1_astaCA(ref a, ref PG1, "full", "", true);
+        }
+
+        /// <summary>A generic member of a joint: the page of its timber, steel or concrete member by tipo_asta.</summary>
+        private void compila_PG1_astaGen(int num)
+        {
+            if (UnioneGlob == null) return;
+            clAstaGen a = UnioneGlob.aste_gen.Find(x => x.numero == num);
+            if (a == null) return;
+            PG1.Verbs.Clear();
+            string tag = "astaGen-" + a.numero.ToString();
+            if (a.tipo_asta == 1 || a.tipo_asta == 4)
+                clFunctionsGen.compila_PG1_astaAcciaio(ref a, ref a.asta_acciaio, ref PG1, "full", tag, true);
+            else if (a.tipo_asta == 2)
+            {
+                clFunctionsGen.compila_PG1_astaCA(ref a.asta_ca, ref PG1, "full", tag, true);
+                PG1.Tag = tag + "-ca";
+            }
+            else
+            {
+                clFunctionsGen.compila_PG1_astaLegno(ref a.asta_legno, ref PG1, "full", tag, true, ref ArchivioMaterialeLegno);
+                PG1.Tag = tag + "-legno";
+            }
+            clFunctionsGen.compila_PG1_astaGen_carichi(ref a, 0, ref PG1, "full", tag, false);
+        }
+
+        /// <summary>Anchor block page; numero 1000 is the anchor being added.</summary>
+        private void compila_PG1_bloccoancoraggio(int numUnione, int numero, int numAncoraggio)
+        {
+            clUnione u = numUnione > 0 ? func_Find_unione(numUnione, ref unioni) : UnioneGlob;
+            if (u == null) u = UnioneGlob;
+            if (u == null) return;
+            clBloccoAncoraggio b = u.BlocchiAncoraggio.Find(x => x.numero == numAncoraggio);
+            if (b == null && u.BlocchiAncoraggio.Count > 0 && numAncoraggio <= 0) b = u.BlocchiAncoraggio[0];
+            if (b == null) return;
+            compila_PG1_oggetti("bloccoancoraggio-" + b.numero.ToString(), b, "blocco di ancoraggio " + b.numero.ToString(), null,
+                                b.tirafondo, "tirafondo", null, b.contropiastra, "contropiastra", "b|h|s|esiste");
+        }
+
+        /// <summary>Weld page: the weld (mode "saldatura") or its loads (mode "carichi").</summary>
+        private void compila_PG1_saldatura(int numero, int num2, string mode)
+        {
+            if (SaldaturaGlob == null) return;
+            if (mode == "carichi")
+            {
+                compila_PG1_oggetti("saldatura-" + numero.ToString() + "-carichi", SaldaturaGlob, "carichi saldatura", "F|M|N|V|car");
+                return;
+            }
+            compila_PG1_oggetti("saldatura-" + numero.ToString(), SaldaturaGlob, "saldatura " + numero.ToString(), "!F|!M|!car");
+        }
+
+        /// <summary>The load numbered num of the joint (node loads).</summary>
+        private void compila_PG1_carichiunione(int numUnione, int numCarico)
+        {
+            clUnione u = func_Find_unione(numUnione, ref unioni);
+            if (u == null) u = UnioneGlob;
+            if (u == null) return;
+            compila_PG1_elemento_lista("carichiunione", u.carichiNodo, numCarico, "carico");
+        }
+
+        /// <summary>Page of the selected platform-frame / log / X-Lam wall (parete_PF_glob).</summary>
+        private void compila_PG1_paretePF(string voce)
+        {
+            clParete_PlatformFrame par = parete_PF_glob;
+            if (par == null) return;
+            if (voce == null || voce == "") voce = vocePG_paretePF;
+            vocePG_paretePF = voce;
+            compila_msTV("paretePF", par.numero);
+            if (voce == "carichi")
+                compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "parete " + par.numero.ToString(), "numero|nome|descrizione|piano|carich|q");
+            else if (voce == "geometria_pareti")
+                compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "geometria parete " + par.numero.ToString(), "numero|nome|Pin|b|h|s_|alfa|piano|tipo");
+            else
+                compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "parete " + par.numero.ToString(), null);
+        }
+
+        #endregion
+
+        #region PG1: modifiche
+
+        /// <summary>
+        /// Every edit in the property grid: PG1.Tag names the page ("trave-3", "connettore-2",
+        /// "paretePF-5", ...) and the row's Tag the value. The value goes to the element, then
+        /// the joint or wall is checked again when automatic checking is on, and the page is
+        /// filled again.
+        /// </summary>
+        private void PG1_ValueChanged(object sender, AxXtremePropertyGrid._DPropertyGridEvents_ValueChangedEvent e)
+        {
+            if (e == null || e.item == null || e.item.Tag == null) return;
+            string voce = e.item.Tag.ToString();
+            if (voce == "no" || voce == "") return;
+            object value = e.item.Value;
+            string tg = PG1.Tag == null ? "" : PG1.Tag.ToString();
+            string key = tg.Split(new char[] { '-', '|' })[0];
+            string[] parti = tg.Split('-');
+            int n1 = parti.Length > 1 ? clFunctionsGen.func_converti_string_to_int(parti[1]) : 0;
+            clUnione u = UnioneGlob;
+            try
+            {
+                if (voce.StartsWith("campo|"))
+                {
+                    if (!PG1_imposta_campo(voce, value)) return;
+                    PG1_dopo_modifica(key, n1);
+                    return;
+                }
+                if (voce.StartsWith("param|"))
+                {
+                    List<clParametro> par = PG1_parametri_correnti(key, n1);
+                    clParametro pr = par == null ? null : par.Find(x => x.tag == voce.Substring(6));
+                    if (pr != null) pr.value = value == null ? "" : value.ToString();
+                    PG1_dopo_modifica(key, n1);
+                    return;
+                }
+                switch (key)
+                {
+                    case "trave":
+                    case "carsoltrave":
+                        {
+                            if (u == null) return;
+                            clTrave t = clFunctionsGen.func_Find_trave_legno("", n1, ref u.travi);
+                            PG1_change_trave_ref(voce, ref t, value);
+                            PG1_dopo_modifica("unione", u.numero);
+                            compila_PG1(key, n1, 0);
+                            return;
+                        }
+                    case "asta_legno":
+                        PG1_change_trave_ref(voce, ref asta_legno_glob, value);
+                        if (Glob_mode == "struttura_PF") disegna_asta_3D(asta_legno_glob, ref VD2, false, true);
+                        compila_PG1_asta_legno(ref asta_legno_glob, 0);
+                        return;
+                    case "matlegno":
+                        PG1_change_MaterialeLegno(voce, n1, value);
+                        return;
+                    case "connettore":
+                        {
+                            if (u == null) return;
+                            clConnettore c = func_find_connettore("", n1, ref u.bulloni);
+                            if (c == null) return;
+                            PG1_change_connettore_ref(ref c, voce, value);
+                            PG1_dopo_modifica("unione", u.numero);
+                            compila_PG1_connettore(n1, 0);
+                            return;
+                        }
+                    case "astaGen":
+                        if (u == null) return;
+                        PG1_change_astaGen(voce, n1, u.numero, value, ref e);
+                        PG1_dopo_modifica("unione", u.numero);
+                        return;
+                    case "astaCA":
+                        if (u == null) return;
+                        PG1_change_astaCA(voce, n1, u.numero, value);
+                        PG1_dopo_modifica("unione", u.numero);
+                        return;
+                    case "bloccoancoraggio":
+                        PG1_change_bloccoAncoraggio(voce, n1, value);
+                        PG1_dopo_modifica("unione", u == null ? 0 : u.numero);
+                        return;
+                    case "VisRis_1":
+                        {
+                            int iv = clFunctionsGen.func_converti_string_to_int(value == null ? "0" : value.ToString());
+                            if (voce == "VisRis_liv") VisRis_liv = iv;
+                            if (voce == "VisRis_combn_num") VisRis_combn_num = iv;
+                            if (voce == "VisRis_verifica" && iv >= 0 && iv < VisRis_Verifiche_tipi.Length) VisRis_verifica = iv;
+                            visualizza_risultati_struttura_PF(VisRis_liv, VisRis_combn_num, VisRis_Verifiche_tipi[VisRis_verifica]);
+                            return;
+                        }
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Impossibile assegnare il valore '" + Convert.ToString(value) + "' (" + voce + "):\n" + ex.Message, "dati", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>The parameter list of the element shown on the page.</summary>
+        private List<clParametro> PG1_parametri_correnti(string key, int n1)
+        {
+            clUnione u = UnioneGlob;
+            foreach (object o in PG1_oggetti)
+            {
+                FieldInfo fp = o.GetType().GetField("Parametri");
+                if (fp != null && fp.GetValue(o) is List<clParametro>) return (List<clParametro>)fp.GetValue(o);
+            }
+            if (u == null) return null;
+            switch (key)
+            {
+                case "trave": { clTrave t = clFunctionsGen.func_Find_trave_legno("", n1, ref u.travi); return t == null ? null : t.Parametri; }
+                case "connettore": { clConnettore c = func_find_connettore("", n1, ref u.bulloni); return c == null ? null : c.Parametri; }
+                case "bloccopiastre": { clBloccoPiastre b = u.blocchiPiastre.Find(x => x.numero == n1); return b == null ? null : b.Parametri; }
+            }
+            return u.Parametri;
+        }
+
+        /// <summary>After an edit: the joint or wall is checked and drawn again (automatic checking on), the structure redrawn.</summary>
+        private void PG1_dopo_modifica(string key, int n1)
+        {
+            if (Glob_mode == "nodi" && UnioneGlob != null)
+            {
+                if (VerificaAutomatica) disegna_unione(UnioneGlob);
+                return;
+            }
+            if (Glob_mode == "struttura_PF" && struttura_platformframe != null)
+            {
+                if (key == "paretePF" && parete_PF_glob != null)
+                {
+                    verifica_geometria_parete_PF(parete_PF_glob, ref VD1, true);
+                    disegna_parete_PF_3D(parete_PF_glob, ref VD2);
+                    return;
+                }
+                if (key == "piano" || key == "filifissi" || key == "filofisso" || key == "strutturaPF" || key == "fondazione")
+                    disegna_struttura_platform_frame(ref struttura_platformframe, ref VD2, false);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,65 @@
+// Enabled once the test project references 002_ixraVel (define IXRAVEL).
+#if IXRAVEL
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using ixraVel;
+using Xunit;
+
+namespace ixraVel.Tests
+{
+    public class MissingTypesTests
+    {
+        // Two 100x200 members crossing at right angles: the overlap lies 450..550 along both.
+        [Fact]
+        public void Prismi_incrociati_si_intersecano_nel_tratto_comune()
+        {
+            var trave = new RectangularPrism(new Vector3(0, 0, 0), new Vector3(1000, 0, 0), 100, 200);
+            var pilastro = new RectangularPrism(new Vector3(500, -500, 0), new Vector3(500, 500, 0), 100, 200);
+            IntersectionResult r = PrismIntersectionDetector.CheckIntersection(trave, pilastro);
+            Assert.True(r.Intersects);
+            Assert.Equal(450, r.ProgressionStart1, 6);
+            Assert.Equal(550, r.ProgressionEnd1, 6);
+            Assert.Equal(450, r.ProgressionStart2, 6);
+            Assert.Equal(550, r.ProgressionEnd2, 6);
+
+            // parallel members 300 apart: no intersection, the gap between the faces is 200
+            var parallela = new RectangularPrism(new Vector3(0, 300, 0), new Vector3(1000, 300, 0), 100, 200);
+            r = PrismIntersectionDetector.CheckIntersection(trave, parallela);
+            Assert.False(r.Intersects);
+            Assert.Equal(200, r.MinimumDistance, 6);
+        }
+
+        // Print settings of the joints: frmStampa answers through frmMain.ComminicateFrm, which
+        // stores the items and pushes the check-table option to every joint.
+        [Fact]
+        public void Impostazioni_di_stampa_tornano_a_frmMain()
+        {
+            frmMain.Progetto = new clProgetto();
+            frmMain.StampaSetting_Gen = new clStampaSetting();
+            frmMain.unioni = new List<clUnione> { new clUnione() };
+            var main = (frmMain)FormatterServices.GetUninitializedObject(typeof(frmMain));
+            System.GC.SuppressFinalize(main); // never constructed, so never disposed
+            FieldInfo fs = typeof(frmMain).GetField("Settings", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            if (fs != null) fs.SetValue(main, new clSetting());
+            MethodInfo m = typeof(frmMain).GetMethod("ComminicateFrm", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            var f = new frmStampa();
+            f.CommunicateEvent += (frmStampa.Communicate)System.Delegate.CreateDelegate(typeof(frmStampa.Communicate), main, m);
+            f.voci = "|legtab|";
+            f.formato_stampe = 1;
+            f.stampa_num_max_verifiche = 1;
+            f.Show();
+            ((CheckBox)f.Controls.Find("chk_brkpg", true)[0]).Checked = true;
+            ((ComboBox)f.Controls.Find("cboNumMaxVerifiche", true)[0]).SelectedIndex = 0; // "Tutte"
+            ((Button)f.Controls.Find("btnSalva", true)[0]).PerformClick();
+
+            Assert.Equal("|legtab||brkpg|", frmMain.StampaSetting_Gen.stampaU_voci);
+            Assert.Equal(0, frmMain.StampaSetting_Gen.stampa_num_max_verifiche);
+            Assert.Equal(0, frmMain.unioni[0].stampa_num_max_verifiche);
+            Assert.Equal(1, frmMain.Progetto.settings.formato_stampe);
+        }
+    }
+}
+#endif
