@@ -12,7 +12,7 @@ namespace ixraVel
         /// A null structure is replaced by a new one, which the caller gets back through ref.
         /// Progetto must not be null, because its ParametriCalcolo is read for every storey.
         /// </summary>
-        private void genera_struttura_demo(ref clStruttura_platform_frame struttura_platformframe, ref clProgetto Progetto, string demo_tipo)
+        internal static void genera_struttura_demo(ref clStruttura_platform_frame struttura_platformframe, ref clProgetto Progetto, string demo_tipo)
         {
             if (struttura_platformframe == null)
             {

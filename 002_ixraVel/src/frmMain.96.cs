@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using AxVDProLib5;
 using VDProLib5;
 
@@ -40,7 +41,7 @@ namespace ixraVel
         private string fileXML_DatiCalcolo = "DatiCalcolo.xml";
         private string xmlFileDatiCDS = "ImportData.xml";
         private string xmlFileDatiSwGen_sollecitazioni = "";
-        private string FilePrjTemp = "";
+        private string FilePrjTemp = Path.Combine(Path.Combine(System.Windows.Forms.Application.StartupPath, "tempprj"), "prjtemp.kleg");
         private string DirDoc = "";
         private string DirFilmati = "";
         private string DirSaveRelazioni = "";

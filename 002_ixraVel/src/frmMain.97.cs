@@ -259,7 +259,7 @@ namespace ixraVel
             {
                 foreach (ToolStripItem it in progettiRecentiToolStripMenuItem.DropDownItems)
                 {
-                    if (!it.Visible || it.Text.Trim() == "") continue;
+                    if (!it.Available || it.Text.Trim() == "") continue;
                     XmlElement pr = doc.CreateElement("progetto_recente");
                     pr.SetAttribute("filename", it.Text);
                     x.AppendChild(pr);

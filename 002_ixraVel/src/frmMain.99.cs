@@ -25,6 +25,7 @@ namespace ixraVel
             int p = key.IndexOf('|');
             if (p >= 0) key = key.Substring(0, p);
             clStruttura_platform_frame s = struttura_platformframe;
+            PG1_oggetti.Clear();
             try
             {
                 switch (key)
@@ -277,8 +278,12 @@ namespace ixraVel
             if (v.Length < 3) return false;
             int i = clFunctionsGen.func_converti_string_to_int(v[1]);
             if (i < 0 || i >= PG1_oggetti.Count) return false;
-            object obj = PG1_oggetti[i];
-            FieldInfo f = obj.GetType().GetField(v[2], BindingFlags.Public | BindingFlags.Instance);
+            return PG1_imposta_valore(PG1_oggetti[i], v[2], value);
+        }
+
+        private bool PG1_imposta_valore(object obj, string nome, object value)
+        {
+            FieldInfo f = obj.GetType().GetField(nome, BindingFlags.Public | BindingFlags.Instance);
             if (f == null) return false;
             string sv = value == null ? "" : value.ToString();
             Type t = f.FieldType;
@@ -499,6 +504,22 @@ namespace ixraVel
                         PG1_change_bloccoAncoraggio(voce, n1, value);
                         PG1_dopo_modifica("unione", u == null ? 0 : u.numero);
                         return;
+                    case "archiviosezionelog":
+                        {
+                            clSezione sz = SezioneGlob != null && SezioneGlob.numero == n1 ? SezioneGlob : ArchivioSezioniLog.Find(x => x.numero == n1);
+                            if (sz == null) return;
+                            clFunctionsGen.PG1_change_sezione(ref sz, voce, value, ref e);
+                            return;
+                        }
+                    case "astaAcciaio":
+                        {
+                            if (u == null) return;
+                            clAstaAcciaio aa = u.aste_acciaio.Find(x => x.numero == n1);
+                            if (aa == null) return;
+                            clFunctionsGen.PG1_change_astaAcciaio(ref aa, voce, value, ref e);
+                            PG1_dopo_modifica("unione", u.numero);
+                            return;
+                        }
                     case "VisRis_1":
                         {
                             int iv = clFunctionsGen.func_converti_string_to_int(value == null ? "0" : value.ToString());
@@ -509,11 +530,64 @@ namespace ixraVel
                             return;
                         }
                 }
+                // the other pages: the row's tag names the element's field ("angolare_s",
+                // "acciaio_piastre.fyk", "scostamenti_z_sup_0" for an array item)
+                object el = PG1_elemento_pagina(key, n1);
+                if (el != null && PG1_imposta_percorso(el, voce, value)) PG1_dopo_modifica(key, n1);
             }
             catch (Exception ex)
             {
                 MessageBox.Show("Impossibile assegnare il valore '" + Convert.ToString(value) + "' (" + voce + "):\n" + ex.Message, "dati", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
+        }
+
+        /// <summary>The element edited by a page with its own filler (joint, plate block, truss, storey).</summary>
+        private object PG1_elemento_pagina(string key, int n1)
+        {
+            clUnione u = UnioneGlob;
+            switch (key)
+            {
+                case "bloccopiastre": return u == null ? null : u.blocchiPiastre.Find(x => x.numero == n1);
+                case "dati_generali_unione":
+                case "parametriunione": return u;
+                case "piano": return struttura_platformframe == null ? null : struttura_platformframe.Piani.Find(x => x.numero == n1);
+                case "capriata":
+                case "capriata_tipo": return Capriata_glob;
+            }
+            if (key.StartsWith("capriata")) return Capriata_glob;
+            return null;
+        }
+
+        /// <summary>Sets the field named by a dotted path of obj; a last part ending in _n sets item n of an array field.</summary>
+        private bool PG1_imposta_percorso(object obj, string percorso, object value)
+        {
+            string[] parti = percorso.Split('.');
+            for (int i = 0; i < parti.Length - 1 && obj != null; i++)
+            {
+                FieldInfo fi = obj.GetType().GetField(parti[i], BindingFlags.Public | BindingFlags.Instance);
+                obj = fi == null ? null : fi.GetValue(obj);
+            }
+            if (obj == null) return false;
+            string nome = parti[parti.Length - 1];
+            FieldInfo f = obj.GetType().GetField(nome, BindingFlags.Public | BindingFlags.Instance);
+            string sv = value == null ? "" : value.ToString();
+            if (f == null)
+            {
+                int us = nome.LastIndexOf('_');
+                int idx;
+                if (us < 0 || !int.TryParse(nome.Substring(us + 1), out idx)) return false;
+                FieldInfo fa = obj.GetType().GetField(nome.Substring(0, us), BindingFlags.Public | BindingFlags.Instance);
+                if (fa == null || !fa.FieldType.IsArray) return false;
+                Array arr = (Array)fa.GetValue(obj);
+                if (arr == null || idx >= arr.Length) return false;
+                Type te = fa.FieldType.GetElementType();
+                if (te == typeof(double)) arr.SetValue(clFunctionsGen.func_converti_string_to_db(sv), idx);
+                else if (te == typeof(int)) arr.SetValue(clFunctionsGen.func_converti_string_to_int(sv), idx);
+                else if (te == typeof(string)) arr.SetValue(sv, idx);
+                else return false;
+                return true;
+            }
+            return PG1_imposta_valore(obj, nome, value);
         }
 
         /// <summary>The parameter list of the element shown on the page.</summary>
