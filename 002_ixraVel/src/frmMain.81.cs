@@ -255,7 +255,7 @@ namespace ixraVel
 					tabMatr[i, j++] = carico.classe_servizio.ToString();
 					tabMatr[i, j++] = carico.Kmod(unione.Norma).ToString();
 
-                    gM = (carico.gammaMu(unione.Norma,"", unione.colonna2018, unione.gM_sism_2018));
+                    gM = (carico.gammaMu(unione.Norma,"", unione.colonna2018, unione.gM_sism_2018, 1));
                     infotes = gM.ToString();
                     // The factor 1.5 is printed as the pair 1.5/1.45; the standard 2 with column 1
                     // case below overrides any value.
@@ -489,7 +489,7 @@ namespace ixraVel
 						double kmod = carico.Kmod(unione.Norma);
 						stval = kmod.ToString();
 						tabMatr[NRR, j++] = (carico.gammaMu(unione.Norma, asta.legno.classe, asta.legno.colonna_DM2018
-                                                                        ,unione.gM_sism_2018)).ToString();
+                                                                        ,unione.gM_sism_2018, 1)).ToString();
 						tabMatr[NRR, j++] = Math.Round(carico.Fx, cols).ToString();
 						tabMatr[NRR, j++] = Math.Round(carico.Fy, cols).ToString();
 						tabMatr[NRR, j++] = Math.Round(carico.Fz, cols).ToString();
@@ -531,7 +531,7 @@ namespace ixraVel
 					double kmod = carico.Kmod(unione.Norma);
 					stval = kmod.ToString();
 					tabMatr[NRR, j++] = (carico.gammaMu(unione.Norma, asta.legno.classe, asta.legno.colonna_DM2018,
-                                unione.gM_sism_2018)).ToString();
+                                unione.gM_sism_2018, 1)).ToString();
 					tabMatr[NRR, j++] = Math.Round(carico.Fx, cols).ToString();
 					tabMatr[NRR, j++] = Math.Round(carico.Fy, cols).ToString();
 					tabMatr[NRR, j++] = Math.Round(carico.Fz, cols).ToString();
@@ -556,7 +556,7 @@ namespace ixraVel
 					double kmod = carico.Kmod(unione.Norma);
 					stval = kmod.ToString();
 					tabMatr[NRR, j++] = (carico.gammaMu(unione.Norma, asta.legno.classe, asta.legno.colonna_DM2018,
-                                    unione.gM_sism_2018)).ToString();
+                                    unione.gM_sism_2018, 1)).ToString();
 					tabMatr[NRR, j++] = Math.Round(carico.Fx, cols).ToString();
 					tabMatr[NRR, j++] = Math.Round(carico.Fy, cols).ToString();
 					tabMatr[NRR, j++] = Math.Round(carico.Fz, cols).ToString();

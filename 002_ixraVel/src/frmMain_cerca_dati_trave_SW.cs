@@ -1251,7 +1251,7 @@ namespace ixraVel
                     // instead.
                     if (asta.carichi.Count == 0)
                     {
-                        clFunctionsGen.cerca_carichi_asta_dat(asta, "");
+                        cerca_carichi_asta_dat(asta);
                         asta.CDS_copia_carichi_da_carichiCDS();
                     }
                     if (compilaPG)
