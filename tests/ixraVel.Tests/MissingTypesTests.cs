@@ -1,5 +1,3 @@
-// Enabled once the test project references 002_ixraVel (define IXRAVEL).
-#if IXRAVEL
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -62,4 +60,3 @@ namespace ixraVel.Tests
         }
     }
 }
-#endif
