@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -198,6 +199,78 @@ namespace ixraVel
                 return filename;
             }
             set { }
+        }
+        /// <summary>
+        /// Modello di calcolo della capriata classica sugli assi delle aste, nel piano XZ (mm): nodo 1 appoggio
+        /// sinistro, 2 destro, 3 colmo (dove get_nodal_loads porta i carichi del colmo), 4 piede del monaco sulla
+        /// catena, 5 e 6 sui puntoni dove arrivano le saette (inclinate di saetta.Rxy sulla verticale, 45° fuori da
+        /// 30..90). Cerniere nel piano (RY) al piede dei puntoni, al colmo del puntone destro, ai capi di monaco e
+        /// saette; catena continua. Appoggi a cerniera, a carrello (X libera) quello indicato da carrello. Imposta
+        /// Pin, Pfin, L, Ltravever, vincoli e nodi delle aste (e la posizione dei colmi) e restituisce i beam
+        /// (numero 1000*asta+k).
+        /// </summary>
+        public List<clBeam> genera_modello(List<clNodo3D> nodi)
+        {
+            double Lin = L / 2.0 + eccCorr;
+            Func<int, double, double, clNodo3D> nodo = (n, x, z) => { clNodo3D nd = new clNodo3D(); nd.numero = n; nd.x = x; nd.z = z; nodi.Add(nd); return nd; };
+            clNodo3D n1 = nodo(1, 0, 0), n2 = nodo(2, L, 0), n3 = nodo(3, Lin, H);
+            n1.constraints_from_descr("RY");
+            n2.constraints_from_descr("RY");
+            if (carrello == 1) n1.constraints[0] = 0;
+            if (carrello == 2) n2.constraints[0] = 0;
+            bool bsaette = catena.esiste == 1 && saetta_sx.esiste + saetta_dx.esiste > 0;
+            clNodo3D n4 = (catena.esiste == 1 && monaco.esiste == 1) || bsaette ? nodo(4, Lin, 0) : null;
+            clNodo3D n5 = null, n6 = null;
+            if (bsaette && saetta_sx.esiste == 1)
+            {
+                double a = (saetta_sx.Rxy >= 30 && saetta_sx.Rxy < 90 ? saetta_sx.Rxy : 45) * Math.PI / 180;
+                double t = H / (Math.Cos(a) + H * Math.Sin(a) / Lin);
+                n5 = nodo(5, Lin - t * Math.Sin(a), t * Math.Cos(a));
+            }
+            if (bsaette && saetta_dx.esiste == 1)
+            {
+                double a = (saetta_dx.Rxy >= 30 && saetta_dx.Rxy < 90 ? saetta_dx.Rxy : 45) * Math.PI / 180;
+                double t = H / (Math.Cos(a) + H * Math.Sin(a) / (L - Lin));
+                n6 = nodo(6, Lin + t * Math.Sin(a), t * Math.Cos(a));
+            }
+            // ridge beams (not in the model: their loads reach node 3): from the ridge along +Y and -Y, sloping down by Rxy
+            colmo.Pin = new double[] { Lin, 0, H };
+            colmo.Pfin = new double[] { Lin, colmo.L * Math.Cos(colmo.Rxy * Math.PI / 180), H - colmo.L * Math.Sin(colmo.Rxy * Math.PI / 180) };
+            colmo2.Pin = new double[] { Lin, 0, H };
+            colmo2.Pfin = new double[] { Lin, -colmo2.L * Math.Cos(colmo2.Rxy * Math.PI / 180), H - colmo2.L * Math.Sin(colmo2.Rxy * Math.PI / 180) };
+            List<clBeam> beams = new List<clBeam>();
+            List<object[]> aste = new List<object[]>
+            {
+                new object[] { catena, "", "", new[] { n1, n4, n2 } },
+                new object[] { puntone_sx, "RY", "", new[] { n1, n5, n3 } },
+                new object[] { puntone_dx, "RY", "RY", new[] { n2, n6, n3 } },
+                new object[] { monaco, "RY", "RY", new[] { n4, n3 } },
+                new object[] { saetta_sx, "RY", "RY", new[] { n4, n5 } },
+                new object[] { saetta_dx, "RY", "RY", new[] { n4, n6 } },
+            };
+            foreach (object[] a in aste)
+            {
+                clTrave t = (clTrave)a[0];
+                List<clNodo3D> nt = ((clNodo3D[])a[3]).Where(n => n != null).ToList();
+                if (t.esiste != 1 || nt.Count < 2) continue;
+                t.constrainI = (string)a[1];
+                t.constrainF = (string)a[2];
+                t.nodo3D_in = nt[0];
+                t.nodo3D_fin = nt[nt.Count - 1];
+                t.Pin = new double[] { t.nodo3D_in.x, 0, t.nodo3D_in.z };
+                t.Pfin = new double[] { t.nodo3D_fin.x, 0, t.nodo3D_fin.z };
+                t.L = Math.Round(clFunctionsGen.geomDistance3DPoints(t.nodo3D_in, t.nodo3D_fin), 0);
+                t.Ltravever = t.L;
+                t.MatrX = null;
+                t.capriata_numero = numero;
+                foreach (clBeam b in clFunctionExtra.trave_get_list_beam_from_ListNodi3D(t, nt, 0, 1, ""))
+                {
+                    b.num_mat = t.numero;
+                    b.num_sez = t.numero;
+                    beams.Add(b);
+                }
+            }
+            return beams;
         }
         /// <summary>
         /// ricalcola lunghezze travi inclinate

@@ -334,6 +334,8 @@ namespace ixraVel
             //
             //calcolo le caratteristiche della trave
             trave.inst_calcola_parametri();
+            // Service class 0 is taken as class 3, as calcolo_freccia does, so kmod is defined.
+            if (trave.classe_servizio == 0) trave.classe_servizio = 3;
             //
             //inizializzo ad un valore molto basso
             int icombMN = -1;
@@ -381,7 +383,10 @@ namespace ixraVel
             {
                 iSeq++;
                 //
-                string fileinbarLoadcom = clFunctionsGen.filename_bar_combined_forces("", basename, b.numero);
+                // A truss member's bars are named after the truss output (basename), a beam's after
+                // its own solver output file.
+                string fileinbarLoadcom = trave.capriata_numero > 0 ? clFunctionsGen.filename_bar_combined_forces("", basename, b.numero)
+                    : trave.filedati_carico_solaio_out_combined_f_bar_sec(b.numero, 0);
                 //
                 if (!System.IO.File.Exists(fileinbarLoadcom))
                 {

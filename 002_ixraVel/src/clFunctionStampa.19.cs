@@ -225,10 +225,7 @@ namespace ixraVel
 					capriata = Capriate[i];
 
 					capriata.opt_visualizza[0] = 0;
-					// The return value is assigned to the loop counter, so the check routine
-					// decides which truss index comes next. A value that never reaches n_capriate
-					// keeps the loop running.
-					i = clFunctionDisegna.verifica_geometria_capriata(ref capriata, ref Progetto, ref VD3D, ref VD2D,
+					clFunctionDisegna.verifica_geometria_capriata(ref capriata, ref Progetto, ref VD3D, ref VD2D,
 						ref frmMain.ArchivioMaterialeLegno, ref frmMain.unioni, true, false, ref struttura_platformframe, 1, 1, true, true);
 
 				}

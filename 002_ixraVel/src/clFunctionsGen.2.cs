@@ -590,7 +590,7 @@ namespace ixraVel
             string filedest = System.IO.Path.Combine(destDir, f);
             return filedest;
         }
-        public static bool file_copy(string fileOrig, string fileDest, int opt_delete) 
+        public static bool file_copy(string fileOrig, string fileDest, int opt_delete = 1) 
         {
             bool b = false;
             // Returns false when source and destination are the same path string, when the source

@@ -324,7 +324,7 @@ namespace ixraVel
         /// Adds the fire-check categories for a beam. When bclear is false, they are appended after
         /// the categories already in the grid.
         /// </summary>
-        public static void compila_PG1_trave_dati_fuoco( ref clTrave trave, ref AxPropertyGrid PG1, ref clUnione unione, bool bclear )
+        public static void compila_PG1_trave_dati_fuoco( ref clTrave trave, ref AxPropertyGrid PG1, ref clUnione unione, bool bclear = true )
         {
             if ( trave == null ) return;
             if ( unione == null ) return;

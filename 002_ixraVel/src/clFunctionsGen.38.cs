@@ -424,7 +424,7 @@ namespace ixraVel {
 
         /// <summary>
         /// Runs velroVia.exe from the application folder and blocks until the solver signals the
-        /// named system event. If the solver never signals, this call never returns. The result is
+        /// named system event or ends (closeafter 1 makes it end after its run). The result is
         /// empty on success and also after an error box. "File solver not found!" is returned only
         /// when the executable is missing.
         /// </summary>
@@ -433,7 +433,8 @@ namespace ixraVel {
             string exe = "velroVia.exe";
             string spath;
 
-            spath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, exe);
+            // The program's own folder: that of ixraVel.exe also when another process hosts it.
+            spath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe);
             if (!System.IO.File.Exists(spath)) {
                 System.Windows.Forms.MessageBox.Show("Impossibile lanciare il solutore FEM:\n " +
                       "applicazione non installata", "FEM Solver", System.Windows.Forms.MessageBoxButtons.OK,
@@ -468,7 +469,9 @@ namespace ixraVel {
                     call.StartInfo.CreateNoWindow = false;
 
                     call.Start();
-                    clearCounta.WaitOne();
+                    // Under Mono a named event is not shared between processes, so the solver's
+                    // exit also ends the wait.
+                    while (!clearCounta.WaitOne(200) && !call.HasExited) { }
                 }
             }
             catch (Exception ex) {

@@ -440,13 +440,12 @@ namespace ixraVel
 
             if (mensola)
             {
-                // For cantilevers the stored value is divided by L instead of dividing L.
-                freccia_lim_el = freccia_rLsplim_sbalzo_el / L;
+                freccia_lim_el = L / freccia_rLsplim_sbalzo_el;
                 if (freccia_rLsplim_sbalzo_el <= 0)
                 {
                     freccia_lim_el = 999;
                 }
-                freccia_lim = freccia_rLsplim_sbalzo / L;
+                freccia_lim = L / freccia_rLsplim_sbalzo;
                 if (this.freccia_rLsplim_sbalzo <= 0)
                 {
                     freccia_lim = 999;

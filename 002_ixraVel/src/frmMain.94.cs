@@ -788,12 +788,9 @@ namespace ixraVel
                     FEM.StartInfo.CreateNoWindow = false;
                     FEM.Start();
                 
-                    // Blocks the UI thread until the solver process sets the named event; if the
-                    // process never signals, this call never returns.
-                    emsg.WaitOne();
-                    // SignalAndWait sets emsg and then blocks on clearCount, so the call does not
-                    // return until something else signals clearCount.
-                    WaitHandle.SignalAndWait(emsg, clearCount);
+                    // Blocks the UI thread until the solver process sets the named event or ends
+                    // (under Mono a named event is not shared between processes).
+                    while (!emsg.WaitOne(200) && !FEM.HasExited) { }
                 }
 
             }

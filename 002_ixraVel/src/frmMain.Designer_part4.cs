@@ -1257,6 +1257,14 @@ namespace ixraVel
             // cmbColormapVD2
             // 
             this.cmbColormapVD2.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbColormapVD2.Items.AddRange(new object[] {
+                        "no colormap (default)",
+                        "parete tipo",
+                        "classe di servizio",
+                        "carico vento diretto (SI/NO)",
+                        "carico vento falda (SI/NO)",
+                        "carico solaio (SI/NO)",
+                        "esterna/interna"});
             this.cmbColormapVD2.Name = "cmbColormapVD2";
             this.cmbColormapVD2.Size = new System.Drawing.Size(160, 39);
             this.cmbColormapVD2.SelectedIndexChanged += new System.EventHandler(this.cmbColormapVD2_SelectedIndexChanged);
