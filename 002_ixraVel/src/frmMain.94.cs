@@ -42,7 +42,7 @@ namespace ixraVel
 
         static EventWaitHandle clearCount;
 
-        public static string DirTmp;
+        public static string DirTmp = Path.Combine(Application.StartupPath, @"temp");
         public static int NumActiveUnione = 0;
         #endregion
 
