@@ -477,7 +477,7 @@ namespace ixraVel
                     {
                         if (sup.h_fond < piano.h_fond) continue;
                         double F = i == 0 ? sup.Ts_piano[2] : sup.TsY_piano[2];
-                        Mr += F * (sup.h_fond + sup.h_interpiano - piano.h_fond) / 1000;
+                        Mr += F * (sup.h_fond - piano.h_fond + piano.h_interpiano) / 1000;
                         Ms += sup.massa_sismica * B[i] / 2 / 1000;
                     }
                     if (Mr <= 0) continue;

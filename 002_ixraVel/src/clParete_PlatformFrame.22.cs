@@ -88,6 +88,9 @@ namespace ixraVel
             }
             int n = Aperture.Count + 1;
             Arr_Lx = new double[n, 17];
+            // the stretch arrays of the sliding connectors follow the stretches (calcola_k_joint reads them)
+            if (connettore_scorrimento_num == null || connettore_scorrimento_num.Length != n) Array.Resize(ref connettore_scorrimento_num, n);
+            if (connettore_scorrimento_num_min == null || connettore_scorrimento_num_min.Length != n) Array.Resize(ref connettore_scorrimento_num_min, n);
             double x1 = 0;
             for (int i = 0; i < n; i++)
             {

@@ -354,7 +354,7 @@ namespace ixraVel
                             //traslo e cambio larghezza 
                             ar[0] = (Math.Max(xB, xb) + Math.Min(xa, xA)) / 2d;
                             ar[5] = bext;
-                            ar[4] = am[3];
+                            ar[4] = am.Length > 3 ? am[3] : 0; // rows read from file hold 3 values
                         }
                     }
                 }
@@ -403,7 +403,7 @@ namespace ixraVel
                     // A new stud takes the beam width, the wall height at that x rounded, and the
                     // opening's width and ar[4] value.
                     this.PosMontanti.Add(new double[] {
-                        am[0], this.trave.b, Math.Round(this.h_x(am[0]),0), 0 , am[3], am[1]});
+                        am[0], this.trave.b, Math.Round(this.h_x(am[0]),0), 0 , am.Length > 3 ? am[3] : 0, am[1]});
                 }
             }
         }

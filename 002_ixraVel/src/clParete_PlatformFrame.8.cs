@@ -775,6 +775,7 @@ namespace ixraVel
             {
                 foreach (clApertura Ap in Aperture)
                 {
+                    if (Ap.architrave == null || Ap.piedritti == null) continue; // opening without lintel and jambs
                     for (int z_u = 0; z_u < Ap.architrave.coeff_sicurezza_SLU.Length; z_u++)
                     {
                         Ap.architrave.coeff_sicurezza_SLU[z_u] = Math.Max(verifica_archi_sbalzi, Ap.architrave.coeff_sicurezza_SLU[z_u]);

@@ -6,23 +6,23 @@ namespace ixraVel
 {
     public partial class clStruttura_platform_frame
     {
-        /// <summary>Height of the building: the highest floor top (h_fond + h_interpiano).</summary>
+        /// <summary>Height of the building: the highest storey top (h_fond is the level of a storey's top).</summary>
         public double H_edif()
         {
             double h = 0;
-            foreach (clPiano p in Piani) if (p != null) h = Math.Max(h, p.h_fond + p.h_interpiano);
+            foreach (clPiano p in Piani) if (p != null) h = Math.Max(h, p.h_fond);
             return h;
         }
 
         /// <summary>
-        /// Storey heights from the floor levels: each floor reaches the level of the next one up;
-        /// the top floor keeps its own height.
+        /// Storey heights from the storey levels: each storey reaches from the level of the one
+        /// below to its own; the lowest one keeps its own height.
         /// </summary>
         public void calcola_h_interpiani()
         {
             List<clPiano> l = Piani.Where(p => p != null).OrderBy(p => p.h_fond).ToList();
-            for (int i = 0; i < l.Count - 1; i++)
-                if (l[i + 1].h_fond > l[i].h_fond) l[i].h_interpiano = l[i + 1].h_fond - l[i].h_fond;
+            for (int i = 1; i < l.Count; i++)
+                if (l[i].h_fond > l[i - 1].h_fond) l[i].h_interpiano = l[i].h_fond - l[i - 1].h_fond;
         }
 
         /// <summary>Removes floor numero with its walls, beams, columns and nodes.</summary>
@@ -51,7 +51,7 @@ namespace ixraVel
         {
             Nodi3D.Clear();
             List<clPiano> piani = Piani.Where(p => p != null).OrderBy(p => p.h_fond).ToList();
-            List<double[]> quote = piani.Select(p => new double[] { p.numero, p.h_fond }).ToList();
+            List<double[]> quote = piani.Select(p => new double[] { p.numero, p.h_fond - p.h_interpiano }).ToList();
             if (piani.Count > 0) quote.Add(new double[] { piani.Last().numero + 1, H_edif() });
             int num = 0;
             for (int i = 0; i < quote.Count; i++)

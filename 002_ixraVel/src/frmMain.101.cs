@@ -25,10 +25,21 @@ namespace ixraVel
                 parete.loghouse.sezione.copia_da_archivio_log(ArchivioSezioniLog, parete.loghouse.sezione.id, parete.loghouse.sezione.numero);
             clPiano piano = clFunctionsGen.func_Find_piano("", parete.piano, ref struttura_platformframe.Piani);
             if (piano != null && parete.h <= 0) parete.h_calcola_da_interpiano(piano.h_interpiano);
+            // the wall stands on the storey below (h_fond is the storey top)
+            if (piano != null) { parete.Pin[2] = piano.h_fond - piano.h_interpiano + parete.scostamenti_z_inf[0]; parete.Pfin[2] = parete.Pin[2]; }
             if (parete.tag != "std" && parete.num_archivio_std != -2)
                 parete.alfa = clFunctionsGen.geomAngle(new double[] { parete.Pin[0], parete.Pin[1] }, new double[] { parete.Pfin[0], parete.Pfin[1] });
             func_verifica_legno_trave(parete.trave);
             func_verifica_legno_trave(parete.montante);
+            if (parete.tipo == 0 && parete.s_pannello > 0 && parete.chiodo != null && parete.legno_pannello != null)
+            {
+                // portata FvRk del chiodo pannello-montante (EC5 8.2.2), letta da calcola_caratt_mecc
+                clTrave pannello = new clTrave(), mont = parete.montante, nessuna = null;
+                pannello.legno = parete.legno_pannello; pannello.b = pannello.h = parete.s_pannello;
+                clConnettore chiodo = parete.chiodo;
+                clUnione u = new clUnione(); u.inizializza_default();
+                clFunctionsGen.calcolo_Rd_UB_legno_legno(ref pannello, ref mont, ref nessuna, parete.s_pannello, Math.Max(0, chiodo.L - parete.s_pannello), 0, ref chiodo, ref u, 999, 999, 999);
+            }
             clFunctionDisegna.parete_calcola_pannello_montanti(parete, ref VD, ref struttura_platformframe);
             if (parete.tag != "std") parete.PF_verifica_posMontanti_intersezioni();
             if (parete.tipo != 1 && parete.Arr_Lx != null && parete.Arr_Lx.GetLength(0) > 0) parete.calcola_k_joint();
@@ -53,17 +64,65 @@ namespace ixraVel
         }
 
         /// <summary>
-        /// Vertical actions of a wall per load kind: the floor/roof loads it carries, its own
-        /// weight and seismic mass, and the actions of the overloads on it (tags "pp", "perm",
-        /// "variabile-n"). The seismic and wind actions are added by the storey calculation.
+        /// Actions of a wall, one per load condition of the structure and in their order (the
+        /// combinations index them so), in Sollecitazioni and Sollecitazioni_SLD: its own weight
+        /// and seismic mass, the wall overload ("pp", "perm", "variabile-n"), the floor and line
+        /// loads it carries per load kind, the wind on the roof it carries (cp of its pitches,
+        /// positive downwards) and on its face (Vort = cp p in kN/m2). The seismic shears and
+        /// the storey wind shears are added by the storey calculation.
         /// </summary>
         private void calcola_sollecitazioni_paretePF(clParete_PlatformFrame parete)
         {
             if (parete == null) return;
+            int nseg = parete.Arr_Lx.GetLength(0);
             parete.Sollecitazioni = new List<clSollecitazione>();
+            parete.Sollecitazioni_SLD = new List<clSollecitazione>();
+            foreach (clCondizioneCarico c in struttura_platformframe.Condizioni_Carico)
+                foreach (List<clSollecitazione> l in new[] { parete.Sollecitazioni, parete.Sollecitazioni_SLD })
+                {
+                    clSollecitazione S = new clSollecitazione();
+                    S.inizializza(nseg);
+                    S.numero = c.numero; S.condizione_numero = c.numero; S.tag = c.tag; S.descrizione = c.descrizione;
+                    S.tipo = c.tipo; S.idurata_carico_min = c.carico.durata;
+                    l.Add(S);
+                }
             parete.calcola_carichi(ref VD1);
             clFunctionsGen.paretePF_calcola_massa_sismica(ref parete, ref Progetto.ParametriCalcolo);
             clFunctionsGen.func_calcola_sollecitazioni_sovr_parete(ref parete, ref VD1);
+
+            // pressione del vento di riferimento (come per le capriate): p / cp, o quella esplicita
+            clParCalcolo pc = Progetto.ParametriCalcolo;
+            double pv = pc.vento_cp > 0 ? pc.vento_pressione / pc.vento_cp : pc.vento_pressione;
+            if (pc.vento_pressione_espl > 0) pv = pc.vento_pressione_espl;
+            int nv = pc.vento_esiste == 1 ? pc.vento_condizioni.Count : 0;
+            Action<string, double, clSovraccarico> carica = (tag, q, sov) =>
+            {
+                clSollecitazione S = clFunctionsGen.func_find_sollecitazione("tag-" + tag, 0, ref parete.Sollecitazioni);
+                if (S != null && q != 0) clFunctionsGen.func_calcola_sollecitazione(q, sov, S, parete, -90, ref VD1);
+            };
+            foreach (clSovraccarico sov in parete.carichi)
+            {
+                if (sov == null || sov.tag == "sovr_parete") continue;
+                clCarico q = sov.carico;
+                double qpp = q.carico_pp < 0 ? Math.Max(0, sov.solaio_pp_calcolato) : q.carico_pp;
+                double qperm = q.carico_perm < 0 ? Math.Max(0, sov.solaio_perm_calcolato) : q.carico_perm;
+                carica("pp", qpp, sov);
+                carica("perm", qperm, sov);
+                carica("variabile-" + q.cat_var, q.carico_var, sov);
+                carica("neve", q.carico_neve_espl > 0 ? q.carico_neve_espl : q.carico_neve, sov);
+                bool copertura = q.carico_neve > 0 || q.carico_neve_espl > 0;
+                for (int j = 0; j < nv && copertura && j < parete.vento_cp_copertura_falda_in.Count; j++)
+                {
+                    double cp = parete.vento_cp_copertura_falda_in[j];
+                    if (parete.colmo_h > 0 && j < parete.vento_cp_copertura_falda_fin.Count) cp = (cp + parete.vento_cp_copertura_falda_fin[j]) / 2;
+                    carica("vento-" + j, cp * pv / 1000, sov);
+                }
+            }
+            for (int j = 0; j < nv && j < parete.vento_cp_diretto.Count; j++)
+            {
+                clSollecitazione S = clFunctionsGen.func_find_sollecitazione("tag-vento-" + j, 0, ref parete.Sollecitazioni);
+                if (S != null) for (int k = 0; k < S.Vort.Length; k++) S.Vort[k] = Math.Abs(parete.vento_cp_diretto[j]) * pv / 1000;
+            }
         }
 
         #endregion
@@ -101,9 +160,10 @@ namespace ixraVel
 
         /// <summary>
         /// Storey forces of the linear static analysis (NTC 7.3.3.2) for the four limit states:
-        /// Fh = Sd(T1) W lambda, Fi = Fh zi Wi / sum(zj Wj), storey shear summed from the top,
-        /// accidental torsion sisma_ecc_acc times the plan size. Written in the storeys (Ts_piano,
-        /// Ts, MtsX/Y_acc_piano) and in xPiani.
+        /// Fh = Sd(T1) W lambda, Fi = Fh zi Wi / sum(zj Wj) (zi: storey top h_fond), storey shear
+        /// summed from the top (or the storey's imposed values), torsion of the storey forces about
+        /// the stiffness centre (MtsX/Y, kNm) and accidental torsion sisma_ecc_acc times the plan
+        /// size. Written in the storeys (Ts_piano, Ts, MtsX/Y, MtsX/Y_acc_piano) and in xPiani.
         /// </summary>
         private void calcola_taglianti_piano(ref XmlNode xPiani)
         {
@@ -125,16 +185,25 @@ namespace ixraVel
             for (int k = 0; k < 4; k++)
             {
                 double Fh = spettro_Sd(k, T1, false) * W * lambda;
-                double taglio = 0;
+                double taglio = 0, taglioY = 0, Mx = 0, My = 0;
                 for (int i = piani.Count - 1; i >= 0; i--)
                 {
                     clPiano p = piani[i];
-                    double Fi = Wz > 0 ? Fh * p.h_fond * p.massa_sismica / Wz : 0;
-                    taglio += Fi;
-                    p.Ts_piano[k] = Fi; p.TsY_piano[k] = Fi;
-                    p.Ts[k] = taglio; p.TsY[k] = taglio;
-                    p.MtsX_acc_piano[k] = Fi * ecc * Lx[1];
-                    p.MtsY_acc_piano[k] = Fi * ecc * Lx[0];
+                    double Fi = Wz > 0 ? Fh * p.h_fond * p.massa_sismica / Wz : 0, FiY = Fi;
+                    // valori imposti (dati del piano): forze di piano, o taglianti dopo la somma
+                    bool espl = Progetto.ParametriCalcolo.calcolo_sismico_opt == 1 && p.Ts_espl_opt == 1;
+                    if (espl && p.Ts_espl_tipo == 1 && p.Tsx_espl[k] > 0) Fi = p.Tsx_espl[k];
+                    if (espl && p.Ts_espl_tipo == 1 && p.Tsy_espl[k] > 0) FiY = p.Tsy_espl[k];
+                    taglio += Fi; taglioY += FiY;
+                    p.Ts_piano[k] = Fi; p.TsY_piano[k] = FiY;
+                    p.Ts[k] = espl && p.Ts_espl_tipo == 0 && p.Tsx_espl[k] > 0 ? p.Tsx_espl[k] : taglio;
+                    p.TsY[k] = espl && p.Ts_espl_tipo == 0 && p.Tsy_espl[k] > 0 ? p.Tsy_espl[k] : taglioY;
+                    // momenti torcenti [kNm]: forza del piano per l'eccentricità Pg - Pk [mm], sommati dall'alto
+                    p.MtsX_piano[k] = Fi * Math.Abs(p.Pg[1] - p.Pk[1]) / 1000; p.MtsY_piano[k] = FiY * Math.Abs(p.Pg[0] - p.Pk[0]) / 1000;
+                    Mx += p.MtsX_piano[k]; My += p.MtsY_piano[k];
+                    p.MtsX[k] = Mx; p.MtsY[k] = My;
+                    p.MtsX_acc_piano[k] = Fi * ecc * Lx[1] / 1000;
+                    p.MtsY_acc_piano[k] = FiY * ecc * Lx[0] / 1000;
                 }
             }
             if (xPiani == null) return;
