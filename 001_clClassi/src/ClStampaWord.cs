@@ -7,7 +7,6 @@ using System.Drawing.Imaging;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 
-using Microsoft.Office.Interop.Word;
 namespace clClassi
 {
     public class ClStampaWord

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using AxXtremePropertyGrid;
-using XtremePropertyGrid;
 using System.Windows.Forms;
 using VDPro = AxVDProLib5;
 using System.DirectoryServices;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Management;
 
-using AxVDProLib5;
 using VDProLib5;
 using System.DirectoryServices;
 using System.Runtime.ExceptionServices;

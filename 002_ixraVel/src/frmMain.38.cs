@@ -12,7 +12,6 @@ using Microsoft.Win32;
 
 using ixraVel;
 using AxVDProLib5;
-using VDProLib5;
 
 
 namespace ixraVel

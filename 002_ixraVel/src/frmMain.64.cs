@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel; // BackgroundWorker
 using System.Windows.Forms;
-using AxXtremePropertyGrid;
 using XtremePropertyGrid;
 using System.Globalization; //CompareInfo, CompareOptions
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using AxVDProLib5;
-using VDProLib5;
 using System.Xml;
 using Microsoft.Win32;
 

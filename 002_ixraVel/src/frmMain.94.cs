@@ -7,7 +7,6 @@ using System.Threading;
 using System.Xml;
 using System.Collections.Generic;
 using System.Linq;
-using AxVDProLib5;
 using VDProLib5;
 using Microsoft.Win32;
 using System.Windows;

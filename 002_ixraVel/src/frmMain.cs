@@ -5,7 +5,6 @@ namespace ixraVel
     using ixraVel;
     using MigraDocCore.DocumentObjectModel;
     using MigraDocCore.DocumentObjectModel.Shapes;
-    using MigraDocCore.Rendering;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.DirectoryServices;
@@ -13,7 +12,6 @@ namespace ixraVel
     using System.Management;
     using System.Windows.Forms;
     using System.Xml;
-    using VDProLib5;
 
     public partial class frmMain : Form
     {
