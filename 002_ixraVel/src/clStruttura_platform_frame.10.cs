@@ -69,11 +69,26 @@ namespace ixraVel
         }
 
         /// <summary>
-        /// Centre of each wall (Pg_parete along the wall, Pg_glob in plan at mid-height) and the
-        /// geometric centre of each floor (Pgeom, its walls weighted by length).
+        /// Centre of each wall (Pg_parete along the wall, Pg_glob in plan at mid-height), the
+        /// geometric centre of each floor (Pgeom, its walls weighted by length) and the factors of
+        /// the accidental torsion of each wall (delta_X/Y, NTC 7.3.3.2: 1 + 0.6 x / Le, x the
+        /// distance from the storey's mass centre across the seismic direction, Le the storey's
+        /// size; 1 when the accidental eccentricity is a load condition of its own).
         /// </summary>
         public void calcola_baricentri(ref AxVDProLib5.AxVDPro VD, ref clParCalcolo ParamCalcolo)
         {
+            foreach (clParete_PlatformFrame p in Pareti)
+            {
+                if (p == null || p.Pin == null || p.Pfin == null) continue;
+                clPiano piano = Piani.FirstOrDefault(x => x != null && x.numero == p.piano);
+                List<clParete_PlatformFrame> pp = Pareti.Where(w => w != null && w.piano == p.piano && w.Pin != null && w.Pfin != null).ToList();
+                double Lx = pp.Max(w => Math.Max(w.Pin[0], w.Pfin[0])) - pp.Min(w => Math.Min(w.Pin[0], w.Pfin[0]));
+                double Ly = pp.Max(w => Math.Max(w.Pin[1], w.Pfin[1])) - pp.Min(w => Math.Min(w.Pin[1], w.Pfin[1]));
+                double[] G = clFunctionsGen.geomMidPoint(p.Pin, p.Pfin);
+                bool delta = ParamCalcolo.sisma_ecc_acc_tipo == 0 && piano != null;
+                p.delta_X = p.delta_X_sld = delta && Ly > 0 ? 1 + 0.6 * Math.Abs(G[1] - piano.Pg[1]) / Ly : 1;
+                p.delta_Y = p.delta_Y_sld = delta && Lx > 0 ? 1 + 0.6 * Math.Abs(G[0] - piano.Pg[0]) / Lx : 1;
+            }
             foreach (clParete_PlatformFrame p in Pareti)
             {
                 if (p == null || p.Pin == null || p.Pfin == null) continue;

@@ -372,7 +372,8 @@ namespace ixraVel
 			}
 
 			// righe combinazioni
-			if (modo=="combinazioni_carico" && col > 0 && row >= 0) {
+			// colonna 0 descrizioni, 1 durate, da 2 le combinazioni
+			if (modo=="combinazioni_carico" && col > 1 && row >= 0) {
 				int j=0;
 
 				contextMenuStrip1.Items[j].Visible=true;
@@ -381,7 +382,7 @@ namespace ixraVel
 				j++;
 
 				string testo="disattiva", tag="disattiva_combinazione";
-				if (this.Combinazioni_Carico[i].attiva==0) {
+				if (this.Combinazioni_Carico[col-2].attiva==0) {
 					testo="attiva";
 					tag="attiva_combinazione";
 				}
@@ -791,34 +792,34 @@ namespace ixraVel
 			}
 			
 			// A deactivated combination's column is frozen and made read-only.
-			if (tag == "attiva_combinazione" && col>0) {
+			if (tag == "attiva_combinazione" && col>1) {
 				try {
 					dataGridView1.Columns[col].Frozen =false;
-					this.Combinazioni_Carico[col-1].attiva = 1;
+					this.Combinazioni_Carico[col-2].attiva = 1;
 					dataGridView1.Refresh();
 				} catch {}
 			}
-			if (tag == "disattiva_combinazione" && col>0) {
+			if (tag == "disattiva_combinazione" && col>1) {
 				try {
 					dataGridView1.Columns[col].Frozen = true;
 					dataGridView1.Columns[col].ReadOnly = true;
 					dataGridView1.Refresh();
-					this.Combinazioni_Carico[col-1].attiva = 0;
+					this.Combinazioni_Carico[col-2].attiva = 0;
 				} catch {}
 			}
 			
-			if (tag=="elimina_combinazione" && col>0) {
+			if (tag=="elimina_combinazione" && col>1) {
 				try {
-					this.Combinazioni_Carico.RemoveAt(col-1);
+					this.Combinazioni_Carico.RemoveAt(col-2);
 					carica_combinazioni_carico();
 				} catch {}
 			}
 			
-			if (tag=="duplica_combinazione" && col>0) {
+			if (tag=="duplica_combinazione" && col>1) {
 				try {
 					clCombinazioneCarico new_comb = new clCombinazioneCarico();
 					new_comb.numero = clFunctionsGen.get_num_new_combinazione(ref Combinazioni_Carico);
-					clFunctionsGen.copia_combinazione(this.Combinazioni_Carico[col-1], new_comb, false, true);
+					clFunctionsGen.copia_combinazione(this.Combinazioni_Carico[col-2], new_comb, false, true);
 					this.Combinazioni_Carico.Add(new_comb);
 					carica_combinazioni_carico();
 				} catch {}

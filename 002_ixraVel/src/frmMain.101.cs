@@ -95,6 +95,7 @@ namespace ixraVel
             double pv = pc.vento_cp > 0 ? pc.vento_pressione / pc.vento_cp : pc.vento_pressione;
             if (pc.vento_pressione_espl > 0) pv = pc.vento_pressione_espl;
             int nv = pc.vento_esiste == 1 ? pc.vento_condizioni.Count : 0;
+            while (parete.vento_cp_diretto.Count < nv) parete.vento_cp_diretto.Add(0); // one cp per wind condition (the storey wind reads them)
             Action<string, double, clSovraccarico> carica = (tag, q, sov) =>
             {
                 clSollecitazione S = clFunctionsGen.func_find_sollecitazione("tag-" + tag, 0, ref parete.Sollecitazioni);
@@ -118,7 +119,7 @@ namespace ixraVel
                     carica("vento-" + j, cp * pv / 1000, sov);
                 }
             }
-            for (int j = 0; j < nv && j < parete.vento_cp_diretto.Count; j++)
+            for (int j = 0; j < nv; j++)
             {
                 clSollecitazione S = clFunctionsGen.func_find_sollecitazione("tag-vento-" + j, 0, ref parete.Sollecitazioni);
                 if (S != null) for (int k = 0; k < S.Vort.Length; k++) S.Vort[k] = Math.Abs(parete.vento_cp_diretto[j]) * pv / 1000;
@@ -482,6 +483,7 @@ namespace ixraVel
                 par.h_calcola_da_interpiano(piano.h_interpiano);
                 par.filo_in = filo_da_punto(par.Pin, toll);
                 par.filo_fin = filo_da_punto(par.Pfin, toll);
+                clFunctionsGen.paretePF_calcola_scostamenti_da_fili(ref par, ref VD2); // the wall keeps its drawn position off the grid points
                 s.Pareti.Add(par);
                 nuove++;
                 foreach (double[,] ap in aperture) apertura_su_parete(par, ap, false);

@@ -1015,17 +1015,16 @@ namespace ixraVel
                     ProgettoL.ParametriCalcolo.Cluso = clFunctionsGen.func_converti_string_to_int(e.item.Value.ToString());
                     // Resetting Vrmod makes the grid show Vr again instead of a typed-in value.
                     ProgettoL.ParametriCalcolo.Vrmod = 0;
-                    // These writes need the element to exist in the page loaded in wB1.
-                    // GetElementById returns null otherwise, and the write throws.
-                    wB1.Document.GetElementById("cu").InnerText = e.item.Value.ToString();
-                    wB1.Document.GetElementById("Vr").InnerText = ProgettoL.ParametriCalcolo.Vr.ToString();
+                    // The page fields are written only when the page loaded in wB1 has them.
+                    campo_pagina("cu", e.item.Value.ToString());
+                    campo_pagina("Vr", ProgettoL.ParametriCalcolo.Vr.ToString());
 
                     break;
                 case "Vn":
                     ProgettoL.ParametriCalcolo.Vn = clFunctionsGen.func_converti_string_to_int(e.item.Value.ToString());
                     ProgettoL.ParametriCalcolo.Vrmod = 0;
-                    wB1.Document.GetElementById("Vn").InnerText = e.item.Value.ToString();
-                    wB1.Document.GetElementById("Vr").InnerText = ProgettoL.ParametriCalcolo.Vr.ToString();
+                    campo_pagina("Vn", e.item.Value.ToString());
+                    campo_pagina("Vr", ProgettoL.ParametriCalcolo.Vr.ToString());
                     break;
                 case "Vr":
                     // Only a positive value becomes the override; zero or a negative value leaves
@@ -1036,11 +1035,11 @@ namespace ixraVel
                         {
                             ProgettoL.ParametriCalcolo.Vrmod = temp;                           
                         }
-                    wB1.Document.GetElementById("Vr").InnerText = temp.ToString();
+                    campo_pagina("Vr", temp.ToString());
                     break;
                 case "CatTerr":
                     ProgettoL.ParametriCalcolo.CatTerr = clFunctionsGen.func_converti_string_to_int(e.item.Value.ToString());
-                    wB1.Document.GetElementById("CatTerr").InnerText = e.item.Value.ToString();
+                    campo_pagina("CatTerr", e.item.Value.ToString());
 
                     break;
                 case "nSt":
@@ -1048,11 +1047,11 @@ namespace ixraVel
                     // nSt is 0 to 3 (T1 to T4 in the grid) and is used as the index into
                     // St_arrVal. A St typed directly keeps its value until nSt is changed again.
                     ProgettoL.ParametriCalcolo.St = ProgettoL.ParametriCalcolo.St_arrVal[ProgettoL.ParametriCalcolo.nSt];
-                    wB1.Document.GetElementById("cTopog").InnerText = ProgettoL.ParametriCalcolo.St.ToString();
+                    campo_pagina("cTopog", ProgettoL.ParametriCalcolo.St.ToString());
                     break;
                 case "St":
                     ProgettoL.ParametriCalcolo.St = double.Parse(e.item.Value.ToString());
-                    wB1.Document.GetElementById("cTopog").InnerText = e.item.Value.ToString();
+                    campo_pagina("cTopog", e.item.Value.ToString());
                     break;
             }
 
@@ -1061,6 +1060,12 @@ namespace ixraVel
             // limit-state values change once wB2 has loaded.
             carica_GD();
             importa_dati_googlemap();
+        }
+
+        // A field of the map page, when the page is loaded (without a connection there is none).
+        private void campo_pagina(string id, string valore)
+        {
+            if (wB1.Document != null && wB1.Document.GetElementById(id) != null) wB1.Document.GetElementById(id).InnerText = valore;
         }
 
         private void PG2_PropertySortChanged(object sender, EventArgs e)

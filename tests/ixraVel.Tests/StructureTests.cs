@@ -1,0 +1,167 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using ixraVel;
+using Xunit;
+
+// Platform-frame building, loads, seismic parameters and the structure's computation, run through
+// frmMain's own menus and toolbars the way a person drives them.
+public class StructureTests
+{
+    const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+    static object Call(object o, string name, params object[] a)
+    {
+        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length
+            && x.GetParameters().Zip(a, (p, v) => v == null || p.ParameterType.IsInstanceOfType(v)).All(ok => ok));
+        try { return m.Invoke(o, a); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+    }
+    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
+    static void Click(object o, string handler, string tag) { Call(o, handler, null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = tag })); }
+
+    // frmMain as Program.Main makes it, with a new platform-frame structure (File › new › platform-frame,
+    // without the working-folder dialog); bgenera: "GENERA" from the simplified input (2 storeys, 8 x 8 m).
+    static frmMain Struttura(bool bgenera)
+    {
+        var f = new frmMain(new string[0]);
+        f.Show();
+        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
+        Call(f, "nuova_struttura_PF", "");
+        if (bgenera) Click(f, "toolstrip_struttura_platformframe_ItemClicked", "IS");
+        return f;
+    }
+
+    [Fact]
+    public void Edificio_da_DXF_pianta_tipo()
+    {
+        frmMain f = Struttura(false);
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        Click(f, "msTVTop_ItemClicked", "addpiano-0");
+        frmMain.Progetto.layer_import_pareti = "PARETI";
+        frmMain.Progetto.layer_import_finestre = "FINESTRE";
+        frmMain.Progetto.layer_import_porte = "PORTE";
+        frmMain.Progetto.dxf_pianta_tipo = Path.Combine(Application.StartupPath, "demo", "dxf", "pianta_tipo.dxf");
+        Click(f, "msTVTop_ItemClicked", "import_da_dxf");
+
+        // 8 x 6 m plan, walls 100 thick on its edges: a window 1200 wide at 2000 and a door 900 at 3500
+        Assert.Equal(4, s.Pareti.Count);
+        Assert.Equal(4, s.Fili.Count);
+        clParete_PlatformFrame p1 = s.Pareti[0], p2 = s.Pareti[1];
+        Assert.Equal(new double[] { 0, 50, 8000, 50 }, new[] { p1.Pin[0], p1.Pin[1], p1.Pfin[0], p1.Pfin[1] });
+        Assert.Equal(new double[] { 2000, 1200 }, new[] { p1.Aperture[0].x, p1.Aperture[0].b });
+        Assert.Equal(new double[] { 3500, 900, 0, 2100 }, new[] { p2.Aperture[0].x, p2.Aperture[0].b, p2.Aperture[0].y, p2.Aperture[0].h });
+        // the walls keep the drawn position when their geometry is taken again from the grid points
+        foreach (clParete_PlatformFrame p in s.Pareti)
+        {
+            double[] P = { p.Pin[0], p.Pin[1], p.Pfin[0], p.Pfin[1] };
+            p.func_geometria_da_fili();
+            Assert.Equal(P, new[] { p.Pin[0], p.Pin[1], p.Pfin[0], p.Pfin[1] });
+        }
+        // a storey added on top starts where the building ends (h_fond is a storey's top level)
+        Click(f, "msTVTop_ItemClicked", "addpiano-0");
+        Assert.Equal(new double[] { 3000, 6000 }, s.Piani.Select(p => p.h_fond));
+        Assert.Equal(6000, s.H_edif());
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Vento_automatico_e_combinazioni()
+    {
+        frmMain f = Struttura(true);
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        Click(f, "toolstrip_struttura_platformframe_ItemClicked", "calcolo_vento_auto");
+
+        // combinations (frmData): deleting the combination of the clicked column removes that one
+        Call(f, "combinazioniDiCalcoloToolStripMenuItem_Click", null, EventArgs.Empty);
+        frmData d = Application.OpenForms.OfType<frmData>().Single();
+        clCombinazioneCarico c3 = s.Combinazioni_Carico[2];
+        int n = s.Combinazioni_Carico.Count;
+        DataGridView g = Get<DataGridView>(d, "dataGridView1");
+        g.CurrentCell = g.Rows[0].Cells[2 + 2];
+        Call(d, "MsContextMenu_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Tag = "elimina_combinazione" }));
+        Click(d, "Msmenu_ItemClicked", "salva_combinazioni");
+        Assert.Equal(n - 1, s.Combinazioni_Carico.Count);
+        Assert.DoesNotContain(c3, s.Combinazioni_Carico);
+        d.Close();
+
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+        // wind at 90° on the top storey: half the force on the walls facing it, F = |cp| p A
+        clParCalcolo pc = frmMain.Progetto.ParametriCalcolo;
+        double p = pc.vento_pressione / pc.vento_cp / 1000;
+        clPiano top = s.Piani.OrderBy(x => x.h_fond).Last();
+        var esterne = s.Pareti.Where(w => w.piano == top.numero && Math.Abs(Math.Cos(w.alfa)) > 0.99 && w.vento_cp_diretto[1] != 0).ToList();
+        Assert.Equal(2, esterne.Count);
+        Assert.Equal(0.5 * p * esterne.Sum(w => Math.Abs(w.vento_cp_diretto[1]) * w.Area / 1e6), top.vento_Ty[1], 1);
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Parametri_sismici_inseriti_in_frmMappaINGV()
+    {
+        frmMain f = Struttura(false);
+        // the form as its constructor builds it, after its WGS84 notice; the map page is not there (no connection)
+        var m = (frmMappaINGV)FormatterServices.GetUninitializedObject(typeof(frmMappaINGV));
+        typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(m, null);
+        typeof(frmMappaINGV).GetField("ProgettoL", BF).SetValue(m, new clProgetto());
+        foreach (string n in new[] { "InitializeComponent", "inizializza", "carica_GD" }) Call(m, n);
+        m.CommunicateEvent += (frmMappaINGV.Communicate)Delegate.CreateDelegate(typeof(frmMappaINGV.Communicate), f, typeof(frmMain).GetMethod("ComminicateFrm", BF));
+        // typed in: soil C, topography T2; then "Salva parametri sismici nel progetto" (answer: no update from the map)
+        object pg = Get<object>(m, "PG2");
+        foreach (var v in new[] { Tuple.Create("Cat. terreno", 3), Tuple.Create("Coeff. Topog", 1) })
+            Call(pg, "CommitValue", Call(pg, "FindItem", v.Item1), v.Item2);
+        Call(m, "salva_dati");
+
+        clParCalcolo pc = frmMain.Progetto.ParametriCalcolo;
+        Assert.Equal(3, pc.CatTerr);
+        Assert.Equal(1.2, pc.St);
+        // soil C: Ss = 1.70 - 0.60 F0 ag = 1.70 - 0.6 x 2.72 x 0.091 = 1.55, at most 1.50
+        Assert.Equal(1.5, pc.Ss[2], 6);
+        m.Dispose();
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Calcolo_e_verifica_struttura()
+    {
+        frmMain f = Struttura(true);
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        s.imposta_vento_neve_demo(ref frmMain.Progetto); // snow and wind data of the demo projects
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+
+        // linear static analysis, SLV: Fh = ag S F0 / q W (T1 on the plateau, 2 storeys: lambda 1),
+        // Fi = Fh zi Wi / sum zj Wj, storey torsion from the mass-stiffness eccentricity
+        clParCalcolo pc = frmMain.Progetto.ParametriCalcolo;
+        Assert.Equal(5.4, pc.H);
+        Assert.InRange(pc.T1, pc.Tb[2], pc.Tc[2]);
+        var piani = s.Piani.OrderBy(p => p.h_fond).ToList();
+        double W = piani.Sum(p => p.massa_sismica), Wz = piani.Sum(p => p.massa_sismica * p.h_fond);
+        double S = (pc.Ss[2] > 0 ? pc.Ss[2] : 1) * pc.St;
+        double Fh = pc.AgSLV * S * pc.F0[2] / pc.q * W;
+        Assert.True(W > 0);
+        Assert.Equal(Fh, piani[0].Ts[2], 6);
+        Assert.Equal(Fh, piani.Sum(p => p.Ts_piano[2]), 6);
+        foreach (clPiano p in piani) Assert.Equal(Fh * p.h_fond * p.massa_sismica / Wz, p.Ts_piano[2], 6);
+        Assert.Equal(piani.Sum(p => p.Ts_piano[2] * Math.Abs(p.Pg[1] - p.Pk[1]) / 1000), piani[0].MtsX[2], 6);
+        Assert.True(File.Exists(Path.Combine(frmMain.DirTmp, "DatiCalcolo.xml")));
+
+        // every wall carries its share of the storey shear and its sheathing resists it
+        foreach (clParete_PlatformFrame w in s.Pareti)
+        {
+            Assert.Equal(s.Condizioni_Carico.Count, w.Sollecitazioni.Count);
+            Assert.InRange(w.status_verifica_taglio, 1, 998);
+        }
+        Assert.True(s.bcalcolata);
+
+        // results in plan: each wall drawn in the colour of its outcome
+        Click(f, "toolstrip_struttura_platformframe_ItemClicked", "VisRis_1");
+        var VD1 = Get<AxVDProLib5.AxVDPro>(f, "VD1");
+        Assert.Equal(s.Pareti.Select(w => "parete-" + w.numero), VD1.ActiveDocument.Entities.Cast<VDProLib5.vdFigure>().Select(e => e.Label).Where(l => l != null && l.StartsWith("parete-")));
+        Assert.StartsWith("RISULTATI VERIFICHE", Get<RichTextBox>(f, "RTB_verifica").Text);
+        f.Dispose();
+    }
+}
