@@ -68,7 +68,8 @@ namespace ixraVel
         /// Sorts the openings, brings them inside the wall and rebuilds Arr_Lx with one row per solid
         /// stretch (one more than the openings): [0] width, [1] start, [2] height over the stretch,
         /// [5]/[6] jamb widths added on the left/right, [7]/[8] 1 when the stretch begins/ends at
-        /// the wall end. The other columns are filled by the checks that use them.
+        /// the wall end. The other columns are filled by the checks that use them. For a log wall
+        /// also the tenons of each stretch (Klat_arr) and their number.
         /// </summary>
         public void verifica_aperture()
         {
@@ -104,6 +105,17 @@ namespace ixraVel
                 Arr_Lx[i, 7] = (i == 0) ? 1 : 0;
                 Arr_Lx[i, 8] = (i == n - 1) ? 1 : 0;
                 if (i < Aperture.Count) x1 = Math.Max(x1, Aperture[i].x + Aperture[i].b);
+            }
+            // log wall: the tenons (corner joints, -1 at the wall end) of each solid stretch, which
+            // calcola_caratt_mecc turns into the stretch's stiffness and resistance
+            if (tipo != 1 || loghouse == null) return;
+            Klat_arr = new double[n];
+            loghouse.maschiature_efficaci_num = 0;
+            foreach (double[] m in loghouse.Maschiature)
+            {
+                double xm = m[0] < 0 ? b : m[0];
+                for (int i = 0; i < n; i++)
+                    if (xm >= Arr_Lx[i, 1] - 1 && xm <= Arr_Lx[i, 1] + Arr_Lx[i, 0] + 1) { Klat_arr[i]++; loghouse.maschiature_efficaci_num++; break; }
             }
         }
 
