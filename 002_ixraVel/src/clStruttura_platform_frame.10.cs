@@ -80,18 +80,6 @@ namespace ixraVel
             foreach (clParete_PlatformFrame p in Pareti)
             {
                 if (p == null || p.Pin == null || p.Pfin == null) continue;
-                clPiano piano = Piani.FirstOrDefault(x => x != null && x.numero == p.piano);
-                List<clParete_PlatformFrame> pp = Pareti.Where(w => w != null && w.piano == p.piano && w.Pin != null && w.Pfin != null).ToList();
-                double Lx = pp.Max(w => Math.Max(w.Pin[0], w.Pfin[0])) - pp.Min(w => Math.Min(w.Pin[0], w.Pfin[0]));
-                double Ly = pp.Max(w => Math.Max(w.Pin[1], w.Pfin[1])) - pp.Min(w => Math.Min(w.Pin[1], w.Pfin[1]));
-                double[] G = clFunctionsGen.geomMidPoint(p.Pin, p.Pfin);
-                bool delta = ParamCalcolo.sisma_ecc_acc_tipo == 0 && piano != null;
-                p.delta_X = p.delta_X_sld = delta && Ly > 0 ? 1 + 0.6 * Math.Abs(G[1] - piano.Pg[1]) / Ly : 1;
-                p.delta_Y = p.delta_Y_sld = delta && Lx > 0 ? 1 + 0.6 * Math.Abs(G[0] - piano.Pg[0]) / Lx : 1;
-            }
-            foreach (clParete_PlatformFrame p in Pareti)
-            {
-                if (p == null || p.Pin == null || p.Pfin == null) continue;
                 double h = p.func_hm(0, p.b);
                 p.Pg_parete = new double[] { p.b / 2, h / 2 };
                 p.Pg_glob = new double[] { (p.Pin[0] + p.Pfin[0]) / 2, (p.Pin[1] + p.Pfin[1]) / 2, (p.Pin.Length > 2 ? p.Pin[2] : 0) + h / 2 };
@@ -100,10 +88,19 @@ namespace ixraVel
             {
                 if (piano == null) continue;
                 double L = 0, x = 0, y = 0;
-                foreach (clParete_PlatformFrame p in Pareti)
-                    if (p != null && p.piano == piano.numero && p.Pg_glob != null && p.b > 0)
-                    { L += p.b; x += p.b * p.Pg_glob[0]; y += p.b * p.Pg_glob[1]; }
+                List<clParete_PlatformFrame> pp = Pareti.Where(p => p != null && p.piano == piano.numero && p.Pg_glob != null).ToList();
+                foreach (clParete_PlatformFrame p in pp)
+                    if (p.b > 0) { L += p.b; x += p.b * p.Pg_glob[0]; y += p.b * p.Pg_glob[1]; }
                 if (L > 0) piano.Pgeom = new double[] { x / L, y / L };
+                if (pp.Count == 0) continue;
+                double Lx = pp.Max(w => Math.Max(w.Pin[0], w.Pfin[0])) - pp.Min(w => Math.Min(w.Pin[0], w.Pfin[0]));
+                double Ly = pp.Max(w => Math.Max(w.Pin[1], w.Pfin[1])) - pp.Min(w => Math.Min(w.Pin[1], w.Pfin[1]));
+                bool delta = ParamCalcolo.sisma_ecc_acc_tipo == 0;
+                foreach (clParete_PlatformFrame p in pp)
+                {
+                    p.delta_X = p.delta_X_sld = delta && Ly > 0 ? 1 + 0.6 * Math.Abs(p.Pg_glob[1] - piano.Pg[1]) / Ly : 1;
+                    p.delta_Y = p.delta_Y_sld = delta && Lx > 0 ? 1 + 0.6 * Math.Abs(p.Pg_glob[0] - piano.Pg[0]) / Lx : 1;
+                }
             }
         }
 
