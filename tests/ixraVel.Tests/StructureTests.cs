@@ -147,7 +147,7 @@ public class StructureTests
         Assert.Equal(Fh, piani.Sum(p => p.Ts_piano[2]), 6);
         foreach (clPiano p in piani) Assert.Equal(Fh * p.h_fond * p.massa_sismica / Wz, p.Ts_piano[2], 6);
         Assert.Equal(piani.Sum(p => p.Ts_piano[2] * Math.Abs(p.Pg[1] - p.Pk[1]) / 1000), piani[0].MtsX[2], 6);
-        Assert.True(File.Exists(Path.Combine(frmMain.DirTmp, "DatiCalcolo.xml")));
+        Assert.True(File.Exists(Get<string>(f, "fileXML_DatiCalcolo"))); // temp/DatiCalcolo.xml
 
         // every wall carries its share of the storey shear and its sheathing resists it
         foreach (clParete_PlatformFrame w in s.Pareti)
