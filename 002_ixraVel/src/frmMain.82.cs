@@ -15,7 +15,7 @@ namespace ixraVel
     public partial class frmMain : System.Windows.Forms.Form
     {
 
-        public static List<clMateriale> materiali;
+        public static List<clMateriale> materiali = new List<clMateriale>();
 
 
 

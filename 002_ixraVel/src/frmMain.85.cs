@@ -733,7 +733,7 @@ namespace ixraVel
 
         private void button1_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
@@ -821,25 +821,25 @@ namespace ixraVel
 
         private void but_tipoNodo_base_ll1_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
         private void but_tipoNodo_base_ll2_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
         private void but_tipoNodo_base_AL1_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
         private void but_tipoNodo_base_AL2_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
@@ -879,7 +879,7 @@ namespace ixraVel
 
         private void but_tipoNodo_base_A2L_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
@@ -971,13 +971,13 @@ namespace ixraVel
 
         private void but_PlatformFrame_01_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
         private void but_tipoNodo_cf01_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 

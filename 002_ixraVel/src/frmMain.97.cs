@@ -291,6 +291,22 @@ namespace ixraVel
             }
             x = config_nodo(root, "genset");
             x.SetAttribute("tv_pareti_max_num", set.tv_pareti_max_num.ToString());
+            // the archive files, read back by clFunctionsGen.config_leggi_dato
+            x = config_nodo(root, "file_settings");
+            string[,] archivi = {
+                { "fileXML_DatiProgetto", fileXML_DatiProgetto },
+                { "fileXML_DatiCalcolo", fileXML_DatiCalcolo },
+                { "ArchivioComponentiFile", ArchivioComponentiFile },
+                { "ArchivioProfiliFile", ArchivioProfiliFile },
+                { "ArchivioProfiliUtenteFile", ArchivioProfiliUtenteFile },
+                { "ArchivioLogSectionFile", ArchivioLogSectionFile },
+                { "ArchivioLogSectionUtenteFile", ArchivioLogSectionUtenteFile },
+                { "FileDataScarpe", FileDataScarpe },
+                { "ArchivioVitiFile", ArchivioVitiFile },
+                { "ArchivioGeneraleUtenteFile", ArchivioGeneraleUtenteFile }
+            };
+            for (int i = 0; i < archivi.GetLength(0); i++)
+                x.AppendChild(doc.CreateElement(archivi[i, 0])).InnerText = archivi[i, 1];
             x = config_nodo(root, "dt");
             x.SetAttribute("d", DateTime.Today.ToString("yyyyMMdd"));
             try
