@@ -13,6 +13,19 @@ public class StructureTests
 {
     const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
 
+    // The program's data beside its executable (under dotnet test the test host's folder), as StartTests puts it.
+    static StructureTests()
+    {
+        string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
+        if (Path.GetFullPath(prog).TrimEnd('/') == Path.GetFullPath(bin).TrimEnd('/')) return;
+        foreach (string f in new[] { "files", "demo" }.SelectMany(d => Directory.GetFiles(Path.Combine(bin, d), "*", SearchOption.AllDirectories)))
+        {
+            string t = Path.Combine(prog, f.Substring(bin.Length).TrimStart('/'));
+            Directory.CreateDirectory(Path.GetDirectoryName(t));
+            File.Copy(f, t, true);
+        }
+    }
+
     static object Call(object o, string name, params object[] a)
     {
         MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length
