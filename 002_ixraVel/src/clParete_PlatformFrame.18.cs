@@ -45,6 +45,7 @@ namespace ixraVel
                     verifica_duttilita(ref ParamCalcolo);
                 }// sola verifica duttilit
                 verifica_taglio(); //  Verifica di resistenza a taglio dei montanti 
+                calcola_resistenze_connessioni(ref ParamCalcolo, ref struttura);
                 verifica_scorrimento(ref ParamCalcolo); //  Verifica a scorrimento della parete 
                 verifica_ribaltamento_pressoflessione(ref ParamCalcolo); //  verifica di stabilit' nei confronti delle azioni esterne di tipo O e del sisma ortogonale
                 verifica_flessione(); //  verifica di resistenza a flessione  e taglio dei montanti 

@@ -305,6 +305,7 @@ namespace ixraVel
                 // cleared just above, so each run starts from the same indices.
                 archivio_ancoraggi_crea_default();
             archivio_HD_crea_default(iXlam);
+            parete_std.Blocco_HoldDown.xml_read(Archivio_HoldDown[0].xml_write(ref XmlDoc)); // the wall's hold-down: the archive's HD number 1
                 archivio_angolari_scorrimento_crea_default(iXlam);
                 parete_std.tirafondo = new clTirafondo();
                 // Index 2 of Archivio_tirafondi is the third anchor added by

@@ -21,8 +21,9 @@ namespace ixraVel
         {
             if (parete == null || struttura_platformframe == null) return;
             if (parete.tag == "new") return;
-            if (parete.tipo == 1 && ArchivioSezioniLog.Count > 0)
-                parete.loghouse.sezione.copia_da_archivio_log(ArchivioSezioniLog, parete.loghouse.sezione.id, parete.loghouse.sezione.numero);
+            if (parete.tipo == 1 && ArchivioSezioniLog.Count > 0 && parete.loghouse.sezione.copia_da_archivio_log(ArchivioSezioniLog, parete.loghouse.sezione.id, parete.loghouse.sezione.numero))
+            { parete.loghouse.trave.b = parete.loghouse.sezione.b; parete.loghouse.trave.h = parete.loghouse.sezione.h; } // the log is the section's (as inizializza_default sets it)
+            if (parete.tipo == 1) func_verifica_legno_trave(parete.loghouse.trave);
             clPiano piano = clFunctionsGen.func_Find_piano("", parete.piano, ref struttura_platformframe.Piani);
             if (piano != null && parete.h <= 0) parete.h_calcola_da_interpiano(piano.h_interpiano);
             // the wall stands on the storey below (h_fond is the storey top)
@@ -31,6 +32,7 @@ namespace ixraVel
                 parete.alfa = clFunctionsGen.geomAngle(new double[] { parete.Pin[0], parete.Pin[1] }, new double[] { parete.Pfin[0], parete.Pfin[1] });
             func_verifica_legno_trave(parete.trave);
             func_verifica_legno_trave(parete.montante);
+            foreach (clTrave t in new[] { parete.cordolo_solaio, parete.trave_banchina, parete.trave_solaio }) func_verifica_legno_trave(t);
             if (parete.tipo == 0 && parete.s_pannello > 0 && parete.chiodo != null && parete.legno_pannello != null)
             {
                 // portata FvRk del chiodo pannello-montante (EC5 8.2.2), letta da calcola_caratt_mecc

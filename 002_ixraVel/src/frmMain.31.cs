@@ -699,8 +699,9 @@ namespace ixraVel
             }
             double[] vettore_switch = new double[] { parete.scostamenti_fili[0], parete.scostamenti_fili[1], parete.scostamenti_fili[2], parete.scostamenti_fili[3] };
             // Reversing the wall swaps the start-line offset pair (0,1) with the end-line offset
-            // pair (2,3).
-            parete.scostamenti_fili = new double[] { vettore_switch[2], vettore_switch[3], vettore_switch[0], vettore_switch[1] };
+            // pair (2,3), with the sign changed: they are measured along and across the wall's
+            // direction, which turns round.
+            parete.scostamenti_fili = new double[] { -vettore_switch[2], -vettore_switch[3], -vettore_switch[0], -vettore_switch[1] };
             vettore_switch = new double[] { parete_model.scostamenti_z_sup[1], parete_model.scostamenti_z_sup[0] };
             parete.scostamenti_z_sup = new double[] { vettore_switch[0], vettore_switch[1] };
             if (parete.colmo_x > 0)

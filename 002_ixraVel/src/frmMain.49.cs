@@ -570,6 +570,10 @@ namespace ixraVel
 						double Msx0 = p.MtsX[1]*coeff_comb;
 						double Msy0 = p.MtsY[1]*coeff_comb;
 						double Ip = p.Ip;
+						// accidental torque of the storey (eccsismaX/Y): the storeys' own, summed from the top
+						double[] Macc = new double[4];
+						foreach(clPiano q in struttura_platformframe.Piani)
+							if(q.h_fond >= p.h_fond) { Macc[0] += q.MtsX_acc_piano[2]; Macc[1] += q.MtsX_acc_piano[1]; Macc[2] += q.MtsY_acc_piano[2]; Macc[3] += q.MtsY_acc_piano[1]; }
 						
 						
 						XmlNode xP = (XmlElement)xDocument.CreateElement("piano");
@@ -725,9 +729,7 @@ namespace ixraVel
 								//sismaParallelo SLV
 								double Vx = 1000 * Ts * Math.Abs(Math.Cos(P.alfa))*P.Klat_slu/p.Klat_x;
 								// The torsional share is Msx × 1e6 × distance × stiffness / Ip.
-								// Both terms use deltaY here, while the SLD and Y formulas pair
-								// deltaY with Kpx and deltaX with Kpy.
-								double Vxmx = 1e+6 * Msx*(Math.Abs(deltaY)*Kpx + Math.Abs(deltaY)*Kpy)/Ip;
+								double Vxmx = 1e+6 * Msx*(Math.Abs(deltaY)*Kpx + Math.Abs(deltaX)*Kpy)/Ip;
 
 								// cTsMs records the ratio of torsional to translational shear.
 								// With Vx at zero it is forced to 0 a few lines below, after the
@@ -774,6 +776,9 @@ namespace ixraVel
 									}
 								}
 								((XmlElement)xPar_V).SetAttribute("Vx_arr", clFunctionsGen.Array_to_string(S_sismaX.V, "double", "|", 1));
+								// accidental eccentricity: the storey's accidental torque shared as the torsion above, on the side of the wall's action
+								for(int j=0;j<S_sismaExX.V.Length && j<P.klat_arr_normalized.Length;j++)
+									S_sismaExX.V[j] = P.num_archivio_std > -1 && P.Klat != 0 ? Math.Round((Vx < 0 ? -1 : 1)*1e+6*Macc[0]*(deltaY*Kpx + deltaX*Kpy)/Ip*P.klat_arr_normalized[j],4) : 0;
 
 
 								//sismaParallelo SLD
@@ -798,6 +803,7 @@ namespace ixraVel
 									// For SLD the total shear is stored only in the first element,
 									// with no split over segments.
 									S_sismaX_sld.V[0] = Math.Round(Vx,4);
+									S_sismaExX_sld.V[0] = Math.Round((Vx < 0 ? -1 : 1)*1e+6*Macc[1]*(deltaY_sld*Kpx_sld + deltaX_sld*Kpy_sld)/p.Ip_sld,4);
 								}
 								catch
 								{
@@ -837,6 +843,8 @@ namespace ixraVel
 									}
 								}
 								((XmlElement)xPar_V).SetAttribute("Vy_arr", clFunctionsGen.Array_to_string(S_sismaY.V, "double", "|", 1));
+								for(int j=0;j<S_sismaEXY.V.Length && j<P.klat_arr_normalized.Length;j++)
+									S_sismaEXY.V[j] = P.Klat != 0 ? Math.Round((Vy < 0 ? -1 : 1)*1e+6*Macc[2]*(deltaY*Kpx + deltaX*Kpy)/Ip*P.klat_arr_normalized[j],4) : 0;
 
 								sgnX = Math.Sign(P.Pfin[1] - P.Pin[1]);
 
@@ -853,6 +861,7 @@ namespace ixraVel
 								try
 								{
 									S_sismaY_sld.V[0] = Math.Round(Vy,4);
+									S_sismaEXY_sld.V[0] = Math.Round((Vy < 0 ? -1 : 1)*1e+6*Macc[3]*(deltaY_sld*Kpx_sld + deltaX_sld*Kpy_sld)/p.Ip_sld,4);
 								}
 								catch
 								{

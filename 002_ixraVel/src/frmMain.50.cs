@@ -311,7 +311,7 @@ namespace ixraVel
                                 // cosines, so Kx + Ky equals Klat. For example, Klat 1000 at 30°
                                 // gives Kx 750 and Ky 250. Both are rounded to 3 decimals before
                                 // they are summed.
-                                double Klat = pker2.Klat_slu;
+                                double Klat = pker2.Klat_SLU_calcola();
                                 double Kx = Klat * Math.Pow(Math.Cos(wangle), 2);
                                 Kx = Math.Round(Kx, 3);
                                 double Ky;

@@ -421,6 +421,8 @@ namespace ixraVel
                 compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "geometria parete " + par.numero.ToString(), "numero|nome|Pin|b|h|s_|alfa|piano|tipo");
             else
                 compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "parete " + par.numero.ToString(), null);
+            // a wall being added ("pareti|add"): VD2_Click adds it once its two grid points are picked
+            if (par.tag == "new") PG1.Tag = "paretePF-9999-" + voce;
         }
 
         #endregion

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
+using System.Xml;
 using ixraVel;
 using Xunit;
 
@@ -175,6 +176,62 @@ public class StructureTests
         var VD1 = Get<AxVDProLib5.AxVDPro>(f, "VD1");
         Assert.Equal(s.Pareti.Select(w => "parete-" + w.numero), VD1.ActiveDocument.Entities.Cast<VDProLib5.vdFigure>().Select(e => e.Label).Where(l => l != null && l.StartsWith("parete-")));
         Assert.StartsWith("RISULTATI VERIFICHE", Get<RichTextBox>(f, "RTB_verifica").Text);
+        f.Dispose();
+    }
+    [Fact]
+    public void Connessioni_pareti_e_eccentricita_accidentale()
+    {
+        frmMain f = Struttura(true);
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+        clParete_PlatformFrame w = s.Pareti[0]; // outer wall along X, storey 1, on the floor
+
+        // sliding on the floor: the archive's shear angle, R2k 37.9 kN a side; permanent load,
+        // class 1, NTC 2018: Vrd = n 37.9 kmod/gM = n 37.9 0.6/1.5
+        XmlElement c1 = (XmlElement)w.xVerifiche.SelectSingleNode("scorrimento/combinazione[@numero='1']/tratto[@numero='0']");
+        Assert.Equal(w.connettore_scorrimento_num[0] * 37.9 * 0.6 / 1.5, double.Parse(c1.GetAttribute("Vrd")), 3);
+        // overturning: the tie-down plate's resistances, min(Nrk,timber kmod/gM, Nrd,steel)
+        XmlElement r1 = (XmlElement)w.xVerifiche.SelectSingleNode("ribaltamento_pressoflessione/combinazione[@numero='1']");
+        Assert.True(w.Nrk_thd[0] > 0 && w.Nrk_thd[1] > 0);
+        Assert.Equal(Math.Min(w.Nrk_thd[0] * 0.6 / 1.5, w.Nrk_thd[1]) / 1000, double.Parse(r1.GetAttribute("Nrd_thd")), 2);
+        Assert.All(s.Pareti, p => Assert.InRange(Math.Min(p.status_verifica_scorrimento, p.status_verifica_ribaltamento), 1, 998));
+        Assert.DoesNotContain(s.Pareti.SelectMany(p => p.status_verifica_architravi), double.IsNaN); // gable walls too
+
+        // accidental eccentricity 5% of the 8 m plan: the storey torque of the forces above, shared
+        // by stiffness and distance from the stiffness centre, on the side of the wall's action
+        clPiano p1 = s.Piani.First(p => p.numero == w.piano);
+        double Macc = s.Piani.Where(p => p.h_fond >= p1.h_fond).Sum(p => p.Ts_piano[2]) * 0.05 * 8000 / 1000;
+        double[] V = clFunctionsGen.func_find_sollecitazione("tag-eccsismaX", 0, ref w.Sollecitazioni).V;
+        double[] Vx = clFunctionsGen.func_find_sollecitazione("tag-sismaX", 0, ref w.Sollecitazioni).V;
+        Assert.Equal(1e6 * Macc * Math.Abs(w.Pg_glob[1] - p1.Pk[1]) * w.Klat_slu / p1.Ip, Math.Abs(V.Sum()), 0);
+        Assert.Equal(Math.Sign(Vx.Sum()), Math.Sign(V.Sum()));
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Parete_aggiunta_e_invertita()
+    {
+        frmMain f = Struttura(true);
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        int n = s.Pareti.Count;
+        // "add wall", then its two grid points picked in the 3D view
+        Click(f, "toolStripVD1_strutturaPF_ItemClicked", "pareti|add");
+        var VD2 = Get<AxVDProLib5.AxVDPro>(f, "VD2");
+        foreach (clFilo fi in s.Fili.Take(2))
+        {
+            typeof(AxVDProLib5.AxVDPro).GetField("cursor", BF).SetValue(VD2, new[] { fi.x, fi.y, 0 });
+            Call(f, "VD2_Click", null, null);
+        }
+        Assert.Equal(n + 1, s.Pareti.Count);
+        Assert.Equal(new[] { 1, 2 }, new[] { s.Pareti[n].filo_in.numero, s.Pareti[n].filo_fin.numero });
+
+        // a wall set off its grid points, reversed, keeps its place: its ends swap
+        clParete_PlatformFrame w = s.Pareti[0];
+        double[] a = { w.Pin[0], w.Pin[1] }, b = { w.Pfin[0], w.Pfin[1] };
+        Call(f, "func_paretePF_inverti_verso", w, false);
+        Assert.Equal(b, new[] { w.Pin[0], w.Pin[1] });
+        Assert.Equal(a, new[] { w.Pfin[0], w.Pfin[1] });
         f.Dispose();
     }
 }
