@@ -756,7 +756,7 @@ namespace ixraVel
                         nn = clFunctionsGen.func_converti_string_to_int(progetti_recenti.Attributes.GetNamedItem("nmax").Value);
                     else
                         nn = 8;
-                    nn = Math.Min(progetto_recente.Count, nn);
+                    nn = Math.Min(progetto_recente.Count + 1, nn); // the open project takes the first slot
                     ii = 0;
                     if (Progetto.filename != FilePrjTemp && Progetto.filename != "")
                     {

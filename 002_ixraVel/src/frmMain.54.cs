@@ -1278,7 +1278,7 @@ namespace ixraVel
                         // entries. xs2 keeps the text of the entry it finds.
                         for (j = 0; j < xcount; j++)
                         {
-                            if (progettiRecentiToolStripMenuItem.DropDownItems[j].Visible == true)
+                            if (progettiRecentiToolStripMenuItem.DropDownItems[j].Available == true)
                             {
                                 xs2 = progettiRecentiToolStripMenuItem.DropDownItems[j].Text;
                                 if (xs2 == "" || xs2 == xs1)
