@@ -124,7 +124,7 @@ namespace ixraVel
         private void WB_compila(string mode)
         {
             WB1.Navigate("about:blank");
-            WB1.Document.OpenNew(true);
+            if (WB1.Document != null) WB1.Document.OpenNew(true); // no document where the browser has no engine (Mono)
 
             string strToInsert;
             XmlDocument doc = new XmlDocument();

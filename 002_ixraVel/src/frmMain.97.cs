@@ -155,8 +155,8 @@ namespace ixraVel
             FileInfo fi = new FileInfo(filename);
             if (Progetto.DirWork == null || Progetto.DirWork == "" || !Directory.Exists(Progetto.DirWork)) Progetto.DirWork = fi.DirectoryName;
             if (!Directory.Exists(DirSaveRelazioni)) DirSaveRelazioni = fi.DirectoryName;
+            file_leggi_config_update_recenti(); // the saved project first in the recent list, then kept in the config
             file_salva_config(false);
-            file_leggi_config_update_recenti();
             imposta_header("");
         }
 

@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ixraVel;
+using Xunit;
+
+// Projects: new ones as the File menu makes them, save and reopen of .kleg files, the demo project,
+// joints imported from a saved project.
+public class ProjectTests
+{
+    const BindingFlags BF = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+    static object Call(object o, string name, params object[] a)
+    {
+        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length);
+        try { return m.Invoke(o, a); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+    }
+    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
+
+    // the program reads its data beside its executable (Application.StartupPath, the test host's folder here)
+    static ProjectTests()
+    {
+        string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
+        foreach (string d in new[] { "files", "demo" })
+            foreach (string f in Directory.GetFiles(Path.Combine(bin, d), "*", SearchOption.AllDirectories))
+            {
+                string t = Path.Combine(prog, f.Substring(bin.Length).TrimStart('/'));
+                Directory.CreateDirectory(Path.GetDirectoryName(t));
+                File.Copy(f, t, true);
+            }
+    }
+
+    // frmMain as Program.Main makes it; the working folder is the one the folder dialog would give
+    static frmMain Avvio(out string dir)
+    {
+        frmMain.unioni.Clear();
+        var f = new frmMain(new string[0]);
+        dir = Path.Combine(Path.GetTempPath(), "ixraVel_prj_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        frmMain.Progetto.DirWork = dir;
+        return f;
+    }
+
+    [Fact]
+    public void Progetto_salvato_e_riaperto_ha_le_stesse_unioni()
+    {
+        string dir;
+        frmMain f = Avvio(out dir);
+        Call(f, "inserisci_nuova_unione", "LL1");
+        Call(f, "inserisci_nuova_unione", "TT_01");
+        frmMain.unioni[1].travi[0].b = 160;
+        // free mode (Auth 0) opens demo projects only: the project carries the demo flag and is
+        // opened as a demo, so the reading code runs with the licence check in force
+        frmMain.Progetto.demo = 1;
+        string p = Path.Combine(dir, "p.kleg"), q = Path.Combine(dir, "q.kleg");
+        frmMain.Progetto.filename = p;
+        Call(f, "Salva_progetto");
+        Call(f, "Salva_con_nome", q);
+        frmMain.unioni[1].travi[0].b = 999;
+
+        Call(f, "apri_progetto", p, "demo");
+        Assert.Equal(new[] { "1 LL1", "2 TT_01" }, frmMain.unioni.Select(u => u.numero + " " + u.tipo));
+        Assert.Equal(160, frmMain.unioni[1].travi[0].b);
+        // recent projects: the opened one first, then the one saved before it, each once
+        var recenti = Get<ToolStripMenuItem>(f, "progettiRecentiToolStripMenuItem").DropDownItems.Cast<ToolStripItem>().Where(i => i.Available).Select(i => i.Text).ToList();
+        Assert.Equal(new[] { p, q }, recenti.Take(2));
+        Assert.Single(recenti, p);
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Nuove_strutture_come_dal_menu()
+    {
+        string dir;
+        // File › nuovo progetto › struttura platform-frame / blockhaus, after the folder dialog
+        foreach (string tipo in new[] { "PF", "BH" })
+        {
+            frmMain f = Avvio(out dir);
+            typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, tipo);
+            Call(f, "nuova_struttura_PF", "");
+            var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+            Assert.Equal("struttura_PF", Get<string>(f, "Glob_mode"));
+            Assert.Equal(tipo == "PF" ? 0 : 1, s.tipo);
+            Assert.NotEmpty(s.archivio_pareti);
+            // the log walls take the first section of the log archive
+            if (tipo == "BH") Assert.Equal(90, s.archivio_pareti[0].loghouse.sezione.b);
+            f.Dispose();
+        }
+    }
+
+    [Fact]
+    public void Progetto_demo_XLam()
+    {
+        string dir;
+        frmMain f = Avvio(out dir);
+        Call(f, "apri_progetto_demo", "xlam1");
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        Assert.Equal(new object[] { 2, "generale", 1 }, new object[] { s.tipo, s.tag, frmMain.Progetto.demo });
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Import_unioni_da_un_progetto_salvato()
+    {
+        string dir;
+        frmMain f = Avvio(out dir);
+        Call(f, "inserisci_nuova_unione", "LL1");
+        string orig = Path.Combine(dir, "orig.kleg");
+        Call(f, "Salva_con_nome", orig);
+        Call(f, "inserisci_nuova_unione", "TT_01");
+
+        // Importa › unioni da altro progetto: the import form opens on its help page
+        Call(f, "importa_unioni");
+        Form fi = Application.OpenForms.Cast<Form>().First(x => x is frmImportProgetto);
+        // the form's tag: the source project, then each checked joint "u" + number
+        int n = clFunctionsGen.importa_unioni_da_progetto(ref frmMain.unioni, ref frmMain.Progetto, orig + "|u1|");
+        Assert.Equal(1, n);
+        Assert.Equal(new[] { "1 LL1", "2 TT_01", "3 LL1" }, frmMain.unioni.Select(u => u.numero + " " + u.tipo));
+        fi.Dispose();
+        f.Dispose();
+    }
+}
