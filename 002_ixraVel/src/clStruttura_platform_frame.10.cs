@@ -6,23 +6,23 @@ namespace ixraVel
 {
     public partial class clStruttura_platform_frame
     {
-        /// <summary>Height of the building: the highest floor top (h_fond + h_interpiano).</summary>
+        /// <summary>Height of the building: the highest storey top (h_fond is the level of a storey's top).</summary>
         public double H_edif()
         {
             double h = 0;
-            foreach (clPiano p in Piani) if (p != null) h = Math.Max(h, p.h_fond + p.h_interpiano);
+            foreach (clPiano p in Piani) if (p != null) h = Math.Max(h, p.h_fond);
             return h;
         }
 
         /// <summary>
-        /// Storey heights from the floor levels: each floor reaches the level of the next one up;
-        /// the top floor keeps its own height.
+        /// Storey heights from the storey levels: each storey reaches from the level of the one
+        /// below to its own; the lowest one keeps its own height.
         /// </summary>
         public void calcola_h_interpiani()
         {
             List<clPiano> l = Piani.Where(p => p != null).OrderBy(p => p.h_fond).ToList();
-            for (int i = 0; i < l.Count - 1; i++)
-                if (l[i + 1].h_fond > l[i].h_fond) l[i].h_interpiano = l[i + 1].h_fond - l[i].h_fond;
+            for (int i = 1; i < l.Count; i++)
+                if (l[i].h_fond > l[i - 1].h_fond) l[i].h_interpiano = l[i].h_fond - l[i - 1].h_fond;
         }
 
         /// <summary>Removes floor numero with its walls, beams, columns and nodes.</summary>
@@ -51,7 +51,7 @@ namespace ixraVel
         {
             Nodi3D.Clear();
             List<clPiano> piani = Piani.Where(p => p != null).OrderBy(p => p.h_fond).ToList();
-            List<double[]> quote = piani.Select(p => new double[] { p.numero, p.h_fond }).ToList();
+            List<double[]> quote = piani.Select(p => new double[] { p.numero, p.h_fond - p.h_interpiano }).ToList();
             if (piani.Count > 0) quote.Add(new double[] { piani.Last().numero + 1, H_edif() });
             int num = 0;
             for (int i = 0; i < quote.Count; i++)
@@ -69,8 +69,11 @@ namespace ixraVel
         }
 
         /// <summary>
-        /// Centre of each wall (Pg_parete along the wall, Pg_glob in plan at mid-height) and the
-        /// geometric centre of each floor (Pgeom, its walls weighted by length).
+        /// Centre of each wall (Pg_parete along the wall, Pg_glob in plan at mid-height), the
+        /// geometric centre of each floor (Pgeom, its walls weighted by length) and the factors of
+        /// the accidental torsion of each wall (delta_X/Y, NTC 7.3.3.2: 1 + 0.6 x / Le, x the
+        /// distance from the storey's mass centre across the seismic direction, Le the storey's
+        /// size; 1 when the accidental eccentricity is a load condition of its own).
         /// </summary>
         public void calcola_baricentri(ref AxVDProLib5.AxVDPro VD, ref clParCalcolo ParamCalcolo)
         {
@@ -85,10 +88,19 @@ namespace ixraVel
             {
                 if (piano == null) continue;
                 double L = 0, x = 0, y = 0;
-                foreach (clParete_PlatformFrame p in Pareti)
-                    if (p != null && p.piano == piano.numero && p.Pg_glob != null && p.b > 0)
-                    { L += p.b; x += p.b * p.Pg_glob[0]; y += p.b * p.Pg_glob[1]; }
+                List<clParete_PlatformFrame> pp = Pareti.Where(p => p != null && p.piano == piano.numero && p.Pg_glob != null).ToList();
+                foreach (clParete_PlatformFrame p in pp)
+                    if (p.b > 0) { L += p.b; x += p.b * p.Pg_glob[0]; y += p.b * p.Pg_glob[1]; }
                 if (L > 0) piano.Pgeom = new double[] { x / L, y / L };
+                if (pp.Count == 0) continue;
+                double Lx = pp.Max(w => Math.Max(w.Pin[0], w.Pfin[0])) - pp.Min(w => Math.Min(w.Pin[0], w.Pfin[0]));
+                double Ly = pp.Max(w => Math.Max(w.Pin[1], w.Pfin[1])) - pp.Min(w => Math.Min(w.Pin[1], w.Pfin[1]));
+                bool delta = ParamCalcolo.sisma_ecc_acc_tipo == 0;
+                foreach (clParete_PlatformFrame p in pp)
+                {
+                    p.delta_X = p.delta_X_sld = delta && Ly > 0 ? 1 + 0.6 * Math.Abs(p.Pg_glob[1] - piano.Pg[1]) / Ly : 1;
+                    p.delta_Y = p.delta_Y_sld = delta && Lx > 0 ? 1 + 0.6 * Math.Abs(p.Pg_glob[0] - piano.Pg[0]) / Lx : 1;
+                }
             }
         }
 
