@@ -8,8 +8,11 @@ using Xunit;
 
 // Projects: new ones as the File menu makes them, save and reopen of .kleg files, the demo project,
 // joints imported from a saved project.
-public class ProjectTests
+public class ProjectTests : IDisposable
 {
+    // joints left in the shared list would make the next new project ask whether to save
+    public void Dispose() { frmMain.unioni.Clear(); }
+
     const BindingFlags BF = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
     static object Call(object o, string name, params object[] a)
@@ -24,6 +27,7 @@ public class ProjectTests
     static ProjectTests()
     {
         string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
+        if (Path.GetFullPath(prog).TrimEnd('/') == Path.GetFullPath(bin).TrimEnd('/')) return;
         foreach (string d in new[] { "files", "demo" })
             foreach (string f in Directory.GetFiles(Path.Combine(bin, d), "*", SearchOption.AllDirectories))
             {
