@@ -215,6 +215,8 @@ namespace ixraVel
         /// <summary>Opens a project given on the command line from the background worker, on the form's thread.</summary>
         private void apri_progetto_background(string filename)
         {
+            // the worker starts in the constructor: the form's thread is known once the window exists
+            while (!this.IsHandleCreated && !this.IsDisposed) System.Threading.Thread.Sleep(50);
             if (this.InvokeRequired)
             {
                 this.Invoke(new Action<string>(apri_progetto_background), filename);
