@@ -13,8 +13,9 @@ namespace ixraVel
 
         /// <summary>
         /// Writes a report built as XML ("testo", "tabella", "img", "breakPage", "file" children)
-        /// to an RTF file in the reports folder, named by the root's "filename" attribute, and
-        /// opens it. "no-header" leaves out the page header. Returns the file written, or "".
+        /// to an RTF file in the root's "dir" folder (else the reports folder), named by the
+        /// root's "filename" attribute, and opens it. "no-header" leaves out the page header.
+        /// Returns the file written, or "".
         /// </summary>
         private string stampa_report_RTF(string opt, XmlNode xStampa)
         {
@@ -24,6 +25,8 @@ namespace ixraVel
             if (a != null && a.Value.Trim() != "") nome = a.Value.Trim();
             if (!nome.ToLower().EndsWith(".rtf")) nome += ".rtf";
             string dir = DirSaveRelazioni;
+            XmlNode d = xStampa.Attributes == null ? null : xStampa.Attributes.GetNamedItem("dir");
+            if (d != null && Directory.Exists(d.Value)) dir = d.Value;
             if (dir == null || !Directory.Exists(dir)) dir = Directory.Exists(Progetto.DirWork) ? Progetto.DirWork : DirDoc;
             string filename = Path.Combine(dir, nome);
 
@@ -93,8 +96,9 @@ namespace ixraVel
         }
 
         /// <summary>
-        /// Builds the report of a joint in its xStampa: heading card, drawings, input and check
-        /// tables made during the check (xStampaExtra) and the check messages.
+        /// Builds the report of a joint in its xStampa: intro, heading card, references, input
+        /// data (general data, partial factors, timber, members, connectors, load combinations),
+        /// drawings, check tables made during the check (xStampaExtra) and the check messages.
         /// </summary>
         private void stampa_xml_verifica_unione(ref clUnione unione)
         {
@@ -105,8 +109,22 @@ namespace ixraVel
             ((XmlElement)unione.xStampa).SetAttribute("titolo", "unione " + unione.numero.ToString() + " - " + unione.descrizione);
             ((XmlElement)unione.xStampa).SetAttribute("filename", "Relazione_unione_" + unione.numero.ToString() + ".rtf");
             XmlNode x = unione.xStampa;
-            stampa_xml_addText("RELAZIONE DI CALCOLO UNIONE N. " + unione.numero.ToString(), ref x, "", "H1");
+            stampa_xml_Intro(ref unione, ref x);
             stampa_xml_scheda_tipo_unione(ref unione, ref x);
+            stampa_xml_Riferimenti(ref unione, ref x);
+            try
+            {
+                stampa_xml_dati_generali(ref unione, ref x);
+                stampa_xml_dati_generali_Coeff_parziali(ref unione, ref x);
+                stampa_xml_tabella_materiali_legno(null, unione.travi, ref x, true, unione.LC, unione.FC);
+                stampa_xml_dati_travi(ref unione, unione.travi, ref x);
+                stampa_xml_dati_connettori(ref unione, ref unione.bulloni, ref x);
+                stampa_xml_tab_combinazioni_carico(ref unione, ref x, false);
+            }
+            catch (Exception ex)
+            {
+                if (modeTest) MessageBox.Show("Errore nella stampa dei dati dell'unione " + unione.numero.ToString() + ":\n" + ex.Message);
+            }
             try { stampa_xml_img_nodo(ref unione, ref x, 0, new string[0]); } catch { }
             if (unione.xStampaExtra != null)
                 foreach (XmlNode n in unione.xStampaExtra.ChildNodes)

@@ -15,7 +15,7 @@ namespace ixraVel
     public partial class frmMain : System.Windows.Forms.Form
     {
 
-        public static List<clMateriale> materiali;
+        public static List<clMateriale> materiali = new List<clMateriale>();
 
 
 
@@ -851,8 +851,6 @@ namespace ixraVel
 
             nc = 2;
 
-            // The widths are passed through txt. txt is reused below, so the value that reaches
-            // the table builder is the last one assigned to txt, not "200|200".
             txt = "200|200";
 
             String[,] MyTable = new String[nr_righe, nc];
@@ -886,7 +884,7 @@ namespace ixraVel
 
             stampa_xml_crea_tabella(ref unione.XmlDoc, ref  Xnode_tabella, nr_righe, nc,
                 "tabella_dati_generali",
-                 txt, Allign,
+                 "200|200", Allign,
                  B,
                  "dati generali unione", "",
                   MyTable);
@@ -987,11 +985,9 @@ namespace ixraVel
             MyTable[i++, j] = unione.gammaS.ToString();
             MyTable[i++, j] = "1";
 
-            // txt now holds the last cell value, not the widths string set earlier, and it is
-            // passed as the widths argument.
             stampa_xml_crea_tabella(ref unione.XmlDoc, ref  Xnode_tabella, nr_righe, nc,
                 "tabella_coeff_parziali",
-                 txt, Allign,
+                 "200|50|100|100", Allign,
                  B,
                  "dati generali unione", "",
                   MyTable);

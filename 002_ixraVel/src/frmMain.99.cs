@@ -63,6 +63,7 @@ namespace ixraVel
                                             Progetto.ParametriCalcolo, "dati sisma", "sism");
                         return;
                     case "matlegno":
+                    case "MatLegno":
                         compila_PG1_matlegno(num1, num2);
                         return;
                     case "piano":

@@ -34,11 +34,13 @@ namespace ixraVel
             // 
             this.tsm_licenza_richiedi.Name = "tsm_licenza_richiedi";
             this.tsm_licenza_richiedi.Text = "richiedi attivazione della licenza OFF-LINE";
+            this.tsm_licenza_richiedi.Click += new System.EventHandler(this.toolStripMenuItem49_Click);
             // 
             // tsm_licenza_attiva
             // 
             this.tsm_licenza_attiva.Name = "tsm_licenza_attiva";
             this.tsm_licenza_attiva.Text = "attiva licenza OFF-LINE";
+            this.tsm_licenza_attiva.Click += new System.EventHandler(this.toolStripMenuItem50_Click);
             // 
             // tsm_licenza_codice
             // 
