@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using System.Xml;
+using ixraVel;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Pdf.IO;
+using Xunit;
+
+// Calculation report of a verified joint (RTF and PDF), the timber archive edited and saved, the licence screens in free mode.
+public class ReportTests
+{
+    const BindingFlags Tutti = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+    static object Call(frmMain f, string nome, params object[] a) { return typeof(frmMain).GetMethod(nome, Tutti).Invoke(f, a); }
+    static T Get<T>(frmMain f, string nome) { return (T)typeof(frmMain).GetField(nome, Tutti).GetValue(f); }
+
+    // The program's notices and questions (message boxes) are closed as they open; the file dialog gets the file.
+    static Timer Avvisi(List<string> testi, string file = null)
+    {
+        var t = new Timer { Interval = 200 };
+        t.Tick += (s, e) =>
+        {
+            foreach (Form b in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (b.GetType().Name == "MessageBoxForm")
+                {
+                    testi.Add(string.Join("|", b.GetType().GetFields(Tutti).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(b))));
+                    b.Close();
+                }
+                else if (b.Modal && file != null && b.Controls.OfType<ComboBox>().Any(c => c.Text.EndsWith(".lic")))
+                {
+                    b.Controls.OfType<ComboBox>().First(c => c.Text.EndsWith(".lic")).Text = file;
+                    b.Controls.OfType<Button>().First(c => c.Text == "Open").PerformClick();
+                }
+            }
+        };
+        t.Start();
+        return t;
+    }
+
+    [Fact]
+    public void Relazione_di_una_unione_verificata_in_RTF_e_PDF()
+    {
+        var testi = new List<string>();
+        using (Avvisi(testi))
+        using (var f = new frmMain(new string[0]))
+        {
+            f.Show();
+            f.inserisci_nuova_unione("LL1");
+            clUnione u = Get<clUnione>(f, "UnioneGlob");
+            u.travi[1].carichi.Add(new clCarico { numero = 1, Fy = 2, descrizione = "SLU" }); // 2 kN across the bolt
+            Call(f, "verificaToolStripMenuItem_Click", null, EventArgs.Empty);
+            XmlNode riga = u.xStampaExtra.SelectSingleNode("tabella[@nome='tabella_verifica_connessioni']/tr[last()]");
+            Assert.Equal("OK", riga.ChildNodes[9].InnerText);
+            string Vrd = riga.ChildNodes[7].InnerText, csic = riga.ChildNodes[8].InnerText;
+
+            // what the free-mode gate of "relazione di calcolo › solo unione attuale" runs with a licence
+            Call(f, "stampa_relazione", "");
+            string cartella = new[] { Get<string>(f, "DirSaveRelazioni"), frmMain.Progetto.DirWork, Get<string>(f, "DirDoc") }.First(Directory.Exists);
+            string rtf = Regex.Replace(File.ReadAllText(Path.Combine(cartella, "Relazione_unione_1.rtf")), @"\\[a-z]+-?\d* ?|[{}]", " "); // RTF as text
+            string pdf = Path.Combine(Path.GetTempPath(), "Relazione_unione_" + Guid.NewGuid().ToString("N") + ".pdf");
+            Call(f, "PDF_CreateDocument_XML", u.xStampa, "opengenio|" + pdf);
+            var testo = new StringBuilder();
+            using (PdfDocument doc = PdfReader.Open(pdf, PdfDocumentOpenMode.ReadOnly))
+                foreach (PdfPage p in doc.Pages)
+                    for (int k = 0; k < p.Contents.Elements.Count; k++)
+                        testo.Append(new PDFParser().ExtractTextFromPDFBytes(p.Contents.Elements.GetDictionary(k).Stream.Value));
+            File.Delete(pdf);
+
+            foreach (string file in new[] { rtf, testo.ToString() })
+            {
+                string letto = Regex.Replace(file, @"\s+", " ");
+                Assert.Contains("GL24h", letto);            // the timber of the members
+                Assert.Contains("M12x410", letto);          // the bolt
+                Assert.Contains("Norma di riferimento NTC 2018", letto); // general data: the code
+                Assert.Contains(Vrd, letto);
+                Assert.Contains(csic, letto);
+            }
+        }
+    }
+
+    [Fact]
+    public void Archivio_legno_modificato_salvato_e_riletto()
+    {
+        var testi = new List<string>();
+        using (Avvisi(testi))
+        using (var f = new frmMain(new string[0]))
+        {
+            f.Show();
+            string archivio = (string)Call(f, "file_archivio_legno");
+            byte[] originale = File.ReadAllBytes(archivio);
+            try
+            {
+                Get<ToolStripMenuItem>(f, "materialiToolStripMenuItem").PerformClick(); // Archivio › materiali
+                clMaterialeLegno mat = frmMain.ArchivioMaterialeLegno.First(m => m.classe == "GL24h");
+                TreeView tv = Get<TreeView>(f, "TV1");
+                tv.SelectedNode = tv.Nodes[0].Nodes.Cast<TreeNode>().First(n => (string)n.Tag == "MatLegno-" + mat.numero);
+                var pg = Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+                var fmk = pg.Categories.SelectMany(c => c.Childs).First(i => (string)i.Tag == "fmk");
+                typeof(AxXtremePropertyGrid.AxPropertyGrid).GetMethod("CommitValue", Tutti).Invoke(pg, new object[] { fmk, "25.5" });
+                var salva = Get<ToolStripMenuItem>(f, "msTVTop2");
+                Assert.Equal("Salva archivio", salva.Text);
+                Call(f, "msTVTop_ItemClicked", salva.Owner, new ToolStripItemClickedEventArgs(salva));
+
+                frmMain.ArchivioMaterialeLegno.Clear();
+                Call(f, "leggi_ArchivioLegno_XML"); // as start-up reads it
+                Assert.Equal(25.5, frmMain.ArchivioMaterialeLegno.First(m => m.classe == "GL24h").fmk);
+            }
+            finally
+            {
+                File.WriteAllBytes(archivio, originale);
+            }
+        }
+    }
+
+    [Fact]
+    public void Licenza_inventata_rifiutata_resta_la_versione_free()
+    {
+        string inventata = Path.Combine(Path.GetTempPath(), "licenzakip_legno.lic");
+        File.WriteAllText(inventata, "non e' una licenza");
+        string copia = Path.Combine(Application.StartupPath, "licenzakip_legno.lic");
+        var testi = new List<string>();
+        try
+        {
+            using (Avvisi(testi, inventata))
+            using (var f = new frmMain(new string[0]))
+            {
+                f.Show();
+                Get<ToolStripMenuItem>(f, "tsm_licenza_attiva").PerformClick(); // Licenza › attiva licenza OFF-LINE
+                Assert.Contains(testi, t => t.Contains("versione FREE"));
+
+                Call(f, "tsm_licenza_login_Click", null, EventArgs.Empty);   // Licenza › login
+                frmLogin login = Application.OpenForms.OfType<frmLogin>().First();
+                login.Controls.Find("txtUtente", true)[0].Text = "utente";
+                login.Controls.Find("txtPassword", true)[0].Text = "password";
+                ((Button)login.Controls.Find("btnAccedi", true)[0]).PerformClick();
+                Assert.Contains(testi, t => t.Contains("login non effettuato"));
+
+                Assert.Equal(0, frmMain.Auth);
+                Assert.Equal(0, Get<int>(f, "Auth_U") + Get<int>(f, "Auth_PF") + Get<int>(f, "Auth_BH") + Get<int>(f, "Auth_XLam"));
+                Assert.Contains("FREE", f.Text);
+                login.Close();
+            }
+        }
+        finally
+        {
+            File.Delete(copia);
+            File.Delete(inventata);
+        }
+    }
+}
