@@ -67,7 +67,7 @@ namespace ixraVel
                     if (System.IO.File.Exists(path))
                     {
                         System.Windows.Forms.MessageBox.Show(msg, "Stampe tabulati versioni FREE", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        System.Diagnostics.Process.Start(path);
+                        try { System.Diagnostics.Process.Start(path); } catch (Exception) { } // no viewer on this machine
                         return;
                     }
                 }
@@ -91,7 +91,7 @@ namespace ixraVel
                     if (System.IO.File.Exists(path))
                     {
                         System.Windows.Forms.MessageBox.Show(msg, "Stampe tabulati versioni FREE", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        System.Diagnostics.Process.Start(path);
+                        try { System.Diagnostics.Process.Start(path); } catch (Exception) { } // no viewer on this machine
                         return;
                     }
                 }

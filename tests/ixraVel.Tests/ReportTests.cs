@@ -141,6 +141,9 @@ public class ReportTests
                 ((Button)login.Controls.Find("btnAccedi", true)[0]).PerformClick();
                 Assert.Contains(testi, t => t.Contains("login non effettuato"));
 
+                Get<ToolStripMenuItem>(f, "soloUnioneAttualeToolStripMenuItem").PerformClick(); // Stampa › relazione di calcolo › solo unione attuale
+                Assert.Contains(testi, t => t.Contains("A SOLO SCOPO DIMOSTRATIVO"));     // the sample, not the report
+
                 Assert.Equal(0, frmMain.Auth);
                 Assert.Equal(0, Get<int>(f, "Auth_U") + Get<int>(f, "Auth_PF") + Get<int>(f, "Auth_BH") + Get<int>(f, "Auth_XLam"));
                 Assert.Contains("FREE", f.Text);
