@@ -7,11 +7,14 @@ namespace ixraVel
         /// <summary>
         /// New joint: its XML report tree and, when it has none yet, the timber members its type
         /// needs, named as the callers look them up (LL2 three beams, AL1 one, truss joints their
-        /// rafter/tie or king-post/rafters, any other two), and one default connector.
+        /// rafter/tie or king-post/rafters, any other two), one default connector, and the data the
+        /// type's own check reads before anything else.
         /// </summary>
         public void inizializza_default()
         {
             inizializza_unione();
+            // the joints of verifica_geometria_unione_base: timber-timber (LL) and with a steel plate (A)
+            bool tipo_base = new List<string> { "LL1", "LL2", "AL1", "AL2", "A2L", "AML" }.Contains(tipo);
             if (travi.Count == 0)
             {
                 List<string> nomi = new List<string> { "trave 1", "trave 2" };
@@ -33,7 +36,40 @@ namespace ixraVel
             {
                 clConnettore c = new clConnettore();
                 c.numero = 1;
+                if (tipo == "TCup") c.tipo = 5; // a bonded threaded rod, the only connector its check takes
+                // spacings left at 0 are set to the minimums by the check of the timber and plate joints
+                if (tipo_base) c.dist_a1 = c.dist_a2 = c.dist_a3 = c.dist_a4 = 0;
                 bulloni.Add(c);
+            }
+            // the overlap of the base joints, the plate block of the plate joints, the concrete
+            // member, the anchorage
+            if (tipo_base) Parametri.Add(new clParametro { num = Parametri.Count + 1, tag = "L_sovrapposizione", titolo = "L sovrapp.", UM = "mm", value = "400", categoria = "geometria" });
+            if (((tipo_base && tipo.StartsWith("A")) || tipo == "T_CA_dorm_01") && blocchiPiastre.Count == 0)
+            {
+                clBloccoPiastre b = new clBloccoPiastre();
+                for (int i = tipo == "T_CA_dorm_01" ? 0 : 1; i < 2; i++)
+                {
+                    clPiastra p = new clPiastra();
+                    p.numero = b.piastre.Count + 1;
+                    p.Forature.Add(new clForatura());
+                    // covering the overlap of the members; the 100 wide default leaves no room for the
+                    // rounded end of its default pin hole (the outline comes out NaN)
+                    p.b = 200;
+                    p.h = 800;
+                    b.piastre.Add(p);
+                }
+                blocchiPiastre.Add(b);
+            }
+            if ((tipo == "TCup" || tipo == "T_CA_dorm_01") && asteCA.Count == 0) asteCA.Add(new clAstaCA());
+            if (tipo == "LOG_0" && BlocchiAncoraggio.Count == 0)
+            {
+                clBloccoAncoraggio ba = new clBloccoAncoraggio();
+                ba.Parametri.Add(new clParametro { num = 1, tag = "ntravi", titolo = "n. travi in presa", value = "1", categoria = "geometria" });
+                ba.tirafondo.L = 500;
+                ba.contropiastra.esiste = 0; // the rod is clamped by its nut and washer
+                BlocchiAncoraggio.Add(ba);
+                Parametri.Add(new clParametro { num = Parametri.Count + 1, tag = "ancoraggio_esiste", titolo = "ancoraggio", value = "1", categoria = "geometria" });
+                travi[0].Parametri.Add(new clParametro { num = 1, tag = "L_sporg", titolo = "sporgenza", UM = "mm", value = "-0.5", categoria = "geometria" });
             }
         }
     }

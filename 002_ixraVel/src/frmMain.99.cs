@@ -85,6 +85,7 @@ namespace ixraVel
                         return;
                     case "unione":
                     case "parametriunione":
+                    case "paramUnione":
                         compila_PG1_parametriunione(num1);
                         return;
                     case "dati_generali_unione":
@@ -452,10 +453,10 @@ namespace ixraVel
                     PG1_dopo_modifica(key, n1);
                     return;
                 }
-                if (voce.StartsWith("param|"))
+                if (voce.StartsWith("param|") || voce.StartsWith("paramUnione|"))
                 {
                     List<clParametro> par = PG1_parametri_correnti(key, n1);
-                    clParametro pr = par == null ? null : par.Find(x => x.tag == voce.Substring(6));
+                    clParametro pr = par == null ? null : par.Find(x => x.tag == voce.Substring(voce.IndexOf('|') + 1));
                     if (pr != null) pr.value = value == null ? "" : value.ToString();
                     PG1_dopo_modifica(key, n1);
                     return;
