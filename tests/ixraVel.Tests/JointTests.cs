@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ixraVel;
+using Xunit;
+
+// Timber joints as a person makes them: inserted from the joint menus, checked, drawn, edited in the property grid, duplicated.
+public class JointTests
+{
+    // The program's data beside its executable, which under the test runner is the test host's folder (as in StartTests).
+    static JointTests()
+    {
+        string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
+        if (Path.GetFullPath(prog).TrimEnd('/') == Path.GetFullPath(bin).TrimEnd('/')) return;
+        foreach (string d in new[] { "files", "demo", "help" })
+            foreach (string f in Directory.GetFiles(Path.Combine(bin, d), "*", SearchOption.AllDirectories))
+            {
+                string t = Path.Combine(prog, f.Substring(bin.Length).TrimStart('/'));
+                Directory.CreateDirectory(Path.GetDirectoryName(t));
+                File.Copy(f, t, true);
+            }
+        File.Delete(Path.Combine(prog, "config.xml"));
+    }
+
+    static T F<T>(frmMain m, string nome) => (T)typeof(frmMain).GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m);
+
+    // The main window as the program starts it (no joints yet, else it asks to save them), a working folder
+    // (else it asks for one) and automatic checking on; an LL1 joint inserted from the BASE menu.
+    static frmMain NuovaUnioneLL1()
+    {
+        frmMain.unioni.Clear();
+        frmMain.capriate.Clear();
+        var m = new frmMain(new string[0]);
+        m.Show();
+        frmMain.Progetto.DirWork = Path.Combine(Path.GetTempPath(), "ixraVel_unioni_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(frmMain.Progetto.DirWork);
+        frmMain.VerificaAutomatica = true;
+        F<ToolStripDropDownButton>(m, "mnu_unioni_base").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "LL1").PerformClick();
+        return m;
+    }
+
+    static clUnione Unione(frmMain m) => F<clUnione>(m, "UnioneGlob");
+
+    static double[] Box(AxVDProLib5.AxVDPro vd, string label) =>
+        vd.ActiveDocument.Entities.Cast<VDProLib5.vdFigure>().First(f => f.Label == label).GetBoundingBox();
+
+    // Beam 2 carries an axial force Fz [kN]; the check button verifies the joint.
+    static clUnione Verifica(frmMain m, double Fz)
+    {
+        clUnione u = Unione(m);
+        u.travi[1].carichi.Clear();
+        u.travi[1].carichi.Add(new clCarico { numero = 1, durata = 2, Fz = Fz });
+        F<ToolStripButton>(m, "tsbVerificaUnione").PerformClick();
+        return u;
+    }
+
+    [Fact]
+    public void LL1_dal_menu_verificata_e_non_verificata_oltre_la_resistenza()
+    {
+        using (frmMain m = NuovaUnioneLL1())
+        {
+            clUnione u = Verifica(m, 1);
+            Assert.Equal("LL1", u.tipo);
+            Assert.Equal(1, u.status_verifica);
+            double cs1 = u.status_verifica_csic;
+            Assert.True(cs1 > 1);
+
+            // ten times the force: a tenth of the safety factor, and the joint fails
+            u = Verifica(m, 10);
+            Assert.Equal(0, u.status_verifica);
+            Assert.Equal(cs1 / 10, u.status_verifica_csic, 2);
+            Assert.DoesNotContain("ERRORE IN FASE", u.xVerifiche.OuterXml);
+        }
+    }
+
+    // Issue 3: the joint drawn by the program's own code is found in the 3D view's document, each member where the joint puts it.
+    [Fact]
+    public void LL1_disegnata_travi_affiancate_e_sovrapposte()
+    {
+        using (frmMain m = NuovaUnioneLL1())
+        {
+            var vd = F<AxVDProLib5.AxVDPro>(m, "VD2");
+            double[] t1 = Box(vd, "trave-1"), t2 = Box(vd, "trave-2"), c = Box(vd, "connettore-1");
+            Assert.Equal(new double[] { 200, 300, 5000 }, new[] { t1[2] - t1[0], t1[3] - t1[1], t1[5] - t1[4] });
+            Assert.Equal(t1[2], t2[0], 6);          // side by side
+            Assert.Equal(400, t1[5] - t2[4], 6);    // overlapping by L_sovrapposizione
+            Assert.True(c[0] < t1[0] && c[2] > t2[2] && c[4] > t2[4] && c[5] < t1[5]); // the bolt crosses both within the overlap
+        }
+    }
+
+    // Issue 4: the joint's parameters shown in the grid from the tree; a person types a shorter overlap:
+    // the model keeps it, the joint is drawn again with it, and its check now reports the bolts out of the overlap.
+    [Fact]
+    public void LL1_sovrapposizione_cambiata_nella_griglia()
+    {
+        using (frmMain m = NuovaUnioneLL1())
+        {
+            clUnione u = Unione(m);
+            Assert.DoesNotContain("per fila eccessivo", u.xVerifiche.OuterXml);
+            var tv = F<TreeView>(m, "TV1");
+            tv.SelectedNode = tv.Nodes.Find("paramUnione-" + u.numero, true)[0];
+            Scrivi(F<AxXtremePropertyGrid.AxPropertyGrid>(m, "PG1"), "L sovrapp. [mm]", "100");
+
+            Assert.Equal("100", u.Parametri.Find(p => p.tag == "L_sovrapposizione").value);
+            var vd = F<AxVDProLib5.AxVDPro>(m, "VD2");
+            Assert.Equal(100, Box(vd, "trave-1")[5] - Box(vd, "trave-2")[4], 6);
+            Assert.Contains("per fila eccessivo", u.xVerifiche.OuterXml);
+        }
+    }
+
+    // A person clicks the item's row, then its value, types the text and clicks elsewhere to commit it.
+    static void Scrivi(AxXtremePropertyGrid.AxPropertyGrid pg, string caption, string testo)
+    {
+        Control body = pg.Controls[0];
+        MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+        Action<int, int> click = (x, y) => down.Invoke(body, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        int y0 = 0;
+        while (pg.Selected == null || pg.Selected.Caption != caption) { Assert.True(y0 < 5000); click(40, y0 += 3); }
+        click(body.Width * 3 / 4, y0);
+        body.Controls.OfType<TextBox>().Single().Text = testo;
+        click(40, 1);
+    }
+
+    // Duplicated from the tree's tools: an independent copy of the joint, verified as the original.
+    [Fact]
+    public void LL1_duplicata()
+    {
+        using (frmMain m = NuovaUnioneLL1())
+        {
+            clUnione u = Unione(m);
+            u.travi[0].b = 160;
+            var strumenti = F<ToolStripMenuItem>(m, "msTVTop3");
+            strumenti.DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "duplicaunione-" + u.numero).PerformClick();
+
+            clUnione d = Unione(m);
+            Assert.Equal(2, frmMain.unioni.Count);
+            Assert.NotEqual(u.numero, d.numero);
+            Assert.Equal("LL1", d.tipo);
+            Assert.Equal(160, d.travi[0].b);
+            Assert.Equal("400", d.Parametri.Find(p => p.tag == "L_sovrapposizione").value);
+            d.travi[0].b = 200;
+            Assert.Equal(160, u.travi[0].b);
+            Assert.Equal(1, Verifica(m, 1).status_verifica);
+        }
+    }
+}
