@@ -155,8 +155,8 @@ namespace ixraVel
             FileInfo fi = new FileInfo(filename);
             if (Progetto.DirWork == null || Progetto.DirWork == "" || !Directory.Exists(Progetto.DirWork)) Progetto.DirWork = fi.DirectoryName;
             if (!Directory.Exists(DirSaveRelazioni)) DirSaveRelazioni = fi.DirectoryName;
+            file_leggi_config_update_recenti(); // the saved project first in the recent list, then kept in the config
             file_salva_config(false);
-            file_leggi_config_update_recenti();
             imposta_header("");
         }
 
@@ -215,6 +215,8 @@ namespace ixraVel
         /// <summary>Opens a project given on the command line from the background worker, on the form's thread.</summary>
         private void apri_progetto_background(string filename)
         {
+            // the worker starts in the constructor: the form's thread is known once the window exists
+            while (!this.IsHandleCreated && !this.IsDisposed) System.Threading.Thread.Sleep(50);
             if (this.InvokeRequired)
             {
                 this.Invoke(new Action<string>(apri_progetto_background), filename);
