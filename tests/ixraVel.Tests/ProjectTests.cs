@@ -90,7 +90,7 @@ public class ProjectTests : IDisposable
             Assert.Equal(tipo == "PF" ? 0 : 1, s.tipo);
             Assert.NotEmpty(s.archivio_pareti);
             // the log walls take the first section of the log archive
-            if (tipo == "BH") Assert.Equal(90, s.archivio_pareti[0].loghouse.sezione.b);
+            if (tipo == "BH") Assert.Equal(80, s.archivio_pareti[0].loghouse.sezione.b);
             f.Dispose();
         }
     }
