@@ -9,7 +9,8 @@ using Xunit;
 // Timber joints as a person makes them: inserted from the joint menus, checked, drawn, edited in the property grid, duplicated.
 public class JointTests : IDisposable
 {
-    public void Dispose() => frmMain.VerificaAutomatica = false; // as at start-up, for the other tests
+    // as at start-up, for the other tests (with joints left, a new main window asks to save them)
+    public void Dispose() { frmMain.VerificaAutomatica = false; frmMain.unioni.Clear(); }
 
     // The program's data beside its executable, which under the test runner is the test host's folder (as in StartTests).
     static JointTests()
