@@ -812,14 +812,8 @@ namespace ixraVel
                 }
                 if (c.tag.StartsWith("eccsisma")) bfound = true;   //una condizione "eccentricità" trovata
             }
-            //non ci sono condizioni eccentricità,  è attivo sisma come combinazione eccezionale
-            if (!bfound && ParCalcolo.sisma_ecc_acc_tipo == 1 && ParCalcolo.calcolo_sismico == 1)
-            {
-                genera_condizioni_calcolo_default(ref ParCalcolo, ref struttura_platformframe);
-                genera_combinazioni_calcolo_default(ref ParCalcolo, ref struttura_platformframe,true);
-                MessageBox.Show("Sono state rigenerate le condizioni e le combinazioni di calcolo di default");
-                return 1;
-            }
+            // No accidental-eccentricity conditions are asked for: the truss's default conditions make none (its
+            // seismic loads go to every "sism" condition), so asking for them regenerated everything at each run.
             return ret;
         }
         /// <summary>

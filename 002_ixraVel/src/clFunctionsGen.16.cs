@@ -56,8 +56,7 @@ namespace ixraVel
             return ret;
         }
         /// <summary>
-        /// Finds the lowest free joint number from 1, then shifts it by start - 1. The search does
-        /// not begin at start.
+        /// Finds the lowest free joint number from start on (from 1 when start is below 1).
         /// </summary>
         public static int get_numero_unione_new(ref List<clUnione> Listx, int start = 0)
         {
@@ -70,7 +69,7 @@ namespace ixraVel
             start = start - 1;
             for (int i = 1; i < Listx.Count + 2; i++)
             {
-                val = Listx.Find(item => item.numero == (i));
+                val = Listx.Find(item => item.numero == (i + start));
                 if (val == null)
                 {
                     return i + start;

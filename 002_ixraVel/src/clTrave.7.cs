@@ -152,7 +152,23 @@ namespace ixraVel
                 File.Delete(clFunctionsGen.filename_dativerifica_travi("", basename));
                 File.Delete(filename_dati_verifica_trave);
                 clFunctionExtra.trave_verifica_da_file(ref trave, basename, filedati_carico_solaio, filename_dati_verifica_trave, 0, 0);
+                // no bearing check here (the supports carry no bearing length): the supports row reads "not done"
+                coeff_sicurezza_SLU[3] = -1;
                 coeff_sicurezza_SLE = clFunctionsGen.fem_coeff_freccia(this, beams, condizioni);
+                if (fuoco_opt_verifica > 0)
+                {
+                    // fire: the fire combination (101, psi2) solved into the fire output file, then the check of the
+                    // charred section for the beam's own required time, with the fire data written for it (kmod, gM)
+                    string filefuoco = Path.Combine(frmMain.DirTmp, filename_fuoco_basename(0) + "_mod.dat");
+                    clFunctionsGen.fem_scrivi_modello(filefuoco, nodi, beams, condizioni, new List<clCombinazioneCarico> { clFunctionsGen.combinazione_fuoco(ref condizioni) },
+                        null, carichi_aste, new List<clCarico>());
+                    clFuoco fuoco = new clFuoco();
+                    fuoco.read_filedata(filename_fuoco_data(0), 0);
+                    fuoco.treq = fuoco_treq;
+                    File.WriteAllText(filename_dati_verifica_trave_fuoco, "");
+                    if (clFunctionsGen.fem_calcola(filefuoco, filename_fuoco_data(1)))
+                        clFunctionExtra.trave_verifica_fuoco_da_file(ref trave, basename, filefuoco, filename_fuoco_data(1), 0, 0, condizioni, fuoco, filename_dati_verifica_trave_fuoco);
+                }
                 if (carico_solaio_opt > 0)
                 {
                     carichi.Clear();

@@ -122,6 +122,16 @@ namespace ixraVel
                 return;
             }
 
+            // VERIFICA delle unioni della capriata
+            if (cmd == "capriata_verifica_unioni")
+            {
+                if (Capriata_glob == null) return;
+                foreach (clUnione un in unioni.FindAll(u => u.capriata_num == Capriata_glob.numero))
+                    verifica_geometria_unione(un, ref VD1);
+                compila_TV("");
+                return;
+            }
+
             // VERIFICA della capriata
             if (cmd == "capriata_verifica")
             {
@@ -295,6 +305,9 @@ namespace ixraVel
 
             if (ssize[0].ToLower() == "stampa_verifica_saldatura")
             {
+                // the weld is checked with its present beads and loads before its check is printed
+                System.Collections.Generic.List<clCarico> carichi_saldatura = null;
+                verifica_saldatura(ref SaldaturaGlob, ref carichi_saldatura, true);
                 this.stampa_xml_tabella_verifica_saldatura(ref this.UnioneGlob, ref SaldaturaGlob, "Verifica_saldatura", true, ref this.UnioneGlob.xStampa, false, true, true, 0);
             }
 
