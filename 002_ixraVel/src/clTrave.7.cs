@@ -27,6 +27,7 @@ namespace ixraVel
             {
                 coeff_sicurezza_SLU = new double[] { -1, -1, -1, -1 };
                 coeff_sicurezza_SLE = -1;
+                fuoco_verifica_status = -1;
                 clTrave trave = this;
                 if (Ltravever <= 0) Ltravever = L;
                 double Rx = carico_solaio_Rx_glob * Math.PI / 180;

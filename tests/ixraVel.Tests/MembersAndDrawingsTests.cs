@@ -23,26 +23,10 @@ public class MembersAndDrawingsTests
         Call(f, "msTVTop_ItemClicked", Get(f, "msTVTop"), new ToolStripItemClickedEventArgs(item));
     }
 
-    // The timber archive the program reads at start-up (files/ArchivioLegno.xml).
-    static void ArchivioLegno()
-    {
-        var doc = new XmlDocument();
-        doc.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "files", "ArchivioLegno.xml"));
-        frmMain.ArchivioMaterialeLegno.Clear();
-        foreach (XmlNode x in doc.SelectNodes("ArchivioMateriali/Legno/MaterialeLegno"))
-        {
-            var m = new clMaterialeLegno();
-            m.xml_read_Archivio(x);
-            frmMain.ArchivioMaterialeLegno.Add(m);
-        }
-    }
-
     [Fact]
     public void TraveSuAppoggi_VerificaAlFuoco()
     {
-        frmMain.DirTmp = Path.Combine(Path.GetTempPath(), "ixraVel_md_" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(frmMain.DirTmp);
-        ArchivioLegno();
+        frmMain f = Main();
         // verifica_travi_particolari_add_new("trave_appoggi") after its licence notice: GL24h 200x300 on two
         // supports 4000 apart with 1000 overhangs, self weight only (psi2 = 1), R30 on four faces
         clUnione par = new clUnione { numero = 9999, tipo = "aste_particolari" };
@@ -51,8 +35,8 @@ public class MembersAndDrawingsTests
         t.numero = clFunctionsGen.get_num_new_asta(ref par.travi);
         t.nome = "trave su appoggi (n." + t.numero + ")";
         par.travi.Add(t);
-        var VD1 = new AxVDProLib5.AxVDPro();
-        var VD2 = new AxVDProLib5.AxVDPro();
+        var VD1 = (AxVDProLib5.AxVDPro)Get(f, "VD1");
+        var VD2 = (AxVDProLib5.AxVDPro)Get(f, "VD2");
         clFunctionDisegna.verifica_unione_aste_particolari(ref par, t.numero, ref VD2, ref VD1, ref frmMain.ArchivioMaterialeLegno, true, false);
 
         // charring 0.7·30 + 7 = 28 mm a face: 144 x 244; M,fi = q(L²/8 - a²/2) = 0.231·1.5e6 Nmm; fm = kh·fmk
@@ -60,5 +44,84 @@ public class MembersAndDrawingsTests
         double M = 0.231 * (4000.0 * 4000 / 8 - 1000.0 * 1000 / 2), W = 144 * 244.0 * 244 / 6;
         Assert.Equal(Math.Pow(600 / 244.0, 0.1) * 24 * W / M, t.fuoco_verifica_status, 1);
         Assert.Equal(-1, t.coeff_sicurezza_SLU[3]); // no bearing check: "not done", not a failure
+    }
+
+    // The main window as Program.Main makes it, with a fresh working folder.
+    static frmMain Main()
+    {
+        frmMain.unioni.Clear(); // joints left by an earlier window of this process would make it ask to save them
+        var main = new frmMain(new string[0]);
+        frmMain.Progetto.DirWork = Path.Combine(Path.GetTempPath(), "ixraVel_md_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(frmMain.Progetto.DirWork);
+        return main;
+    }
+
+    [Fact]
+    public void Capriata_ComandiDellAlbero()
+    {
+        frmMain f = Main();
+        // inserisci_nuova_unione("capriata_tipo|") after its beta notice, then "CALCOLA E VERIFICA CAPRIATA"
+        var capriate = (List<clCapriata>)Get(f, "capriate");
+        clCapriata cap = new clCapriata { numero = clFunctionsGen.get_num_new_capriata(ref capriate, 0) };
+        cap.inizializza(ref frmMain.Progetto);
+        var str = new clStruttura_platform_frame { tipo = 100 };
+        str.inizializza_per_capriate(ref frmMain.Progetto);
+        Set(f, "struttura_platformframe", str);
+        capriate.Add(cap);
+        Set(f, "Capriata_glob", cap);
+        Assert.Equal(100, Call(f, "verifica_geometria_capriata", cap, 0, 0, false)); // default conditions made
+        int ncond = cap.Condizioni_Carico.Count;
+        Comando(f, "capriata_verifica");
+        // the seismic project settings no longer regenerate the conditions (and ask) at every run
+        Assert.Equal(ncond, cap.Condizioni_Carico.Count);
+        Assert.True(cap.coeff_sicurezza_SLU[0] > 0 && cap.coeff_sicurezza_SLE > 0);
+        Assert.NotEmpty(cap.catena.carichiCDS);
+
+        // the truss joints are numbered from 1000·n + 1 on, one number each
+        var u = new List<clUnione> { new clUnione { numero = 1001 } };
+        Assert.Equal(1002, clFunctionsGen.get_numero_unione_new(ref u, 1001));
+    }
+
+    [Fact]
+    public void Saldatura_DaDXF()
+    {
+        frmMain f = Main();
+        // toolStripButton44_Click after the file dialog, on the shipped demo/saldatura2004.dxf
+        Set(f, "Glob_mode", "saldatura");
+        var u = new clUnione();
+        u.inizializza_unione();
+        Set(f, "UnioneGlob", u);
+        Set(f, "SaldaturaGlob", new clSaldatura());
+        Call(f, "Importa_saldatura_da_DXF", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "demo", "saldatura2004.dxf"));
+        var s = (clSaldatura)Get(f, "SaldaturaGlob");
+        Assert.Equal(new[] { 150.0, 150, 100 }, s.Cordoni.Select(c => c.L));
+        Assert.All(s.Cordoni, c => Assert.Equal(5, c.a));
+
+        // 50 kN along the two 150 beads (140 effective each): tau = 50000/(2·140·5), sigma,id = √3·tau
+        s.Carichi.Add(new clCarico { numero = 1, Fy = 50 });
+        Comando(f, "stampa_verifica_saldatura");
+        XmlNode v = s.xVerifiche.SelectSingleNode("verifica");
+        Assert.Equal(Math.Round(Math.Sqrt(3) * 50000 / 1400, 2).ToString(), v.Attributes["sigid"].Value);
+        Assert.Equal("VERIFICA", s.xVerifiche.Attributes["status"].Value);
+        string rtf = File.ReadAllText(Path.Combine(frmMain.Progetto.DirWork, "Relazione_di_calcolo.rtf"));
+        Assert.Contains("VERIFICA SALDATURA", rtf);
+        Assert.Contains(v.Attributes["csic"].Value, rtf);
+    }
+
+    [Fact]
+    public void EsecutivoUnione_DXF()
+    {
+        frmMain f = Main();
+        int n = f.inserisci_nuova_unione("TC_01");
+        // "stampa esecutivi unioni" after its licence check: one DXF a joint in DirWork/tavole_dxf/esecutivi_nodi
+        Call(f, "stampa_esecutivi_singoli", "", false, true, true);
+        string dxf = Path.Combine(frmMain.Progetto.DirWork, "tavole_dxf", "esecutivi_nodi", "unione_" + n + ".dxf");
+        var R = new AxVDProLib5.AxVDPro();
+        R.ActiveDocument.Open(dxf);
+        var figure = new List<VDProLib5.vdFigure>();
+        foreach (VDProLib5.vdFigure e in R.ActiveDocument.Entities) figure.Add(e);
+        Assert.Contains(figure, e => e.Type == "VDTEXT" && e.LayerName == "testi");
+        Assert.Contains(figure, e => e.Type == "VDPOLYLINE" && e.LayerName == "tabelle");
+        Assert.Contains("scheda tipo : " + frmMain.unioni.Find(x => x.numero == n).scheda_nodo_tipo, File.ReadAllText(dxf));
     }
 }
