@@ -746,7 +746,7 @@ namespace ixraVel
 
         private void button1_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
@@ -834,25 +834,25 @@ namespace ixraVel
 
         private void but_tipoNodo_base_ll1_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
         private void but_tipoNodo_base_ll2_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
         private void but_tipoNodo_base_AL1_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
         private void but_tipoNodo_base_AL2_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
@@ -892,7 +892,7 @@ namespace ixraVel
 
         private void but_tipoNodo_base_A2L_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
@@ -984,13 +984,13 @@ namespace ixraVel
 
         private void but_PlatformFrame_01_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
         private void but_tipoNodo_cf01_Click(object sender, EventArgs e)
         {
-            ToolStripButton botao = (ToolStripButton)sender;
+            Control botao = (Control)sender;
             this.inserisci_nuova_unione(botao.Tag.ToString());
         }
 
