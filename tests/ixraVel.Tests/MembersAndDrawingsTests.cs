@@ -135,4 +135,35 @@ public class MembersAndDrawingsTests
         Assert.Contains(figure, e => e.Type == "VDPOLYLINE" && e.LayerName == "tabelle");
         Assert.Contains("scheda tipo : " + frmMain.unioni.Find(x => x.numero == n).scheda_nodo_tipo, File.ReadAllText(dxf));
     }
+
+    [Fact]
+    public void EsecutiviPareti_Piante_Computo()
+    {
+        frmMain f = Main();
+        f.Show();
+        // new platform-frame structure, "GENERA" from the simplified input, demo snow and wind, computed
+        Set(f, "Glob_mode2", "PF");
+        string w = frmMain.Progetto.DirWork;
+        Call(f, "nuova_struttura_PF", "");
+        frmMain.Progetto.DirWork = w; // the working folder the program then asks for
+        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+        var s = (clStruttura_platform_frame)Get(f, "struttura_platformframe");
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+        // "Stampa esecutivi pareti" after its licence check: plans and walls in DirWork/tavole_dxf/esecutivi_pareti
+        Call(f, "stampa_esecutivi_singoli", "", false, true, true);
+        string dir = Path.Combine(frmMain.Progetto.DirWork, "tavole_dxf", "esecutivi_pareti");
+        foreach (clPiano pi in s.Piani) Assert.True(File.Exists(Path.Combine(dir, "pianta_piano_" + pi.numero + ".dxf")));
+        clParete_PlatformFrame p = s.Pareti[0];
+        var R = new AxVDProLib5.AxVDPro();
+        R.ActiveDocument.Open(Path.Combine(dir, "parete_" + p.numero + "_piano" + p.piano + "_fili_" + p.filo_in.numero + "-" + p.filo_fin.numero + ".dxf"));
+        Assert.True(R.ActiveDocument.Entities.Count > 0);
+
+        // the bill of quantities sums the walls' items: the floor-edge beams run along the top of every wall
+        Call(f, "stampa_computo", "");
+        string rtf = File.ReadAllText(Path.Combine(frmMain.Progetto.DirWork, "Computo_struttura.rtf"));
+        Assert.Contains("travi cordolo", rtf);
+        Assert.Contains(s.Pareti.Sum(w => Math.Round(w.b_top())).ToString(), rtf);
+        f.Dispose();
+    }
 }
