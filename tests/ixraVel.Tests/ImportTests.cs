@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using System.Xml;
+using ixraVel;
+using Xunit;
+
+// Jobs 14-15: a JASP csv export read by frmImportCDS as its JASP menu does (behind the licence gate of
+// frmImportCDS_Show), saved back to frmMain: forces to the beams of the joints, timber sub-structure checked and printed.
+public class ImportTests
+{
+    const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+    static object Call(object o, string name, params object[] a) => o.GetType().GetMethod(name, Any).Invoke(o, a);
+    static string DataDir([CallerFilePath] string p = "") => Path.Combine(Path.GetDirectoryName(p), "data");
+
+    // The program's questions answered as the user would: the captions given get Yes, every other box No
+    // (the free version's login offers are declined); the captions seen are kept.
+    static Timer risposte;
+    static List<string> Rispondi(params string[] si)
+    {
+        risposte?.Dispose();
+        var visti = new List<string>();
+        var t = risposte = new Timer { Interval = 50 };
+        t.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+            {
+                visti.Add(f.Text);
+                f.DialogResult = si.Contains(f.Text) ? DialogResult.Yes : DialogResult.No;
+            }
+        };
+        t.Start();
+        return visti;
+    }
+
+    static frmImportCDS LeggiJasp(frmMain main)
+    {
+        var i = new frmImportCDS(null);
+        i.CommunicateEvent += (frmImportCDS.Communicate)Delegate.CreateDelegate(typeof(frmImportCDS.Communicate), main, typeof(frmMain).GetMethod("ComminicateFrm", Any));
+        i.Show();
+        i.dirTmp = frmMain.DirTmp;
+        i.load_warning("start");
+        frmMain.Progetto.stampe_import_tipo = 8; // menu JASP; the file dialog would give:
+        i.fileSwGen = Path.Combine(DataDir(), "jasp_trave.csv");
+        Call(i, "file_carica_dati_Jasp", "");
+        return i;
+    }
+
+    [Fact]
+    public void Jasp_SalvaDati_carichi_alle_travi_delle_unioni()
+    {
+        var visti = Rispondi("salva dati Jasp");
+        var main = new frmMain(new string[0]);
+        Call(main, "inserisci_nuova_unione", "TT_01");
+        clTrave tr = ((clUnione)typeof(frmMain).GetField("UnioneGlob", Any).GetValue(main)).travi[0];
+        tr.CDS_asta3D_tipo = "trave"; tr.CDS_asta3D_piano = "1"; tr.CDS_asta3D_num = tr.CDS_asta2D_num = "1"; // "dati asta JASP" of the beam
+
+        var imp = LeggiJasp(main);
+        Call(imp, "salvaDatiToolStripMenuItem_Click", null, EventArgs.Empty); // "Salva dati", update all joints: Yes
+
+        Assert.Contains("salva dati Jasp", visti);
+        clCarico c = Assert.Single(tr.carichi);
+        Assert.Equal(12, c.Fy, 6);   // shear at the start of beam 1, combination 1 (SLU)
+        Assert.Equal(2, c.durata);   // Q1 medium-term, G1 permanent
+        Assert.Equal(120, tr.b);
+        Assert.Equal("GL24h", tr.legno.classe);
+    }
+
+    [Fact]
+    public void Jasp_sottostruttura_verificata_e_stampata()
+    {
+        var visti = Rispondi("import dati aste JASP");
+        var main = new frmMain(new string[0]);
+        LeggiJasp(main); // "import the timber beams and columns automatically?" Yes
+
+        var aste = (List<clTrave>)typeof(frmMain).GetField("aste_legno", Any).GetValue(main);
+        clTrave t = Assert.Single(aste);
+        Assert.Equal(4000, t.L);
+        Assert.Equal("ok", t.status_verifica);
+
+        // Print "sintetica" (Stampa › verifiche aste legno): free mode shows the demo notice; then what follows it
+        Call(main, "toolStripMenuItem14_Click", null, EventArgs.Empty);
+        Assert.Contains("warning versione demo", visti);
+        var d = new XmlDocument();
+        d.Load(frmMain.fileXML_DatiVerificaAsteLegno);
+        string rtf = File.ReadAllText((string)Call(main, "stampa_report_RTF", "nomsg", d.LastChild.SelectSingleNode("STAMPA_RELAZIONE")));
+        Assert.Contains("Verifiche SLU-SLV trave 1 - piano 1", rtf);
+        Assert.Contains("10.42", rtf); // sigma_m = 12 kNm / (120·240²/6 mm³)
+    }
+}
