@@ -553,7 +553,7 @@ namespace ixraVel
                         this.WBVerifiche.Navigate("about:blank");
                         // A blank page is loaded first, then a new document is opened so later
                         // writes start empty.
-                        this.WBVerifiche.Document.OpenNew(true);
+                        this.WBVerifiche.Document?.OpenNew(true);
                     }
                 }
             }

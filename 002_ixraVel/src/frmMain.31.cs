@@ -811,7 +811,7 @@ namespace ixraVel
                     RTB_report.Text = "";
                     RTB_verifica.Text = "";
                     RTB1.Text = "";
-                    WBVerifiche.Document.Write("");
+                    WBVerifiche.Document?.Write("");
                 }
                 VD2.Tag = "aste_legno";
                 Glob_mode2 = "aste_legno";
@@ -828,7 +828,7 @@ namespace ixraVel
                     RTB_report.Text = "";
                     RTB_verifica.Text = "";
                     RTB1.Text = "";
-                    WBVerifiche.Document.Write("");
+                    WBVerifiche.Document?.Write("");
                 }
                 VD2.Tag = "nodi";
             }

@@ -15,6 +15,8 @@ public class ImportTests
 {
     const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
     static object Call(object o, string name, params object[] a) => o.GetType().GetMethod(name, Any).Invoke(o, a);
+    // the program's data beside the test host's executable, as StructureTests puts it
+    static ImportTests() { RuntimeHelpers.RunClassConstructor(typeof(StructureTests).TypeHandle); }
     static string DataDir([CallerFilePath] string p = "") => Path.Combine(Path.GetDirectoryName(p), "data");
 
     // The program's questions answered as the user would: the captions given get Yes, every other box No
@@ -55,6 +57,7 @@ public class ImportTests
     {
         var visti = Rispondi("salva dati Jasp");
         var main = new frmMain(new string[0]);
+        main.Show();
         Call(main, "inserisci_nuova_unione", "TT_01");
         clTrave tr = ((clUnione)typeof(frmMain).GetField("UnioneGlob", Any).GetValue(main)).travi[0];
         tr.CDS_asta3D_tipo = "trave"; tr.CDS_asta3D_piano = "1"; tr.CDS_asta3D_num = tr.CDS_asta2D_num = "1"; // "dati asta JASP" of the beam
@@ -75,6 +78,7 @@ public class ImportTests
     {
         var visti = Rispondi("import dati aste JASP");
         var main = new frmMain(new string[0]);
+        main.Show();
         LeggiJasp(main); // "import the timber beams and columns automatically?" Yes
 
         var aste = (List<clTrave>)typeof(frmMain).GetField("aste_legno", Any).GetValue(main);
@@ -90,5 +94,9 @@ public class ImportTests
         string rtf = File.ReadAllText((string)Call(main, "stampa_report_RTF", "nomsg", d.LastChild.SelectSingleNode("STAMPA_RELAZIONE")));
         Assert.Contains("Verifiche SLU-SLV trave 1 - piano 1", rtf);
         Assert.Contains("10.42", rtf); // sigma_m = 12 kNm / (120·240²/6 mm³)
+
+        // imported again (Importa › sottostruttura legno): the members present are replaced
+        Call(main, "importaSottostrutturaLegnoToolStripMenuItem_Click", null, EventArgs.Empty);
+        Assert.Equal("ok", Assert.Single(aste).status_verifica);
     }
 }
