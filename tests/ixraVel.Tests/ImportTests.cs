@@ -11,7 +11,7 @@ using Xunit;
 
 // Jobs 14-15: a JASP csv export read by frmImportCDS as its JASP menu does (behind the licence gate of
 // frmImportCDS_Show), saved back to frmMain: forces to the beams of the joints, timber sub-structure checked and printed.
-public class ImportTests
+public class ImportTests : IDisposable
 {
     const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
     static object Call(object o, string name, params object[] a) => o.GetType().GetMethod(name, Any).Invoke(o, a);
@@ -22,9 +22,9 @@ public class ImportTests
     // The program's questions answered as the user would: the captions given get Yes, every other box No
     // (the free version's login offers are declined); the captions seen are kept.
     static Timer risposte;
+    public void Dispose() => risposte.Dispose();
     static List<string> Rispondi(params string[] si)
     {
-        risposte?.Dispose();
         var visti = new List<string>();
         var t = risposte = new Timer { Interval = 50 };
         t.Tick += (s, e) =>
