@@ -15,14 +15,12 @@ public class ImportTests : IDisposable
 {
     const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
     static object Call(object o, string name, params object[] a) => o.GetType().GetMethod(name, Any).Invoke(o, a);
-    // the program's data beside the test host's executable, as StructureTests puts it
-    static ImportTests() { RuntimeHelpers.RunClassConstructor(typeof(StructureTests).TypeHandle); }
     static string DataDir([CallerFilePath] string p = "") => Path.Combine(Path.GetDirectoryName(p), "data");
 
     // The program's questions answered as the user would: the captions given get Yes, every other box No
     // (the free version's login offers are declined); the captions seen are kept.
     static Timer risposte;
-    public void Dispose() => risposte.Dispose();
+    public void Dispose() => risposte?.Dispose();
     static List<string> Rispondi(params string[] si)
     {
         var visti = new List<string>();
@@ -56,7 +54,7 @@ public class ImportTests : IDisposable
     public void Jasp_SalvaDati_carichi_alle_travi_delle_unioni()
     {
         var visti = Rispondi("salva dati Jasp");
-        var main = new frmMain(new string[0]);
+        var main = Programma.Avvia();
         main.Show();
         Call(main, "inserisci_nuova_unione", "TT_01");
         clTrave tr = ((clUnione)typeof(frmMain).GetField("UnioneGlob", Any).GetValue(main)).travi[0];
@@ -77,7 +75,7 @@ public class ImportTests : IDisposable
     public void Jasp_sottostruttura_verificata_e_stampata()
     {
         var visti = Rispondi("import dati aste JASP");
-        var main = new frmMain(new string[0]);
+        var main = Programma.Avvia();
         main.Show();
         LeggiJasp(main); // "import the timber beams and columns automatically?" Yes
 

@@ -7,35 +7,15 @@ using ixraVel;
 using Xunit;
 
 // Timber joints as a person makes them: inserted from the joint menus, checked, drawn, edited in the property grid, duplicated.
-public class JointTests : IDisposable
+public class JointTests
 {
-    // as at start-up, for the other tests (with joints left, a new main window asks to save them)
-    public void Dispose() { frmMain.VerificaAutomatica = false; frmMain.unioni.Clear(); }
-
-    // The program's data beside its executable, which under the test runner is the test host's folder (as in StartTests).
-    static JointTests()
-    {
-        string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
-        if (Path.GetFullPath(prog).TrimEnd('/') == Path.GetFullPath(bin).TrimEnd('/')) return;
-        foreach (string d in new[] { "files", "demo", "help" })
-            foreach (string f in Directory.GetFiles(Path.Combine(bin, d), "*", SearchOption.AllDirectories))
-            {
-                string t = Path.Combine(prog, f.Substring(bin.Length).TrimStart('/'));
-                Directory.CreateDirectory(Path.GetDirectoryName(t));
-                File.Copy(f, t, true);
-            }
-        File.Delete(Path.Combine(prog, "config.xml"));
-    }
-
     static T F<T>(frmMain m, string nome) => (T)typeof(frmMain).GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m);
 
     // The main window as the program starts it (no joints yet, else it asks to save them), a working folder
     // (else it asks for one) and automatic checking on; an LL1 joint inserted from the BASE menu.
     static frmMain NuovaUnioneLL1()
     {
-        frmMain.unioni.Clear();
-        frmMain.capriate.Clear();
-        var m = new frmMain(new string[0]);
+        var m = Programma.Avvia();
         m.Show();
         frmMain.Progetto.DirWork = Path.Combine(Path.GetTempPath(), "ixraVel_unioni_" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(frmMain.Progetto.DirWork);

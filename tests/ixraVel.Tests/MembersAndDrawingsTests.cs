@@ -46,22 +46,10 @@ public class MembersAndDrawingsTests
         Assert.Equal(-1, t.coeff_sicurezza_SLU[3]); // no bearing check: "not done", not a failure
     }
 
-    // The main window as Program.Main makes it, with a fresh working folder; its data folders beside the test host's
-    // executable (Application.StartupPath), as StartTests copies them.
+    // The main window as Program.Main makes it, with a fresh working folder.
     static frmMain Main()
     {
-        string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
-        if (Path.GetFullPath(prog).TrimEnd('/') != Path.GetFullPath(bin).TrimEnd('/'))
-            foreach (string d in new[] { "files", "demo", "help" })
-                foreach (string fl in Directory.GetFiles(Path.Combine(bin, d), "*", SearchOption.AllDirectories))
-                {
-                    string t = Path.Combine(prog, fl.Substring(bin.Length).TrimStart('/'));
-                    Directory.CreateDirectory(Path.GetDirectoryName(t));
-                    File.Copy(fl, t, true);
-                }
-        frmMain.unioni.Clear(); // joints left by an earlier window of this process would make it ask to save them
-        frmMain.capriate.Clear();
-        var main = new frmMain(new string[0]);
+        var main = Programma.Avvia();
         frmMain.Progetto.DirWork = Path.Combine(Path.GetTempPath(), "ixraVel_md_" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(frmMain.Progetto.DirWork);
         return main;

@@ -8,11 +8,8 @@ using Xunit;
 
 // Projects: new ones as the File menu makes them, save and reopen of .kleg files, the demo project,
 // joints imported from a saved project.
-public class ProjectTests : IDisposable
+public class ProjectTests
 {
-    // joints left in the shared list would make the next new project ask whether to save
-    public void Dispose() { frmMain.unioni.Clear(); }
-
     const BindingFlags BF = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
     static object Call(object o, string name, params object[] a)
@@ -23,25 +20,10 @@ public class ProjectTests : IDisposable
     }
     static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
 
-    // the program reads its data beside its executable (Application.StartupPath, the test host's folder here)
-    static ProjectTests()
-    {
-        string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
-        if (Path.GetFullPath(prog).TrimEnd('/') == Path.GetFullPath(bin).TrimEnd('/')) return;
-        foreach (string d in new[] { "files", "demo" })
-            foreach (string f in Directory.GetFiles(Path.Combine(bin, d), "*", SearchOption.AllDirectories))
-            {
-                string t = Path.Combine(prog, f.Substring(bin.Length).TrimStart('/'));
-                Directory.CreateDirectory(Path.GetDirectoryName(t));
-                File.Copy(f, t, true);
-            }
-    }
-
     // frmMain as Program.Main makes it; the working folder is the one the folder dialog would give
     static frmMain Avvio(out string dir)
     {
-        frmMain.unioni.Clear();
-        var f = new frmMain(new string[0]);
+        var f = Programma.Avvia();
         dir = Path.Combine(Path.GetTempPath(), "ixraVel_prj_" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         frmMain.Progetto.DirWork = dir;

@@ -17,19 +17,6 @@ public class ReportTests
 {
     const BindingFlags Tutti = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
-    // The program's data lives beside its executable: under the test host the shipped folders are copied there (as StartTests does).
-    static ReportTests()
-    {
-        string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
-        if (Path.GetFullPath(prog).TrimEnd('/') == Path.GetFullPath(bin).TrimEnd('/')) return;
-        foreach (string d in new[] { "files", "demo", "help" })
-            foreach (string f in Directory.GetFiles(Path.Combine(bin, d), "*", SearchOption.AllDirectories))
-            {
-                string t = Path.Combine(prog, f.Substring(bin.Length).TrimStart('/'));
-                Directory.CreateDirectory(Path.GetDirectoryName(t));
-                File.Copy(f, t, true);
-            }
-    }
     static object Call(frmMain f, string nome, params object[] a) { return typeof(frmMain).GetMethod(nome, Tutti).Invoke(f, a); }
     static T Get<T>(frmMain f, string nome) { return (T)typeof(frmMain).GetField(nome, Tutti).GetValue(f); }
 
@@ -62,7 +49,7 @@ public class ReportTests
     {
         var testi = new List<string>();
         using (Avvisi(testi))
-        using (var f = new frmMain(new string[0]))
+        using (var f = Programma.Avvia())
         {
             f.Show();
             f.inserisci_nuova_unione("LL1");
@@ -103,7 +90,7 @@ public class ReportTests
     {
         var testi = new List<string>();
         using (Avvisi(testi))
-        using (var f = new frmMain(new string[0]))
+        using (var f = Programma.Avvia())
         {
             f.Show();
             string archivio = (string)Call(f, "file_archivio_legno");
@@ -142,7 +129,7 @@ public class ReportTests
         try
         {
             using (Avvisi(testi, inventata))
-            using (var f = new frmMain(new string[0]))
+            using (var f = Programma.Avvia())
             {
                 f.Show();
                 Get<ToolStripMenuItem>(f, "tsm_licenza_attiva").PerformClick(); // Licenza › attiva licenza OFF-LINE

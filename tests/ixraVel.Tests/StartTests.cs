@@ -11,25 +11,7 @@ public class StartTests
     [Fact]
     public void Avvio_senza_licenza_apre_la_finestra_in_modalita_free()
     {
-        // The program reads and writes beside its executable (Application.StartupPath); under the
-        // test runner that is the test host's folder, so the shipped data folders go there too.
-        string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
-        if (Path.GetFullPath(prog).TrimEnd('/') != Path.GetFullPath(bin).TrimEnd('/'))
-        {
-            foreach (string d in new[] { "files", "demo", "help" })
-                foreach (string f in Directory.GetFiles(Path.Combine(bin, d), "*", SearchOption.AllDirectories))
-                {
-                    string t = Path.Combine(prog, f.Substring(bin.Length).TrimStart('/'));
-                    Directory.CreateDirectory(Path.GetDirectoryName(t));
-                    File.Copy(f, t, true);
-                }
-            File.Delete(Path.Combine(prog, "config.xml"));
-        }
-
-        // a fresh process has no joints yet (other tests leave some in the static lists)
-        frmMain.unioni.Clear();
-        frmMain.capriate.Clear();
-        var main = new frmMain(new string[0]);
+        var main = Programma.Avvia();
         main.Show();
         Application.DoEvents();
         Assert.Equal(0, frmMain.Auth);

@@ -14,19 +14,6 @@ public class StructureTests
 {
     const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
 
-    // The program's data beside its executable (under dotnet test the test host's folder), as StartTests puts it.
-    static StructureTests()
-    {
-        string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
-        if (Path.GetFullPath(prog).TrimEnd('/') == Path.GetFullPath(bin).TrimEnd('/')) return;
-        foreach (string f in new[] { "files", "demo" }.SelectMany(d => Directory.GetFiles(Path.Combine(bin, d), "*", SearchOption.AllDirectories)))
-        {
-            string t = Path.Combine(prog, f.Substring(bin.Length).TrimStart('/'));
-            Directory.CreateDirectory(Path.GetDirectoryName(t));
-            File.Copy(f, t, true);
-        }
-    }
-
     static object Call(object o, string name, params object[] a)
     {
         MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length
@@ -41,7 +28,7 @@ public class StructureTests
     // without the working-folder dialog); bgenera: "GENERA" from the simplified input (2 storeys, 8 x 8 m).
     static frmMain Struttura(bool bgenera)
     {
-        var f = new frmMain(new string[0]);
+        var f = Programma.Avvia();
         f.Show();
         typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
         Call(f, "nuova_struttura_PF", "");

@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using ixraVel;
+
+// The program as a fresh process starts it, for every test that opens the main window: its shipped data
+// folders beside its executable (Application.StartupPath, the test host's folder under the runner), no
+// settings written by an earlier run, and its shared lists and project as the first window finds them.
+static class Programma
+{
+    static Programma()
+    {
+        string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
+        if (Path.GetFullPath(prog).TrimEnd('/') == Path.GetFullPath(bin).TrimEnd('/')) return;
+        foreach (string d in new[] { "files", "demo", "help" })
+            foreach (string f in Directory.GetFiles(Path.Combine(bin, d), "*", SearchOption.AllDirectories))
+            {
+                string t = Path.Combine(prog, f.Substring(bin.Length).TrimStart('/'));
+                Directory.CreateDirectory(Path.GetDirectoryName(t));
+                File.Copy(f, t, true);
+            }
+        File.Delete(Path.Combine(prog, "config.xml"));
+        foreach (string f in Directory.GetFiles(Path.Combine(prog, "files"), "*Utente.xml")) File.Delete(f);
+    }
+
+    // frmMain as Program.Main makes it (with joints or a structure left, a new window would ask to save them)
+    public static frmMain Avvia()
+    {
+        frmMain.unioni.Clear();
+        frmMain.capriate.Clear();
+        frmMain.aste_legno.Clear();
+        frmMain.Pareti_PF.Clear();
+        frmMain.VerificaAutomatica = false;
+        frmMain.Progetto = new clProgetto();
+        return new frmMain(new string[0]);
+    }
+}
