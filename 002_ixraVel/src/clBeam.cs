@@ -111,6 +111,7 @@ namespace ixraVel
 			this.trave.legno = trave_orig.legno;
 			this.trave.b = trave_orig.b;
 			this.trave.h = trave_orig.h;
+			if (trave_orig.tipo == 2) { this.trave.tipo = 2; this.trave.SezXlam = trave_orig.SezXlam; } // X-Lam: its pieces checked on the panel
 			this.trave.numero = trave_orig.numero;
 			// A negative Lnew keeps the original length, but Lnew equal to 0 is kept as 0.
 			this.trave.L = Lnew;

@@ -19,7 +19,7 @@ namespace ixraVel
         public static vdPolyline disegna_trave(clTrave trave, ref AxVDPro VD, bool bPuntoneCarico, bool bevidenzia, bool flag_assonometria, List<clSolaioLegno> ListSolai)
         {
             if (trave == null || VD == null) return null;
-            double[,] prof = trave.calcola_VertexList_long(false, 0);
+            double[,] prof = trave.disegna_da_profilo > 0 && trave.VertexList_long != null ? trave.VertexList_long : trave.calcola_VertexList_long(false, 0); // a profile of its own (curved beam) kept
             if (prof == null || prof.GetLength(0) < 3) prof = new double[,] { { 0, -trave.h / 2 }, { trave.L, -trave.h / 2 }, { trave.L, trave.h / 2 }, { 0, trave.h / 2 } };
             return disegna_estruso(prof, trave.b, trave.label_3D(), trave.layername, trave.colorbylayer ? "" : trave.colorstring, bevidenzia, trave.MatrX, trave.Pin, trave.Pfin, ref VD);
         }
