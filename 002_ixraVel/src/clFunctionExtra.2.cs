@@ -412,7 +412,7 @@ namespace ixraVel
                     }
 
                 // Negative values are rejected by rebuilding the grid, which shows the stored
-                // value again. Accepted values are multiplied by 10, so 5 is stored as 50.
+                // value again. Accepted values are stored in metres, as the grid shows them.
                 case "forma_r_m":
                     {
                         v = clFunctionsGen.func_converti_string_to_db(v1);
@@ -423,7 +423,7 @@ namespace ixraVel
                         }
                         else
                         {
-                            trave.forma_r_m = 10 * v;
+                            trave.forma_r_m = v;
                         }
 
                         break;

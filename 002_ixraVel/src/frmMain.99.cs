@@ -471,7 +471,9 @@ namespace ixraVel
                         {
                             if (u == null) return;
                             clTrave t = clFunctionsGen.func_Find_trave_legno("", n1, ref u.travi);
-                            PG1_change_trave_ref(voce, ref t, value);
+                            clTrave t2 = null; // a curved beam's rows: the beam handler that knows them
+                            if (voce.StartsWith("forma_") && t != null) clFunctionExtra.PG1_value_changed_trave_legno(ref t, ref t2, ref PG1, voce, "", Glob_mode, ref e, ref VD1, ref VD2);
+                            else PG1_change_trave_ref(voce, ref t, value);
                             PG1_dopo_modifica("unione", u.numero);
                             compila_PG1(key, n1, 0);
                             return;

@@ -66,6 +66,17 @@ public class SpecialMembersTests : IDisposable
         // closed outline of 8 vertices; the inner arc bulges clockwise by tan(α/4)
         Assert.Equal(8, t.VertexList_long.GetLength(0));
         Assert.Equal(-Math.Tan(Math.PI / 12), t.VertexList_long[1, 3], 9);
+
+        // its grid row "raggio curva [m]" set to 5 with automatic checking on: L = 2000 + π/3·5000
+        frmMain.VerificaAutomatica = true;
+        var tv = (TreeView)Get(f, "TV1");
+        tv.SelectedNode = tv.Nodes.Find("trave-" + t.numero + "-9999", true).First();
+        var pg = (AxXtremePropertyGrid.AxPropertyGrid)Get(f, "PG1");
+        var riga = pg.Categories.SelectMany(c => c.Childs).Single(i => "forma_r_m".Equals(i.Tag));
+        riga.Value = "5";
+        Call(f, "PG1_ValueChanged", pg, new AxXtremePropertyGrid._DPropertyGridEvents_ValueChangedEvent(riga));
+        Assert.Equal(5, t.forma_r_m);
+        Assert.Equal(Math.Round(2000 + Math.PI / 3 * 5000), t.L);
         f.Dispose();
     }
 
