@@ -51,13 +51,16 @@ namespace ixraVel
                 {
                     clPiastra p = new clPiastra();
                     p.numero = b.piastre.Count + 1;
-                    p.Forature.Add(new clForatura());
+                    if (tipo != "T_CA_dorm_01") p.Forature.Add(new clForatura()); // its check drills no plate
                     // covering the overlap of the members; the 100 wide default leaves no room for the
                     // rounded end of its default pin hole (the outline comes out NaN)
                     p.b = 200;
                     p.h = 800;
                     b.piastre.Add(p);
                 }
+                // the anchor rods of the concrete joint: one across the beam, one every 500 mm along it
+                // (none across, or no pitch, leaves each rod an infinite or NaN share of the load)
+                if (tipo == "T_CA_dorm_01") { b.Ancoraggio.tirafondi_numero_Y = 1; b.Ancoraggio.tirafondi_passo_X = 500; }
                 blocchiPiastre.Add(b);
             }
             if ((tipo == "TCup" || tipo == "T_CA_dorm_01") && asteCA.Count == 0) asteCA.Add(new clAstaCA());

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ixraVel;
+using Xunit;
+
+// Jobs 5-6: a joint of every item of every joint family menu, inserted from its menu and checked as the program does it.
+public class JointFamiliesTests : IDisposable
+{
+    const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+    static T F<T>(frmMain m, string nome) => (T)typeof(frmMain).GetField(nome, Any).GetValue(m);
+
+    // The program's notices and questions answered Yes; their captions are kept.
+    static Timer risposte;
+    public void Dispose() => risposte?.Dispose();
+    static List<string> Rispondi()
+    {
+        var visti = new List<string>();
+        var t = risposte = new Timer { Interval = 50 };
+        t.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+            {
+                visti.Add(f.Text);
+                f.DialogResult = DialogResult.Yes;
+            }
+        };
+        t.Start();
+        return visti;
+    }
+
+    // The main window with a working folder and automatic checking on, as JointTests.
+    static frmMain Avvia()
+    {
+        var m = Programma.Avvia();
+        m.Show();
+        frmMain.Progetto.DirWork = Path.Combine(Path.GetTempPath(), "ixraVel_famiglie_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(frmMain.Progetto.DirWork);
+        frmMain.VerificaAutomatica = true;
+        return m;
+    }
+
+    // The joint items of a menu, those of its sub-menus (Tag "") included.
+    static IEnumerable<ToolStripItem> Voci(ToolStripDropDownItem menu) =>
+        menu.DropDownItems.OfType<ToolStripMenuItem>().SelectMany(i => (i.Tag as string) == "" && i.HasDropDownItems ? Voci(i) : new ToolStripItem[] { i });
+
+    // Every beam carries 1 kN in each direction; the check button verifies the joint.
+    static clUnione Verifica(frmMain m)
+    {
+        clUnione u = F<clUnione>(m, "UnioneGlob");
+        foreach (clTrave t in u.travi) { t.carichi.Clear(); t.carichi.Add(new clCarico { numero = 1, durata = 2, Fx = 1, Fy = 1, Fz = 1 }); }
+        F<ToolStripButton>(m, "tsbVerificaUnione").PerformClick();
+        return u;
+    }
+
+    // EXTRA holds no joint this version enables (its "unione 3D" and "verifica perno" items are off).
+    [Fact]
+    public void Ogni_unione_di_ogni_famiglia_inserita_e_verificata()
+    {
+        var visti = Rispondi();
+        var guasti = new List<string>();
+        using (frmMain m = Avvia())
+            foreach (string menu in new[] { "mnu_unioni_base", "mnu_unioni_travetrave", "mnu_unioni_travecolonna", "mnu_unioni_piede", "mnu_unioni_ca", "mnu_unioni_acciaio", "mnu_unioni_capriata" })
+                foreach (ToolStripItem voce in Voci(F<ToolStripDropDownItem>(m, menu)).Where(v => v.Tag is string && v.Enabled))
+                {
+                    int n = frmMain.unioni.Count, nc = frmMain.capriate.Count;
+                    voce.PerformClick();
+                    if ((string)voce.Tag == "capriata_tipo|") { if (frmMain.capriate.Count != nc + 1) guasti.Add("capriata non aggiunta"); continue; }
+                    if (frmMain.unioni.Count != n + 1) { guasti.Add(voce.Tag + ": non inserita"); continue; }
+                    clUnione u = Verifica(m);
+                    string x = u.xVerifiche.OuterXml;
+                    double cs = u.status_verifica_csic;
+                    if (x.Contains("ERRORE IN FASE") || x.Contains("NaN") || x.Contains("Infinit") || double.IsNaN(cs) || double.IsInfinity(cs) || (cs != -1 && cs <= 0))
+                        guasti.Add(voce.Tag + ": csic " + cs);
+                }
+        Assert.Empty(guasti);
+        Assert.Empty(visti.Except(new[] { "modulo unioni avanzate", "unioni capriata", "verifica capriate" }));
+        Assert.True(frmMain.unioni.Count > 60);
+    }
+
+    // The concrete joint's anchor rods: one across the beam every 500 mm, so each rod takes a finite share
+    // (the load over 0.5 m); the joint's plates, drilled by no check, do not fail it.
+    [Fact]
+    public void T_CA_dorm_01_tirafondi_a_passo_500()
+    {
+        Rispondi();
+        using (frmMain m = Avvia())
+        {
+            F<ToolStripDropDownItem>(m, "mnu_unioni_ca").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "T_CA_dorm_01").PerformClick();
+            clUnione u = Verifica(m);
+            Assert.Equal(1, u.status_verifica);
+            Assert.InRange(u.status_verifica_csic, 1, 998);
+        }
+    }
+}
