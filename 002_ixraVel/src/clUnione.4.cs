@@ -64,6 +64,8 @@ namespace ixraVel
                 blocchiPiastre.Add(b);
             }
             if ((tipo == "TCup" || tipo == "T_CA_dorm_01") && asteCA.Count == 0) asteCA.Add(new clAstaCA());
+            // the loads TCup checks: the column's forces (without the choice it checks none)
+            if (tipo == "TCup") Parametri.Add(new clParametro { num = Parametri.Count + 1, tag = "carichi_verifica", titolo = "carichi verifica", value = "1", opzioni = new string[,] { { "0", "nodali globali" }, { "1", "soll. colonna" } }, categoria = "carichi" });
             if (tipo == "LOG_0" && BlocchiAncoraggio.Count == 0)
             {
                 clBloccoAncoraggio ba = new clBloccoAncoraggio();

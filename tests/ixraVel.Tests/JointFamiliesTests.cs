@@ -56,12 +56,24 @@ public class JointFamiliesTests : IDisposable
         return u;
     }
 
-    // EXTRA holds no joint this version enables (its "unione 3D" and "verifica perno" items are off).
+    // A person types the first beam's width in the grid, from the beam's page in the tree.
+    static void Larghezza(frmMain m, clUnione u, string b)
+    {
+        var tv = F<TreeView>(m, "TV1");
+        tv.SelectedNode = tv.Nodes.Find("trave-1-" + u.numero, true)[0];
+        var pg = F<AxXtremePropertyGrid.AxPropertyGrid>(m, "PG1");
+        typeof(AxXtremePropertyGrid.AxPropertyGrid).GetMethod("CommitValue", Any).Invoke(pg, new object[] { pg.FindItem("b [mm]"), b });
+    }
+
+    // Each joint inserted, its width edited in the grid and checked with no error, NaN or infinity; the joints
+    // with a check of their own find a safety factor. EXTRA holds no joint this version enables
+    // ("unione 3D" and "verifica perno" are off); the truss item adds a truss.
     [Fact]
     public void Ogni_unione_di_ogni_famiglia_inserita_e_verificata()
     {
         var visti = Rispondi();
         var guasti = new List<string>();
+        var propri = new[] { "LL1", "LL2", "AL1", "A2L", "AL2", "AML", "LOG_0", "T_CA_dorm_01", "TCup" };
         using (frmMain m = Avvia())
             foreach (string menu in new[] { "mnu_unioni_base", "mnu_unioni_travetrave", "mnu_unioni_travecolonna", "mnu_unioni_piede", "mnu_unioni_ca", "mnu_unioni_acciaio", "mnu_unioni_capriata" })
                 foreach (ToolStripItem voce in Voci(F<ToolStripDropDownItem>(m, menu)).Where(v => v.Tag is string && v.Enabled))
@@ -70,15 +82,16 @@ public class JointFamiliesTests : IDisposable
                     voce.PerformClick();
                     if ((string)voce.Tag == "capriata_tipo|") { if (frmMain.capriate.Count != nc + 1) guasti.Add("capriata non aggiunta"); continue; }
                     if (frmMain.unioni.Count != n + 1) { guasti.Add(voce.Tag + ": non inserita"); continue; }
+                    Larghezza(m, F<clUnione>(m, "UnioneGlob"), "180");
                     clUnione u = Verifica(m);
                     string x = u.xVerifiche.OuterXml;
                     double cs = u.status_verifica_csic;
-                    if (x.Contains("ERRORE IN FASE") || x.Contains("NaN") || x.Contains("Infinit") || double.IsNaN(cs) || double.IsInfinity(cs) || (cs != -1 && cs <= 0))
-                        guasti.Add(voce.Tag + ": csic " + cs);
+                    if (u.travi[0].b != 180 || x.Contains("ERRORE IN FASE") || x.Contains("NaN") || x.Contains("Infinit") || double.IsInfinity(cs) || !(cs > 0 || cs == -1 && !propri.Contains(u.tipo)))
+                        guasti.Add(voce.Tag + ": b " + u.travi[0].b + ", csic " + cs);
                 }
         Assert.Empty(guasti);
         Assert.Empty(visti.Except(new[] { "modulo unioni avanzate", "unioni capriata", "verifica capriate" }));
-        Assert.True(frmMain.unioni.Count > 60);
+        Assert.Equal(65, frmMain.unioni.Count);
     }
 
     // The concrete joint's anchor rods: one across the beam every 500 mm, so each rod takes a finite share
