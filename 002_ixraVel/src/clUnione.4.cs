@@ -64,6 +64,9 @@ namespace ixraVel
                 blocchiPiastre.Add(b);
             }
             if ((tipo == "TCup" || tipo == "T_CA_dorm_01") && asteCA.Count == 0) asteCA.Add(new clAstaCA());
+            // the concrete joint's beam at the side (0) or on top (1) of the concrete member, a column (0) or a beam (1):
+            // the sill on a concrete beam ("sup") and the beam on a column ("trapil") rest on top
+            if (tipo == "T_CA_dorm_01" && travi[0].Parametri.Count == 0) { travi[0].Parametri.Add(new clParametro { num = 1, tag = "posizione", titolo = "posizione", value = tipo2 == "" ? "0" : "1", categoria = "geometria" }); asteCA[0].Parametri.Add(new clParametro { num = 1, tag = "tipo_elem_ca", titolo = "tipo elemento c.a.", value = tipo2 == "sup" ? "1" : "0", categoria = "geometria" }); }
             // the loads TCup checks: the column's forces (without the choice it checks none)
             if (tipo == "TCup") Parametri.Add(new clParametro { num = Parametri.Count + 1, tag = "carichi_verifica", titolo = "carichi verifica", value = "1", opzioni = new string[,] { { "0", "nodali globali" }, { "1", "soll. colonna" } }, categoria = "carichi" });
             if (tipo == "LOG_0" && BlocchiAncoraggio.Count == 0)

@@ -94,18 +94,25 @@ public class JointFamiliesTests : IDisposable
         Assert.Equal(65, frmMain.unioni.Count);
     }
 
-    // The concrete joint's anchor rods: one across the beam every 500 mm, so each rod takes a finite share
-    // (the load over 0.5 m); the joint's plates, drilled by no check, do not fail it.
+    // The concrete joints' anchor rods: one across the beam every 500 mm, so each rod takes a finite share
+    // (the load over 0.5 m); their plates, drilled by no check, do not fail them. The sill on a concrete
+    // beam rests on top: its downward force bears on the concrete and pulls no rod, unlike the beam at the side.
     [Fact]
-    public void T_CA_dorm_01_tirafondi_a_passo_500()
+    public void T_CA_dorm_01_tirafondi_a_passo_500_e_cordolo_appoggiato()
     {
         Rispondi();
         using (frmMain m = Avvia())
         {
-            F<ToolStripDropDownItem>(m, "mnu_unioni_ca").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "T_CA_dorm_01").PerformClick();
-            clUnione u = Verifica(m);
-            Assert.Equal(1, u.status_verifica);
-            Assert.InRange(u.status_verifica_csic, 1, 998);
+            var cs = new List<double>();
+            foreach (string tipo in new[] { "T_CA_dorm_01", "T_CA_dorm_01|sup" })
+            {
+                F<ToolStripDropDownItem>(m, "mnu_unioni_ca").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == tipo).PerformClick();
+                clUnione u = Verifica(m);
+                Assert.Equal(1, u.status_verifica);
+                Assert.InRange(u.status_verifica_csic, 1, 998);
+                cs.Add(u.status_verifica_csic);
+            }
+            Assert.True(cs[1] > 2 * cs[0]);
         }
     }
 }
