@@ -661,9 +661,8 @@ namespace ixraVel
 			}
 			//-- montanti spigolo
 
-			if (parete.loghouse != null && (parete.loghouse.Maschiature.Count > 0) && (parete.montante_spigolo_esiste != 0))
+			if (parete.loghouse != null && (parete.loghouse.Maschiature.Count > 0) && (parete.montante_spigolo_esiste != 0) && parete.PosMontanti.Count > 0)
 			{
-				// This reads the width of the first stud, so PosMontanti must not be empty here.
 				double tmp1 = parete.PosMontanti[0][5];
 				foreach (double[] vcc in parete.loghouse.Maschiature)
 				{

@@ -29,7 +29,7 @@ public partial class clParete_PlatformFrame
 //
 //
      XmlNode xextra, xparw_connector;
-     xextra=xExtraData.SelectSingleNode("XLAM_DATA");
+     xextra=xmlNode_get_type("xml_data");
      if(xextra==null)
      {
       xml_add_msg_marked("Impossibile leggere i dati di verifica XLam","verifica","Verifiche scorrimento","verifica",true);
@@ -38,7 +38,7 @@ public partial class clParete_PlatformFrame
   status_verifica_scorrimento_fond=0;
       return;
      }
-     xparw_connector=xextra.SelectSingleNode("CONNESSIONI");
+     xparw_connector=xmlNode_get_type("connessioni");
      if(xparw_connector==null)
      {
       xml_add_msg_marked("Impossibile leggere i dati di verifica XLam (connessioni)","verifica","Verifiche scorrimento","verifica",true);

@@ -220,7 +220,7 @@ namespace ixraVel
             }
 
             //LEGGO DATI DI VERIFICA
-            XmlNode xData = xExtraData.SelectSingleNode("XLAM_DATA");
+            XmlNode xData = xmlNode_get_type("xml_data");
             if (xData == null)
             {
                 xml_add_msg_marked("Impossibile leggere i dati di verifica XLam", "verifica", "Verifiche connessioni pannelli", "verifica", true);
@@ -228,7 +228,7 @@ namespace ixraVel
                 return;
             }
 
-            XmlNode xConnessioni = xData.SelectSingleNode("CONNESSIONI");
+            XmlNode xConnessioni = xmlNode_get_type("connessioni");
             if (xConnessioni == null)
             {
                 xml_add_msg_marked("Impossibile leggere i dati di verifica XLam (connessioni)", "verifica", "Verifiche connessioni pannelli", "verifica", true);

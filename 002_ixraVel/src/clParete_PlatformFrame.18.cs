@@ -138,6 +138,7 @@ namespace ixraVel
 
             if (tipo == 2) // XLam 
             {
+                calcola_resistenze_connessioni(ref ParamCalcolo, ref struttura);
                 verifica_scorrimento_XLAM(ref ParamCalcolo);
                 verifica_ribaltamento_XLAM(ref ParamCalcolo);
                 // Panel-to-panel connections are checked only when a maximum panel width is set.

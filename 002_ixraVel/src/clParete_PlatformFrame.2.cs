@@ -912,9 +912,7 @@ namespace ixraVel
 
         if (nodetype.ToLower() == "appoggio")
         {
-          // Child nodes are searched under XLAM_DATA but created under CONNESSIONI, so each call
-          // may append a new node.
-          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xdati.SelectSingleNode("APPOGGIO");
+          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xconn.SelectSingleNode("APPOGGIO");
           if (xtmp == null)
           {
             xtmp = this.XmlDoc.CreateElement("APPOGGIO");
@@ -924,7 +922,7 @@ namespace ixraVel
         }
         if (nodetype.ToLower() == "scorrimento_radice")
         {
-          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xdati.SelectSingleNode("SCORRIMENTO_RADICE");
+          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xconn.SelectSingleNode("SCORRIMENTO_RADICE");
           if (xtmp == null)
           {
             xtmp = this.XmlDoc.CreateElement("SCORRIMENTO_RADICE");
@@ -934,7 +932,7 @@ namespace ixraVel
         }
         if (nodetype.ToLower() == "scorrimento")
         {
-          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xdati.SelectSingleNode("SCORRIMENTO");
+          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xconn.SelectSingleNode("SCORRIMENTO");
           if (xtmp == null)
           {
             xtmp = this.XmlDoc.CreateElement("SCORRIMENTO");
@@ -944,7 +942,7 @@ namespace ixraVel
         }
         if (nodetype.ToLower() == "ribaltamento")
         {
-          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xdati.SelectSingleNode("RIBALTAMENTO");
+          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xconn.SelectSingleNode("RIBALTAMENTO");
           if (xtmp == null)
           {
             xtmp = this.XmlDoc.CreateElement("RIBALTAMENTO");
@@ -954,7 +952,7 @@ namespace ixraVel
         }
         if (nodetype.ToLower() == "pareti_trasversali")
         {
-          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xdati.SelectSingleNode("PARETI_TRASVERSALI");
+          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xconn.SelectSingleNode("PARETI_TRASVERSALI");
           if (xtmp == null)
           {
             xtmp = this.XmlDoc.CreateElement("PARETI_TRASVERSALI");
@@ -964,7 +962,7 @@ namespace ixraVel
         }
         if (nodetype.ToLower() == "pannelli")
         {
-          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xdati.SelectSingleNode("PANNELLI");
+          System.Xml.XmlNode xtmp = (System.Xml.XmlNode)xconn.SelectSingleNode("PANNELLI");
           if (xtmp == null)
           {
             xtmp = this.XmlDoc.CreateElement("PANNELLI");

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using System.Xml;
+using ixraVel;
+using Xunit;
+
+// X-Lam walls (File › nuovo › connessioni pareti X-Lam › INPUT GENERICO): forces of the walls from the
+// imported analysis data, connections (hold-downs, sliding connections) checked by Calcola › struttura.
+public class XLamTests
+{
+    const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+    static object Call(object o, string name, params object[] a)
+    {
+        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length);
+        try { return m.Invoke(o, a); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+    }
+    static string DataDir([CallerFilePath] string p = "") => Path.Combine(Path.GetDirectoryName(p), "data");
+
+    [Fact]
+    public void Pareti_XLam_sollecitazioni_importate_e_connessioni_verificate()
+    {
+        var f = Programma.Avvia();
+        f.Show();
+        // INPUT GENERICO after its free-version notice, then GENERA from the simplified input
+        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "XLAM");
+        Call(f, "nuova_struttura_PF", "generale");
+        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+        var s = (clStruttura_platform_frame)typeof(frmMain).GetField("struttura_platformframe", BF).GetValue(f);
+        // what the import of the analysis leaves: its combinations and the file of the wall forces
+        // (CARICHI/SOLLECITAZIONI_XLAM, as frmImportCDS writes it from the X-Lam checks print)
+        s.Combinazioni_Carico.Add(new clCombinazioneCarico { numero = 1, tipo = 1, descrizione = "SLV 1", idurata_car_min = 4 });
+        File.Copy(Path.Combine(DataDir(), "xlam_soll.xml"), frmMain.fileXML_DatiImportXLAM, true);
+        using (var t = new Timer { Interval = 50 })
+        {
+            t.Tick += (o, e) => { foreach (Form x in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToList()) x.DialogResult = DialogResult.OK; };
+            t.Start();
+            Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+        }
+
+        clParete_PlatformFrame w = s.Pareti[0];
+        Assert.Equal(2, w.tipo);
+        Assert.Equal(20, Assert.Single(w.Sollecitazioni_combinate).V[0]);
+        // the wall's connection data are there for the checks (no "Impossibile leggere i dati di verifica XLam")
+        Assert.NotNull(w.xExtraData.SelectSingleNode("XLAM_DATA/CONNESSIONI"));
+        Assert.Null(w.xVerifiche.SelectSingleNode("messaggio"));
+        // sliding at the base: Vsd = 1.3 V
+        var sc = (XmlElement)w.xVerifiche.SelectSingleNode("scorrimento/combinazione[@numero='1']/tratto[@numero='0']");
+        Assert.Equal(26, double.Parse(sc.GetAttribute("Vsd")), 3);
+        // overturning on the hold-down of the wall: min(Nrk,timber kmod/gM, Nrk,steel), instantaneous, class 1
+        Assert.True(w.Nrk_thd[0] > 0 && w.Nrk_thd[1] > 0);
+        var rb = (XmlElement)w.xVerifiche.SelectSingleNode("ribaltamento_pressoflessione/combinazione[@numero='1']/tratto[@numero='0']");
+        Assert.Equal(Math.Min(w.Nrk_thd[0] * 1.1 / 1.5, w.Nrk_thd[1]), double.Parse(rb.GetAttribute("Nrd")), 2);
+        f.Dispose();
+    }
+}
