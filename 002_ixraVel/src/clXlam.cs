@@ -368,7 +368,7 @@ namespace ixraVel
                 if (xnTmp != null) this.connscorr_parete_parete.xml_read(xnTmp);
 
                 xnTmp = xNode.SelectSingleNode("connscorr_solaio_parete");
-                if (xnTmp != null) this.connscorr_parete_solaio.xml_read(xnTmp);
+                if (xnTmp != null) this.connscorr_solaio_parete.xml_read(xnTmp);
                 xnTmp = xNode.SelectSingleNode("connscorr_parete_solaio");
                 if (xnTmp != null) this.connscorr_parete_solaio.xml_read(xnTmp);
 
@@ -446,7 +446,7 @@ namespace ixraVel
             xNode.AppendChild(xConnScorr);
 
             xConnScorr = xNode.OwnerDocument.CreateElement("connscorr_solaio_parete");
-            connscorr_parete_solaio.xml_write(xConnScorr);
+            connscorr_solaio_parete.xml_write(xConnScorr);
             xNode.AppendChild(xConnScorr);
 
             xConnScorr = xNode.OwnerDocument.CreateElement("connscorr_radice_ca");

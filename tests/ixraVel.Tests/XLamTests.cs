@@ -57,4 +57,32 @@ public class XLamTests
         Assert.Equal(Math.Min(w.Nrk_thd[0] * 1.1 / 1.5, w.Nrk_thd[1]), double.Parse(rb.GetAttribute("Nrd")), 2);
         f.Dispose();
     }
+
+    [Fact]
+    public void Connessione_solaio_parete_XLam_salvata_e_riaperta()
+    {
+        var f = Programma.Avvia();
+        string dir = Path.Combine(Path.GetTempPath(), "ixraVel_xlam_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        frmMain.Progetto.DirWork = dir;
+        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "XLAM");
+        Call(f, "nuova_struttura_PF", "generale");
+        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+        var s = (clStruttura_platform_frame)typeof(frmMain).GetField("struttura_platformframe", BF).GetValue(f);
+        // floor on wall by angle brackets, on both sides; the wall on the floor keeps screws a X
+        clconnessine_scorrimento c = s.Pareti[0].XLam.connscorr_solaio_parete;
+        c.opt_arr = new[] { "viti dirette", "viti a X", "angolari" };
+        c.opt = 2; c.disposizione = 2;
+        s.Pareti[0].XLam.connscorr_parete_solaio.opt = 0;
+        frmMain.Progetto.demo = 1; // free mode opens demo projects only (see ProjectTests)
+        string p = Path.Combine(dir, "xlam.kleg");
+        Call(f, "Salva_con_nome", p);
+        Call(f, "apri_progetto", p, "demo");
+
+        s = (clStruttura_platform_frame)typeof(frmMain).GetField("struttura_platformframe", BF).GetValue(f);
+        clXLAM x = s.Pareti[0].XLam;
+        Assert.Equal(new object[] { 2, 2, "angolari" }, new object[] { x.connscorr_solaio_parete.opt, x.connscorr_solaio_parete.disposizione, x.connscorr_solaio_parete.opt_arr[2] });
+        Assert.Equal(0, x.connscorr_parete_solaio.opt);
+        f.Dispose();
+    }
 }
