@@ -97,6 +97,7 @@ namespace ixraVel
                     verifica_duttilita_LH(ref ParamCalcolo);
                 }// sola verifica duttilit LH 
                 verifica_taglio_LH();
+                calcola_resistenze_connessioni(ref ParamCalcolo, ref struttura);
                 verifica_scorrimento_LH(ref ParamCalcolo);
                 verifica_ribaltamento_pressoflessione(ref ParamCalcolo);
                 verifica_flessione_LH();

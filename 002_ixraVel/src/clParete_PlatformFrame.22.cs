@@ -111,11 +111,12 @@ namespace ixraVel
             if (tipo != 1 || loghouse == null) return;
             Klat_arr = new double[n];
             loghouse.maschiature_efficaci_num = 0;
+            loghouse.maschiature_efficaci = new double[n]; // the tenons of each stretch (verifica_scorrimento_LH)
             foreach (double[] m in loghouse.Maschiature)
             {
                 double xm = m[0] < 0 ? b : m[0];
                 for (int i = 0; i < n; i++)
-                    if (xm >= Arr_Lx[i, 1] - 1 && xm <= Arr_Lx[i, 1] + Arr_Lx[i, 0] + 1) { Klat_arr[i]++; loghouse.maschiature_efficaci_num++; break; }
+                    if (xm >= Arr_Lx[i, 1] - 1 && xm <= Arr_Lx[i, 1] + Arr_Lx[i, 0] + 1) { Klat_arr[i]++; loghouse.maschiature_efficaci[i]++; loghouse.maschiature_efficaci_num++; break; }
             }
         }
 

@@ -35,6 +35,13 @@ namespace ixraVel
             calcola_Vrk_connessione(XLam.connscorr_dir_ca, trave, htrave0_get(), null, Vrd_anc, struttura);
             calcola_Vrk_connessione(XLam.connscorr_parete_solaio, trave, htrave0_get(), cordolo_solaio, 0, struttura);
             calcola_Vrk_connessione(XLam.connscorr_parete_parete, trave, htrave0_get(), trave, 0, struttura);
+            if (tipo != 1) return;
+            // log wall (verifica_scorrimento_LH): the connector to the c.a. through its sill, or
+            // through its first log, and its anchor
+            if (trave_banchina.esiste != 1) calcola_Vrk_connessione(XLam.connscorr_dir_ca, loghouse.trave, loghouse.log_0_h * loghouse.trave.h, null, Vrd_anc, struttura);
+            clconnessine_scorrimento ca = trave_banchina.esiste == 1 ? XLam.connscorr_radice_ca : XLam.connscorr_dir_ca;
+            loghouse.Vrk_scorrim_1 = ca.Vrk_1;
+            loghouse.Vrd_scorrim_anc_1 = ca.Vrk_1_anc;
         }
 
         /// <summary>

@@ -42,6 +42,16 @@ namespace ixraVel
                 clUnione u = new clUnione(); u.inizializza_default();
                 clFunctionsGen.calcolo_Rd_UB_legno_legno(ref pannello, ref mont, ref nessuna, parete.s_pannello, Math.Max(0, chiodo.L - parete.s_pannello), 0, ref chiodo, ref u, 999, 999, 999);
             }
+            if (parete.tipo == 1)
+            {
+                // portate FvRk (EC5 8.2.2) della vite log-log (connettore_bot_top) e della vite log-dormiente
+                // (viti_dormiente_fondazione), lette da calcola_caratt_mecc e dalle verifiche a scorrimento e taglio
+                clTrave log1 = parete.loghouse.trave, log2 = parete.loghouse.trave, dorm = parete.trave_banchina, nessuna = null;
+                clConnettore vite = parete.loghouse.connettore_bot_top, vite_dorm = parete.viti_dormiente_fondazione;
+                clUnione u = new clUnione(); u.inizializza_default();
+                clFunctionsGen.calcolo_Rd_UB_legno_legno(ref log1, ref log2, ref nessuna, log1.h, Math.Max(0, vite.L - log1.h), 0, ref vite, ref u, 999, 999, 999);
+                if (vite_dorm.esiste == 1) clFunctionsGen.calcolo_Rd_UB_legno_legno(ref log1, ref dorm, ref nessuna, log1.h, Math.Max(0, vite_dorm.L - log1.h), 0, ref vite_dorm, ref u, 999, 999, 999);
+            }
             clFunctionDisegna.parete_calcola_pannello_montanti(parete, ref VD, ref struttura_platformframe);
             if (parete.tag != "std") parete.PF_verifica_posMontanti_intersezioni();
             if (parete.tipo != 1 && parete.Arr_Lx != null && parete.Arr_Lx.GetLength(0) > 0) parete.calcola_k_joint();

@@ -1,0 +1,51 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ixraVel;
+using Xunit;
+
+// Blockhaus (log-wall) building generated from the simplified input, computed and verified.
+public class BlockhausTests
+{
+    const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+    static object Call(object o, string name, params object[] a)
+    {
+        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length
+            && x.GetParameters().Zip(a, (p, v) => v == null || p.ParameterType.IsInstanceOfType(v)).All(ok => ok));
+        try { return m.Invoke(o, a); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+    }
+    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
+
+    [Fact]
+    public void Pareti_log_scorrimento_dalle_connessioni()
+    {
+        // File › new › blockhaus, "GENERA" from the simplified input, the ground storey's walls set on the foundation
+        var f = Programma.Avvia();
+        f.Show();
+        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "BH");
+        Call(f, "nuova_struttura_PF", "");
+        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        double h0 = s.Piani.Min(p => p.h_fond);
+        foreach (clParete_PlatformFrame w in s.Pareti) if (s.Piani.First(p => p.numero == w.piano).h_fond == h0) w.posizione_H = 0;
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+
+        Assert.Contains(s.Pareti, w => w.posizione_H == 0);
+        Assert.Contains(s.Pareti, w => w.posizione_H == 1);
+        foreach (clParete_PlatformFrame w in s.Pareti)
+        {
+            Assert.Equal(1, w.tipo);
+            // one connector's resistance: on a floor the log-on-log screw's FvRk; on the foundation the
+            // connector through the sill into the c.a. (Vrk), at most its anchor's Vrd
+            double fd = w.posizione_H == 0 ? Math.Min(w.XLam.connscorr_radice_ca.Vrk_1, w.tirafondo_scorrimento.Vrd()) : w.loghouse.connettore_bot_top.FvRk;
+            Assert.True(fd > 1000);
+            Assert.Equal(fd / 1000, w.ListVer_scorrimento[0][0, 3], 3);
+            Assert.InRange(w.status_verifica_scorrimento, 0.1, 998);
+        }
+        f.Dispose();
+    }
+}
