@@ -121,15 +121,17 @@ namespace ixraVel
         }
 
         /// <summary>
-        /// Relative lateral stiffness of a pier of length L and height h (E·t = 1): bending plus
-        /// shear, fixed at the base and free at the top (opt 0) or fixed at both ends (opt 1).
+        /// Lateral stiffness in N/mm (as the joints' Kser that Klat_SLU_calcola puts in series with it,
+        /// and the drift V/K in mm of verifica_SLD) of a sheathing pier of length L and height h:
+        /// bending h^3/(3EI) plus shear 1.2h/(GA), I = t L^3/12, A = t L, t the sheathing (doubled
+        /// with pannello_doppio); fixed at the base and free at the top (opt 0) or fixed at both ends
+        /// (opt 1, h^3/(12EI)).
         /// </summary>
         public double func_ki(double L, double h, int opt)
         {
             if (L <= 0 || h <= 0) return 0;
-            double r = h / L;
-            if (opt == 1) return 1 / (r * r * r + 3 * r);
-            return 1 / (4 * r * r * r + 3 * r);
+            double r = h / L, t = s_pannello * (1 + pannello_doppio);
+            return 1 / ((opt == 1 ? 1 : 4) * r * r * r / (legno_pannello.E0m * t) + 1.2 * r / (legno_pannello.Gm * t));
         }
 
         /// <summary>

@@ -48,4 +48,27 @@ public class BlockhausTests
         }
         f.Dispose();
     }
+
+    [Fact]
+    public void Deriva_SLD_parete_platform_frame()
+    {
+        var f = Programma.Avvia();
+        f.Show();
+        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
+        Call(f, "nuova_struttura_PF", "");
+        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+        foreach (clParete_PlatformFrame w in s.Pareti)
+        {
+            // SLD row: [2] drift limit 0.005 h in mm, [4] V in N, [6] the sheathing's own drift V / Klat_sld
+            // (N/mm): a few mm, within the limit
+            double[,] r = w.ListVer_SLD[0];
+            Assert.Equal(0.005 * w.h_media, r[0, 2], 3);
+            Assert.InRange(r[0, 6], 0.1, r[0, 2]);
+            Assert.Equal(r[0, 4] / w.Klat_sld, r[0, 6], 2);
+        }
+        f.Dispose();
+    }
 }
