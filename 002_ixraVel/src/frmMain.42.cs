@@ -221,8 +221,8 @@ namespace ixraVel
                     if (trave_solaio != null && trave_solaio.esiste != 0 && trave_solaio.carico_solaio_opt > 0)
                     {
                         // Floor loads are recomputed for every beam with a floor-load option,
-                        // except a "trave_appoggi" beam inside a "travi_particolari" connection.
-                        if (!(trave_solaio.tag == "trave_appoggi") || !(unione.tipo == "travi_particolari"))
+                        // except a "trave_appoggi" beam inside a "aste_particolari" connection.
+                        if (!(trave_solaio.tag == "trave_appoggi") || !(unione.tipo == "aste_particolari"))
                         {
                             trave_solaio.calcola_carichi_da_solaio(ref VD1);
                             // Load schemes above 1 need the EXTRA module; without it a warning is

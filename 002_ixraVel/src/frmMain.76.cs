@@ -431,7 +431,7 @@ namespace ixraVel
                 // When Auth_CP is 1, all other licence checks are skipped.
                 if (Auth_CP != 1)
                 {
-                    if (unione !=null && unione.tipo == "travi_particolari" && Auth_extra_TA==0 )
+                    if (unione !=null && unione.tipo == "aste_particolari" && Auth_extra_TA==0 )
                     {
                         string warn;
                         warn = "Attenzione! Stampe tabulati TRAVI PARTICOLARI non disponibili:\n modulo EXTRA (include verifiche travi particolari) non attivo.\n\n";

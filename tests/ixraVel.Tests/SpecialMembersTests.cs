@@ -81,6 +81,19 @@ public class SpecialMembersTests : IDisposable
     }
 
     [Fact]
+    public void Tabulati_aste_particolari_senza_modulo_EXTRA_non_stampati()
+    {
+        frmMain f;
+        clTrave t = Menu("verificaTraviCurveToolStripMenuItem_Click", out f);
+        risposte.Dispose();
+        var visti = Rispondi();
+        // the member's table print (tree command "stampa_rel_trave_solaio") in free mode: the EXTRA module's notice, no print
+        Call(f, "stampa_rtf_tab_verifica_trave_solaio", frmMain.unioni.Single(u => u.numero == 9999), t.numero, null);
+        Assert.Equal(new[] { "stampa tabulati" }, visti);
+        f.Dispose();
+    }
+
+    [Fact]
     public void SolaioXlam_verificato_sul_pannello()
     {
         frmMain f;
