@@ -188,7 +188,7 @@ namespace ixraVel
             double[] ret = new double[3];
             if (legno == null || connettore == null) return ret;
             double d = connettore.d;
-            double alfa = alfa_deg;
+            double alfa = alfa_deg * Math.PI / 180;
 
             if (connettore.tipo == 2)
             {
@@ -256,8 +256,7 @@ namespace ixraVel
             }
             ret[2] = k90;
             ret[1] = kdef;
-            // 999 and -1 mean no angle was given and are read as 90 degrees. Any other alfa_deg is
-            // passed to Sin and Cos unconverted, so it must already be in radians.
+            // 999 and -1 mean no angle was given and are read as 90 degrees.
             if (alfa_deg == 999 || alfa_deg == -1 ) alfa = Math.PI / 2;
             // Example: k90 = 1.35+0.015*12 = 1.53 at 90 degrees gives denom = 1.53, so fh =
             // 25.3/1.53 = 16.5.

@@ -128,4 +128,19 @@ public class JointTests
             Assert.Equal(1, Verifica(m, 1).status_verifica);
         }
     }
+
+    // Embedding strength of a bolt at an angle to the grain, given in degrees as the grid shows it (EC5 8.5.1.1):
+    // fh,0 along the grain, fh,0 / (k90 sin² + cos²) at an angle, k90 = 1.35 + 0.015 d for softwood
+    [Fact]
+    public void Rifollamento_ad_angolo_in_gradi()
+    {
+        var legno = new clMaterialeLegno { famiglia = "conifere", rok = 350 };
+        var bullone = new clConnettore { tipo = 0, d = 12 };
+        foreach (double a in new[] { 0.0, 45, 90 })
+        {
+            double[] fh = clFunctionsGen.legno_get_fh_alfa(legno, a, bullone);
+            double s2 = Math.Pow(Math.Sin(a * Math.PI / 180), 2);
+            Assert.Equal(fh[1] / (1.53 * s2 + 1 - s2), fh[0], 9);
+        }
+    }
 }
