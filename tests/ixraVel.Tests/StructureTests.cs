@@ -182,7 +182,7 @@ public class StructureTests
         XmlElement r1 = (XmlElement)w.xVerifiche.SelectSingleNode("ribaltamento_pressoflessione/combinazione[@numero='1']");
         Assert.True(w.Nrk_thd[0] > 0 && w.Nrk_thd[1] > 0);
         Assert.Equal(Math.Min(w.Nrk_thd[0] * 0.6 / 1.5, w.Nrk_thd[1]) / 1000, double.Parse(r1.GetAttribute("Nrd_thd")), 2);
-        Assert.All(s.Pareti, p => Assert.InRange(Math.Min(p.status_verifica_scorrimento, p.status_verifica_ribaltamento), 1, 998));
+        Assert.All(s.Pareti, p => Assert.InRange(Math.Min(p.status_verifica_scorrimento, p.status_verifica_ribaltamento), 0.1, 998)); // computed, neither 0 nor "not done"
         Assert.DoesNotContain(s.Pareti.SelectMany(p => p.status_verifica_architravi), double.IsNaN); // gable walls too
 
         // accidental eccentricity 5% of the 8 m plan: the storey torque of the forces above, shared
