@@ -492,10 +492,8 @@ public partial class clParete_PlatformFrame
 
         }
 
-        // this.xRoot is a member, not the local xRoot returned here. xExtraData is appended to
-        // that member node, not to the element this method builds.
         if (xExtraData != null)
-            this.xRoot.AppendChild(xExtraData);
+            xRoot.AppendChild(clFunctionsGen.func_xml_copia_nodo(xDoc, "EXTRA_DATA", xExtraData));
         return xRoot;
     }
 

@@ -571,9 +571,10 @@ namespace ixraVel
                 XLam.xml_read(xN.SelectSingleNode("XLam"));
             }
 
-            // EXTRA_DATA is stored as a live node reference, and is null when the file does not
+            // EXTRA_DATA is taken into the wall's own document, and is null when the file does not
             // contain it.
             this.xExtraData = xN.SelectSingleNode("EXTRA_DATA");
+            if (this.xExtraData != null && this.XmlDoc != null) this.xExtraData = this.XmlDoc.ImportNode(this.xExtraData, true);
             if (this.xExtraData==null && this.XmlDoc != null)
             {
                 if (this.xRoot != null) { }

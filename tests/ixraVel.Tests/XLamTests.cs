@@ -85,4 +85,29 @@ public class XLamTests
         Assert.Equal(0, x.connscorr_parete_solaio.opt);
         f.Dispose();
     }
+
+    [Fact]
+    public void Dati_connessioni_XLam_salvati_e_riaperti()
+    {
+        var f = Programma.Avvia();
+        string dir = Path.Combine(Path.GetTempPath(), "ixraVel_xlam_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        frmMain.Progetto.DirWork = dir;
+        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "XLAM");
+        Call(f, "nuova_struttura_PF", "generale");
+        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+        var s = (clStruttura_platform_frame)typeof(frmMain).GetField("struttura_platformframe", BF).GetValue(f);
+        // the wall's connection data (EXTRA_DATA/XLAM_DATA/CONNESSIONI) go with the project
+        ((XmlElement)s.Pareti[0].xmlNode_get_type("scorrimento")).SetAttribute("passo", "300");
+        frmMain.Progetto.demo = 1;
+        string p = Path.Combine(dir, "xlam.kleg");
+        Call(f, "Salva_con_nome", p);
+        Call(f, "apri_progetto", p, "demo");
+
+        s = (clStruttura_platform_frame)typeof(frmMain).GetField("struttura_platformframe", BF).GetValue(f);
+        Assert.Equal("300", ((XmlElement)s.Pareti[0].xmlNode_get_type("scorrimento")).GetAttribute("passo"));
+        // and stay the wall's own, so the checks can add their nodes to them
+        Assert.NotNull(s.Pareti[0].xmlNode_get_type("pannelli").ParentNode);
+        f.Dispose();
+    }
 }
