@@ -17,25 +17,8 @@ public class ImportTests : IDisposable
     static object Call(object o, string name, params object[] a) => o.GetType().GetMethod(name, Any).Invoke(o, a);
     static string DataDir([CallerFilePath] string p = "") => Path.Combine(Path.GetDirectoryName(p), "data");
 
-    // The program's questions answered as the user would: the captions given get Yes, every other box No
-    // (the free version's login offers are declined); the captions seen are kept.
-    static Timer risposte;
-    public void Dispose() => risposte?.Dispose();
-    static List<string> Rispondi(params string[] si)
-    {
-        var visti = new List<string>();
-        var t = risposte = new Timer { Interval = 50 };
-        t.Tick += (s, e) =>
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-            {
-                visti.Add(f.Text);
-                f.DialogResult = si.Contains(f.Text) ? DialogResult.Yes : DialogResult.No;
-            }
-        };
-        t.Start();
-        return visti;
-    }
+    // the answering timer of the program's boxes (Programma.Rispondi) stopped after each test
+    public void Dispose() => Programma.Ferma();
 
     static frmImportCDS LeggiJasp(frmMain main)
     {
@@ -53,7 +36,7 @@ public class ImportTests : IDisposable
     [Fact]
     public void Jasp_SalvaDati_carichi_alle_travi_delle_unioni()
     {
-        var visti = Rispondi("salva dati Jasp");
+        var visti = Programma.Rispondi(DialogResult.No, "salva dati Jasp");
         var main = Programma.Avvia();
         main.Show();
         Call(main, "inserisci_nuova_unione", "TT_01");
@@ -74,7 +57,7 @@ public class ImportTests : IDisposable
     [Fact]
     public void Jasp_sottostruttura_verificata_e_stampata()
     {
-        var visti = Rispondi("import dati aste JASP");
+        var visti = Programma.Rispondi(DialogResult.No, "import dati aste JASP");
         var main = Programma.Avvia();
         main.Show();
         LeggiJasp(main); // "import the timber beams and columns automatically?" Yes

@@ -13,32 +13,15 @@ public class JointFamiliesTests : IDisposable
     const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
     static T F<T>(frmMain m, string nome) => (T)typeof(frmMain).GetField(nome, Any).GetValue(m);
 
-    // The program's notices and questions answered Yes; their captions are kept.
-    static Timer risposte;
-    public void Dispose() => risposte?.Dispose();
-    static List<string> Rispondi()
-    {
-        var visti = new List<string>();
-        var t = risposte = new Timer { Interval = 50 };
-        t.Tick += (s, e) =>
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-            {
-                visti.Add(f.Text);
-                f.DialogResult = DialogResult.Yes;
-            }
-        };
-        t.Start();
-        return visti;
-    }
+    // the answering timer of the program's boxes (Programma.Rispondi) stopped after each test
+    public void Dispose() => Programma.Ferma();
 
     // The main window with a working folder and automatic checking on, as JointTests.
     static frmMain Avvia()
     {
         var m = Programma.Avvia();
         m.Show();
-        frmMain.Progetto.DirWork = Path.Combine(Path.GetTempPath(), "ixraVel_famiglie_" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(frmMain.Progetto.DirWork);
+        Programma.Cartella("famiglie");
         frmMain.VerificaAutomatica = true;
         return m;
     }
@@ -71,7 +54,7 @@ public class JointFamiliesTests : IDisposable
     [Fact]
     public void Ogni_unione_di_ogni_famiglia_inserita_e_verificata()
     {
-        var visti = Rispondi();
+        var visti = Programma.Rispondi(DialogResult.Yes);
         var guasti = new List<string>();
         var propri = new[] { "LL1", "LL2", "AL1", "A2L", "AL2", "AML", "LOG_0", "T_CA_dorm_01", "TCup" };
         using (frmMain m = Avvia())
@@ -100,7 +83,7 @@ public class JointFamiliesTests : IDisposable
     [Fact]
     public void T_CA_dorm_01_tirafondi_a_passo_500_e_cordolo_appoggiato()
     {
-        Rispondi();
+        Programma.Rispondi(DialogResult.Yes);
         using (frmMain m = Avvia())
         {
             var cs = new List<double>();

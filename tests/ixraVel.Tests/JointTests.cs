@@ -17,8 +17,7 @@ public class JointTests
     {
         var m = Programma.Avvia();
         m.Show();
-        frmMain.Progetto.DirWork = Path.Combine(Path.GetTempPath(), "ixraVel_unioni_" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(frmMain.Progetto.DirWork);
+        Programma.Cartella("unioni");
         frmMain.VerificaAutomatica = true;
         F<ToolStripDropDownButton>(m, "mnu_unioni_base").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "LL1").PerformClick();
         return m;

@@ -50,8 +50,7 @@ public class MembersAndDrawingsTests
     static frmMain Main()
     {
         var main = Programma.Avvia();
-        frmMain.Progetto.DirWork = Path.Combine(Path.GetTempPath(), "ixraVel_md_" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(frmMain.Progetto.DirWork);
+        Programma.Cartella("md");
         return main;
     }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using ixraVel;
 
@@ -34,4 +36,33 @@ static class Programma
         frmMain.Progetto = new clProgetto();
         return new frmMain(new string[0]);
     }
+
+    // A fresh working folder for the project, the one the folder dialog would give.
+    public static string Cartella(string nome)
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "ixraVel_" + nome + "_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return frmMain.Progetto.DirWork = dir;
+    }
+
+    // The program's boxes answered as they open: the captions given get Yes, every other box "altre";
+    // the captions seen are kept. One answering timer at a time; a test's Dispose stops it (Ferma).
+    static Timer risposte;
+    public static List<string> Rispondi(DialogResult altre, params string[] si)
+    {
+        Ferma();
+        var visti = new List<string>();
+        var t = risposte = new Timer { Interval = 50 };
+        t.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+            {
+                visti.Add(f.Text);
+                f.DialogResult = si.Contains(f.Text) ? DialogResult.Yes : altre;
+            }
+        };
+        t.Start();
+        return visti;
+    }
+    public static void Ferma() { risposte?.Dispose(); risposte = null; }
 }

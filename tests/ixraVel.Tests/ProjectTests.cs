@@ -24,9 +24,7 @@ public class ProjectTests
     static frmMain Avvio(out string dir)
     {
         var f = Programma.Avvia();
-        dir = Path.Combine(Path.GetTempPath(), "ixraVel_prj_" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        frmMain.Progetto.DirWork = dir;
+        dir = Programma.Cartella("prj");
         return f;
     }
 

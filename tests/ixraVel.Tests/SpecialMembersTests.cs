@@ -15,29 +15,13 @@ public class SpecialMembersTests : IDisposable
     static object Get(object o, string n) { return typeof(frmMain).GetField(n, All).GetValue(o); }
     static object Call(object o, string n, params object[] a) { return typeof(frmMain).GetMethods(All).First(m => m.Name == n && m.GetParameters().Length == a.Length).Invoke(o, a); }
 
-    // The program's notices closed as the user would, their captions kept.
-    static Timer risposte;
-    public void Dispose() => risposte?.Dispose();
-    static List<string> Rispondi()
-    {
-        var visti = new List<string>();
-        var t = risposte = new Timer { Interval = 50 };
-        t.Tick += (s, e) =>
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-            {
-                visti.Add(f.Text);
-                f.DialogResult = DialogResult.No;
-            }
-        };
-        t.Start();
-        return visti;
-    }
+    // the answering timer of the program's boxes (Programma.Rispondi) stopped after each test
+    public void Dispose() => Programma.Ferma();
 
     // A special member from its menu item (after the EXTRA module's demo notice): the new member of joint 9999.
     static clTrave Menu(string voce, out frmMain f)
     {
-        var visti = Rispondi();
+        var visti = Programma.Rispondi(DialogResult.No);
         f = Main();
         f.Show();
         Call(f, voce, null, EventArgs.Empty);
@@ -50,8 +34,7 @@ public class SpecialMembersTests : IDisposable
     static frmMain Main()
     {
         var main = Programma.Avvia();
-        frmMain.Progetto.DirWork = Path.Combine(Path.GetTempPath(), "ixraVel_sm_" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(frmMain.Progetto.DirWork);
+        Programma.Cartella("sm");
         return main;
     }
 
@@ -85,8 +68,7 @@ public class SpecialMembersTests : IDisposable
     {
         frmMain f;
         clTrave t = Menu("verificaTraviCurveToolStripMenuItem_Click", out f);
-        risposte.Dispose();
-        var visti = Rispondi();
+        var visti = Programma.Rispondi(DialogResult.No);
         // the member's table print (tree command "stampa_rel_trave_solaio") in free mode: the EXTRA module's notice, no print
         Call(f, "stampa_rtf_tab_verifica_trave_solaio", frmMain.unioni.Single(u => u.numero == 9999), t.numero, null);
         Assert.Equal(new[] { "stampa tabulati" }, visti);
@@ -133,7 +115,7 @@ public class SpecialMembersTests : IDisposable
     [Fact]
     public void SalvataggioAutomatico_poi_recupero()
     {
-        var visti = Rispondi();
+        var visti = Programma.Rispondi(DialogResult.No);
         frmMain f = Main();
         frmMain.Progetto.demo = 1; // free mode reopens demo projects only (see ProjectTests)
         string file = (string)Get(f, "FilePrjTemp");

@@ -62,9 +62,7 @@ public class XLamTests
     public void Connessione_solaio_parete_XLam_salvata_e_riaperta()
     {
         var f = Programma.Avvia();
-        string dir = Path.Combine(Path.GetTempPath(), "ixraVel_xlam_" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        frmMain.Progetto.DirWork = dir;
+        string dir = Programma.Cartella("xlam");
         typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "XLAM");
         Call(f, "nuova_struttura_PF", "generale");
         Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
@@ -90,9 +88,7 @@ public class XLamTests
     public void Dati_connessioni_XLam_salvati_e_riaperti()
     {
         var f = Programma.Avvia();
-        string dir = Path.Combine(Path.GetTempPath(), "ixraVel_xlam_" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        frmMain.Progetto.DirWork = dir;
+        string dir = Programma.Cartella("xlam");
         typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "XLAM");
         Call(f, "nuova_struttura_PF", "generale");
         Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
