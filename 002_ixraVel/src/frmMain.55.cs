@@ -1601,7 +1601,7 @@ namespace ixraVel
                 // description are read without a null check.
                 nodoSezione = TV1.Nodes.Add("saldature " + SaldaturaGlob.numero.ToString(), "saldatura " + SaldaturaGlob.numero.ToString());
                 nodoVoce = nodoSezione.Nodes.Add("saldatura " + SaldaturaGlob.numero.ToString(), SaldaturaGlob.descrizione);
-                nodoVoce.Tag = "saldatura-" + SaldaturaGlob.numero.ToString();
+                nodoVoce.Tag = "saldatura-" + SaldaturaGlob.numero.ToString() + "-saldatura";
                 nodoFiglio = nodoVoce.Nodes.Add("dati saldatura", "dati saldatura");
                 nodoFiglio.Tag = "saldatura-" + SaldaturaGlob.numero.ToString() + "-dati_generali";
                 nodoFiglio = nodoVoce.Nodes.Add("cordoni", "cordoni");

@@ -300,6 +300,14 @@ namespace ixraVel
             return true;
         }
 
+        /// <summary>"numero combinazioni" of a load page: new loads (the first free numbers) are added or the last ones removed.</summary>
+        private void PG1_imposta_num_carichi(List<clCarico> carichi, object value)
+        {
+            int n = Math.Max(0, clFunctionsGen.func_converti_string_to_int(Convert.ToString(value)));
+            while (carichi.Count > n) carichi.RemoveAt(carichi.Count - 1);
+            while (carichi.Count < n) carichi.Add(new clCarico { numero = clFunctionsGen.get_num_new_carico(ref carichi) });
+        }
+
         /// <summary>Page of the element numbered num (the first one for 0) of a structure list.</summary>
         private void compila_PG1_elemento_lista<T>(string key, List<T> lista, int num, string titolo)
         {
@@ -394,7 +402,13 @@ namespace ixraVel
             if (SaldaturaGlob == null) return;
             if (mode == "carichi")
             {
-                compila_PG1_oggetti("saldatura-" + numero.ToString() + "-carichi", SaldaturaGlob, "carichi saldatura", "F|M|N|V|car");
+                // the weld's load options, the number of loads, and one category a load with the forces that the weld's check reads
+                List<object> pagina = new List<object> { SaldaturaGlob, "carichi saldatura", "F|M|N|V|car" };
+                foreach (clCarico c in SaldaturaGlob.Carichi)
+                    pagina.AddRange(new object[] { c, "carico " + c.numero.ToString(), "numero|Fx|Fy|Fz|Mx|My|Mz" });
+                compila_PG1_oggetti("saldatura-" + numero.ToString() + "-carichi", pagina.ToArray());
+                PropertyGridItem it = PG1.Categories[0].AddChildItem(PropertyItemType.NumberItem, "numero combinazioni", SaldaturaGlob.Carichi.Count);
+                it.Tag = "saldatura|numcombinazioni";
                 return;
             }
             compila_PG1_oggetti("saldatura-" + numero.ToString(), SaldaturaGlob, "saldatura " + numero.ToString(), "!F|!M|!car");
@@ -478,6 +492,32 @@ namespace ixraVel
                             compila_PG1(key, n1, 0);
                             return;
                         }
+                    case "carichitrave":
+                        {
+                            // page "carichitrave|joint|beam|load", rows "carichitrave|load|field" (load -1000: the fire check's forces)
+                            string[] pt = tg.Split('|'), pv = voce.Split('|');
+                            if (u == null || pt.Length < 4) return;
+                            clTrave t = clFunctionsGen.func_Find_trave_legno("", clFunctionsGen.func_converti_string_to_int(pt[2]), ref u.travi);
+                            if (t == null) return;
+                            int nc = clFunctionsGen.func_converti_string_to_int(pt[3]);
+                            int ic = clFunctionsGen.func_converti_string_to_int(pv.Length > 1 ? pv[1] : "");
+                            clCarico c = ic == -1000 ? t.carico_fuoco : (ic >= 0 && ic < t.carichi.Count ? t.carichi[ic] : null);
+                            string campo = pv[pv.Length - 1];
+                            if (campo == "numcombinazioni") PG1_imposta_num_carichi(t.carichi, value);
+                            else if (campo == "selcarico") nc = clFunctionsGen.func_converti_string_to_int(Convert.ToString(value));
+                            else if (pv[0] == "carichi_nodo_stampa_num_max") PG1_imposta_valore(u, pv[0], value);
+                            else if (pv[0] == "scostamenti_Psoll") PG1_imposta_percorso(t, "scostamenti_Psoll_" + pv[1], value);
+                            else if (c == null || !PG1_imposta_valore(c, campo, value)) PG1_imposta_valore(t, campo, value);
+                            if (nc >= t.carichi.Count) nc = t.carichi.Count - 1;
+                            PG1_dopo_modifica("unione", u.numero);
+                            compila_PG1_carichiTrave(u.numero, nc, t.numero);
+                            return;
+                        }
+                    case "saldatura":
+                        if (voce != "saldatura|numcombinazioni" || SaldaturaGlob == null) break;
+                        PG1_imposta_num_carichi(SaldaturaGlob.Carichi, value);
+                        compila_PG1_saldatura(SaldaturaGlob.numero, 0, "carichi");
+                        return;
                     case "asta_legno":
                         PG1_change_trave_ref(voce, ref asta_legno_glob, value);
                         if (Glob_mode == "struttura_PF") disegna_asta_3D(asta_legno_glob, ref VD2, false, true);

@@ -142,4 +142,77 @@ public class JointTests
             Assert.Equal(fh[1] / (1.53 * s2 + 1 - s2), fh[0], 9);
         }
     }
+
+    static TreeNode Nodo(TreeNodeCollection nodi, string tag)
+    {
+        foreach (TreeNode n in nodi)
+        {
+            if ((n.Tag as string) == tag) return n;
+            TreeNode f = Nodo(n.Nodes, tag);
+            if (f != null) return f;
+        }
+        return null;
+    }
+
+    // Issue 13: LL2 from the BASE menu, its beam 2's loads from the tree, "aggiungi comb. carico", Vy = 5 kN typed
+    // in the grid: the joint is checked with it, as the same load imported from a CSV (1.0641).
+    [Fact]
+    public void LL2_carico_scritto_nella_griglia()
+    {
+        using (frmMain m = Programma.Avvia())
+        {
+            m.Show();
+            Programma.Cartella("unioni");
+            frmMain.VerificaAutomatica = true;
+            F<ToolStripDropDownButton>(m, "mnu_unioni_base").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "LL2").PerformClick();
+            clUnione u = Unione(m);
+            var tv = F<TreeView>(m, "TV1");
+            tv.SelectedNode = Nodo(tv.Nodes, "carichitrave-2-" + u.numero);
+            ToolStrip barra = F<ToolStrip>(m, "msTVTop");
+            ToolStripItem aggiungi = barra.Items.Cast<ToolStripItem>().First(i => i.Text == "aggiungi comb. carico");
+            typeof(frmMain).GetMethod("msTVTop_ItemClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(m, new object[] { barra, new ToolStripItemClickedEventArgs(aggiungi) });
+            Scrivi(F<AxXtremePropertyGrid.AxPropertyGrid>(m, "PG1"), "Vy [kN]", "5");
+
+            Assert.Equal(5, u.travi[1].carichi.Single().Fy);
+            Assert.Equal(1.0641, u.status_verifica_csic, 4);
+        }
+    }
+
+    // Issue 13: a fillet weld imported from the shipped DXF (the "verifica saldatura" menu after its file dialog);
+    // its own tree node opens with no error box, its loads' page takes a load and its Fy (Vy) typed in the grid, and the printed
+    // check is computed from it: 50 kN along the two 150 beads (140 effective each), sigma,id = sqrt(3)·50000/(2·140·5).
+    [Fact]
+    public void Saldatura_carico_scritto_nella_griglia()
+    {
+        using (frmMain m = Programma.Avvia())
+        {
+            m.Show();
+            Programma.Cartella("saldatura");
+            var visti = Programma.Rispondi(DialogResult.OK);
+            BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(frmMain).GetField("Glob_mode", bf).SetValue(m, "saldatura");
+            var u = new clUnione();
+            u.inizializza_unione();
+            typeof(frmMain).GetField("UnioneGlob", bf).SetValue(m, u);
+            typeof(frmMain).GetField("SaldaturaGlob", bf).SetValue(m, new clSaldatura());
+            typeof(frmMain).GetMethod("Importa_saldatura_da_DXF", bf).Invoke(m, new object[] { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "demo", "saldatura2004.dxf") });
+
+            var tv = F<TreeView>(m, "TV1");
+            var pg = F<AxXtremePropertyGrid.AxPropertyGrid>(m, "PG1");
+            TreeNode saldatura = tv.Nodes[0].Nodes[0];
+            tv.SelectedNode = saldatura;
+            Assert.DoesNotContain("seleziona elemento", visti); // no error box
+            tv.SelectedNode = saldatura.Nodes["carichi"];
+            Scrivi(pg, "numero combinazioni", "1");
+            Scrivi(pg, "Fy", "50");
+            ToolStripItem stampa = F<ToolStripItem>(m, "msTVTop1");
+            Assert.Equal("stampa_verifica_saldatura", stampa.Tag);
+            typeof(frmMain).GetMethod("msTVTop_ItemClicked", bf).Invoke(m, new object[] { F<ToolStrip>(m, "msTVTop"), new ToolStripItemClickedEventArgs(stampa) });
+            Programma.Ferma();
+
+            var s = F<clSaldatura>(m, "SaldaturaGlob");
+            Assert.Equal(Math.Round(Math.Sqrt(3) * 50000 / 1400, 2).ToString(), s.xVerifiche.SelectSingleNode("verifica").Attributes["sigid"].Value);
+        }
+    }
 }
