@@ -536,6 +536,16 @@ namespace ixraVel
                             return;
                         }
                 }
+                // the truss pages: the truss's own handler (cm to mm, its checks, the ridge beam),
+                // then the truss computed again (through the solver when automatic checking is on)
+                if (key.StartsWith("capriata"))
+                {
+                    if (Capriata_glob == null) return;
+                    if (clFunctionExtra.PG1_value_changed_capriata(ref Capriata_glob, ref Progetto, ref struttura_platformframe, ref PG1, voce.Split('-'), parti, Glob_mode, ref e, ref VD1, ref VD2) == 0) return;
+                    verifica_geometria_capriata(ref Capriata_glob, VerificaAutomatica ? 1 : 0, 0);
+                    compila_PG1_capriata(Capriata_glob.numero, key);
+                    return;
+                }
                 // the other pages: the row's tag names the element's field ("angolare_s",
                 // "acciaio_piastre.fyk", "scostamenti_z_sup_0" for an array item)
                 object el = PG1_elemento_pagina(key, n1);

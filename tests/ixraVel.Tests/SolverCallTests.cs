@@ -1,12 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using ixraVel;
 using Xunit;
 
 // The truss job and the beam on supports, run from the main program's code, launch velroVia.exe and read its results back.
-public class SolverCallTests
+public class SolverCallTests : IDisposable
 {
+    const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
     static SolverCallTests()
     {
         frmMain.DirTmp = Path.Combine(Path.GetTempPath(), "ixraVel_solver_" + Guid.NewGuid().ToString("N"));
@@ -54,5 +58,36 @@ public class SolverCallTests
         Assert.Equal(-4.0, t.get_sollecitazioni_da_file(2, -1, 0).Min(c => c.Mx), 2);
         Assert.Equal(8000, t.get_data_reazioni_vincolari(2, -1).Sum(r => r.Fz), 0);
         Assert.True(t.coeff_sicurezza_SLU[1] > 1 && t.coeff_sicurezza_SLE > 0);
+    }
+
+    // the answering timer of the program's boxes (Programma.Rispondi) stopped after each test
+    public void Dispose() => Programma.Ferma();
+
+    [Fact]
+    public void Truss_SpanTypedInTheGrid()
+    {
+        // menu "capriata" (after its beta notice): the new 8 m truss computed; on its GEOMETRIA CAPRIATA page, with
+        // automatic checking on, L [cm] = 1000 typed: a 10 m truss, computed again through velroVia
+        Programma.Rispondi(DialogResult.No);
+        frmMain f = Programma.Avvia();
+        Programma.Cartella("capriata");
+        ((ToolStripMenuItem)typeof(frmMain).GetField("capriataTipoToolStripMenuItem", All).GetValue(f)).PerformClick();
+        clCapriata cap = frmMain.capriate.Single();
+        double R0 = Reazioni(cap);
+        var tv = (TreeView)typeof(frmMain).GetField("TV1", All).GetValue(f);
+        tv.SelectedNode = tv.Nodes.Find("capriata_param-" + cap.numero, true).Single();
+        frmMain.VerificaAutomatica = true;
+        var pg = (AxXtremePropertyGrid.AxPropertyGrid)typeof(frmMain).GetField("PG1", All).GetValue(f);
+        typeof(AxXtremePropertyGrid.AxPropertyGrid).GetMethod("CommitValue", All).Invoke(pg, new object[] { pg.FindItem("L [cm]"), "1000" });
+        Assert.Equal(10000, cap.L);
+        Assert.True(Reazioni(cap) > R0 * 1.1);
+        f.Dispose();
+    }
+
+    // the truss's support reactions: the vertical forces of its nodes in the solver's first combination
+    static double Reazioni(clCapriata cap)
+    {
+        return File.ReadAllLines(Path.Combine(frmMain.DirTmp, "capriata_out_" + cap.numero + "_nccf.dax"))
+            .Where(l => l.Contains(":0;")).Sum(l => clFunctionsGen.func_converti_string_to_db(l.Split(';').Single(x => x.StartsWith("Fz=")).Substring(3)));
     }
 }
