@@ -436,7 +436,7 @@ namespace ixraVel
 						// and the dimensioning mode switches to height and span (0).
 						if(quota<50)
                         {
-							((XtremePropertyGrid.IPropertyGridItem)e.item).Value = 10.0*capriata.H;
+							((XtremePropertyGrid.IPropertyGridItem)e.item).Value = capriata.H / 10.0;
 							return 0;
 						}
 						capriata.H = 10.0* quota;
@@ -447,7 +447,7 @@ namespace ixraVel
 						// Spans below 100 as entered are refused.
 						if (quota < 100)
 						{
-							((XtremePropertyGrid.IPropertyGridItem)e.item).Value = 10.0 * capriata.L;
+							((XtremePropertyGrid.IPropertyGridItem)e.item).Value = capriata.L / 10.0;
 							return 0;
 						}
 						capriata.L = 10.0 * quota;
@@ -460,7 +460,7 @@ namespace ixraVel
 						quota = 10.0 * clFunctionsGen.func_converti_string_to_db(str_value);
 						if (Math.Abs(quota)>(capriata.L/2))
 						{
-							((XtremePropertyGrid.IPropertyGridItem)e.item).Value = 10.0 * capriata.eccCorr;
+							((XtremePropertyGrid.IPropertyGridItem)e.item).Value = capriata.eccCorr / 10.0;
 							return 0;
 						}
 						capriata.eccCorr = quota;
