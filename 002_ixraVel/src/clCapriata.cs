@@ -1824,8 +1824,8 @@ namespace ixraVel
             clUnione un4 = clFunctionsGen.find_unione_capriata("cm", numero, ref ListUnioni);
             //unione puntone sinistro - saetta sx
             clUnione un5 = clFunctionsGen.find_unione_capriata("spsx", numero, ref ListUnioni);
-            //unione puntone sinistro - saetta dx
-            clUnione un6 = clFunctionsGen.find_unione_capriata("spsx", numero, ref ListUnioni);
+            //unione puntone destro - saetta dx
+            clUnione un6 = clFunctionsGen.find_unione_capriata("spdx", numero, ref ListUnioni);
             if (un1 != null)
             {
                 foreach (clTrave t in un1.travi)
@@ -1957,6 +1957,11 @@ namespace ixraVel
                     }
                 }
             }
+            //colmo e puntone destro - saetta dx: le loro aste prendono le sollecitazioni della capriata
+            foreach (clUnione unc in new clUnione[] { un3, un6 })
+                if (unc != null)
+                    foreach (clTrave t in unc.travi)
+                        if (t != null) t.capriata_numero = numero;
             // Every joint of this truss gets the service class and ductility of unione0.
             foreach (clUnione un in ListUnioni)
             {

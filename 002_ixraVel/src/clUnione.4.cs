@@ -7,7 +7,7 @@ namespace ixraVel
         /// <summary>
         /// New joint: its XML report tree and, when it has none yet, the timber members its type
         /// needs, named as the callers look them up (LL2 three beams, AL1 one, truss joints their
-        /// rafter/tie or king-post/rafters, any other two), one default connector, and the data the
+        /// rafter/tie, king-post/rafters or tie/king-post/struts, any other two), one default connector, and the data the
         /// type's own check reads before anything else.
         /// </summary>
         public void inizializza_default()
@@ -22,6 +22,8 @@ namespace ixraVel
                 if (tipo == "AL1") nomi = new List<string> { "trave 1" };
                 if (tipo.StartsWith("CAPR")) nomi = new List<string> { "puntone", "catena" };
                 if (tipo == "Capriata" && tipo2 == "mon_punt") nomi = new List<string> { "monaco", "puntone sx", "puntone dx" };
+                // the truss's king-post foot on the continuous tie, named as clCapriata.genera_unioni links them
+                if (tipo == "Capriata" && tipo2 == "mon_saette") nomi = new List<string> { "catena", "montante", "diagonale sx", "diagonale dx" };
                 foreach (string n in nomi)
                 {
                     clTrave t = new clTrave();

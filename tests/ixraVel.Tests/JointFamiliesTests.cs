@@ -98,4 +98,37 @@ public class JointFamiliesTests : IDisposable
             Assert.True(cs[1] > 2 * cs[0]);
         }
     }
+
+    // The truss from its menu item (computed through velroVia), then the tree commands "GENERA UNIONI" and
+    // "Verifica UNIONI": six joints, each member linked to an end of a truss member gets that end's forces (the
+    // rafter through a strut joint takes none); the truss joint types (CAPR_01, Capriata) have no check of their
+    // own, so they are checked without error and no factor.
+    [Fact]
+    public void Capriata_unioni_generate_con_le_sollecitazioni_e_verificate()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain m = Avvia())
+        {
+            F<ToolStripDropDownItem>(m, "mnu_unioni_capriata").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "capriata_tipo|").PerformClick();
+            var voce = F<ToolStripItem>(m, "msTVTop1");
+            foreach (string cmd in new[] { "capriata_genera_unioni", "capriata_verifica_unioni" })
+            {
+                voce.Tag = cmd;
+                typeof(frmMain).GetMethod("msTVTop_ItemClicked", Any).Invoke(m, new object[] { F<object>(m, "msTVTop"), new ToolStripItemClickedEventArgs(voce) });
+            }
+            Assert.Equal(new[] { 1001, 1002, 1003, 1004, 1005, 1006 }, frmMain.unioni.Select(u => u.numero));
+            foreach (clUnione u in frmMain.unioni)
+            {
+                Assert.All(u.travi.Where(t => t.CDS_nodoIn >= 0), t => Assert.Equal(9, t.carichi.Count));
+                Assert.DoesNotContain("ERRORE IN FASE", u.xVerifiche.OuterXml);
+                Assert.Equal(-1, u.status_verifica_csic);
+            }
+            // mirror joints alike under the vertical loads (combinations 1-3); the seismic X action of the others is not mirrored
+            Func<int, int, string> forze = (n, t) => string.Join(";", frmMain.unioni.First(u => u.numero == n).travi[t].carichi.Where(c => c.numero <= 3).Select(c => c.Fx + "," + c.Fy + "," + c.Fz + "," + c.Mx + "," + c.My + "," + c.Mz));
+            Assert.Equal(forze(1001, 0) + forze(1001, 1), forze(1002, 0) + forze(1002, 1));
+            Assert.Equal(forze(1005, 1), forze(1006, 1));
+            Assert.Equal(forze(1003, 1), forze(1003, 2));
+            Assert.Equal(forze(1004, 2), forze(1004, 3));
+        }
+    }
 }
