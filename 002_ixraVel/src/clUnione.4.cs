@@ -7,8 +7,8 @@ namespace ixraVel
         /// <summary>
         /// New joint: its XML report tree and, when it has none yet, the timber members its type
         /// needs, named as the callers look them up (LL2 three beams, AL1 one, truss joints their
-        /// rafter/tie, king-post/rafters or tie/king-post/struts, any other two), one default connector, and the data the
-        /// type's own check reads before anything else.
+        /// rafter/tie, king-post/rafters or tie/king-post/struts, any other two), one default
+        /// connector, and the data the type's own check reads before anything else.
         /// </summary>
         public void inizializza_default()
         {
