@@ -1254,6 +1254,28 @@ namespace ixraVel
             return Ce;
         }
         /// <summary>
+        /// The wind conditions, nvc of them numbered from 1, each with its direction and
+        /// description. The branches for 45°, 180° and 270° apply only when nvc is 3 or 4.
+        /// </summary>
+        public void vento_condizioni_imposta(int nvc)
+        {
+            vento_condizioni.Clear();
+            for (int i = 0; i < nvc; i++)
+            {
+                clVentoCondizione condiz = new clVentoCondizione();
+                // The number is taken before Add, so the conditions are numbered from 1.
+                condiz.numero = vento_condizioni.Count + 1;
+                if (i == 0) condiz.direzione = 0;
+                if (i == 1) condiz.direzione = 90;
+                if (i == 2 && nvc == 3) condiz.direzione = 45;
+                if (i == 2 && nvc > 3) condiz.direzione = 180;
+                if (i == 3) condiz.direzione = 270;
+                vento_condizioni.Add(condiz);
+
+                condiz.descrizione = "vento dir. " + condiz.direzione.ToString() + "°";
+            }
+        }
+        /// <summary>
         /// The order matters: velocity first, then pressure and friction. A positive
         /// vento_pressione_espl replaces the pressure at the end but leaves vento_pf computed.
         /// </summary>

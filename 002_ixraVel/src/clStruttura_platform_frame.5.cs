@@ -241,25 +241,9 @@ namespace ixraVel
 
             Progetto.ParametriCalcolo.vento_calcola();
 
-            // With nvc = 2 only the 0° and 90° directions are produced. The branches for 45°, 180°
-            // and 270° apply only when nvc is 3 or 4.
+            // With nvc = 2 only the 0° and 90° directions are produced.
             int nvc = 2; //condizioni vento: direzioni sempre le stesse
-
-            Progetto.ParametriCalcolo.vento_condizioni.Clear();
-            for (int i = 0; i < nvc; i++)
-            {
-                clVentoCondizione condiz = new clVentoCondizione();
-                // The number is taken before Add, so the conditions are numbered from 1.
-                condiz.numero = Progetto.ParametriCalcolo.vento_condizioni.Count + 1;
-                if (i == 0) condiz.direzione = 0;
-                if (i == 1) condiz.direzione = 90;
-                if (i == 2 && nvc == 3) condiz.direzione = 45;
-                if (i == 2 && nvc > 3) condiz.direzione = 180;
-                if (i == 3) condiz.direzione = 270;
-                Progetto.ParametriCalcolo.vento_condizioni.Add(condiz);
-
-                condiz.descrizione = "vento dir. " + condiz.direzione.ToString() + "°";
-            }
+            Progetto.ParametriCalcolo.vento_condizioni_imposta(nvc);
 
             genera_condizioni_calcolo_default(ref Progetto.ParametriCalcolo);
             genera_combinazioni_calcolo_default(ref Progetto.ParametriCalcolo);

@@ -56,6 +56,16 @@ namespace ixraVel
                     case "dati_calcolo_vento":
                     case "vento_cp":
                         compila_PG1_oggetti(key + "-0", Progetto.ParametriCalcolo, "dati vento", "vento_");
+                        {
+                            // the wind conditions (vento_condizioni_imposta): one a direction, up to 4
+                            int nvc = Progetto.ParametriCalcolo.vento_condizioni.Count;
+                            PropertyGridItem cat = PG1.AddCategory("direzioni e condizioni di carico");
+                            PropertyGridItem it = cat.AddChildItem(PropertyItemType.PropertyItemEnum, "numero di condizioni", nvc);
+                            for (int i = 0; i <= Math.Max(4, nvc); i++) it.Constraints.Add(i.ToString(), i);
+                            it.Value = nvc;
+                            it.Tag = "vento_condizioni";
+                            cat.Expanded = true;
+                        }
                         return;
                     case "parametri_sismici":
                     case "paramspettrali":
@@ -417,6 +427,7 @@ namespace ixraVel
             if (voce == null || voce == "") voce = vocePG_paretePF;
             vocePG_paretePF = voce;
             compila_msTV("paretePF", par.numero);
+            imposta_toolbar_PF("paretePF", par.numero); // the wall strip's commands for this wall
             if (voce == "carichi")
                 compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "parete " + par.numero.ToString(), "numero|nome|descrizione|piano|carich|q");
             else if (voce == "geometria_pareti")
@@ -485,6 +496,12 @@ namespace ixraVel
                         return;
                     case "matlegno":
                         PG1_change_MaterialeLegno(voce, n1, value);
+                        return;
+                    case "dati_calcolo_vento":
+                    case "vento_cp":
+                        if (voce != "vento_condizioni") return;
+                        Progetto.ParametriCalcolo.vento_condizioni_imposta(clFunctionsGen.func_converti_string_to_int(Convert.ToString(value)));
+                        PG1_dopo_modifica(key, n1);
                         return;
                     case "connettore":
                         {
@@ -615,9 +632,15 @@ namespace ixraVel
             return u.Parametri;
         }
 
-        /// <summary>After an edit: the joint or wall is checked and drawn again (automatic checking on), the structure redrawn.</summary>
+        /// <summary>After an edit: the joint or wall is checked and drawn again (automatic checking on), the structure redrawn; the wind data computed again.</summary>
         private void PG1_dopo_modifica(string key, int n1)
         {
+            if (key == "dati_calcolo_vento" || key == "vento_cp")
+            {
+                Progetto.ParametriCalcolo.vento_calcola(); // the wind data typed: velocity, exposure, pressure, as the demo's
+                compila_PG1(key, 0, 0);
+                return;
+            }
             if (Glob_mode == "nodi" && UnioneGlob != null)
             {
                 if (VerificaAutomatica) disegna_unione(UnioneGlob);

@@ -10,8 +10,11 @@ using Xunit;
 
 // Platform-frame building, loads, seismic parameters and the structure's computation, run through
 // frmMain's own menus and toolbars the way a person drives them.
-public class StructureTests
+public class StructureTests : IDisposable
 {
+    // the answering timer of the program's boxes (Programma.Rispondi) stopped after each test
+    public void Dispose() => Programma.Ferma();
+
     const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
 
     static object Call(object o, string name, params object[] a)
@@ -74,7 +77,21 @@ public class StructureTests
     {
         frmMain f = Struttura(true);
         var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
-        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        var visti = Programma.Rispondi(DialogResult.OK);
+        // "dati di calcolo › carico vento": wind on, zone 3, 200 m, exposure category III, then
+        // "direzioni e condizioni di carico › numero di condizioni" 2
+        TreeView tv = Get<TreeView>(f, "TV1");
+        tv.SelectedNode = tv.Nodes.Find("carico vento", true).Single(x => (string)x.Tag == "dati_calcolo_vento-0");
+        var pg = Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+        foreach (var v in new[] { Tuple.Create("vento_esiste", (object)"1"), Tuple.Create("vento_zona", (object)"3"), Tuple.Create("vento_z_slm", (object)"200"),
+                                  Tuple.Create("vento_categoria_esposizione", (object)"3"), Tuple.Create("vento_condizioni", (object)2) })
+            Call(pg, "CommitValue", pg.Categories.SelectMany(c => c.Childs).Single(i => i.Tag as string == v.Item1 || i.Tag as string == "campo|0|" + v.Item1), v.Item2);
+        clParCalcolo pc = frmMain.Progetto.ParametriCalcolo;
+        Assert.Equal(new double[] { 0, 90 }, pc.vento_condizioni.Select(c => c.direzione));
+        // qb = 0.625 vb^2, vb = cr(Tr 50) vb0, vb0 = 27 m/s below a0 = 500 m; p = qb ce cp
+        double vb = 27 * pc.vento_cr_2018(50);
+        Assert.True(pc.vento_ce() > 0);
+        Assert.Equal(0.625 * vb * vb * pc.vento_ce(), pc.vento_pressione / pc.vento_cp, 6);
         Click(f, "toolstrip_struttura_platformframe_ItemClicked", "calcolo_vento_auto");
 
         // combinations (frmData): deleting the combination of the clicked column removes that one
@@ -91,8 +108,11 @@ public class StructureTests
         d.Close();
 
         Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+        Assert.DoesNotContain("controllo dati carico vento", visti); // no warning of missing wind data
+        // a load case a wind condition, on every wall
+        Assert.Equal(new[] { "vento-0", "vento-1" }, s.Condizioni_Carico.Select(c => c.tag).Where(t => t.StartsWith("vento")));
+        Assert.All(s.Pareti, w => Assert.NotNull(clFunctionsGen.func_find_sollecitazione("tag-vento-1", 0, ref w.Sollecitazioni)));
         // wind at 90° on the top storey: half the force on the walls facing it, F = |cp| p A
-        clParCalcolo pc = frmMain.Progetto.ParametriCalcolo;
         double p = pc.vento_pressione / pc.vento_cp / 1000;
         clPiano top = s.Piani.OrderBy(x => x.h_fond).Last();
         var esterne = s.Pareti.Where(w => w.piano == top.numero && Math.Abs(Math.Cos(w.alfa)) > 0.99 && w.vento_cp_diretto[1] != 0).ToList();
@@ -197,7 +217,7 @@ public class StructureTests
     }
 
     [Fact]
-    public void Parete_aggiunta_e_invertita()
+    public void Parete_aggiunta_invertita_ed_eliminata()
     {
         frmMain f = Struttura(true);
         var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
@@ -213,12 +233,21 @@ public class StructureTests
         Assert.Equal(n + 1, s.Pareti.Count);
         Assert.Equal(new[] { 1, 2 }, new[] { s.Pareti[n].filo_in.numero, s.Pareti[n].filo_fin.numero });
 
-        // a wall set off its grid points, reversed, keeps its place: its ends swap
+        // "parete n.1" selected in the tree, then the wall strip's "inverti il verso della parete":
+        // the wall keeps its place, its ends swap; then "elimina parete" (answered yes) removes it
+        Programma.Rispondi(DialogResult.No, "elimina parete");
         clParete_PlatformFrame w = s.Pareti[0];
         double[] a = { w.Pin[0], w.Pin[1] }, b = { w.Pfin[0], w.Pfin[1] };
-        Call(f, "func_paretePF_inverti_verso", w, false);
+        TreeView tv = Get<TreeView>(f, "TV1");
+        tv.SelectedNode = tv.Nodes.Find("parete 1", true).Single(x => (string)x.Tag == "paretePF-1");
+        Action<string> strip = nome => Call(f, "toolStripVD1_strutturaPF_ItemClicked", Get<ToolStrip>(f, "tstop_VD1_strutturaPF"),
+            new ToolStripItemClickedEventArgs(Get<ToolStripItem>(f, nome)));
+        strip("tsbPF_invertiPF");
         Assert.Equal(b, new[] { w.Pin[0], w.Pin[1] });
         Assert.Equal(a, new[] { w.Pfin[0], w.Pfin[1] });
+        strip("tsbPF_delete");
+        Assert.Equal(n, s.Pareti.Count);
+        Assert.DoesNotContain(w, s.Pareti);
         f.Dispose();
     }
 }
