@@ -379,10 +379,11 @@ namespace ixraVel
                 if (struttura_platformframe != null)
                 {
                     // The selected report items are saved in both the structure and the print
-                    // settings before printing.
+                    // settings before printing; the print goes through the licence check of the
+                    // menu's "relazione di calcolo struttura", which prints with these items.
                     struttura_platformframe.stampa_voci = tag;
                     StampaSetting_Gen.stampaPF_voci = struttura_platformframe.stampa_voci;
-                    stampa_xml_relazione_struttura(tag);
+                    reportVerificheToolStripMenuItem_Click(null, EventArgs.Empty);
                 }
 
 

@@ -157,4 +157,28 @@ public class ReportTests
             File.Delete(inventata);
         }
     }
+    [Fact]
+    public void Stampa_struttura_da_impostazioni_di_stampa_rifiutata_in_versione_free()
+    {
+        var testi = new List<string>();
+        using (Avvisi(testi))
+        using (var f = Programma.Avvia())
+        {
+            f.Show();
+            typeof(frmMain).GetField("Glob_mode2", Tutti).SetValue(f, "PF");
+            Call(f, "nuova_struttura_PF", "");   // File › nuovo › platform-frame, in a fresh working folder
+            Programma.Cartella("stampaPF");
+            Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" })); // GENERA
+            string[] cartelle = new[] { Get<string>(f, "DirSaveRelazioni"), frmMain.Progetto.DirWork, Get<string>(f, "DirDoc") }.Where(Directory.Exists).ToArray();
+            Func<string[]> relazioni = () => cartelle.SelectMany(d => Directory.GetFiles(d, "Stampa_relazione_struttura*.rtf")).ToArray();
+            string[] prima = relazioni();
+
+            Get<ToolStripMenuItem>(f, "impostazioniDiStampaToolStripMenuItem").PerformClick(); // Stampa › impostazioni di stampa
+            frmStampa stampa = Application.OpenForms.OfType<frmStampa>().Single();
+            ((Button)stampa.Controls.Find("btnStampa", true)[0]).PerformClick();
+
+            Assert.Contains(testi, t => t.Contains("Modulo platform-frame in versione demo"));
+            Assert.Equal(prima, relazioni());
+        }
+    }
 }
