@@ -108,6 +108,9 @@ namespace ixraVel
             doc.Load(fileXml);
             XmlNode root = doc.SelectSingleNode("ROOT");
             if (root == null) { root = doc.CreateElement("ROOT"); doc.AppendChild(root); }
+            ((XmlElement)root).SetAttribute("sw", "CDS");
+            ((XmlElement)root).RemoveAttribute("swid");
+            frmMain.Progetto.stampe_import_tipo = clFunctionsGen.stampe_import_tipo_get_id(root);
             XmlNode xcar = root.SelectSingleNode("CARICHI");
             if (xcar == null) { xcar = doc.CreateElement("CARICHI"); root.AppendChild(xcar); }
             XmlNode xcca = xcar.SelectSingleNode("CARATTERISTICHE_COMBINATE_ASTE");
@@ -225,6 +228,9 @@ namespace ixraVel
             doc.Load(fileXml);
             XmlNode root = doc.SelectSingleNode("ROOT");
             if (root == null) { root = doc.CreateElement("ROOT"); doc.AppendChild(root); }
+            ((XmlElement)root).SetAttribute("sw", "CDS");
+            ((XmlElement)root).RemoveAttribute("swid");
+            frmMain.Progetto.stampe_import_tipo = clFunctionsGen.stampe_import_tipo_get_id(root);
             XmlNode xcar = root.SelectSingleNode("CARICHI");
             if (xcar == null) { xcar = doc.CreateElement("CARICHI"); root.AppendChild(xcar); }
             XmlNode xgeo = xcar.SelectSingleNode("GEOMETRIA_XLAM");

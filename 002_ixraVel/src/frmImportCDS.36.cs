@@ -133,7 +133,11 @@ namespace ixraVel
                 doc.AppendChild(root);
             }
             ((XmlElement)root).SetAttribute("fileRTF", fileOrig);
+            // the file's root names the program, as in the other readers, and the import type is
+            // taken from it (a "swid" of an earlier import would win over it)
             ((XmlElement)root).SetAttribute("sw", sw);
+            ((XmlElement)root).RemoveAttribute("swid");
+            frmMain.Progetto.stampe_import_tipo = clFunctionsGen.stampe_import_tipo_get_id(root);
             bool input = modo != "sollecitazioni" && modo != "verifichexlam";
             bool forze = modo != "verifichexlam";
             bool xlam = modo == "verifichexlam" || input;

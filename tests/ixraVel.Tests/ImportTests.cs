@@ -80,4 +80,46 @@ public class ImportTests : IDisposable
         Call(main, "importaSottostrutturaLegnoToolStripMenuItem_Click", null, EventArgs.Empty);
         Assert.Equal("ok", Assert.Single(aste).status_verifica);
     }
+
+    // Data of a program read by the readers that write the import file through the printed tables: the import
+    // type comes from the file's root ("sw") as for the first readers, so the main window reads that program's data.
+    [Fact]
+    public void Stru3D_da_riga_di_comando_e_MasterSAP_XLam_tipo_di_import()
+    {
+        Programma.Rispondi(DialogResult.No, "Import pareti XLam");
+        var main = Programma.Avvia();
+        main.Show();
+        Call(main, "inserisci_nuova_unione", "TT_01");
+        clTrave tr = ((clUnione)typeof(frmMain).GetField("UnioneGlob", Any).GetValue(main)).travi[0];
+        tr.CDS_asta3D_num = "1"; // "asta spaz. num" of the beam
+        Func<string[], frmImportCDS> apri = args =>
+        {
+            var f = new frmImportCDS(args);
+            f.CommunicateEvent += (frmImportCDS.Communicate)Delegate.CreateDelegate(typeof(frmImportCDS.Communicate), main, typeof(frmMain).GetMethod("ComminicateFrm", Any));
+            f.Show();
+            f.dirTmp = frmMain.DirTmp;
+            return f;
+        };
+
+        // ixraVel.exe import_stru3D model.txt: what frmMain's constructor runs after the licence check
+        var i = apri(new[] { "import_stru3D", Path.Combine(DataDir(), "stru3d_modello.txt") });
+        for (int k = 0; k < 250 && !i.IsDisposed; k++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); } // read in the background, then closed
+        Call(main, "tsb_CDS_import_carichi_trave_Click", null, EventArgs.Empty); // "importa carichi trave"
+        Assert.Equal(10, frmMain.Progetto.stampe_import_tipo); // Stru3D
+        Assert.Equal(120, tr.b);
+        Assert.Equal(240, tr.h);
+        clCarico c = Assert.Single(tr.carichi);
+        Assert.Equal(12, c.Fy, 6);  // shear at the start of member 1
+        Assert.Equal(-5, c.Fz, 6);  // axial force
+
+        // Importa › X-Lam › MasterSAP after its licence checks; the file dialog gives the print of the walls' checks
+        frmMain.Progetto.CDS_Stampe_Xlam = Path.Combine(DataDir(), "mastersap_xlam.txt");
+        using (var dialogo = new Timer { Interval = 100 })
+        {
+            dialogo.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).SelectMany(f => f.Controls.OfType<Button>()).FirstOrDefault(b => b.Text == "Open")?.PerformClick();
+            dialogo.Start();
+            apri(null).action("import_xlam_Mastersap");
+        }
+        Assert.Equal(6, frmMain.Progetto.stampe_import_tipo); // MasterSAP
+    }
 }
