@@ -466,6 +466,8 @@ namespace ixraVel
 			this.VD2.CommandAction.View3D("VISW");
 			this.VD1.ShowWCSAxis = VDProLib5.VdConstUCSIcon.UCSICON_NONE;
 			Glob_mode = "nodi";
+			// the text heights of the start mode, before nuovo_progetto writes the config from them
+			this.file_config_leggi_setting_dxf();
 			this.splitContainer4.Orientation = System.Windows.Forms.Orientation.Vertical;
 			this.allineaVerticalmenteToolStripMenuItem.Text = "allinea orizzontamente";
 			// suddivide il form su più quadranti

@@ -673,7 +673,7 @@ namespace ixraVel
         }
         private void settingsVerificaToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            frmSettings f = new frmSettings();
+            frmSettings f = new frmSettings(Settings);
             f.Show();
         }
         private void mappeINGVToolStripMenuItem_Click(object sender, EventArgs e)

@@ -5,13 +5,17 @@ namespace ixraVel
 {
     /// <summary>
     /// Impostazioni grafiche: altezze dei testi dei disegni dxf, scritte con "OK" in
-    /// Progetto.settings (lette dalle procedure di disegno).
+    /// Progetto.settings (lette dalle procedure di disegno) e nelle impostazioni del programma
+    /// (config: scritte nel file di configurazione da file_salva_config).
     /// </summary>
     public partial class frmSettings : Form
     {
-        public frmSettings()
+        private clSetting config;
+
+        public frmSettings(clSetting config)
         {
             InitializeComponent();
+            this.config = config;
         }
 
         private void frmSettings_Load(object sender, EventArgs e)
@@ -30,11 +34,13 @@ namespace ixraVel
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            clSetting s = frmMain.Progetto.settings;
-            s.dxf_text_H1_main = (double)numH1main.Value; s.dxf_text_H2_main = (double)numH2main.Value;
-            s.dxf_text_H3_main = (double)numH3main.Value; s.dxf_text_H4_main = (double)numH4main.Value;
-            s.dxf_text_H1_sec = (double)numH1sec.Value; s.dxf_text_H2_sec = (double)numH2sec.Value;
-            s.dxf_text_H3_sec = (double)numH3sec.Value;
+            foreach (clSetting s in new[] { frmMain.Progetto.settings, config })
+            {
+                s.dxf_text_H1_main = (double)numH1main.Value; s.dxf_text_H2_main = (double)numH2main.Value;
+                s.dxf_text_H3_main = (double)numH3main.Value; s.dxf_text_H4_main = (double)numH4main.Value;
+                s.dxf_text_H1_sec = (double)numH1sec.Value; s.dxf_text_H2_sec = (double)numH2sec.Value;
+                s.dxf_text_H3_sec = (double)numH3sec.Value;
+            }
             Close();
         }
 

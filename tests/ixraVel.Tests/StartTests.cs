@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ixraVel;
 using Xunit;
@@ -29,5 +30,27 @@ public class StartTests
         Assert.NotEmpty(frmMain.ArchivioMaterialeLegno);
         Assert.Equal(frmMain.ArchivioMaterialeLegno.Count, tv.Nodes[0].Nodes.Count);
         main.Close();
+    }
+
+    static ToolStripMenuItem Voce(ToolStripItemCollection items, string testo) { return items.OfType<ToolStripMenuItem>().First(i => i.Text == testo); }
+
+    // Impostazioni › grafica: the text heights typed there are read back by the next start
+    [Fact]
+    public void Altezze_testi_grafica_dopo_il_riavvio()
+    {
+        var main = Programma.Avvia();
+        main.Show();
+        var menu = (MenuStrip)main.Controls.Find("menuStrip1", true)[0];
+        Voce(Voce(menu.Items, "Impostazioni").DropDownItems, "grafica").PerformClick();
+        var fs = Application.OpenForms.OfType<frmSettings>().Single();
+        ((NumericUpDown)typeof(frmSettings).GetField("numH1main", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fs)).Value = 75;
+        ((Button)fs.Controls.Find("btnOK", true)[0]).PerformClick();
+        Assert.Equal(75, frmMain.Progetto.settings.dxf_text_H1_main);
+        main.Close();
+
+        main = Programma.Avvia();
+        Assert.Equal(75, frmMain.Progetto.settings.dxf_text_H1_main);
+        main.Dispose();
+        File.Delete(Path.Combine(Application.StartupPath, "config.xml")); // the next tests start as a fresh install
     }
 }
