@@ -7,8 +7,10 @@ using ixraVel;
 using Xunit;
 
 // Start-up as Program.Main does it: the main window opens in free mode, its top menus are built and wired.
-public class StartTests
+public class StartTests : IDisposable
 {
+    public void Dispose() => Programma.Ferma();
+
     [Fact]
     public void Avvio_senza_licenza_apre_la_finestra_in_modalita_free()
     {
@@ -52,5 +54,31 @@ public class StartTests
         Assert.Equal(75, frmMain.Progetto.settings.dxf_text_H1_main);
         main.Dispose();
         File.Delete(Path.Combine(Application.StartupPath, "config.xml")); // the next tests start as a fresh install
+    }
+    // Archivio › viti WT › aggiungi nuovo: the new screw, made from the archive's std element, is in the
+    // archive's tree and in the screw list of the next start
+    [Fact]
+    public void Vite_WT_aggiunta_dopo_il_riavvio()
+    {
+        string archivio = Path.Combine(Application.StartupPath, "files", "ArchivioComponenti.xml");
+        var visti = Programma.Rispondi(DialogResult.OK);
+        var main = Programma.Avvia();
+        var menu = (MenuStrip)main.Controls.Find("menuStrip1", true)[0];
+        Voce(Voce(menu.Items, "Archivio").DropDownItems, "viti WT a doppio filetto").PerformClick();
+        var tv = (TreeView)main.Controls.Find("TV1", true)[0];
+        tv.SelectedNode = tv.Nodes.Find("aggiungi nuovo ...", true).Single();
+        var pg = (AxXtremePropertyGrid.AxPropertyGrid)main.Controls.Find("PG1", true)[0];
+        Assert.Equal("archiviocomponente|VITI_WT-viteWT_1", pg.Tag);
+        main.Dispose();
+
+        main = Programma.Avvia();
+        menu = (MenuStrip)main.Controls.Find("menuStrip1", true)[0];
+        Voce(Voce(menu.Items, "Archivio").DropDownItems, "viti WT a doppio filetto").PerformClick();
+        tv = (TreeView)main.Controls.Find("TV1", true)[0];
+        Assert.Equal("archivio_componenti_VITI_WT|viteWT_1", tv.Nodes.Find("nuova vite WT", true).Single().Tag);
+        Assert.Equal(new[] { "viteWT_1 nuova vite WT" }, frmMain.Archivio_Viti_WT_List.Select(v => v[1] + " " + v[2]));
+        Assert.Empty(visti);
+        main.Dispose();
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "files", "ArchivioComponenti.xml"), archivio, true);
     }
 }
