@@ -8,8 +8,10 @@ using Xunit;
 
 // Projects: new ones as the File menu makes them, save and reopen of .kleg files, the demo project,
 // joints imported from a saved project.
-public class ProjectTests
+public class ProjectTests : IDisposable
 {
+    public void Dispose() => Programma.Ferma();
+
     const BindingFlags BF = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
     static object Call(object o, string name, params object[] a)
@@ -83,6 +85,19 @@ public class ProjectTests
         Call(f, "apri_progetto_demo", "xlam1");
         var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
         Assert.Equal(new object[] { 2, "generale", 1 }, new object[] { s.tipo, s.tag, frmMain.Progetto.demo });
+        // one storey with its X-Lam walls; Calcola › struttura reads their forces (the analysis data
+        // kept in the project) and checks their connections
+        Assert.Single(s.Piani);
+        Assert.InRange(s.Pareti.Count, 2, 3);
+        Programma.Rispondi(DialogResult.OK);
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+        foreach (clParete_PlatformFrame w in s.Pareti)
+        {
+            Assert.Equal(new object[] { 2, 1, 2 }, new object[] { w.tipo, w.piano, w.Sollecitazioni_combinate.Count });
+            // sliding of the wall on its connectors and overturning on its hold-down, for each combination
+            Assert.Equal(2, w.xVerifiche.SelectNodes("scorrimento/combinazione/tratto[@Vsd > 0 and @csic]").Count);
+            Assert.Equal(2, w.xVerifiche.SelectNodes("ribaltamento_pressoflessione/combinazione/tratto[@Nrd > 0 and @csic]").Count);
+        }
         f.Dispose();
     }
 
