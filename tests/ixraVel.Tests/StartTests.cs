@@ -1,13 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ixraVel;
 using Xunit;
 
 // Start-up as Program.Main does it: the main window opens in free mode, its top menus are built and wired.
-public class StartTests
+public class StartTests : IDisposable
 {
+    public void Dispose() => Programma.Ferma();
+
     [Fact]
     public void Avvio_senza_licenza_apre_la_finestra_in_modalita_free()
     {
@@ -29,5 +32,53 @@ public class StartTests
         Assert.NotEmpty(frmMain.ArchivioMaterialeLegno);
         Assert.Equal(frmMain.ArchivioMaterialeLegno.Count, tv.Nodes[0].Nodes.Count);
         main.Close();
+    }
+
+    static ToolStripMenuItem Voce(ToolStripItemCollection items, string testo) { return items.OfType<ToolStripMenuItem>().First(i => i.Text == testo); }
+
+    // Impostazioni › grafica: the text heights typed there are read back by the next start
+    [Fact]
+    public void Altezze_testi_grafica_dopo_il_riavvio()
+    {
+        var main = Programma.Avvia();
+        main.Show();
+        var menu = (MenuStrip)main.Controls.Find("menuStrip1", true)[0];
+        Voce(Voce(menu.Items, "Impostazioni").DropDownItems, "grafica").PerformClick();
+        var fs = Application.OpenForms.OfType<frmSettings>().Single();
+        ((NumericUpDown)typeof(frmSettings).GetField("numH1main", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fs)).Value = 75;
+        ((Button)fs.Controls.Find("btnOK", true)[0]).PerformClick();
+        Assert.Equal(75, frmMain.Progetto.settings.dxf_text_H1_main);
+        main.Close();
+
+        main = Programma.Avvia();
+        Assert.Equal(75, frmMain.Progetto.settings.dxf_text_H1_main);
+        main.Dispose();
+        File.Delete(Path.Combine(Application.StartupPath, "config.xml")); // the next tests start as a fresh install
+    }
+    // Archivio › viti WT › aggiungi nuovo: the new screw, made from the archive's std element, is in the
+    // archive's tree and in the screw list of the next start
+    [Fact]
+    public void Vite_WT_aggiunta_dopo_il_riavvio()
+    {
+        string archivio = Path.Combine(Application.StartupPath, "files", "ArchivioComponenti.xml");
+        var visti = Programma.Rispondi(DialogResult.OK);
+        var main = Programma.Avvia();
+        var menu = (MenuStrip)main.Controls.Find("menuStrip1", true)[0];
+        Voce(Voce(menu.Items, "Archivio").DropDownItems, "viti WT a doppio filetto").PerformClick();
+        var tv = (TreeView)main.Controls.Find("TV1", true)[0];
+        tv.SelectedNode = tv.Nodes.Find("aggiungi nuovo ...", true).Single();
+        var pg = (AxXtremePropertyGrid.AxPropertyGrid)main.Controls.Find("PG1", true)[0];
+        Assert.Equal("archiviocomponente|VITI_WT-viteWT_1", pg.Tag);
+        main.Dispose();
+
+        main = Programma.Avvia();
+        menu = (MenuStrip)main.Controls.Find("menuStrip1", true)[0];
+        Voce(Voce(menu.Items, "Archivio").DropDownItems, "viti WT a doppio filetto").PerformClick();
+        tv = (TreeView)main.Controls.Find("TV1", true)[0];
+        Assert.Equal("archivio_componenti_VITI_WT|viteWT_1", tv.Nodes.Find("nuova vite WT", true).Single().Tag);
+        Assert.Equal(new[] { "viteWT_1 nuova vite WT" }, frmMain.Archivio_Viti_WT_List.Select(v => v[1] + " " + v[2]));
+        Assert.Empty(visti);
+        main.Dispose();
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "files", "ArchivioComponenti.xml"), archivio, true);
     }
 }
