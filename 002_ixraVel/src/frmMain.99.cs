@@ -574,6 +574,14 @@ namespace ixraVel
                             clFunctionsGen.PG1_change_sezione(ref sz, voce, value, ref e);
                             return;
                         }
+                    case "archiviocomponente":
+                        {
+                            // page "archiviocomponente|archive-id", rows tagged with the positions of the shown nodes ("1|0"); a list row gives its text
+                            string[] pa = tg.Substring(key.Length + 1).Split(new char[] { '-' }, 2);
+                            if (pa.Length < 2) return;
+                            func_xml_archivio_componenti_update(pa[0], pa[1], voce, e.item.Constraints.Count > 0 ? e.item.MaskedText : Convert.ToString(value));
+                            return;
+                        }
                     case "astaAcciaio":
                         {
                             if (u == null) return;

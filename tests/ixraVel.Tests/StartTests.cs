@@ -55,8 +55,8 @@ public class StartTests : IDisposable
         main.Dispose();
         File.Delete(Path.Combine(Application.StartupPath, "config.xml")); // the next tests start as a fresh install
     }
-    // Archivio › viti WT › aggiungi nuovo: the new screw, made from the archive's std element, is in the
-    // archive's tree and in the screw list of the next start
+    // Archivio › viti WT › aggiungi nuovo: the new screw, made from the archive's std element and its
+    // diameter edited in the grid, is in the archive's tree, in the screw list and with its diameter at the next start
     [Fact]
     public void Vite_WT_aggiunta_dopo_il_riavvio()
     {
@@ -69,6 +69,8 @@ public class StartTests : IDisposable
         tv.SelectedNode = tv.Nodes.Find("aggiungi nuovo ...", true).Single();
         var pg = (AxXtremePropertyGrid.AxPropertyGrid)main.Controls.Find("PG1", true)[0];
         Assert.Equal("archiviocomponente|VITI_WT-viteWT_1", pg.Tag);
+        // its diameter typed in the grid (8 in the std element)
+        typeof(AxXtremePropertyGrid.AxPropertyGrid).GetMethod("CommitValue", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pg, new object[] { pg.FindItem("d [mm]"), "10" });
         main.Dispose();
 
         main = Programma.Avvia();
@@ -77,6 +79,9 @@ public class StartTests : IDisposable
         tv = (TreeView)main.Controls.Find("TV1", true)[0];
         Assert.Equal("archivio_componenti_VITI_WT|viteWT_1", tv.Nodes.Find("nuova vite WT", true).Single().Tag);
         Assert.Equal(new[] { "viteWT_1 nuova vite WT" }, frmMain.Archivio_Viti_WT_List.Select(v => v[1] + " " + v[2]));
+        tv.SelectedNode = tv.Nodes.Find("nuova vite WT", true).Single();
+        pg = (AxXtremePropertyGrid.AxPropertyGrid)main.Controls.Find("PG1", true)[0];
+        Assert.Equal("10", pg.FindItem("d [mm]").Value);
         Assert.Empty(visti);
         main.Dispose();
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "files", "ArchivioComponenti.xml"), archivio, true);
