@@ -108,9 +108,7 @@ namespace ixraVel
             doc.Load(fileXml);
             XmlNode root = doc.SelectSingleNode("ROOT");
             if (root == null) { root = doc.CreateElement("ROOT"); doc.AppendChild(root); }
-            ((XmlElement)root).SetAttribute("sw", "CDS");
-            ((XmlElement)root).RemoveAttribute("swid");
-            frmMain.Progetto.stampe_import_tipo = clFunctionsGen.stampe_import_tipo_get_id(root);
+            imposta_sw_root(root, "CDS");
             XmlNode xcar = root.SelectSingleNode("CARICHI");
             if (xcar == null) { xcar = doc.CreateElement("CARICHI"); root.AppendChild(xcar); }
             XmlNode xcca = xcar.SelectSingleNode("CARATTERISTICHE_COMBINATE_ASTE");
@@ -228,9 +226,7 @@ namespace ixraVel
             doc.Load(fileXml);
             XmlNode root = doc.SelectSingleNode("ROOT");
             if (root == null) { root = doc.CreateElement("ROOT"); doc.AppendChild(root); }
-            ((XmlElement)root).SetAttribute("sw", "CDS");
-            ((XmlElement)root).RemoveAttribute("swid");
-            frmMain.Progetto.stampe_import_tipo = clFunctionsGen.stampe_import_tipo_get_id(root);
+            imposta_sw_root(root, "CDS");
             XmlNode xcar = root.SelectSingleNode("CARICHI");
             if (xcar == null) { xcar = doc.CreateElement("CARICHI"); root.AppendChild(xcar); }
             XmlNode xgeo = xcar.SelectSingleNode("GEOMETRIA_XLAM");

@@ -113,6 +113,17 @@ namespace ixraVel
         }
 
         /// <summary>
+        /// The import file's root names the program, as in the other readers, and the import type
+        /// is taken from it (a "swid" of an earlier import would win over it).
+        /// </summary>
+        private static void imposta_sw_root(XmlNode root, string sw)
+        {
+            ((XmlElement)root).SetAttribute("sw", sw);
+            ((XmlElement)root).RemoveAttribute("swid");
+            frmMain.Progetto.stampe_import_tipo = clFunctionsGen.stampe_import_tipo_get_id(root);
+        }
+
+        /// <summary>
         /// Writes the tables of a print in text form into the data file of the external import
         /// (fileXmlSwGen_temp), in the structures read by the member and X-Lam imports: materials,
         /// sections, 3D nodes, members, combinations, member forces by combination, X-Lam walls
@@ -133,11 +144,7 @@ namespace ixraVel
                 doc.AppendChild(root);
             }
             ((XmlElement)root).SetAttribute("fileRTF", fileOrig);
-            // the file's root names the program, as in the other readers, and the import type is
-            // taken from it (a "swid" of an earlier import would win over it)
-            ((XmlElement)root).SetAttribute("sw", sw);
-            ((XmlElement)root).RemoveAttribute("swid");
-            frmMain.Progetto.stampe_import_tipo = clFunctionsGen.stampe_import_tipo_get_id(root);
+            imposta_sw_root(root, sw);
             bool input = modo != "sollecitazioni" && modo != "verifichexlam";
             bool forze = modo != "verifichexlam";
             bool xlam = modo == "verifichexlam" || input;
