@@ -12,6 +12,9 @@ static class Programma
 {
     static Programma()
     {
+        // Mono's file dialog reopens the folder it kept from an earlier run, and hangs when that folder is gone
+        string mwf = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".mono", "mwf_config");
+        if (File.Exists(mwf)) File.Delete(mwf);
         string prog = Application.StartupPath, bin = AppDomain.CurrentDomain.BaseDirectory;
         if (Path.GetFullPath(prog).TrimEnd('/') == Path.GetFullPath(bin).TrimEnd('/')) return;
         foreach (string d in new[] { "files", "demo", "help" })
