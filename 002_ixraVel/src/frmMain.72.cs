@@ -455,7 +455,8 @@ namespace ixraVel
 					}
 					return;
 				}
-				if (_tag1.StartsWith("archivio_componenti") == true)
+				// the joints' archive items ("archivio_componenti_<tipo>|id"); the structure's group node "archivio_componenti-0" has no page
+				if (_tag1.StartsWith("archivio_componenti_") == true)
 				{
 					try
 					{

@@ -30,6 +30,11 @@ namespace ixraVel
             {
                 switch (key)
                 {
+                    case "dati_calcolo": // the tree's group nodes: no page of their own
+                    case "datistruttura":
+                    case "datidisegno":
+                    case "archivio_componenti":
+                    case "archivio_pareti":
                     case "":
                         PG1.Verbs.Clear();
                         PG1.Categories.Clear();
@@ -66,6 +71,17 @@ namespace ixraVel
                             it.Tag = "vento_condizioni";
                             cat.Expanded = true;
                         }
+                        return;
+                    case "dati_calcolo_neve":
+                        compila_PG1_oggetti("dati_calcolo_neve-0", Progetto.ParametriCalcolo, "dati neve", "neve_");
+                        return;
+                    case "dati_calcolo_coeffparz":
+                        compila_PG1_oggetti("dati_calcolo_coeffparz-0", Progetto.ParametriCalcolo.CoeffParziali, "coeff. parziali acciaio", "acciaio_",
+                                            Progetto.ParametriCalcolo, "coeff. parziali legno", "colonna2018|gM_sism_2018");
+                        return;
+                    case "disegnodxf":
+                    case "paramDXF2D":
+                        compila_PG1_oggetti(key + "-0", Progetto.settings, "parametri disegno", "!tavole_|dxf_");
                         return;
                     case "parametri_sismici":
                     case "paramspettrali":
@@ -696,6 +712,12 @@ namespace ixraVel
             if (key == "dati_calcolo_vento" || key == "vento_cp")
             {
                 Progetto.ParametriCalcolo.vento_calcola(); // the wind data typed: velocity, exposure, pressure, as the demo's
+                compila_PG1(key, 0, 0);
+                return;
+            }
+            if (key == "dati_calcolo_neve")
+            {
+                Progetto.ParametriCalcolo.neve_calcola(); // the snow data typed: qsk, ce, cf, snow load qs
                 compila_PG1(key, 0, 0);
                 return;
             }

@@ -250,4 +250,26 @@ public class StructureTests : IDisposable
         Assert.DoesNotContain(w, s.Pareti);
         f.Dispose();
     }
+
+    [Fact]
+    public void Carico_neve_dalla_pagina()
+    {
+        frmMain f = Struttura(true);
+        var visti = Programma.Rispondi(DialogResult.OK);
+        // "dati di calcolo › carico neve": zone II ("neve_zona" 3) at 500 m, typed in the page's rows
+        TreeView tv = Get<TreeView>(f, "TV1");
+        tv.SelectedNode = tv.Nodes.Find("carico neve", true).Single(x => (string)x.Tag == "dati_calcolo_neve-0");
+        var pg = Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+        foreach (var v in new[] { Tuple.Create("neve_zona", "3"), Tuple.Create("neve_z_slm", "500") })
+            Call(pg, "CommitValue", pg.Categories.SelectMany(c => c.Childs).Single(i => i.Tag as string == "campo|0|" + v.Item1), v.Item2);
+        // zone II above 200 m: qsk = 0.85 (1 + (as/481)^2); qs = qsk cf ce ct, roof 15°: cf 0.8, windy site: ce 0.9
+        clParCalcolo pc = frmMain.Progetto.ParametriCalcolo;
+        Assert.Equal(Math.Round(0.85 * (1 + Math.Pow(500 / 481.0, 2)) * 0.8 * 0.9, 3), pc.neve_qs);
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+        Assert.DoesNotContain("controllo dati carico neve", visti); // no "carico neve = 0" box
+        // a group node shows no rows (they were the snow page's, under the group's tag)
+        tv.SelectedNode = tv.Nodes.Find("dati struttura", true).Single();
+        Assert.Equal(0, pg.Categories.Count);
+        f.Dispose();
+    }
 }
