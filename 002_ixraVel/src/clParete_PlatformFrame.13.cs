@@ -149,9 +149,9 @@ public partial class clParete_PlatformFrame
    i_a++;
    }  //foreach
   }
-  // A dedicated shear connector overrides both bracket and plate data, taking its per-segment
-  // counts from connettore_scorrimento_num.
-  if(connettore_scorrimento.esiste==1)
+  // A dedicated shear connector, where CONNESSIONI holds no bracket or plate of the wall, takes
+  // its per-segment counts from connettore_scorrimento_num.
+  if(connettore_scorrimento.esiste==1 && xangolare_scorrimento==null && xpiastra_scorrimento==null)
   {
    vrk_scorr_ang=viti_dormiente_fondazione.FvRk;
    vrk_scorr_ang=connettore_scorrimento.FvRk*(1+connettore_scorrimento.vite_disposizione_X);

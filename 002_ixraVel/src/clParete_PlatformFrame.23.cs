@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml;
 
 namespace ixraVel
 {
@@ -35,6 +36,7 @@ namespace ixraVel
             calcola_Vrk_connessione(XLam.connscorr_dir_ca, trave, htrave0_get(), null, Vrd_anc, struttura);
             calcola_Vrk_connessione(XLam.connscorr_parete_solaio, trave, htrave0_get(), cordolo_solaio, 0, struttura);
             calcola_Vrk_connessione(XLam.connscorr_parete_parete, trave, htrave0_get(), trave, 0, struttura);
+            if (tipo == 2) connessione_scorrimento_XLAM_xml(struttura);
             if (tipo != 1) return;
             // log wall (verifica_scorrimento_LH): the connector to the c.a. through its sill, or
             // through its first log, and its anchor
@@ -42,6 +44,59 @@ namespace ixraVel
             clconnessine_scorrimento ca = trave_banchina.esiste == 1 ? XLam.connscorr_radice_ca : XLam.connscorr_dir_ca;
             loghouse.Vrk_scorrim_1 = ca.Vrk_1;
             loghouse.Vrd_scorrim_anc_1 = ca.Vrk_1_anc;
+        }
+
+        /// <summary>
+        /// X-Lam wall (verifica_scorrimento_XLAM): XLAM_DATA/CONNESSIONI gets the node of the
+        /// sliding connection of the wall's support. On the c.a. (support "elem. c.a.", or "autom."
+        /// on the lowest storey) the wall's connection to it, on a sill beam the wall's to the sill
+        /// and the sill's to the c.a. (dormiente); on a floor or a timber element the stronger of
+        /// wall-floor and wall-wall, as verifica_scorrimento takes them.
+        /// </summary>
+        void connessione_scorrimento_XLAM_xml(clStruttura_platform_frame struttura)
+        {
+            XmlNode xconn = xmlNode_get_type("connessioni");
+            foreach (string n in new[] { "angolare_scorrimento", "piastra_scorrimento", "tirafondo_scorrimento", "angolare_scorrimento_dormiente" })
+                foreach (XmlNode x in xconn.SelectNodes(n)) xconn.RemoveChild(x);
+            clPiano pi = clFunctionsGen.func_Find_piano("", piano, ref struttura.Piani);
+            bool su_ca = appoggio_tipo[0] == "1" || (appoggio_tipo[0] == "0" && (posizione_H == 0 || pi == null || clFunctionsGen.find_piano_inf(pi, ref struttura.Piani) == null));
+            clconnessine_scorrimento c = XLam.connscorr_parete_solaio.Vrk_1 >= XLam.connscorr_parete_parete.Vrk_1 ? XLam.connscorr_parete_solaio : XLam.connscorr_parete_parete;
+            if (su_ca) c = trave_banchina.esiste == 1 ? XLam.connscorr_parete_radice : XLam.connscorr_dir_ca;
+            connessione_scorrimento_XLAM_xml(xconn, c, opzione(c).Contains("piastr") ? "piastra_scorrimento" : "angolare_scorrimento");
+            if (su_ca && trave_banchina.esiste == 1)
+                connessione_scorrimento_XLAM_xml(xconn, XLam.connscorr_radice_ca, opzione(XLam.connscorr_radice_ca).Contains("barr") ? "tirafondo_scorrimento" : "angolare_scorrimento_dormiente");
+        }
+
+        /// <summary>
+        /// One connection as verifica_scorrimento_XLAM reads it: one element's resistance and its
+        /// anchor's (Vrk_1 and Vrk_1_anc hold the elements of the disposizione, which the reader
+        /// multiplies back by 1 + angolare_disposizione), and for each segment of ListTratti the
+        /// elements that the spacing passo_max gives over its length, one at each end.
+        /// </summary>
+        void connessione_scorrimento_XLAM_xml(XmlNode xconn, clconnessine_scorrimento c, string nome)
+        {
+            XmlElement xn = xconn.OwnerDocument.CreateElement(nome);
+            xconn.AppendChild(xn);
+            bool tirafondo = nome == "tirafondo_scorrimento";
+            int nd = tirafondo ? 1 : Math.Max(1, c.disposizione);
+            xn.SetAttribute(tirafondo ? "Vrk_scorrim_wood_1" : "Vrk_scorrim_ang_1", (c.Vrk_1 / nd).ToString());
+            xn.SetAttribute(tirafondo ? "Vrk_scorrim_ca_1" : "Vrk_scorrim_tiraf_1", (c.Vrk_1_anc / nd).ToString());
+            if (!tirafondo) xn.SetAttribute("angolare_disposizione", (nd - 1).ToString());
+            if (nome == "piastra_scorrimento") xn.SetAttribute("legno_ca", c.Vrk_1_anc > 0 ? "1" : "0");
+            double passo = c.passo_max > 0 ? c.passo_max : 1000;
+            foreach (double[] t in XLam.ListTratti)
+            {
+                double L = Math.Abs(t[1] - t[0]);
+                XmlElement xt = xconn.OwnerDocument.CreateElement("tratto");
+                xt.SetAttribute("num_anc", (L >= 160 ? Math.Max(2, 1 + Math.Ceiling((L - 2 * c.dist_min_bordo) / passo)) : 0).ToString());
+                xn.AppendChild(xt);
+            }
+        }
+
+        /// <summary>The label of the connection's chosen option, lower case ("" for none).</summary>
+        static string opzione(clconnessine_scorrimento c)
+        {
+            return c.opt_arr != null && c.opt >= 0 && c.opt < c.opt_arr.Length ? (c.opt_arr[c.opt] ?? "").ToLower() : "";
         }
 
         /// <summary>
@@ -53,7 +108,7 @@ namespace ixraVel
         {
             c.Vrk_1 = 0;
             c.Vrk_1_anc = 0;
-            string opt = c.opt_arr != null && c.opt >= 0 && c.opt < c.opt_arr.Length ? (c.opt_arr[c.opt] ?? "").ToLower() : "";
+            string opt = opzione(c);
             clConnettore conn = opt.Contains("vit") ? viti_dormiente_fondazione_05 : opt.Contains("barr") ? connettore_scorrimento : null;
             if (conn != null && legno2 == null)
             {

@@ -303,6 +303,12 @@ namespace ixraVel
             this.Cursor = Cursors.WaitCursor;
             try
             {
+                // the walls' checks in DATI_CALCOLO/PARETI/parete[@numero], as the results view reads them
+                XmlDocument xDocument = new XmlDocument();
+                XmlNode xDatiCalcolo = xDocument.AppendChild(xDocument.CreateElement("DATI_CALCOLO"));
+                xDatiCalcolo.AppendChild(xDocument.CreateElement("DATI_GENERALI"));
+                xDatiCalcolo.AppendChild(xDocument.CreateElement("PIANI"));
+                XmlNode xPareti = xDatiCalcolo.AppendChild(xDocument.CreateElement("PARETI"));
                 foreach (clParete_PlatformFrame p in s.Pareti)
                 {
                     if (p.num_archivio_std < 0 || p.tag == "trave") continue;
@@ -311,7 +317,13 @@ namespace ixraVel
                     verifica_geometria_parete_PF(pp, ref VD2, false);
                     clFunctionsGen.parete_XLAM_importa_sollecitazioni(ref pp, "", fileXML_DatiImportXLAM, ref s.Combinazioni_Carico, false);
                     pp.verifica_generale(true, ref Progetto.ParametriCalcolo, ref struttura_platformframe);
+                    XmlElement xPar = xDocument.CreateElement("parete");
+                    xPar.SetAttribute("numero", pp.numero.ToString());
+                    xPar.SetAttribute("piano", pp.piano.ToString());
+                    xPar.AppendChild(clFunctionsGen.func_xml_copia_nodo(xDocument, "verifica", pp.xVerifiche, true, true, true, ""));
+                    xPareti.AppendChild(xPar);
                 }
+                xDocument.Save(fileXML_DatiCalcolo);
                 s.bcalcolata = true;
                 verifica_struttura_imposta_report_verifiche(null);
                 show_report_WB(ref s.xVerifiche, true, ref RTB_verifica, "");

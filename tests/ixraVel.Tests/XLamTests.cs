@@ -10,8 +10,9 @@ using Xunit;
 
 // X-Lam walls (File › nuovo › connessioni pareti X-Lam › INPUT GENERICO): forces of the walls from the
 // imported analysis data, connections (hold-downs, sliding connections) checked by Calcola › struttura.
-public class XLamTests
+public class XLamTests : IDisposable
 {
+    public void Dispose() => Programma.Ferma();
     const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
     static object Call(object o, string name, params object[] a)
     {
@@ -104,6 +105,38 @@ public class XLamTests
         Assert.Equal("300", ((XmlElement)s.Pareti[0].xmlNode_get_type("scorrimento")).GetAttribute("passo"));
         // and stay the wall's own, so the checks can add their nodes to them
         Assert.NotNull(s.Pareti[0].xmlNode_get_type("pannelli").ParentNode);
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Demo_XLam_scorrimento_dalla_connessione_della_parete_e_risultati_in_pianta()
+    {
+        var f = Programma.Avvia();
+        Programma.Cartella("xlam");
+        Call(f, "apri_progetto_demo", "xlam1");
+        var s = (clStruttura_platform_frame)typeof(frmMain).GetField("struttura_platformframe", BF).GetValue(f);
+        File.Delete((string)typeof(frmMain).GetField("fileXML_DatiCalcolo", BF).GetValue(f)); // none left by another computation
+        var visti = Programma.Rispondi(DialogResult.OK);
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+
+        // one storey, support "autom.": the walls stand on the c.a., by the archive's angle bracket on
+        // c.a. (R2k 22.1 kN), one at each end and at most 1200 mm apart: 6 on the 6 m walls, 5 on the
+        // 3.8 m one; class 1, NTC 2018: Vrd = n 22.1 kmod/gM, kmod 0.8 (medium term) and 1.1 (seismic)
+        int[] n = { 6, 6, 5 };
+        for (int i = 0; i < 3; i++)
+            foreach (var c in new[] { Tuple.Create(1, 0.8), Tuple.Create(2, 1.1) })
+            {
+                var t = (XmlElement)s.Pareti[i].xVerifiche.SelectSingleNode("scorrimento/combinazione[@numero='" + c.Item1 + "']/tratto[@numero='0']");
+                double vrd = n[i] * 22.1 * c.Item2 / 1.5;
+                Assert.Equal(vrd, double.Parse(t.GetAttribute("Vrd")), 3);
+                Assert.Equal(vrd / double.Parse(t.GetAttribute("Vsd")), double.Parse(t.GetAttribute("csic")), 2);
+            }
+        // the results in plan: each wall in the colour of its factors (verified: green), and no box
+        // (the view's "Struttura non calcolata" among them)
+        var VD1 = (AxVDProLib5.AxVDPro)typeof(frmMain).GetField("VD1", BF).GetValue(f);
+        var colori = VD1.ActiveDocument.Entities.Cast<VDProLib5.vdFigure>().Where(e => e.Label != null && e.Label.StartsWith("maschio-0-")).ToDictionary(e => e.Label, e => e.PenColor.StringValue);
+        Assert.Equal(new[] { "(0,200,0)", "(0,200,0)", "(0,200,0)" }, s.Pareti.Select(w => colori["maschio-0-" + w.numero]));
+        Assert.Empty(visti);
         f.Dispose();
     }
 }
