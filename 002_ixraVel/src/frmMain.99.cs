@@ -440,12 +440,14 @@ namespace ixraVel
             if (par == null) return;
             if (voce == null || voce == "") voce = vocePG_paretePF;
             vocePG_paretePF = voce;
-            compila_msTV("paretePF", par.numero);
+            compila_msTV("paretePF", 0); // the strip of the current wall (parete_PF_glob), as its handlers read it
             imposta_toolbar_PF("paretePF", par.numero); // the wall strip's commands for this wall
             if (voce == "carichi")
                 compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "parete " + par.numero.ToString(), "numero|nome|descrizione|piano|carich|q");
             else if (voce == "geometria_pareti")
                 compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "geometria parete " + par.numero.ToString(), "numero|nome|Pin|b|h|s_|alfa|piano|tipo");
+            else if (voce.StartsWith("geometria_"))
+                compila_PG1_paretePF_geometria(par, voce);
             else
                 compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "parete " + par.numero.ToString(), null);
             // a wall being added ("pareti|add"): VD2_Click adds it once its two grid points are picked
@@ -475,6 +477,7 @@ namespace ixraVel
             clUnione u = UnioneGlob;
             try
             {
+                if (key == "paretePF" && PG1_change_paretePF_geometria(voce, value)) return;
                 if (voce.StartsWith("campo|"))
                 {
                     if (!PG1_imposta_campo(voce, value)) return;
@@ -708,6 +711,8 @@ namespace ixraVel
             {
                 if (key == "paretePF" && parete_PF_glob != null)
                 {
+                    // a wall type's edit reaches the walls of that type (func_copia_dati_parstd)
+                    if (parete_PF_glob.tag == "std") clFunctionsGen.pareti_copia_da_parete_std(ref parete_PF_glob, ref struttura_platformframe, "");
                     verifica_geometria_parete_PF(parete_PF_glob, ref VD1, true);
                     disegna_parete_PF_3D(parete_PF_glob, ref VD2);
                     return;

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ixraVel;
+using XtremePropertyGrid;
+using Xunit;
+
+// The "geometria" pages of a wall and of a wall type (the drop-down of the tree's strip), on a new
+// platform-frame structure, edited in the grid as a person does.
+public class WallGeometryPagesTests : IDisposable
+{
+    public void Dispose() => Programma.Ferma();
+
+    const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+    static object Call(object o, string name, params object[] a)
+    {
+        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length);
+        try { return m.Invoke(o, a); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+    }
+    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
+    static IEnumerable<TreeNode> Nodi(TreeNodeCollection c) { foreach (TreeNode n in c) { yield return n; foreach (TreeNode m in Nodi(n.Nodes)) yield return m; } }
+
+    // File › nuovo progetto › struttura platform-frame, input semplificato 10 x 6 m › GENERA
+    static frmMain Struttura(out clStruttura_platform_frame s)
+    {
+        var f = Programma.Avvia();
+        f.Show();
+        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
+        Call(f, "nuova_struttura_PF", "");
+        s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        s.IS_dimX = 10;
+        s.IS_dimY = 6;
+        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+        return f;
+    }
+
+    // the tree node tagged nodo selected, then an item of its strip's "geometria" drop-down clicked
+    static AxXtremePropertyGrid.AxPropertyGrid Pagina(frmMain f, string nodo, string voce)
+    {
+        TreeView tv = Get<TreeView>(f, "TV1");
+        tv.SelectedNode = Nodi(tv.Nodes).Single(n => (string)n.Tag == nodo);
+        Call(f, voce + "ToolStripMenuItem_Click", null, EventArgs.Empty);
+        return Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+    }
+    static PropertyGridItem Riga(AxXtremePropertyGrid.AxPropertyGrid pg, string tag) { return pg.Categories.SelectMany(c => c.Childs).Single(i => i.Tag as string == tag); }
+    // a person's edit: the row picked, its value typed
+    static void Modifica(AxXtremePropertyGrid.AxPropertyGrid pg, string tag, string valore)
+    {
+        PropertyGridItem it = Riga(pg, tag);
+        Call(pg, "SelectItem", it);
+        Call(pg, "CommitValue", it, valore);
+    }
+    static void Calcola(frmMain f)
+    {
+        Programma.Rispondi(DialogResult.OK);
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+    }
+
+    [Fact]
+    public void Pannello_della_parete_tipo()
+    {
+        clStruttura_platform_frame s;
+        frmMain f = Struttura(out s);
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        Calcola(f);
+        List<clParete_PlatformFrame> pareti = s.Pareti.Where(w => w.num_archivio_std == 1).ToList();
+        double[] Vrk = pareti.Select(w => w.Vrk_parete).ToArray();
+        Assert.Contains(Vrk, v => v > 0);
+
+        // "1. parete tipo" › geometria › pannello: its sheathing (OSB) and the sheathing's nail
+        var pg = Pagina(f, "parete_tipo-1", "ms12");
+        clParete_PlatformFrame tipo = s.archivio_pareti.Single(p => p.numero == 1);
+        Assert.Equal(new[] { "pannello parete 1", "legno pannello", "dati connettore " }, pg.Categories.Take(3).Select(c => c.Caption));
+        Assert.Equal(tipo.legno_pannello.classe, Riga(pg, "campo|1|classe").Value);
+        Assert.Equal(tipo.chiodo.dist_a1.ToString(), Riga(pg, "chiodo.dist_a1").Value);
+
+        // the nails' spacing doubled: the walls of type 1 resist 1.2 FvRk l / spacing, half as much
+        Modifica(pg, "chiodo.dist_a1", (2 * tipo.chiodo.dist_a1).ToString());
+        Calcola(f);
+        for (int i = 0; i < pareti.Count; i++) Assert.Equal(Vrk[i] / 2, pareti[i].Vrk_parete, 6);
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Aperture_della_parete()
+    {
+        clStruttura_platform_frame s;
+        frmMain f = Struttura(out s);
+        clParete_PlatformFrame w = s.Pareti.Single(p => p.numero == 1);
+        var pg = Pagina(f, "paretePF-1", "ms14");
+        Assert.Equal(w.Aperture.Select(a => a.b.ToString()), w.Aperture.Select((a, i) => Riga(pg, "campo|" + i + "|b").Value));
+
+        // a width typed there: the hole cut in the wall's panel in the 3D view is that wide
+        double x = w.Aperture[0].x, b = w.Aperture[0].b;
+        Modifica(pg, "campo|0|b", "1500");
+        var blk = Get<AxVDProLib5.AxVDPro>(f, "VD2").ActiveDocument.Blocks.FindName(w.blk3Dname);
+        var V = (double[,])blk.Cast<VDProLib5.vdFigure>().OfType<VDProLib5.vdPolyface>().Single(p => p.LayerName == "pannelli").VertexList;
+        var X = Enumerable.Range(0, V.GetLength(0)).Select(i => V[i, 0]).ToList();
+        Assert.Contains(x + 1500, X);
+        Assert.DoesNotContain(x + b, X);
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Chiodatura_della_parete_tipo_nel_progetto_riaperto()
+    {
+        clStruttura_platform_frame s;
+        frmMain f = Struttura(out s);
+        Modifica(Pagina(f, "parete_tipo-1", "ms12"), "chiodo.dist_a1", "160");
+        // saved and opened again (free mode opens demo projects only: the project carries the demo flag)
+        string p = Path.Combine(Programma.Cartella("pareti"), "pf.kleg");
+        frmMain.Progetto.demo = 1;
+        Call(f, "Salva_con_nome", p);
+        Call(f, "apri_progetto", p, "demo");
+        s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        Assert.NotEmpty(s.Pareti);
+        Assert.All(s.Pareti, w => Assert.Equal(160, w.chiodo.dist_a1));
+        f.Dispose();
+    }
+}
