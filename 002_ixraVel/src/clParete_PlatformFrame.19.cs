@@ -60,9 +60,10 @@ public partial class clParete_PlatformFrame
         }
 
 
-        // Panel, sheathing and panel-timber data exist only for walls tagged "std". Any other tag
-        // leaves these attributes and the "legno_pannello" node out entirely.
-        if (tag == "std")
+        // Panel, sheathing and panel-timber data are written for the wall types (tag "std") and
+        // the walls of a type, which hold their own copy; other walls leave these attributes and
+        // the "legno_pannello" node out entirely.
+        if (tag == "std" || num_archivio_std > 0)
         {
             xRoot.SetAttribute("montante_unico_b", montante_unico_b.ToString());
             xRoot.SetAttribute("monlatb", montante_lat_b.ToString());
@@ -204,9 +205,10 @@ public partial class clParete_PlatformFrame
         xRoot.SetAttribute("massa_sismica", massa_sismica.ToString());
 
         xRoot.SetAttribute("q0", q0.ToString());
-        // The connectors, anchors and screws below are written only for walls tagged "std". Each
-        // of these members must be non-null then, apart from the two that are checked for null.
-        if (tag == "std")
+        // The connectors, anchors and screws below are written for the wall types and the walls of
+        // a type. Each of these members must be non-null then, apart from the two that are checked
+        // for null.
+        if (tag == "std" || num_archivio_std > 0)
         {
             xValue = chiodo.xml_write(ref xDoc);
             xNode = clFunctionsGen.func_xml_copia_nodo(xDoc, "chiodo", xValue);
@@ -237,8 +239,7 @@ public partial class clParete_PlatformFrame
             xNode = clFunctionsGen.func_xml_copia_nodo(xDoc, "Blocco_HoldDown", xValue);
             xRoot.AppendChild(xNode);
 
-            // The tag test repeats the enclosing one; only the null check has an effect here.
-            if (tag=="std" && angolare_PF_trave_montante!=null)
+            if (angolare_PF_trave_montante!=null)
             {
                 xValue = angolare_PF_trave_montante.xml_write(ref xDoc);
                 xNode = clFunctionsGen.func_xml_copia_nodo(xDoc, "angolare_PF_trave_montante", xValue);
@@ -445,7 +446,7 @@ public partial class clParete_PlatformFrame
 
         }
 
-        if (tag == "std")
+        if (tag == "std" || num_archivio_std > 0)
         {
             xValue = trave_banchina.xml_write(ref xDoc);
             xNode = clFunctionsGen.func_xml_copia_nodo(xDoc, "trave_banchina", xValue);
@@ -470,8 +471,8 @@ public partial class clParete_PlatformFrame
 
             }
 
-            // The PARAMETRI copy is written only for "std" walls, even when xParametri is set on
-            // another kind of wall.
+            // The PARAMETRI copy is written only for the wall types and the walls of a type, even
+            // when xParametri is set on another kind of wall.
             if (xParametri != null)
             {
                 xNode = clFunctionsGen.func_xml_copia_nodo(xDoc, "PARAMETRI", xParametri);
