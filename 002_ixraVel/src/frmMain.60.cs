@@ -71,9 +71,7 @@ namespace ixraVel
             if (connettore.pg1_show.Contains("|rifer|") && connettore.riferimenti_conn.Length > 1)
             {
                 cs = Categories.AddChildItem(PropertyItemType.Combo, "conn.riferim.", connettore.riferimento_conn);
-                // This tag, dist_opt_ver, vite_caricata_assialmente and disegna_3D carry no
-                // prefix. They read the same whatever prefix the caller passes.
-                cs.Tag = "riferimento_conn";
+                cs.Tag = prefix + "riferimento_conn";
                                 
                 
                 cs.Description = "se impostato su un valore diverso da 'nesusno' le caratteristiche del connettore saranno copiate in automatico dal connettore a cui fanno riferimento." + "\nI dati non possono essere modificati manualmente";
@@ -538,7 +536,7 @@ namespace ixraVel
 
 
 
-            (cs = Categories.AddChildItem(PropertyItemType.Combo, "opt. ver.dist.", connettore.dist_opt_ver)).Tag = "dist_opt_ver";
+            (cs = Categories.AddChildItem(PropertyItemType.Combo, "opt. ver.dist.", connettore.dist_opt_ver)).Tag = prefix + "dist_opt_ver";
             cs.Constraints.Add("completa", 0);
             cs.Constraints.Add("solo a3+a4", 1);
             cs.Constraints.Add("nessuna", 2);
@@ -555,7 +553,7 @@ namespace ixraVel
             // pg1_show.
             if (connettore.tipo == 2 && connettore.pg1_show.Contains("|vite_carax_opt|"))
             {
-                (cs = Categories.AddChildItem(PropertyItemType.Combo, "opt.vite.ax.", connettore.vite_caricata_assialmente)).Tag = "vite_caricata_assialmente";
+                (cs = Categories.AddChildItem(PropertyItemType.Combo, "opt.vite.ax.", connettore.vite_caricata_assialmente)).Tag = prefix + "vite_caricata_assialmente";
                 cs.Constraints.Add("SI", 1);
                 cs.Constraints.Add("NO", 0);
                 cs.Value = connettore.vite_caricata_assialmente;
@@ -595,7 +593,7 @@ namespace ixraVel
 
             // The parameter rows are added here, so they sit between the layout and the drawing
             // categories. Call order fixes the display order.
-            compila_PG1_parametri(ref connettore.Parametri, "");
+            compila_PG1_parametri(ref connettore.Parametri, prefix + "param");
 
 
 
@@ -603,7 +601,7 @@ namespace ixraVel
             //render
             Categories = PG1.AddCategory("rappres. grafica");
 
-            (cs = Categories.AddChildItem(PropertyItemType.Combo, "disegna 3D", connettore.disegna_3D)).Tag = "disegna_3D";
+            (cs = Categories.AddChildItem(PropertyItemType.Combo, "disegna 3D", connettore.disegna_3D)).Tag = prefix + "disegna_3D";
             cs.Constraints.Add("SI", 1);
             cs.Constraints.Add("NO", 0);
             // This combo is not given a Value after its constraints are added. It shows whatever

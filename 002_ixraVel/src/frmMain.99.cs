@@ -446,6 +446,7 @@ namespace ixraVel
                 compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "parete " + par.numero.ToString(), "numero|nome|descrizione|piano|carich|q");
             else if (voce == "geometria_pareti")
                 compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "geometria parete " + par.numero.ToString(), "numero|nome|Pin|b|h|s_|alfa|piano|tipo");
+            else if (PG1_paretePF_connessioni_voce(voce)) compila_PG1_paretePF_connessioni(par, voce);
             else
                 compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "parete " + par.numero.ToString(), null);
             // a wall being added ("pareti|add"): VD2_Click adds it once its two grid points are picked
@@ -475,6 +476,7 @@ namespace ixraVel
             clUnione u = UnioneGlob;
             try
             {
+                if (key == "paretePF" && parti.Length > 2 && PG1_modifica_paretePF_connessioni(parti[2], voce, value)) return;
                 if (voce.StartsWith("campo|"))
                 {
                     if (!PG1_imposta_campo(voce, value)) return;
