@@ -464,6 +464,7 @@ namespace ixraVel
                 compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "geometria parete " + par.numero.ToString(), "numero|nome|Pin|b|h|s_|alfa|piano|tipo");
             else if (voce.StartsWith("geometria_"))
                 compila_PG1_paretePF_geometria(par, voce);
+            else if (PG1_paretePF_connessioni_voce(voce)) compila_PG1_paretePF_connessioni(par, voce);
             else
                 compila_PG1_oggetti("paretePF-" + par.numero.ToString(), par, "parete " + par.numero.ToString(), null);
             // a wall being added ("pareti|add"): VD2_Click adds it once its two grid points are picked
@@ -494,6 +495,7 @@ namespace ixraVel
             try
             {
                 if (key == "paretePF" && PG1_change_paretePF_geometria(voce, value)) return;
+                if (key == "paretePF" && parti.Length > 2 && PG1_modifica_paretePF_connessioni(parti[2], voce, value)) return;
                 if (voce.StartsWith("campo|"))
                 {
                     if (!PG1_imposta_campo(voce, value)) return;
