@@ -18,13 +18,13 @@ namespace ixraVel
         /// block. Each item's Tag names the field it edits, or holds "no"/"NO" for display-only
         /// rows. num3 is only passed on to the recursive call.
         /// </summary>
-        public void compila_PG1_bloccopiastre(int numUnione,int numConn,int num3)
+        public void compila_PG1_bloccopiastre(int numUnione,int numConn,int num3, clBloccoPiastre blocco = null)
         {
             XtremePropertyGrid.PropertyGridItem cat = null;
             XtremePropertyGrid.PropertyGridItem item = null;
             XtremePropertyGrid.PropertyGridItem catItem = null;
             clUnione cu = new clUnione();
-            cu = UnioneGlob;
+            cu = blocco == null ? UnioneGlob : new clUnione(); // a block of the structure (a wall's, an archive's): no joint around it
             // UnioneGlob is the joint being edited; with no joint nothing is shown. The new
             // clUnione on the line above is replaced at once.
             if (cu == null) return;
@@ -32,7 +32,7 @@ namespace ixraVel
             // here.
             clFunctionsGen.func_Find_trave_legno("", 0, ref cu.travi);
             //Specific for the "plate" type
-            clBloccoPiastre cb = func_Find_bloccoPiastre(numConn, ref cu.blocchiPiastre);
+            clBloccoPiastre cb = blocco ?? func_Find_bloccoPiastre(numConn, ref cu.blocchiPiastre);
             // The grid is left as it was when the block number does not exist in this joint.
             if (cb == null) return;
 
@@ -566,7 +566,7 @@ namespace ixraVel
                         // Recursion with archivio_componenti_id now empty: the retry skips this
                         // branch, so it runs at most once. The return stops the first pass from
                         // adding categories on top of the grid the retry has built.
-                        this.compila_PG1_bloccopiastre(numUnione, numConn, num3);
+                        this.compila_PG1_bloccopiastre(numUnione, numConn, num3, blocco);
                         return;
                     }
 
