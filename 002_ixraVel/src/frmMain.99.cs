@@ -193,6 +193,22 @@ namespace ixraVel
                         if (s == null) return;
                         compila_PG1_elemento_lista(key, s.Archivio_piastre_taglio, num1, "piastra a taglio");
                         return;
+                    case "archivio_holdown":
+                    case "archivio_tiedown":
+                    case "archivio_connettori_htd":
+                    case "archivio_tirafondi":
+                    case "archivio_connettori_scorrimento":
+                        {
+                            // an item of the structure's component archives, by its own builder; the archive's node (-0) clears the grid
+                            object el = num1 > 0 ? PG1_elemento_pagina(key, num1) : null;
+                            clConnettore ca = el as clConnettore;
+                            if (el == null) goto case "";
+                            if (el is clBloccoPiastre) compila_PG1_bloccopiastre(0, num1, 0, (clBloccoPiastre)el);
+                            else if (ca != null) compila_PG1_connettore_ref(ref ca, true, "", key, true);
+                            else compila_PG1_oggetti(key, el, (key == "archivio_tiedown" ? "tie-down" : key == "archivio_tirafondi" ? "ancoraggio" : "connettore a scorrimento") + " n. " + num1.ToString(), null);
+                            PG1.Tag = key + "-" + num1.ToString();
+                            return;
+                        }
                     case "VisRis_1":
                         compila_PG1_VisRis();
                         return;
@@ -567,6 +583,14 @@ namespace ixraVel
                         PG1_change_bloccoAncoraggio(voce, n1, value);
                         PG1_dopo_modifica("unione", u == null ? 0 : u.numero);
                         return;
+                    case "archivio_connettori_htd":
+                        {
+                            clConnettore c = PG1_elemento_pagina(key, n1) as clConnettore;
+                            if (c == null) return;
+                            PG1_change_connettore_ref(ref c, voce, value);
+                            PG1_dopo_modifica(key, n1);
+                            return;
+                        }
                     case "archiviosezionelog":
                         {
                             clSezione sz = SezioneGlob != null && SezioneGlob.numero == n1 ? SezioneGlob : ArchivioSezioniLog.Find(x => x.numero == n1);
@@ -634,6 +658,11 @@ namespace ixraVel
                 case "piano": return struttura_platformframe == null ? null : struttura_platformframe.Piani.Find(x => x.numero == n1);
                 case "capriata":
                 case "capriata_tipo": return Capriata_glob;
+                case "archivio_holdown": return struttura_platformframe?.Archivio_HoldDown.Find(x => x != null && x.numero == n1);
+                case "archivio_tiedown": return struttura_platformframe?.Archivio_tiedown.Find(x => x != null && x.numero == n1);
+                case "archivio_connettori_htd": return struttura_platformframe?.Archivio_connettori_htd.Find(x => x != null && x.numero == n1);
+                case "archivio_tirafondi": return struttura_platformframe?.Archivio_tirafondi.Find(x => x != null && x.numero == n1);
+                case "archivio_connettori_scorrimento": return struttura_platformframe?.Archivio_connettori_scorrimento.Find(x => x != null && x.numero == n1);
             }
             if (key.StartsWith("capriata")) return Capriata_glob;
             return null;
@@ -706,6 +735,7 @@ namespace ixraVel
             }
             if (Glob_mode == "struttura_PF" && struttura_platformframe != null)
             {
+                if (PG1_archivio_a_pareti(key, n1)) return;
                 if (key == "paretePF" && parete_PF_glob != null)
                 {
                     verifica_geometria_parete_PF(parete_PF_glob, ref VD1, true);
@@ -715,6 +745,72 @@ namespace ixraVel
                 if (key == "piano" || key == "filifissi" || key == "filofisso" || key == "strutturaPF" || key == "fondazione")
                     disegna_struttura_platform_frame(ref struttura_platformframe, ref VD2, false);
             }
+        }
+
+        /// <summary>
+        /// After the edit of a component archive's element: the wall types and walls whose part has
+        /// its number (the hold-down, tie-down plate, connectors and anchors they took from the
+        /// archive) take its data again, through its XML as func_copia_dati_parstd copies them, and
+        /// keep what is set wall by wall (the hold-down's anchor, disposition, rotation and nailing,
+        /// the number of plates, the connectors' number and spacings); their next check reads it.
+        /// </summary>
+        private bool PG1_archivio_a_pareti(string key, int n1)
+        {
+            object el = key.StartsWith("archivio_") ? PG1_elemento_pagina(key, n1) : null;
+            if (el == null) return false;
+            clBloccoPiastre b = el as clBloccoPiastre;
+            clPiastra td = el as clPiastra;
+            clConnettore c = el as clConnettore;
+            clTirafondo t = el as clTirafondo;
+            Func<clConnettore, clConnettore> connettore = w =>
+            {
+                if (c == null || w == c || w.numero != n1) return w;
+                clConnettore k = PG1_copia_xml(c);
+                k.numero_elementi = w.numero_elementi;
+                k.foratura = w.foratura;
+                k.dist_a1 = w.dist_a1; k.dist_a2 = w.dist_a2; k.dist_a3 = w.dist_a3; k.dist_a4 = w.dist_a4;
+                return k;
+            };
+            List<clParete_PlatformFrame> pareti = new List<clParete_PlatformFrame>(struttura_platformframe.archivio_pareti);
+            pareti.AddRange(struttura_platformframe.Pareti);
+            foreach (clParete_PlatformFrame p in pareti)
+            {
+                clBloccoPiastre hd = p.Blocco_HoldDown;
+                if (b != null && hd != b && hd.numero == n1)
+                {
+                    p.Blocco_HoldDown = PG1_copia_xml(b);
+                    p.Blocco_HoldDown.Ancoraggio.tirafondo = hd.Ancoraggio.tirafondo;
+                    p.Blocco_HoldDown.angolare_disposizione = hd.angolare_disposizione;
+                    p.Blocco_HoldDown.angolare_Rz = hd.angolare_Rz;
+                    p.Blocco_HoldDown.angolare_chiodatura_totale = hd.angolare_chiodatura_totale;
+                }
+                if (td != null && p.piastra_tiedown != td && p.piastra_tiedown.numero == n1)
+                {
+                    int np = p.piastra_tiedown.num_piastre;
+                    p.piastra_tiedown = PG1_copia_xml(td);
+                    p.piastra_tiedown.num_piastre = np;
+                }
+                p.connettore_holdown = connettore(p.connettore_holdown);
+                p.connettore_tiedown = connettore(p.connettore_tiedown);
+                if (t != null && key == "archivio_tirafondi")
+                {
+                    if (p.tirafondo != t && p.tirafondo.numero == n1) p.tirafondo = PG1_copia_xml(t);
+                    if (hd.Ancoraggio.tirafondo != t && hd.Ancoraggio.tirafondo.numero == n1) hd.Ancoraggio.tirafondo = PG1_copia_xml(t);
+                }
+                if (t != null && key == "archivio_connettori_scorrimento" && p.tirafondo_scorrimento != t && p.tirafondo_scorrimento.numero == n1)
+                    p.tirafondo_scorrimento = PG1_copia_xml(t);
+            }
+            compila_PG1(key, n1, 0);
+            return true;
+        }
+
+        /// <summary>A copy of an archive element through its XML (xml_write, xml_read), as a wall takes it.</summary>
+        private static T PG1_copia_xml<T>(T el) where T : new()
+        {
+            T c = new T();
+            System.Xml.XmlDocument d = new System.Xml.XmlDocument();
+            typeof(T).GetMethod("xml_read").Invoke(c, new object[] { typeof(T).GetMethod("xml_write").Invoke(el, new object[] { d }) });
+            return c;
         }
 
         #endregion
