@@ -74,7 +74,7 @@ namespace ixraVel
                 {
                     clBloccoPiastre b = (clBloccoPiastre)parte;
                     compila_PG1_bloccopiastre(0, b.numero, 0, b);
-                    compila_msTV("paretePF", par.numero); // the builder set the strip for a joint's block
+                    compila_msTV("paretePF", 0); // the builder set the strip for a joint's block
                     if (b.angolare != 1)
                     {
                         // a hold-down: the builder shows an angle's disposition only; the overturning check reads both
