@@ -4,13 +4,16 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using ixraVel;
 using XtremePropertyGrid;
 using Xunit;
 
-// The "geometria" pages of a wall and of a wall type (the drop-down of the tree's strip), on a new
-// platform-frame structure, edited in the grid as a person does.
-public class WallGeometryPagesTests : IDisposable
+// The pages of a wall, of a wall type and of the structure's component archives, on a new platform-frame
+// structure (File › nuovo progetto › struttura platform-frame, input semplificato 10 x 6 m › GENERA):
+// "geometria" and "connessioni" of the tree strip's drop-downs, the archives' items; edited in the grid as a
+// person does, then the structure computed again (Calcola › struttura).
+public class WallPagesTests : IDisposable
 {
     public void Dispose() => Programma.Ferma();
 
@@ -18,14 +21,14 @@ public class WallGeometryPagesTests : IDisposable
 
     static object Call(object o, string name, params object[] a)
     {
-        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length);
+        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length
+            && x.GetParameters().Zip(a, (p, v) => v == null || p.ParameterType.IsInstanceOfType(v)).All(ok => ok));
         try { return m.Invoke(o, a); }
         catch (TargetInvocationException e) { throw e.InnerException; }
     }
     static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
     static IEnumerable<TreeNode> Nodi(TreeNodeCollection c) { foreach (TreeNode n in c) { yield return n; foreach (TreeNode m in Nodi(n.Nodes)) yield return m; } }
 
-    // File › nuovo progetto › struttura platform-frame, input semplificato 10 x 6 m › GENERA
     static frmMain Struttura(out clStruttura_platform_frame s)
     {
         var f = Programma.Avvia();
@@ -47,14 +50,24 @@ public class WallGeometryPagesTests : IDisposable
         Call(f, voce + "ToolStripMenuItem_Click", null, EventArgs.Empty);
         return Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
     }
+    // "parete n.1" selected in the tree, then its drop-down "connessioni"
+    static clParete_PlatformFrame Connessioni_parete_1(frmMain f, clStruttura_platform_frame s)
+    {
+        TreeView tv = Get<TreeView>(f, "TV1");
+        tv.SelectedNode = tv.Nodes.Find("parete 1", true).Single(x => (string)x.Tag == "paretePF-1");
+        Connessioni(f);
+        return s.Pareti[0];
+    }
+    static void Connessioni(frmMain f) { Call(f, "msTVTop_ItemClicked", null, new ToolStripItemClickedEventArgs(Get<ToolStripMenuItem>(f, "msTVTop3"))); }
     static PropertyGridItem Riga(AxXtremePropertyGrid.AxPropertyGrid pg, string tag) { return pg.Categories.SelectMany(c => c.Childs).Single(i => i.Tag as string == tag); }
     // a person's edit: the row picked, its value typed
-    static void Modifica(AxXtremePropertyGrid.AxPropertyGrid pg, string tag, string valore)
+    static void Modifica(AxXtremePropertyGrid.AxPropertyGrid pg, string tag, object valore)
     {
         PropertyGridItem it = Riga(pg, tag);
         Call(pg, "SelectItem", it);
         Call(pg, "CommitValue", it, valore);
     }
+    static void Modifica(frmMain f, string tag, object valore) { Modifica(Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1"), tag, valore); }
     static void Calcola(frmMain f)
     {
         Programma.Rispondi(DialogResult.OK);
@@ -120,6 +133,85 @@ public class WallGeometryPagesTests : IDisposable
         s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
         Assert.NotEmpty(s.Pareti);
         Assert.All(s.Pareti, w => Assert.Equal(160, w.chiodo.dist_a1));
+        f.Dispose();
+    }
+
+    static double Nrd(clParete_PlatformFrame w)
+    {
+        var r = (XmlElement)w.xVerifiche.SelectSingleNode("ribaltamento_pressoflessione/combinazione[@numero='1']");
+        return double.Parse(r.GetAttribute("Nrd_thd"));
+    }
+
+    [Fact]
+    public void Holdown_su_due_lati_raddoppia_Nrd()
+    {
+        frmMain f = Struttura(out clStruttura_platform_frame s);
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        clParete_PlatformFrame w = Connessioni_parete_1(f, s);
+        // the page: the hold-down (its builder) and its connectors (theirs, tags apart by a prefix)
+        var pg = Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+        Assert.Equal("paretePF-1-connessioni", pg.Tag);
+        Assert.Equal(w.Blocco_HoldDown.descrizione, Riga(pg, "descrizione").Value);
+        Assert.Equal("dist. a4 [mm]", Riga(pg, "connettore_holdown:dist_a4").Caption);
+
+        // the wall without its tie-down plate (the generated walls all have posizione_H 1, where a tie-down plate
+        // takes the overturning): its hold-down does; one angle, then two
+        Modifica(f, "campo|0|esiste", "0");
+        Modifica(f, "angolare_disposizione", 0);
+        Calcola(f);
+        double n1 = Nrd(w);
+        Connessioni(f);
+        Modifica(f, "angolare_disposizione", 1);
+        Assert.Equal(1, w.Blocco_HoldDown.angolare_disposizione);
+        Calcola(f);
+        Assert.True(n1 > 0);
+        Assert.Equal(2 * n1, Nrd(w), 2);
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Distanza_a4_del_holdown_digitata()
+    {
+        frmMain f = Struttura(out clStruttura_platform_frame s);
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        clParete_PlatformFrame w = Connessioni_parete_1(f, s);
+        Calcola(f);
+        Assert.Equal(0, w.status_verifica_distanze_hold); // a4 = 0 < a4 min 20 mm
+        Connessioni(f);
+        Modifica(f, "connettore_holdown:dist_a4", "40");
+        Assert.Equal(40, w.connettore_holdown.dist_a4);
+        Calcola(f);
+        Assert.True(w.status_verifica_distanze_hold > 0);
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Holdown_di_archivio_modificato_nelle_pareti()
+    {
+        frmMain f = Struttura(out clStruttura_platform_frame s);
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        TreeView tv = Get<TreeView>(f, "TV1");
+        var pg = Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+
+        // "archivio HOLDOWN › angolare HD 340 (n. 1)": its own page, the block's rows (compila_PG1_bloccopiastre)
+        clBloccoPiastre hd = s.Archivio_HoldDown.Single(b => b.numero == 1);
+        clParete_PlatformFrame w = s.Pareti[0];
+        w.Blocco_HoldDown.angolare_disposizione = 0; // set on the wall itself: its own
+        tv.SelectedNode = tv.Nodes.Find("angolare HD 340 (n. 1)", true).Single();
+        Assert.Equal("archivio_holdown-1", pg.Tag);
+        Assert.Equal(hd.descrizione, Riga(pg, "descrizione").Value);
+        Modifica(pg, "descrizione", "HD 340 rinforzato");
+        Assert.Equal("HD 340 rinforzato", hd.descrizione);
+
+        // Calcola › struttura: the walls and wall types that use the archive's HD n. 1 check with it
+        Calcola(f);
+        Assert.All(s.Pareti.Concat(s.archivio_pareti), p => Assert.Equal("HD 340 rinforzato", p.Blocco_HoldDown.descrizione));
+        Assert.Equal(0, w.Blocco_HoldDown.angolare_disposizione);
+        Assert.True(s.bcalcolata);
+
+        // the archive's own node: an empty page, no rows left of the item shown before
+        tv.SelectedNode = tv.Nodes.Find("archivio HOLDOWN", true).Single();
+        Assert.Empty(pg.Categories);
         f.Dispose();
     }
 }
