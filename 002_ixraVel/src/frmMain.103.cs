@@ -69,7 +69,6 @@ namespace ixraVel
             {
                 object parte = PG1_paretePF_parte(par, p[0]);
                 if (parte == null) continue;
-                int n0 = PG1.Categories.Count;
                 if (parte is clBloccoPiastre)
                 {
                     clBloccoPiastre b = (clBloccoPiastre)parte;
@@ -94,7 +93,11 @@ namespace ixraVel
                 else if (parte is clConnettore)
                 {
                     clConnettore c = (clConnettore)parte;
+                    int n0 = PG1.Categories.Count;
                     compila_PG1_connettore_ref(ref c, false, p[0] + ":", "", false);
+                    // the connector's categories titled by its part
+                    for (int k = n0; k < PG1.Categories.Count; k++)
+                        PG1.Categories[k].Caption = p[1] + " - " + PG1.Categories[k].Caption.Trim();
                 }
                 else if (parte is clconnessine_scorrimento)
                     PG1_paretePF_connessione_scorrimento(p[0].Substring("XLam.".Length), (clconnessine_scorrimento)parte);
@@ -117,9 +120,6 @@ namespace ixraVel
                     PG1_aggiungi_campi(cat, parte, PG1_oggetti.Count - 1, p.Length > 2 ? p[2] : null);
                     cat.Expanded = true;
                 }
-                // the connector's categories titled by its part
-                for (int k = n0; parte is clConnettore && k < PG1.Categories.Count; k++)
-                    PG1.Categories[k].Caption = p[1] + " - " + PG1.Categories[k].Caption.Trim();
             }
             PG1.Tag = "paretePF-" + par.numero.ToString() + "-" + voce;
         }
