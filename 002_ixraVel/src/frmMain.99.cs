@@ -533,9 +533,7 @@ namespace ixraVel
                         {
                             if (u == null) return;
                             clTrave t = clFunctionsGen.func_Find_trave_legno("", n1, ref u.travi);
-                            clTrave t2 = null; // a curved beam's rows: the beam handler that knows them
-                            if (voce.StartsWith("forma_") && t != null) clFunctionExtra.PG1_value_changed_trave_legno(ref t, ref t2, ref PG1, voce, "", Glob_mode, ref e, ref VD1, ref VD2);
-                            else PG1_change_trave_ref(voce, ref t, value);
+                            PG1_modifica_trave(voce, ref t, value, ref e);
                             PG1_dopo_modifica("unione", u.numero);
                             compila_PG1(key, n1, 0);
                             return;
@@ -567,7 +565,7 @@ namespace ixraVel
                         compila_PG1_saldatura(SaldaturaGlob.numero, 0, "carichi");
                         return;
                     case "asta_legno":
-                        PG1_change_trave_ref(voce, ref asta_legno_glob, value);
+                        PG1_modifica_trave(voce, ref asta_legno_glob, value, ref e);
                         if (Glob_mode == "struttura_PF") disegna_asta_3D(asta_legno_glob, ref VD2, false, true);
                         compila_PG1_asta_legno(ref asta_legno_glob, 0);
                         return;
@@ -665,6 +663,24 @@ namespace ixraVel
             {
                 MessageBox.Show("Impossibile assegnare il valore '" + Convert.ToString(value) + "' (" + voce + "):\n" + ex.Message, "dati", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
+        }
+
+        /// <summary>The rows that the form's own member handler (PG1_change_trave_ref) has a case for.</summary>
+        private const string PG1_voci_trave_ref = "|CDS_asta3D_piano_2|CDS_asta3D_numero_2|tipo_2|asta.numero_search|classe_servizio|descrizione|nome|esiste|forma|priorita_taglio|classe|legno.classe|Rxy|Rxz|b|h|L|alfa_rifollamento|CDS_asta3D_num|CDS_asta3D_piano|CDS_asta3D_tipo|CDS_asta2D_num|CDS_nodoIn|Ry|scostamenti_fili_0|scostamenti_fili_1|scostamenti_fili_2|scostamenti_fili_3|scostamenti_z_sup_0|scostamenti_z_sup_1|PinX|PinY|PinZ|PfinX|PfinY|PfinZ|freccia_rLsplim|freccia_rLsplim_el|freccia_def_taglio|";
+
+        /// <summary>
+        /// A row of a timber member's page (a joint's beam, a post) to the handler that has a case for it: the form's
+        /// own for its rows and an imported member's check options (AstaU_); the first commit's beam handler for the
+        /// others (check options, section rotations in degrees, Rz, curved beam, floor loads, material type) and for
+        /// the material (legno_), which the form's own reads from the row's name and leaves to the class's values.
+        /// The beam handler's answers: fill the page again (the callers do, after every edit); look the member's data
+        /// up (for CDS_nodoIn only, a row of the form's own, which does it).
+        /// </summary>
+        private void PG1_modifica_trave(string voce, ref clTrave t, object value, ref AxXtremePropertyGrid._DPropertyGridEvents_ValueChangedEvent e)
+        {
+            clTrave t2 = null;
+            if (PG1_voci_trave_ref.Contains("|" + voce + "|") || voce.StartsWith("AstaU_Carichi_opt_verifica_carichi_")) PG1_change_trave_ref(voce, ref t, value);
+            else clFunctionExtra.PG1_value_changed_trave_legno(ref t, ref t2, ref PG1, voce, "", Glob_mode, ref e, ref VD1, ref VD2);
         }
 
         /// <summary>The element edited by a page with its own filler (joint, plate block, truss, storey).</summary>
