@@ -646,12 +646,20 @@ namespace ixraVel
                             return;
                         }
                 }
-                // the truss pages: the truss's own handler (cm to mm, its checks, the ridge beam),
+                // the truss pages: the truss's own handler (cm to mm, its checks, the ridge beam); the rows it
+                // has no case for (the load conditions "condizione.<field>-N", the rigid ends, the automatic
+                // floor length, the seismic and print rows of its joint unione0) take the field as the builder
+                // reads it: of the condition N (durata: of its load), else of the truss, else of unione0;
                 // then the truss computed again (through the solver when automatic checking is on)
                 if (key.StartsWith("capriata"))
                 {
                     if (Capriata_glob == null) return;
-                    if (clFunctionExtra.PG1_value_changed_capriata(ref Capriata_glob, ref Progetto, ref struttura_platformframe, ref PG1, voce.Split('-'), parti, Glob_mode, ref e, ref VD1, ref VD2) == 0) return;
+                    string[] pv = voce.Split('-');
+                    clCondizioneCarico cnd = voce.StartsWith("condizione.") ? Capriata_glob.Condizioni_Carico.Find(x => x.numero.ToString() == pv[pv.Length - 1]) : null;
+                    if (cnd != null) { if (!PG1_imposta_percorso(cnd, pv[0].Substring(11), value) && !PG1_imposta_percorso(cnd.carico, pv[0].Substring(11), value)) return; }
+                    else if ("|opt_tratti_rigidi|Lsolai_puntoni_auto|gM_sism_2018|beta_cicl_sism|stampa_relazione|stampa_num_max_verifiche|prescrizioni_stampa|stampa_dxf_tavole|".Contains("|" + voce + "|"))
+                    { if (!PG1_imposta_percorso(Capriata_glob, voce, value) && !PG1_imposta_percorso(Capriata_glob.unione0, voce, value)) return; }
+                    else if (clFunctionExtra.PG1_value_changed_capriata(ref Capriata_glob, ref Progetto, ref struttura_platformframe, ref PG1, pv, parti, Glob_mode, ref e, ref VD1, ref VD2) == 0) return;
                     verifica_geometria_capriata(ref Capriata_glob, VerificaAutomatica ? 1 : 0, 0);
                     compila_PG1_capriata(Capriata_glob.numero, key);
                     return;
