@@ -392,7 +392,7 @@ namespace ixraVel
                         pgi.Tag = @"fuoco_esposizione_lato|" + iii.ToString();
                         pgi.Constraints.Add( "esposto", 0 );
                         pgi.Constraints.Add( "non esposto", -1 );
-                        pgi.Value = trave.fuoco_esposizione_opt_show[ iii ];
+                        pgi.Value = trave.fuoco_esposizione_lato[ iii ];
                         pgi.Description = "tipo di esposizione del lato/estremo asta:\n" + praDesc[ iii ];
                     }
                     if ( trave.fuoco_esposizione_opt_show[ iii ] == 2 )

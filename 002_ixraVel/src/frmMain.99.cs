@@ -118,6 +118,16 @@ namespace ixraVel
                     case "dati_generali_unione":
                         compila_PG1_DG_unione(num1, "");
                         return;
+                    case "note_unione":
+                    case "fuoco_unione":
+                        compila_PG1_DG_unione(num1, key);
+                        return;
+                    case "traveDataFuoco":
+                        {
+                            clTrave t = PG1_elemento_pagina(key, num1) as clTrave;
+                            clFunctionsGen.compila_PG1_trave_dati_fuoco(ref t, ref PG1, ref UnioneGlob);
+                            return;
+                        }
                     case "carichitrave":
                         if (UnioneGlob != null) compila_PG1_carichiTrave(UnioneGlob.numero, num2, num1);
                         return;
@@ -657,9 +667,11 @@ namespace ixraVel
                     return;
                 }
                 // the other pages: the row's tag names the element's field ("angolare_s",
-                // "acciaio_piastre.fyk", "scostamenti_z_sup_0" for an array item)
+                // "acciaio_piastre.fyk", "scostamenti_z_sup_0" or "fuoco_esposizione_lato|0" for an array item),
+                // then the page filled again; the joint's render row shows the index of its text in VisRender_array
                 object el = PG1_elemento_pagina(key, n1);
-                if (el != null && PG1_imposta_percorso(el, voce, value)) PG1_dopo_modifica(key, n1);
+                if (voce == "default_Vis3D_render") { int ir = clFunctionsGen.func_converti_string_to_int(Convert.ToString(value)); value = ir < 0 ? "" : clFunctionsGen.VisRender_array[ir]; }
+                if (el != null && PG1_imposta_percorso(el, voce, value)) { PG1_dopo_modifica(key, n1); compila_PG1(key, n1, 0); }
             }
             catch (Exception ex)
             {
@@ -667,7 +679,7 @@ namespace ixraVel
             }
         }
 
-        /// <summary>The element edited by a page with its own filler (joint, plate block, truss, storey).</summary>
+        /// <summary>The element edited by a page with its own filler (joint, plate block, truss, storey, a beam's fire data).</summary>
         private object PG1_elemento_pagina(string key, int n1)
         {
             clUnione u = UnioneGlob;
@@ -675,7 +687,10 @@ namespace ixraVel
             {
                 case "bloccopiastre": return u == null ? null : u.blocchiPiastre.Find(x => x.numero == n1);
                 case "dati_generali_unione":
+                case "note_unione":
+                case "fuoco_unione":
                 case "parametriunione": return u;
+                case "traveDataFuoco": return u == null ? null : clFunctionsGen.func_Find_trave_legno("", n1, ref u.travi);
                 case "piano": return struttura_platformframe == null ? null : struttura_platformframe.Piani.Find(x => x.numero == n1);
                 case "capriata":
                 case "capriata_tipo": return Capriata_glob;
@@ -689,7 +704,7 @@ namespace ixraVel
             return null;
         }
 
-        /// <summary>Sets the field named by a dotted path of obj; a last part ending in _n sets item n of an array field.</summary>
+        /// <summary>Sets the field named by a dotted path of obj; a last part ending in _n or |n sets item n of an array field.</summary>
         private bool PG1_imposta_percorso(object obj, string percorso, object value)
         {
             string[] parti = percorso.Split('.');
@@ -704,7 +719,7 @@ namespace ixraVel
             string sv = value == null ? "" : value.ToString();
             if (f == null)
             {
-                int us = nome.LastIndexOf('_');
+                int us = nome.LastIndexOfAny(new char[] { '_', '|' });
                 int idx;
                 if (us < 0 || !int.TryParse(nome.Substring(us + 1), out idx)) return false;
                 FieldInfo fa = obj.GetType().GetField(nome.Substring(0, us), BindingFlags.Public | BindingFlags.Instance);
