@@ -660,6 +660,7 @@ namespace ixraVel
                 // "acciaio_piastre.fyk", "scostamenti_z_sup_0" for an array item)
                 object el = PG1_elemento_pagina(key, n1);
                 if (el != null && PG1_imposta_percorso(el, voce, value)) PG1_dopo_modifica(key, n1);
+                if (el != null && key == "bloccopiastre") compila_PG1(key, n1, 0); // the block's page filled again (the fyk/fuk of the steel picked)
             }
             catch (Exception ex)
             {
@@ -692,6 +693,8 @@ namespace ixraVel
         /// <summary>Sets the field named by a dotted path of obj; a last part ending in _n sets item n of an array field.</summary>
         private bool PG1_imposta_percorso(object obj, string percorso, object value)
         {
+            clBloccoPiastre bp = obj as clBloccoPiastre; // a block's steel ("acciaio piastre", its fyk/fuk) is its plates', which its checks read
+            if (bp != null && percorso.StartsWith("acciaio_piastre")) bp.piastre.ForEach(p => p.acciaio = bp.acciaio_piastre);
             string[] parti = percorso.Split('.');
             for (int i = 0; i < parti.Length - 1 && obj != null; i++)
             {
@@ -718,6 +721,7 @@ namespace ixraVel
                 else return false;
                 return true;
             }
+            if (f.FieldType == typeof(clMaterialeAcciaio)) return PG1_imposta_valore(f.GetValue(obj), "classe", value); // a steel's picker gives its class
             return PG1_imposta_valore(obj, nome, value);
         }
 
