@@ -657,9 +657,14 @@ namespace ixraVel
                     return;
                 }
                 // the other pages: the row's tag names the element's field ("angolare_s",
-                // "acciaio_piastre.fyk", "scostamenti_z_sup_0" for an array item)
+                // "acciaio_piastre.fyk", "scostamenti_z_sup_0" for an array item, "classe_servizio-1"
+                // with the storey's number); a value its caption shows in [cm] or [m] is kept in mm
                 object el = PG1_elemento_pagina(key, n1);
-                if (el != null && PG1_imposta_percorso(el, voce, value)) PG1_dopo_modifica(key, n1);
+                string um = e.item.Caption ?? "";
+                if (um.EndsWith("[cm]") || um.EndsWith("[m]")) value = clFunctionsGen.func_converti_string_to_db(Convert.ToString(value)) * (um.EndsWith("[cm]") ? 10 : 1000);
+                clPiano pn = el as clPiano; // a storey's new height moves the storeys above it (and its own top)
+                if (pn != null && voce == "h_interpiano") clFunctionsGen.piani_ricalcola_da_interpiano((double)value, ref pn, struttura_platformframe.Piani);
+                if (el != null && PG1_imposta_percorso(el, voce.Split('-')[0], value)) PG1_dopo_modifica(key, n1);
             }
             catch (Exception ex)
             {
@@ -740,7 +745,7 @@ namespace ixraVel
             return u.Parametri;
         }
 
-        /// <summary>After an edit: the joint or wall is checked and drawn again (automatic checking on), the structure redrawn; the wind data computed again.</summary>
+        /// <summary>After an edit: the joint or wall is checked and drawn again (automatic checking on), the structure redrawn (a storey's page filled again); the wind data computed again.</summary>
         private void PG1_dopo_modifica(string key, int n1)
         {
             if (key == "dati_calcolo_vento" || key == "vento_cp")
@@ -773,6 +778,7 @@ namespace ixraVel
                 }
                 if (key == "piano" || key == "filifissi" || key == "filofisso" || key == "strutturaPF" || key == "fondazione")
                     disegna_struttura_platform_frame(ref struttura_platformframe, ref VD2, false);
+                if (key == "piano") compila_PG1_piano(n1);
             }
         }
 
