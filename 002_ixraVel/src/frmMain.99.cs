@@ -673,11 +673,16 @@ namespace ixraVel
                     return;
                 }
                 // the other pages: the row's tag names the element's field ("angolare_s",
-                // "acciaio_piastre.fyk", "scostamenti_z_sup_0" or "fuoco_esposizione_lato|0" for an array item),
+                // "acciaio_piastre.fyk", "scostamenti_z_sup_0" or "fuoco_esposizione_lato|0" for an array item,
+                // "classe_servizio-1" with the storey's number), in mm where its caption shows [cm] or [m],
                 // then the page filled again; the joint's render row shows the index of its text in VisRender_array
                 object el = PG1_elemento_pagina(key, n1);
+                string um = e.item.Caption ?? "";
+                if (um.EndsWith("[cm]") || um.EndsWith("[m]")) value = clFunctionsGen.func_converti_string_to_db(Convert.ToString(value)) * (um.EndsWith("[cm]") ? 10 : 1000);
+                clPiano pn = el as clPiano; // a storey's new height moves the storeys above it (and its own top)
+                if (pn != null && voce == "h_interpiano") clFunctionsGen.piani_ricalcola_da_interpiano((double)value, ref pn, struttura_platformframe.Piani);
                 if (voce == "default_Vis3D_render") { int ir = clFunctionsGen.func_converti_string_to_int(Convert.ToString(value)); value = ir < 0 ? "" : clFunctionsGen.VisRender_array[ir]; }
-                if (el != null && PG1_imposta_percorso(el, voce, value)) { PG1_dopo_modifica(key, n1); compila_PG1(key, n1, 0); }
+                if (el != null && PG1_imposta_percorso(el, voce.Split('-')[0], value)) { PG1_dopo_modifica(key, n1); compila_PG1(key, n1, 0); }
             }
             catch (Exception ex)
             {
