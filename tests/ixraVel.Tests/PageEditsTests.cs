@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using ixraVel;
+using XtremePropertyGrid;
+using Xunit;
+
+// Issue 27: rows of the pages that the first commit's builders fill, edited in the grid as a person does (the tree
+// node selected, the row picked, its value typed): each reaches the element its node names, in the unit its page
+// shows, the page shows it again (after another node and back too), and the element's check reads it.
+public class PageEditsTests : IDisposable
+{
+    public void Dispose() => Programma.Ferma();
+
+    const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+    static object Call(object o, string name, params object[] a)
+    {
+        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length
+            && x.GetParameters().Zip(a, (p, v) => v == null || p.ParameterType.IsInstanceOfType(v)).All(ok => ok));
+        try { return m.Invoke(o, a); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+    }
+    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
+    static IEnumerable<TreeNode> Nodi(TreeNodeCollection c) { foreach (TreeNode n in c) { yield return n; foreach (TreeNode m in Nodi(n.Nodes)) yield return m; } }
+    static IEnumerable<PropertyGridItem> Righe(IEnumerable<PropertyGridItem> c) { foreach (var i in c) { yield return i; foreach (var j in Righe(i.Childs)) yield return j; } }
+
+    // the tree node tagged nodo (or nodo-…) selected: its page
+    static AxXtremePropertyGrid.AxPropertyGrid Pagina(frmMain f, string nodo)
+    {
+        TreeView tv = Get<TreeView>(f, "TV1");
+        tv.SelectedNode = Nodi(tv.Nodes).First(n => n.Tag as string == nodo || (n.Tag as string ?? "").StartsWith(nodo + "-"));
+        return Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+    }
+    static string Riga(AxXtremePropertyGrid.AxPropertyGrid pg, string tag) { return Convert.ToString(Righe(pg.Categories).Single(i => i.Tag as string == tag).Value, CultureInfo.InvariantCulture); }
+    // a person's edit on the node's page; the page as it is after the edit
+    static AxXtremePropertyGrid.AxPropertyGrid Modifica(frmMain f, string nodo, string tag, object valore)
+    {
+        var pg = Pagina(f, nodo);
+        PropertyGridItem it = Righe(pg.Categories).Single(i => i.Tag as string == tag);
+        Call(pg, "SelectItem", it);
+        Call(pg, "CommitValue", it, valore);
+        return pg;
+    }
+    // the plate's gross tensile resistance A fy / gM0 [kN] in the check's printout
+    static double Nrd_p(clUnione u) { return double.Parse(Regex.Match(u.xStampaExtra.OuterXml, @"lorda Nrd,p = ([\d.]+) kN").Groups[1].Value, CultureInfo.InvariantCulture); }
+
+    [Fact]
+    public void Modifiche_delle_pagine_giunto_trave_fuoco_capriata_piano_pilastro()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain m = Programma.Avvia())
+        {
+            m.Show();
+            Programma.Cartella("pagine");
+            frmMain.VerificaAutomatica = true;
+            // BASE › acciaio-legno con 1 piastra esterna; its beam carries Fy 1 kN, N -1 kN
+            Get<ToolStripDropDownButton>(m, "mnu_unioni_base").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "AL1").PerformClick();
+            clUnione u = Get<clUnione>(m, "UnioneGlob");
+            clTrave t = u.travi[0];
+            clBloccoPiastre b = u.blocchiPiastre[0];
+            t.carichi.Clear();
+            t.carichi.Add(new clCarico { numero = 1, durata = 2, Fy = 1, Fz = -1 });
+            Get<ToolStripButton>(m, "tsbVerificaUnione").PerformClick();
+            double cs = u.status_verifica_csic, nrd = Nrd_p(u);
+            string nu = "-" + u.numero, trave = "trave-1" + nu, note = "note_unione" + nu + nu, blocco = "bloccopiastre-" + b.numero + nu;
+
+            // the beam: N "solo positivo" (the beam handler's row; the check leaves the node's N out), Rx,sez 10° (radians)
+            Modifica(m, trave, "Carichi_opt_verifica_carichi_2", 1);
+            Assert.Equal(0, u.carichiNodo[0].Fz);
+            Assert.NotEqual(cs, u.status_verifica_csic);
+            Modifica(m, trave, "Rfxf", "10");
+            Assert.Equal(new[] { 0, 0, 1, 0, 0, 0 }, t.Carichi_opt_verifica_carichi);
+            Assert.Equal(10 * Math.PI / 180, t.Rfxf, 12);
+            // the notes page: stampa unica NO, render WIRE (the text of the index picked)
+            Modifica(m, note, "stampa_relazione", 0);
+            Modifica(m, note, "default_Vis3D_render", 2);
+            Assert.Equal(new object[] { 0, "WIRE" }, new object[] { u.stampa_relazione, u.default_Vis3D_render });
+            // the plate block: S355 picked, its fyk shown; the check's plate resistance by 355/275
+            Assert.Equal("355", Riga(Modifica(m, blocco, "acciaio_piastre", 2), "acciaio_piastre.fy"));
+            Assert.Equal(2, b.acciaio_piastre.classe);
+            Assert.Equal(nrd * 355 / 275, Nrd_p(u), 1);
+            // each page again from another node
+            Assert.Equal(new[] { "1", "10" }, new[] { "Carichi_opt_verifica_carichi_2", "Rfxf" }.Select(r => Riga(Pagina(m, trave), r)));
+            Assert.Equal(new[] { "0", "2" }, new[] { "stampa_relazione", "default_Vis3D_render" }.Select(r => Riga(Pagina(m, note), r)));
+            Assert.Equal(new[] { "2", "355" }, new[] { "acciaio_piastre", "acciaio_piastre.fy" }.Select(r => Riga(Pagina(m, blocco), r)));
+
+            // EXTRA › travi › trave su appoggi, its fire page: R60 and the top face not exposed; its fire check reads them
+            Get<ToolStripMenuItem>(m, "menuVerificaTraveAppoggi").PerformClick();
+            clTrave ta = frmMain.asta_legno_glob;
+            string fuoco = "traveDataFuoco-" + ta.numero + "-9999";
+            Modifica(m, fuoco, "fuoco_treq", "60");
+            Modifica(m, fuoco, "fuoco_esposizione_lato|0", -1);
+            Assert.Equal(new double[] { 60, -1 }, new double[] { ta.fuoco_treq, ta.fuoco_esposizione_lato[0] });
+            Get<ToolStripButton>(m, "tsbVerificaUnione").PerformClick();
+            Assert.Contains("b_rid=102;h_rid=251;", File.ReadAllText(ta.filename_dati_verifica_trave_fuoco)); // 49 mm charred on three faces of 200 x 300
+            Pagina(m, "trave-" + ta.numero + "-9999");
+            Assert.Equal(new[] { "60", "-1" }, new[] { "fuoco_treq", "fuoco_esposizione_lato|0" }.Select(r => Riga(Pagina(m, fuoco), r)));
+
+            // the truss: rows its handler has no case for; condition 1's duration typed last, so the truss is computed once
+            frmMain.VerificaAutomatica = false;
+            Get<ToolStripMenuItem>(m, "capriataTipoToolStripMenuItem").PerformClick();
+            clCapriata cap = frmMain.capriate.Single();
+            double slu = cap.coeff_sicurezza_SLU[2];
+            Modifica(m, "capriata_opt_calcolo", "opt_tratti_rigidi", 1);
+            Modifica(m, "capriata_dati_generali", "stampa_relazione", 0);
+            Modifica(m, "capriata_carichi_impostazioni", "Lsolai_puntoni_auto", 0);
+            Modifica(m, "capriata_condizioni_carico", "condizione.attiva-1", 0);
+            frmMain.VerificaAutomatica = true;
+            Modifica(m, "capriata_condizioni_carico", "condizione.durata-1", 2);
+            clCondizioneCarico c1 = cap.Condizioni_Carico.Single(c => c.numero == 1);
+            Assert.Equal(new[] { 1, 0, 0, 0, 2 }, new[] { cap.opt_tratti_rigidi, cap.unione0.stampa_relazione, cap.Lsolai_puntoni_auto, c1.attiva, c1.carico.durata });
+            // the solver's input has load case 1 of medium duration: the self weight's kmod 0.8, not 0.6, raises SLU[2]
+            Assert.Contains(File.ReadAllLines(cap.filename_dati_input), l => l.StartsWith("case:1;") && l.Contains(";duration=2;"));
+            Assert.True(cap.coeff_sicurezza_SLU[2] > slu);
+            Assert.Equal("1", Riga(Pagina(m, "capriata_opt_calcolo"), "opt_tratti_rigidi"));
+            Assert.Equal(new[] { "0", "2" }, new[] { "condizione.attiva-1", "condizione.durata-1" }.Select(r => Riga(Pagina(m, "capriata_condizioni_carico"), r)));
+            Assert.Equal("0", Riga(Pagina(m, "capriata_dati_generali"), "stampa_relazione"));
+            Assert.Equal("0", Riga(Pagina(m, "capriata_carichi_impostazioni"), "Lsolai_puntoni_auto"));
+        }
+
+        // a new platform-frame structure (input semplificato › GENERA: two storeys of 2700 mm)
+        using (frmMain f = Programma.Avvia())
+        {
+            f.Show();
+            typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
+            Call(f, "nuova_struttura_PF", "");
+            Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+            clStruttura_platform_frame s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+            // storey 1: h interp. 300 cm and x 2 m in mm (its top and the storey above move up), service class 2 kept
+            clPiano p = s.Piani.Single(x => x.numero == 1);
+            Modifica(f, "piano-1", "h_interpiano", "300");
+            Modifica(f, "piano-1", "Pg_espl_0", "2");
+            Assert.Equal(new[] { "300", "300" }, new[] { "h_interpiano", "h_fond" }.Select(r => Riga(Modifica(f, "piano-1", "classe_servizio-1", 2), r)));
+            Assert.Equal(new double[] { 3000, 2000, 2, 5700 }, new double[] { p.h_interpiano, p.Pg_espl[0], p.classe_servizio, s.Piani.Single(x => x.numero == 2).h_fond });
+            Pagina(f, "filifissi");
+            Assert.Equal(new[] { "300", "2", "2" }, new[] { "h_interpiano", "Pg_espl_0", "classe_servizio-1" }.Select(r => Riga(Pagina(f, "piano-1"), r)));
+            // the posts' page: Tx "solo positivo" (the beam handler's row) on the member the page shows
+            var pg = Modifica(f, "pilastri", "Carichi_opt_verifica_carichi_0", 1);
+            Assert.Equal(1, frmMain.asta_legno_glob.Carichi_opt_verifica_carichi[0]);
+            Assert.Equal("1", Riga(pg, "Carichi_opt_verifica_carichi_0"));
+        }
+    }
+}
