@@ -655,16 +655,21 @@ namespace ixraVel
                         }
                 }
                 // the truss pages: the truss's own handler (cm to mm, its checks, the ridge beam); the rows it
-                // has no case for (the load conditions "condizione.<field>-N", the rigid ends, the automatic
-                // floor length, the seismic and print rows of its joint unione0) take the field as the builder
-                // reads it: of the condition N (durata: of its load), else of the truss, else of unione0;
+                // has no case for (the load conditions "condizione.<field>-N", the combinations "combinazione.<field>-N",
+                // the rigid ends, the automatic floor length, the seismic and print rows of its joint unione0) take the
+                // field as the builder reads it: of the condition N (durata: of its load), of the combination N (durata:
+                // its idurata_car_min; a coefficient "combinazione.coeff_comb-i", item i, of the combination whose row
+                // "comb. n. N" holds it under its 4th row "coeff. comb."), else of the truss, else of unione0;
                 // then the truss computed again (through the solver when automatic checking is on)
                 if (key.StartsWith("capriata"))
                 {
                     if (Capriata_glob == null) return;
                     string[] pv = voce.Split('-');
                     clCondizioneCarico cnd = voce.StartsWith("condizione.") ? Capriata_glob.Condizioni_Carico.Find(x => x.numero.ToString() == pv[pv.Length - 1]) : null;
+                    clCombinazioneCarico cmb = voce.StartsWith("combinazione.") ? Capriata_glob.Combinazioni_Carico.Find(x => pv[0] != "combinazione.coeff_comb" ? x.numero.ToString() == pv[1]
+                        : PG1.FindItem("comb. n. " + x.numero).Childs[3].Childs[e.item.Index] == e.item) : null;
                     if (cnd != null) { if (!PG1_imposta_percorso(cnd, pv[0].Substring(11), value) && !PG1_imposta_percorso(cnd.carico, pv[0].Substring(11), value)) return; }
+                    else if (cmb != null) { if (!PG1_imposta_percorso(cmb, pv[0] == "combinazione.durata" ? "idurata_car_min" : pv[0] == "combinazione.coeff_comb" ? "coeff_comb_" + pv[1] : pv[0].Substring(13), value)) return; }
                     else if ("|opt_tratti_rigidi|Lsolai_puntoni_auto|gM_sism_2018|beta_cicl_sism|stampa_relazione|stampa_num_max_verifiche|prescrizioni_stampa|stampa_dxf_tavole|".Contains("|" + voce + "|"))
                     { if (!PG1_imposta_percorso(Capriata_glob, voce, value) && !PG1_imposta_percorso(Capriata_glob.unione0, voce, value)) return; }
                     else if (clFunctionExtra.PG1_value_changed_capriata(ref Capriata_glob, ref Progetto, ref struttura_platformframe, ref PG1, pv, parti, Glob_mode, ref e, ref VD1, ref VD2) == 0) return;

@@ -121,6 +121,22 @@ public class PageEditsTests : IDisposable
             Assert.Equal(new[] { "0", "2" }, new[] { "condizione.attiva-1", "condizione.durata-1" }.Select(r => Riga(Pagina(m, "capriata_condizioni_carico"), r)));
             Assert.Equal("0", Riga(Pagina(m, "capriata_dati_generali"), "stampa_relazione"));
             Assert.Equal("0", Riga(Pagina(m, "capriata_carichi_impostazioni"), "Lsolai_puntoni_auto"));
+            // the truss's combination 1: tipo SLE, durata 2, attiva NO, the self weight's coefficient 2.6 (row of its "comb. n. 1"); the solver's input has them
+            frmMain.VerificaAutomatica = false;
+            Modifica(m, "capriata_combinazioni_calcolo", "combinazione.tipo-1", 2);
+            Modifica(m, "capriata_combinazioni_calcolo", "combinazione.durata-1", 2);
+            Modifica(m, "capriata_combinazioni_calcolo", "combinazione.attiva-1", 0);
+            frmMain.VerificaAutomatica = true;
+            var pc = Pagina(m, "capriata_combinazioni_calcolo");
+            PropertyGridItem pp = Righe(pc.FindItem("comb. n. 1").Childs).Single(i => i.Caption == "peso proprio");
+            Call(pc, "SelectItem", pp);
+            Call(pc, "CommitValue", pp, "2.6");
+            clCombinazioneCarico k1 = cap.Combinazioni_Carico.Single(k => k.numero == 1);
+            Assert.Equal(new double[] { 2, 2, 0, 2.6 }, new double[] { k1.tipo, k1.idurata_car_min, k1.attiva, k1.coeff_comb[0] });
+            Assert.Contains(File.ReadAllLines(cap.filename_dati_input), l => l.StartsWith("comb:1;") && l.Contains(";comb_type=2;ccomb=2.6|"));
+            Pagina(m, "capriata_opt_calcolo");
+            pc = Pagina(m, "capriata_combinazioni_calcolo");
+            Assert.Equal(new[] { "2", "2", "0", "2.6" }, new[] { "combinazione.tipo-1", "combinazione.durata-1", "combinazione.attiva-1" }.Select(r => Riga(pc, r)).Append(Convert.ToString(Righe(pc.FindItem("comb. n. 1").Childs).Single(i => i.Caption == "peso proprio").Value)));
         }
 
         // a new platform-frame structure (input semplificato › GENERA: two storeys of 2700 mm)
