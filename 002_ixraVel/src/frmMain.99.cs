@@ -654,10 +654,13 @@ namespace ixraVel
                             return;
                         }
                 }
-                // the truss pages: the truss's own handler (cm to mm, its checks, the ridge beam); the rows it
-                // has no case for (the load conditions "condizione.<field>-N", the rigid ends, the automatic
-                // floor length, the seismic and print rows of its joint unione0) take the field as the builder
-                // reads it: of the condition N (durata: of its load), else of the truss, else of unione0;
+                // the truss pages: the truss's own handler (cm to mm, its checks, the ridge beam); the second ridge
+                // beam's rows ("colmo2.<field>") to the first commit's beam handler, as that handler does the ridge
+                // beam's; the rows it has no case for (the load conditions "condizione.<field>-N", the rigid ends,
+                // the automatic floor length, the lateral rafters' layout, the truss's descrizione and nome, the
+                // seismic, print and notes rows of its joint unione0; not on the connector pages, whose nome and
+                // descrizione are the connector's) take the field as the builder reads it: of the condition N
+                // (durata: of its load), else of the truss, else of unione0;
                 // then the truss computed again (through the solver when automatic checking is on)
                 if (key.StartsWith("capriata"))
                 {
@@ -665,7 +668,8 @@ namespace ixraVel
                     string[] pv = voce.Split('-');
                     clCondizioneCarico cnd = voce.StartsWith("condizione.") ? Capriata_glob.Condizioni_Carico.Find(x => x.numero.ToString() == pv[pv.Length - 1]) : null;
                     if (cnd != null) { if (!PG1_imposta_percorso(cnd, pv[0].Substring(11), value) && !PG1_imposta_percorso(cnd.carico, pv[0].Substring(11), value)) return; }
-                    else if ("|opt_tratti_rigidi|Lsolai_puntoni_auto|gM_sism_2018|beta_cicl_sism|stampa_relazione|stampa_num_max_verifiche|prescrizioni_stampa|stampa_dxf_tavole|".Contains("|" + voce + "|"))
+                    else if (voce.StartsWith("colmo2.")) clFunctionExtra.PG1_value_changed_trave_limited(ref Capriata_glob.colmo2, ref PG1, new[] { voce.Substring(7) }, parti, Glob_mode, ref e, ref VD1, ref VD2);
+                    else if (!key.StartsWith("capriata_connettor") && "|opt_tratti_rigidi|Lsolai_puntoni_auto|puntone_laterale.forma|descrizione|nome|gM_sism_2018|beta_cicl_sism|stampa_relazione|stampa_num_max_verifiche|carichi_nodo_stampa_num_max|note|note_stampa|prescrizioni|prescrizioni_stampa|appunti|stampa_dxf_tavole|".Contains("|" + voce + "|"))
                     { if (!PG1_imposta_percorso(Capriata_glob, voce, value) && !PG1_imposta_percorso(Capriata_glob.unione0, voce, value)) return; }
                     else if (clFunctionExtra.PG1_value_changed_capriata(ref Capriata_glob, ref Progetto, ref struttura_platformframe, ref PG1, pv, parti, Glob_mode, ref e, ref VD1, ref VD2) == 0) return;
                     verifica_geometria_capriata(ref Capriata_glob, VerificaAutomatica ? 1 : 0, 0);

@@ -121,6 +121,19 @@ public class PageEditsTests : IDisposable
             Assert.Equal(new[] { "0", "2" }, new[] { "condizione.attiva-1", "condizione.durata-1" }.Select(r => Riga(Pagina(m, "capriata_condizioni_carico"), r)));
             Assert.Equal("0", Riga(Pagina(m, "capriata_dati_generali"), "stampa_relazione"));
             Assert.Equal("0", Riga(Pagina(m, "capriata_carichi_impostazioni"), "Lsolai_puntoni_auto"));
+
+            // the truss's geometry and text rows: lato dx esiste SI and L. colmo 2 in cm (the second ridge beam), disposizione 2 diag,
+            // descrizione of the truss, num.max soll. stampe of its joint
+            frmMain.VerificaAutomatica = false;
+            Modifica(m, "capriata_parametri", "colmo2.esiste", 1);
+            Modifica(m, "capriata_parametri", "colmo2.L", "150");
+            Modifica(m, "capriata_parametri", "puntone_laterale.forma", 2);
+            Modifica(m, "capriata_dati_generali", "descrizione", "capriata A");
+            Modifica(m, "capriata_opt_calcolo", "carichi_nodo_stampa_num_max", 7);
+            Assert.Equal(new object[] { 1, 1500.0, 2, "capriata A", 7 }, new object[] { cap.colmo2.esiste, cap.colmo2.L, cap.puntone_laterale.forma, cap.descrizione, cap.unione0.carichi_nodo_stampa_num_max });
+            Assert.Equal(new[] { "1", "150", "2" }, new[] { "colmo2.esiste", "colmo2.L", "puntone_laterale.forma" }.Select(r => Riga(Pagina(m, "capriata_parametri"), r)));
+            Assert.Equal("capriata A", Riga(Pagina(m, "capriata_dati_generali"), "descrizione"));
+            Assert.Equal("7", Riga(Pagina(m, "capriata_opt_calcolo"), "carichi_nodo_stampa_num_max"));
         }
 
         // a new platform-frame structure (input semplificato › GENERA: two storeys of 2700 mm)
