@@ -692,6 +692,8 @@ namespace ixraVel
 
         /// <summary>The rows that the form's own member handler (PG1_change_trave_ref) has a case for.</summary>
         private const string PG1_voci_trave_ref = "|CDS_asta3D_piano_2|CDS_asta3D_numero_2|tipo_2|asta.numero_search|classe_servizio|descrizione|nome|esiste|forma|priorita_taglio|classe|legno.classe|Rxy|Rxz|b|h|L|alfa_rifollamento|CDS_asta3D_num|CDS_asta3D_piano|CDS_asta3D_tipo|CDS_asta2D_num|CDS_nodoIn|Ry|scostamenti_fili_0|scostamenti_fili_1|scostamenti_fili_2|scostamenti_fili_3|scostamenti_z_sup_0|scostamenti_z_sup_1|PinX|PinY|PinZ|PfinX|PfinY|PfinZ|freccia_rLsplim|freccia_rLsplim_el|freccia_def_taglio|";
+        /// <summary>The rows that no handler has a case for and that set the member's field their tag names (a dotted path: its X-Lam section's).</summary>
+        private const string PG1_voci_trave_campo = "|SezXlam.tavola_h|SezXlam.primo_strato_verticale|";
 
         /// <summary>
         /// A row of a timber member's page (a joint's beam, a post) to the handler that has a case for it: the form's
@@ -699,12 +701,19 @@ namespace ixraVel
         /// others (check options, section rotations in degrees, Rz, curved beam, floor loads, material type) and for
         /// the material (legno_), which the form's own reads from the row's name and leaves to the class's values.
         /// The beam handler's answers: fill the page again (the callers do, after every edit); look the member's data
-        /// up (for CDS_nodoIn only, a row of the form's own, which does it).
+        /// up (for CDS_nodoIn only, a row of the form's own, which does it). The rows of PG1_voci_trave_campo set the
+        /// field their tag names. An X-Lam floor's thickness makes its layers again with the same count, its number of
+        /// layers ("5 strati") with the same total thickness; layer i ("40 mm") counts from 1.
         /// </summary>
         private void PG1_modifica_trave(string voce, ref clTrave t, object value, ref AxXtremePropertyGrid._DPropertyGridEvents_ValueChangedEvent e)
         {
             clTrave t2 = null;
+            string sv = Convert.ToString(value).Split(' ')[0];
             if (PG1_voci_trave_ref.Contains("|" + voce + "|") || voce.StartsWith("AstaU_Carichi_opt_verifica_carichi_")) PG1_change_trave_ref(voce, ref t, value);
+            else if (PG1_voci_trave_campo.Contains("|" + voce + "|")) PG1_imposta_percorso(t, voce, value);
+            else if (voce == "SezXlam.spessore") t.SezXlam.crea_strati_da_spessore(t.SezXlam.strati.Count, clFunctionsGen.func_converti_string_to_db(sv));
+            else if (voce == "SezXlam.strati.numero") t.SezXlam.crea_strati_da_spessore(clFunctionsGen.func_converti_string_to_int(sv), -1);
+            else if (voce.StartsWith("SezXlam.strato.")) t.SezXlam.strati[clFunctionsGen.func_converti_string_to_int(voce.Split('.')[2]) - 1] = clFunctionsGen.func_converti_string_to_db(sv);
             else clFunctionExtra.PG1_value_changed_trave_legno(ref t, ref t2, ref PG1, voce, "", Glob_mode, ref e, ref VD1, ref VD2);
         }
 

@@ -100,6 +100,21 @@ public class PageEditsTests : IDisposable
             Assert.Contains("b_rid=102;h_rid=251;", File.ReadAllText(ta.filename_dati_verifica_trave_fuoco)); // 49 mm charred on three faces of 200 x 300
             Pagina(m, "trave-" + ta.numero + "-9999");
             Assert.Equal(new[] { "60", "-1" }, new[] { "fuoco_treq", "fuoco_esposizione_lato|0" }.Select(r => Riga(Pagina(m, fuoco), r)));
+            // EXTRA › VERIFICA SOLAIO XLAM, its X-Lam rows: the section keeps them, the layers made again; the check's h 160
+            Get<ToolStripMenuItem>(m, "vERIFICASOLAIOXLAMToolStripMenuItem").PerformClick();
+            clTrave xl = frmMain.asta_legno_glob;
+            string sol = "carsoltrave-" + xl.numero + "-9999";
+            string[] righe = { "SezXlam.tavola_h", "SezXlam.primo_strato_verticale", "SezXlam.spessore", "SezXlam.strati.numero", "SezXlam.strato.1.s" };
+            Modifica(m, sol, righe[0], "150");
+            Modifica(m, sol, righe[1], 0);
+            Modifica(m, sol, righe[2], "150");
+            Assert.Equal(new double[] { 30, 30, 30, 30, 30 }, xl.SezXlam.strati);
+            Assert.Equal("160", Riga(Modifica(m, sol, righe[4], "40"), righe[2]));
+            Assert.Equal(new double[] { 40, 30, 30, 30, 30 }, xl.SezXlam.strati);
+            Modifica(m, sol, righe[3], "4");
+            Assert.Equal(new double[] { 150, 0, 40, 40, 40, 40, 160 }, new[] { xl.SezXlam.tavola_h, xl.SezXlam.primo_strato_verticale }.Concat(xl.SezXlam.strati).Append(xl.h));
+            Pagina(m, "trave-" + xl.numero + "-9999");
+            Assert.Equal(new[] { "150", "0", "160", "4 strati", "40 mm" }, righe.Select(r => Riga(Pagina(m, sol), r)));
 
             // the truss: rows its handler has no case for; condition 1's duration typed last, so the truss is computed once
             frmMain.VerificaAutomatica = false;
