@@ -693,9 +693,13 @@ namespace ixraVel
         /// <summary>The rows that the form's own member handler (PG1_change_trave_ref) has a case for.</summary>
         private const string PG1_voci_trave_ref = "|CDS_asta3D_piano_2|CDS_asta3D_numero_2|tipo_2|asta.numero_search|classe_servizio|descrizione|nome|esiste|forma|priorita_taglio|classe|legno.classe|Rxy|Rxz|b|h|L|alfa_rifollamento|CDS_asta3D_num|CDS_asta3D_piano|CDS_asta3D_tipo|CDS_asta2D_num|CDS_nodoIn|Ry|scostamenti_fili_0|scostamenti_fili_1|scostamenti_fili_2|scostamenti_fili_3|scostamenti_z_sup_0|scostamenti_z_sup_1|PinX|PinY|PinZ|PfinX|PfinY|PfinZ|freccia_rLsplim|freccia_rLsplim_el|freccia_def_taglio|";
 
+        /// <summary>The rows that no member handler has a case for: the member's field of their tag.</summary>
+        private const string PG1_voci_trave_campo = "|capriata_numero|";
+
         /// <summary>
         /// A row of a timber member's page (a joint's beam, a post) to the handler that has a case for it: the form's
-        /// own for its rows and an imported member's check options (AstaU_); the first commit's beam handler for the
+        /// own for its rows and an imported member's check options (AstaU_); the rows of PG1_voci_trave_campo to the
+        /// member's field of their tag; the first commit's beam handler for the
         /// others (check options, section rotations in degrees, Rz, curved beam, floor loads, material type) and for
         /// the material (legno_), which the form's own reads from the row's name and leaves to the class's values.
         /// The beam handler's answers: fill the page again (the callers do, after every edit); look the member's data
@@ -705,6 +709,7 @@ namespace ixraVel
         {
             clTrave t2 = null;
             if (PG1_voci_trave_ref.Contains("|" + voce + "|") || voce.StartsWith("AstaU_Carichi_opt_verifica_carichi_")) PG1_change_trave_ref(voce, ref t, value);
+            else if (PG1_voci_trave_campo.Contains("|" + voce + "|")) PG1_imposta_percorso(t, voce, value);
             else clFunctionExtra.PG1_value_changed_trave_legno(ref t, ref t2, ref PG1, voce, "", Glob_mode, ref e, ref VD1, ref VD2);
         }
 

@@ -121,6 +121,18 @@ public class PageEditsTests : IDisposable
             Assert.Equal(new[] { "0", "2" }, new[] { "condizione.attiva-1", "condizione.durata-1" }.Select(r => Riga(Pagina(m, "capriata_condizioni_carico"), r)));
             Assert.Equal("0", Riga(Pagina(m, "capriata_dati_generali"), "stampa_relazione"));
             Assert.Equal("0", Riga(Pagina(m, "capriata_carichi_impostazioni"), "Lsolai_puntoni_auto"));
+
+            // BASE › legno-legno con 1 piano di taglio, its beam 1 "da capriata" 1: kept, its page lists the truss's members
+            Get<ToolStripDropDownButton>(m, "mnu_unioni_base").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "LL1").PerformClick();
+            clUnione ul = Get<clUnione>(m, "UnioneGlob");
+            string tl = "trave-1-" + ul.numero;
+            var membri = cap.travi.Where(x => x != null && x.esiste != 0).Select(x => (object)x.numero);
+            Func<AxXtremePropertyGrid.AxPropertyGrid, IEnumerable<object>> scelte = pg => Get<List<KeyValuePair<string, object>>>(Righe(pg.Categories).Single(i => i.Tag as string == "CDS_asta3D_num").Constraints, "list").Select(c => c.Value);
+            Assert.Equal(membri, scelte(Modifica(m, tl, "capriata_numero", 1)));
+            Assert.Equal(1, ul.travi.Single(x => x.numero == 1).capriata_numero);
+            Pagina(m, "note_unione-" + ul.numero);
+            Assert.Equal("1", Riga(Pagina(m, tl), "capriata_numero"));
+            Assert.Equal(membri, scelte(Pagina(m, tl)));
         }
 
         // a new platform-frame structure (input semplificato › GENERA: two storeys of 2700 mm)
