@@ -701,8 +701,9 @@ namespace ixraVel
 
         /// <summary>The rows that the form's own member handler (PG1_change_trave_ref) has a case for.</summary>
         private const string PG1_voci_trave_ref = "|CDS_asta3D_piano_2|CDS_asta3D_numero_2|tipo_2|asta.numero_search|classe_servizio|descrizione|nome|esiste|forma|priorita_taglio|classe|legno.classe|Rxy|Rxz|b|h|L|alfa_rifollamento|CDS_asta3D_num|CDS_asta3D_piano|CDS_asta3D_tipo|CDS_asta2D_num|CDS_nodoIn|Ry|scostamenti_fili_0|scostamenti_fili_1|scostamenti_fili_2|scostamenti_fili_3|scostamenti_z_sup_0|scostamenti_z_sup_1|PinX|PinY|PinZ|PfinX|PfinY|PfinZ|freccia_rLsplim|freccia_rLsplim_el|freccia_def_taglio|";
-        /// <summary>The rows that no handler has a case for and that set the member's field their tag names (a dotted path: its X-Lam section's).</summary>
-        private const string PG1_voci_trave_campo = "|SezXlam.tavola_h|SezXlam.primo_strato_verticale|";
+
+        /// <summary>The rows that no member handler has a case for: the member's field their tag names (a dotted path: its X-Lam section's).</summary>
+        private const string PG1_voci_trave_campo = "|capriata_numero|SezXlam.tavola_h|SezXlam.primo_strato_verticale|";
 
         /// <summary>
         /// A row of a timber member's page (a joint's beam, a post) to the handler that has a case for it: the form's

@@ -10,7 +10,7 @@ using ixraVel;
 using XtremePropertyGrid;
 using Xunit;
 
-// Issue 27: rows of the pages that the first commit's builders fill, edited in the grid as a person does (the tree
+// Issues 27 and 30: rows of the pages that the first commit's builders fill, edited in the grid as a person does (the tree
 // node selected, the row picked, its value typed): each reaches the element its node names, in the unit its page
 // shows, the page shows it again (after another node and back too), and the element's check reads it.
 public class PageEditsTests : IDisposable
@@ -136,6 +136,7 @@ public class PageEditsTests : IDisposable
             Assert.Equal(new[] { "0", "2" }, new[] { "condizione.attiva-1", "condizione.durata-1" }.Select(r => Riga(Pagina(m, "capriata_condizioni_carico"), r)));
             Assert.Equal("0", Riga(Pagina(m, "capriata_dati_generali"), "stampa_relazione"));
             Assert.Equal("0", Riga(Pagina(m, "capriata_carichi_impostazioni"), "Lsolai_puntoni_auto"));
+
             // the truss's combination 1: tipo SLE, durata 2, attiva NO, the self weight's coefficient 2.6 (row of its "comb. n. 1"); the solver's input has them
             frmMain.VerificaAutomatica = false;
             Modifica(m, "capriata_combinazioni_calcolo", "combinazione.tipo-1", 2);
@@ -165,6 +166,18 @@ public class PageEditsTests : IDisposable
             Assert.Equal(new[] { "1", "150", "2" }, new[] { "colmo2.esiste", "colmo2.L", "puntone_laterale.forma" }.Select(r => Riga(Pagina(m, "capriata_parametri"), r)));
             Assert.Equal("capriata A", Riga(Pagina(m, "capriata_dati_generali"), "descrizione"));
             Assert.Equal("7", Riga(Pagina(m, "capriata_opt_calcolo"), "carichi_nodo_stampa_num_max"));
+
+            // BASE › legno-legno con 1 piano di taglio, its beam 1 "da capriata" 1: kept, its page lists the truss's members
+            Get<ToolStripDropDownButton>(m, "mnu_unioni_base").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "LL1").PerformClick();
+            clUnione ul = Get<clUnione>(m, "UnioneGlob");
+            string tl = "trave-1-" + ul.numero;
+            var membri = cap.travi.Where(x => x != null && x.esiste != 0).Select(x => (object)x.numero);
+            Func<AxXtremePropertyGrid.AxPropertyGrid, IEnumerable<object>> scelte = pg => Get<List<KeyValuePair<string, object>>>(Righe(pg.Categories).Single(i => i.Tag as string == "CDS_asta3D_num").Constraints, "list").Select(c => c.Value);
+            Assert.Equal(membri, scelte(Modifica(m, tl, "capriata_numero", 1)));
+            Assert.Equal(1, ul.travi.Single(x => x.numero == 1).capriata_numero);
+            Pagina(m, "note_unione-" + ul.numero);
+            Assert.Equal("1", Riga(Pagina(m, tl), "capriata_numero"));
+            Assert.Equal(membri, scelte(Pagina(m, tl)));
         }
 
         // a new platform-frame structure (input semplificato › GENERA: two storeys of 2700 mm)
