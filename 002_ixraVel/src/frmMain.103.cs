@@ -67,7 +67,7 @@ namespace ixraVel
             PG1_oggetti.Clear();
             foreach (string[] p in parti)
             {
-                object parte = PG1_paretePF_parte(par, p[0]);
+                object parte = PG1_oggetto_percorso(par, p[0]);
                 if (parte == null) continue;
                 if (parte is clBloccoPiastre)
                 {
@@ -122,18 +122,6 @@ namespace ixraVel
                 }
             }
             PG1.Tag = "paretePF-" + par.numero.ToString() + "-" + voce;
-        }
-
-        /// <summary>The object at the dotted path of fields in the wall ("loghouse.connettore_bot_top").</summary>
-        private static object PG1_paretePF_parte(clParete_PlatformFrame par, string percorso)
-        {
-            object o = par;
-            foreach (string nome in percorso.Split('.'))
-            {
-                FieldInfo f = o == null ? null : o.GetType().GetField(nome, BindingFlags.Public | BindingFlags.Instance);
-                o = f == null ? null : f.GetValue(o);
-            }
-            return o;
         }
 
         /// <summary>A sliding connection: its option among opt_arr, archive element, disposition, spacing (rows "connscorr|field|member").</summary>
@@ -196,7 +184,7 @@ namespace ixraVel
             if (voce.StartsWith("campo|")) PG1_imposta_campo(voce, value);
             else if (v[0] == "connscorr" && v.Length > 2)
             {
-                clconnessine_scorrimento c = PG1_paretePF_parte(par, "XLam." + v[1]) as clconnessine_scorrimento;
+                clconnessine_scorrimento c = PG1_oggetto_percorso(par, "XLam." + v[1]) as clconnessine_scorrimento;
                 if (c != null) c.value_changed(v[2], Convert.ToString(value), v[1], ref par, ref struttura_platformframe);
             }
             else if (v[0] == "Maschiature_extra" && v.Length > 2)
@@ -205,19 +193,19 @@ namespace ixraVel
                 PG1_imposta_percorso(par.loghouse.Colonne_extra_rompitratta[clFunctionsGen.func_converti_string_to_int(v[1])], v[2], value);
             else if (p > 0)
             {
-                clConnettore c = PG1_paretePF_parte(par, voce.Substring(0, p)) as clConnettore;
+                clConnettore c = PG1_oggetto_percorso(par, voce.Substring(0, p)) as clConnettore;
                 string riga = voce.Substring(p + 1);
                 if (c == null) return true;
                 if (riga.StartsWith("param|"))
                 {
-                    clParametro pr = c.Parametri.Find(x => x.tag == riga.Substring("param|".Length));
+                    clParametro pr = clFunctionsGen.func_Find_parametro(riga.Substring("param|".Length), ref c.Parametri);
                     if (pr != null) pr.value = Convert.ToString(value);
                 }
                 else PG1_change_connettore_ref(ref c, riga, value);
             }
             else if (v[0] == "param" && v.Length > 1)
             {
-                clParametro pr = par.Blocco_HoldDown.Parametri.Find(x => x.tag == v[1]);
+                clParametro pr = clFunctionsGen.func_Find_parametro(v[1], ref par.Blocco_HoldDown.Parametri);
                 if (pr != null) pr.value = Convert.ToString(value);
             }
             else if (!PG1_imposta_percorso(par.Blocco_HoldDown, voce, value)) return true;

@@ -531,7 +531,7 @@ namespace ixraVel
                 if (voce.StartsWith("param|") || voce.StartsWith("paramUnione|"))
                 {
                     List<clParametro> par = PG1_parametri_correnti(key, n1);
-                    clParametro pr = par == null ? null : par.Find(x => x.tag == voce.Substring(voce.IndexOf('|') + 1));
+                    clParametro pr = par == null ? null : clFunctionsGen.func_Find_parametro(voce.Substring(voce.IndexOf('|') + 1), ref par);
                     if (pr != null) pr.value = value == null ? "" : value.ToString();
                     PG1_dopo_modifica(key, n1);
                     return;
@@ -752,19 +752,26 @@ namespace ixraVel
             return null;
         }
 
+        /// <summary>The object at the dotted path of fields in obj ("loghouse.connettore_bot_top"); null where a field is missing.</summary>
+        private static object PG1_oggetto_percorso(object obj, string percorso)
+        {
+            foreach (string nome in percorso.Split('.'))
+            {
+                FieldInfo f = obj == null ? null : obj.GetType().GetField(nome, BindingFlags.Public | BindingFlags.Instance);
+                obj = f == null ? null : f.GetValue(obj);
+            }
+            return obj;
+        }
+
         /// <summary>Sets the field named by a dotted path of obj; a last part ending in _n or |n sets item n of an array field.</summary>
         private bool PG1_imposta_percorso(object obj, string percorso, object value)
         {
             clBloccoPiastre bp = obj as clBloccoPiastre; // a block's steel ("acciaio piastre", its fyk/fuk) is its plates', which its checks read
             if (bp != null && percorso.StartsWith("acciaio_piastre")) bp.piastre.ForEach(p => p.acciaio = bp.acciaio_piastre);
-            string[] parti = percorso.Split('.');
-            for (int i = 0; i < parti.Length - 1 && obj != null; i++)
-            {
-                FieldInfo fi = obj.GetType().GetField(parti[i], BindingFlags.Public | BindingFlags.Instance);
-                obj = fi == null ? null : fi.GetValue(obj);
-            }
+            int k = percorso.LastIndexOf('.');
+            if (k >= 0) obj = PG1_oggetto_percorso(obj, percorso.Substring(0, k));
             if (obj == null) return false;
-            string nome = parti[parti.Length - 1];
+            string nome = percorso.Substring(k + 1);
             FieldInfo f = obj.GetType().GetField(nome, BindingFlags.Public | BindingFlags.Instance);
             string sv = value == null ? "" : value.ToString();
             if (f == null)
