@@ -1,24 +1,13 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ixraVel;
 using Xunit;
+using static Programma;
 
 // Blockhaus (log-wall) building generated from the simplified input, computed and verified.
 public class BlockhausTests
 {
-    const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-
-    static object Call(object o, string name, params object[] a)
-    {
-        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length
-            && x.GetParameters().Zip(a, (p, v) => v == null || p.ParameterType.IsInstanceOfType(v)).All(ok => ok));
-        try { return m.Invoke(o, a); }
-        catch (TargetInvocationException e) { throw e.InnerException; }
-    }
-    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
-
     [Fact]
     public void Pareti_log_scorrimento_dalle_connessioni()
     {

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ixraVel;
 using XtremePropertyGrid;
 using Xunit;
+using static Programma;
 
 // Issues 27 and 30: rows of the pages that the first commit's builders fill, edited in the grid as a person does (the tree
 // node selected, the row picked, its value typed): each reaches the element its node names, in the unit its page
@@ -17,16 +17,6 @@ public class PageEditsTests : IDisposable
 {
     public void Dispose() => Programma.Ferma();
 
-    const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-    static object Call(object o, string name, params object[] a)
-    {
-        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length
-            && x.GetParameters().Zip(a, (p, v) => v == null || p.ParameterType.IsInstanceOfType(v)).All(ok => ok));
-        try { return m.Invoke(o, a); }
-        catch (TargetInvocationException e) { throw e.InnerException; }
-    }
-    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
-    static IEnumerable<TreeNode> Nodi(TreeNodeCollection c) { foreach (TreeNode n in c) { yield return n; foreach (TreeNode m in Nodi(n.Nodes)) yield return m; } }
     static IEnumerable<PropertyGridItem> Righe(IEnumerable<PropertyGridItem> c) { foreach (var i in c) { yield return i; foreach (var j in Righe(i.Childs)) yield return j; } }
 
     // the tree node tagged nodo (or nodo-…) selected: its page

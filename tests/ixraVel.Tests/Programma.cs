@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ixraVel;
 
@@ -68,4 +69,17 @@ static class Programma
         return visti;
     }
     public static void Ferma() { risposte?.Dispose(); risposte = null; }
+
+    // The program's members reached as its own code reaches them, private ones too: a method called (its overload by the
+    // arguments' types), a field read, the tree's nodes each with those below it.
+    public const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+    public static object Call(object o, string name, params object[] a)
+    {
+        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length
+            && x.GetParameters().Zip(a, (p, v) => v == null || p.ParameterType.IsInstanceOfType(v)).All(ok => ok));
+        try { return m.Invoke(o, a); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+    }
+    public static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
+    public static IEnumerable<TreeNode> Nodi(TreeNodeCollection c) { foreach (TreeNode n in c) { yield return n; foreach (TreeNode m in Nodi(n.Nodes)) yield return m; } }
 }

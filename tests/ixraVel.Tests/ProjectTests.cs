@@ -1,26 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ixraVel;
 using Xunit;
+using static Programma;
 
 // Projects: new ones as the File menu makes them, save and reopen of .kleg files, the demo project,
 // joints imported from a saved project.
 public class ProjectTests : IDisposable
 {
     public void Dispose() => Programma.Ferma();
-
-    const BindingFlags BF = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-    static object Call(object o, string name, params object[] a)
-    {
-        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length);
-        try { return m.Invoke(o, a); }
-        catch (TargetInvocationException e) { throw e.InnerException; }
-    }
-    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
 
     // frmMain as Program.Main makes it; the working folder is the one the folder dialog would give
     static frmMain Avvio(out string dir)

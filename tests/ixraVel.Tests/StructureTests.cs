@@ -1,12 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Xml;
 using ixraVel;
 using Xunit;
+using static Programma;
 
 // Platform-frame building, loads, seismic parameters and the structure's computation, run through
 // frmMain's own menus and toolbars the way a person drives them.
@@ -15,16 +15,6 @@ public class StructureTests : IDisposable
     // the answering timer of the program's boxes (Programma.Rispondi) stopped after each test
     public void Dispose() => Programma.Ferma();
 
-    const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-
-    static object Call(object o, string name, params object[] a)
-    {
-        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length
-            && x.GetParameters().Zip(a, (p, v) => v == null || p.ParameterType.IsInstanceOfType(v)).All(ok => ok));
-        try { return m.Invoke(o, a); }
-        catch (TargetInvocationException e) { throw e.InnerException; }
-    }
-    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
     static void Click(object o, string handler, string tag) { Call(o, handler, null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = tag })); }
 
     // frmMain as Program.Main makes it, with a new platform-frame structure (File › new › platform-frame,

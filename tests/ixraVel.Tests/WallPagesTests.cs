@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using ixraVel;
 using XtremePropertyGrid;
 using Xunit;
+using static Programma;
 
 // The pages of a wall, of a wall type and of the structure's component archives, on a new platform-frame
 // structure (File › nuovo progetto › struttura platform-frame, input semplificato 10 x 6 m › GENERA):
@@ -16,18 +16,6 @@ using Xunit;
 public class WallPagesTests : IDisposable
 {
     public void Dispose() => Programma.Ferma();
-
-    const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-
-    static object Call(object o, string name, params object[] a)
-    {
-        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length
-            && x.GetParameters().Zip(a, (p, v) => v == null || p.ParameterType.IsInstanceOfType(v)).All(ok => ok));
-        try { return m.Invoke(o, a); }
-        catch (TargetInvocationException e) { throw e.InnerException; }
-    }
-    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
-    static IEnumerable<TreeNode> Nodi(TreeNodeCollection c) { foreach (TreeNode n in c) { yield return n; foreach (TreeNode m in Nodi(n.Nodes)) yield return m; } }
 
     static frmMain Struttura(out clStruttura_platform_frame s)
     {

@@ -1,25 +1,18 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml;
 using ixraVel;
 using Xunit;
+using static Programma;
 
 // X-Lam walls (File › nuovo › connessioni pareti X-Lam › INPUT GENERICO): forces of the walls from the
 // imported analysis data, connections (hold-downs, sliding connections) checked by Calcola › struttura.
 public class XLamTests : IDisposable
 {
     public void Dispose() => Programma.Ferma();
-    const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-    static object Call(object o, string name, params object[] a)
-    {
-        MethodInfo m = o.GetType().GetMethods(BF).First(x => x.Name == name && x.GetParameters().Length == a.Length);
-        try { return m.Invoke(o, a); }
-        catch (TargetInvocationException e) { throw e.InnerException; }
-    }
     static string DataDir([CallerFilePath] string p = "") => Path.Combine(Path.GetDirectoryName(p), "data");
 
     [Fact]
