@@ -729,7 +729,7 @@ namespace ixraVel
                     itm.Tag = "saetta_dx.esiste";
                     itm.Constraints.Add("SI", 1);
                     itm.Constraints.Add("NO", 0);
-                    itm.Value = cap.saetta_sx.esiste;
+                    itm.Value = cap.saetta_dx.esiste;
                     itm.Description = "esistenza saetta destra";
                     //------
                     app = Math.Round(cap.saetta_dx.Rxy, 2);
