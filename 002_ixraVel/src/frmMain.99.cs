@@ -579,6 +579,16 @@ namespace ixraVel
                         if (Glob_mode == "struttura_PF") disegna_asta_3D(asta_legno_glob, ref VD2, false, true);
                         compila_PG1_asta_legno(ref asta_legno_glob, 0);
                         return;
+                    case "trave_capriata":
+                        {
+                            // a truss member's page "trave_capriata-<member>-<truss>": its rows as an asta_legno page's, then the truss computed again
+                            clTrave t = Capriata_glob == null ? null : clFunctionsGen.func_Find_trave_legno("", n1, ref Capriata_glob.travi);
+                            if (t == null) return;
+                            PG1_modifica_trave(voce, ref t, value, ref e);
+                            verifica_geometria_capriata(ref Capriata_glob, VerificaAutomatica ? 1 : 0, 0);
+                            compila_PG1_asta_legno(ref t, 0);
+                            return;
+                        }
                     case "matlegno":
                         PG1_change_MaterialeLegno(voce, n1, value);
                         return;

@@ -157,6 +157,19 @@ public class PageEditsTests : IDisposable
             Assert.Equal("capriata A", Riga(Pagina(m, "capriata_dati_generali"), "descrizione"));
             Assert.Equal("7", Riga(Pagina(m, "capriata_opt_calcolo"), "carichi_nodo_stampa_num_max"));
 
+            // the truss's catena (member 1) on its own page: descrizione, b, h, classe kept and shown again; the solver's input has its section
+            string ct = "trave_capriata-1-" + cap.numero;
+            frmMain.VerificaAutomatica = false;
+            Modifica(m, ct, "descrizione", "catena A");
+            Modifica(m, ct, "b", "180");
+            Modifica(m, ct, "classe", 19);
+            frmMain.VerificaAutomatica = true;
+            Modifica(m, ct, "h", "260");
+            Assert.Equal(new object[] { "catena A", 180.0, 260.0, frmMain.ArchivioMaterialeLegno.Single(x => x.numero == 19).classe }, new object[] { cap.catena.descrizione, cap.catena.b, cap.catena.h, cap.catena.legno.classe });
+            Assert.Contains(File.ReadAllLines(cap.filename_dati_input), l => l.StartsWith("section:1;") && l.Contains(";b=180;h=260"));
+            Pagina(m, "capriata_opt_calcolo");
+            Assert.Equal(new[] { "catena A", "180", "260", "19" }, new[] { "descrizione", "b", "h", "classe" }.Select(r => Riga(Pagina(m, ct), r)));
+
             // BASE › legno-legno con 1 piano di taglio, its beam 1 "da capriata" 1: kept, its page lists the truss's members
             Get<ToolStripDropDownButton>(m, "mnu_unioni_base").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "LL1").PerformClick();
             clUnione ul = Get<clUnione>(m, "UnioneGlob");
