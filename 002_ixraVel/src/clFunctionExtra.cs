@@ -34,11 +34,11 @@ namespace ixraVel
 
 			clFunctionsGen.PG1_write_CategOpenClosed(ref PG1);
 			double valore;
-			// Connector edits always go to the first bolt of the first joint, and that handler's
-			// result is returned unchanged.
-			if (strTipo[0] == "capriata_connettori")
+			// Connector edits go to the first bolt of the first joint, those of the support reinforcement
+			// page to its connector, and that handler's result is returned unchanged.
+			if (strTipo[0] == "capriata_connettori" || strTipo[0] == "capriata_connettore_appoggi")
             {
-				clConnettore connettore = capriata.unione0.bulloni[0];
+				clConnettore connettore = strTipo[0] == "capriata_connettori" ? capriata.unione0.bulloni[0] : capriata.rinforzi_appoggi();
 				return clFunctionExtra.PG1_value_changed_connettore(ref connettore, ref PG1, strTagE, strTipo, global_mode, ref e);
 			}
 			else if (strTipo[0] == "capriata_dati_generali")

@@ -34,14 +34,16 @@ namespace ixraVel
                     travi.Add(t);
                 }
             }
-            if (bulloni.Count == 0)
+            // a truss's unione0 already holds the support reinforcement connector (clCapriata.rinforzi_appoggi):
+            // its own connector comes first (bulloni[0]), with the next free number
+            if (bulloni.TrueForAll(x => x.tag == "connettore_appoggi"))
             {
                 clConnettore c = new clConnettore();
-                c.numero = 1;
+                c.numero = clFunctionsGen.get_num_new_connettore(ref bulloni, 1);
                 if (tipo == "TCup") c.tipo = 5; // a bonded threaded rod, the only connector its check takes
                 // spacings left at 0 are set to the minimums by the check of the timber and plate joints
                 if (tipo_base) c.dist_a1 = c.dist_a2 = c.dist_a3 = c.dist_a4 = 0;
-                bulloni.Add(c);
+                bulloni.Insert(0, c);
             }
             // the overlap of the base joints, the plate block of the plate joints, the concrete
             // member, the anchorage

@@ -157,6 +157,18 @@ public class PageEditsTests : IDisposable
             Assert.Equal("capriata A", Riga(Pagina(m, "capriata_dati_generali"), "descrizione"));
             Assert.Equal("7", Riga(Pagina(m, "capriata_opt_calcolo"), "carichi_nodo_stampa_num_max"));
 
+            // dati generali connessioni › rinforzi agli appoggi: the reinforcement connector; d, nome, a1 kept on unione0's connector
+            // tagged connettore_appoggi, unione0's first connector another one tagged capriata-1
+            string ra = "capriata_connettore_appoggi-" + cap.numero;
+            Assert.Equal(new[] { "rinforzo appoggi", "7" }, new[] { "nome", "d" }.Select(r => Riga(Pagina(m, ra), r)));
+            Modifica(m, ra, "d", "8");
+            Modifica(m, ra, "nome", "viti VGZ");
+            Modifica(m, ra, "dist_a1", "120");
+            clConnettore ca = cap.unione0.bulloni.Single(x => x.tag == "connettore_appoggi");
+            Assert.Equal(new object[] { 8.0, "viti VGZ", 120.0, "capriata-" + cap.numero }, new object[] { ca.d, ca.nome, ca.dist_a1, cap.unione0.bulloni[0].tag });
+            Pagina(m, "capriata_opt_calcolo");
+            Assert.Equal(new[] { "8", "viti VGZ", "120" }, new[] { "d", "nome", "dist_a1" }.Select(r => Riga(Pagina(m, ra), r)));
+
             // BASE › legno-legno con 1 piano di taglio, its beam 1 "da capriata" 1: kept, its page lists the truss's members
             Get<ToolStripDropDownButton>(m, "mnu_unioni_base").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "LL1").PerformClick();
             clUnione ul = Get<clUnione>(m, "UnioneGlob");
