@@ -157,6 +157,20 @@ public class PageEditsTests : IDisposable
             Assert.Equal("capriata A", Riga(Pagina(m, "capriata_dati_generali"), "descrizione"));
             Assert.Equal("7", Riga(Pagina(m, "capriata_opt_calcolo"), "carichi_nodo_stampa_num_max"));
 
+            // dati generali connessioni › rinforzi agli appoggi: the reinforcement connector; d, nome, a1 kept on unione0's connector
+            // tagged connettore_appoggi, unione0's first connector another one tagged capriata-1
+            string ra = "capriata_connettore_appoggi-" + cap.numero;
+            Assert.Equal(new[] { "rinforzo appoggi", "7" }, new[] { "nome", "d" }.Select(r => Riga(Pagina(m, ra), r)));
+            Modifica(m, ra, "d", "8");
+            Modifica(m, ra, "nome", "viti VGZ");
+            Modifica(m, ra, "dist_a1", "120");
+            clConnettore ca = cap.unione0.bulloni.Single(x => x.tag == "connettore_appoggi");
+            Assert.Equal(new object[] { 8.0, "viti VGZ", 120.0, "capriata-" + cap.numero }, new object[] { ca.d, ca.nome, ca.dist_a1, cap.unione0.bulloni[0].tag });
+            Pagina(m, "capriata_opt_calcolo");
+            Assert.Equal(new[] { "8", "viti VGZ", "120" }, new[] { "d", "nome", "dist_a1" }.Select(r => Riga(Pagina(m, ra), r)));
+            // the geometry page's esiste dx: NO kept on saetta_dx and shown again
+            Assert.Equal("0", Riga(Modifica(m, "capriata_parametri", "saetta_dx.esiste", 0), "saetta_dx.esiste"));
+            Assert.Equal(new[] { 0, 1 }, new[] { cap.saetta_dx.esiste, cap.saetta_sx.esiste });
             // the truss's catena (member 1) on its own page: descrizione, b, h, classe kept and shown again; the solver's input has its section
             string ct = "trave_capriata-1-" + cap.numero;
             frmMain.VerificaAutomatica = false;
