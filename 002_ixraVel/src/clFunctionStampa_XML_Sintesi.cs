@@ -116,7 +116,7 @@ namespace ixraVel
 
                                 // Inside an "INVILUPPO[" section each line has the form
                                 // "name:values" and the section ends at the first line starting
-                                // with "]".
+                                // with "]", which is the block's own "]dvt": the block ends there.
                                 if (txt[1].StartsWith("INVILUPPO["))
                                 {
 
@@ -148,7 +148,7 @@ namespace ixraVel
                                             }
                                         }
                                     }
-
+                                    break;
                                 }
                             } // while(txt[1]) calcolo !
                         }
@@ -326,8 +326,9 @@ namespace ixraVel
                         txt[1] = datitrave["VT-" + trave.numero];
                     }
                     testo2 = new string[10];
-                    // When there is no "PF" entry the placeholder array of length 10 still passes
-                    // the length check, but its null items make the next split throw, which ends
+                    // Each checked beam's block in the file gives its "PF" entry. A beam missing
+                    // from the file would keep the placeholder array of length 10, which passes the
+                    // length check, but its null items would make the next split throw, which ends
                     // the whole print in the catch block.
                     if (txt[0] != "") { testo2 = txt[0].Split(new char[] { ';' }); }
 

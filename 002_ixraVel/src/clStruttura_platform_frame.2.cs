@@ -591,6 +591,7 @@ namespace ixraVel
             // solaio di copertura
             clSolaioLegno sx = new clSolaioLegno();
             sx.inizializza();
+            sx.trave.legno = clFunctionsGen.legno_definisci_materiale_da_classe(sx.trave.legno.classe, 0, ref frmMain.ArchivioMaterialeLegno);
             sx.nome = "solaio di copertura";
             sx.descrizione = "solaio di copertura";
             // imposto classe servizio da parametri globali

@@ -198,6 +198,14 @@ namespace ixraVel
         /// <summary>Report of the trusses (all, or the current one for mode 1).</summary>
         private void stampa_relazione_capriate(int mode)
         {
+            if (Auth != 1 || (Auth_CP != 1 && Auth_extra_TA == 0))
+            {
+                string warn = "Attenzione! Le stampe delle verifiche delle capriate non sono abilitate senza l'attivazione ";
+                warn = warn + "del modulo EXTRA (capriate, travi su più appoggi, telai in legno, travi a sezione variabile...).\n\n";
+                warn = warn + clFunctionsGen.string_get_message_assistenza(1);
+                MessageBox.Show(warn, "Stampe verifiche capriate", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
             List<clCapriata> lista = capriate;
             if (mode == 1 && Capriata_glob != null) lista = new List<clCapriata> { Capriata_glob };
             if (lista.Count == 0) return;

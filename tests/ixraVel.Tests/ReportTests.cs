@@ -12,7 +12,8 @@ using PdfSharpCore.Pdf;
 using PdfSharpCore.Pdf.IO;
 using Xunit;
 
-// Calculation report of a verified joint (RTF and PDF), the timber archive edited and saved, the licence screens in free mode.
+// Calculation report of a verified joint (RTF and PDF), the timber archive edited and saved, the licence screens in free mode,
+// the truss's report refused in free mode and written behind the EXTRA module's check.
 public class ReportTests
 {
     const BindingFlags Tutti = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
@@ -179,6 +180,45 @@ public class ReportTests
 
             Assert.Contains(testi, t => t.Contains("Modulo platform-frame in versione demo"));
             Assert.Equal(prima, relazioni());
+        }
+    }
+
+    // Issue 35: the truss's tree node "Stampa RELAZIONE" in free mode refused with the EXTRA module's warning; behind the check, the report
+    // with the roof floor's check, the members' SLU table and every member
+    [Fact]
+    public void Relazione_capriata_rifiutata_in_versione_free_scritta_con_il_modulo_EXTRA()
+    {
+        var testi = new List<string>();
+        using (Avvisi(testi))
+        using (var f = Programma.Avvia())
+        {
+            f.Show();
+            Programma.Cartella("capriata");
+            Get<ToolStripMenuItem>(f, "capriataTipoToolStripMenuItem").PerformClick(); // CAPRIATA › capriata (calcolo e verifica)
+            string rtf = Path.Combine(new[] { Get<string>(f, "DirSaveRelazioni"), frmMain.Progetto.DirWork, Get<string>(f, "DirDoc") }.First(Directory.Exists), "Relazione_capriate.rtf");
+            File.Delete(rtf);
+            TreeView tv = Get<TreeView>(f, "TV1");
+            Action stampa = () => // another node, then "Stampa RELAZIONE"
+            {
+                tv.SelectedNode = Programma.Nodi(tv.Nodes).First(n => (n.Tag as string ?? "").StartsWith("capriata_dati_generali"));
+                tv.SelectedNode = Programma.Nodi(tv.Nodes).First(n => (n.Tag as string ?? "").StartsWith("capriata_stamparelazione-"));
+            };
+
+            stampa();
+            Assert.Contains(testi, t => t.Contains("modulo EXTRA"));
+            Assert.False(File.Exists(rtf));
+
+            int auth = frmMain.Auth, cp = frmMain.Auth_CP;
+            try { frmMain.Auth = 1; frmMain.Auth_CP = 1; testi.Clear(); stampa(); }
+            finally { frmMain.Auth = auth; frmMain.Auth_CP = cp; }
+            Assert.DoesNotContain(testi, t => t.Contains("Errore in fase di stampa"));
+            string testo = Regex.Replace(Regex.Replace(File.ReadAllText(rtf), @"\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " "); // RTF as text
+            clSolaioLegno copertura = Get<clStruttura_platform_frame>(f, "struttura_platformframe").SolaiLegno.Single();
+            Assert.Contains(copertura.nome, testo);                       // the roof floor, checked
+            Assert.True(copertura.trave.coeff_sicurezza_SLU[0] > 0);
+            string slu = Regex.Match(testo, "Verifiche SLU travi.*Verifiche SLU agli appoggi").Value;
+            Assert.All(frmMain.capriate.Single().travi.Where(t => t.esiste == 1 && t.coeff_sicurezza_SLU[0] >= 0), 
+                t => Assert.Contains((t.descrizione != "" ? t.descrizione : t.nome.Replace("_", " ")) + " ", slu)); // each member's row, as the table names it
         }
     }
 }
