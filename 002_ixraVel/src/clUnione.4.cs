@@ -46,7 +46,7 @@ namespace ixraVel
             // the overlap of the base joints, the plate block of the plate joints, the concrete
             // member, the anchorage
             if (tipo_base) Parametri.Add(new clParametro { num = Parametri.Count + 1, tag = "L_sovrapposizione", titolo = "L sovrapp.", UM = "mm", value = "400", categoria = "geometria" });
-            if (((tipo_base && tipo.StartsWith("A")) || tipo == "T_CA_dorm_01") && blocchiPiastre.Count == 0)
+            if (((tipo_base && tipo.StartsWith("A")) || tipo == "T_CA_dorm_01" || tipo == "capriata_tipo") && blocchiPiastre.Count == 0) // the truss's unione0: its plates page
             {
                 clBloccoPiastre b = new clBloccoPiastre();
                 for (int i = tipo == "T_CA_dorm_01" ? 0 : 1; i < 2; i++)

@@ -662,7 +662,8 @@ namespace ixraVel
                 // connector pages, whose nome and descrizione are the connector's) take the field as the builder reads
                 // it: of the condition N (durata: of its load), of the combination N (durata: its idurata_car_min; a
                 // coefficient "combinazione.coeff_comb-i", item i, of the combination whose row "comb. n. N" holds it
-                // under its 4th row "coeff. comb."), else of the truss, else of unione0;
+                // under its 4th row "coeff. comb."), else of the truss, else of unione0; the plates page's rows (its
+                // steel) of unione0's plate block, as a joint's plate-block page;
                 // then the truss computed again (through the solver when automatic checking is on)
                 if (key.StartsWith("capriata"))
                 {
@@ -673,6 +674,7 @@ namespace ixraVel
                         : PG1.FindItem("comb. n. " + x.numero).Childs[3].Childs[e.item.Index] == e.item) : null;
                     if (cnd != null) { if (!PG1_imposta_percorso(cnd, pv[0].Substring(11), value) && !PG1_imposta_percorso(cnd.carico, pv[0].Substring(11), value)) return; }
                     else if (cmb != null) { if (!PG1_imposta_percorso(cmb, pv[0] == "combinazione.durata" ? "idurata_car_min" : pv[0] == "combinazione.coeff_comb" ? "coeff_comb_" + pv[1] : pv[0].Substring(13), value)) return; }
+                    else if (key == "capriata_piastre") { if (!PG1_imposta_percorso(Capriata_glob.unione0.blocchiPiastre[0], voce, value)) return; }
                     else if (voce.StartsWith("colmo2.")) clFunctionExtra.PG1_value_changed_trave_limited(ref Capriata_glob.colmo2, ref PG1, new[] { voce.Substring(7) }, parti, Glob_mode, ref e, ref VD1, ref VD2);
                     else if (!key.StartsWith("capriata_connettor") && "|opt_tratti_rigidi|Lsolai_puntoni_auto|puntone_laterale.forma|descrizione|nome|gM_sism_2018|beta_cicl_sism|stampa_relazione|stampa_num_max_verifiche|carichi_nodo_stampa_num_max|note|note_stampa|prescrizioni|prescrizioni_stampa|appunti|stampa_dxf_tavole|".Contains("|" + voce + "|"))
                     { if (!PG1_imposta_percorso(Capriata_glob, voce, value) && !PG1_imposta_percorso(Capriata_glob.unione0, voce, value)) return; }
@@ -809,6 +811,7 @@ namespace ixraVel
                 case "trave": { clTrave t = clFunctionsGen.func_Find_trave_legno("", n1, ref u.travi); return t == null ? null : t.Parametri; }
                 case "connettore": { clConnettore c = func_find_connettore("", n1, ref u.bulloni); return c == null ? null : c.Parametri; }
                 case "bloccopiastre": { clBloccoPiastre b = u.blocchiPiastre.Find(x => x.numero == n1); return b == null ? null : b.Parametri; }
+                case "capriata_piastre": return u.blocchiPiastre[0].Parametri; // the truss's plates page: unione0's block
             }
             return u.Parametri;
         }

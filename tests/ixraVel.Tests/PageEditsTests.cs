@@ -156,6 +156,13 @@ public class PageEditsTests : IDisposable
             Assert.Equal(new[] { "1", "150", "2" }, new[] { "colmo2.esiste", "colmo2.L", "puntone_laterale.forma" }.Select(r => Riga(Pagina(m, "capriata_parametri"), r)));
             Assert.Equal("capriata A", Riga(Pagina(m, "capriata_dati_generali"), "descrizione"));
             Assert.Equal("7", Riga(Pagina(m, "capriata_opt_calcolo"), "carichi_nodo_stampa_num_max"));
+            // dati generali connessioni › piastre: opens without the error box; acciaio piastre S355 kept on unione0's one plate block, shown again
+            var box = Programma.Rispondi(DialogResult.Yes);
+            Modifica(m, "capriata_piastre", "acciaio_piastre", 2);
+            Assert.Equal(2, cap.unione0.blocchiPiastre.Single().acciaio_piastre.classe);
+            Pagina(m, "capriata_opt_calcolo");
+            Assert.Equal(new[] { "2", "355" }, new[] { "acciaio_piastre", "acciaio_piastre.fy" }.Select(r => Riga(Pagina(m, "capriata_piastre"), r)));
+            Assert.DoesNotContain("errore capriata", box);
 
             // BASE › legno-legno con 1 piano di taglio, its beam 1 "da capriata" 1: kept, its page lists the truss's members
             Get<ToolStripDropDownButton>(m, "mnu_unioni_base").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "LL1").PerformClick();
