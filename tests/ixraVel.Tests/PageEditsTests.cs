@@ -10,7 +10,7 @@ using XtremePropertyGrid;
 using Xunit;
 using static Programma;
 
-// Issues 27 and 30: rows of the pages that the first commit's builders fill, edited in the grid as a person does (the tree
+// Issues 27, 30 and 34: rows of the pages that the first commit's builders fill, edited in the grid as a person does (the tree
 // node selected, the row picked, its value typed): each reaches the element its node names, in the unit its page
 // shows, the page shows it again (after another node and back too), and the element's check reads it.
 public class PageEditsTests : IDisposable
@@ -156,6 +156,7 @@ public class PageEditsTests : IDisposable
             Assert.Equal(new[] { "1", "150", "2" }, new[] { "colmo2.esiste", "colmo2.L", "puntone_laterale.forma" }.Select(r => Riga(Pagina(m, "capriata_parametri"), r)));
             Assert.Equal("capriata A", Riga(Pagina(m, "capriata_dati_generali"), "descrizione"));
             Assert.Equal("7", Riga(Pagina(m, "capriata_opt_calcolo"), "carichi_nodo_stampa_num_max"));
+
             // dati generali connessioni › piastre: opens without the error box; acciaio piastre S355 kept on unione0's one plate block, shown again
             var box = Programma.Rispondi(DialogResult.Yes);
             Modifica(m, "capriata_piastre", "acciaio_piastre", 2);
@@ -175,9 +176,11 @@ public class PageEditsTests : IDisposable
             Assert.Equal(new object[] { 8.0, "viti VGZ", 120.0, "capriata-" + cap.numero }, new object[] { ca.d, ca.nome, ca.dist_a1, cap.unione0.bulloni[0].tag });
             Pagina(m, "capriata_opt_calcolo");
             Assert.Equal(new[] { "8", "viti VGZ", "120" }, new[] { "d", "nome", "dist_a1" }.Select(r => Riga(Pagina(m, ra), r)));
+
             // the geometry page's esiste dx: NO kept on saetta_dx and shown again
             Assert.Equal("0", Riga(Modifica(m, "capriata_parametri", "saetta_dx.esiste", 0), "saetta_dx.esiste"));
             Assert.Equal(new[] { 0, 1 }, new[] { cap.saetta_dx.esiste, cap.saetta_sx.esiste });
+
             // the truss's catena (member 1) on its own page: descrizione, b, h, classe kept and shown again; the solver's input has its section
             string ct = "trave_capriata-1-" + cap.numero;
             frmMain.VerificaAutomatica = false;

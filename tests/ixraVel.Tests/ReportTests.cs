@@ -217,7 +217,7 @@ public class ReportTests
             Assert.Contains(copertura.nome, testo);                       // the roof floor, checked
             Assert.True(copertura.trave.coeff_sicurezza_SLU[0] > 0);
             string slu = Regex.Match(testo, "Verifiche SLU travi.*Verifiche SLU agli appoggi").Value;
-            Assert.All(frmMain.capriate.Single().travi.Where(t => t.esiste == 1 && t.coeff_sicurezza_SLU[0] >= 0), 
+            Assert.All(frmMain.capriate.Single().travi.Where(t => t.esiste == 1 && t.coeff_sicurezza_SLU[0] >= 0),
                 t => Assert.Contains((t.descrizione != "" ? t.descrizione : t.nome.Replace("_", " ")) + " ", slu)); // each member's row, as the table names it
         }
     }
