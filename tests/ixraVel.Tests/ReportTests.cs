@@ -20,6 +20,9 @@ public class ReportTests
 
     static object Call(frmMain f, string nome, params object[] a) { return typeof(frmMain).GetMethod(nome, Tutti).Invoke(f, a); }
     static T Get<T>(frmMain f, string nome) { return (T)typeof(frmMain).GetField(nome, Tutti).GetValue(f); }
+    // a report in the folder the program writes its reports to, and an RTF read as its text
+    static string Relazione(frmMain f, string nome) { return Path.Combine(new[] { Get<string>(f, "DirSaveRelazioni"), frmMain.Progetto.DirWork, Get<string>(f, "DirDoc") }.First(Directory.Exists), nome); }
+    static string Testo_rtf(string file) { return Regex.Replace(Regex.Replace(File.ReadAllText(file), @"\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " "); }
 
     // The program's notices and questions (message boxes) are closed as they open; the file dialog gets the file.
     static Timer Avvisi(List<string> testi, string file = null)
@@ -63,8 +66,7 @@ public class ReportTests
 
             // what the free-mode gate of "relazione di calcolo › solo unione attuale" runs with a licence
             Call(f, "stampa_relazione", "");
-            string cartella = new[] { Get<string>(f, "DirSaveRelazioni"), frmMain.Progetto.DirWork, Get<string>(f, "DirDoc") }.First(Directory.Exists);
-            string rtf = Regex.Replace(File.ReadAllText(Path.Combine(cartella, "Relazione_unione_1.rtf")), @"\\[a-z]+-?\d* ?|[{}]", " "); // RTF as text
+            string rtf = Testo_rtf(Relazione(f, "Relazione_unione_1.rtf"));
             string pdf = Path.Combine(Path.GetTempPath(), "Relazione_unione_" + Guid.NewGuid().ToString("N") + ".pdf");
             Call(f, "PDF_CreateDocument_XML", u.xStampa, "opengenio|" + pdf);
             var testo = new StringBuilder();
@@ -195,7 +197,7 @@ public class ReportTests
             f.Show();
             Programma.Cartella("capriata");
             Get<ToolStripMenuItem>(f, "capriataTipoToolStripMenuItem").PerformClick(); // CAPRIATA › capriata (calcolo e verifica)
-            string rtf = Path.Combine(new[] { Get<string>(f, "DirSaveRelazioni"), frmMain.Progetto.DirWork, Get<string>(f, "DirDoc") }.First(Directory.Exists), "Relazione_capriate.rtf");
+            string rtf = Relazione(f, "Relazione_capriate.rtf");
             File.Delete(rtf);
             TreeView tv = Get<TreeView>(f, "TV1");
             Action stampa = () => // another node, then "Stampa RELAZIONE"
@@ -212,7 +214,7 @@ public class ReportTests
             try { frmMain.Auth = 1; frmMain.Auth_CP = 1; testi.Clear(); stampa(); }
             finally { frmMain.Auth = auth; frmMain.Auth_CP = cp; }
             Assert.DoesNotContain(testi, t => t.Contains("Errore in fase di stampa"));
-            string testo = Regex.Replace(Regex.Replace(File.ReadAllText(rtf), @"\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " "); // RTF as text
+            string testo = Testo_rtf(rtf);
             clSolaioLegno copertura = Get<clStruttura_platform_frame>(f, "struttura_platformframe").SolaiLegno.Single();
             Assert.Contains(copertura.nome, testo);                       // the roof floor, checked
             Assert.True(copertura.trave.coeff_sicurezza_SLU[0] > 0);
