@@ -11,15 +11,12 @@ using ixraVel;
 using PdfSharpCore.Pdf;
 using PdfSharpCore.Pdf.IO;
 using Xunit;
+using static Programma;
 
 // Calculation report of a verified joint (RTF and PDF), the timber archive edited and saved, the licence screens in free mode,
 // the truss's report refused in free mode and written behind the EXTRA module's check.
 public class ReportTests
 {
-    const BindingFlags Tutti = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-
-    static object Call(frmMain f, string nome, params object[] a) { return typeof(frmMain).GetMethod(nome, Tutti).Invoke(f, a); }
-    static T Get<T>(frmMain f, string nome) { return (T)typeof(frmMain).GetField(nome, Tutti).GetValue(f); }
     // a report in the folder the program writes its reports to, and an RTF read as its text
     static string Relazione(frmMain f, string nome) { return Path.Combine(new[] { Get<string>(f, "DirSaveRelazioni"), frmMain.Progetto.DirWork, Get<string>(f, "DirDoc") }.First(Directory.Exists), nome); }
     static string Testo_rtf(string file) { return Regex.Replace(Regex.Replace(File.ReadAllText(file), @"\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " "); }
@@ -34,7 +31,7 @@ public class ReportTests
             {
                 if (b.GetType().Name == "MessageBoxForm")
                 {
-                    testi.Add(string.Join("|", b.GetType().GetFields(Tutti).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(b))));
+                    testi.Add(string.Join("|", b.GetType().GetFields(BF).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(b))));
                     b.Close();
                 }
                 else if (b.Modal && file != null && b.Controls.OfType<ComboBox>().Any(c => c.Text.EndsWith(".lic")))
@@ -106,7 +103,7 @@ public class ReportTests
                 tv.SelectedNode = tv.Nodes[0].Nodes.Cast<TreeNode>().First(n => (string)n.Tag == "MatLegno-" + mat.numero);
                 var pg = Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
                 var fmk = pg.Categories.SelectMany(c => c.Childs).First(i => (string)i.Tag == "fmk");
-                typeof(AxXtremePropertyGrid.AxPropertyGrid).GetMethod("CommitValue", Tutti).Invoke(pg, new object[] { fmk, "25.5" });
+                typeof(AxXtremePropertyGrid.AxPropertyGrid).GetMethod("CommitValue", BF).Invoke(pg, new object[] { fmk, "25.5" });
                 var salva = Get<ToolStripMenuItem>(f, "msTVTop2");
                 Assert.Equal("Salva archivio", salva.Text);
                 Call(f, "msTVTop_ItemClicked", salva.Owner, new ToolStripItemClickedEventArgs(salva));
@@ -168,7 +165,7 @@ public class ReportTests
         using (var f = Programma.Avvia())
         {
             f.Show();
-            typeof(frmMain).GetField("Glob_mode2", Tutti).SetValue(f, "PF");
+            typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
             Call(f, "nuova_struttura_PF", "");   // File › nuovo › platform-frame, in a fresh working folder
             Programma.Cartella("stampaPF");
             Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" })); // GENERA
