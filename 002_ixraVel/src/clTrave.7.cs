@@ -18,7 +18,8 @@ namespace ixraVel
         /// beam, seismic vertical); ULS combinations: permanent only, each variable leading, seismic. Writes
         /// filedati_carico_solaio, runs the solver (filedati_carico_solaio_out and its per-bar files), checks the beam
         /// at the ULS (trave_verifica_da_file) and SLS (deflection) and, with carico_solaio_opt active, puts the end
-        /// forces in carichi for the joint (CDS_nodoIn picks the end). Truss members are left to the truss.
+        /// forces in carichi for the joint (CDS_nodoIn picks the end); the report of the check is left in xStampaVer.
+        /// Truss members are left to the truss.
         /// </summary>
         public void calcola_carichi_da_solaio(ref AxVDProLib5.AxVDPro VD)
         {
@@ -28,6 +29,7 @@ namespace ixraVel
                 coeff_sicurezza_SLU = new double[] { -1, -1, -1, -1 };
                 coeff_sicurezza_SLE = -1;
                 fuoco_verifica_status = -1;
+                xStampaVer = null;
                 clTrave trave = this;
                 if (Ltravever <= 0) Ltravever = L;
                 double Rx = carico_solaio_Rx_glob * Math.PI / 180;
@@ -156,6 +158,7 @@ namespace ixraVel
                 // no bearing check here (the supports carry no bearing length): the supports row reads "not done"
                 coeff_sicurezza_SLU[3] = -1;
                 coeff_sicurezza_SLE = clFunctionsGen.fem_coeff_freccia(this, beams, condizioni);
+                clFuoco fuoco = null;
                 if (fuoco_opt_verifica > 0)
                 {
                     // fire: the fire combination (101, psi2) solved into the fire output file, then the check of the
@@ -163,12 +166,55 @@ namespace ixraVel
                     string filefuoco = Path.Combine(frmMain.DirTmp, filename_fuoco_basename(0) + "_mod.dat");
                     clFunctionsGen.fem_scrivi_modello(filefuoco, nodi, beams, condizioni, new List<clCombinazioneCarico> { clFunctionsGen.combinazione_fuoco(ref condizioni) },
                         null, carichi_aste, new List<clCarico>());
-                    clFuoco fuoco = new clFuoco();
+                    fuoco = new clFuoco();
                     fuoco.read_filedata(filename_fuoco_data(0), 0);
                     fuoco.treq = fuoco_treq;
                     File.WriteAllText(filename_dati_verifica_trave_fuoco, "");
                     if (clFunctionsGen.fem_calcola(filefuoco, filename_fuoco_data(1)))
                         clFunctionExtra.trave_verifica_fuoco_da_file(ref trave, basename, filefuoco, filename_fuoco_data(1), 0, 0, condizioni, fuoco, filename_dati_verifica_trave_fuoco);
+                }
+
+                // report of the check in xStampaVer, made as the truss report makes its members' tables: the combinations
+                // (tag comb_carichi) and the SLU table (tag tab_ver, titled " trave : " for the structure report to name the
+                // floor) that the readers copy, the SLE and fire tables, and dati_ver_SLE for the floors' SLE tables: kdef,
+                // the loads of the cases (N/m) and each case's instantaneous deflection (mm) from the solver's per-case file
+                System.Xml.XmlDocument xd = new System.Xml.XmlDocument();
+                xStampaVer = xd.AppendChild(xd.CreateElement("stampa"));
+                List<clTrave> lt = new List<clTrave> { this };
+                string bo = frmMain.StampaSetting_Gen.tabella_borders;
+                clFunctionStampa.stampa_xml_combinazioni_calcolo(condizioni, combinazioni, null, fuoco != null, true, false, ref frmMain.Progetto, ref xStampaVer, "l", bo, "", "");
+                clFunctionStampa.stampa_xml_tabulati_verifica_travi_SLU_sintesi(lt, clFunctionsGen.filename_dativerifica_travi("", basename), "-", "", 0, true, ref frmMain.Progetto, ref xStampaVer, "l", bo, "", "");
+                clFunctionStampa.stampa_xml_tabulati_verifica_travi_SLE_sintesi(lt, "", "-", "", 0, true, ref frmMain.Progetto, ref xStampaVer, "l", bo, "", "");
+                if (fuoco != null)
+                    clFunctionStampa.stampa_xml_tabulati_verifica_travi_fuoco(lt, filename_dati_verifica_trave_fuoco, fuoco, "-", "", 0, false, true, ref frmMain.Progetto, ref xStampaVer, "l", bo, "", "");
+                System.Xml.XmlElement xt = (System.Xml.XmlElement)xStampaVer.SelectSingleNode("tabella[@nome='tabella_combinazioni_1']");
+                if (xt != null)
+                {
+                    // a name of its own: the reports that copy it look their own combinations table up by the builder's name
+                    xt.SetAttribute("tag", "comb_carichi");
+                    xt.SetAttribute("nome", "tabella_combinazioni_trave");
+                }
+                xt = (System.Xml.XmlElement)xStampaVer.SelectSingleNode("tabella[@nome='tab_verifiche_SLU_sintesi_PF']");
+                if (xt != null)
+                {
+                    xt.SetAttribute("tag", "tab_ver");
+                    xt.FirstChild.FirstChild.InnerText = xt.FirstChild.FirstChild.InnerText.Replace(" delle travi in legno", " trave : " + nome);
+                }
+                xt = xd.CreateElement("dati_ver_SLE");
+                xStampaVer.AppendChild(xt);
+                xt.SetAttribute("kdef", Math.Round(legno.kdef(classe_servizio), 2).ToString());
+                // each case alone (psi 1 on it, 0 on the others) through the deflection reader of fem_coeff_freccia
+                for (int i = 0; i < 4; i++)
+                {
+                    double u = 0;
+                    foreach (clBeam b in beams.FindAll(t => t.trave.numero == numero))
+                    {
+                        List<clSollecitazioni_SLE> psi = condizioni.Select(cc => new clSollecitazioni_SLE { elemento_num = numero, psi0 = cc == condizioni[i] ? 1 : 0, psi2 = cc == condizioni[i] ? 1 : 0 }).ToList();
+                        double[] fr = b.trave.calcolo_freccia_max_da_file(filedati_carico_solaio_out_lcd_bar_sec(b.numero), null, psi);
+                        if (fr.Length == 4 && fr[0] < 999) u = Math.Max(u, Math.Abs(fr[0]));
+                    }
+                    xt.SetAttribute("q_" + tags[i], Math.Round(q[i] * 1000, 2).ToString());
+                    xt.SetAttribute("uist_" + tags[i], Math.Round(u, 2).ToString());
                 }
                 if (carico_solaio_opt > 0)
                 {
