@@ -135,6 +135,7 @@ namespace ixraVel
                         if (UnioneGlob == null) return;
                         compila_PG1_trave(num1, UnioneGlob.numero);
                         PG1.Tag = "carsoltrave-" + num1.ToString();
+                        compila_msTV("carsoltrave", num1); // the page's own strip (STAMPA RELAZIONE), after the beam's strip set above
                         return;
                     case "asta_legno":
                         if (asta_legno_glob != null) compila_PG1_asta_legno(ref asta_legno_glob, num2);
