@@ -14,7 +14,7 @@ using Xunit;
 using static Programma;
 
 // Calculation report of a verified joint (RTF and PDF), the timber archive edited and saved, the licence screens in free mode,
-// the truss's report refused in free mode and written behind the EXTRA module's check.
+// the truss's report and the beam on supports' tabulato refused in free mode and written behind the EXTRA module's check.
 public class ReportTests
 {
     // a report in the folder the program writes its reports to, and an RTF read as its text
@@ -218,6 +218,54 @@ public class ReportTests
             string slu = Regex.Match(testo, "Verifiche SLU travi.*Verifiche SLU agli appoggi").Value;
             Assert.All(frmMain.capriate.Single().travi.Where(t => t.esiste == 1 && t.coeff_sicurezza_SLU[0] >= 0),
                 t => Assert.Contains((t.descrizione != "" ? t.descrizione : t.nome.Replace("_", " ")) + " ", slu)); // each member's row, as the table names it
+        }
+    }
+
+    // Issue 39: the beam on supports' tree node "Tabulato verifiche" refused in free mode with the EXTRA module's warning; behind the check,
+    // the node and its page's "STAMPA RELAZIONE" write its combinations and its SLU and SLE checks
+    [Fact]
+    public void Tabulato_trave_su_appoggi_rifiutato_in_versione_free_scritto_con_il_modulo_EXTRA()
+    {
+        var testi = new List<string>();
+        using (Avvisi(testi))
+        using (var f = Programma.Avvia())
+        {
+            f.Show();
+            Programma.Cartella("trave_appoggi");
+            Get<ToolStripMenuItem>(f, "menuVerificaTraveAppoggi").PerformClick(); // EXTRA › travi › trave su appoggi o sospesa
+            clTrave t = frmMain.asta_legno_glob;
+            string rtf = Relazione(f, "Verifiche_trave_" + t.numero + ".rtf");
+            File.Delete(rtf);
+            TreeView tv = Get<TreeView>(f, "TV1");
+            Func<string, TreeNode> nodo = tag => Programma.Nodi(tv.Nodes).First(n => n.Tag as string == tag + "-" + t.numero + "-9999");
+            Action tabulato = () => { tv.SelectedNode = nodo("carsoltrave"); tv.SelectedNode = nodo("traveTabulatoP"); }; // the page, then "Tabulato verifiche"
+
+            tabulato();
+            Assert.Contains(testi, x => x.Contains("modulo EXTRA"));
+            Assert.False(File.Exists(rtf));
+
+            var testo = new List<string>();
+            int auth = frmMain.Auth, cp = frmMain.Auth_CP;
+            try
+            {
+                frmMain.Auth = 1; frmMain.Auth_CP = 1; testi.Clear();
+                tabulato();
+                testo.Add(Testo_rtf(rtf));
+                File.Delete(rtf);
+                tv.SelectedNode = nodo("carsoltrave"); // "geometria e carichi", its strip's "STAMPA RELAZIONE"
+                ToolStripMenuItem stampa = Get<ToolStripMenuItem>(f, "msTVTop1");
+                Assert.Equal(new object[] { "STAMPA RELAZIONE", true }, new object[] { stampa.Text, stampa.Available });
+                Call(f, "msTVTop_ItemClicked", stampa.Owner, new ToolStripItemClickedEventArgs(stampa));
+                testo.Add(Testo_rtf(rtf));
+            }
+            finally { frmMain.Auth = auth; frmMain.Auth_CP = cp; }
+            Assert.DoesNotContain(testi, x => x.Contains("Errore"));
+            Assert.All(testo, x =>
+            {
+                Assert.Contains("COMBINAZIONI DI CALCOLO SLU-SLV-SLD", x);                   // the combinations table
+                Assert.Contains("csic.min=" + t.coeff_sicurezza_SLU[0].ToString("0.00"), x); // SLU 59.07
+                Assert.Contains("csic.min=" + t.coeff_sicurezza_SLE.ToString("0.00"), x);    // SLE 38.76
+            });
         }
     }
 }
