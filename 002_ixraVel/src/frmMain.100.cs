@@ -251,7 +251,7 @@ namespace ixraVel
                 clFunctionStampa.stampa_xml_intro_generale(ref Progetto, ref x, "RELAZIONE DI CALCOLO STRUTTURA " + tipo.ToUpper(), al, bo, h1, "1", "");
                 clFunctionStampa.stampa_xml_dati_modello(ref s, tipo, cap, "DATI DEL MODELLO", "2", 0, true, true, ref Progetto, ref x, al, bo, h1, voci);
                 clFunctionStampa.stampa_xml_archivio_materiale_legno(ref s, unioni, cap, "3", 0, true, true, ref Progetto, ref x, al, bo, h1, voci);
-                clFunctionStampa.stampa_xml_relazione_struttura_archivio_solai(ref s, tutto, true, ref Progetto, ref x, al, bo, h1, voci);
+                clFunctionStampa.stampa_xml_relazione_struttura_archivio_solai(ref s, tutto, true, ref Progetto, ref x, al, bo, h1, StampaSetting_Gen.get_voci_x_gruppo_new(voci, "input"));
                 clFunctionStampa.stampa_xml_dati_calcolo_neve(ref s, tipo, cap, "4", 0, true, true, ref Progetto, ref x, al, bo, h1, voci);
                 clFunctionStampa.stampa_xml_dati_calcolo_vento(ref s, tipo, cap, "5", 0, true, true, ref Progetto, ref x, al, bo, h1, voci);
                 clFunctionStampa.stampa_xml_parametri_sismici(ref s, tipo, null, "6", 0, true, true, ref Progetto, ref x, al, bo, h1, voci);
@@ -274,6 +274,7 @@ namespace ixraVel
                 clFunctionStampa.stampa_xml_relazione_struttura_verifiche_conn_solai_pareti(ref s, true, ref Progetto, ref x, al, bo, h1, voci);
                 clFunctionStampa.stampa_xml_relazione_struttura_verifiche_conn_montanti(ref s, true, ref Progetto, ref x, al, bo, h1, voci);
                 stampa_xml_relazione_struttura_colormap_pareti_tipo(true, ref x, DirTmp, al, bo, h1, voci);
+                clFunctionStampa.stampa_xml_relazione_struttura_archivio_solai(ref s, tutto, true, ref Progetto, ref x, al, bo, h1, StampaSetting_Gen.get_voci_x_gruppo_new(voci, "output"));
             }
             if (gruppo == "opengenio") return;
             stampa_report_RTF("", x);
