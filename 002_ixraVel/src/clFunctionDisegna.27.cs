@@ -13,7 +13,8 @@ namespace ixraVel
         /// check. With iverifica_opt 1 and loads computed automatically (opt_sollecitazioni 0) it writes the model
         /// (capriata_input_N.dax) and the member-bar correspondence (capriata_N_ctb.dax), runs velroVia
         /// (capriata_out_N.dax and its per-bar files), checks each member at the ULS (trave_verifica_da_file, which
-        /// also leaves the member end forces that imposta_unioni passes to the joints) and at the SLS (deflection).
+        /// also leaves the member end forces that imposta_unioni passes to the joints), at the SLS (deflection) and, when
+        /// unione0's fuoco_verifica_opt is 1, at fire (trave_verifica_fuoco_da_file, into capriata_N_firedata.dax).
         /// opt_write_data_file 1 writes the model files also without a check. Returns 0 otherwise.
         /// </summary>
         public static int verifica_geometria_capriata(ref clCapriata capriata, ref clProgetto Progetto, ref AxVDProLib5.AxVDPro VD3D, ref AxVDProLib5.AxVDPro VD2D,
@@ -87,6 +88,7 @@ namespace ixraVel
                 {
                     capriata.coeff_sicurezza_SLU = new double[] { -1, -1, -1, -1 };
                     capriata.coeff_sicurezza_SLE = -1;
+                    capriata.unione0.fuoco_verifica_status = -1;
                     if (!clFunctionsGen.fem_calcola(capriata.filename_dati_input, capriata.filename_dati_output))
                     {
                         capriata.unione0.xml_add_msg_marked("Calcolo della capriata non eseguito: il solutore non ha prodotto i risultati", "", titolo, "verifiche", true);
@@ -95,6 +97,15 @@ namespace ixraVel
                     {
                         string basename = capriata.filename_basename("out");
                         File.Delete(clFunctionsGen.filename_dativerifica_travi("", basename));
+                        // fire (fire page's "effettua verifica"): at its treq with unione0's Fuoco, into the truss's fire
+                        // results file that the report reads; unione0's status is then the members' least factor
+                        string filefuoco = clFunctionsGen.filename_fuoco_data("", "capriata_" + capriata.numero.ToString());
+                        if (capriata.unione0.fuoco_verifica_opt == 1)
+                        {
+                            if (capriata.unione0.Fuoco == null) capriata.unione0.Fuoco = new clFuoco();
+                            capriata.unione0.Fuoco.treq = capriata.unione0.fuoco_tf;
+                            File.WriteAllText(filefuoco, "");
+                        }
                         foreach (clTrave t in capriata.travi.Where(x => x != null && x.esiste == 1 && beams.Exists(b => b.trave.numero == x.numero)))
                         {
                             clTrave tv = t;
@@ -107,6 +118,12 @@ namespace ixraVel
                                     capriata.coeff_sicurezza_SLU[i] = capriata.coeff_sicurezza_SLU[i] < 0 ? t.coeff_sicurezza_SLU[i] : Math.Min(capriata.coeff_sicurezza_SLU[i], t.coeff_sicurezza_SLU[i]);
                             if (t.coeff_sicurezza_SLE >= 0)
                                 capriata.coeff_sicurezza_SLE = capriata.coeff_sicurezza_SLE < 0 ? t.coeff_sicurezza_SLE : Math.Min(capriata.coeff_sicurezza_SLE, t.coeff_sicurezza_SLE);
+                            t.fuoco_opt_verifica = capriata.unione0.fuoco_verifica_opt;
+                            if (t.fuoco_opt_verifica != 1) continue;
+                            clFunctionExtra.trave_verifica_fuoco_da_file(ref tv, basename, capriata.filename_dati_input, capriata.filename_dati_output, 0, 0,
+                                capriata.Condizioni_Carico, capriata.unione0.Fuoco, filefuoco);
+                            if (t.fuoco_verifica_status >= 0)
+                                capriata.unione0.fuoco_verifica_status = capriata.unione0.fuoco_verifica_status < 0 ? t.fuoco_verifica_status : Math.Min(capriata.unione0.fuoco_verifica_status, t.fuoco_verifica_status);
                         }
                         if (unioni != null) capriata.imposta_unioni(ref unioni);
                     }

@@ -14,7 +14,7 @@ using Xunit;
 using static Programma;
 
 // Calculation report of a verified joint (RTF and PDF), the timber archive edited and saved, the licence screens in free mode,
-// the truss's report refused in free mode and written behind the EXTRA module's check.
+// the truss's report refused in free mode and written behind the EXTRA module's check, with its members' fire check (issue 40).
 public class ReportTests
 {
     // a report in the folder the program writes its reports to, and an RTF read as its text
@@ -207,17 +207,43 @@ public class ReportTests
             Assert.Contains(testi, t => t.Contains("modulo EXTRA"));
             Assert.False(File.Exists(rtf));
 
-            int auth = frmMain.Auth, cp = frmMain.Auth_CP;
-            try { frmMain.Auth = 1; frmMain.Auth_CP = 1; testi.Clear(); stampa(); }
-            finally { frmMain.Auth = auth; frmMain.Auth_CP = cp; }
-            Assert.DoesNotContain(testi, t => t.Contains("Errore in fase di stampa"));
-            string testo = Testo_rtf(rtf);
+            Func<string> verificata = () => // "Stampa RELAZIONE" behind the EXTRA module's check: the report's text
+            {
+                int auth = frmMain.Auth, cp = frmMain.Auth_CP;
+                try { frmMain.Auth = 1; frmMain.Auth_CP = 1; testi.Clear(); stampa(); }
+                finally { frmMain.Auth = auth; frmMain.Auth_CP = cp; }
+                Assert.DoesNotContain(testi, t => t.Contains("Errore in fase di stampa"));
+                return Testo_rtf(rtf);
+            };
+            string testo = verificata();
             clSolaioLegno copertura = Get<clStruttura_platform_frame>(f, "struttura_platformframe").SolaiLegno.Single();
             Assert.Contains(copertura.nome, testo);                       // the roof floor, checked
             Assert.True(copertura.trave.coeff_sicurezza_SLU[0] > 0);
+            clCapriata c = frmMain.capriate.Single();
             string slu = Regex.Match(testo, "Verifiche SLU travi.*Verifiche SLU agli appoggi").Value;
-            Assert.All(frmMain.capriate.Single().travi.Where(t => t.esiste == 1 && t.coeff_sicurezza_SLU[0] >= 0),
-                t => Assert.Contains((t.descrizione != "" ? t.descrizione : t.nome.Replace("_", " ")) + " ", slu)); // each member's row, as the table names it
+            string fuoco = Regex.Match(testo, "VERIFICHE DI RESISTENZA AL FUOCO.*SINTESI DEI RISULTATI").Value;
+            Assert.All(c.travi.Where(t => t.esiste == 1 && t.coeff_sicurezza_SLU[0] >= 0), t =>
+            {
+                string nome = (t.descrizione != "" ? t.descrizione : t.nome.Replace("_", " ")) + " "; // each member's row, as the tables name it
+                Assert.Contains(nome, slu);
+                Assert.Contains(nome, fuoco);                             // and at fire (issue 40)
+            });
+            // the summary's fire row and least factor from the members' fire check
+            Func<double, string> minimo = fs => "coeff. sic. minimo = " + Math.Round(new[] { c.coeff_sicurezza_SLU[0], c.coeff_sicurezza_SLU[1],
+                c.coeff_sicurezza_SLU[2], c.coeff_sicurezza_SLE, fs }.Where(x => x >= 0).Min(), 2) + " ";
+            double cs_fuoco = c.unione0.fuoco_verifica_status;
+            Assert.True(cs_fuoco > 0);
+            Assert.Matches(@"verifiche RES Fuoco \d+ \d+ " + Regex.Escape(Math.Round(cs_fuoco, 2).ToString()) + " ", testo);
+            Assert.Contains(minimo(cs_fuoco), testo);
+
+            // "effettua verifica" NO on the truss's fire page: no fire row, the least of the SLU and SLE factors
+            tv.SelectedNode = Programma.Nodi(tv.Nodes).First(n => (n.Tag as string ?? "").StartsWith("capriata_fuoco_gen"));
+            var pg = Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+            Call(pg, "CommitValue", pg.FindItem("effettua verifica"), 0);
+            testo = verificata();
+            Assert.Equal(-1, c.unione0.fuoco_verifica_status);
+            Assert.DoesNotContain("verifiche RES Fuoco", testo);
+            Assert.Contains(minimo(-1), testo);
         }
     }
 }
