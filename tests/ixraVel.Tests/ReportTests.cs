@@ -14,7 +14,8 @@ using Xunit;
 using static Programma;
 
 // Calculation report of a verified joint (RTF and PDF), the timber archive edited and saved, the licence screens in free mode,
-// the truss's report and the beam on supports' tabulato refused in free mode and written behind the EXTRA module's check.
+// the truss's report (with its members' fire check) and the beam on supports' tabulato refused in free mode and written behind
+// the EXTRA module's check, the platform-frame structure report's floor checks.
 public class ReportTests
 {
     // a report in the folder the program writes its reports to, and an RTF read as its text
@@ -207,24 +208,51 @@ public class ReportTests
             Assert.Contains(testi, t => t.Contains("modulo EXTRA"));
             Assert.False(File.Exists(rtf));
 
-            int auth = frmMain.Auth, cp = frmMain.Auth_CP;
-            try { frmMain.Auth = 1; frmMain.Auth_CP = 1; testi.Clear(); stampa(); }
-            finally { frmMain.Auth = auth; frmMain.Auth_CP = cp; }
-            Assert.DoesNotContain(testi, t => t.Contains("Errore in fase di stampa"));
-            string testo = Testo_rtf(rtf);
+            Func<string> verificata = () => // "Stampa RELAZIONE" behind the EXTRA module's check: the report's text
+            {
+                int auth = frmMain.Auth, cp = frmMain.Auth_CP;
+                try { frmMain.Auth = 1; frmMain.Auth_CP = 1; testi.Clear(); stampa(); }
+                finally { frmMain.Auth = auth; frmMain.Auth_CP = cp; }
+                Assert.DoesNotContain(testi, t => t.Contains("Errore in fase di stampa"));
+                return Testo_rtf(rtf);
+            };
+            string testo = verificata();
             clSolaioLegno copertura = Get<clStruttura_platform_frame>(f, "struttura_platformframe").SolaiLegno.Single();
             Assert.Contains(copertura.nome, testo);                       // the roof floor, checked
             Assert.True(copertura.trave.coeff_sicurezza_SLU[0] > 0);
+            clCapriata c = frmMain.capriate.Single();
             string slu = Regex.Match(testo, "Verifiche SLU travi.*Verifiche SLU agli appoggi").Value;
-            Assert.All(frmMain.capriate.Single().travi.Where(t => t.esiste == 1 && t.coeff_sicurezza_SLU[0] >= 0),
-                t => Assert.Contains((t.descrizione != "" ? t.descrizione : t.nome.Replace("_", " ")) + " ", slu)); // each member's row, as the table names it
+            string fuoco = Regex.Match(testo, "VERIFICHE DI RESISTENZA AL FUOCO.*SINTESI DEI RISULTATI").Value;
+            Assert.All(c.travi.Where(t => t.esiste == 1 && t.coeff_sicurezza_SLU[0] >= 0), t =>
+            {
+                string nome = (t.descrizione != "" ? t.descrizione : t.nome.Replace("_", " ")) + " "; // each member's row, as the tables name it
+                Assert.Contains(nome, slu);
+                Assert.Contains(nome, fuoco);                             // and at fire (issue 40)
+            });
+            // the summary's fire row and least factor from the members' fire check
+            Func<double, string> minimo = fs => "coeff. sic. minimo = " + Math.Round(new[] { c.coeff_sicurezza_SLU[0], c.coeff_sicurezza_SLU[1],
+                c.coeff_sicurezza_SLU[2], c.coeff_sicurezza_SLE, fs }.Where(x => x >= 0).Min(), 2) + " ";
+            double cs_fuoco = c.unione0.fuoco_verifica_status;
+            Assert.True(cs_fuoco > 0);
+            Assert.Matches(@"verifiche RES Fuoco \d+ \d+ " + Regex.Escape(Math.Round(cs_fuoco, 2).ToString()) + " ", testo);
+            Assert.Contains(minimo(cs_fuoco), testo);
+
+            // "effettua verifica" NO on the truss's fire page: no fire row, the least of the SLU and SLE factors
+            tv.SelectedNode = Programma.Nodi(tv.Nodes).First(n => (n.Tag as string ?? "").StartsWith("capriata_fuoco_gen"));
+            var pg = Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+            Call(pg, "CommitValue", pg.FindItem("effettua verifica"), 0);
+            testo = verificata();
+            Assert.Equal(-1, c.unione0.fuoco_verifica_status);
+            Assert.DoesNotContain("verifiche RES Fuoco", testo);
+            Assert.Contains(minimo(-1), testo);
         }
     }
 
     // Issue 39: the beam on supports' tree node "Tabulato verifiche" refused in free mode with the EXTRA module's warning; behind the check,
-    // the node and its page's "STAMPA RELAZIONE" write its combinations and its SLU and SLE checks
+    // the node and its page's "STAMPA RELAZIONE" write its combinations and its SLU and SLE checks; the platform-frame structure report,
+    // split into its parts, prints the floors' checks once, with floor 1's check table and its rows in the SLE tables
     [Fact]
-    public void Tabulato_trave_su_appoggi_rifiutato_in_versione_free_scritto_con_il_modulo_EXTRA()
+    public void Tabulato_trave_su_appoggi_e_verifiche_solai_della_struttura_scritti_con_il_modulo_EXTRA()
     {
         var testi = new List<string>();
         using (Avvisi(testi))
@@ -266,6 +294,32 @@ public class ReportTests
                 Assert.Contains("csic.min=" + t.coeff_sicurezza_SLU[0].ToString("0.00"), x); // SLU 59.07
                 Assert.Contains("csic.min=" + t.coeff_sicurezza_SLE.ToString("0.00"), x);    // SLE 38.76
             });
+        }
+
+        using (Avvisi(testi))
+        using (var f = Programma.Avvia())
+        {
+            f.Show();
+            typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
+            Call(f, "nuova_struttura_PF", "");   // File › nuovo › platform-frame, in a fresh working folder
+            Programma.Cartella("solaiPF");
+            Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" })); // GENERA
+            Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty); // Calcola › struttura: floor 1 0.79, floor 2 0.98
+            int auth = frmMain.Auth, pf = frmMain.Auth_PF, unico = frmMain.StampaSetting_Gen.stampa_file_unico;
+            try
+            {
+                frmMain.Auth = 1; frmMain.Auth_PF = 1;
+                Get<ToolStripMenuItem>(f, "impostazioniDiStampaToolStripMenuItem").PerformClick(); // Stampa › impostazioni di stampa: every item on
+                frmStampa stampa = Application.OpenForms.OfType<frmStampa>().Single();
+                ((CheckBox)stampa.Controls.Find("chkStampaUnica", true)[0]).Checked = false; // split into input, output and load-effect files
+                ((Button)stampa.Controls.Find("btnStampa", true)[0]).PerformClick();
+            }
+            finally { frmMain.Auth = auth; frmMain.Auth_PF = pf; frmMain.StampaSetting_Gen.stampa_file_unico = unico; }
+            string testo = string.Concat(Directory.GetFiles(Path.GetDirectoryName(Relazione(f, "x")), "Stampa_relazione_struttura*.rtf").Select(Testo_rtf));
+            Assert.Single(Regex.Matches(testo, "VERIFICA SOLAI"));
+            Assert.Single(Regex.Matches(testo, "CARATTERISTICHE SOLAI"));                  // the floors' archive, once
+            Assert.Single(Regex.Matches(testo, " solaio n\\. 1 : "));                      // floor 1's check table
+            Assert.Matches(@"SLE solai - 1 / 2 .*? \[mm\] 1 .*SLE solai - 2 / 2 .*? verifica 1 ", testo); // and its row in the SLE tables
         }
     }
 }
