@@ -112,7 +112,8 @@ namespace ixraVel
         /// <summary>
         /// SLE factor of a member from the solver's displacements by load case (the lcd file of each of its bars):
         /// the least of limit/deflection over the bars, instantaneous (psi 1) and final (psi2, creep), -1 when none
-        /// could be read. Sets freccia_inst and freccia_net of the member to the largest ones found.
+        /// could be read. Sets freccia_inst and freccia_net of the member to the largest ones found, and its limits
+        /// (freccia_lim_el, freccia_lim) to those of the bar that governs.
         /// </summary>
         public static double fem_coeff_freccia(clTrave trave, List<clBeam> beams, List<clCondizioneCarico> condizioni)
         {
@@ -129,6 +130,7 @@ namespace ixraVel
                 if (fr.Length < 4 || fr[0] >= 999) continue;
                 double c1 = Math.Abs(fr[0]) > 0 ? b.trave.freccia_lim_el / Math.Abs(fr[0]) : 999;
                 double c2 = Math.Abs(fr[1]) > 0 ? b.trave.freccia_lim / Math.Abs(fr[1]) : 999;
+                if (cs < 0 || Math.Min(c1, c2) < cs) { trave.freccia_lim_el = b.trave.freccia_lim_el; trave.freccia_lim = b.trave.freccia_lim; }
                 cs = Math.Round(cs < 0 ? Math.Min(c1, c2) : Math.Min(cs, Math.Min(c1, c2)), 2);
                 trave.freccia_inst = Math.Max(trave.freccia_inst, Math.Abs(fr[0]));
                 trave.freccia_net = Math.Max(trave.freccia_net, Math.Abs(fr[1]));

@@ -399,12 +399,12 @@ namespace ixraVel
                     somma_rara = somma_rara + def_i * ListPsi[icond][0];
                     somma_qp = somma_qp + def_i * ListPsi[icond][1];
                 }
-                if (Math.Abs(somma_qp) > max_az[0])
+                if (Math.Abs(somma_rara) > max_az[0])
                 {
                     max_az[0] = somma_rara;
                     max_az[1] = LISTedef_by_tipo[0][i][1];
                 }
-                if (Math.Abs(somma_rara) > max_az1[0])
+                if (Math.Abs(somma_qp) > max_az1[0])
                 {
                     max_az1[0] = somma_qp;
                     max_az1[1] = LISTedef_by_tipo[0][i][1];

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -304,7 +305,7 @@ public class ReportTests
             Call(f, "nuova_struttura_PF", "");   // File › nuovo › platform-frame, in a fresh working folder
             Programma.Cartella("solaiPF");
             Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" })); // GENERA
-            Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty); // Calcola › struttura: floor 1 0.79, floor 2 0.98
+            Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty); // Calcola › struttura: floor 1 0.46, floor 2 0.58
             int auth = frmMain.Auth, pf = frmMain.Auth_PF, unico = frmMain.StampaSetting_Gen.stampa_file_unico;
             try
             {
@@ -319,7 +320,9 @@ public class ReportTests
             Assert.Single(Regex.Matches(testo, "VERIFICA SOLAI"));
             Assert.Single(Regex.Matches(testo, "CARATTERISTICHE SOLAI"));                  // the floors' archive, once
             Assert.Single(Regex.Matches(testo, " solaio n\\. 1 : "));                      // floor 1's check table
-            Assert.Matches(@"SLE solai - 1 / 2 .*? \[mm\] 1 .*SLE solai - 2 / 2 .*? verifica 1 ", testo); // and its row in the SLE tables
+            Assert.Matches(@"SLE solai - 1 / 2 .*? \[mm\] 1 .*SLE solai - 2 / 2 .*? verifica 1 ", testo); // and its row in the SLE tables,
+            double[] u = Regex.Match(testo, @"verifica 1 5 (\S+) (\S+) \S+ 1/250 (\S+) ").Groups.Cast<Group>().Skip(1).Select(g => double.Parse(g.Value, CultureInfo.InvariantCulture)).ToArray();
+            Assert.True(u[1] > u[0] && u[2] == 20, string.Join(" ", u));                  // u,fin over u,inst, u,lim 5 m / 250
         }
     }
 }
