@@ -306,7 +306,7 @@ public class ReportTests
             Programma.Cartella("solaiPF");
             Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" })); // GENERA
             Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty); // Calcola › struttura: floor 1 0.46, floor 2 0.58,
-            frmData d = Application.OpenForms.OfType<frmData>().Single();      // then shows the combinations it generated: "salva", closed
+            frmData d = Application.OpenForms.OfType<frmData>().Last();        // then shows the combinations it generated: "salva", closed
             Call(d, "Msmenu_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "salva_combinazioni" }));
             d.Close();
             int auth = frmMain.Auth, pf = frmMain.Auth_PF, unico = frmMain.StampaSetting_Gen.stampa_file_unico;

@@ -86,7 +86,7 @@ public class StructureTests : IDisposable
 
         // combinations (frmData): deleting the combination of the clicked column removes that one
         Call(f, "combinazioniDiCalcoloToolStripMenuItem_Click", null, EventArgs.Empty);
-        frmData d = Application.OpenForms.OfType<frmData>().Single();
+        frmData d = Application.OpenForms.OfType<frmData>().Last(); // the window just opened (another test's Calcola may leave its own open)
         clCombinazioneCarico c3 = s.Combinazioni_Carico[2];
         int n = s.Combinazioni_Carico.Count;
         DataGridView g = Get<DataGridView>(d, "dataGridView1");
