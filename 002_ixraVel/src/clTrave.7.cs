@@ -207,9 +207,9 @@ namespace ixraVel
                 for (int i = 0; i < 4; i++)
                 {
                     double u = 0;
+                    List<clSollecitazioni_SLE> psi = condizioni.Select(cc => new clSollecitazioni_SLE { elemento_num = numero, psi0 = cc == condizioni[i] ? 1 : 0, psi2 = cc == condizioni[i] ? 1 : 0 }).ToList();
                     foreach (clBeam b in beams.FindAll(t => t.trave.numero == numero))
                     {
-                        List<clSollecitazioni_SLE> psi = condizioni.Select(cc => new clSollecitazioni_SLE { elemento_num = numero, psi0 = cc == condizioni[i] ? 1 : 0, psi2 = cc == condizioni[i] ? 1 : 0 }).ToList();
                         double[] fr = b.trave.calcolo_freccia_max_da_file(filedati_carico_solaio_out_lcd_bar_sec(b.numero), null, psi);
                         if (fr.Length == 4 && fr[0] < 999) u = Math.Max(u, Math.Abs(fr[0]));
                     }
