@@ -218,6 +218,7 @@ namespace ixraVel
                 return false;
             }
 
+            errore = true;
             try
             {
                 root = DATI.SelectSingleNode("FILI_FISSI");
@@ -256,6 +257,7 @@ namespace ixraVel
             }
 
 
+            errore = true;
             try
             {
                 root = DATI.SelectSingleNode("NODI3D");
@@ -279,6 +281,7 @@ namespace ixraVel
                 return false;
             }
 
+            errore = true;
             try
             {
                 // A member is added only when every lookup succeeds: start and end floor, both
