@@ -7,8 +7,8 @@ namespace ixraVel
     public class FixedMeshGenerator
     {
         /// <summary>
-        /// The node manager persists across calls, so a second GenerateMesh call on the same
-        /// instance gets the nodes from earlier calls as well.
+        /// The node manager is renewed at the start of each GenerateMesh call, so every mesh
+        /// holds only the nodes of its own geometry.
         /// </summary>
         private NodeManager nodeManager;
         private double tolerance;
@@ -37,6 +37,7 @@ namespace ixraVel
             DebugLog("\n=== INIZIO GENERAZIONE MESH ===");
 
             UnifiedMesh mesh = new UnifiedMesh();
+            nodeManager = new NodeManager(tolerance);
 
             // Processa poligoni
             foreach (var polygon in polygons)
@@ -426,6 +427,7 @@ namespace ixraVel
                     int idx = (rightmostIdx + i) % hole.Count;
                     bridgePoints.Add(hole[idx]);
                 }
+                bridgePoints.Add(result[nearestOuterIdx]);
 
                 DebugLog($"Inserting {bridgePoints.Count} points at position {nearestOuterIdx + 1}");
 
