@@ -147,11 +147,11 @@ namespace ixraVel
             item.Description = "Modulo elastico tangenziale caratteristico [N/mmq]";
 
             item = category.AddChildItem(XtremePropertyGrid.PropertyItemType.PropertyItemString, "Gr,m [N/mmq]", Mat.Grm);
-            item.Tag = "Gm";
+            item.Tag = "Grm";
             item.Description = "Modulo elastico per rolling-shear medio [N/mmq]";
 
             item = category.AddChildItem(XtremePropertyGrid.PropertyItemType.PropertyItemString, "Gr,05 [N/mmq]", Mat.Gr05);
-            item.Tag = "G05";
+            item.Tag = "Gr05";
             item.Description = "Modulo elastico caratteristico per rolling-shear [N/mmq]";
 
 
