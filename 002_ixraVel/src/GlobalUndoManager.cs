@@ -104,7 +104,7 @@ namespace ixraVel
         /// <summary>
         /// Salva uno snapshot dello stato corrente
         /// </summary>
-        private void SaveSnapshot(string description)
+        private SystemSnapshot CaptureSnapshot(string description)
         {
             var snapshot = new SystemSnapshot();
             snapshot.Description = description;
@@ -128,6 +128,12 @@ namespace ixraVel
                 }
             }
             
+            return snapshot;
+        }
+        
+        private void SaveSnapshot(string description)
+        {
+            var snapshot = CaptureSnapshot(description);
             undoStack.Push(snapshot);
             // A new operation discards the redo branch.
             redoStack.Clear(); // Clear redo on new operation
@@ -149,22 +155,19 @@ namespace ixraVel
         /// </summary>
         public bool Undo()
         {
-            // The top snapshot is the state saved before the last change, and the one below it is
-            // restored. At least two entries are needed, which makes the oldest snapshot the
-            // floor.
-            if (undoStack.Count <= 1) // Non annullare lo snapshot iniziale
+            // The top snapshot is the state saved before the last change, and it is restored.
+            if (undoStack.Count == 0) // Nessuna operazione da annullare
                 return false;
             
             enabled = false; // Disabilita registrazione durante undo
             
             try
             {
-                // The popped snapshot is the one Redo will restore.
-                var current = undoStack.Pop();
-                redoStack.Push(current);
+                // The current state is the one Redo will restore.
+                var previous = undoStack.Pop();
+                redoStack.Push(CaptureSnapshot(previous.Description));
                 
                 // Ripristina lo snapshot precedente
-                var previous = undoStack.Peek();
                 RestoreSnapshot(previous);
                 
                 return true;
@@ -188,7 +191,7 @@ namespace ixraVel
             try
             {
                 var snapshot = redoStack.Pop();
-                undoStack.Push(snapshot);
+                undoStack.Push(CaptureSnapshot(snapshot.Description));
                 RestoreSnapshot(snapshot);
                 return true;
             }
@@ -322,9 +325,9 @@ namespace ixraVel
         }
         
         /// <summary>
-        /// Matches the Undo rule: the baseline snapshot does not count as undoable.
+        /// Matches the Undo rule: every saved snapshot can be restored.
         /// </summary>
-        public bool CanUndo { get { return undoStack.Count > 1; } }
+        public bool CanUndo { get { return undoStack.Count > 0; } }
         public bool CanRedo { get { return redoStack.Count > 0; } }
         public int UndoCount { get { return undoStack.Count; } }
         public string CurrentDescription 
