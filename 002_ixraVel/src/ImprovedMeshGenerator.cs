@@ -316,6 +316,7 @@ namespace ixraVel
             DebugLog($"Elementi 1D: {lines1D.Count}");
             
             UnifiedMesh mesh = new UnifiedMesh();
+            nodeManager = new NodeManager(tolerance);
 
             // Processa tutti i poligoni
             foreach (var polygon in polygons)
@@ -537,7 +538,7 @@ namespace ixraVel
             }
 
             // Se abbiamo 2 nodi condivisi e 2 nodi unici, possiamo formare un quad
-            if (sharedNodes.Count == 2 && uniqueNodes.Count == 2)
+            if (sharedNodes.Count == 2 && uniqueNodes.Count == 2 && Equals(t1.Origine, t2.Origine))
             {
                 // The corners alternate shared, unique, shared, unique. This puts the shared
                 // diagonal between opposite corners and gives a closed loop around both triangles.
@@ -590,15 +591,15 @@ namespace ixraVel
                 DebugLog($"Bridge hole: outer[{bestOuterIdx}] <-> hole[{bestHoleIdx}], dist={minDist:F2}");
                 
                 // Inserisci il buco nel poligono
-                // Formato: outer...bridge_start, hole (dal bestHoleIdx fino a bestHoleIdx-1), bridge_start, outer...
+                // Formato: outer...bridge_start, hole (dal bestHoleIdx fino di nuovo a bestHoleIdx), bridge_start, outer...
                 List<Point2DProj> newMerged = new List<Point2DProj>();
                 
                 // Each copy shares the same Point2DProj instance and OriginalIndex, so triangles
                 // built on the bridge map back to one 3D point and one node.
-                newMerged.Add(merged[bestOuterIdx]); // bridge start
+                newMerged.Add(hole[bestHoleIdx]); // hole start
                 
                 // Aggiungi il buco (il buco è già stato invertito prima, quindi va a senso corretto)
-                for (int k = 0; k < hole.Count; k++)
+                for (int k = 1; k <= hole.Count; k++)
                 {
                     int holeIdx = (bestHoleIdx + k) % hole.Count;
                     newMerged.Add(hole[holeIdx]);
