@@ -38,14 +38,14 @@ namespace ixraVel
         public double CalcolaRisultanteCompressione(double epsilonMax, double x, double larghezza)
         {
             double epsilon = Math.Abs(CalcolaTensione(epsilonMax));
-            // Triangular stress block: ½·σmax·b·x, with a lever arm of x/3 from the compressed
-            // edge.
+            // Triangular stress block: ½·σmax·b·x, with a lever arm of 2x/3 from the neutral
+            // axis.
             return 0.5 * epsilon * larghezza * x;
         }
 
         public double CalcolaBraccioRisultante(double epsilonMax, double x)
         {
-            return x / 3.0;
+            return 2.0 * x / 3.0;
         }
     }
 
@@ -169,14 +169,14 @@ namespace ixraVel
             if (epsAbs <= _epsilonSnervamento)
             {
                 // Tutta la sezione lavora elasticamente
-                return x / 3.0; // Centroide del triangolo
+                return 2.0 * x / 3.0; // Centroide del triangolo (dall'asse neutro)
             }
 
             // Sotto-sezione elastica
             double xSn = x * _epsilonSnervamento / epsAbs;
             // Width is omitted in the arm calculation because it cancels in the weighted centroid.
             double Rel = 0.5 * _tensioneSnervamento * xSn;
-            double cel = xSn / 3.0; // Centro del triangolo elastico
+            double cel = 2.0 * xSn / 3.0; // Centro del triangolo elastico (dall'asse neutro)
 
             // Sotto-sezione plastica
             double xPl = x - xSn;
