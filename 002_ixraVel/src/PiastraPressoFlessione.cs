@@ -52,9 +52,9 @@ namespace ixraVel
             // Imposta il legame in base al tipo di materiale di appoggio
             if (materiale_appoggio != null)
             {
-                // Es starts at 210000 but is replaced by the support material's E whenever one is
-                // given, and the same Es is then used for the anchor stresses.
-                Es = materiale_appoggio.E;
+                // Es stays at the steel value for the anchor stresses; the support material's E
+                // defines the linear-elastic law of the support.
+                LegameMateriale = new LegameElasticoLineare(materiale_appoggio.E, 0.0035);
             }
 
             // Se tipo_materiale_appoggio == 0, considera materiale muratura
@@ -257,8 +257,7 @@ namespace ixraVel
                 if (Math.Abs(residuoF) < tolleranzaForza)
                 {
                     // Return value of the converged case is the moment residual; the fallback
-                    // after the loop returns the force residual instead, so the outer solver may
-                    // see two kinds of quantity.
+                    // after the loop returns the moment residual as well.
                     return residuoM;
                 }
 
@@ -268,32 +267,38 @@ namespace ixraVel
                 {
                     // Correggi deformazione per migliorare equilibrio
                     double rapporto = (N + Fa) / R;
-                    // Scales strain by the ratio of required to available compression; only the
-                    // lower bound −εu is enforced here.
+                    // Scales strain by the ratio of required to available compression; the
+                    // lower bound −εu and a minimal compression strain are enforced here.
                     epsilonMax *= rapporto;
 
                     // Limita a valori ragionevoli
                     double epsMinimo = -LegameMateriale.DeformazioneUltima;
                     if (epsilonMax < epsMinimo)
                         epsilonMax = epsMinimo;
+                    if (epsilonMax > -0.000001) // Deformazione minima di compressione
+                        epsilonMax = -0.000001;
                 }
             }
 
             // Se non converge, ritorna residuo stimato
             double Rf = LegameMateriale.CalcolaRisultanteCompressione(epsilonMax, x, b);
+            double czf = LegameMateriale.CalcolaBraccioRisultante(epsilonMax, x);
             double Faf = 0;
+            double Maf = 0;
             foreach (var ancoraggio in Ancoraggi)
             {
                 double distanza = ancoraggio.x - x;
                 if (distanza > 0)
                 {
                     double epsilonAnco = Math.Abs(epsilonMax) * distanza / x;
-                    Faf += epsilonAnco * Es * ancoraggio.Area;
+                    double forzaAnco = epsilonAnco * Es * ancoraggio.Area;
+                    Faf += forzaAnco;
+                    Maf += forzaAnco * distanza;
                 }
             }
 
             // Reached only when 50 scalings fail to balance force within 1 N.
-            return Rf - N - Faf;
+            return Rf * czf - Maf - (M + N * (h / 2.0 - x));
         }
 
         /// <summary>
