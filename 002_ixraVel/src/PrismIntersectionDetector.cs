@@ -37,9 +37,14 @@ namespace ixraVel
             if (angleBetweenAxes < 1.0 || angleBetweenAxes > 179.0)
             {
                 // Axes within 1 degree of parallel or antiparallel skip the plane test entirely.
-                // This branch only fills MinimumDistance from the edge-to-edge search and leaves
-                // every other field at its default.
+                // This branch fills MinimumDistance from the distance search, treats a gap below
+                // 1e-8 as touching, and leaves the progression fields at their defaults.
                 result.MinimumDistance = CalculateMinimumDistanceBetweenPrisms(prism1, prism2);
+                if (result.MinimumDistance < 0.00000001)
+                {
+                    result.Intersects = true;
+                    result.MinimumDistance = 0;
+                }
                 return result;
             }
 
@@ -379,9 +384,31 @@ namespace ixraVel
                 }
             }
 
+            // Corner-to-face distances
+            Face[] faces1 = GetPrismFaces(vertices1);
+            Face[] faces2 = GetPrismFaces(vertices2);
+            foreach (var v in vertices1)
+                minDistance = Math.Min(minDistance, PointFaceDistance(v, faces2));
+            foreach (var v in vertices2)
+                minDistance = Math.Min(minDistance, PointFaceDistance(v, faces1));
+
             // The result stays double.MaxValue only if no pair was compared, which the fixed edge
             // table rules out.
             return minDistance;
+        }
+
+        // Smallest distance from a point to the faces its projection falls inside
+        private static double PointFaceDistance(Vector3 point, Face[] faces)
+        {
+            double best = double.MaxValue;
+            foreach (var face in faces)
+            {
+                double d = Vector3.Dot(face.Normal, point - face.Vertices[0]);
+                Vector3 projected = point - face.Normal * d;
+                if (IsPointInsideQuad(projected, face))
+                    best = Math.Min(best, Math.Abs(d));
+            }
+            return best;
         }
         
         // İki çizgi parçası arasındaki minimum mesafeyi hesapla
