@@ -30,6 +30,7 @@ namespace ixraVel
         public UnifiedMesh GenerateMesh(List<PolygonRegion> polygons, List<Line1D> lines1D, bool preferQuads)
         {
             var mesh = new UnifiedMesh();
+            nodeManager = new NodeManager(tolerance);
 
             // Processa i poligoni per generare triangoli/quad
             foreach (var polygon in polygons)
@@ -58,6 +59,7 @@ namespace ixraVel
             var triangles = TriangulatePolygon(polygon.OuterPerimeter, polygon.InnerHoles);
 
             // Converte i triangoli in elementi mesh
+            var local = new UnifiedMesh();
             foreach (var tri in triangles)
             {
                 // Polygons and lines go through the same node manager. A line end that coincides
@@ -68,16 +70,21 @@ namespace ixraVel
                 var n3 = nodeManager.GetOrCreateNode(tri.P3);
 
                 var triangle = new TriangleElement(n1, n2, n3, polygon.Name, 0);
-                mesh.Triangles.Add(triangle);
+                local.Triangles.Add(triangle);
             }
 
             // Se preferiti i quad, prova a convertire triangoli adiacenti
             if (preferQuads)
             {
-                // This runs on all of mesh.Triangles, including those of polygons processed
-                // earlier. A triangle can therefore merge with one from another region, and the
-                // quad takes the first triangle's Origine.
-                ConvertTrianglesToQuads(mesh);
+                // This runs only on the triangles of this polygon, so triangles of different
+                // regions never merge.
+                ConvertTrianglesToQuads(local);
+            }
+
+            mesh.Triangles.AddRange(local.Triangles);
+            foreach (var q in local.Quads)
+            {
+                mesh.Quads.Add(q);
             }
         }
 
@@ -445,10 +452,10 @@ namespace ixraVel
                     bridge.Add(hole[idx]);
                 }
 
-                bridge.Add(merged[outerIdx]); // Chiudi
+                bridge.Add(hole[holeIdx]); // Chiudi
 
                 // Inserisci bridge
-                merged.InsertRange(outerIdx + 1, bridge);
+                merged.InsertRange(outerIdx, bridge);
             }
 
             return merged;
