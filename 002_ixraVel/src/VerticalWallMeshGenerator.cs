@@ -114,6 +114,7 @@ namespace ixraVel
             DebugLog("\n=== GENERAZIONE MESH PARETE VERTICALE ===");
 
             UnifiedMesh mesh = new UnifiedMesh();
+            nodeManager = new NodeManager(tolerance);
             
             // All walls share one NodeManager, so coincident corners of adjacent walls resolve to
             // the same node and the walls connect.
@@ -287,8 +288,7 @@ namespace ixraVel
             ToleranceinZ = 1;
             int MaxDistIndex=0;
             // Among base-height vertices the one farthest in 3D from perimeter[0] becomes
-            // base-final; if none qualifies, MaxDistIndex stays 0 and the later upper-profile loop
-            // adds nothing.
+            // base-final; if none qualifies, the last vertex is used as base-final and index.
             for (int i = 1; i < perimeter.Count; i++)
             {
                 // The base tolerance is a fixed 1 unit in Z, independent of the constructor
@@ -322,6 +322,7 @@ namespace ixraVel
             if (!foundPbaseFinal)
             {
                 perimeterResult.PbaseFinal = perimeter[perimeter.Count - 1];
+                MaxDistIndex = perimeter.Count - 1;
                 DebugLog($"WARNING: Pbase finale non trovato con stessa Z, uso ultimo punto");
             }
             else
@@ -810,8 +811,8 @@ namespace ixraVel
                 {
                     x = point.DistanceXYTo(PbaseStart);
                     // Top-profile vertices are split by distance along the wall: those within the
-                    // current hole's span and those between this hole and the next. Only the first
-                    // vertex in each group becomes a node.
+                    // current hole's span, which all become nodes, and those between this hole and
+                    // the next, of which only the first becomes a node.
                     if (x > currentUpperIntersection.X && x < currentLowerIntersection.X  )
                     {
                         betweenHolesPoints.Add(point);
@@ -888,22 +889,18 @@ namespace ixraVel
                 // Triangoli per vertici intermedi
                 if (betweenHolesPoints.Count > 1)
                 {
-                    MeshNode upperNode3 = nodeManager.GetOrCreateNode(betweenHolesPoints[0]);
                     DebugLog($"  Vertici intermedi tra buchi {i}-{i + 1}: {betweenHolesPoints.Count}");
-                    tri = new TriangleElement(holeLeftLower, holeRightLower, upperNode3, OriginElement);
-                    area = tri.CalculateArea();
-                    if (area > 0)
+                    // Each pair of consecutive vertices forms a triangle with the right intersection.
+                    for (int vi = 1; vi < betweenHolesPoints.Count; vi++)
                     {
-                        mesh.Triangles.Add(tri);
-                        DebugLog($"  Tri sup {i + 1}a: N{holeLeftLower.Id}-N{holeRightLower.Id}-N{upperNode3.Id}");
-                    }
-                    // This loop only registers nodes for the remaining vertices, and only after
-                    // the first hole; no element uses them.
-                    for (int vi = 0; vi < betweenHolesPoints.Count; vi++)
-                    {
-                        if (i != 0)
+                        MeshNode prevNode = nodeManager.GetOrCreateNode(betweenHolesPoints[vi - 1]);
+                        MeshNode upperNode3 = nodeManager.GetOrCreateNode(betweenHolesPoints[vi]);
+                        tri = new TriangleElement(prevNode, upperNode3, holeRightLower, OriginElement);
+                        area = tri.CalculateArea();
+                        if (area > 0)
                         {
-                            nodeManager.GetOrCreateNode(betweenHolesPoints[vi]);
+                            mesh.Triangles.Add(tri);
+                            DebugLog($"  Tri sup {i + 1}b: N{prevNode.Id}-N{upperNode3.Id}-N{holeRightLower.Id}");
                         }
                     }
                 }
