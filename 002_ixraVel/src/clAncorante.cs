@@ -319,6 +319,7 @@ namespace ixraVel
 
             // heff1 must be set before heff1p, because the bond getters read heff1 through
             // get_CcrN.
+            this.heff1 = heff;
             this.heff1 = get_heff();
             this.heff1p = get_heffp();
 
@@ -533,8 +534,8 @@ namespace ixraVel
 
 
                 double ccrN = get_CcrN();
-                // ccrN is derived from heff1, which is still the value from the previous call
-                // while heff1 is being recomputed.
+                // ccrN is derived from heff1, which holds the unreduced heff while heff1 is being
+                // recomputed.
                 if (c1 < ccrN) n_bordi_critici++;
                 if (c11 < ccrN) n_bordi_critici++;
                 if (c2 < ccrN) n_bordi_critici++;
@@ -704,8 +705,8 @@ namespace ixraVel
                 double kcrN = get_kcrN();
                 double kucrN = get_kucrN();
 
-                ret = kcrN;
-                if (opt_cracked == 1) ret = kucrN;
+                ret = kucrN;
+                if (opt_cracked == 1) ret = kcrN;
                 // Option 2 takes the smaller of the cracked and uncracked factors, which is the
                 // more conservative choice.
                 if (opt_cracked == 2) ret = Math.Min(kcrN, kucrN);
@@ -1447,7 +1448,7 @@ namespace ixraVel
             // The first assignment is replaced by at least one of the two conditions that follow,
             // since they cover complementary ranges.
             double ret = Math.Max(max[opt_carico] * div, sx[opt_carico]);
-            if (1 / div <= 0.8 && fuk <= 800) ret = Math.Max(min[opt_carico], 1 * fuk / fyk);
+            if (1 / div <= 0.8 && fuk <= 800) ret = Math.Max(min[opt_carico], (opt_carico == 0 ? max[0] : 1) * fuk / fyk);
             if (fuk > 800 || 1 / div > 0.8) ret = sx[opt_carico];
 
 
