@@ -121,9 +121,9 @@ namespace ixraVel
                 return message;
             }
             StreamReader stream = new StreamReader(filename);
-            // rib is cleared here and set back to 1 only when the file path contains "rib". It
+            // rib is set here to 1 when the file path contains "rib", else to 0. It
             // therefore depends on the file name, not on the file content.
-            rib = 0;
+            rib = filename.Contains("rib") ? 1 : 0;
 
             //fasteners. aggiungo default
             if (fasteners.Count == 0)
@@ -297,8 +297,8 @@ namespace ixraVel
         /// <summary>
         /// Each size argument that is zero or negative is taken from piastra when piastra is given.
         /// Without piastra the arguments are used as they stand. The centroid comes from the plate
-        /// outline when it has at least three vertices; otherwise it is the middle of piastra_b by
-        /// piastra_h.
+        /// outline when it has at least three vertices; otherwise it is the middle of p_b by
+        /// p_h.
         /// </summary>
         public void calcola_caratteristiche(clPiastra piastra, double fyd, int num_piastre, double piastra_b, double piastra_h, double piastra_s, double piastra_d, clTrave trave) {
             int i = 0;
@@ -310,7 +310,7 @@ namespace ixraVel
             if (piastra != null && piastra_s <= 0) { p_s = piastra.s; }
             p_numero = num_piastre;
             if (piastra != null  && num_piastre <= 0) { p_numero = piastra.num_piastre; }
-            p_G = new double[] { piastra_b / 2, piastra_h / 2 };
+            p_G = new double[] { p_b / 2, p_h / 2 };
             if (piastra != null && piastra.VertexList!=null && piastra.VertexList.GetLength(0)>2 ) { p_G = clFunctionsGen.geom_bericentro_poligono(piastra.VertexList); }
             //baricentro
             p_d = piastra_d;
@@ -540,12 +540,48 @@ namespace ixraVel
                     MessageBox.Show("Impossibile caricare correttamente i dati del portapilastri.\n Errore in fase di lettura.\n\n" + err.Message);
                 }
             }
-            if (xN.Attributes.GetNamedItem("R1ck_steel_espl") != null)
+            if (xN.Attributes.GetNamedItem("M23k_steel_espl") != null)
             {
                 try
                 {
-                    R1ck_steel_espl = clFunctionsGen.func_converti_string_to_db(
-                        xN.Attributes.GetNamedItem("R1ck_steel_espl").Value);
+                    M23k_steel_espl = clFunctionsGen.func_converti_string_to_db(
+                        xN.Attributes.GetNamedItem("M23k_steel_espl").Value);
+                }
+                catch (Exception err)
+                {
+                    MessageBox.Show("Impossibile caricare correttamente i dati del portapilastri.\n Errore in fase di lettura.\n\n" + err.Message);
+                }
+            }
+            if (xN.Attributes.GetNamedItem("M45k_steel_espl") != null)
+            {
+                try
+                {
+                    M45k_steel_espl = clFunctionsGen.func_converti_string_to_db(
+                        xN.Attributes.GetNamedItem("M45k_steel_espl").Value);
+                }
+                catch (Exception err)
+                {
+                    MessageBox.Show("Impossibile caricare correttamente i dati del portapilastri.\n Errore in fase di lettura.\n\n" + err.Message);
+                }
+            }
+            if (xN.Attributes.GetNamedItem("M23k_timber_espl") != null)
+            {
+                try
+                {
+                    M23k_timber_espl = clFunctionsGen.func_converti_string_to_db(
+                        xN.Attributes.GetNamedItem("M23k_timber_espl").Value);
+                }
+                catch (Exception err)
+                {
+                    MessageBox.Show("Impossibile caricare correttamente i dati del portapilastri.\n Errore in fase di lettura.\n\n" + err.Message);
+                }
+            }
+            if (xN.Attributes.GetNamedItem("M45k_timber_espl") != null)
+            {
+                try
+                {
+                    M45k_timber_espl = clFunctionsGen.func_converti_string_to_db(
+                        xN.Attributes.GetNamedItem("M45k_timber_espl").Value);
                 }
                 catch (Exception err)
                 {
