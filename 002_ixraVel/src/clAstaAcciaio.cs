@@ -569,17 +569,17 @@ namespace ixraVel {
 				Welx = (b * Math.Pow(h, 3) - (b - 2 * s) * Math.Pow(h - 2 * s, 3)) / (6 * h);
 				Wely = (h * Math.Pow(b, 3) - (h - 2 * s) * Math.Pow(b - 2 * s, 3)) / (6 * b);
 				// Uses the mean perimeter of the wall times its thickness, so for b=h=100 and s=6
-				// it gives 2400, a little more than the exact ring area of 100² − 88² = 2256.
-				A = (b + h) * 2 * s;
+				// it gives 2256, equal to the exact ring area of 100² − 88² = 2256.
+				A = (b + h - 2 * s) * 2 * s;
 			}
 			if (sezione_tipo_da_sezione() == "tubot") {
 				// Here b is the outer diameter. The modulus of a hollow circle is π(D⁴ − d⁴)/(32D)
 				// with d = D − 2s. For D=100 and s=6, π(10⁸ − 88⁴)/3200 ≈ 39,150.
 				Welx = System.Math.PI * (Math.Pow(b, 4) - Math.Pow(b - 2 * s, 4)) / (32 * b);
 				Wely = Welx;
-				// Equals s·π·D, the outer circumference times the thickness. For D=100 and s=6 it
-				// gives ≈ 1885, against an exact ring area of π(100² − 88²)/4 ≈ 1772.
-				A = s * 2 * System.Math.PI * b / 2;
+				// Equals s·π·(D − s), the mean circumference times the thickness. For D=100 and s=6
+				// it gives ≈ 1772, equal to the exact ring area of π(100² − 88²)/4 ≈ 1772.
+				A = s * 2 * System.Math.PI * (b - s) / 2;
 			}
 
 			if (sezione_tipo_da_sezione() == "upn") {
