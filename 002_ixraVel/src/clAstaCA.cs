@@ -83,10 +83,10 @@ namespace ixraVel
         {
             get
             {
-                // Stiffness is always recomputed from the cached _cls_fck, so a value given
+                // Stiffness is always recomputed from cls_fck, so a value given
                 // through the setter or loaded from XML is overwritten on the next read. Example:
                 // fck 25 gives 22000 * (33/10)^0.3, about 31476.
-                _cls_E = 22000 * Math.Pow((_cls_fck + 8) / 10, 0.3);
+                _cls_E = 22000 * Math.Pow((cls_fck + 8) / 10, 0.3);
                 return _cls_E;
             }
             set
@@ -232,8 +232,8 @@ namespace ixraVel
             ((XmlElement)RetV).SetAttribute("nome", nome.ToString());
             ((XmlElement)RetV).SetAttribute("cls_classe", cls_classe.ToString());
             ((XmlElement)RetV).SetAttribute("cls_classe_str", cls_classi[cls_classe].ToString());
-            ((XmlElement)RetV).SetAttribute("_cls_fck", _cls_fck.ToString());
-            ((XmlElement)RetV).SetAttribute("_cls_E", _cls_E.ToString());
+            ((XmlElement)RetV).SetAttribute("_cls_fck", cls_fck.ToString());
+            ((XmlElement)RetV).SetAttribute("_cls_E", cls_E.ToString());
 
             ((XmlElement)RetV).SetAttribute("colonna", colonna.ToString());
             ((XmlElement)RetV).SetAttribute("esiste", esiste.ToString());
