@@ -51,9 +51,9 @@ namespace ixraVel
                         double Fy_N
                         )
         {
-            // Atan loses the quadrant: Fx = -1, Fy = 1 gives -45°, not 135°. Fx = 0 makes Atan see
-            // ±infinity or NaN, so the lines below set the angle for those cases.
-            double angolo = Math.Atan(Fy_N / Fx_N);
+            // Atan2 keeps the quadrant: Fx = -1, Fy = 1 gives 135°. The lines below also set the
+            // angle explicitly for the Fx = 0 cases.
+            double angolo = Math.Atan2(Fy_N, Fx_N);
             if (Fx_N == 0 && Fy_N == 0) angolo = 0;
             if (Fx_N == 0 && Fy_N > 0) angolo = Math.PI / 2;
             if (Fx_N == 0 && Fy_N < 0) angolo = -Math.PI / 2;
