@@ -227,10 +227,10 @@ namespace ixraVel
             {
                 for (int i = 0; i < this.tirafondi_numero_X; i++)
                 {
-                    x = P0[0] + this.contropiastra.b - i * tirafondi_passo_X - 2 * tirafondi_dbordo_Y;
+                    x = P0[0] + i * tirafondi_passo_X;
                     for (int j = 0; j < this.tirafondi_numero_Y; j++)
                     {
-                        y = P0[1] + j * tirafondi_passo_Y;
+                        y = P0[1] + this.contropiastra.h - j * tirafondi_passo_Y - 2 * tirafondi_dbordo_X;
                         P = new double[] { x, y };
                         this.tirafondo.Punti_Ancoraggio.Add(P);
                     }
