@@ -228,7 +228,7 @@ namespace ixraVel
                 an += angolare_L1.ToString() + "x"
                     + angolare_L2.ToString();
             }
-            an += angolare_b.ToString()
+            an += "x" + angolare_b.ToString()
                 + "x" + angolare_s.ToString();
             if (bsteel && angolare_acciaio != "")
             {
@@ -1294,13 +1294,21 @@ namespace ixraVel
                         fa.Pin[0] = 70 / 2;
                         // Anchor holes are spread over a 96.5 mm band, trimmed by half the anchor
                         // diameter at each end.
-                        fa.Pin[1] = 96.5 - (fiA - 1) / 2.0 - ia * (96.5 - (fiA - 1) / 2 * 2) / (nA - 1);
+                        fa.Pin[1] = 96.5 - (fiA - 1) / 2.0 - ia * (96.5 - (fiA - 1) / 2 * 2) / Math.Max(1, nA - 1);
                         f1.Fori.Add(fa);
                     }
                     int nE = 0;
                     if (xComponente.SelectSingleNode("nE") != null)
                     {
                         nE = clFunctionsGen.func_converti_string_to_int(xComponente.SelectSingleNode("nE").InnerText);
+                    }
+                    if (nE > 0)
+                    {
+                        clForatura f2 = new clForatura();
+                        f2.d = fiE + 1;
+                        f2.numero_file_long = 1;
+                        f2.numero_file_trasv = nE;
+                        p2.Forature.Add(f2);
                     }
                     for (int ie = 0; ie < nE; ie++)
                     {
@@ -1310,7 +1318,7 @@ namespace ixraVel
                         fe.Pin[0] = 11;
                         // Fastener holes on the second plate start at 37.5 mm plus half the
                         // diameter and are spread over 75 mm minus the diameter.
-                        fe.Pin[1] = 37.5 + (fiE - 1) / 2.0 + ie * (75 - fiE - 1) / (nE - 1);
+                        fe.Pin[1] = 37.5 + (fiE - 1) / 2.0 + ie * (75 - fiE - 1) / Math.Max(1, nE - 1);
                         p2.Forature[0].Fori.Add(fe);
                     }
                     p1.MatrX.RotateZ(-Math.PI / 2);
@@ -1678,7 +1686,7 @@ namespace ixraVel
             // DE holds the usable edge limits of the first drilling. With several drillings, each
             // one is refitted inside them, and holes are scaled back when the extra edge margin
             // pushes past the limit.
-            double[] DE = new double[] { ff.dist_lato_long - 0.5 * ff.d, p1.b - ff.dist_lato_trasv - 0.5 * ff.d };
+            double[] DE = ff == null ? new double[2] : new double[] { ff.dist_lato_long - 0.5 * ff.d, p1.b - ff.dist_lato_trasv - 0.5 * ff.d };
             if (p1.Forature.Count > 1)
             {
                 DE = new double[] { DE[0], p1.b - DE[1] };
