@@ -134,11 +134,11 @@ namespace ixraVel
             double dx_sx = puntone_sx.Pin[0] - (0.5 * puntone_sx.h / Math.Sin(Math.Abs(puntone_sx.pendenza())));
             double dx_dx = puntone_dx.Pin[0] + (0.5 * puntone_dx.h / Math.Sin(Math.Abs(puntone_dx.pendenza())));
 
-            //min(dx_sx, catena_pin_x) ; min(dx_dx , catena_pfin_x)
+            //min(dx_sx, catena_pin_x) ; max(dx_dx , catena_pfin_x)
             double x0 = Math.Min(dx_sx, catena.Pin[0]);
             // With no tie, only the rafter edges set the ends.
             if (catena.esiste == 0) x0 = dx_sx;
-            double x1 = Math.Min(dx_dx, catena.Pfin[0]);
+            double x1 = Math.Max(dx_dx, catena.Pfin[0]);
             if (catena.esiste == 0) x1 = dx_dx;
             return (x1 - x0);
         }
@@ -337,7 +337,7 @@ namespace ixraVel
             
             catena.L = L;
             puntone_sx.L = Math.Sqrt((Lin * Lin) + (H * H));
-            Lin = Lin + eccCorr;
+            Lin = (L / 2.0) + eccCorr;
             puntone_dx.L = Math.Sqrt((L - Lin) * (L - Lin) + (H * H));
             // King post length runs from the tie (its half depth and elevation removed) up to the
             // apex height.
@@ -1279,7 +1279,7 @@ namespace ixraVel
                         for (int z = 2; z < Condizioni_Carico.Count; z++)
                         {
                             comb.coeff_comb[z] = 1.5;
-                            if (Condizioni_Carico[z].tag.Contains("sisma")) continue;
+                            if (Condizioni_Carico[z].tag.Contains("sisma")) { comb.coeff_comb[z] = 0; continue; }
                             if (!Condizioni_Carico[z].tag.StartsWith("vento"))
                             {
                                 psi_tmp = Condizioni_Carico[z].carico.ArrValPsi0[Condizioni_Carico[z].ncat];
@@ -1718,7 +1718,7 @@ namespace ixraVel
                         t.CDS_asta3D_num = monaco.numero.ToString();
                         t.CDS_nodoIn = 1;
                     }
-                    if (t.nome.Contains("diagonale dx") || t.nome.Contains("puntone sx"))
+                    if (t.nome.Contains("diagonale dx") || t.nome.Contains("puntone dx"))
                     {
                         t.CDS_asta3D_num = saetta_dx.numero.ToString();
                         t.CDS_nodoIn = 1;
@@ -1952,7 +1952,7 @@ namespace ixraVel
                         t.legno.classe = saetta_sx.legno.classe;
                         t.b = saetta_sx.b;
                         t.h = saetta_sx.h;
-                        t.Rxy = 90 - saetta_sx.Rxy + alfafin;
+                        t.Rxy = 90 - saetta_sx.Rxy + alfain;
                         t.classe_servizio = unione0.classe_servizio;
                     }
                 }
@@ -2531,8 +2531,8 @@ namespace ixraVel
             //  |L2..
             //  |..
             // --------
-            L2_sx = puntone_dx.esiste * Math.Abs(inter_sx / Math.Sin(angl1));
-            L2_dx = puntone_sx.esiste * Math.Abs(inter_sx / Math.Sin(angl2));
+            L2_sx = puntone_dx.esiste * Math.Abs(inter_sx / angl1);
+            L2_dx = puntone_sx.esiste * Math.Abs(inter_sx / angl2);
 
             //----
             //secondo colmo x capriata classica
@@ -2547,14 +2547,14 @@ namespace ixraVel
             double inter_dx = Math.Abs(basex * (basey1 + basey2) / 2.0) / 1000000.0; //m2
             angl1 = Math.Sin(alfain_rad());
             angl2 = Math.Sin(alfafin_rad());
-            double L2_sx1 = puntone_dx.esiste * Math.Abs(inter_dx / Math.Sin(angl1));
-            double L2_dx1 = puntone_sx.esiste * Math.Abs(inter_dx / Math.Sin(angl2));
+            double L2_sx1 = puntone_dx.esiste * Math.Abs(inter_dx / angl1);
+            double L2_dx1 = puntone_sx.esiste * Math.Abs(inter_dx / angl2);
 
             //sommatoria delle aree sul lato 
             double area_finale2 = (L2_sx + L2_dx + L2_sx1 + L2_dx1) * Aeff_rap;
             //finale dipende da colmo esterno ai puntoni
             double ang_param_idr1 = Math.Abs(alfain_rad());
-            double ang_param_idr2 = Math.Abs(alfain_rad());
+            double ang_param_idr2 = Math.Abs(alfafin_rad());
             List<string> log_tmp = new List<string>();
             log_tmp.Add("Atot,efficace = " + Math.Round(area_finale2,2).ToString("0.00") + " mq - area efficace totale");
             log_tmp.Add("Atot,solaio = " + Math.Round(area_finale2 / Aeff_rap, 2).ToString("0.00") + " mq - area totale solaio di copertura");
