@@ -235,7 +235,7 @@ namespace ixraVel
             // SLC and SLR take 0.49 times the SLV rate. Example: Tr_SLV = 475 gives SLV = 0.002105
             // and SLC = 0.001032.
             lamda_SLC=0.49*lamda_SLV; //se assente determinabile tramite formula 
-            lamda_SLO=Math.Min(lamda_SLID,1.67*lamda_SLV);
+            lamda_SLO=Math.Min(lamda_SLID,1.67*lamda_SLD);
             lamda_SLO=Math.Max(lamda_SLO,lamda_SLD);
             lamda_SLR=lamda_SLC;
 
@@ -253,7 +253,7 @@ namespace ixraVel
 
             double CRm = 0;
             // fi runs 1..3, so trapezoids cover SLC-SLV, SLV-SLD and SLD-SLO. Example, Tr_SLV =
-            // 475, Tr_SLD = 50: 0.0698 + 0.5816 + 0 gives PAM = 0.7546%, class "A".
+            // 475, Tr_SLD = 50: 0.0698 + 0.5816 + 0.1474 gives PAM = 0.902%, class "A".
             for (int fi = 1; fi < CR.Length - 2; fi += 1)
             {
                 CRm = (CR[fi] + CR[fi + 1]) / 2;
