@@ -41,6 +41,7 @@ namespace ixraVel
         public int calcola_psi(string tagx, int ncatx)
         {
             if (tagx == "") { tagx = tag; }
+            int ncatx_in = ncatx;
             if (tagx == "pp" || tagx == "perm")
             {
                 psi0 = 1;
@@ -70,9 +71,9 @@ namespace ixraVel
             if (tagx.Contains("neve"))
             {
                 // The snow category is offset from 11. ncatx=0 reads position 11 and ncatx=1 reads
-                // position 12. A ncatx already left non-negative by the variable branch above is
-                // reused as is.
-                if (ncatx < 0) { ncatx = carico.carico_neve_cat; }
+                // position 12. Without a category passed by the caller, carico.carico_neve_cat is
+                // used.
+                if (ncatx_in < 0) { ncatx = carico.carico_neve_cat; }
                 if (carico == null) { carico = new clCarico(); }
                 psi0 = carico.ArrValPsi0[11 + ncatx];
                 psi1 = carico.ArrValPsi1[11 + ncatx];
@@ -151,9 +152,8 @@ namespace ixraVel
             if (ncatx >= 0) { ncat = ncatx; }
             if (attivax >= 0) { attiva = attivax; }
             if(durata>=0 && carico!=null) { carico.durata = durata; }
-            // The raw tagx is passed on, not the stored tag, so tagx "-1" matches no branch and
-            // the psi values are left unchanged. "" falls back to the stored tag.
-            calcola_psi(tagx, ncatx);
+            // The stored tag is passed on, so psi values are recomputed even when tagx is "-1".
+            calcola_psi(tag, ncatx);
             return 1;
         }
 
