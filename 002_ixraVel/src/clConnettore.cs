@@ -503,7 +503,7 @@ namespace ixraVel
 				msginfo = msginfo+" - "+str;}
 				string oggverifica = "verifica";
 				//Ricalcola i parametri di minima distanza solo se quelli in memoria sono nulli
-				if (this.dist_min_a3c * this.dist_min_a3t * this.dist_min_a4c*this.dist_min_a4t== 0)
+				if (this.dist_min_a3c * this.dist_min_a3t * this.dist_min_a4c*this.dist_min_a4t== 0 && trave != null)
 				{
 					double alfa = 10000; double rok = trave.legno.rok; int acciaio_legno = -1;
 					this.calcola_dist_min(alfa, rok, acciaio_legno);
@@ -953,7 +953,7 @@ namespace ixraVel
 		{
 			double cos_alfa = System.Math.Abs(System.Math.Cos(alfa * System.Math.PI / 180));
 			double sin_alfa = System.Math.Abs(System.Math.Sin(alfa * System.Math.PI / 180));
-			if (alfa>2*System.Math.PI) { cos_alfa = 1;sin_alfa = 1;}
+			if (alfa>360) { cos_alfa = 1;sin_alfa = 1;}
 			// A negative rok or an "AA" connection uses a single multiple of d plus clearance for
 			// every distance. The method returns early, so none of the per-type rules apply.
 			// Example: d = 12 with clearance 1 gives 13, so a1 = 28.6, a2 = 31.2, and every edge
@@ -1304,10 +1304,13 @@ namespace ixraVel
 					}
 					catch (System.Exception err) { MessageBox.Show("Errore in fase di calcolo delle caratteristiche di resistenza dell'acciaio:" +"\n"+ err.Message); }
 				}//CLASSE COMMERCIALE BULLONI				
-				this.fkN = this.fuk;
-				this.fkv = this.fkN / System.Math.Sqrt(2);
-				this.fdN = this.fkN;
-				this.fdv = this.fkv;
+				if (classe < 3 || classi_acciaio[classe].ToLower() == "esplicito")
+				{
+					this.fkN = this.fuk;
+					this.fkv = this.fkN / System.Math.Sqrt(2);
+					this.fdN = this.fkN;
+					this.fdv = this.fkv;
+				}
 			}
 			double gammaM2 = 1;if (gammaM2 > 1) { gammaM2 = this.FC; }
 			this.fdN = this.fdN / gammaM2;this.fdv = this.fdv / gammaM2;
@@ -1466,7 +1469,7 @@ namespace ixraVel
 									break;
 					case 2:/*VITE*/Myk = 0.30 * this.fuk * System.Math.Pow(this.def(), 2.6);break;
 					case 3:/*SPINOTTO/PIOLO*/Myk = 0.8 * this.fuk * System.Math.Pow(this.d, 3) / 6;Myk = 0.30 * this.fuk * System.Math.Pow(this.d, 2.6); break;
-					case 6:/*chiodo Anker*/ this.chiodo_Anker_imposta();break;
+					case 6:/*chiodo Anker*/ this.chiodo_Anker_imposta();Myk = this.Myk_espl;break;
 					default:/*EMPTY*/Myk = 0;break;
 				}
 				return Myk;
@@ -1666,7 +1669,7 @@ namespace ixraVel
 			// group is then treated as a whole.
 			if (this.nelem_nef > this.numero_elementi) { this.nelem_nef = 0; }
 			double rid_nef = 1;
-			if (this.nelem_nef > 0) { rid_nef = this.numero_elementi / this.nelem_nef; }
+			if (this.nelem_nef > 0) { rid_nef = (double)this.numero_elementi / this.nelem_nef; }
 			if (this.tipo == 0 || this.tipo == 3 || this.tipo == 4)
 			{//NEF DM2018:8.7.1.7.2 BULLONI Nef = nconn^0.9 * (a1/(13*d))^0.25 <= nconn	
 				// Bolts and dowels: n^0.9 * (a1 / 13d)^0.25, capped at n. Example: n = 4, d = 12,
@@ -1881,7 +1884,7 @@ namespace ixraVel
 				if (vite_L_lato_testa == -1 && this.vite_gambo == 1)
 					{f = this.vite_L_filettata - this.L_penetrazione_gambo_liscio_viti_latopunta;L_gambo = System.Math.Max(0, f);}
 				if (this.vite_gambo == 0) {L_gambo = this.L - t_piastra- this.L_penetrazione_gambo_liscio_viti_latopunta;
-					if (vite_L_lato_testa > 0) { L_gambo = System.Math.Min(f, vite_L_lato_testa);}
+					if (vite_L_lato_testa > 0) { L_gambo = System.Math.Min(L_gambo, vite_L_lato_testa);}
 				}
 				if (L_gambo < d) { L_gambo = 0; }
 				testa = this.faxk * this.d * L_gambo * rid4_filetto_vite;this.vite_FaxRk_testa = this.vite_FaxRk_testa + testa;
