@@ -264,7 +264,7 @@ namespace ixraVel
         }
 
         /// <summary>
-        /// Same extent rule as the overload without parameters. The pitch is dist_lato_long when
+        /// Same extent rule as the overload without parameters. The pitch is passo_long when
         /// there is no connector and the connector's dist_a1 otherwise. A circular pattern returns
         /// its diameter, 2 * Rmax, before either of these.
         /// </summary>
@@ -277,10 +277,10 @@ namespace ixraVel
             }
             if (connettore == null)
             {
-                dist = (numero_file_trasv - 1) * dist_lato_long;
+                dist = (numero_file_trasv - 1) * passo_long;
                 if (sfalsamento_file != 0 && file_uguali == 1 && numero_file_long > 1)
                 {
-                    if (scost_fila == 0) dist += 0.5 * dist_lato_long;
+                    if (scost_fila == 0) dist += 0.5 * passo_long;
                     else dist += Math.Abs(scost_fila);
                 }
             }
@@ -356,8 +356,8 @@ namespace ixraVel
 
         /// <summary>
         /// Distance of row ifila from the first row. A negative index returns 0. Rows from index
-        /// numero_file_trasv / 2 onward also get the central gap. For example, passo_trasv 50, gap
-        /// 20 and numero_file_trasv 4 give dc = 2, so row 3 lies at 150 + 20 = 170.
+        /// numero_file_long / 2 onward also get the central gap. For example, passo_trasv 50, gap
+        /// 20 and numero_file_long 4 give dc = 2, so row 3 lies at 150 + 20 = 170.
         /// </summary>
         public double get_dist_fila(int ifila)
         {
@@ -365,7 +365,7 @@ namespace ixraVel
             if (ifila < 0) return 0;
             if (dist_centrale_file != -1)
             {
-                dc = numero_file_trasv/2;
+                dc = numero_file_long/2;
             }
 
             double dist = (double)ifila * passo_trasv;
@@ -415,7 +415,7 @@ namespace ixraVel
             {
                 // With x symmetry the row is placed so that its last hole lies at Lx/2. For
                 // example, Lx 400, 3 holes and pitch 50 start at x = 100 and end at 200, and the
-                // mirror then covers 200 to 300.
+                // mirror then adds 250 and 300, sharing the hole at 200.
                 if (simmetria.ToLower().Contains("x"))
                 {
                     x = Lx / 2 - (num_X - 1) * passo_X;
@@ -442,6 +442,7 @@ namespace ixraVel
                     {
                         y = Pi[1] + i * passo_Y;
                         x = Pi[0] + j * passo_X;
+                        if (simmetria.ToLower().Contains("x") && j == num_X - 1) x = Lx / 2;
                         P = new double[2] { x, y };
                         Pfori.Add(P);
 
@@ -463,6 +464,7 @@ namespace ixraVel
                 for (int k=0; k < num; k++)
                 {
                     P = Pfori[k];
+                    if (Lx - P[0] == P[0]) continue;
                     P = new double[] { Lx - P[0], P[1] };
                     Pfori.Add(P);
 
@@ -545,6 +547,7 @@ namespace ixraVel
                     {
                         y = Pi[1] + i * passo_Y;
                         x = Pi[0] + j * passo_X;
+                        if (simmetria.ToLower().Contains("x") && j == num_X - 1) x = Lx / 2;
                         P = new double[2] { x, y };
                         Pfori.Add(P);
 
@@ -566,6 +569,7 @@ namespace ixraVel
                 for (int k = 0; k < num; k++)
                 {
                     P = Pfori[k];
+                    if (Lx - P[0] == P[0]) continue;
                     P = new double[] { Lx - P[0], P[1] };
                     Pfori.Add(P);
 
@@ -1261,11 +1265,12 @@ namespace ixraVel
             {
                 double[] P = new double[] { f.Pin[0], f.Pin[1] };
                 // The rotation is always about this pattern's own Pin. Prot only switches it on or
-                // off. With ordTransf 1 and a rotation, the point is rotated and no translation is
-                // applied.
+                // off. With ordTransf 1 and a rotation, the point is rotated and then moved by
+                // (dx, dy).
                 if (ordTransf == 1 && Prot != null && Rot != 0)
                 {
                     P = clFunctionsGen.geomPoint2D_rotated(P, Pin, Rot);
+                    P = new double[] { P[0] + dx, P[1] + dy };
                 }
                 // Without a rotation, or with ordTransf 0, the point is first moved by (dx, dy).
                 if (ordTransf == 0 || Prot == null || Rot == 0)
