@@ -35,8 +35,8 @@ namespace ixraVel
             // With num_conn equal to zero this divides by zero and stores Infinity, and Update
             // later sets the step to zero.
             double alfa_step = Math.PI * 2 / num_conn;// angolo gradiente delle raggiere
-            // This stores arc length. Update replaces it with the chord 2·r·sin(step), so 4
-            // connectors on r=100 give 157.08 here and 200 after Update.
+            // This stores arc length. Update replaces it with the chord 2·r·sin(step/2), so 4
+            // connectors on r=100 give 157.08 here and 141.4 after Update.
             double a1 = (Math.PI * 2 * radius / num_conn);
             Data_fori.Add(new double[] {
                 radius,//raggio
@@ -78,11 +78,11 @@ namespace ixraVel
                 int num_in_corona = (int)Data_fori[i][1];
                 double radius = (double)Data_fori[i][0];
                 double alfa_interasse = Math.PI * 2 / num_in_corona;// angolo gradiente delle raggiere
-                // This uses sin of the full step, not of half of it. For 6 on r=100 it gives 173.2
-                // and not the chord of 100.
-                double a1 = 2 * radius * Math.Sin(alfa_interasse);//2*radius*sen(alfa/num)
+                // This uses sin of half the step, giving the chord. For 6 on r=100 it gives
+                // the chord of 100.
+                double a1 = 2 * radius * Math.Sin(alfa_interasse / 2);//2*radius*sen(alfa/num)
                 // A single centre hole or an empty ring has no spacing; without this a1 would be
-                // 2r·sin(2π) or NaN.
+                // 2r·sin(π) or NaN.
                 if ((num_in_corona) * (radius) == 0) { alfa_interasse = 0; a1 = 0; }
 
                 Data_fori[i][3] = alfa_interasse;
