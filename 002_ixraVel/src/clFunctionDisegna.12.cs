@@ -58,7 +58,10 @@ namespace ixraVel
 
                 vdDimstyle ds = VD.ActiveDocument.DimStyles.FindName(dimStyleName);
                 if (ds == null)
+                    {
                     dimStyleName = VD.ActiveDocument.DimStyles[0].StyleName;
+                    ds = VD.ActiveDocument.DimStyles.FindName(dimStyleName);
+                    }
 
 
                 // Any existing block with this name is removed first, so the new block fully
@@ -377,7 +380,10 @@ namespace ixraVel
 
                     vdDimstyle ds = VD.ActiveDocument.DimStyles.FindName(dimStyleName);
                     if (ds == null)
+                        {
                         dimStyleName = VD.ActiveDocument.DimStyles[0].StyleName;
+                        ds = VD.ActiveDocument.DimStyles.FindName(dimStyleName);
+                        }
 
 
                     vdBlock blk = VD.ActiveDocument.Blocks.FindName(blkname);
@@ -518,6 +524,8 @@ namespace ixraVel
                             foreach(double[] xd2 in Xd)
                                 {
                                 double xd = xd2[0];
+                                if ((xd < p[0]) || (xd > p[0] + dd))
+                                    continue;
                                 pt1 = new double[] { xd - l0 / 2, yb, 0 };
                                 hr = ysup;
                                 if (ysup > 0)
@@ -891,6 +899,8 @@ namespace ixraVel
                                               ip0[1] + s
                                               };
                             h = xlam.tavola_h;
+                            if (h <= 0)
+                                h = 200;
                             // h never changes inside the loop, so it ends only through the break
                             // once the boards reach L. The last board is trimmed to the remaining
                             // length.
@@ -1037,6 +1047,8 @@ namespace ixraVel
                                               ip0[1] + s
                                               };
                             h = xlam.tavola_h;
+                            if (h <= 0)
+                                h = 200;
                             // Exits only when the boards reach L. The last board is shortened to
                             // fit.
                             while (h >= 10)
