@@ -1036,7 +1036,7 @@ namespace ixraVel
                                     pl2.Flag = VDProLib5.VdConstPlineFlag.plCLOSED;
                                     pl2.PenColor.StringValue = sol_temp.trave.layername;
 
-                                    h_sol = PPin[1];
+                                    h_sol = PPfin[1];
                                     if (parete.num_archivio_std > 0 && carico.solaio_dz < 0 && -carico.solaio_dz < h_sol) {
                                         h_sol = h_sol + carico.solaio_dz;
                                     }
