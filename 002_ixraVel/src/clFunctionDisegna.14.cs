@@ -77,7 +77,7 @@ namespace ixraVel
 						if (P2[0] == P1[0]) break;
 					}
 
-					if (apertura != null)
+					if (apertura != null && P2[0] > apertura.x && P1[0] < apertura.x + apertura.b)
 					{
 						// This panel starts left of the opening and ends inside it. The outline
 						// follows the opening's left part, and the top is clamped to hx when the
@@ -118,7 +118,7 @@ namespace ixraVel
 							vdp = blk_front.AddPolyLine(new double[,] { { P1[0], hx },  { P2[0], hx }, {P2[0],P2[1]} });
 							
 							
-							P3 = new double[] { P2[0] - apertura.x - apertura.b, 0 };
+							P3 = new double[] { apertura.x + apertura.b, 0 };
 							if (apertura.y > 0) P3[0] = P1[0];
 							vdp.AppendVertex(P3);
 							P3[1] = apertura.y;
@@ -145,11 +145,12 @@ namespace ixraVel
 							P3 = new double[] { P1[0], 0 };
 							if (apertura.y > 0)
 							{
-								rect1 = blk_front.AddRect(P3,P2[0]-P1[0],hx);
+								rect1 = blk_front.AddRect(P3,P2[0]-P1[0],apertura.y);
 								rect1.LayerName = Layer_pannelli;
-								rect1.Move(P3, Pins);
+								rect1.Move(base_pt, Pins);
 								line = blk_front.AddLine(P3, new double[] { P3[0] + rect1.Width, P3[1] + rect1.Height });
 								line.LayerName = Layer_pannelli;
+								line.Move(base_pt, Pins);
 							}
 							
 							P3 = new double[] { P1[0], apertura.y + apertura.h };
@@ -157,9 +158,10 @@ namespace ixraVel
 							{
 								rect1 = blk_front.AddRect(P3, P2[0] - P1[0], hx-P3[1]);
 								rect1.LayerName = Layer_pannelli;
-								rect1.Move(P3, Pins);
+								rect1.Move(base_pt, Pins);
 								line = blk_front.AddLine(P3, new double[] { P3[0] + rect1.Width, P3[1] + rect1.Height });
 								line.LayerName = Layer_pannelli;
+								line.Move(base_pt, Pins);
 							}
 						}
 						// The opening falls wholly inside this panel. The panel and the opening
@@ -330,10 +332,10 @@ namespace ixraVel
 						}
 						for (j = 1; j < 100; j++)
 						{
-							P1[0] = P1[0] + j * distance;
+							P1[0] = P1[0] + distance;
 							if (P1[0] < P2[0])
 							{
-								parete.PosMontanti.Add(new double[] { P2[0], P2[1], L1, base_Rz, 0, 0, 0, 0 });
+								parete.PosMontanti.Add(new double[] { P1[0], P1[1], L1, base_Rz, 0, 0, 0, 0 });
 							}
 						}
 					}
@@ -391,7 +393,7 @@ namespace ixraVel
 				P1[0] = Pins[0];
 				b_mont = parete.montante_unico_b;
 			}
-			if (inclinazione != 0 && parete.colmo_h == 0 && Pins[0] > 0) L1 = h_mont_sx + P1[0] * Math.Tan(inclinazione);
+			if (inclinazione != 0 && parete.colmo_h == 0) L1 = h_mont_sx + P1[0] * Math.Tan(inclinazione);
 			if (L1 > 0)
 			{
 				parete.PosMontanti.Add(new double[] { P1[0], P1[1], L1, base_Rz, 1, b_mont, 0 });
@@ -403,7 +405,7 @@ namespace ixraVel
 			// stud.
 			if (last && b_mont_lat > 0) b_mont = b_mont_lat;
 			P2 = new double[] { Pins[0] + Lx - b_mont / 2, h2tta + quota_base };
-			if (inclinazione != 0 && parete.colmo_h == 0 && Pins[0] > 0) L1 = h_mont_sx + P2[0] * Math.Tan(inclinazione);
+			if (inclinazione != 0 && parete.colmo_h == 0) L1 = h_mont_sx + P2[0] * Math.Tan(inclinazione);
 			// The right stud is skipped when it would overlap the left one.
 			if (P2[0] >= P1[0] + b_mont)
 			{
@@ -438,7 +440,7 @@ namespace ixraVel
 				// stud, so no stud is placed on top of it.
 				if (P1[0] >= P2[0] - 5 - parete.montante_unico_b / 2) break;
 				L1 = h_mont;
-				if (inclinazione != 0 && parete.colmo_h == 0 && Pins[0] > 0) L1 = h_mont_sx + P1[0] * Math.Tan(inclinazione);
+				if (inclinazione != 0 && parete.colmo_h == 0) L1 = h_mont_sx + P1[0] * Math.Tan(inclinazione);
 				if (L1 > 0)
 				{
 					parete.PosMontanti.Add(new double[] { P1[0], P1[1], L1, base_Rz, 0, 0, 0 });
@@ -463,7 +465,7 @@ namespace ixraVel
 				{
 					tmp1 = Math.Abs(parete.colmo_x - pos_montante[0]);
 					if (tmp1 < dist_min) dist_min = tmp1;
-					b_mont = pos_montante[1];
+					if (pos_montante[5] > 0) b_mont = pos_montante[5];
 				}
 				if (!(dist_min < 2 * b_mont))
 				{
@@ -672,7 +674,7 @@ namespace ixraVel
 					P2[0] = vcc[0] + tmp / 2;
 					foreach (var mxsist in parete.PosMontanti)
 					{
-						distance = mxsist[1];
+						distance = mxsist[5] > 0 ? mxsist[5] : montante.b;
 						P3[0] = mxsist[0] - distance / 2;
 						var dist = mxsist[0] + distance / 2;
 						var cc = Math.Abs(P1[0] - dist);
@@ -693,7 +695,7 @@ namespace ixraVel
 					if (mxtrovato)
 					{
 						double h_montante = parete.h_x(vcc[0]) - tmp1;
-						parete.PosMontanti.Add(new[] { vcc[0], tmp, h_montante, 0.0, 0.0, 0.0, 0.0 });
+						parete.PosMontanti.Add(new[] { vcc[0], parete.htrave0_get(), h_montante, 0.0, 0.0, tmp, 0.0 });
 					}
 				}
 			}
@@ -711,14 +713,14 @@ namespace ixraVel
 			if (num > 1)
 			{
 				double[] xmtemp = parete.PosMontanti[num - 1];
-				if (xmtemp[0] + xmtemp[1] / 2 > parete.b)
+				if (xmtemp[0] + xmtemp[5] / 2 > parete.b)
 				{
-					double xtmp = (xmtemp[0] + xmtemp[1] / 2) - parete.b;
+					double xtmp = (xmtemp[0] + xmtemp[5] / 2) - parete.b;
 					msg = string.Format("L'ultimo montante sporge rispetto alla lunghezza della parete di {0} mm:\nVerrà automaticamente riposizionato eliminando il montante precedente ma si consiglia di modificare le dimensioni della parete o la posizione dell'apertura.", Math.Round(xtmp, 0));
 					parete.xml_add_msg(msg, "calcolo montanti", "calcolo montanti", "controlli");
 					for (i = 0; i < num - 1; i++)
 					{
-						if (parete.PosMontanti[i][0] + parete.PosMontanti[i][1] / 2 > parete.PosMontanti[num - 1][0] - parete.PosMontanti[num - 1][1] / 2 - xtmp)
+						if (parete.PosMontanti[i][0] + parete.PosMontanti[i][5] / 2 > parete.PosMontanti[num - 1][0] - parete.PosMontanti[num - 1][5] / 2 - xtmp)
 						{
 							parete.PosMontanti.Remove(parete.PosMontanti[i]);
 							break;
