@@ -250,6 +250,7 @@ namespace ixraVel
                     {
                         stringa = "prima trave di telaio " + parete.trave.h.ToString() + "x" + parete.trave_0_h.ToString() + " mm" + " - " + parete.trave.legno.classe;
                     }
+                    txt = blk_tabella.AddText(stringa, pt0, fascia_dxf);
                     txt.LayerName = Layer_testi;
                     stringa = "rotazione 90%%d - chiodatura pannello lato b (base)";
                     if (parete.trave.Rz == 90)
@@ -284,6 +285,7 @@ namespace ixraVel
                     {
                         stringa = "prima trave di telaio " + parete.trave.h.ToString() + "x" + parete.trave_0_h_elev.ToString() + " mm" + " - " + parete.trave.legno.classe;
                     }
+                    txt = blk_tabella.AddText(stringa, pt0, fascia_dxf);
                     txt.LayerName = Layer_testi;
                     stringa = "rotazione 90%%d - chiodatura pannello lato b (base)";
                     if (parete.trave.Rz == 90)
@@ -345,6 +347,7 @@ namespace ixraVel
                         }
                         stringa += " - " + trave.legno.classe;
 
+                        txt = blk_tabella.AddText(stringa, pt0, fascia_dxf);
                         txt.LayerName = Layer_testi;
                     }
                 }
@@ -619,6 +622,7 @@ namespace ixraVel
                 min_pt = (double[])ins.GetBoundingBox();
                 max_y = min_pt[1];
                 ins.Explode(false);
+                blk_temp2.Erase();
 
                 // The beam-stud joint detail is drawn only when the bracket exists and its type
                 // flag equals 1.
