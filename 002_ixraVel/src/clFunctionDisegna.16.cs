@@ -407,7 +407,7 @@ namespace ixraVel
                     ExtMax = (double[])blk.GetBoundingBox();
                     P2[0] = ExtMax[0];
                     P2[1] = ExtMax[1];
-                    P1 = new double[] { pias.b / 2 / scala_dis, P2[1] - distanza_blocchi * scala_dis };
+                    P1 = new double[] { pias.b / 2 * scala_dis, P2[1] - distanza_blocchi * scala_dis };
                     pline = blk.AddPolyLine(vertici_pline_sezione);
                     // The section is closed, turned half a turn about the origin, and then
                     // shifted.
@@ -435,7 +435,7 @@ namespace ixraVel
                     rtg.LayerName = pias.layername;
                 }
                 //inserisci ala*****************************************************
-                P1 = new double[] { pias.s, 0.0 };
+                P1 = new double[] { pias.s * scala_dis, 0.0 };
                 ins = b1.InsertBlock(P1, pias2.blk2D_name_front, scala_dis, scala_dis, 0);
                 ins.LayerName = pias2.layername;
                 ins.Invalidate();
@@ -509,7 +509,7 @@ namespace ixraVel
                     k = 1;
                     double x1 = foro[1];
                     double x2 = x1;
-                    double x3 = pias2.b - foro[0] - (numero_file_trasv - 1) * interasse_long + pias.s;
+                    double x3 = scala_dis * (pias2.b - (numero_file_trasv - 1) * interasse_long + pias.s) - foro[0];
                     P4 = new double[] { scala_dis * foratura.Fori[0].Pin[0], scala_dis * foratura.Fori[0].Pin[1] };
                     vdins = disegna_blk_linee_foratura(ref VD, ref foratura, P4, new double[] { x2, x3, x1, 0 }, 0.2,
                             "", "", 0, 0, numero_file_trasv, interasse_long, interasse_trasv,
@@ -603,20 +603,22 @@ namespace ixraVel
                 P1 = new double[2];
                 // Shifts each side view so its left edge starts distanza_blocchi right of the
                 // current right edge of the sheet.
-                P1[0] = ExtMax[2] - P2[0] + distanza_blocchi;
-                ins = blk.InsertBlock(P1, b1.Name, scala_dis, scala_dis, 0);
+                P1[0] = ExtMax[2] - P2[0] + distanza_blocchi * scala_dis;
+                ins = blk.InsertBlock(P1, b1.Name, 1, 1, 0);
                 ins.Explode(false);
                 ins.Invalidate();
+                b1.Erase();
                 if (opzione_blocco)
                 {
                     ExtMax = (double[])blk.GetBoundingBox();
                     P2 = (double[])blocco_inserti.GetBoundingBox();
                     P1 = new double[2];
-                    P1[0] = ExtMax[2] - P2[0] + distanza_blocchi;
-                    ins = blk.InsertBlock(P1, blocco_inserti.Name, scala_dis, scala_dis, 0);
+                    P1[0] = ExtMax[2] - P2[0] + distanza_blocchi * scala_dis;
+                    ins = blk.InsertBlock(P1, blocco_inserti.Name, 1, 1, 0);
                     ins.Explode(false);
                     ins.Invalidate();
                 }
+                blocco_inserti.Erase();
 
                 //20 11 2019
                 ExtMax = (double[])blk.GetBoundingBox();
