@@ -65,14 +65,6 @@ namespace ixraVel
 
             //punto di riferimento (in alto) a sx
             p1 = new double[] { -tirafondo.d / 2, tirafondo.Lsvett };
-            if (tirafondo.ancoraggio_tipo == 0)
-            {
-                // For anchor type 0 the top of the drawing is fixed at 1.5 diameters, which leaves
-                // room for the washer and nut stacked above the shank.
-                p1 = new double[] { -tirafondo.d / 2, 1.5*tirafondo.d };
-                
-
-            }
             p2 = new double[] { tirafondo.d / 2, p1[1] };
 
 
@@ -127,8 +119,9 @@ namespace ixraVel
             //dado tirafondo
             if (tirafondo.ancoraggio_tipo == 0)
             {
+                // Washer and nut sit on the bearing face (y = 0), under the rod end at Lsvett.
                 p[0] = 0;
-                p[1] = tirafondo.Lsvett;
+                p[1] = 0;
 
                 //rondelle
                 if (tirafondo.rondella.esiste == 1)
@@ -195,12 +188,11 @@ namespace ixraVel
             //linea asse
             if (basse)
             {
-                // The axis uses the first two bounding-box values, extended by 10 units at each
-                // end. Those values must be read as the vertical extent for a vertical line at x =
-                // 0.
+                // The axis uses the vertical extent of the bounding box (min y and max y), extended
+                // by 10 units at each end, for a vertical line at x = 0.
                 Pend = (double[])blk.GetBoundingBox();
-                p1 = new double[] { 0, Pend[0] + 10, 0 };
-                p2 = new double[] { 0, Pend[1] - 10, 0 };
+                p1 = new double[] { 0, Pend[1] - 10, 0 };
+                p2 = new double[] { 0, Pend[3] + 10, 0 };
 
                 line = blk.AddLine(p1, p2);
                 line.PenStyle = VdConstPen.VD_STYLE_CENTER;
@@ -218,9 +210,11 @@ namespace ixraVel
                 rf = 0.75;
 
                 rf = (tirafondo.d*rf);
-                // This block is added without first erasing one that has the same name. Redrawing
-                // the bolt therefore depends on how Blocks.Add treats a name that already exists.
-                vdBlock blk_top = VD.ActiveDocument.Blocks.Add(tirafondo.blk2Dname_top, P0);
+                // Any block with the same name is erased first, so redrawing the bolt starts from
+                // an empty block.
+                vdBlock blk_top = VD.ActiveDocument.Blocks.FindName(tirafondo.blk2Dname_top);
+                if (blk_top != null) blk_top.Erase();
+                blk_top = VD.ActiveDocument.Blocks.Add(tirafondo.blk2Dname_top, P0);
 
                 blk_top.AddCircle(P0, rf);
                 t = 0;
