@@ -263,10 +263,12 @@ namespace ixraVel
                 if (d2 < 0) {
                     d2 = (2 * PI) + d2;
                 }
-                // Both angles were first brought into 0..2PI, so the sweep is their plain
-                // difference. Without that step, an arc crossing the 0 angle would give a sweep
-                // near 2PI.
-                d1 = System.Math.Abs(d2 - d1);
+                // Both angles were first brought into 0..2PI. The sweep runs anticlockwise from
+                // p_tmp0 to p_tmp, brought into 0..2PI again when the arc crosses the 0 angle.
+                d1 = d2 - d1;
+                if (d1 < 0) {
+                    d1 = (2 * PI) + d1;
+                }
 
                 
                 // Bulge is the tangent of a quarter of the arc's sweep angle. A quarter circle (d1
