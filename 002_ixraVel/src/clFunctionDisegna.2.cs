@@ -745,10 +745,10 @@ namespace ixraVel
 								point4[0],
 								point4[1]
 							};
-							// The diameter for the second drilling is drawn with the first
+							// The diameter for the second drilling is drawn with the second
 							// drilling's diameter d.
-							point3 = clFunctionsGen.geomPolar(point6, PI / 4.0, clPiastra.Forature[0].d * num2/ 2.0);
-							point = clFunctionsGen.geomPolar(point6, 5.0 * PI / 4.0, clPiastra.Forature[0].d*num2 / 2.0);
+							point3 = clFunctionsGen.geomPolar(point6, PI / 4.0, clPiastra.Forature[1].d * num2/ 2.0);
+							point = clFunctionsGen.geomPolar(point6, 5.0 * PI / 4.0, clPiastra.Forature[1].d*num2 / 2.0);
 
 
 							vdDimension = vdBlock4.AddDimDiameter(point3, point);
@@ -970,6 +970,7 @@ namespace ixraVel
 						vdInsert.Explode(Destroy: false);
 						vdInsert.Invalidate();
 						vdBlock5.Erase();
+						point[1] = point7[1] + array[1];
 					}
 				}
 				if (clBloccoAncoraggio.esiste == 1)
