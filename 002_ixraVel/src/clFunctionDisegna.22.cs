@@ -586,7 +586,7 @@ namespace ixraVel
                 p1 = new double[] { p0[0] - p2[0] / 2, p0[1] - p2[1] };
 
                 // disegna rettangolo
-                rect = VD.ActiveDocument.Entities.AddRect(p1, p2[0], p2[1]);
+                rect = blk.AddRect(p1, p2[0], p2[1]);
                 rect.LayerName = layername;
                 rect.PenColor.StringValue = color;
 
