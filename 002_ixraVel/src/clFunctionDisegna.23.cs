@@ -533,6 +533,12 @@ namespace ixraVel
             // The returned block is empty here but is still registered in the document.
             if (ListVert == null) { return block; }
             if (ListVert.Count < 3) { return block; }
+            if (dy == 0)
+            {
+                double ymin = ListVert[0][1], ymax = ListVert[0][1];
+                foreach (var item in ListVert) { ymin = Math.Min(ymin, item[1]); ymax = Math.Max(ymax, item[1]); }
+                dy = ymax - ymin;
+            }
             if (dy <= 0) { return block; }
             #endregion
 
@@ -631,9 +637,9 @@ namespace ixraVel
 
                 // The joists are spaced evenly at travi_passo and the leftover is split between
                 // the two ends. For example, L = 1000 and passo = 300 give nrets = 4, dy = 0.5 *
-                // (1000 - 1200) = -100, so l = -100, 200, 500 and 800.
+                // (1000 - 900) = 50, so l = 50, 350, 650 and 950.
                 nrets = (int)Math.Floor(L / solaio.travi_passo) + 1;
-                dy = 0.5 * (L - nrets * solaio.travi_passo);
+                dy = 0.5 * (L - (nrets - 1) * solaio.travi_passo);
 
                 P0 = ListVert[1]; P1 = ListVert[2];
                 // P0 to P1 is the right edge and P2 to P3 the left edge. Outlines with six or
@@ -816,7 +822,7 @@ namespace ixraVel
 
             }
 
-            if (asta.sezione.id != "" && asta.sezione != null && asta.sezione.Pline_ext.Count > 0)
+            if (asta.sezione.id != "" && asta.sezione != null)
             {
                 if (asta.sezione.Pline_ext.Count == 0) { asta.sezione.imposta_Pline(); }
                 foreach (var pline_ext in asta.sezione.Pline_ext)
