@@ -306,10 +306,10 @@ namespace ixraVel
                             //travate sbalzo o circostanza anomala , reazione su appoggio
                             if (tmp < 0 || tmp >= List_reazioni_vincolari.Count)
                                 tmp = indice_ultimo_appoggio;
-                            // The index is always forced to 0 here, so the value computed above is
-                            // never used.
-                            tmp = 0;
-                            if (tmp < List_reazioni_vincolari.Count && tmp < List_nodi3D.Count)
+                            // The index is set to the node of the current support, so the value
+                            // computed above is never used.
+                            tmp = indice_ultimo_appoggio;
+                            if (List_nodi3D != null && tmp < List_reazioni_vincolari.Count && tmp < List_nodi3D.Count)
                             {
                                 clNodo3D nodo = List_nodi3D[tmp];
                                 string sNumNodo = nodo.numero.ToString();
@@ -471,8 +471,8 @@ namespace ixraVel
                                         double xfin = valori[2];
                                         double qfin = valori[3];
                                         // An end at or before the start is read as reaching the
-                                        // verified length minus the start.
-                                        if (xfin <= xin) xfin = trave.Ltravever - xin;
+                                        // verified length.
+                                        if (xfin <= xin) xfin = trave.Ltravever;
                                         double rotQz = valori[5];
                                         if (rotQz == 0) rotQz = PI/2;
                                         // Type 1 loads are vertical in global terms, so the beam
@@ -531,7 +531,7 @@ namespace ixraVel
                                         double qin = valori[1];
                                         double xfin = valori[2];
                                         double qfin = valori[3];
-                                        if (xfin <= xin) xfin = trave.Ltravever - xin;
+                                        if (xfin <= xin) xfin = trave.Ltravever;
                                         double rotQx = valori[5];
                                         if (valori[4] == 1) rotQx = - Rx;
                                         larin_schema = Math.Max(larin_schema, Math.Abs(Math.Max(qin, qfin)) * qmax);
