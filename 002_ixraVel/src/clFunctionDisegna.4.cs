@@ -811,10 +811,8 @@ namespace ixraVel
                     y2 = d[3] * scala;
                     x1 = d[0];
                     x2 = d[2];
-                    // An end abscissa not beyond the start is read as a length measured back from
-                    // the beam end: x1=500 on a 4000 beam gives x2=3500, so the segment is the
-                    // symmetric span between the two offsets.
-                    if (x2 <= x1) x2 = trave.L - x1;
+                    // An end abscissa not beyond the start is read as reaching the beam end.
+                    if (x2 <= x1) x2 = trave.L;
                     double[] v2 = new double[] { x1, y1, x2, y2, d[4], d[5] };
                     // For direction "z", rows whose fifth value is 1 are drawn at an angle of PI/2
                     // instead of the angle carried in the sixth value.
@@ -825,13 +823,13 @@ namespace ixraVel
                         if (y1 != 0 || y2 != 0)
                         {
                             // Each segment is drawn as a temporary block with an empty name, so it
-                            // takes the default temporary name, is inserted at its start abscissa,
+                            // takes the default temporary name, is inserted at the origin,
                             // exploded into this block and then erased; the next segment reuses
                             // the same name.
                             VDProLib5.vdBlock vd_blk = disegna_blk_schema_carico_solaio_trave_1(ref trave, L, v2[5], barrow, bframe, "", layername, color, v2, 0, false, Htext, descrizioni, ref VD);
                             if (vd_blk != null)
                             {
-                                P0 = new double[] { x1, 0 };
+                                P0 = new double[] { 0, 0 };
                                 VDProLib5.vdInsert vdInsert = (VDProLib5.vdInsert)vdBlk.InsertBlock(P0, vd_blk.Name, 1, 1, 0);
                                 vdInsert.Explode(false);
                                 vdInsert.Invalidate();
