@@ -68,7 +68,7 @@ namespace ixraVel
 
             // Any table from an earlier call is removed and the block is recreated, so the table
             // is always rebuilt from scratch rather than added to.
-            blk = VD.ActiveDocument.Blocks.FindName("blk_tabella_ancoraggi");
+            blk = VD.ActiveDocument.Blocks.FindName(blkTabname);
             
             try
             {
@@ -76,7 +76,7 @@ namespace ixraVel
                 {
                     VD.ActiveDocument.Blocks.RemoveItem(blk);
                 }
-                blk = VD.ActiveDocument.Blocks.Add("blk_tabella_ancoraggi", origine);
+                blk = VD.ActiveDocument.Blocks.Add(blkTabname, origine);
 
                 // With nothing to list, the caller still gets a valid, empty table block.
                 if (ListAncoraggi == null && ListTirafondi == null) { return blk; ; }
