@@ -400,10 +400,12 @@ namespace ixraVel
             // Nothing is drawn when the bracket flag is zero or negative, and the null return
             // happens before the scratch blocks are made.
             if (parete.loghouse.Tacco0_angolare.esiste <= 0) return null;
-            // The fixed-name scratch blocks are added without first removing an older copy; only
-            // blk_elev is erased at the end.
-            vdBlock blk_plan = VD.ActiveDocument.Blocks.Add("blktemp", pt);
-            vdBlock blk_elev = VD.ActiveDocument.Blocks.Add("blktemp3", pt);
+            // The plan is drawn into the named block; the fixed-name elevation scratch block is
+            // removed first if an older copy exists, and erased at the end.
+            vdBlock blk_plan = blk;
+            vdBlock blk_elev = VD.ActiveDocument.Blocks.FindName("blktemp3");
+            if (blk_elev != null) VD.ActiveDocument.Blocks.RemoveItem(blk_elev);
+            blk_elev = VD.ActiveDocument.Blocks.Add("blktemp3", pt);
             clConnettore conn = parete.loghouse.Tacco0_angolare.connettore;
             clConnettore connVerticale = parete.loghouse.Tacco0_connettore;
             // Without a vertical connector, a default screw is used: type 2, diameter 7, length
@@ -432,7 +434,7 @@ namespace ixraVel
             }
 
             // A missing connector with a bracket is logged as an error and stops the drawing.
-            // Without a bracket, conn is still passed on below.
+            // Without a bracket, a missing connector is skipped below.
             if (conn == null && angolare == 1)
             {
                 msg = "Errore in fase di disegno del dettaglio della connessione di ammorsamento verticale tra pareti:\n- dati connettore mancanti";
@@ -442,11 +444,15 @@ namespace ixraVel
                     "verifiche", true);
                 return null;
             }
-            disegna_blk_bullone_2D
-                (ref conn, true, ref VD);
-            vdBlock blk_conn
+            vdBlock blk_conn = null;
+            if (conn != null)
+            {
+                disegna_blk_bullone_2D
+                    (ref conn, true, ref VD);
+                blk_conn
                     = VD.ActiveDocument.Blocks.FindName(
                         conn.blk2Dname);
+            }
             if (blk_conn == null && angolare == 1)
             {
                 msg = "Errore in fase di disegno del dettaglio della connessione di ammorsamento verticale tra pareti:\n- disegno 2D vite mancante";
