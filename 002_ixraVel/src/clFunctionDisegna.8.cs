@@ -66,7 +66,7 @@ namespace ixraVel
             { 
                 return null; }
 
-            vdBlock blk = VD.ActiveDocument.Blocks.Add("blktemp", p0);
+            vdBlock blk = blk_det;
             vdBlock blk0 = VD.ActiveDocument.Blocks.Add("blktemp3", p0);
 
             cd = parete.loghouse.Tacco0_angolare.connettore;
@@ -107,8 +107,12 @@ namespace ixraVel
                 return null;
             }
 
-            disegna_blk_bullone_2D(ref cd, true, ref VD);
-            vdBlock blkv1 = VD.ActiveDocument.Blocks.FindName(cd.blk2Dname);
+            vdBlock blkv1 = null;
+            if (cd != null)
+            {
+                disegna_blk_bullone_2D(ref cd, true, ref VD);
+                blkv1 = VD.ActiveDocument.Blocks.FindName(cd.blk2Dname);
+            }
             // The bracket screw drawing must exist as a block before it is inserted below.
             if (blkv1 == null && igancio == 1)
             {
