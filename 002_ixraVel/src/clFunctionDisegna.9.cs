@@ -720,10 +720,9 @@ namespace ixraVel
                 ss = "connettori : " + B.angolare_connettori[parete.XLam.connscorr_solaio_parete.connettore1_num];
 
                 // The index is the fastener index times the total nailing. When it runs past the
-                // table, it falls back to the value stored in the first cell, which is then used
-                // as the index.
+                // table, it falls back to the first cell.
                 i1 = parete.XLam.connscorr_solaio_parete.connettore1_num * B.angolare_chiodatura_totale;
-                if (i1 >= B.angolare_connettori_numero.Length) i1 = B.angolare_connettori_numero[0];
+                if (i1 >= B.angolare_connettori_numero.Length) i1 = 0;
                 ss = ss + " - n. " + B.angolare_connettori_numero[i1] + " per lato (chiodatura totale)";
                 vdt = BLKqt.AddText(ss, p1, Htext);
                 vdt.LayerName = Layer_testi;
