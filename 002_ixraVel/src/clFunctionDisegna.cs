@@ -159,10 +159,10 @@ namespace ixraVel
             string filenameex;
 
             filenameex = filename;
-            // The default parameter path is rebuilt under the startup "temp" folder only when an
-            // explicit name is given and the stored path does not exist. An empty name with a
-            // missing stored path falls through to the existence check below and shows the error.
-            if ((filename != "") && (!File.Exists(FileDataDrawig)))
+            // The default parameter path is rebuilt under the startup "temp" folder only when no
+            // name is given and the stored path does not exist. A file still missing after that
+            // falls through to the existence check below and shows the error.
+            if ((filename == "") && (!File.Exists(FileDataDrawig)))
                 FileDataDrawig = Path.Combine(Path.Combine(Application.StartupPath, "temp"), "data_drawing.dat");
             if (filenameex == "")
                 filenameex = FileDataDrawig;
