@@ -78,6 +78,7 @@ namespace ixraVel
             // Index and caption handling match the block above, and the scaling comes from coeff.
             if (voce.StartsWith("scostamenti_z_sup_"))
             {
+                coeff = 1;
                 ii = clFunctionsGen.func_converti_string_to_int(voce.Replace("scostamenti_z_sup_", ""));
                 if (e.item.Caption.Contains("[cm]")) { coeff = 10; }
                 if (ii < trave.scostamenti_z_sup.Length)
