@@ -86,6 +86,8 @@ namespace ixraVel
             if (trave.coeff_sicurezza_SLU[0] >= 0) stato_ver = trave.coeff_sicurezza_SLU[0];
             if (trave.coeff_sicurezza_SLE >= 0) stato_ver = Math.Min(stato_ver, trave.coeff_sicurezza_SLE);
             if ((trave.fuoco_opt_verifica == 1) && (trave.fuoco_verifica_status >= 0)) stato_ver = Math.Min(stato_ver, trave.fuoco_verifica_status);
+            // With no check run, the status is -1 (not performed).
+            if ((trave.coeff_sicurezza_SLU[0] < 0) && (trave.coeff_sicurezza_SLE < 0) && !((trave.fuoco_opt_verifica == 1) && (trave.fuoco_verifica_status >= 0))) stato_ver = -1;
 
             XmlNode x_sint_ver_gen0, x_sint_ver_gen1, x_sint_ver_gen2;
             string item_name;
@@ -120,9 +122,9 @@ namespace ixraVel
                                     ((XmlElement)x_sint_ver_gen0).SetAttribute("id", "green");
                                     ((XmlElement)x_sint_ver_gen1).SetAttribute("id", "green");
                                 }
-                                if (stato_ver == -1) htmlstyle = " Non effettuata";
                                 if (stato_ver < 1) htmlstyle = " NON VERIFICA";
-                                if (stato_ver < 1)
+                                if (stato_ver == -1) htmlstyle = " Non effettuata";
+                                if ((stato_ver < 1) && (stato_ver >= 0))
                                 {
                                     ((XmlElement)x_sint_ver_gen0).SetAttribute("id", "marked");
                                     ((XmlElement)x_sint_ver_gen1).SetAttribute("id", "marked");
@@ -624,6 +626,7 @@ namespace ixraVel
                             arrstr = str.Split(';');
                             if (str.StartsWith("cond"))
                             {
+                                arrstr = str.Split(':');
                                 carico = new clCarico();
                                 condizione = clFunctionsGen.func_converti_string_to_int(arrstr[0].Replace("condizione", "").Trim());
                                 carico.numero = condizione;
