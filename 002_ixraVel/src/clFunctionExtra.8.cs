@@ -1201,11 +1201,11 @@ namespace ixraVel
             double def_F = 0;
             double def_F_c = (F) / (6.0 * E * J);
 
-            def_F = b_pos * Math.Pow(x_abs_locale, 3.0) / L;
+            def_F = -1.0 * b_pos * Math.Pow(x_abs_locale, 3.0) / L;
             def_F += b_pos *( Math.Pow(L, 2.0) - Math.Pow(b_pos, 2.0)) * x_abs_locale / L;
             if (x_abs_locale > a_pos)
             {
-                def_F += Math.Pow(x_abs_locale, 3.0) - Math.Pow(a_pos, 3.0);
+                def_F += Math.Pow(x_abs_locale - a_pos, 3.0);
             }
             def_F *= def_F_c;
 
