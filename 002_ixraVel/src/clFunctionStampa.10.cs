@@ -231,14 +231,10 @@ namespace ixraVel
 			rows++;
 			ArrDati[rows++, i] = "n. " + sherpa.conn_side_grain_moment.numero_elementi.ToString() + " " + sherpa.conn_side_grain_moment.designazione_full.Replace("-", " ") + " (90°)";
 			ArrDati[rows++, i] = "n. " + sherpa.conn_side_grain_inclined.numero_elementi.ToString() + " " + sherpa.conn_side_grain_inclined.designazione_full.Replace("-", " ") + " (45°)";
-			if (sherpa.tipo_collegamento > 0)
+			if (sherpa.tipo_collegamento == 1)
 			{
-				ArrDati[rows++, i] = "ancoranti c.a.";
-				ArrDati[rows++, i] = "   tipo";
-				ArrDati[rows++, i] = "   barra acciaio";
-				ArrDati[rows++, i] = "   num. tot.";
-				ArrDati[rows++, i] = "resist. trazione Nrd";
-				ArrDati[rows++, i] = "resist.taglio Vrd";
+				// This skips the value cell of the row-8 anchor header.
+				rows++;
 			}
 			else
 			{
@@ -247,7 +243,7 @@ namespace ixraVel
 				ArrDati[rows++, i] = "n. " + sherpa.conn_endgrain_moment.numero_elementi.ToString() + " " + sherpa.conn_endgrain_moment.designazione_full.Replace("-", " ") + " (90°)";
 				ArrDati[rows++, i] = "n. " + sherpa.conn_endgrain_inclined.numero_elementi.ToString() + " " + sherpa.conn_endgrain_inclined.designazione_full.Replace("-", " ") + " (45°)";
 			}
-			if (sherpa.tipo_collegamento == 500) 
+			if (sherpa.tipo_collegamento == 1) 
 			{
 				s = sherpa.ancoraggio.tirafondo.ancoraggio_tipi[sherpa.ancoraggio.tirafondo.ancoraggio_tipo];
 				if (sherpa.ancoraggio.tirafondo.ancoraggio_tipo == 0) s += " " + sherpa.ancoraggio.tirafondo.ancorante_tipi[sherpa.ancoraggio.tirafondo.ancorante_tipo];
@@ -286,7 +282,7 @@ namespace ixraVel
 				xTag = xTab.ChildNodes[0].ChildNodes[0]; ((XmlElement)xTag).SetAttribute("img", imgfile); ((XmlElement)xTag).SetAttribute("border", ""); ((XmlElement)xTag).SetAttribute("merge", "1|3");
 				((XmlElement)xTab.ChildNodes[0].ChildNodes[0]).SetAttribute("merge", "1|" + cols.ToString());
 				((XmlElement)xTab).SetAttribute("cols", cols2.ToString());
-				((XmlElement)xTab).SetAttribute("rows", cols.ToString());
+				((XmlElement)xTab).SetAttribute("rows", rows.ToString());
 			}
             unione.xStampa.AppendChild(xTab);
 			s = "(*) per la tipologia viti vedi documentazione produttore" + "\n";
