@@ -383,7 +383,7 @@ namespace ixraVel {
 
           n_campi_car = 0;
           campi[i, n_campi_car++] = "cpe,fal,sot";
-          campi[i, n_campi_car++] = Math.Round(Progetto.ParametriCalcolo.vento_cpe_falda[0], 3).ToString();
+          campi[i, n_campi_car++] = Math.Round(Progetto.ParametriCalcolo.vento_cpe_falda[1], 3).ToString();
 
           campi[i, n_campi_car++] = "coeff. di forma default per la falda sottovento calcolato per alfa = " + Progetto.ParametriCalcolo.vento_alfa_falda.ToString() + "°";
           campi[i, n_campi_car++] = "";
