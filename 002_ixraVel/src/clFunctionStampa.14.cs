@@ -468,7 +468,7 @@ namespace ixraVel
                 }
 
                 // No loads at all means no table is written, and the method returns false.
-                if (nip2 == 0) { return false; }
+                if (nip2 <= 0) { return false; }
 
                 // nF counts the loads that carry at least one point force. nFp counts all point
                 // forces across those loads, and sizes the second table with one row each.
@@ -682,7 +682,7 @@ namespace ixraVel
                 ((System.Xml.XmlElement)xcella).SetAttribute("merge", "6|1");
 
 
-                stitolo += "\n";
+                stitolo = "\n";
 
                 if (nF == 0)
                 {
@@ -834,7 +834,7 @@ namespace ixraVel
                         }
                     }
 
-                    stitolo += "\n";
+                    stitolo = "\n";
 
                     xtabella = stampa_xml_addText(stitolo, ref xStampa, "", "p", 0, "", "l", "");
                 }
@@ -845,7 +845,7 @@ namespace ixraVel
                     stampa_xml_add_image_from_file(
                         "capriata_" + capriata.numero.ToString() + "_2D_carichi_"
                         , "", 0, ref xStampa, true);
-                    stitolo += "\n";
+                    stitolo = "\n";
                     xtabella = stampa_xml_addText(stitolo, ref xStampa, "", "p", 0, "", "l", "");
                 }
 
