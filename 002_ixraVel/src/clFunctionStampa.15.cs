@@ -571,9 +571,9 @@ namespace ixraVel
                     rows1 = 10;
                     stratiRows = new List<string[]>();
                     stratiRows.Add(new[] { "Aeff,x", (Math.Round(dtrv.SezXlam.Ax)).ToString() + " mm2", "Area sezione efficace asse X " });
-                    stratiRows.Add(new[] { "Aeff,y", (Math.Round(dtrv.SezXlam.Ay)).ToString() + " mm2", "Area sezione efficace asse X" });
+                    stratiRows.Add(new[] { "Aeff,y", (Math.Round(dtrv.SezXlam.Ay)).ToString() + " mm2", "Area sezione efficace asse Y" });
                     stratiRows.Add(new[] { "Sx", (Math.Round(dtrv.SezXlam.Sx)).ToString() + " mm3","Momento statico asse X" });
-		                stratiRows.Add(new[] { "Sy", (Math.Round(dtrv.SezXlam.Sx)).ToString() + " mm3","Momento statico asse X" });
+		                stratiRows.Add(new[] { "Sy", (Math.Round(dtrv.SezXlam.Sy)).ToString() + " mm3","Momento statico asse Y" });
 
 		                // Values are scaled before rounding so the cell stays short. For example
 		                // Jx = 2.5e8 mm4 prints "250*10+6 mm4"; Kfless is scaled by 1e9 and Kv by
