@@ -156,10 +156,10 @@ namespace ixraVel {
                                 scorr_min = Math.Abs(clFunctionsGen.func_calcola_somma_Arrdb(vetScorrimento));
                                 
                                 // Dividing by a zero sum gives NaN or Infinity in a double, with
-                                // no exception, so the ratio is reset to 0 when the index-0
+                                // no exception, so the ratio is reset to 0 when the index-1
                                 // envelope sums to zero.
-                                csic = scorr_min / scorr_max;
-                                if (scorr_max == 0.0) csic = 0.0;
+                                csic = scorr_max / scorr_min;
+                                if (scorr_min == 0.0) csic = 0.0;
 
                                 testom[indiceriga, i++] =  (Math.Round( csic, 2)).ToString("0.00");
                                 testom[indiceriga, i++] = (Math.Round(scorr_min / 1000.0, 2)).ToString("0.00");
