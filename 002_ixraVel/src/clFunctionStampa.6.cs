@@ -253,10 +253,11 @@ namespace ixraVel
                                 sVal[i++, k] = ccomb.numero.ToString();
                                 s2 = ccomb.descrizione;
                                 // When the description is blank, a label is taken from the tag. A
-                                // tag starting with "fre" is labelled as quasi-permanent here. tag
-                                // must not be null, or StartsWith throws.
+                                // tag starting with "fre" is labelled as frequent, one starting with
+                                // "q" as quasi-permanent. tag must not be null, or StartsWith throws.
                                 if (ccomb.tag == "rara" && s2 == "") s2 = "SLE-rara";
-                                if (ccomb.tag.StartsWith("fre") && s2 == "") s2 = "SLE-q.perm.";
+                                if (ccomb.tag.StartsWith("fre") && s2 == "") s2 = "SLE-freq.";
+                                if (ccomb.tag.StartsWith("q") && s2 == "") s2 = "SLE-q.perm.";
                                 sVal[i++, k] = s2;
                                 for (n = 0; n < ccomb.coeff_comb.Length; n++)
                                     sVal[i++, k] = ccomb.coeff_comb[n].ToString("0.00");
