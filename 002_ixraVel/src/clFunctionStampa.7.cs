@@ -35,6 +35,10 @@ namespace ixraVel
                 // The question is asked only while Teta_print is -1 and Teta_status() is not 1.
                 // Answering No sets Teta_print to 1, so the prompt does not appear again and the
                 // section is skipped.
+                if (struttura_platformframe.Teta_print == 1 && struttura_platformframe.Teta_status() != 1)
+                {
+                    return true;
+                }
                 if (struttura_platformframe.Teta_print == -1 && struttura_platformframe.Teta_status() != 1)
                 {
                     stringa = "Il controllo dela fattote Teta (effetti delle non linearità geometriche) secondo la [7.3.3] è negativo:\n";
