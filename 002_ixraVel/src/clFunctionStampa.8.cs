@@ -23,7 +23,7 @@ namespace ixraVel
                 // An empty list prints nothing and counts as success, so the caller carries on
                 // with the rest of the report.
                 if (ListSolaiUsati.Count == 0) { return true; }
-                // ListSol collects only the floors whose general check status is at least 1, and
+                // ListSol collects only the floors whose general check status is at least 0, and
                 // only these get check tables. The archive tables still list every floor in
                 // ListSolaiUsati.
                 List<clSolaioLegno> ListSol = new List<clSolaioLegno>();
@@ -61,7 +61,7 @@ namespace ixraVel
                             }
                             lstDanonVer.Add(str);
                         }
-                        if (sol.status_verifica_gen >= 1)
+                        if (sol.status_verifica_gen >= 0)
                         {
                             ListSol.Add(sol);
                         }
