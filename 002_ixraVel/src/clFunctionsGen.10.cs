@@ -1028,8 +1028,8 @@ namespace ixraVel
 
 
 
-            // This reads a fixed scratch file in the temp folder. The file is deleted just before
-            // it is opened, so opening it throws and the catch shows the message.
+            // This reads a fixed scratch file in the temp folder. The file is read when present
+            // and deleted afterwards.
             string infilepath = Path.Combine(frmMain.DirTmp, "tmpVerTravedata.dat");
 
             try
@@ -1051,15 +1051,16 @@ namespace ixraVel
                 }
                 if (File.Exists(infilepath))
                 {
-                    File.Delete(infilepath);
-                }
-                using (StreamReader sr = new StreamReader(infilepath))
-                {
-
-                    while (true)
+                    using (StreamReader sr = new StreamReader(infilepath))
                     {
-                        string dv = sr.ReadLine();
+
+                        while (true)
+                        {
+                            string dv = sr.ReadLine();
+                            if (dv == null) { break; }
+                        }
                     }
+                    File.Delete(infilepath);
                 }
 
 
