@@ -88,8 +88,8 @@ namespace ixraVel
             legno.famiglia = matOrig.famiglia;
             legno.fc0k = matOrig.fc0k;
             legno.fc90k = matOrig.fc90k;
-            // fh0k is taken from the source's fhk_alfa, not from its fh0k.
-            legno.fh0k = matOrig.fhk_alfa;
+            // fh0k is taken from the source's fh0k.
+            legno.fh0k = matOrig.fh0k;
             legno.fmk = matOrig.fmk;
             legno.frk = matOrig.frk;
             legno.ft0k = matOrig.ft0k;
@@ -443,13 +443,14 @@ namespace ixraVel
                 return;
                 }
             // With several storeys, every storey above this one is shifted by the height change,
-            // and so is this one. h_interpiano itself is not updated on this path.
+            // and so is this one. h_interpiano is then set to the new value.
             double delta_h_interp = newH_interp - piano.h_interpiano;
             foreach (clPiano p in Piani)
                 {
                 if (p.h_fond > piano.h_fond) p.h_fond += delta_h_interp;
                 }
             piano.h_fond += delta_h_interp;
+            piano.h_interpiano = newH_interp;
             }
         static public void piani_ordina(ref List<clPiano> Piani, bool decrescente)
             {
@@ -738,10 +739,10 @@ namespace ixraVel
             double step = 1;
             if (Nsd_kN < 0)
                 {
-                // With compression (Nsd < 0), the starting depth is 1000·Nsd/b_compr, which is
-                // negative. The search therefore starts below zero, and the ≥ htraz branch is only
-                // reached when b_compr is negative.
-                insert = 1000 * Nsd_kN / b_compr;
+                // With compression (Nsd < 0), the starting depth is −1000·Nsd/(b_compr·fcd), the
+                // depth whose block balances the axial force. If it reaches htraz, fcd is set to
+                // 999.
+                insert = -1000 * Nsd_kN / (b_compr * fcd);
                 if (insert >= htraz) fcd = 999;
                 }
             double N1d = Math.Max(Nsd_kN, 0) * 1000;
