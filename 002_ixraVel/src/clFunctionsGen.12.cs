@@ -231,6 +231,7 @@ namespace ixraVel
                             axis += step;
                         }
                         axis = bestAxis;
+                        compDepth = axis;
                         compArea = compWidth * axis;
                         compInertia = compArea * axis * axis / 3.0;
                         compStatic = compArea * axis / 2.0;
@@ -303,10 +304,10 @@ namespace ixraVel
                         foreach (clForo foro in foratura.Fori)
                         {
                             dist = h - (foro.Pin[1] + offset);
-                            if (dist > axis)
+                            if (dist > compDepth)
                             {
                                 tensionBolts++;
-                                excess = dist - axis;
+                                excess = dist - compDepth;
                                 sumSq += boltArea * excess * excess;
                                 boltStatic += boltArea * excess;
                             }
@@ -465,7 +466,7 @@ namespace ixraVel
                         }
                         centroidMoment = nsd * (ecc - h / 2.0 + centroid);
                         sigmaC = centroidMoment * centroid / (ratioE * homInertia) + nsd / homArea;
-                        sigmaC = sigmaC * (axis + dheff) / axis;
+                        sigmaC = sigmaC * (compDepth + dheff) / compDepth;
                         boltForce = centroidMoment * maxDist / homInertia + nsd / homArea;
                         temp = (1.6 * fcd - nsd / homArea) * ratioE * homInertia / centroid;
                         mrd = (frtd - nsd / homArea) * homInertia / maxDist;
