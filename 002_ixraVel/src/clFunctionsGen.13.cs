@@ -127,6 +127,7 @@ internal partial class clFunctionsGen {
                 // Recomputes the section properties at the best axis found, since the loop
                 // variables hold the values of the last step.
                 i = xAsseN;
+                d = i;
                 A = Nf * i;
                 Micro = A * i * i / 3;
                 Wm = A * i / 2;
@@ -186,10 +187,10 @@ internal partial class clFunctionsGen {
                 X_max_bul = 0;
                 foreach (clForo frBu in frtLeg.Fori) {
                     yf = h - frBu.Pin[1];
-                    // This compares the mirrored bolt position with i, not with d as the scan did.
-                    if (yf > i) {
+                    // This compares the mirrored bolt position with d, as the scan did.
+                    if (yf > d) {
                         nbulloneTeso = nbulloneTeso + 1;
-                        d1 = yf - i;
+                        d1 = yf - d;
                         sommaAM2 = sommaAM2 + Fb * d1 * d1;
                         sommaAm = sommaAm + Fb * d1;
                     }
@@ -310,7 +311,7 @@ internal partial class clFunctionsGen {
                 }// end of while
                 Mrel = N * (et - h / 2 + sigma_c);
                 ei = Mrel * sigma_c / (n * sommaJ) + N / es_;
-                ei = ei * (i + dheff) / i;
+                ei = ei * (d + dheff) / d;
                 Isfl = Mrel * X_max_bul / sommaJ + N / es_;
                 e = (1.6 * ic - N / es_) * n * sommaJ / sigma_c;
                 Ne = (Ft - N / es_) * sommaJ / X_max_bul;
