@@ -331,7 +331,7 @@ namespace ixraVel
                             double X2 = parete.x_prog_top(ap.x+ap.b);
                             
                             // Skips openings that lie outside the load extent.
-                            if ((X1 >= (-sovraccarico.dXin + sovraccarico.L)) || (X2 < (-sovraccarico.dXin))) continue;
+                            if ((X1 >= (sovraccarico.dXin + sovraccarico.L)) || (X2 < (sovraccarico.dXin))) continue;
                             
                             // Load over the opening width is stored negative in the opening's
                             // slot.
