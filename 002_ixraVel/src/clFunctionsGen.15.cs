@@ -32,7 +32,7 @@ namespace ixraVel
             double L_tot = sovr.L;
             double[,] Arr = parete.Arr_Lx;     // deve corrispondere alla sequenza di montanti in sezione, non è detto che sia sequenza affiancata di montanti (esempio interasse montanti variabile da sezione a sezione)
 
-            int sez = Arr.GetLength(0);
+            int sez = Arr == null ? 0 : Arr.GetLength(0);
             if (parete.tag == "trave" || parete.num_archivio_std == -1) sez = 1;
 
             // calcolo area di influenza carico distribuito su parete , per ogni zona fra aperture (zona1 --> [zona2] --> zona3)
@@ -111,7 +111,7 @@ namespace ixraVel
                                 sw = (y1 + y2) * d / 2;
                             }
 
-                            if (pt3[0] < pt1[0])
+                            if (pt3[0] <= pt1[0])
                             {
                                 y1 = ptIns[1] + x * Math.Tan(a11);
                                 y2 = ptIns[1] + (x + d) * Math.Tan(a11);
@@ -347,7 +347,7 @@ namespace ixraVel
                             apert = parete.Aperture[i];
                             d = apert.b;
                             e = d / Math.Cos(a11);
-                            e = e * x;
+                            e = e * x / 1000;
                             dN = CCAP.N[i + 1];
                             dd = CCAP.e[i + 1];
                             de = Math.Round(-e, 2);
