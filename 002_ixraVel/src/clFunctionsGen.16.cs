@@ -350,11 +350,10 @@ namespace ixraVel
                     {
                         Pt = ListInters[0];
                         // When the first point is above the bottom, a point at the same x on the
-                        // bottom edge is added. Add appends it at the end of the list, not the
-                        // start.
+                        // bottom edge is added. It is inserted at the start of the list.
                         if (Pt[1] > P1[1])
                         {
-                            ListInters.Add(new double[2] { Pt[0], P1[1] });
+                            ListInters.Insert(0, new double[2] { Pt[0], P1[1] });
                         }
                     }
                     ct = ListInters.Count;
@@ -443,7 +442,7 @@ namespace ixraVel
                         Pt = ListInters[0];
                         if (Pt[1] < Vup1[1])
                         {
-                            ListInters.Add(new double[2] { Pt[0], Vup1[1] });
+                            ListInters.Insert(0, new double[2] { Pt[0], Vup1[1] });
                         }
                     }
                     ct = ListInters.Count;
@@ -803,8 +802,8 @@ namespace ixraVel
                 {
                     continue;
                 }
-                ListNodi[i] = new clNodo3D();
-                ListNodi[i] = ListNodi2[1];
+                ListRet[ListRet.Count - 1] = new clNodo3D();
+                ListRet[ListRet.Count - 1] = ListNodi2[1];
             }
             return ListRet;
         }
@@ -827,7 +826,7 @@ namespace ixraVel
             }
             double[] PtP1 = new double[2] { nodo0.x, nodo0.y };
             // Only the direction matters; 1000 just gives a second point on the line.
-            double[] PtP2 = geomPolar(PtP1, dir_allineamento_deg, 1000);
+            double[] PtP2 = geomPolar(PtP1, dir_allineamento_deg * Math.PI / 180, 1000);
             double dist0 = -1;
             int ultimo_nodo_ndx = -1;
             List<int> ListIndexF = new List<int>();
@@ -837,7 +836,7 @@ namespace ixraVel
                 double[] arr_nodo = new double[2] { ListNodi[i].x, ListNodi[i].y };
                 double di = geomDistance(arr_nodo, PtP1);
                 double angi = geomAngle(PtP1, arr_nodo);
-                if(Math.Abs(angi-dir_allineamento_deg)<0.01)
+                if(Math.Abs(angi-dir_allineamento_deg * Math.PI / 180)<0.01)
                 {
                     dist0 = System.Math.Max(dist0, di);
                 }
