@@ -99,18 +99,18 @@ namespace ixraVel
             if (alfa_fin_rad < 0)
                 dalfa[2] = -h / Math.Tan(alfa_fin_rad);
 
-            // If the two shifts on one edge would cross (sum greater than b), both are clamped to
-            // b/2 so the slanted corners meet at mid-width instead of overlapping.
-            if (dalfa[0] + dalfa[1] > b)
+            // If the two shifts on one edge would cross (inward lengths summing to more than b),
+            // both are clamped to b/2 so the slanted corners meet at mid-width instead of overlapping.
+            if (dalfa[0] - dalfa[1] > b)
             {
                 dalfa[0] = b / 2;
-                dalfa[1] = b / 2;
+                dalfa[1] = -b / 2;
 
             }
 
-            if (dalfa[2] + dalfa[3] > b)
+            if (dalfa[3] - dalfa[2] > b)
             {
-                dalfa[2] = b / 2;
+                dalfa[2] = -b / 2;
                 dalfa[3] = b / 2;
 
             }
@@ -641,8 +641,8 @@ namespace ixraVel
 
                 Pinters[2] = Pintz[1];
 
-                P1xz = new double[] { Pretta1[1], Pretta1[2] };
-                P2xz = new double[] { Pretta2[1], Pretta2[2] };
+                P1xz = new double[] { Pretta1[0], Pretta1[1] };
+                P2xz = new double[] { Pretta2[0], Pretta2[1] };
 
                 Px1 = new double[] { Ppiano1[0], 0 };
                 Px2 = new double[] { Ppiano1[0], 100 };
@@ -676,8 +676,8 @@ namespace ixraVel
                     Pinters[2] = Pretta2[2];
                     return Pinters;
                 }
-                double[] P1xz = new double[] { Pretta1[0], Pretta1[2] };
-                double[] P2xz = new double[] { Pretta2[0], Pretta2[2] };
+                double[] P1xz = new double[] { Pretta1[1], Pretta1[2] };
+                double[] P2xz = new double[] { Pretta2[1], Pretta2[2] };
 
                 double[] Px1 = new double[] { Ppiano1[1], 0 };
                 double[] Px2 = new double[] { Ppiano1[1], 100 };
@@ -686,15 +686,15 @@ namespace ixraVel
 
                 Pinters[2] = Pintz[1];
 
-                P1xz = new double[] { Pretta1[1], Pretta1[2] };
-                P2xz = new double[] { Pretta2[1], Pretta2[2] };
+                P1xz = new double[] { Pretta1[1], Pretta1[0] };
+                P2xz = new double[] { Pretta2[1], Pretta2[0] };
 
                 Px1 = new double[] { Ppiano1[1], 0 };
                 Px2 = new double[] { Ppiano1[1], 100 };
 
                 Pintz = geomInters(0, P1xz, P2xz, Px1, Px2);
 
-                Pinters[1] = Pintz[1];
+                Pinters[0] = Pintz[1];
 
 
             }
@@ -709,8 +709,8 @@ namespace ixraVel
                 double[] P1xy = new double[] { Pretta1[0], Pretta1[2] };
                 double[] P2xy = new double[] { Pretta2[0], Pretta2[2] };
 
-                double[] Py1 = new double[] { 0, Ppiano1[0] };
-                double[] Py2 = new double[] { 100, Ppiano1[0] };
+                double[] Py1 = new double[] { 0, Ppiano1[2] };
+                double[] Py2 = new double[] { 100, Ppiano1[2] };
 
                 double[] Pintz = geomInters(0, P1xy, P2xy, Py1, Py2);
                 if (Pintz == null) return null;
