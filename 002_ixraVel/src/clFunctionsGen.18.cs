@@ -147,7 +147,7 @@ namespace ixraVel
                     }
                 }
             }
-            if (dist1C == dist3 && dist1C == dist2C && dist1C == 0) //pt allineati; dalla stessa parte rispetto a Z
+            if (dist1C == dist3C && dist1C == dist2C && dist1C == 0) //pt allineati; dalla stessa parte rispetto a Z
             {
                  if (sum1 == 0) return false;
                 if (sum1 == 0) return false;
@@ -231,18 +231,18 @@ namespace ixraVel
                  if (dist1 == 0 && dist1C == 0) // retta // Y
                 {
                     Matr_coeff[0, 0] = 1;
-                    Matr_coeff[2, 2] = 1;
+                    Matr_coeff[1, 2] = 1;
                     Vconst[0] = P1[0];
-                    Vconst[1] = P1[1];
+                    Vconst[1] = P1[2];
                     return true;
                 }
                 else // retta // Z
                     if(dist1B == 0 && dist1C == 0)
                     {
-                        Matr_coeff[1, 1] = 1;
-                        Matr_coeff[2, 2] = 1;
-                        Vconst[0] = P1[0];
-                        Vconst[1] = P1[1];
+                        Matr_coeff[0, 1] = 1;
+                        Matr_coeff[1, 2] = 1;
+                        Vconst[0] = P1[1];
+                        Vconst[1] = P1[2];
                         return true;
                     }
                     else
@@ -254,9 +254,9 @@ namespace ixraVel
                         if(dist1 != 0 && dist1B != 0 && dist1C != 0)
                         {
                             Matr_coeff[0, 0] = 1 / dist1;
-                            Matr_coeff[0, 1] = 1 / dist1B;
+                            Matr_coeff[0, 1] = -1 / dist1B;
                             Matr_coeff[1, 0] = 1 / dist1;
-                            Matr_coeff[1, 2] = 1 / dist1C;
+                            Matr_coeff[1, 2] = -1 / dist1C;
                             Vconst[0] = P1[0] / dist1 - P1[1] / dist1B;
                             Vconst[1] = P1[0] / dist1 - P1[2] / dist1C;
                             return true;
@@ -266,7 +266,7 @@ namespace ixraVel
                         {
                             Matr_coeff[0, 0] = 1;
                             Matr_coeff[1, 1] = 1 / dist1B;
-                            Matr_coeff[1, 2] = 1 / dist1C;
+                            Matr_coeff[1, 2] = -1 / dist1C;
                             Vconst[0] = P1[0];
                             Vconst[1] = P1[1] / dist1B - P1[2] / dist1C;
                         }
@@ -274,16 +274,16 @@ namespace ixraVel
                         {
                             Matr_coeff[0, 1] = 1;
                             Matr_coeff[1, 0] = 1 / dist1;
-                            Matr_coeff[1, 2] = 1 / dist1C;
-                            Vconst[1] = P1[1];
+                            Matr_coeff[1, 2] = -1 / dist1C;
+                            Vconst[0] = P1[1];
                             Vconst[1] = P1[0] / dist1 - P1[2] / dist1C;
                         }
                         if (dist1C == 0) //retta // al piano XY
                         {
                             Matr_coeff[0, 2] = 1;
                             Matr_coeff[1, 0] = 1 / dist1;
-                            Matr_coeff[1, 1] = 1 / dist1B;
-                            Vconst[1] = P1[2];
+                            Matr_coeff[1, 1] = -1 / dist1B;
+                            Vconst[0] = P1[2];
                             Vconst[1] = P1[0] / dist1 - P1[1] / dist1B;
                         }
                        
@@ -372,7 +372,7 @@ namespace ixraVel
                 p = geomPolar(Pto, ang, 100.0f);
                 p_out = geomInters(0, p1_l, p2_l, Pto, p);
                 d_out = clFunctionsGen.geomDistance(p_out, Pto);
-                d_return = new double[4] { p_out[0], p_out[0], p_out[0], d_out };
+                d_return = new double[4] { p_out[0], p_out[1], 0, d_out };
 
             }
             else
@@ -420,7 +420,7 @@ namespace ixraVel
                     d = geomDistance(Pto, p1_l);
                     if (d < d_out)
                     {
-                        d_return = new double[4] { Pto[0], Pto[1], 0, d };
+                        d_return = new double[4] { p1_l[0], p1_l[1], 0, d };
                         d_out = d;
                     }
 
@@ -450,7 +450,7 @@ namespace ixraVel
             Block_current_temp.AddPolyLine(vertici);
             VDFeatures22.vdLine linea = Block_current_temp.AddLine(Pin, Pout);
             double[,] intersezioni =(double[,]) linea.IntersectWith(pl, default(VDFeatures22.VdConstInters));
-            if(intersezioni == null) return dich;
+            if(intersezioni == null) { Block_current_temp.Erase(); return dich; }
             int n_pt = intersezioni.GetLength(0);
             if(n_pt == 0) dich= false;
             // t2 exceeds t1 only when n_pt is odd. For n_pt = 3: t1 = 1 and t2 = 1.5, so the point
