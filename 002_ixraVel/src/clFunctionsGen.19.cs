@@ -54,9 +54,10 @@ namespace ixraVel
 
                 for (i = 0; i < VertexArray.GetLength(0); i++)
                 {
-                    // With exactly five rows, only the first four are taken, so a closed
-                    // quadrilateral whose fifth row repeats the first is read as four corners.
-                    if (vertex.Count == 4 && VertexArray.GetLength(0) == 5)
+                    // With exactly five rows, the fifth is dropped when it repeats the first, so a
+                    // closed quadrilateral is read as four corners.
+                    if (vertex.Count == 4 && VertexArray.GetLength(0) == 5 &&
+                        Math.Abs(VertexArray[0, 0] - VertexArray[4, 0]) + Math.Abs(VertexArray[0, 1] - VertexArray[4, 1]) < 1)
                     {
                         break;
                     }
@@ -72,11 +73,8 @@ namespace ixraVel
                     {
                         if (vertex.Count == 4 && ListVertex.Count == 5)
                         {
-                            // Inside the foreach, i still holds the value left by the VertexArray
-                            // loop (0 when VertexArray is null), not the index of P, so this test
-                            // compares ListVertex[0] with that fixed entry rather than with the
-                            // current point.
-                            if (Math.Abs(ListVertex[0][0] - ListVertex[i][0]) + Math.Abs(ListVertex[0][1] - ListVertex[i][1]) < 1)
+                            // This test compares ListVertex[0] with the current point P.
+                            if (Math.Abs(ListVertex[0][0] - P[0]) + Math.Abs(ListVertex[0][1] - P[1]) < 1)
                                 break;
                         }
 
@@ -122,10 +120,10 @@ namespace ixraVel
                 if (P1 == null)
                     return Pcentro;
 
-                // With three vertices the centroid P1 is already computed, but null is returned.
+                // With three vertices the centroid is P1.
                 if (vertex.Count == 3)
                 {
-                    return Pcentro;
+                    Pcentro = P1;
                 }
                 else
                 {
@@ -666,12 +664,12 @@ namespace ixraVel
             double NrdNet = Nrd * ParamCalcolo.CoeffParziali.acciaio_gm0 * 1000;
             if (piastra.Nrkpl > 0)
             {
-                NrdNet = Math.Min(NrdNet, piastra.Nrkpl * ParamCalcolo.CoeffParziali.acciaio_gm2) * 1000;
+                NrdNet = Math.Min(NrdNet, piastra.Nrkpl * ParamCalcolo.CoeffParziali.acciaio_gm2 * 1000);
             }
             if (piastra.Nrkpl == -1)
             {
                 Nrd = Nrk[1] / 1000;
-                NrdNet = Math.Min(NrdNet, Nrd * ParamCalcolo.CoeffParziali.acciaio_gm2) * 1000;
+                NrdNet = Math.Min(NrdNet, Nrd * ParamCalcolo.CoeffParziali.acciaio_gm2 * 1000);
             }
             resis[0] = Rd; ;
             resis[1] = NrdNet;
