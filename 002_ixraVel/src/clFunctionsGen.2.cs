@@ -633,6 +633,8 @@ namespace ixraVel
             }
             finally
             {
+                try
+                {
                 if (System.IO.File.Exists(fileDest))
                 {
                     using (Reader = new System.IO.StreamReader(fileDest))
@@ -640,6 +642,8 @@ namespace ixraVel
                 }
                 using (Reader = new System.IO.StreamReader(fileOrig))
                 { Reader.Dispose(); }
+                }
+                catch { }
             }
             return b;
         }
