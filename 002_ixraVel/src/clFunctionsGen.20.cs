@@ -376,6 +376,7 @@ namespace ixraVel
             catch (Exception err)
             {
                 MessageBox.Show("Errore in fase copia unioni da altro progetto:\n\n" + err.Message, "apri progetto", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return -1;
             }
 
             return ListUnioni.Count - iNum;
@@ -398,6 +399,8 @@ namespace ixraVel
             if (o_elem is clParete_PlatformFrame) return;
 
             frmArchivio FrmArch = new frmArchivio(o_elem, "insert_new");
+            FrmArch.ShowDialog();
+            FrmArch.Dispose();
         }
 
         /// <summary>
@@ -543,10 +546,10 @@ namespace ixraVel
                         "\n(diminuire la distanza tra le file, il numero di file o la distanza dal bordo Y");
 
                 // The lateral edge distance is recomputed from the width left over by the anchor
-                // group. For example b=100, passo_X=40, 2 anchors: 0.54*(100-40)=32.4 mm. It is
+                // group. For example b=100, passo_X=40, 2 anchors: 0.5*(100-40)=30 mm. It is
                 // then compared with 1.5 times the anchor diameter.
                 dtmp = angolare.Ancoraggio.tirafondi_passo_X * (angolare.Ancoraggio.tirafondi_numero_X - 1);
-                dtmp = 0.54 * (angolare.angolare_b - dtmp);
+                dtmp = 0.5 * (angolare.angolare_b - dtmp);
                 angolare.Ancoraggio.tirafondi_dbordo_X = dtmp;
 
                 if (angolare.Ancoraggio.tirafondi_dbordo_X < 1.5 * angolare.angolare_ancoraggi_d)
@@ -847,7 +850,7 @@ namespace ixraVel
 
 
                 piastra.connettore = new clConnettore();
-                connettore_from_descrizione("HBS PLATE M8x80");
+                piastra.connettore = connettore_from_descrizione("HBS PLATE M8x80");
                 piastra.R1k_timber = 0;
 
                 parametro_tmp = func_Find_parametro("h_max_solaio", ref piastra.Parametri);
