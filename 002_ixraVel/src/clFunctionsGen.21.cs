@@ -3119,7 +3119,7 @@ namespace ixraVel
                     foratura.numero = 1;
                     foratura.nome = "foratura inferiore";
                     piastra.Forature.Add(foratura);
-                    num4 = piastra.b - ((double)foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                    num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                     foratura.dist_lato_trasv = 25.0;
                     foratura.dist_lato_long = num4 / 2.0;
                     double[] dist_i23 = new double[2]
