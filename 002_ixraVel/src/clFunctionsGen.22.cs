@@ -286,13 +286,13 @@ namespace ixraVel
             // the pattern names say "super" or "inf". A name match on only one of them can leave
             // both variables pointing at the same pattern.
             clForatura foratura_sup = angolare_piastra.Forature[0];
-            if (angolare_piastra.Forature[0].nome.ToLower().Contains("super"))
+            if (angolare_piastra.Forature[1].nome.ToLower().Contains("super"))
             {
                 foratura_sup = angolare_piastra.Forature[1];
             }
 
             clForatura foratura_inf = angolare_piastra.Forature[1];
-            if (angolare_piastra.Forature[1].nome.ToLower().Contains("inf"))
+            if (angolare_piastra.Forature[0].nome.ToLower().Contains("inf"))
             {
                 foratura_inf = angolare_piastra.Forature[0];
             }
@@ -519,7 +519,7 @@ namespace ixraVel
 
             //
             double Vrkmin_1 = (1e3 * Vrk_1) / Vrkinf;
-            double Vrkmin_2 = (1e3 * Vrk_1) / Vmaxsup;
+            double Vrkmin_2 = (1e3 * Vrk_2) / Vmaxsup;
             double Vrkmin = Math.Min(Vrkmin_1, Vrkmin_2) / 1e3;
 
             //
@@ -672,6 +672,7 @@ namespace ixraVel
                 {
                     angolare = new clBloccoPiastre();
                     angolare.angolare_disposizione = 0;
+                    struttura.Archivio_piastre_taglio.Add(angolare);
                 }
                 //
                 angolare_compila_dati(ref angolare, ss, struttura.tipo);
