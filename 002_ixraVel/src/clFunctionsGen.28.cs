@@ -252,13 +252,13 @@ namespace ixraVel
 						//001
 						if(trave.cordolo_solaio.scostamenti_fili[0]>0)
 						{
-							xi=parete.cordolo_solaio.scostamenti_fili[0]*Math.Cos(alfatop_trave[0]);
+							xi=trave.cordolo_solaio.scostamenti_fili[0]*Math.Cos(alfatop_trave[0]);
 							 Pin_trave=geomPolar(Pin_trave, alfatrave+Math.PI,xi);
 						}
 						//01
 						if(trave.cordolo_solaio.scostamenti_fili[2]>0)
 						{
-							xf=parete.cordolo_solaio.scostamenti_fili[2]*Math.Cos(alfatop_trave[1]);
+							xf=trave.cordolo_solaio.scostamenti_fili[2]*Math.Cos(alfatop_trave[1]);
 							 Pfin_trave=geomPolar(Pfin_trave, alfatrave, xf);
 						}
 
@@ -272,7 +272,7 @@ namespace ixraVel
 					double[] Pfin2_trave=geomPolar(Pfin_trave,alfatrave+(Math.PI/2),btrave/2);
 					
 					//angolo formato tra le pareti
-					delta_alfa=Math.Abs(Math.Abs( Math.Cos(alfaparete))-Math.Abs( Math.Cos(alfatrave)));
+					delta_alfa=1-Math.Abs(Math.Cos(alfaparete-alfatrave));
 					
 					if(delta_alfa<min_delta_alfa)
 						continue;
@@ -514,13 +514,13 @@ namespace ixraVel
 						//001
 						if(trave.cordolo_solaio.scostamenti_fili[0]>0)
 						{
-							xi=parete.cordolo_solaio.scostamenti_fili[0]*Math.Cos(alfatop_trave[0]);
+							xi=trave.cordolo_solaio.scostamenti_fili[0]*Math.Cos(alfatop_trave[0]);
 							Pin_trave=geomPolar(Pin_trave, alfatrave+Math.PI,xi);
 						}
 						//01
 						if(trave.cordolo_solaio.scostamenti_fili[2]>0)
 						{
-							xf=parete.cordolo_solaio.scostamenti_fili[2]*Math.Cos(alfatop_trave[1]);
+							xf=trave.cordolo_solaio.scostamenti_fili[2]*Math.Cos(alfatop_trave[1]);
 							Pfin_trave=geomPolar(Pfin_trave, alfatrave, xf);
 						}
 
@@ -535,7 +535,7 @@ namespace ixraVel
 					
 					//angolo formato tra le pareti
 					//003
-					double delta_alfa=Math.Abs(Math.Abs( Math.Cos(alfaparete))-Math.Abs( Math.Cos(alfatrave)));
+					double delta_alfa=1-Math.Abs(Math.Cos(alfaparete-alfatrave));
 					
 					if(delta_alfa<min_delta_alfa)
 						continue;
@@ -720,8 +720,7 @@ namespace ixraVel
 				double alfatrave=geomAngle(Pin_trave, Pfin_trave);
 
 				//differenza angoloparete/angoloabarete da mettere come parametro
-				double delta_alfa=System.Math.Abs(System.Math.Abs( Math.Cos(alfaparete))
-									-System.Math.Abs( Math.Cos(alfatrave)));
+				double delta_alfa=1-System.Math.Abs(Math.Cos(alfaparete-alfatrave));
 				
 				if(delta_alfa<min_delta_alfa)
 					continue;
@@ -801,7 +800,7 @@ namespace ixraVel
 					buffer4[4]=trave.trave.h;
 					buffer4[5]=Math.Round(dist_immediata,1);
 					buffer4[6]=Math.Round(delta_alfa,4);
-					buffer4[7]=Math.Atan(ang_altezza);
+					buffer4[7]=ang_altezza;
 					buffer4[8]=trave.num_archivio_std;
 					buffer4[10]=trave.num_archivio_std;
 					
