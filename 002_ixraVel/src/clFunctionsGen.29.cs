@@ -499,9 +499,8 @@ namespace ixraVel
             // Polar-moment style distribution: each moment goes to the farthest bolt in proportion
             // to its lever arm over the sum of squared arms. Example: Mx 2 kNm, ddy 100 mm, ssy
             // 20000 mm² gives 0.01, times 1000 = 10 kN. N_KN is not used in the result.
-            fmx = Math.Abs(Mx_KNm * ddy / ssy) + Math.Abs(My_KNm * ddx / ssx);
-            // When no bolt was counted the sums are zero and the line above divides by zero; this
-            // return discards that NaN or infinity and reports 0.
+            fmx = (ssy != 0 ? Math.Abs(Mx_KNm * ddy / ssy) : 0) + (ssx != 0 ? Math.Abs(My_KNm * ddx / ssx) : 0);
+            // When no bolt was counted the sums are zero; this return reports 0.
             if (ssy + ssx == 0) return 0;
             fmx = 1000 * fmx;
             return fmx;
@@ -737,7 +736,7 @@ namespace ixraVel
             double fu = connettore_flangia.fuk;
             if (legno_ca == 1 && ancoraggio != null) fu = ancoraggio.fuk;
             flangia.calcola_Resistenza_Piastra(0,
-                ni, nforatura_flangia, pf0_d.d, fu, 0, 0);
+                ni, nforatura_flangia, pf0_d != null ? pf0_d.d : connettore_flangia.d, fu, 0, 0);
             double[] leff_XY = {};
              leff_XY = leff_piastra_bullone_ala_esterna(p, c, e, p1, ni);
             double le_nc = leff_XY[0];
@@ -848,9 +847,8 @@ namespace ixraVel
             double Dw = anima.s / 2 + as_m;
             if (f != null && f.Fori.Count > 0)                  // Foratura su flangia T
             {
-                // fv is dereferenced without a null check, so a drilled flange on an undrilled web
-                // throws.
-                p1 = fv.passo_long;
+                // The web drilling pitch is used when the web is drilled.
+                if (fv != null) p1 = fv.passo_long;
                 double dmi1 = 999; double dmi2 = 999;
                 double xf = f.Pin[0]; double yf = f.Pin[1];
                 int i0 = 0;
