@@ -275,7 +275,7 @@ namespace ixraVel
                 char[] array = str.ToCharArray();
                 for (int x = 0; x < array.Length; x++)
                 {
-                    i = Math.Min(i, array[x]);
+                    if (x == 0 || array[x] < i) { i = array[x]; }
                 }
             }
             catch { }
@@ -834,9 +834,9 @@ namespace ixraVel
                         }
                         else
                         {
-                            // When the referenced connector's own riferimento_conn holds the same
-                            // number, this is reported as circular and the reference is cleared.
-                            if (conn_rif.riferimento_conn == con.riferimento_conn)
+                            // When the referenced connector's own riferimento_conn points back to
+                            // this connector, this is reported as circular and the reference is cleared.
+                            if (conn_rif.riferimento_conn == con.numero)
                             {
                                 ListErrori.Add("Riferimento circolare tra i connettori " + con.descrizione + " e " + conn_rif.descrizione + ".\n il riferimento del connettore " + con.descrizione + " verrà ignorato");
                                 con.riferimento_conn = 0;
