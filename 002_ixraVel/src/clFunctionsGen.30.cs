@@ -301,15 +301,15 @@ namespace ixraVel
                         foronew.tag = fororesult.tag;
 
                         // The new x comes from the old y; except for code 3 it is mirrored against
-                        // the new height. With h_new = 200 and y = 50 the new x is 150.
-                        nuova_ascissa = piastra_new.h - fororesult.Pin[1];
+                        // the new width. With b_new = 200 and y = 50 the new x is 150.
+                        nuova_ascissa = piastra_new.b - fororesult.Pin[1];
                         if (ivert_orig_new == 3)
                         {
                             nuova_ascissa = fororesult.Pin[1];
                         }
                         // The new y comes from the old x; except for code 1 it is mirrored against
-                        // the new width.
-                        nuova_ordinata = piastra_new.b - fororesult.Pin[0];
+                        // the new height.
+                        nuova_ordinata = piastra_new.h - fororesult.Pin[0];
                         if (ivert_orig_new == 1)
                         {
                             nuova_ordinata = fororesult.Pin[0];
@@ -476,7 +476,7 @@ namespace ixraVel
             // kser or L equal to zero would divide by zero above, so gamma is forced to 0 (no
             // composite action).
             if (gamma_den == 0) gamma_coeff = 0;
-            double as1 = gamma_coeff * E2 * A2 * h0 / (gamma_coeff * E2 * A2 + E1 * A1);
+            double as1 = E1 * A1 * h0 / (gamma_coeff * E2 * A2 + E1 * A1);
             double e1 = h0 - as1;
             if (bsimm)
             {
