@@ -35,7 +35,7 @@ namespace ixraVel
             double ta = 0;
             int esterna = -1;
 
-            connettore.tipo_connessione = "A-L";
+            if (connettore != null) connettore.tipo_connessione = "A-L";
             double s_p = 0;
             if (piastra != null)
             {
@@ -661,16 +661,16 @@ namespace ixraVel
             }
 
 
-            double Johanssen_rifollamento = piastra.Vrrif * num_piastre;
+            double Johanssen_rifollamento = piastra != null ? piastra.Vrrif * num_piastre : 0;
             connettore.Vrd_rifollamento_1p = Johanssen_rifollamento;
             // The plate bearing resistance is added to the candidates only when it is positive and
             // lower than the connector resistance.
-            if (connettore.FvRk > Johanssen_rifollamento && piastra.Vrrif > 0)
+            if (connettore.FvRk > Johanssen_rifollamento && piastra != null && piastra.Vrrif > 0)
             {
 
                 Rks[num++] = Johanssen_rifollamento;
             }
-            connettore.Vrd_rifollamento_1p = piastra.Vrrif;
+            connettore.Vrd_rifollamento_1p = piastra != null ? piastra.Vrrif : 0;
 
             //valori ETA usati da EN con le superfici di taglio per tirarle fuori dai coeff.
             connettore.num_superfici = num_superfici;
