@@ -158,7 +158,7 @@ namespace ixraVel
             }
             // In a three-member joint the outer members must be of the same timber class. The G-K
             // formulas below use fh1 for both outer members.
-            if (m3 != null && t3 > 0 && m3.classe != m1.classe)
+            if (m3 != null && m1 != null && t3 > 0 && m3.classe != m1.classe)
             {
                 s = "Unione non verificabile: la trave 3 deve avere lo stesso materiale della trave 1";
                 n = doc.CreateElement("messaggio");
@@ -178,12 +178,12 @@ namespace ixraVel
             double Myk = connettore.Myk;
             double Myd = connettore.Myd;
             double alfa = alfa_deg;
-            // 999 is treated as a flag here. When alfa_deg equals 999 the passed value is used
-            // directly. Any other value is replaced by the member's own alfa_rifollamento.
-            if (alfa_deg != 999)
+            // 999 is treated as a flag here. When alfa_deg equals 999 it is replaced by the
+            // member's own alfa_rifollamento. Any other value is used directly.
+            if (alfa_deg == 999)
                 alfa = trave1.alfa_rifollamento;
             double alfa2 = alfa2_deg;
-            if (alfa2_deg != 999)
+            if (alfa2_deg == 999)
                 alfa2 = trave2.alfa_rifollamento;
             // legno_get_fh_alfa returns [0] = embedment strength at the angle, and [1] = strength
             // parallel to grain.
@@ -483,9 +483,8 @@ namespace ixraVel
 
                 s1 = "G-I";
                 ds = fh1 * t1 * dd;
-                // Fax_a3c is set to the G-I value directly. The "== 0" seed below then only
-                // matters when that value is itself 0.
-                Fax_a3c = ds;
+                // If nothing has been recorded yet, the "== 0" seed below makes G-I the first
+                // minimum.
                 Rd0[count++] = ds;
                 List<string[]> lns = list;
                 string[] ln = new string[2];
