@@ -476,9 +476,10 @@ namespace ixraVel
 
 
 
-                // Only Sollecitazioni_combinate is cleared here; Sollecitazioni_combinate_SLD is
-                // only appended to below, so repeated imports keep adding SLD entries to it.
+                // Both Sollecitazioni_combinate and Sollecitazioni_combinate_SLD are cleared here
+                // before being filled again below.
                 parete.Sollecitazioni_combinate.Clear();
+                parete.Sollecitazioni_combinate_SLD.Clear();
                 parete.XLam.ListTratti = new List<double[]>();
                 //associa il tratto alla parete
                 {
