@@ -444,7 +444,7 @@ namespace ixraVel
             // leaves the document unchanged.
             info = ""; val = ""; string attrib = ""; color = "";
             /*cerco la tabella sintesi verifiche nella sezione "PARETE" */
-            XmlNode tabnode = xnode.SelectSingleNode("table[@name='sintesi_verifiche']");
+            XmlNode tabnode = xnode.SelectSingleNode("table[@name='tab_sintesi']");
             // Any earlier summary table is removed first, so that running this again does not
             // stack up copies.
             if (tabnode != null) xnode.RemoveChild(tabnode);
