@@ -296,7 +296,7 @@ namespace ixraVel
                     if(valore!=0)//controllo tecnico
                     {
                         double stn_wall=parete.ListVer_architravi_sbalzi[0][i,4+sommare];//0 per posizione archit. std
-                        string tratto="arch. apertura " + (i+i).ToString();
+                        string tratto="arch. apertura " + (i).ToString();
                         if(i==0)
                             tratto="sbalzo iniziale";
                         if(i==nr-1)
@@ -628,11 +628,12 @@ namespace ixraVel
                                                         // load plus the load from the wall above.
                                                         parete.Sollecitazioni_condizione[cnd3].N[q1] += percentuale;
                                                         double ex1;
+                                                        double eg;
                                                         {
                                                             // eg is the lever arm between the centroid of the
                                                             // upper load (segment midpoint plus eg0) and the
                                                             // midpoint of the overlap on the lower segment.
-                                                            double eg = y0 + h0 / 2 + eg0;
+                                                            eg = y0 + h0 / 2 + eg0;
                                                             eg -= y2 + verifica / 2;
                                                             // Flags 7 and 8 on the lower segment zero the lever
                                                             // arm on one side only: negative arms when flag 7 is
@@ -658,12 +659,16 @@ namespace ixraVel
                                                             parete.Sollecitazioni_condizione[cnd3].e[q1] = ex1;
                                                         }
                                                         // Sollecitazioni_Scarichi holds only the load from
-                                                        // above. It takes the same percentuale but reuses
-                                                        // ex1, which was computed from the combined totals.
+                                                        // above. It takes the same percentuale and its own
+                                                        // N-weighted eccentricity from its own N and e.
                                                         bN0 = parete.Sollecitazioni_Scarichi[cnd3].N[q1];
                                                         be0 = parete.Sollecitazioni_Scarichi[cnd3].e[q1];
+                                                        double ex2 = (bN0 * be0 + (percentuale * eg)) / (bN0 + percentuale);
+                                                        if (bN0 + percentuale == 0) ex2 = 0;
+                                                        if(Math.Abs(ex2)>99999) ex2=0;
+                                                        if(Math.Abs(ex2)>(parete.Arr_Lx[q1,0]/2)) ex2=(Math.Sign(ex2))*parete.Arr_Lx[q1,0]/2;
                                                         parete.Sollecitazioni_Scarichi[cnd3].N[q1] += percentuale;
-                                                        parete.Sollecitazioni_Scarichi[cnd3].e[q1] = ex1;
+                                                        parete.Sollecitazioni_Scarichi[cnd3].e[q1] = ex2;
                                                     }
                                                 }
                                         }
