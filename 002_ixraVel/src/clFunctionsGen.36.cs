@@ -65,9 +65,9 @@ namespace ixraVel
               // Segment j is bounded on the left by opening j-1 and on the right by opening j, so
               // an inner segment can take on at most half of each neighbouring opening's width b.
               if (j > 0) { dx_ini = parete.Aperture[j - 1].b; }
-              // The upper wall's segment count sets the limit here, while Aperture[j] is read for
+              // The lower wall's segment count sets the limit here, matching Aperture[j] read for
               // the lower wall.
-              if (j < (parete_sup.Arr_Lx.GetLength(0) - 1)) { dx_fin = parete.Aperture[j].b; }
+              if (j < (parete.Arr_Lx.GetLength(0) - 1)) { dx_fin = parete.Aperture[j].b; }
 
               scar_sx = 0;
               // The first segment has no opening to its left, so its left span is the
@@ -175,7 +175,7 @@ namespace ixraVel
             wN.V[j] = V_dist;
             // The eccentricity is limited to half the segment length, so the resultant stays
             // within the segment.
-            if (Math.Abs(e_dist) > parete.Arr_Lx[i, 0] / 2) { e_dist = Math.Sign(e_dist) * parete.Arr_Lx[i, 0] / 2; }
+            if (Math.Abs(e_dist) > parete_sup.Arr_Lx[j, 0] / 2) { e_dist = Math.Sign(e_dist) * parete_sup.Arr_Lx[j, 0] / 2; }
             wN.e[j] = e_dist;
             wN.M[j] = N_M;
 
@@ -193,10 +193,10 @@ namespace ixraVel
             if (dB > 0) { distribPru.carico.carico_pp = -N_dist / dB; }
 
             distribPru.distribuito_rate_in_fin = new double[2];
-            // The end factors give a trapezoidal distribution, 1 ± 6e/L written here as 1 ± 3e/dB.
-            // Example: e = 0.1 and dB = 1.2 give 1.25 and 0.75.
-            distribPru.distribuito_rate_in_fin[0] = 1 + 3 * e_dist / dB;
-            distribPru.distribuito_rate_in_fin[1] = 1 - 3 * e_dist / dB;
+            // The end factors give a trapezoidal distribution, 1 ± 6e/L written here as 1 ± 6e/dB.
+            // Example: e = 0.1 and dB = 1.2 give 1.5 and 0.5.
+            distribPru.distribuito_rate_in_fin[0] = 1 + 6 * e_dist / dB;
+            distribPru.distribuito_rate_in_fin[1] = 1 - 6 * e_dist / dB;
 
             // chiama funzione che integra la sollecitazione
             func_calcola_sollecitazione(-N_dist / 1000, distribPru, parete.Sollecitazioni_Scarichi[i], parete, -90, ref VD);
@@ -227,10 +227,10 @@ namespace ixraVel
                 {
                   delta_sx = pos_distribuito_I_N - dist2_ini;
                   delta_dx = fin_x - fin_x_p;
-                  // The eccentricity is moved by the difference between the left and right
+                  // The eccentricity is moved by half the difference between the left and right
                   // margins, which shifts it from the centre of the upper segment to the centre of
                   // the lower one.
-                  double eNEW = wN.e[j] + delta_sx - delta_dx;
+                  double eNEW = wN.e[j] + (delta_sx - delta_dx) / 2;
                   if (Math.Abs(eNEW) > parete.Arr_Lx[k, 0] / 2) { eNEW = (Math.Sign(eNEW)) * parete.Arr_Lx[k, 0] / 2; }
                   // The existing load and the new load are combined through their moments, so the
                   // eccentricity becomes the weighted mean of the two.
@@ -403,9 +403,9 @@ namespace ixraVel
 
         if (b_sopravento || num_falde == 1)
         {
-          // Every angle up to 60 stops here at -0.5, so the ranges below take effect only above
-          // 60: 0.8 above 75, and 0.6 + (alfa-45)/150 between 60 and 75 (for example, 0.7 at 60).
-          if (walfa_deg <= 60) { return -0.5; }
+          // Every angle up to -60 stops here at -0.5, so the ranges below take effect only above
+          // -60: 0.8 above 75, and 0.6 + (alfa-45)/150 between 45 and 75 (for example, 0.7 at 60).
+          if (walfa_deg <= -60) { return -0.5; }
 
           if ((walfa_deg > -60) && (walfa_deg <= -15)) { wcp = -0.5 - (walfa_deg + 60) / 90; }
           if ((walfa_deg > -15) && (walfa_deg <= 30)) { wcp = -1 + (walfa_deg + 15) / 75; }
