@@ -458,9 +458,9 @@ namespace ixraVel
                                 muro_new.scostamenti_fili[3] = muro_new.scostamenti_fili[1];
                             }
 
-                            // The test is on Nfx, not Nfy. Here the single-segment case for a
+                            // The test is on Nfy. Here the single-segment case for a
                             // column is decided by the row count of the grid.
-                            if (Nfx == 2) { muro_new.scostamenti_fili[2] = -dy_pareti_sp; };
+                            if (Nfy == 2) { muro_new.scostamenti_fili[2] = -dy_pareti_sp; };
 
                             filo_new = func_Find_filofisso("", filx, ref struttura_platformframe.Fili);
                             if (filo_new == null)
@@ -569,9 +569,9 @@ namespace ixraVel
                             fily = Nfx + filx;
                             muro_new.scostamenti_fili[0] = alfa;
                             muro_new.scostamenti_fili[2] = -alfa;
-                            // The first segment is trimmed by half a thickness only when Nfx>2.
-                            // The loop below, however, makes extra segments according to Nfy.
-                            if (Nfx > 2) { muro_new.scostamenti_fili[2] = -alfa / 2; }
+                            // The first segment is trimmed by half a thickness only when Nfy>2.
+                            // The loop below makes extra segments according to Nfy.
+                            if (Nfy > 2) { muro_new.scostamenti_fili[2] = -alfa / 2; }
 
                             filo_new = func_Find_filofisso("", filx, ref struttura_platformframe.Fili);
                             if (filo_new == null)
@@ -806,7 +806,7 @@ namespace ixraVel
                         if (dy == 0 && orientamento == 1) { continue; }
                         // Each loaded wall takes half a bay on each side. A side that faces
                         // outward, within 1.5 thicknesses of a building edge, is set to 0.
-                        alfa = dx / 2;
+                        alfa = ossY / (Nfx - 1) / 2;
                         if (orientamento == 1) { alfa = dfy / 2; }
                         dr[1] = alfa;
 
@@ -870,7 +870,7 @@ namespace ixraVel
                             dz = System.Math.Round(System.Math.Sin(geomAngle(Muro.Pin, Muro.Pfin)), 2);
                             if (dy == 1 && orientamento == 0) { continue; }
                             if (dy == 0 && orientamento == 1) { continue; }
-                            alfa = dx / 2;
+                            alfa = ossY / (Nfx - 1) / 2;
                             if (orientamento == 1) { alfa = dfy / 2; }
                             dr[1] = alfa;
 

@@ -52,11 +52,11 @@ public class BlockhausTests
         foreach (clParete_PlatformFrame w in s.Pareti)
         {
             // SLD row: [2] drift limit 0.005 h in mm, [4] V in N, [6] the sheathing's own drift V / Klat_sld
-            // (N/mm): a few mm, within the limit
+            // (N/mm), kept to 3 decimals: a few mm, within the limit
             double[,] r = w.ListVer_SLD[0];
             Assert.Equal(0.005 * w.h_media, r[0, 2], 3);
             Assert.InRange(r[0, 6], 0.1, r[0, 2]);
-            Assert.Equal(r[0, 4] / w.Klat_sld, r[0, 6], 2);
+            Assert.Equal(Math.Round(r[0, 4] / w.Klat_sld, 3), r[0, 6], 3);
         }
         f.Dispose();
     }
