@@ -330,7 +330,8 @@ namespace ixraVel {
 				d = geomDistance(P1, P2);
 				if (d > 1) {
 					foreach (clForo foro in f.Fori) {
-						d = geomDistance_Pt_fromRetta2Pti_interno(foro.Pin, P1, P2, 1); if (d < 0) { continue; }
+						Pf = new double[] { f.Pin[0] + foro.Pin[0], f.Pin[1] + foro.Pin[1] };
+						d = geomDistance_Pt_fromRetta2Pti_interno(Pf, P1, P2, 1); if (d < 0) { continue; }
 						dmin = Math.Min(dmin, d);
 					}
 				}
