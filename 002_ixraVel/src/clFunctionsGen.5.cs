@@ -121,9 +121,8 @@ namespace ixraVel
             fCorrente = new clForo();
             fCorrente.d = alaForatura.d;
             fCorrente.Pin = new double[2] { d2, d1 };
-            // The same clForo instance is added twice, so each type 0 flange hole appears twice in
-            // Fori and is counted twice in W2 and in any count taken from Fori.
-            alaForatura.Fori.Add(fCorrente);
+            // Each clForo instance is added once, so each type 0 flange hole appears once in Fori
+            // and is counted once in W2 and in any count taken from Fori.
             fCorrente.fila = i1;
             alaForatura.Fori.Add(fCorrente);
             d1 = d1 - alaForatura.passo_long;
@@ -231,9 +230,8 @@ namespace ixraVel
         }
 
         anchorF.d = 9d;
-        // ancorante_foro_d takes the flange hole diameter, not the anchor hole diameter set just
-        // above.
-        saSel.ancorante_foro_d = alaForatura.d;
+        // ancorante_foro_d takes the anchor hole diameter set just above.
+        saSel.ancorante_foro_d = anchorF.d;
         // Anchor points are rebuilt from scratch each call.
         saSel.ancorante.Punti_Ancoraggio.Clear();
         anchorF.passo_long = 40d;
@@ -358,8 +356,8 @@ namespace ixraVel
           anchorP.passo_trasv = 40;
           saSel.spinotto.foratura.passo_trasv = anchorP.passo_trasv;
           saSel.spinotto.dist_a2 = anchorP.passo_trasv;
-          saSel.connettore_ala.foratura.numero_file_trasv = 1;
-          anchorP.numero_file_trasv = saSel.connettore_ala.foratura.numero_file_trasv;
+          saSel.spinotto.foratura.numero_file_trasv = 1;
+          anchorP.numero_file_trasv = saSel.spinotto.foratura.numero_file_trasv;
 
           c1 = saSel.Lb - anchorP.dist_lato_trasv - saSel.s;
           // d1 is a lower clearance that grows with tan(anima_alfa) and is capped at 20. Holes
@@ -395,10 +393,9 @@ namespace ixraVel
               }
             }
           }
-          // numero_file_long on connettore_ala is overwritten with the dowel hole count, which
-          // replaces the flange row count set earlier.
-          saSel.connettore_ala.foratura.numero_file_long = anchorP.Fori.Count;
-          anchorP.numero_file_long = saSel.connettore_ala.foratura.numero_file_long;
+          // numero_file_long on spinotto takes the dowel hole count.
+          saSel.spinotto.foratura.numero_file_long = anchorP.Fori.Count;
+          anchorP.numero_file_long = saSel.spinotto.foratura.numero_file_long;
 
           piastra2.dist_a4_e2 = anchorP.dist_lato_trasv;
           piastra2.dist_a3_e1 = anchorP.dist_lato_long;
@@ -416,8 +413,8 @@ namespace ixraVel
       // without the dowel holes of that type.
       if (saSel.con_fori == 1)
       {
-        saSel.connettore_ala.foratura.numero_file_long = anchorP.Fori.Count;
-        anchorP.numero_file_long = saSel.connettore_ala.foratura.numero_file_long;
+        saSel.spinotto.foratura.numero_file_long = anchorP.Fori.Count;
+        anchorP.numero_file_long = saSel.spinotto.foratura.numero_file_long;
       }
 
       // Type 2: flange holes in pairs, an extra gap of 18 after every second hole, a second row
@@ -489,7 +486,7 @@ namespace ixraVel
         }
 
         anchorF.d = 17d;
-        saSel.ancorante_foro_d = alaForatura.d;
+        saSel.ancorante_foro_d = anchorF.d;
         saSel.ancorante.Punti_Ancoraggio.Clear();
         anchorF.passo_long = 64d;
         anchorF.dist_lato_long = 32d;
@@ -580,8 +577,8 @@ namespace ixraVel
           anchorP.passo_trasv = 64d;
           saSel.spinotto.foratura.passo_trasv = anchorP.passo_trasv;
           saSel.spinotto.dist_a2 = anchorP.passo_trasv;
-          saSel.connettore_ala.foratura.numero_file_trasv = 1;
-          anchorP.numero_file_trasv = saSel.connettore_ala.foratura.numero_file_trasv;
+          saSel.spinotto.foratura.numero_file_trasv = 1;
+          anchorP.numero_file_trasv = saSel.spinotto.foratura.numero_file_trasv;
 
           c1 = saSel.Lb - anchorP.dist_lato_trasv - saSel.s;
           d1 = Math.Min(20d, c1 * Math.Tan(saSel.anima_alfa));
@@ -614,8 +611,8 @@ namespace ixraVel
               }
             }
           }
-          saSel.connettore_ala.foratura.numero_file_long = anchorP.Fori.Count;
-          anchorP.numero_file_long = saSel.connettore_ala.foratura.numero_file_long;
+          saSel.spinotto.foratura.numero_file_long = anchorP.Fori.Count;
+          anchorP.numero_file_long = saSel.spinotto.foratura.numero_file_long;
 
           piastra2.dist_a4_e2 = anchorP.dist_lato_trasv;
           piastra2.dist_a3_e1 = anchorP.dist_lato_long;
@@ -711,7 +708,7 @@ namespace ixraVel
         }
 
         anchorF.d = 11d;
-        saSel.ancorante_foro_d = alaForatura.d;
+        saSel.ancorante_foro_d = anchorF.d;
         saSel.ancorante.Punti_Ancoraggio.Clear();
         anchorF.passo_long = 40d;
         anchorF.dist_lato_long = 24d;
@@ -820,8 +817,8 @@ namespace ixraVel
           anchorP.passo_trasv = 40;
           saSel.spinotto.foratura.passo_trasv = anchorP.passo_trasv;
           saSel.spinotto.dist_a2 = anchorP.passo_trasv;
-          saSel.connettore_ala.foratura.numero_file_trasv = 1;
-          anchorP.numero_file_trasv = saSel.connettore_ala.foratura.numero_file_trasv;
+          saSel.spinotto.foratura.numero_file_trasv = 1;
+          anchorP.numero_file_trasv = saSel.spinotto.foratura.numero_file_trasv;
 
           c1 = saSel.Lb - anchorP.dist_lato_trasv - saSel.s;
           d1 = Math.Min(20d, c1 * Math.Tan(saSel.anima_alfa));
@@ -852,8 +849,8 @@ namespace ixraVel
               }
             }
           }
-          saSel.connettore_ala.foratura.numero_file_long = anchorP.Fori.Count;
-          anchorP.numero_file_long = saSel.connettore_ala.foratura.numero_file_long;
+          saSel.spinotto.foratura.numero_file_long = anchorP.Fori.Count;
+          anchorP.numero_file_long = saSel.spinotto.foratura.numero_file_long;
 
           piastra2.dist_a4_e2 = anchorP.dist_lato_trasv;
           piastra2.dist_a3_e1 = anchorP.dist_lato_long;
@@ -867,8 +864,8 @@ namespace ixraVel
         }
         if (saSel.con_fori == 1)
         {
-          saSel.connettore_ala.foratura.numero_file_long = anchorP.Fori.Count;
-          anchorP.numero_file_long = saSel.connettore_ala.foratura.numero_file_long;
+          saSel.spinotto.foratura.numero_file_long = anchorP.Fori.Count;
+          anchorP.numero_file_long = saSel.spinotto.foratura.numero_file_long;
         }
       }
 
