@@ -260,7 +260,7 @@ namespace ixraVel
             viti_ares.Add(22, 303);
             viti_ares.Add(24, 353);
             viti_ares.Add(27, 459);
-            viti_ares.Add(30, 581);
+            viti_ares.Add(30, 561);
             double a = 0;
             // The lookup needs an exact double match, so 12.0 hits the table but 12.5 falls back
             // to the formula.
@@ -337,7 +337,7 @@ namespace ixraVel
                                 tipo_staffatypo = "ext";
                                 // A type containing " i" marks internal brackets, except the
                                 // unifix types.
-                                if (tipo.Contains(" i") && !tipo.Contains("unifix")) { tipo_staffatypo = "int"; }
+                                if (tipo_staffa.Contains(" i") && !tipo_staffa.Contains("unifix")) { tipo_staffatypo = "int"; }
                                 while (line != null)
                                 {
                                     line = sr.ReadLine();
