@@ -293,7 +293,6 @@ namespace ixraVel
                             if(staffa.spinotto_NF_Fvk * staffa.spinotti_NF_num > 0)
                             {
                                 r = staffa.spinotto_NF_Fvk * staffa.spinotti_NF_num;
-                                r = staffa.Rk_arr[0, 0];
                                 for(int i = 0; i < staffa.Rk_arr.GetLength(0); i++)
                                 {
                                     staffa.Rk_arr[i, 0] = Math.Min(r, staffa.Rk_arr[i, 0]);
@@ -492,7 +491,8 @@ namespace ixraVel
                     bloccoP.angolare_tipo = "airtech";
                     bloccoP.angolare_eta = "ETA-22/0754";
                 }
-                bloccoP.angolare_codice = bloccoP.angolare_tipo.ToUpper() + codice;
+                string prefisso = bloccoP.angolare_tipo.ToUpper();
+                bloccoP.angolare_codice = codice.ToUpper().StartsWith(prefisso) ? codice : prefisso + codice;
                 bloccoP.angolare_descrizione = bloccoP.angolare_tipo.ToUpper() + codA;
                 if(numB > 0 && distB > 0)
                 {
@@ -749,7 +749,7 @@ namespace ixraVel
                 // For airtech the resistance is Vrkj times the connector count, with at least 25
                 // connectors: Vrkj 1.2 with 20 connectors gives 1.2 × 25 = 30. The concrete values
                 // are anchor Vrd × 2.
-                if(tp == "airtech")
+                if(bloccoP.angolare_tipo == "airtech")
                 {
                     if(bloccoP.angolare_connettori_numero[0] < 25) bloccoP.angolare_connettori_numero[0] = 25;
                     double val = Vrkj * bloccoP.angolare_connettori_numero[0];
