@@ -420,8 +420,8 @@ namespace ixraVel
                 vite.vite_fheadk = vite.fheadk;
 
                 if (d < 5) { vite.Myk_espl = 82.5 * Math.Pow(d, 2.6); }
-                if (d == 5) { vite.Myk_espl = 5.4; }
-                if (d == 7) { vite.Myk_espl = 14.2; }
+                if (d == 5) { vite.Myk_espl = 5400; }
+                if (d == 7) { vite.Myk_espl = 14200; }
 
             }
 
@@ -509,11 +509,11 @@ namespace ixraVel
                                     ds = s.Split(';');
 
                                     // Only rows with the same field count as the header are read,
-                                    // so lgs[k + 1] and ds[k + 1] are only read within row length
-                                    // where k + 1 stays inside.
+                                    // and the loop stops one field before the end, so lgs[k + 1]
+                                    // and ds[k + 1] stay inside the row.
                                     if (ds[0].Trim() == "end" || ds.Length != lgs.Length) break;
 
-                                    for (k = 0; k < ds.Length; k++)
+                                    for (k = 0; k < ds.Length - 1; k++)
                                     {
 
                                         d3 = func_converti_string_to_db(lgs[k + 1]);
@@ -1040,7 +1040,7 @@ namespace ixraVel
 
             // e.g. alfa = 0 gives fc0 and alfa = 90 degrees gives fc90; between them the strength
             // moves smoothly from one to the other.
-            return fc0 / (fc90 * s + c);
+            return fc0 / (fc0 / fc90 * s + c);
         }
 
 
