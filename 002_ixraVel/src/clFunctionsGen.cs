@@ -32,7 +32,7 @@ namespace ixraVel
 
 			string separatore_virgola = "";
 
-			double	d1 = 0.0;
+			double	d1 = 0.5;
 
 			if (d1.ToString().Contains(","))
 
@@ -551,8 +551,7 @@ namespace ixraVel
                                                     break;
 
                                                 // A row with empty Fz and Mx counts as blank. The
-                                                // loop stops at the third blank row, counted over
-                                                // the whole file rather than only consecutive ones.
+                                                // loop stops at the third consecutive blank row.
                                                 if ((firstVals[index_fz].Trim() == "") && (firstVals[index_mx].Trim() == ""))
                                                 {
                                                     n_righe_bianche++;
@@ -562,6 +561,7 @@ namespace ixraVel
                                                         break;
                                                 }
 
+                                                n_righe_bianche = 0;
                                                 cTmp = new clCarico();
                                                 int i_num_comb = func_converti_string_to_int(firstVals[0]);
                                                 clCarico cTMPi = func_find_carico("", i_num_comb,ref lista_carichi);
