@@ -43,6 +43,7 @@ namespace ixraVel
                 _file = new StreamReader(file_archivio);
                 try
                 {
+                    _file.Dispose();
                     _file = new StreamReader(file_archivio);
                     _bx = false;
                 }
@@ -229,7 +230,7 @@ namespace ixraVel
             }
             catch (Exception rr)
             {
-
+                return null;
             }
 
             return out_list;
@@ -265,7 +266,7 @@ namespace ixraVel
                 return false;
             }
 
-            StreamReader _file;
+            StreamReader _file = null;
             bool _bx;
 
 
@@ -280,6 +281,7 @@ namespace ixraVel
                 _file = new StreamReader(file_archivio);
                 try
                 {
+                    _file.Dispose();
                     _file = new StreamReader(file_archivio);
                     _bx = false;
                 }
@@ -316,7 +318,7 @@ namespace ixraVel
                 XmlNode nodoAtt, nodoGeometry, toolNodenails;
 
 
-                bool _bx1, _b_geometria, _b_riga_trovata, _b_fine_geometria, _b_nails;
+                bool _bx1 = false, _b_geometria = false, _b_data_calc = false, _b_riga_trovata, _b_fine_geometria, _b_nails;
                 string[] _stringheSplit;
                 // _bSc and _hSc are the B and H of the selected row. _LungSc = B + 2·H is the
                 // developed length used to find the geometry and nails rows. Example: B 60, H 100
@@ -345,6 +347,7 @@ namespace ixraVel
 
                         if (sSplit[0].Trim() == "DATA CALC")
                         {
+                            _b_data_calc = true;
                             while (true)
                             {
                                 //stringa intestazione
@@ -506,16 +509,15 @@ namespace ixraVel
                                             {
                                                 _bx1 = true;
                                                 // The header fields are used only when the header
-                                                // had more than four fields. Index 5 then needs at
-                                                // least six fields, otherwise the read stops through
-                                                // the swallowed exception.
+                                                // had more than four fields. Index 5 is read only
+                                                // when there are at least six fields.
                                                 if (_stringheSplit.Length > 4)
                                                 {
                                                     if (_stringheSplit[3].Trim() != "")
                                                     {
                                                         _ext_or_int = _stringheSplit[3];
                                                     }
-                                                    if (_stringheSplit[5].Trim() != "")
+                                                    if (_stringheSplit.Length > 5 && _stringheSplit[5].Trim() != "")
                                                     {
                                                         scarpa.ETA = "ETA-" + _stringheSplit[5];
                                                     }
@@ -576,6 +578,16 @@ namespace ixraVel
                             }
                         }
 
+
+                        // Lines before the DATA CALC section are skipped.
+                        if (!_bx1 && !_b_data_calc)
+                        {
+                            sLetto = _file.ReadLine();
+                            if (sLetto != null)
+                            {
+                                continue;
+                            }
+                        }
 
                         // Reached after the DATA CALC section or at end of file. If the row was
                         // not found, the method stops here with a message.
@@ -894,11 +906,16 @@ namespace ixraVel
                 }
                 catch (Exception er)
                 {
-
+                    if (!_bx1 || !_b_geometria)
+                    {
+                        _file.Close();
+                        _file.Dispose();
+                        return false;
+                    }
                 }
 
 
-                // xData is replaced even when a read error left the geometry or nails part empty.
+                // xData is replaced even when a read error left the nails part empty.
                 scarpa.xData = toolRoot;
 
                 // The old type index is kept so that a user-set thickness s survives only when the
@@ -936,7 +953,7 @@ namespace ixraVel
                 scarpa.codice = sCodiceFind+" "+scarpa.B.ToString()+"x"+scarpa.H.ToString();
 
                 // This type always gets thickness 1.5, overriding the rule above.
-                if(sCodiceFind == "BB08-08-0184")
+                if(string.Equals(sCodiceFind, "BB08-08-0184", StringComparison.OrdinalIgnoreCase))
                 {
                     scarpa.s = 1.5;
                 }
@@ -966,9 +983,14 @@ namespace ixraVel
             }
             catch (Exception r)
             {
+                if (_file != null)
+                {
+                    _file.Dispose();
+                }
+                return false;
             }
 
-            // The checks run even when an exception was swallowed above.
+            // The checks run only when the steps above completed.
             if (b_verconn)
             {
                 scarpa.verifica_connettori();
