@@ -170,7 +170,7 @@ namespace ixraVel
             string tipo0 = legno.famiglia;
             // Side effect: for glulam this overwrites legno.tipo on the caller's object before it
             // is classified.
-            if (legno.famiglia == "lamellare") { legno.tipo = "conifere";  if (legno.lamellare_famiglia == 1) { legno.tipo = "latifiglie"; } tipo0 = legno.tipo; }
+            if (legno.famiglia == "lamellare") { legno.tipo = "conifere";  if (legno.lamellare_famiglia == 1) { legno.tipo = "latifoglie"; } tipo0 = legno.tipo; }
 
             
             if (tipo0 == "conifere")
@@ -211,7 +211,7 @@ namespace ixraVel
                     tipo0 = legno.famiglia;
                     // As in the single overload, this changes legno.tipo on the shared material
                     // objects.
-                    if (legno.famiglia == "lamellare") { legno.tipo = "conifere"; if (legno.lamellare_famiglia == 1) { legno.tipo = "latifiglie"; } tipo0 = legno.tipo; }
+                    if (legno.famiglia == "lamellare") { legno.tipo = "conifere"; if (legno.lamellare_famiglia == 1) { legno.tipo = "latifoglie"; } tipo0 = legno.tipo; }
 
 
                     if (tipo0 == "conifere")
