@@ -52,7 +52,7 @@ namespace ixraVel
         public clAction action_get_UNDO()
         {
             clAction current = null;
-            if (this.index_unodredo == 0)
+            if (this.index_unodredo <= 0)
                 return current;
             this.index_unodredo--;
             // Clamps the index back into range, in case it moved past the end of the list.
