@@ -32,6 +32,7 @@ namespace ixraVel
             res = res + "<LON>" + LON.ToString() + "</LON>";
             res = res + "<LAT>" + LAT.ToString() + "</LAT>";
             res = res + "<ag0>" + (ag0).ToString() + "</ag0>";
+            res = res + "</INGVPoint>";
             return res;
         }
         /// <summary>
@@ -83,13 +84,13 @@ namespace ixraVel
                         dx = this.LON - Pt.LON;
                         dy = this.LAT - Pt.LAT;
                         Pt.dist = System.Math.Sqrt(dx * dx + dy * dy);
-                        tot = tot + Pt.dist;
+                        if (Pt.peso != 0) tot = tot + Pt.dist;
                     }
                 }
             }
             // A single point at zero distance (the same coordinates) is copied as is, because the
             // weighted sum below would divide by zero.
-            if (tot==0 && ListPt.Count==1)
+            if (tot==0 && ListPt.Count==1 && ListPt[0].peso!=0)
             {
                 clINGVPoint Pti = ListPt[0];
                 this.ID = Pti.ID;
