@@ -133,7 +133,39 @@ namespace ixraVel
         {
             System.Xml.XmlNode col = xDoc.CreateElement("trave");
             ((System.Xml.XmlElement)col).SetAttribute("b", numero.ToString());
+            xml_add(xDoc, col, "numero", numero.ToString());
+            xml_add(xDoc, col, "descrizione", descrizione);
+            xml_add(xDoc, col, "nome", nome);
+            xml_add(xDoc, col, "descr2", descr2);
+            xml_add(xDoc, col, "hatchBlock", hatchBlock);
+            xml_add(xDoc, col, "pencolor", pencolor);
+            xml_add(xDoc, col, "numT11D", numT11D.ToString());
+            xml_add(xDoc, col, "carMecc_auto", carMecc_auto.ToString());
+            xml_add(xDoc, col, "gamma", gamma.ToString());
+            xml_add(xDoc, col, "E", E.ToString());
+            xml_add(xDoc, col, "G", G.ToString());
+            xml_add(xDoc, col, "fk", fk.ToString());
+            xml_add(xDoc, col, "fvk0", fvk0.ToString());
+            xml_add(xDoc, col, "gm", gm.ToString());
+            xml_add(xDoc, col, "duT", duT.ToString());
+            xml_add(xDoc, col, "duf", duf.ToString());
+            xml_add(xDoc, col, "LC", LC.ToString());
+            xml_add(xDoc, col, "LC3", LC3);
+            xml_add(xDoc, col, "n_tab11D", n_tab11D.ToString());
+            xml_add(xDoc, col, "T2_malta_buona", T2_malta_buona.ToString());
+            xml_add(xDoc, col, "T2_giunti_sottili", T2_giunti_sottili.ToString());
+            xml_add(xDoc, col, "T2_ricorsi_listature", T2_ricorsi_listature.ToString());
+            xml_add(xDoc, col, "T2_connessione_trasversale", T2_connessione_trasversale.ToString());
+            xml_add(xDoc, col, "T2_nucleo_scadente", T2_nucleo_scadente.ToString());
+            xml_add(xDoc, col, "T2_iniezioni_malta", T2_iniezioni_malta.ToString());
+            xml_add(xDoc, col, "T2_intonaco_armato", T2_intonaco_armato.ToString());
             return col;
+        }
+        private static void xml_add(System.Xml.XmlDocument xDoc, System.Xml.XmlNode parent, string name, string value)
+        {
+            System.Xml.XmlNode n = xDoc.CreateElement(name);
+            n.InnerText = value ?? "";
+            parent.AppendChild(n);
         }
         public void xml_read(System.Xml.XmlNode xN)
         {
