@@ -113,7 +113,7 @@ namespace ixraVel
         {
             if (List_forme.Count == 0) inizializza_ListForme();
             if (forma_semilavorato == "") forma_semilavorato = List_forme[0][0];
-            int sf = sf_numero();
+            int sf = clFunctionsGen.func_converti_string_to_int(lega);
 
 
             // Each number maps to a fixed set of product form codes. Any number not listed gives
