@@ -936,6 +936,16 @@ public class clMaterialeLegno
 			}
 		}
 		
+		if (xN.SelectSingleNode("colonna_DM2018") != null)
+		{
+			try
+			{ colonna_DM2018 = clFunctionsGen.func_converti_string_to_int(xN.SelectSingleNode("colonna_DM2018").InnerText);}
+			catch (Exception ee)
+			{
+				MessageBox.Show("Impossibile caricare correttamente i dati del materiale (legno).\n" + " Errore in fase di lettura.\n\n" + ee.Message);
+			}
+		}
+		
 		if (xN.Attributes.GetNamedItem("rok") != null)
 		{
 			try
