@@ -88,8 +88,6 @@ namespace ixraVel
         /// </summary>
         public static bool GaussSeidel(double[,] A, double[] x, double[] b, int MaxIter, double AbsError)
         {
-            MaxIter = 20;
-            AbsError = 0.000000000000001d;
             int n = b.Length;
             double[] x_old = new double[n];
             double[] x_result = (double[])x.Clone(); // copia di lavoro
@@ -576,11 +574,12 @@ namespace ixraVel
                     // The concrete law is called with the strain negated because this method
                     // treats compression as positive strain.
                     double sigma_i = materiale_c.sigma(-eps_i);
-                    // sigma_max and eps_max are overwritten on every compressed strip, so they end
-                    // up holding the values of the compressed strip reached last in the loop, the
-                    // one with the largest y.
-                    materiale_c.sigma_max = sigma_i;
-                    materiale_c.eps_max = -eps_i;
+                    // sigma_max and eps_max hold the values of the most compressed strip.
+                    if (-eps_i < materiale_c.eps_max)
+                    {
+                        materiale_c.sigma_max = sigma_i;
+                        materiale_c.eps_max = -eps_i;
+                    }
                     double Ac = piastra.b * dh;
                     double F_c = sigma_i * Ac;
                     Cc += F_c;
