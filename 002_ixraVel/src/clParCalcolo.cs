@@ -211,18 +211,18 @@ namespace ixraVel
                     break;
             }
             S[0] = Math.Max(SS, S1[0]);
-            // The second line overwrites S[i] with Min(S_max, S1[i]), so only the upper bound
-            // S_max takes effect. In the example, min(1.2, 1.30) = 1.2.
-            S[0] = Math.Min(S_max, S1[0]);
+            // The second line caps S[i] at S_max, so both the lower bound SS and the upper bound
+            // S_max take effect. In the example, min(1.2, 1.30) = 1.2.
+            S[0] = Math.Min(S_max, S[0]);
 
             S[1] = Math.Max(SS, S1[1]);
-            S[1] = Math.Min(S_max, S1[1]);
+            S[1] = Math.Min(S_max, S[1]);
 
             S[2] = Math.Max(SS, S1[2]);
-            S[2] = Math.Min(S_max, S1[2]);
+            S[2] = Math.Min(S_max, S[2]);
 
             S[3] = Math.Max(SS, S1[3]);
-            S[3] = Math.Min(S_max, S1[3]);
+            S[3] = Math.Min(S_max, S[3]);
 
             // Writes only the first four entries. Ss is allocated with 8 entries, and xml_read
             // expects 8.
@@ -467,16 +467,16 @@ namespace ixraVel
                 F0 = MatrixParSis[1, 0];
                 Tcs = MatrixParSis[2, 0];
             }
-            // With limit_30 false, periods below 30 scale the first column linearly: factor (30 -
-            // Tr) / 30 with Tr floored at 10. Example: Tr 10 gives 2/3 of the column-0 values, and
-            // Tr 30 gives 0.
+            // With limit_30 false, periods below 30 scale the first column linearly: factor Tr /
+            // 30 with Tr floored at 10. Example: Tr 10 gives 1/3 of the column-0 values, and
+            // Tr 30 gives the column-0 values.
             if (Tr <= 30 && limit_30 == false)
             {
                 if (Tr < 10) Tr = 10;
 
-                agg = agg * (30.0 - Tr) / 30.0;
-                F0 = F0 * (30.0 - Tr) / 30.0;
-                Tcs = Tcs * (30.0 - Tr) / 30.0;
+                agg = agg * Tr / 30.0;
+                F0 = F0 * Tr / 30.0;
+                Tcs = Tcs * Tr / 30.0;
             }
             // Exact grid periods are matched with ==, so a non-integer Tr such as 50.0001 takes
             // the interpolation branch instead.
@@ -1144,7 +1144,7 @@ namespace ixraVel
         public void vento_calcola_cpe_default(double rHD)
         {
             // Under Norma 2 each later condition overwrites earlier ones, so the last matching
-            // range wins. vento_cpe_falda[1] ends as -0.3 for any pitch up to 45. A negative rHD
+            // range wins. vento_cpe_falda[1] ends as -0.3 for any pitch of 45 or more. A negative rHD
             // argument gives rHD_cor 0, and the stored vento_rHD is never used.
             if (Norma == 2)
             {
@@ -1160,7 +1160,7 @@ namespace ixraVel
                 if (vento_alfa_falda <= -15 && vento_alfa_falda >= -75) vento_cpe_falda[1] = -0.85 + (vento_alfa_falda + 60) / 180;
                 if (vento_alfa_falda <= 15 && vento_alfa_falda >= -15) vento_cpe_falda[1] = -0.6;
                 if (vento_alfa_falda <= 45 && vento_alfa_falda >= 15) vento_cpe_falda[1] = -0.6 + (vento_alfa_falda - 15) / 100;
-                if (vento_alfa_falda <= 45) vento_cpe_falda[1] = -0.3;
+                if (vento_alfa_falda >= 45) vento_cpe_falda[1] = -0.3;
                 double rHD_cor = vento_rHD;
                 if (rHD >= 0) rHD_cor = rHD;
                 if (rHD < 0) rHD_cor = 0;
