@@ -189,7 +189,9 @@ namespace ixraVel
                 ListVer_conn_pann_xlam[0][0, 10] = Math.Round(VTrmax, 2);
             }
             catch
-            { }
+            {
+                this.status_verifica_connessione_PF_trave_montante = 0;
+            }
             // The general status keeps the minimum over all checks. The value is -1 when there is
             // no bracket and 999 when the check is not computed.
             this.status_verifica_gen = Math.Min(this.status_verifica_gen, this.status_verifica_connessione_PF_trave_montante);
