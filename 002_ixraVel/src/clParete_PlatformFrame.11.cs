@@ -227,7 +227,7 @@ namespace ixraVel
                             double Nsx = 2 * this.montante.b + passo_min_ca;
                             if (bordo_min_ca > 0)
                             {
-                                Nsx = 2 * bordo_min_ca + passo_min;
+                                Nsx = 2 * bordo_min_ca + passo_min_ca;
                             }
                             while (Nsx < err)
                             {
@@ -259,10 +259,9 @@ namespace ixraVel
                 Vrk_int = Math.Round(Vrk_int, 1);
                 passo_conn_anc = Math.Round(passo_conn_anc, 1);
                 this.Vrk_scorrimento = Vrk_int;
-                // loghouse is dereferenced here, so a null loghouse raises an exception that the
-                // empty catch swallows. When that happens no combination is checked and the
-                // statuses keep their reset values.
-                loghouse.Vrd_scorrim_anc_1 = Vrk_esterna;
+                // The external resistance is stored on the loghouse only when one is present.
+                if (loghouse != null)
+                    loghouse.Vrd_scorrim_anc_1 = Vrk_esterna;
 
                 foreach (clSollecitazione Sol in this.Sollecitazioni_combinate)
                 {
@@ -354,7 +353,7 @@ namespace ixraVel
                         }
                         if (Sol.tipo > 0 && ParamCalcolo.verifica_GR_opt == 1)
                         {
-                            carico_anc = Math.Max(Vsp, Vsd_norm) * ParamCalcolo.q / 1.5;
+                            carico_anc = 1000 * Math.Max(Vsp, Vsd_norm) * ParamCalcolo.q / 1.5;
                         }
                         if (Sol.tipo > 0 && ParamCalcolo.verifica_GR_opt == 2)
                         {
@@ -642,7 +641,7 @@ namespace ixraVel
                             }
                             if (Sol.tipo > 0 && ParamCalcolo.verifica_GR_opt == 1)
                             {
-                                carico_anc_par = Math.Max(Vsp, err) * ParamCalcolo.q / 1.5;
+                                carico_anc_par = 1000 * Math.Max(Vsp, err) * ParamCalcolo.q / 1.5;
                             }
                             if (Sol.tipo > 0 && ParamCalcolo.verifica_GR_opt == 2)
                             {
@@ -655,9 +654,9 @@ namespace ixraVel
                             }
 
                             coeffsic_ver = Math.Min(999, Vrd / Math.Abs(err));
-                            // The 999 shortcut here tests the raw shear Vsd rather than the
-                            // amplified demand.
-                            if (Vsd == 0)
+                            // The 999 shortcut here applies only when there is no demand at
+                            // all.
+                            if (err == 0)
                             {
                                 coeffsic_ver = 999;
                             }
@@ -666,7 +665,7 @@ namespace ixraVel
                             // Example: 4 anchors at factor 0.8 gives 5, so factor and resistances
                             // are scaled by 5/4 to 1.0. The larger count carries over to later
                             // combinations.
-                            if (coeffsic_ver < 1 && coeff > 0)
+                            if (coeffsic_ver < 1 && coeff > 0 && N_conn_single_dorm[i] > 0)
                             {
                                 double npraziale = Math.Ceiling(N_conn_single_dorm[i] / coeffsic_ver);
                                 Vrd = Vrd * npraziale / N_conn_single_dorm[i];
@@ -789,6 +788,7 @@ namespace ixraVel
             }
             catch
             {
+                coeffsic_min = 0;
                 
             }
 
