@@ -577,9 +577,11 @@ namespace ixraVel
             }
             catch
             {
+                cs_sisma = 0;
+                ((XmlElement)xVer1).SetAttribute("status", "ko");
             }
-            // This assignment runs after the catch, so after a failure the smallest factor reached
-            // so far still reaches the general status.
+            // This assignment runs after the catch, so after a failure the zero factor set there
+            // still reaches the general status.
             status_verifica_scorrimento = cs_sisma;
             // status_verifica_gen is only ever lowered, so earlier checks on this wall are kept.
             status_verifica_gen = Math.Min(status_verifica_gen, status_verifica_scorrimento);
