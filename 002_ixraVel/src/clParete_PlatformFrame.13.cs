@@ -225,14 +225,14 @@ public partial class clParete_PlatformFrame
    }  //foreach
   }//if(xangolare_scorrimento_dormiente!=null)
   // This option overrides everything read before; the per-segment multiplier becomes the segment
-  // end coordinate divided by 1000.
+  // length divided by 1000.
   if(XLam.connscorr_alustart.opt==1)
   {
    vrk_scorr_ang=XLam.connscorr_alustart.Vrk_1;
    vrk_scorr_tir=XLam.connscorr_alustart.Vrk_1_anc;
    for(i_a=0; i_a<XLam.ListTratti.Count; i_a++)
    {
-    xangolare_scorr[i_a]=XLam.ListTratti[i_a][1]/1000;
+    xangolare_scorr[i_a]=Math.Abs(XLam.ListTratti[i_a][1]-XLam.ListTratti[i_a][0])/1000;
    }
   }
 //
@@ -264,8 +264,12 @@ public partial class clParete_PlatformFrame
    ListVer_scorrimento.Add(new double[ntratti,10]);
    ListVer_scorrimento_dorm.Add(new double[ntratti,10]);
    // Slot 0 starts at -1 so callers can tell that no combination has been processed yet.
+   // A wall without XLam segments has no slot 0 and nothing to check.
+   if(ntratti>0)
+   {
    ListVer_scorrimento[0][0,0]=-1;
    ListVer_scorrimento_dorm[0][0,0]=-1;
+   }
    // A non-positive overstrength factor falls back to 1.3.
    if(sovrares_scorr_min<=0) sovrares_scorr_min=1.3;
    int salta_verifica_fond=0;
@@ -442,6 +446,7 @@ public partial class clParete_PlatformFrame
       Vrd=Vrd_ang_dorm;
       if(is_tiraf_piano_in_legno==1)
       {
+       Vrd_tir_dorm=vrk_scorr_tir_ca*xtirafond_scorr[i_a];
        Vrd=Math.Min(Vrd,Vrd_tir_dorm);
       }
       Vrd/=1000;
@@ -495,8 +500,11 @@ public partial class clParete_PlatformFrame
      else ((XmlElement)xver).SetAttribute("status","ko");
      ((XmlElement)xver).SetAttribute("ncomb_min",icomb_min.ToString());
      ((XmlElement)xver).SetAttribute("ntratto_min",itratto_min.ToString());
-     }  catch
+     }  catch(Exception ex)
      {
+      xml_add_msg_marked("Errore nella verifica a scorrimento XLam: "+ex.Message,"verifica","Verifiche scorrimento","verifica",true);
+      csic_min=0;
+      ((XmlElement)xver).SetAttribute("status","ko");
      }
      // The general status can only decrease, taking the worst of the overall, sill and foundation
      // factors.
