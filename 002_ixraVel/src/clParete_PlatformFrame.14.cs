@@ -28,6 +28,7 @@ namespace ixraVel
             if (n != Aperture.Count + 1)
             {
                 verifica_aperture();
+                n = Arr_Lx.GetLength(0);
             }
             List<string> lista_msg = new List<string>();
             for (int j = 0; j < n; j++)
@@ -57,6 +58,7 @@ namespace ixraVel
                     {
                         b_eff_pannello += x_rest;
                         x_end = x_limite;
+                        ndim = i + 1;
                         string msg = "Il pannello " + (Lista.Count + 2).ToString() + " < 300 mm." + "\n";
                         msg += "Il pannello " + (Lista.Count + 1).ToString() + " è stato allungato di " + x_rest.ToString() + " mm ";
                         msg += "oltre la lunghezza massima impostata";
@@ -428,7 +430,7 @@ namespace ixraVel
                 }
                 catch
                 {
-
+                    csic_minimo = 0;
                 }
             }
 
@@ -767,9 +769,9 @@ namespace ixraVel
                         angolare.angolare_connettore = XLam.connscorr_solaio_parete.connettore1_num;
                         angolare.angolare_chiodatura_totale = XLam.connscorr_solaio_parete.chiodatura;
 
-                        // Resistance is per-side R2k times the number of sides (disposizione + 1),
+                        // Resistance is per-side R2k times the number of sides (disposizione),
                         // converted by the factor 1000.
-                        XLam.connscorr_solaio_parete.Vrk_1 = 1000.0 * (1 + XLam.connscorr_solaio_parete.disposizione) * angolare.angolare_R2k_tot[0];
+                        XLam.connscorr_solaio_parete.Vrk_1 = 1000.0 * XLam.connscorr_solaio_parete.disposizione * angolare.angolare_R2k_tot[0];
                         if (XLam.connscorr_solaio_parete.Vrk_1 <= 0)
                         {
                             msg = "Attenzione! L'angolare ha resistenza a taglio nulla.";
