@@ -79,6 +79,8 @@ namespace ixraVel {
                             msg = "Con i solai a travetti è ammessa solo la connessione con viti diretta.\n" +
                                   "Verrà automaticamente impostata questa tipologia di connessione.";
                             XLam.connscorr_solaio_parete.opt = 0;
+                            angolare_calcolo = false;
+                            X_calcolo = 0;
                             xml_add_msg_marked(msg, ver_tag, tag, "verifiche", false);
                         }
                     }
@@ -131,6 +133,8 @@ namespace ixraVel {
                                     msg = "Non è stato trovato in archivio nessun angolare legno-legno:\n verrà utilizzato il collegamento con viti \n";
                                     angolare.esiste = 0;
                                     XLam.connscorr_solaio_parete.opt = 1;
+                                    angolare_calcolo = false;
+                                    X_calcolo = XLam.connscorr_solaio_parete.opt_arr[XLam.connscorr_solaio_parete.opt].ToLower().Contains("a x") ? 1 : 0;
                                 }
                             }
                         }
@@ -156,6 +160,8 @@ namespace ixraVel {
                             msg_finale = "Impossibile trovare l'angolare a taglio indicato.\n Controllare il dato inserito, verranno utilizzate le viti dirette.";
                             xml_add_msg_marked(msg_finale, ver_tag, tag, ver_UM, true);
                             XLam.connscorr_solaio_parete.opt = 1;
+                            angolare_calcolo = false;
+                            X_calcolo = XLam.connscorr_solaio_parete.opt_arr[XLam.connscorr_solaio_parete.opt].ToLower().Contains("a x") ? 1 : 0;
                         } else {
                             // The stored arrangement counts from 1 (1 = one side, 2 = both sides).
                             // The bracket expects it counted from 0.
@@ -405,7 +411,7 @@ namespace ixraVel {
                         id_com_min = sollecitazione.numero;
                     }
                 }
-            } catch { }
+            } catch { min_ver = 0; }
             // With no combinations, min_ver stays at its start value of 999.
             status_verifica_connessione_solaio = min_ver;
             // The wall's overall status takes the worst of all its checks, including this one.
