@@ -63,8 +63,9 @@ namespace ixraVel
 
                 // In a segment shorter than the stud's free length, the wider lateral stud width
                 // is used when the corner multiplier makes it larger than the normal width.
-                // montante.b is changed in place and restored after the loop.
-                if (montante_spigolo_startend * montante_lat_b > montante.b && Arr_Lx[k, 0] < l_ribalt2)
+                // montante.b is changed in place and restored for each segment and after the loop.
+                montante.b = b_ribalt;
+                if (montante_spigolo_startend * montante_lat_b > montante.b && Arr_Lx[k, 0] < 1000 * l_ribalt2)
                 {
                     montante.b = montante_lat_b;
                 }
@@ -337,7 +338,7 @@ namespace ixraVel
                                     if (this.PosMontanti[ii][1] < b_min_montante)
                                     {
                                         b_min_montante = this.PosMontanti[ii][1];
-                                        Nrdc_tratto = System.Math.Min(Nrdc, Nrd_taj_comp);
+                                        Nrdc_tratto = System.Math.Min(Nrdc, Nrd_taj_comp * kmod_gM);
                                     }
                                 }
                             }
@@ -680,7 +681,12 @@ namespace ixraVel
                 (xNodeVerRP as XmlElement).SetAttribute("ncomb_min_pf", pos_ver_t_pf_tmp.ToString());
                 (xNodeVerRP as XmlElement).SetAttribute("ntratto_min_pf", pos_ver_s_pf_tmp.ToString());
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                (xNodeVerRP as XmlElement).SetAttribute("status", "ko");
+                status_verifica_ribaltamento = 0;
+                status_verifica_pressoflessione = 0;
+            }
 
             //Serie di verifiche di ribaltamento
             this.status_verifica_ribaltamento = status_verifica_ribaltamento;
