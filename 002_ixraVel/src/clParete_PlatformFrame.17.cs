@@ -408,7 +408,7 @@ namespace ixraVel
 
                     // The shear is split evenly among all log joints. Each segment then takes
                     // delta times the joints that fall inside it.
-                    delta = Vy / numero_log;
+                    delta = numero_log == 0 ? 0 : Vy / numero_log;
 
                     int z;
 
@@ -523,6 +523,7 @@ namespace ixraVel
                         cver_combinazione = kc_A * fc90k_calc / sigma_c_90_eff;
                         // No compressive stress means no demand, and the margin is set to 999.
                         if (sigma_c_90_eff <= 0) cver_combinazione = 999;
+                        double cver_min_prec = cver_min_generale;
                         cver_min_generale = Math.Min(cver_combinazione, cver_min_generale);
 
 
@@ -564,7 +565,7 @@ namespace ixraVel
                             // Logs above the openings, plus a floor curb when present, add a
                             // restraining moment through the adjacent openings. Half the opening
                             // widths are in metres.
-                            numero_log_ap = this.numero_log_soprafinestra(z, 0) + cordolo_solaio.esiste;
+                            numero_log_ap = this.numero_log_soprafinestra(z, 2) + cordolo_solaio.esiste;
                             if (numero_log_ap > 0)
                             {
                                 if (z > 0) eApL = Aperture[z - 1].b / 2000;
@@ -598,7 +599,7 @@ namespace ixraVel
                             // a lower margin. The table is published only when optRibLoc is 1.
                             if (cver_ribaltamento < status_verifica_ribaltamento || this.ListVer_ribaltamento.Count == 0 || ver[z, 0] > cver_ribaltamento || ver[z, 1] == 0)
                             {
-                                status_verifica_ribaltamento = cver_ribaltamento;
+                                status_verifica_ribaltamento = Math.Min(status_verifica_ribaltamento, cver_ribaltamento);
                                 if (this.ListVer_ribaltamento.Count == 0 && ParamCalcolo.optRibLoc == 1)
                                 {
                                     this.ListVer_ribaltamento.Add(ver);
@@ -643,9 +644,9 @@ namespace ixraVel
                             ((XmlElement)xTratto).SetAttribute("status", "ok");
                         }
 
-                        // cver_min_generale was already lowered to this margin above, so this
-                        // branch depends on that ordering.
-                        if (cver_combinazione < cver_min_generale)
+                        // The margin is compared with the minimum held before this segment
+                        // lowered cver_min_generale above.
+                        if (cver_combinazione < cver_min_prec)
                         {
                             marg_ribalt = cver_ribaltamento;
                             m1_ribalt = z;
@@ -693,13 +694,15 @@ namespace ixraVel
 
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show("Errore in fase di verifica a pressoflessione della parete n." + this.numero.ToString() + " - piano " + this.piano.ToString() + " :\n\n" + ex.Message, "verifica pressoflessione",
+                                MessageBoxButtons.OK,
+                                System.Windows.Forms.MessageBoxIcon.Error);
             }
 
 
-            // These run even after a swallowed exception, so partial minima are reported.
+            // These run even after an exception, so partial minima are reported.
             this.status_verifica_pressoflessione = cver_min_generale;
 
             this.status_verifica_gen = Math.Min(this.status_verifica_gen, this.status_verifica_ribaltamento);
