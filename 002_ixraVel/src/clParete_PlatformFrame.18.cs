@@ -276,22 +276,23 @@ namespace ixraVel
                     // Span itratto lies between opening itratto-1 on its left and opening itratto
                     // on its right. The first span has no opening on its left and the last span
                     // has none on its right.
-                    if (lato < 2 && itratto > 0)
+                    if (lato != 1 && itratto > 0)
                     {
                         double hx = this.h_x(xmin);
-                        // The opening top counts the lintel height only when cerchiatura is set.
+                        // The opening top counts the lintel height only when cerchiatura is set
+                        // and the opening has a lintel (architrave not null).
                         // This assumes cerchiatura is 0 or 1, since it multiplies architrave.h.
-                        double h_apertura = this.Aperture[itratto - 1].h + this.Aperture[itratto - 1].cerchiatura * this.Aperture[itratto - 1].architrave.h;
+                        double h_apertura = this.Aperture[itratto - 1].h + (this.Aperture[itratto - 1].architrave == null ? 0 : this.Aperture[itratto - 1].cerchiatura * this.Aperture[itratto - 1].architrave.h);
                         // Rows above the opening on its right edge (the top of opening itratto-1)
                         // count whole logs only; a 700 mm gap with 160 mm logs gives Floor(4.375)
                         // = 4.
                         double dh = Math.Max(0, hx - h_apertura);
                         n = (int)Math.Floor(dh / this.loghouse.trave.h);
                     }
-                    if (lato != 1 && itratto < this.Aperture.Count) // sia lato destro che sinistro vuol dire sia 0,1;  
+                    if (lato > 0 && itratto < this.Aperture.Count) // sia lato destro che sinistro vuol dire sia 0,1;  
                     {
                         double hx = this.h_x(xmax);
-                        double h_apertura = this.Aperture[itratto].h + this.Aperture[itratto].cerchiatura * this.Aperture[itratto].architrave.h;
+                        double h_apertura = this.Aperture[itratto].h + (this.Aperture[itratto].architrave == null ? 0 : this.Aperture[itratto].cerchiatura * this.Aperture[itratto].architrave.h);
                         double dh = Math.Max(0, (hx - h_apertura));
                         if (n < 0)
                         {
