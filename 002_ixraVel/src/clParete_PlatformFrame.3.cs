@@ -20,7 +20,7 @@ namespace ixraVel
 
             x = 0;
             n_pannelli = 0;
-            int num_seg = Arr_Lx.GetLength(0);
+            int num_seg = Arr_Lx == null ? 0 : Arr_Lx.GetLength(0);
 
             //special cases: opening, freefield
             if (num_archivio_std == -2)//archivio apertura
@@ -69,6 +69,7 @@ namespace ixraVel
             {
                 verifica_aperture();
             }
+            num_seg = Arr_Lx.GetLength(0);
 
             if (tipo != 1)//main case
             {
@@ -456,8 +457,8 @@ namespace ixraVel
                     Arr_Lx[i, 12] = lun_tot;
                 }
 
-                // If every segment has zero stiffness, Klat is 0 and Xk becomes NaN or infinity.
-                Xk = x / Klat;
+                // If every segment has zero stiffness, Klat is 0 and Xk is set to 0.
+                Xk = Klat > 0 ? x / Klat : 0;
                 if (tag == "trave" || num_archivio_std == -1)
                 {
                     Xk = Klat = 0;
@@ -549,8 +550,8 @@ namespace ixraVel
                 if (pannello_opt == 1)
                 {
                     double Fv_file = chiodo.foratura.W * Fv_chiodo;
-                    // Divides piano by 4 inside the cosine, where h_wall uses π/4.
-                    double cos_tavole = Math.Cos(piano / 4);
+                    // Boards at 45°, the same angle (π/4) used for h_wall.
+                    double cos_tavole = Math.Cos(Math.PI / 4);
                     int n_file = chiodo.foratura.numero_file_trasv;
                     for (int i = 0; i < Arr_Lx.GetLength(0); i++)
                     {
@@ -718,7 +719,7 @@ namespace ixraVel
                     double uu = Arr_Lx[s, 1]; double kk = Arr_Lx[s, 0] + uu;
                     if (kk <= xlam[0]) continue;
                     if (uu >= xlam[1]) continue;
-                    double r_truncate = kk - uu;
+                    double r_truncate = Math.Min(kk, xlam[1]) - Math.Max(uu, xlam[0]);
                     double lun = r_truncate;
                     // Segment lengths under 200 are ignored as panels.
                     if (r_truncate < 200) lun = 0;
