@@ -128,7 +128,7 @@ namespace ixraVel
                             bisTrue = true;
                             foreach (clApertura ap in this.Aperture)
                             {
-                                if (Math.Abs(xfin - ap.x + ap.b) <= 10)
+                                if (Math.Abs(xfin - (ap.x + ap.b)) <= 10)
                                 {
                                     bisTrue = false;
                                     break;
