@@ -99,16 +99,9 @@ namespace ixraVel
                         this.status_verifica_distanze_tie = 0;
                     }
 
-                    // With staggered rows the measured row spacing is doubled. Together with the
-                    // halved minimum, a stagger turns a2 = 20 against a minimum of 40 into 40
-                    // against 20, which passes.
+                    // The measured row spacing is compared as is; with staggered rows only the
+                    // minimum is halved.
                     sc = connettore_tiedown.dist_a2;
-                    // The Count check keeps Forature[0] from being read on a plate with no hole
-                    // pattern.
-                    if (this.piastra_tiedown.Forature.Count > 0 && this.piastra_tiedown.Forature[0].sfalsamento_file > 0)
-                    {
-                        sc = 2 * sc;
-                    }
 
                     // The row-spacing check only applies when there is more than one longitudinal
                     // row.
@@ -124,6 +117,7 @@ namespace ixraVel
                         }
                         lst1.Add(s1);                        
                         this.status_verifica_distanze_tie = 0;
+                        i1 = 0;
                         s4 = "NON VERIFICA";
                     }
                     if (connettore_tiedown.dist_a3 < connettore_tiedown.dist_min_a3t)
@@ -280,10 +274,8 @@ namespace ixraVel
                         i1 = 0;
                         this.status_verifica_distanze_hold = 0;
                     }
-                    // This block is labelled as the a4c check but it compares a3 with a3c.
-                    // Whenever the a3c check above fails, it adds a second message showing a4 and
-                    // a4c.
-                    if (connettore_holdown.dist_a3 < connettore_holdown.dist_min_a3c)
+                    // This block compares a4 with a4c.
+                    if (connettore_holdown.dist_a4 < connettore_holdown.dist_min_a4c)
                     {
                         s1 = "distanza dei connettori dal bordo del montante  < distanza minima: a4c = ";
                         s1 = s1 + connettore_holdown.dist_a4.ToString() + " < a4c min = " + connettore_holdown.dist_min_a4c.ToString();
@@ -416,9 +408,10 @@ namespace ixraVel
                 s5 = s5 + "distanze minime chiodature dal bordo del montante e del pannello (lato montante)";
                 xml_add_msg(s5, sezione, percorso, s2);
 
-                // The panel-edge and beam-edge minimums together must fit in the beam width.
+                // The panel-edge and beam-edge minimums together must fit in the beam width, or
+                // its height when the beam is rotated 90°.
                 // Example: 21 + 21 = 42 mm fails on a 40 mm beam.
-                if ((d2 + d1) > this.trave.b)
+                if ((d2 + d1) > 2 * chiodo.dist_a4)
                 {
                     s1 = "distanza chiodatura dal bordo trave di telaio insufficiente : dist,a4,t ";
                     s1 = s1 + (0.5 * this.trave.b).ToString() + " mm < distanza minima: a4,min = " + chiodo.dist_min_a4t.ToString();
