@@ -139,6 +139,10 @@ namespace ixraVel
                         // The factor is capped at 999, matching the "no demand" sentinel used
                         // throughout.
                         coeff_sic = Math.Min(999d, Vrd / Math.Abs(Vsd));
+                        // A segment with no ordinary shear starts from 999, and the seismic check
+                        // below can still lower it, as in the log method.
+                        if (Vsd == 0d)
+                            coeff_sic = 999;
 
                         V_sp = 0d;
                         if (verifica_sisma_parallelo_opt == 1 && S.tipo > 0)
@@ -153,12 +157,6 @@ namespace ixraVel
                             if (V_sp != 0d)
                                 coeff_sic = Math.Min(coeff_sic, Vrd / Math.Abs(V_sp));
                         }
-                        // This is applied after the seismic check, so a segment with no ordinary
-                        // shear reports 999 even when Vsp is not zero. In the log method the order
-                        // is reversed.
-                        if (Vsd == 0d)
-                            coeff_sic = 999;
-
                         ((XmlElement)xNode2).SetAttribute("Vsp", Math.Round(V_sp, 3).ToString());
                         ((XmlElement)xNode2).SetAttribute("csic", Math.Round(coeff_sic, 3).ToString());
 
@@ -231,8 +229,9 @@ namespace ixraVel
                 ((XmlElement)xn).SetAttribute("ncomb_min", k_comb_min.ToString());
                 ((XmlElement)xn).SetAttribute("ntratto_min", k_min.ToString());
             }
-            catch 
+            catch (Exception ex)
             {
+				MessageBox.Show("Errore in fase di verifica a taglio della parete:\n" + ex.Message);
 			}
 			// This merges into the running minimum kept across calls, so the value must be reset
 			// by the caller before checking a set of walls.
@@ -605,7 +604,7 @@ namespace ixraVel
                     // of all segments are summed into a single resistance.
                     for (tratto = 0; tratto < 1; tratto++)
                     {
-                        arrVer = new double[1, 7];
+                        arrVer = ListVer_taglio[ListVer_taglio.Count - 1];
 
                         xNode2 = xNode.SelectSingleNode("tratto[@numero='" + tratto.ToString() + "']");
                         if (xNode2 == null)
@@ -757,7 +756,7 @@ namespace ixraVel
                         // those of any combination that beat its factor, so every segment in a row
                         // is recomputed with the same k.
                         k = arr0[0, 5] / arr0[0, 6];
-                        for (tratto = 0; tratto < n_tratti1; tratto++)
+                        for (tratto = 0; tratto < Math.Min(n_tratti1, arr0.GetLength(0)); tratto++)
                         {
                             // Recomputed resistance uses the final screw count per segment, the
                             // largest count any combination needed. This makes the printed factors
@@ -780,8 +779,9 @@ namespace ixraVel
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+				MessageBox.Show("Errore in fase di verifica a taglio della parete:\n" + ex.Message);
 			}
 
             this.status_verifica_taglio = coeff_sic_min;
