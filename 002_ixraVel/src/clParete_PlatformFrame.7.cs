@@ -180,7 +180,10 @@ namespace ixraVel
 			}else{
 				((XmlElement)C3).SetAttribute("status"     ,"ok");
 			}
-		} catch {;}
+		} catch {
+			stat_min = 0;
+			((XmlElement)C3).SetAttribute("status"     ,"ko");
+		}
 		status_verifica_SLD = stat_min;
 		drift_SLD[1] = dtot_max;
 		// The overall status keeps the worst of all checks, so it can only decrease here.
@@ -357,7 +360,10 @@ namespace ixraVel
 			}else{
 				((XmlElement)C3).SetAttribute("status"     ,"ok");
 			}
-		} catch {;}
+		} catch {
+			stat_min = 0;
+			((XmlElement)C3).SetAttribute("status"     ,"ko");
+		}
 		status_verifica_SLD = stat_min;
 		status_verifica_gen = Math.Min(status_verifica_gen,status_verifica_SLD);
 		drift_SLD[1] = dtot_max;
