@@ -898,9 +898,9 @@ namespace ixraVel
             // inverted. The result is capped at 999.
             min_val = 1 / (res_fless[0] * Psi);
             min_val = Math.Min(999, min_val);
-            // The shear check uses half the log height. This line permanently changes
-            // loghouse.trave.h, so each call halves it again unless the height is restored
-            // elsewhere.
+            // The shear check uses half the log height. The full height of loghouse.trave.h is
+            // put back right after the shear check.
+            double h_intera = this.loghouse.trave.h;
             double h_mezzi = this.loghouse.trave.h / 2.0;
             this.loghouse.trave.h = h_mezzi;
 
@@ -910,6 +910,7 @@ namespace ixraVel
 
 
             double[] res_tag = clFunctionsGen.calcola_cver_tag_tors(ref this.loghouse.trave, Vx_z_princ, 0, 0, kmodp, gM, Norma);
+            this.loghouse.trave.h = h_intera;
             double Presso_flMin1 = 1 / (res_tag[0]);
             if (res_tag[0] == 0)
             {
