@@ -605,16 +605,10 @@ namespace ixraVel
             strArray1[index1++, index2] = lstr;
                 lstr = "n. "+ sherpa.conn_side_grain_inclined.numero_elementi.ToString()+" viti M" + sherpa.conn_side_grain_inclined.d.ToString(clFunctionsGen.string_format_decimale(1)) + "x" + sherpa.conn_side_grain_inclined.d;
                 strArray1[index1++, index2] = lstr;
-            // Any non-timber connection repeats the anchor labels in the value column. The anchor
-            // values only come from the block gated on tipo_collegamento == 500.
-            if (sherpa.tipo_collegamento > 0)
+            // A concrete connection skips the value cell of the anchor header.
+            if (sherpa.tipo_collegamento == 1)
             {
-                strArray1[index1++, index2] = "ancoranti c.a.";
-                strArray1[index1++, index2] = "   tipo";
-                strArray1[index1++, index2] = "   barra acciaio";
-                strArray1[index1++, index2] = "   num. tot.";
-                strArray1[index1++, index2] = "resist. trazione Nrd";
-                strArray1[index1++, index2] = "resist.taglio Vrd";
+                ++index1;
             }
             else
             {
@@ -624,7 +618,7 @@ namespace ixraVel
                 lstr = "n. " + sherpa.conn_endgrain_inclined.numero_elementi.ToString() + " viti M" + sherpa.conn_endgrain_inclined.d.ToString(clFunctionsGen.string_format_decimale(1)) + "x" + sherpa.conn_endgrain_inclined.d;
                 strArray1[index1++, index2] = lstr;
             }
-            if (sherpa.tipo_collegamento == 500)
+            if (sherpa.tipo_collegamento == 1)
             {
                 lstr = sherpa.ancoraggio.tirafondo.ancoraggio_tipi[sherpa.ancoraggio.tirafondo.ancoraggio_tipo];
                 if (sherpa.ancoraggio.tirafondo.ancoraggio_tipo == 0)
