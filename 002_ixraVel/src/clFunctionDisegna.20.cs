@@ -143,12 +143,13 @@ namespace ixraVel
                     double dd = clFunctionsGen.geomDistance(p2, p1);
 
                     double gamma1 = clFunctionsGen.geomAngle(p0, p2);
-                    // Both angles are brought into 0..2PI before the difference, so the swept
-                    // angle does not jump by 2PI when it crosses the axis.
+                    // Both angles are brought into 0..2PI; the sweep runs anticlockwise from p2 to
+                    // p1, brought into 0..2PI again when the arc crosses the 0 angle.
                     if (gamma1 < 0) gamma1 = 2 * PI + gamma1;
                     double gamma2 = clFunctionsGen.geomAngle(p0, p1);
                     if (gamma2 < 0) gamma2 = 2 * PI + gamma2;
-                    gamma1 = Math.Abs(gamma2 - gamma1);
+                    gamma1 = gamma2 - gamma1;
+                    if (gamma1 < 0) gamma1 = 2 * PI + gamma1;
 
                     // A polyline bulge is the tangent of a quarter of the included angle; for
                     // example a half circle of PI gives tan(PI/4) = 1.

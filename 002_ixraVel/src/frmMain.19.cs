@@ -673,7 +673,9 @@ namespace ixraVel
                     if (fi2 < 0)
                         fi2 = 2 * PI + fi2;
 
-                    fi = Math.Abs(fi2-fi1);
+                    fi = fi2 - fi1;
+                    if (fi < 0)
+                        fi = 2 * PI + fi;
                     bulge = Math.Tan(fi / 4);
                     // With perno_rounded other than 1 no vertices were inserted, so this index
                     // lands on the original next vertex.
