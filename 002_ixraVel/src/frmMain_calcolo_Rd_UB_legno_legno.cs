@@ -148,7 +148,7 @@ double alfa_deg = 999, double alfa2_deg = 999, double alfa3_deg = 999)
 
             // A three-member joint requires the outer members to share the same timber class. The
             // formulas below use only member 1's embedding strength for both outer members.
-            if (trave3_Legno != null && t3 > 0 && trave3_Legno.classe != trave1_legno.classe)
+            if (trave3_Legno != null && trave1_legno != null && t3 > 0 && trave3_Legno.classe != trave1_legno.classe)
             {
                 s = "Unione non verificabile: la trave 3 deve avere lo stesso materiale della trave 1";
                 xMsg = XmlDoc.CreateElement("messaggio");
@@ -169,9 +169,9 @@ double alfa_deg = 999, double alfa2_deg = 999, double alfa3_deg = 999)
             var Myk = connettore.Myk;
             var Myd = connettore.Myd;
             double alfa_gradi = alfa_deg;
-            if (alfa_deg != 999) alfa_gradi = trave1.alfa_rifollamento;
+            if (alfa_deg == 999) alfa_gradi = trave1.alfa_rifollamento;
             double alfa_gradi2 = alfa2_deg;
-            if (alfa2_deg != 999) alfa_gradi2 = trave2.alfa_rifollamento;
+            if (alfa2_deg == 999) alfa_gradi2 = trave2.alfa_rifollamento;
             // Each result array holds the strength at the angle in slot 0 and the strength
             // parallel to the grain in slot 1.
             double[] a = clFunctionsGen.legno_get_fh_alfa(trave1_legno,
@@ -490,7 +490,6 @@ alfa_gradi2, connettore);
                 // member 1 data.
                 k = "G-I";
                 Fv1 = fh1k_alfa * t1 * d;
-                FvRd1 = Fv1;
                 FvRd[counter++] = Fv1;
                 Joh_dett_calcolo.Add(new string[] { k, Math.Round(Fv1, 2).ToString() });
                 if (FvRd1 == 0)

@@ -2699,7 +2699,7 @@ namespace ixraVel
                     if (unione.rifollam_alfa_min == 0 && Mxsd == 0.0 && piastra_1 == null)
                     {
                         pt = new double[2] { carico.Fz, carico.Fy };
-                        px = clFunctionsGen.geomAngle(P0, pt);
+                        px = clFunctionsGen.geomAngle(P0, pt) * 180 / Math.PI;
                         calcolo_Rd_UB_legno_legno(ref trave_1, ref trave_2, ref trave_3, trave_1.b, t2Thk, t3Thk, ref connettore, ref unione, px, px, px);
                         Vrd_b = connettore.FvRk * cw_coeff;
                     }
