@@ -241,7 +241,7 @@ namespace ixraVel
             {
                 legno.tipo = "conifere";
                 if (legno.lamellare_famiglia == 1)
-                    legno.tipo = "latifiglie";
+                    legno.tipo = "latifoglie";
                 //faccio finta di avere legno massiccio
                 // solo per il lamellare vedi EC5 8.1.1
 
