@@ -524,7 +524,6 @@ namespace ixraVel
                             if ( spinotto_NF_Fvk * spinotti_NF_num>0)
                             {
                                 Rkv = spinotto_NF_Fvk * (double)spinotti_NF_num;
-                                Rkv = Rk_arr[0, 0];
                                 for (int ndx = 0; ndx < Rk_arr.GetLength(0); ndx++)
                                 {
                                     Rk_arr[ndx, 0] = Math.Min(Rkv, Rk_arr[ndx, 0]);
