@@ -131,11 +131,10 @@ namespace ixraVel
 
                                 sDataSplit = sLetto.Split(';');
 
-                                // The flange side comes from the requested type name, not from the
-                                // file: " i" in the name means internal flanges, except for
-                                // "unifix" types. With tipo empty it is always "ext".
+                                // The flange side comes from the type read from the file: " i" in
+                                // the name means internal flanges, except for "unifix" types.
                                 _ext_or_int = "ext";
-                                if (tipo.Contains(" i") && !tipo.Contains("unifix"))
+                                if (sCodice.Contains(" i") && !sCodice.Contains("unifix"))
                                 {
                                     _ext_or_int = "int";
                                 }
