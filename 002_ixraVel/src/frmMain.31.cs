@@ -161,7 +161,7 @@ namespace ixraVel
                         }
                         // The section properties are rebuilt at the best depth found, because the
                         // loop variables still hold the values from the last step tried.
-                        yn = t; seczona = area_utile * yn; W1 = seczona * yn * yn / 3; sn = seczona * yn / 2;
+                        yn = t; xn = yn; seczona = area_utile * yn; W1 = seczona * yn * yn / 3; sn = seczona * yn / 2;
                         B = 0; gn = 0; ifori = 0;
                         foreach (clForo Bullone in fora.Fori)
                         {
@@ -215,10 +215,10 @@ namespace ixraVel
                         foreach (clForo Bullone in fora.Fori)
                         {
                             yn2 = h - Bullone.Pin[1];
-                            if (yn2 > yn)
+                            if (yn2 > xn)
                             {
                                 ifori = ifori + 1;
-                                dist = yn2 - yn;
+                                dist = yn2 - xn;
                                 B = B + area_connettore * dist * dist;
                                 gn = gn + area_connettore * dist;
                             }
