@@ -1156,11 +1156,10 @@ namespace ixraVel {
                         //Monodimensionali rolling
                         //Gmed
                         subItem_local = cat.AddChildItem(PropertyItemType.PropertyItemString, "Grm [N/mmq]", materiale.Grm.ToString());
-                        // The rolling-shear rows reuse the tag "legno_G05".
-                        subItem_local.Tag = "legno_G05";
+                        subItem_local.Tag = "legno_Grm";
                         subItem_local.Description = "Modulo elastico tangenziale medio per rolling-shear";
                         subItem_local = cat.AddChildItem(PropertyItemType.PropertyItemString, "Gr,05 [N/mmq]", materiale.Gr05.ToString());
-                        subItem_local.Tag = "legno_G05";
+                        subItem_local.Tag = "legno_Gr05";
                         subItem_local.Description = "Modulo elastico tangenziale caratteristico per rolling-shear";
                     }
                 }
