@@ -108,6 +108,10 @@ public class StructureTests : IDisposable
         var esterne = s.Pareti.Where(w => w.piano == top.numero && Math.Abs(Math.Cos(w.alfa)) > 0.99 && w.vento_cp_diretto[1] != 0).ToList();
         Assert.Equal(2, esterne.Count);
         Assert.Equal(0.5 * p * esterne.Sum(w => Math.Abs(w.vento_cp_diretto[1]) * w.Area / 1e6), top.vento_Ty[1], 1);
+        // the leeward pitch of a 10° roof, NTC 2018: cpe -0.6; -0.3 only from 45° up (issue 46)
+        pc.vento_alfa_falda = 10;
+        pc.vento_calcola_cpe_default(-1);
+        Assert.Equal(-0.6, pc.vento_cpe_falda[1], 6);
         f.Dispose();
     }
 
@@ -192,6 +196,13 @@ public class StructureTests : IDisposable
         XmlElement r1 = (XmlElement)w.xVerifiche.SelectSingleNode("ribaltamento_pressoflessione/combinazione[@numero='1']");
         Assert.True(w.Nrk_thd[0] > 0 && w.Nrk_thd[1] > 0);
         Assert.Equal(Math.Min(w.Nrk_thd[0] * 0.6 / 1.5, w.Nrk_thd[1]) / 1000, double.Parse(r1.GetAttribute("Nrd_thd")), 2);
+        // a plain steel tie-down plate (60 x 3, no holes): its steel side is the smaller of the gross and
+        // net sections, both in N; the gross section governs (issue 46)
+        clParCalcolo pc = frmMain.Progetto.ParametriCalcolo;
+        var pl = new clPiastra { b = 60, s = 3 };
+        pl.acciaio.calcola_fu_fy();
+        double[] rs = clFunctionsGen.piastra_tie_down_calcola_resistenze(pl, pc, w.connettore_tiedown, "", w.montante.legno.classe);
+        Assert.Equal(pl.acciaio.fy * 180 * pc.CoeffParziali.acciaio_gm0, rs[1], 3);
         Assert.All(s.Pareti, p => Assert.InRange(Math.Min(p.status_verifica_scorrimento, p.status_verifica_ribaltamento), 0.1, 998)); // computed, neither 0 nor "not done"
         Assert.DoesNotContain(s.Pareti.SelectMany(p => p.status_verifica_architravi), double.IsNaN); // gable walls too
 
