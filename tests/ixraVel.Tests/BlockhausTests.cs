@@ -35,6 +35,9 @@ public class BlockhausTests
             Assert.Equal(fd / 1000, w.ListVer_scorrimento[0][0, 3], 3);
             Assert.InRange(w.status_verifica_scorrimento, 0.1, 998);
         }
+        // walls with openings are checked for overturning too, with the logs over their openings (issue 46)
+        Assert.Contains(s.Pareti, w => w.Aperture.Count > 0);
+        Assert.All(s.Pareti.Where(w => w.Aperture.Count > 0), w => Assert.InRange(w.status_verifica_ribaltamento, 0.1, 998));
         f.Dispose();
     }
 
@@ -52,11 +55,11 @@ public class BlockhausTests
         foreach (clParete_PlatformFrame w in s.Pareti)
         {
             // SLD row: [2] drift limit 0.005 h in mm, [4] V in N, [6] the sheathing's own drift V / Klat_sld
-            // (N/mm): a few mm, within the limit
+            // (N/mm), kept to 3 decimals: a few mm, within the limit
             double[,] r = w.ListVer_SLD[0];
             Assert.Equal(0.005 * w.h_media, r[0, 2], 3);
             Assert.InRange(r[0, 6], 0.1, r[0, 2]);
-            Assert.Equal(r[0, 4] / w.Klat_sld, r[0, 6], 2);
+            Assert.Equal(Math.Round(r[0, 4] / w.Klat_sld, 3), r[0, 6], 3);
         }
         f.Dispose();
     }
