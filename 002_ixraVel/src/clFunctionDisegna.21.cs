@@ -804,7 +804,8 @@ namespace ixraVel
                 //disegno ListaFileTrasv
                 VDProLib5.vdPolyline polyline;
                 double du;
-                foreach (List<double[]> ListaTrasv in ListaFileTrasv)
+                // The transverse rows, then the longitudinal ones, each drawn as its axis line.
+                foreach (List<double[]> ListaTrasv in ListaFileTrasv.Concat(ListaFileLong))
                 {
                     if (ListaTrasv != null)
                     {
@@ -834,33 +835,6 @@ namespace ixraVel
                         }
                     }
                 }//asse trasv
-                //disegno ListaFileLong
-                foreach (List<double[]> ListaLong in ListaFileLong)
-                {
-                    if (ListaLong != null)
-                    {
-                        if (ListaLong.Count >= 2)
-                        {
-                            double[] Pos1 = ListaLong[0];
-                            double[] Pos2 = ListaLong[ListaLong.Count - 1];
-                            du = clFunctionsGen.geomDistance(Pos1, Pos2);
-                            if (du != 0)//posso sommare le lunghezze
-                            {
-                                double alfa2 = clFunctionsGen.geomAngle(Pos1, Pos2);
-                                double[] P1 = clFunctionsGen.geomPolar(Pos1, alfa2, -delta_L);
-                                double[] P2 = clFunctionsGen.geomPolar(Pos2, alfa2, delta_L);
-                                polyline = Blockfori.AddPolyLine(P1);
-                                polyline.AppendVertex(P1);
-                                polyline.AppendVertex(Pos1);
-                                polyline.AppendVertex(Pos2);
-                                polyline.AppendVertex(P2);
-                                polyline.LayerName = layername;
-                                polyline.PenStyle = VDProLib5.VdConstPen.VD_BORDER;
-                                polyline.LineTypeScale = line_scale;
-                            }
-                        }
-                    }
-                }//asse long
             }
 
             //
