@@ -321,21 +321,20 @@ namespace ixraVel
                     temp_ver_str[0, ipaz++] = Math.Round(Msd, 3);
                     temp_ver_str[0, ipaz++] = Math.Round(ckv[5], 2);
 
-                    temp_array[0, 0] = csi;
-                    temp_array[0, 1] = 0;
-                    temp_array[0, 2] = kmd;
-                    temp_array[0, 3] = gmd;
-                    temp_array[0, 4] = 1;
-                    temp_array[0, 6] = L;
-                    temp_array[0, 7] = V_sism_r;
-                    temp_array[0, 8] = M;
-                    temp_array[0, 9] = ckv[5];
-                    temp_array[0, 10] = Math.Round(csic, 2);
-                    temp_array[0, 11] = Math.Round(V1, 2);
-                    temp_array[0, 13] = Math.Round(iter_Msd, 2);
-
                     if (combo.numero == 1 || csi < ListVer_Fless_orizz[0][0, 0])
                     {
+                        temp_array[0, 0] = csi;
+                        temp_array[0, 1] = 0;
+                        temp_array[0, 2] = kmd;
+                        temp_array[0, 3] = gmd;
+                        temp_array[0, 4] = 1;
+                        temp_array[0, 6] = L;
+                        temp_array[0, 7] = V_sism_r;
+                        temp_array[0, 8] = M;
+                        temp_array[0, 9] = ckv[5];
+                        temp_array[0, 10] = Math.Round(csic, 2);
+                        temp_array[0, 11] = Math.Round(V1, 2);
+                        temp_array[0, 13] = Math.Round(iter_Msd, 2);
                         for (ipaz = 0; ipaz < temp_ver_str.GetLength(1); ipaz++)
                             ListVer_Fless_orizz[0][0, ipaz] = temp_ver_str[0, ipaz];
                     }
@@ -367,6 +366,8 @@ namespace ixraVel
             }
             catch
             {
+                csi_min = 0;
+                ((XmlElement)nn).SetAttribute("status", "ko");
             }
 
             if (csi < csi_min)
@@ -481,6 +482,7 @@ namespace ixraVel
                     // compression it is 999.
                     double MDx = f3_d_loc / N_eff;
                     if (N_eff <= 0) MDx = 999;
+                    csi = Math.Min(csi, MDx);
                     csi = Math.Min(999, csi);
                     int ims = 0, ids = 0;
                     temp_ar[ims, ids++] = csi;
@@ -518,7 +520,6 @@ namespace ixraVel
                         for (ids = 0; ids < temp_ar.GetLength(1); ids++)
                             this.ListVer_flessione[0][ims, ids] = temp_ar[ims, ids];
                     }
-                    this.ListVer_flessione.Add(temp_ar);
                     if (csi < csi_min)
                     {
                         csi_min = csi;
@@ -543,7 +544,11 @@ namespace ixraVel
                 ((XmlElement)nn).SetAttribute("ncomb_min", ncomb_min.ToString());
                 ((XmlElement)nn).SetAttribute("ntratto_min", ntratto_min.ToString());
             }
-            catch { }
+            catch
+            {
+                csi_min = 0;
+                ((XmlElement)nn).SetAttribute("status", "ko");
+            }
             this.status_verifica_flessione = csi_min;
 
             ((XmlElement)nn).SetAttribute("csic_min", Math.Round(csi_min, 3).ToString());
@@ -783,7 +788,11 @@ namespace ixraVel
                 ((XmlElement)nn).SetAttribute("ncomb_min", ncomb_min.ToString());
                 ((XmlElement)nn).SetAttribute("ntratto_min", ntratto_min.ToString());
             }
-            catch { }
+            catch
+            {
+                csi_min = 0;
+                ((XmlElement)nn).SetAttribute("status", "ko");
+            }
             this.status_verifica_flessione = csi_min;
 
             ((XmlElement)nn).SetAttribute("csic_min", Math.Round(csi_min, 3).ToString());
