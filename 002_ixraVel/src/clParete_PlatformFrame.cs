@@ -417,7 +417,9 @@ namespace ixraVel
                 double V1 = arean * (1 + pannello_doppio) * s_pannello * legno_pannello.rok / 100000.0;
                 double V2 = montante.b * montante.h * montante.legno.rok / 100000000.0;
                 r = V2 * numero_montanti_x_pannello;
-                double Vtot = arean * V2;
+                // Studs of all ceil(b / b_max_pannello) panels, neighbours sharing an edge stud.
+                if (b_max_pannello > 0) r = V2 * (Math.Ceiling(b / b_max_pannello) * (numero_montanti_x_pannello - 1) + 1);
+                double Vtot = r * ht;
                 Vtot += (b + b_top()) * V2 / 1000.0;
                 foreach (clApertura ap in Aperture) Vtot += (2 * ht + 2 * ap.b) * V2 / 1000.0;
                 double V3 = 0;
