@@ -342,7 +342,7 @@ namespace ixraVel
             //valore minore [4.2.77]
             this.csic_min[0] = Math.Min(this.csic_min[0], this.csic_min[4]);
 
-            // status_verifica goes to 0 (fails) or 1 (passes) only at this point. Everything above
+            // status_verifica goes to 0 (fails) or 1 (passes) first at this point. Everything above
             // runs with the value -1, so an exception thrown during the computation leaves the
             // state at "not computed".
             this.status_verifica = 0;
@@ -367,9 +367,10 @@ namespace ixraVel
             // The message list is rebuilt on every run, so messages never pile up across calls.
             this.ListMsgVerifica = new List<string>();
             // An edge distance below its minimum forces the overall factor to 0 whatever the
-            // strength checks gave. This runs after status_verifica is set, so the status can
-            // still read 1 while csic_min[0] is 0.
+            // strength checks gave. This runs after status_verifica is set, so the status is
+            // brought back to 0 when csic_min[0] falls below 1.
             if (this.piastra_a < this.piastra_a_min || this.piastra_c < this.piastra_c_min) this.csic_min[0] = 0; //assurdo
+            if (this.csic_min[0] < 1) this.status_verifica = 0;
             if (this.csic_min[0] < 1)
             {
                 sRis = "Non verifica : csic.min = " + Math.Round(this.csic_min[0], 2).ToString();
