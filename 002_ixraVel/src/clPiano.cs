@@ -256,10 +256,10 @@ namespace ixraVel
 
             ((XmlElement)xN).SetAttribute("Atot_solai", Math.Round(this.Atot_solai, 3).ToString());
 
-            // Written with a single separator, while xml_read parses "spost_max" with '|' between
-            // values and '-' between rows. If they do not match, the read fails or the size check
+            // Written with '|' between rows and '-' between values, as xml_read parses
+            // "spost_max". If they do not match, the read fails or the size check
             // falls back to a zeroed 4 by 4 array.
-            app = clFunctionsGen.Array_to_string(spost_max, "db", "|");
+            app = clFunctionsGen.Array_to_string_2(spost_max, "db", "|", "-");
             ((XmlElement)xN).SetAttribute("spost_max", app);
                                   
 
