@@ -515,10 +515,9 @@ namespace ixraVel
             // Only pairs with kit > jit are compared so each pair of groups is measured once.
             if (kit > jit)
             {
-              // An empty later group stops the scan of all further groups for this jit, not just
-              // the empty one.
+              // An empty later group is skipped and the scan goes on with the following groups.
               if (foratura2.Fori.Count == 0)
-                break;
+                continue;
               foreach (clForo Fori in foratura.Fori)
               {
                 foreach (clForo Fori2 in foratura2.Fori)
