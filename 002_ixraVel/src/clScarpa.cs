@@ -1129,7 +1129,7 @@ namespace ixraVel
             // This compares the span of the J-side columns with the plate length L1 less half a
             // hole diameter.
             val = (connettore_portata.foratura.numero_file_long - 1) * connettore_portata.dist_a2;
-            if (val < this.L1 - connettore_portata.foratura.d / 2.0)
+            if (val > this.L1 - connettore_portata.foratura.d / 2.0)
             {
                 elenco_errori.Add("I connettori lato trave portata (J) fuoriescono dalla scarpa");
             }
@@ -1295,7 +1295,7 @@ namespace ixraVel
 
                         // Fz,Rk,up    (chiodatura totale)
                         Fzrk_up[0] = Math.Min(Fzrk_up[0], As);
-                        Fzrk_up[2] = Fzrk_down[0] ;// chiodi cub par
+                        Fzrk_up[2] = Fzrk_up[0] ;// chiodi cub par
 
                         n1 = connettore_n_princ[1];
                         //          " per tutti i connettori "
@@ -1313,7 +1313,7 @@ namespace ixraVel
                         Fv_d = this.kH2[1] * Faxk_H;
                         As = 1.0 / Math.Sqrt(1.0 / Math.Pow(Fv_k, 2.0) + 1.0 / Math.Pow(Fv_d, 2.0));
                         Fzrk_up[1] = Math.Min(Fzrk_up[1], As);
-                        Fzrk_up[3] = Fzrk_down[1];
+                        Fzrk_up[3] = Fzrk_up[1];
                     }
 
                     double t1, t2;
@@ -1610,7 +1610,7 @@ namespace ixraVel
                 }
                 // Nails from both sides must not overlap in the middle, so the penetration is
                 // limited to half the beam width.
-                if (mm_reagenti_lato_anima_o_legno > trave_portante.b / 2 && this.connettore_portata.is_tipo_chiodo())
+                if (mm_reagenti_lato_anima_o_legno > trave_portata.b / 2 && this.connettore_portata.is_tipo_chiodo())
                 {
                     elenco_errori.Add("Connettore trave portata (J) di lunghezza eccessiva (> semi-larghezza trave)");
                     return elenco_errori;
@@ -1743,7 +1743,7 @@ namespace ixraVel
 
                     // Fz,Rk,up    (chiodatura totale)
                     Fzrk_up[0] = Math.Min(Fzrk_up[0], As);
-                    Fzrk_up[2] = Fzrk_down[0];// chiodi cub par
+                    Fzrk_up[2] = Fzrk_up[0];// chiodi cub par
 
                     n1 = connettore_n_princ[1];
                     //          " per tutti i connettori "
@@ -1761,7 +1761,7 @@ namespace ixraVel
                     Fv_d = this.kH2[0] * Faxk_H;
                     As = 1.0 / Math.Sqrt(1.0 / Math.Pow(Fv_k, 2.0) + 1.0 / Math.Pow(Fv_d, 2.0));
                     Fzrk_up[1] = Math.Min(Fzrk_up[1], As);
-                    Fzrk_up[3] = Fzrk_down[1];
+                    Fzrk_up[3] = Fzrk_up[1];
                 }
 
 
@@ -3564,7 +3564,7 @@ namespace ixraVel
             ((XmlElement)xN).SetAttribute("materiale", materiale);
             ((XmlElement)xN).SetAttribute("produttore", produttore);
             ((XmlElement)xN).SetAttribute("produttore_codice", produttore_codice);
-            ((XmlElement)xN).SetAttribute("produttore_codice", produttore_codice);
+            ((XmlElement)xN).SetAttribute("prescrizioni", prescrizioni);
             ((XmlElement)xN).SetAttribute("certificazioni", certificazioni);
             ((XmlElement)xN).SetAttribute("ETA", ETA);
             ((XmlElement)xN).SetAttribute("scheda_tecnica_allegata", this.scheda_tecnica_allegata.ToString());
