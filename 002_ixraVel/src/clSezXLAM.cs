@@ -312,11 +312,11 @@ namespace ixraVel
             Kv = this.tag_kx * Sy0_200;
 
             // The values that remain are set on the last two lines. k_tau90_max =
-            // Sx05*E0m/(Kfless*b), which simplifies to Sx05/(J*b). k_tau0_max = 1.5/Ax. For Ax =
+            // Sy05*E0m/(Kfless*b), which simplifies to Sy05/(J*b). k_tau0_max = 1.5/Ax. For Ax =
             // 120000 mm2 and V = 10 kN, tau = 10000*1.5/120000 = 0.125 N/mm2.
             k_tau0_max = Sy0_sup / (Kfless * b);
             k_tau90_max = Sy0_sup / (Kfless * b);
-            k_tau90_max = Sx05 * E0m / (Kfless * b);
+            k_tau90_max = Sy05 * E0m / (Kfless * b);
             k_tau0_max = 1.5 / Ax;
             return 1;
 
@@ -355,7 +355,7 @@ namespace ixraVel
                     stratifinali.Add(spess);
                 }
                 // Pieces are consumed in pairs. The first of each pair chars at beta0 and the
-                // second at 2*beta0. Each step subtracts spess_e/beta0 from the remaining time,
+                // second at 2*beta0. Each step subtracts spess_e divided by its rate from the remaining time,
                 // and the loop stops once the time is used up or the pieces run out.
                 for (int ist = 0; ist < stratifinali.Count; ist++)
                 {
@@ -373,7 +373,7 @@ namespace ixraVel
                     spessf = f_diminuzione_beta0 * this.fuoco_beta0 * tempo_rimanente;
                     spess_e = Math.Min(spessf, stratifinali[ist]);
                     //lo su beta0 * t
-                    resid = spess_e / this.fuoco_beta0;
+                    resid = spess_e / (f_diminuzione_beta0 * this.fuoco_beta0);
                     spessefficaci += spess_e;
                     tempo_rimanente = tempo_rimanente - resid;
                     if (tempo_rimanente <= 0) break;
@@ -430,7 +430,7 @@ namespace ixraVel
                 }
                 if (zsup > zsup_new && zinf < zsup_new) 
                 {
-                    xla.Thickness = zsup_new - zinf;
+                    xla.Thickness = zsup_new - Math.Max(zinf, zinf_new);
                     if (xla.Thickness < 0) xla.Thickness = 0;
                 }
                 if (xla.Thickness > 0)
