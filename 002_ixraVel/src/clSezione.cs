@@ -340,12 +340,16 @@ namespace ixraVel {
                     pt_ini = pline[0];
                     area_un = 0;
                     // A list holding a single three-value point is treated as a circle, and its
-                    // third value is taken as the size.
+                    // third value is taken as the radius. A tube's bore (an interior circle) is
+                    // taken off.
                     if (pline.Count == 1 && pline[0].Length == 3) // caso singolo cerchio
                     {
                         pt_ini = pline[0];
                         double r = pline[0][2];
-                        area_un = Math.PI * r * r / 4;
+                        area_un = Math.PI * r * r;
+                        foreach (List<double[]> pint in Pline_int)
+                            if (pint.Count == 1 && pint[0].Length == 3) area_un -= Math.PI * pint[0][2] * pint[0][2];
+                        arrareasect.Add(area_un);
                     }
                     else
                     {
@@ -371,8 +375,8 @@ namespace ixraVel {
                 }
                 //------
                 areasect = 0;
-                // The total area is the sum of every exterior outline. Interior outlines are not
-                // subtracted in this branch.
+                // The total area is the sum of every exterior outline. Interior outlines other
+                // than a circle's bore (above) are not subtracted in this branch.
                 foreach (double area1 in arrareasect)
                 {
                     area_un = (double)area1;
@@ -408,10 +412,16 @@ namespace ixraVel {
             //
             foreach (clSezione sec in Archivio)
             {
-                // Each entry is tested on numero before id, so the first entry matching either
-                // value is taken. An empty id never matches.
-                if (sec.numero == numero) { sec1 = sec; break; }
+                // A non-empty id is searched first across all entries. An empty id never matches.
                 if (sec.id == id && id != "") { sec1 = sec; break; }
+            }
+            if (sec1 == null)
+            {
+                foreach (clSezione sec in Archivio)
+                {
+                    // Without an id match, the first entry with the same numero is taken.
+                    if (sec.numero == numero) { sec1 = sec; break; }
+                }
             }
             //
             if (sec1 == null) return false;
@@ -1524,7 +1534,7 @@ namespace ixraVel {
                         // The U box spans the web face to the flange tip. Vertically it is bounded
                         // by the thinner tip thickness x2.
                         par[2] = -h / 2 + x2;
-                        par[3] = (h1 / 2) - x2;
+                        par[3] = h / 2 - x2;
                         break;
 
                     default:
@@ -1549,7 +1559,7 @@ namespace ixraVel {
                     if (lato_dx == 0 && par[0] > 0) continue;
                     if (lato_superiore == 1 && par[1] < 0) continue;
                     if (lato_superiore == 0 && par[1] > 0) continue;
-                    rit = Math.Sign(par[0]) * Math.Max(rit, Math.Abs(par[0]));
+                    rit = Math.Sign(par[0]) * Math.Max(Math.Abs(rit), Math.Abs(par[0]));
                 }
             }
             return rit;
@@ -1655,7 +1665,7 @@ namespace ixraVel {
 
                     case "TuboT":
                         if (d * s == 0) return 0;
-                        if (Math.Abs(x_prog) > b / 2) { rit = 0; break; }
+                        if (Math.Abs(x_prog) > d / 2) { rit = 0; break; }
                         rit = s;
                         break;
 
@@ -2729,7 +2739,7 @@ namespace ixraVel {
             K =  par[0,i];
             K1= par[1,i];
             //---
-            double ro = K / (beta * epsilon) - K1 / Math.Pow(beta / epsilon, 2);
+            double ro = K / (beta / epsilon) - K1 / Math.Pow(beta / epsilon, 2);
             // The division above runs before this check. With double arithmetic a zero product
             // gives an infinity or NaN rather than an exception, and this line then replaces it
             // with 9999.
