@@ -866,7 +866,7 @@ namespace ixraVel
                     types[i] = lockTMidiList[i][1];
                 }
             }
-            nType = Math.Max(nType, types.Length - 1);
+            nType = Math.Min(Math.Max(nType, 0), types.Length - 1);
             string tipo_dim = types[nType];
             // UV-T size keys drop "UVT" and the "x", for example "UVT 60x115" becomes "60115".
             // These keys must match the case labels below and the "[UVT...]" sections in
@@ -887,6 +887,7 @@ namespace ixraVel
             {
                 if (num_dim < 0 || num_type < 0) return 0;
                 if (num_dim >= 0) ndim = num_dim;
+                int nType_prec = nType;
                 if (num_type >= 0) nType = num_type;
                 // LOCK-T tries the existing element file first. Only when that file is missing
                 // does it regenerate the file from the supplier table and read it again.
@@ -916,7 +917,7 @@ namespace ixraVel
                 step = "1";
                 // Changing size drops explicit thickness and screw overrides, because they were
                 // chosen for the old size.
-                if (num_type != nType)
+                if (num_type != nType_prec)
                 {
                     S_tot_espl = 0;
                     screws_d = 0;
@@ -1268,6 +1269,11 @@ namespace ixraVel
                 step = "9";
                 if (tipo == TIPI.sherpa)
                 {
+                    dist_top_min_end = shrp.dist_top_min_end;
+                    dist_bot_min_end = shrp.dist_bot_min_end;
+                    dist_top_min_side = shrp.dist_top_min_side;
+                    dist_bot_min_side = shrp.dist_bot_min_side;
+                    dist_lat_min_side = shrp.dist_lat_min_side;
                     // Each table has one value per length index. The _sleeve entries fill the
                     // solid-timber (_sw) fields and the _stirp entries fill the glulam (_glt)
                     // fields. An index outside a table leaves the value at 0.
@@ -1819,18 +1825,18 @@ namespace ixraVel
             
             tipo_legno = "";
             // Any two assigned classes count as solid timber. Both must contain "gl" to count as
-            // glulam. The second check is case-sensitive on the secondary class.
+            // glulam. The check ignores case on both classes.
             if (classe2 != "" && classe5 != "") tipo_legno = "massiccio (sw)";
-            if (classe2.ToLower().Contains("gl") && classe5.Contains("gl")) tipo_legno = "lamellare (glt)";
+            if (classe2.ToLower().Contains("gl") && classe5.ToLower().Contains("gl")) tipo_legno = "lamellare (glt)";
             if (tipo == TIPI.sherpa)
             {
                 R1k = R1k_sw;
                 if (classe2 == "" || classe5 == "") R1k = Math.Min(R1k_glt, R1k_sw); //arrotondo alla min leg
-                if (classe2.ToLower().Contains("gl") && classe5.Contains("gl")) R1k = R1k_glt;
+                if (classe2.ToLower().Contains("gl") && classe5.ToLower().Contains("gl")) R1k = R1k_glt;
                 R1k_calc = R1k;
                 R2k = R2k_sw;
                 if (classe2 == "" || classe5 == "") R2k =Math.Min(R2k_glt ,R2k_sw);//arrotondo alla min leg
-                if (classe2.ToLower().Contains("gl") && classe5.Contains("gl")) R2k = R2k_glt;
+                if (classe2.ToLower().Contains("gl") && classe5.ToLower().Contains("gl")) R2k = R2k_glt;
                 R2k_calc = R2k;
                 R3k_calc = R3k;
                 // The reduction applies only beyond egrenz: R2k_calc = R2k / (1 + ((e - egrenz) /
@@ -1986,7 +1992,7 @@ namespace ixraVel
                 if (ddist < 0) dms = "la piastra fuoriesce di " + (-ddist).ToString() + " mm dall'estremità della trave portante";
                 report.Add(dms);
             }
-            ddist = traveM.h  -dz_sec- this.piastra_end_grain.h / 2.0;
+            ddist = traveM.h / 2.0  -dz_sec- this.piastra_end_grain.h / 2.0;
             if (ddist < this.dist_top_min_end)
             {
                 status_verifica_distanze = 0;
@@ -1995,7 +2001,7 @@ namespace ixraVel
                 report.Add(dms); 
             }
                 
-            ddist = traveM.h + dz_sec - this.piastra_end_grain.h / 2.0;
+            ddist = traveM.h / 2.0 + dz_sec - this.piastra_end_grain.h / 2.0;
             if (ddist < this.dist_bot_min_end)
             {
                 status_verifica_distanze = 0;
