@@ -502,12 +502,11 @@ namespace ixraVel
                 return 0;
 
 
-            // Any positive argument means upper layers only, and anything else becomes -1. The
-            // documented "0 = all" case then behaves as -1, so only layers numbered <= 0 are
-            // summed.
+            // Any positive argument means upper layers only, and any negative one becomes -1. The
+            // documented "0 = all" case stays 0, so every layer is summed.
             if (superiori > 0)
                 superiori = 1;
-            if (superiori <= 0)
+            if (superiori < 0)
                 superiori = -1;
 
             double somma = 0;
