@@ -79,8 +79,8 @@ namespace ixraVel
             if (ListPt.Count < 2) return 1;
             // Option opt_0 is 0, so points at ordinate 0 fall only into the right list, never
             // both.
-            List< double[] > ListPt_Sx = ListPt_DxSx( 0, 0, 1);
-            List< double[] > ListPt_Dx = ListPt_DxSx( 0, 0, 0 );
+            List< double[] > ListPt_Sx = ListPt_DxSx( 0, 0, 0);
+            List< double[] > ListPt_Dx = ListPt_DxSx( 0, 0, 1 );
             ListPt_Sx = clFunctionsGen.func_ordina_List_double( ListPt_Sx, 1, false );
             ListPt_Dx = clFunctionsGen.func_ordina_List_double( ListPt_Dx, 1, true  );
 
@@ -151,9 +151,8 @@ namespace ixraVel
             L = Ltrave  - dXin - dXfin;
 
             double[] Pts = new double [] { dXin, 0 };
-            // The end point is placed at L-dXfin, so dXfin is subtracted twice from the beam
-            // length overall.
-            double[] Ptf = new double [] {  L - dXfin, 0 };
+            // The end point is placed at dXin+L, so the base spans the net loaded length L.
+            double[] Ptf = new double [] {  dXin + L, 0 };
 
             solaio_A_dx = 0;
             solaio_A_sx = 0;
@@ -264,7 +263,7 @@ namespace ixraVel
                 a = clFunctionsGen.geomPolar( b , (  solaio_alfa * rad / 180) , -c );
                 plTmp.AppendVertex( a ); //3
 
-                b = new double [] { dXin, 0 }; //4
+                b = new double [] { 0, 0 }; //4
                 c = solaio_Lin_dx  / Math.Sin((  solaio_alfa * rad / 180));
                 a = clFunctionsGen.geomPolar( b , (  solaio_alfa * rad / 180) , -c );
                 plTmp.AppendVertex( a );//5x
@@ -286,7 +285,7 @@ namespace ixraVel
                 if ( L * ss == 0) distribuito_rate_in_fin = new double[] {1,1};
                 else distribuito_rate_in_fin = new double[] {  rate_proiettato * (solaio_Lin_sx + solaio_Lin_dx ) / 1000,  rate_proiettato * (solaio_Lfin_sx + solaio_Lfin_dx ) / 1000  };
                 Pg = clFunctionsGen.func_calcola_baricentro_pl( plTmp );
-                // The centroid is computed on a polyline that partly starts at x=0, then shifted
+                // The centroid is computed on a polyline that starts at x=0, then shifted
                 // by dXin into the base reference.
                 Pg[ 0 ] = Pg[ 0 ] +  dXin;
                 // The temporary polyline is erased once area and centroid are read; the block
