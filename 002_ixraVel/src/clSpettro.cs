@@ -368,9 +368,8 @@ namespace ixraVel
                 Sed = Ee * (Tc * Td) / (T * T);
             }
 
-            // The 0.2·ag lower bound is applied only for index 3, although the design branch is
-            // also used for index 2.
-            if (!elastico && nspettro >2) Sed = Math.Max(Sed, 0.2 * agg);
+            // The 0.2·ag lower bound is applied to the design spectrum for indices 2 and 3.
+            if (!elastico && nspettro >= 2) Sed = Math.Max(Sed, 0.2 * agg);
 
             // For negative T the value at T = 0 is taken, and it is never less than the plateau.
             if (T < 0)
@@ -465,7 +464,7 @@ namespace ixraVel
                 {
                     //tratto ascendente
                     //periodi tra 0 ed 1
-                    Sed = Ee * (T / Tb + 1 / (eta * F0) * (1 - T / Tb));
+                    Sed = Ee * (T / Tb + 1 / (eta * arrsed) * (1 - T / Tb));
                 }
 
                 if (T > Tb && T <= Tc)
@@ -598,7 +597,7 @@ namespace ixraVel
             }
 
             arr_param_sismici = myParCalcolo.Calcola_param_sismici_da_Tr(delta_Tr, false);
-            agg1 = arr_param_sismici["agg"];
+            agg1 = arr_param_sismici["agg"] / clFunctionsGen.g;
 
             // Bisection on return period inside the open range 30..2475; it stops when the
             // computed spectrum is within 0.005 of the target, or after 100 passes.
@@ -608,7 +607,7 @@ namespace ixraVel
                 if (num_cicli > 100) break;
 
                 arr_param_sismici = myParCalcolo.Calcola_param_sismici_da_Tr(delta_Tr, false);
-                agg1 = arr_param_sismici["agg"];
+                agg1 = arr_param_sismici["agg"] / clFunctionsGen.g;
                 Tcstar = arr_param_sismici["Tcstar"];
                 F0 = arr_param_sismici["F0"];
 
@@ -648,8 +647,8 @@ namespace ixraVel
             Tr = delta_Tr;
 
             arr[1] = Tr;
-            // agg1 is divided by 9.81, so the returned PGA is in g only if agg1 is in m/s².
-            arr[0] = agg1/9.81;
+            // agg1 is in g (the grid ag divided by g), the same unit as the stored ag.
+            arr[0] = agg1;
 
             return arr;
             
