@@ -698,7 +698,7 @@ namespace ixraVel
                 ((XmlElement)node).SetAttribute("caption", "Rk,tot [kN]");
                 ((XmlElement)node).SetAttribute("descr", "resistenza caratteristica a taglio complessiva (EC5 - NTC 2008) per connessione legno-legno e chiodatura totale");
                 ((XmlElement)node).SetAttribute("format", "db");
-                node.InnerText = this.Rk_arr[1].ToString();
+                node.InnerText = this.Rk_ca[1].ToString();
             }
 
             // prescrizioni
@@ -833,6 +833,23 @@ namespace ixraVel
             string s_tipo = "";
             XmlNode xN_1;
             List<string> ris = new List<string>();
+
+            // The general data, geometry, nailing and capacity values are stored on child
+            // sections; they are gathered onto a copy of the node so the reads below find them.
+            XmlElement xE = xN.CloneNode(true) as XmlElement;
+            if (xE != null)
+            {
+                foreach (string sez in new string[] { "dati_generali", "geometria", "chiodatura", "resistenze" })
+                {
+                    XmlNode xS = xE.SelectSingleNode(sez);
+                    if (xS == null || xS.Attributes == null) continue;
+                    foreach (XmlAttribute xA in xS.Attributes)
+                    {
+                        if (!xE.HasAttribute(xA.Name)) xE.SetAttribute(xA.Name, xA.Value);
+                    }
+                }
+                xN = xE;
+            }
 
             if (xN.Attributes.GetNamedItem("numero") != null)
             {
