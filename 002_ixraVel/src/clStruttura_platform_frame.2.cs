@@ -27,7 +27,7 @@ namespace ixraVel
                         XmlDoc.AppendChild(xRoot);
                 }
                 // se l'XMLnode dati_input non esiste lo creo
-                xDatiInput = xRoot.SelectSingleNode("DATI_INPUT");
+                xDatiInput = xRoot.SelectSingleNode("INPUT");
                 if (xDatiInput == null)
                 {
                     xDatiInput = xRoot.OwnerDocument.CreateElement("INPUT");
