@@ -39,7 +39,7 @@ namespace ixraVel
             parete.montante_spigolo_startend = parete_std.montante_spigolo_startend;
             parete.L_max_parete = parete_std.L_max_parete;
             parete.L_max_traverso = parete_std.L_max_traverso;
-            parete.trave_banchina = parete_std.trave_banchina;
+            parete.trave_banchina = new clTrave();
             parete.xParametri = parete_std.xParametri;
             parete.chiodo = new clConnettore();
             // Each object is copied by writing the reference's XML and reading it into a freshly
@@ -114,9 +114,9 @@ namespace ixraVel
             parete.trave_0_h = parete_std.trave_0_h;
             parete.trave_0_h_elev = parete_std.trave_0_h_elev;
             // The floor beam and edge beam are re-read from the reference only when their numero
-            // matches. The edge beam keeps its own offset array across the read.
-            if (parete.trave_solaio.numero == parete_std.trave_solaio.numero) { parete.trave_solaio.xml_read(parete_std.trave_solaio.xml_write(ref parete.XmlDoc)); }
+            // matches. Both beams keep their own offset arrays across the read.
             double[] scf;
+            if (parete.trave_solaio.numero == parete_std.trave_solaio.numero) { scf = parete.trave_solaio.scostamenti_fili; parete.trave_solaio.xml_read(parete_std.trave_solaio.xml_write(ref parete.XmlDoc)); parete.trave_solaio.scostamenti_fili = scf; }
             if (parete.cordolo_solaio.numero == parete_std.cordolo_solaio.numero)
             {
                 scf = parete.cordolo_solaio.scostamenti_fili;
@@ -490,7 +490,7 @@ namespace ixraVel
                     {
                         if (s.condizione_numero == c.numero)
                         {
-                            s.numero = num;
+                            s.condizione_numero = num;
                         }
                     }
                 }
