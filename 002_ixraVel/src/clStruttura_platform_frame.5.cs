@@ -380,10 +380,10 @@ namespace ixraVel
                         if (par.tag == "trave" ) //trave singola
                         {
                             Fhi = par.massa_sismica;
-                            // For a single beam, My is set to the mean Z of its two ends and used
-                            // as the height in the same distribution.
-                            My = 0.5 * (par.Pin[2] + par.Pfin[2]);
-                            V = CDtq * k *My * Fhi / pesop ;
+                            // For a single beam, the mean Z of its two ends is used as the height
+                            // in the same distribution.
+                            double zt = 0.5 * (par.Pin[2] + par.Pfin[2]);
+                            V = CDtq * k *zt * Fhi / pesop ;
                             par.trave.carico_Fsism.Fz = V;
                         }
                     }
@@ -471,7 +471,7 @@ namespace ixraVel
                     {
                         foreach (var piano in Piani)
                         {
-                            if (piano == null) continue;
+                            if (piano == null || piano.h_fond == 0) continue;
                             piano.Spostamenti_combinazioni[k][0] = comb.numero;
                             for (int j = 1; j < piano.Spostamenti_condizioni[i].Length; j++)
                             {
@@ -586,7 +586,8 @@ namespace ixraVel
             return M;
         }
         /// <summary>
-        /// Both loops filter on num_comb; num_comb = -1 takes the largest Vort[0] over all entries.
+        /// The first loop filters on num_comb and the second on num_cond; when both are -1 it takes
+        /// the largest Vort[0] over all entries.
         /// </summary>
         public double get_Vort_max(int num_cond, int num_comb)
         {
@@ -596,14 +597,14 @@ namespace ixraVel
             {
                 foreach (var smb in par.Sollecitazioni_combinate)
                 {
-                    if (smb.numero == num_comb || num_comb == -1)
+                    if (smb.numero == num_comb || (num_comb == -1 && num_cond == -1))
                     {
                         v = Math.Max(v, smb.Vort[0]);
                     }                  
                 }
                 foreach (var smb in par.Sollecitazioni_condizione)
                 {
-                    if (smb.numero == num_comb || num_comb == -1)
+                    if (smb.numero == num_cond || (num_cond == -1 && num_comb == -1))
                     {
                         v = Math.Max(v, smb.Vort[0]);
                     }
