@@ -31,8 +31,8 @@ namespace ixraVel
         public System.Xml.XmlNode xml_write(ref System.Xml.XmlDocument xDoc)
         {
             // Serializes the whole structure into one "Struttura_platform_frame" element built on
-            // xDoc, and always returns that element, even when a section fails part way. Child
-            // collections become child elements and scalar settings become attributes.
+            // xDoc and returns that element. If a section fails part way, the error is shown and
+            // then rethrown. Child collections become child elements and scalar settings become attributes.
             System.Xml.XmlNode xNode, nXml, nXml2;
             string sit_par = "";
             // TAG 
@@ -324,12 +324,13 @@ namespace ixraVel
             catch (Exception ex)
             {
                 // Any exception not caught per wall ends up here. The user is shown "sit" as the
-                // section code, and the method still returns the partly built node instead of
-                // throwing.
+                // section code, and the exception is then rethrown so the partly built node is
+                // not returned.
                 System.Windows.Forms.MessageBox.Show("Impossibile salvare i datid ella struttura: Err 866 (cod. " + sit + ") \n Contattare l'assistenza allo 06 5550 1234 o installare una versione aggiornata del software (menu '?')\n\n" + ex.Message);
+                throw;
             }
-            // The caller always gets a node back, complete or partial. A failure is visible only
-            // through the message box.
+            // The caller gets a node back only when every section outside the per-wall guard
+            // was written.
             return xNode;
         }
     }
