@@ -328,10 +328,13 @@ namespace ixraVel
                         }
                         clFunctionsGen.angolare_compila_dati(ref att, tmp, tipoPF);
                         att.descrizione = att.angolare_descrizione;
-                        // This assumes the anchor-bolt catalogue has at least 3 entries. An
-                        // IndexOutOfRange exception here goes to the outer catch and stops the
-                        // load.
-                        att.Ancoraggio.tirafondo = Archivio_tirafondi[2];
+                        // The anchor at index 2 is taken only when the anchor-bolt catalogue has
+                        // at least 3 entries; otherwise the anchor set by angolare_compila_dati
+                        // is kept.
+                        if (Archivio_tirafondi.Count > 2)
+                        {
+                            att.Ancoraggio.tirafondo = Archivio_tirafondi[2];
+                        }
                         att.angolare_disposizione = 1;
                         att.angolare_Rz = 90;
                         Archivio_HoldDown.Add(att);
@@ -358,7 +361,10 @@ namespace ixraVel
                     att.numero = clFunctionsGen.get_num_new_bloccoPiastra(ref Archivio_HoldDown, 1);
                     clFunctionsGen.angolare_compila_dati(ref att, "WHTPLATE540", tipoPF);
                     att.descrizione = att.angolare_descrizione;
-                    att.Ancoraggio.tirafondo = Archivio_tirafondi[2];
+                    if (Archivio_tirafondi.Count > 2)
+                    {
+                        att.Ancoraggio.tirafondo = Archivio_tirafondi[2];
+                    }
                     att.angolare_disposizione = 0;
                     Archivio_HoldDown.Add(att);
                 }
@@ -376,7 +382,7 @@ namespace ixraVel
                     att.angolare_db_id = 0;
                     clFunctionsGen.angolare_compila_dati(ref att, "HDgen", tipoPF);
                     att.descrizione = att.angolare_descrizione;
-                    // Unlike the Titan defaults above, this entry checks the catalogue size before
+                    // Like the Titan defaults above, this entry checks the catalogue size before
                     // taking the anchor at index 2. If the check fails, it keeps whatever anchor
                     // angolare_compila_dati set.
                     if (Archivio_tirafondi.Count > 2)
@@ -633,15 +639,14 @@ namespace ixraVel
                     Fili.Add(flo);
                 }
                 errore = "nodi 3D";
-                // Nodi3D is cleared, but the nodes read here are appended to Fili, so after the
-                // load Nodi3D is always empty.
+                // Nodi3D is cleared, and the nodes read here are appended to it.
                 Nodi3D.Clear();
-                clFilo fladr;
+                clNodo3D fladr;
                 foreach (XmlNode nodoC in xN.SelectNodes("Nodi3D/nodo3D"))
                 {
-                    fladr = new clFilo();
+                    fladr = new clNodo3D();
                     fladr.xml_read(nodoC);
-                    Fili.Add(fladr);
+                    Nodi3D.Add(fladr);
                 }
 
 
