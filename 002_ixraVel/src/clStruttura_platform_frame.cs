@@ -231,10 +231,10 @@ namespace ixraVel
                                 if (flag_trovato == false)
                                 {
                                     materiali_acciaio.Add(currBeam.trave.asta_acciaio_data.acciaio);
-                                    // Steel numbers continue after the wood count as it stands
-                                    // now: if a new wood material is added after a steel one, the
-                                    // two can share a number, because the wood list keeps growing.
-                                    currBeam.num_mat = materiali_acciaio.Count + materiali_legno.Count;
+                                    // Steel materials are numbered 1..m here and moved past the
+                                    // final wood count after the loop, so the two never share a
+                                    // number.
+                                    currBeam.num_mat = materiali_acciaio.Count;
                                     currBeam.trave.asta_acciaio_data.acciaio.numero = currBeam.num_mat;
                                 }
                             }
@@ -242,10 +242,9 @@ namespace ixraVel
                             flag_trovato = false;
                             foreach (clSezione section in sezioni)
                             {
-                                // Only wood sections are reused by matching b and h; steel beams
-                                // always add a new section entry, even when an identical profile
-                                // was already added.
-                                if ((currBeam.trave.tipo_materiale == 0) && currBeam.trave.b == section.b && currBeam.trave.h == section.h)
+                                // Wood sections are reused by matching b and h; a steel beam reuses
+                                // an entry only when it holds the same profile object.
+                                if (((currBeam.trave.tipo_materiale == 0) && currBeam.trave.b == section.b && currBeam.trave.h == section.h) || (currBeam.trave.tipo_materiale == 1 && currBeam.trave.asta_acciaio_data != null && object.ReferenceEquals(section, currBeam.trave.asta_acciaio_data.sezione)))
                                 {
                                     flag_trovato = true;
                                     currBeam.num_sez = section.numero;
@@ -262,8 +261,8 @@ namespace ixraVel
                                 {
                                     // The steel section object from the beam data replaces the new
                                     // rectangle, so its numero and tag are written onto that
-                                    // shared object. Two beams using the same profile object end
-                                    // up with the number of the last one added.
+                                    // shared object. A later beam with the same profile object
+                                    // reuses this entry.
                                     new_section = currBeam.trave.asta_acciaio_data.sezione;
                                     new_section.tag = "S";
                                 }
@@ -275,6 +274,11 @@ namespace ixraVel
                             }
                         }
                     } // fine ciclo
+                    foreach (clBeam currBeam in beams)
+                    {
+                        if (currBeam != null && currBeam.trave.tipo_materiale == 1 && currBeam.trave.asta_acciaio_data != null) { currBeam.num_mat += materiali_legno.Count; }
+                    }
+                    foreach (clMaterialeAcciaio material in materiali_acciaio) { material.numero += materiali_legno.Count; }
                     sw.WriteLine("MATERIALS:[");
                     sw.WriteLine("UM=N/mm2");
                     // legno;
@@ -576,9 +580,8 @@ namespace ixraVel
                 {
                     if (wall.num_archivio_std >= 0)
                     {
-                        // This takes min(status_min, wall value), so the current overall minimum
-                        // also caps the curb status.
-                        if (wall.status_verifica_cordolo_solaio[0] >= 0) { status_ver_cordoli_solai = Math.Min(status_min, wall.status_verifica_cordolo_solaio[0]); }
+                        // This keeps the running minimum of the walls' curb values.
+                        if (wall.status_verifica_cordolo_solaio[0] >= 0) { status_ver_cordoli_solai = Math.Min(status_ver_cordoli_solai, wall.status_verifica_cordolo_solaio[0]); }
                         csic_sisma_paral = Math.Min(wall.coeff_sic_min_sisma_parall, csic_sisma_paral);
                     }
                 }
@@ -597,14 +600,14 @@ namespace ixraVel
                 {
                     if (s.trave.opt_ver_print>0 && s.trave.opt_ver_print < 100) { i_count++; }
                 }
-                // Each pass of the loop overwrites status_ver_solai, so only the last slab's
-                // min(SLU, SLE) remains, and the first-slab seed is replaced. If no slab has
+                // Each pass of the loop keeps the running minimum of min(SLU, SLE) over the
+                // slabs, starting from the first slab's SLU. If no slab has
                 // opt_ver_print in 1..99, the value is -1. status_ver_solai is not added into
                 // status_min.
                 status_ver_solai = SolaiLegno_usati[0].trave.coeff_sicurezza_SLU[0];
                 foreach (clSolaioLegno s in SolaiLegno_usati)
                 {
-                    status_ver_solai = Math.Min(s.trave.coeff_sicurezza_SLU[0], s.trave.coeff_sicurezza_SLE);
+                    status_ver_solai = Math.Min(status_ver_solai, Math.Min(s.trave.coeff_sicurezza_SLU[0], s.trave.coeff_sicurezza_SLE));
                 }
                 if (i_count == 0)
                 {
