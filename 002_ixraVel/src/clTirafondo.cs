@@ -714,9 +714,9 @@ namespace ixraVel
 				msg += " c,min = " + Math.Round(ancorante_smin, 0).ToString() + " mm";
 				dist_status = 0;
 			}
-			// The edge result decides the status. A spacing failure left at 0 is not raised back
-			// to 1 because the last line requires dist_status != 0.
-			if (ancorante_cmin > 0 && ancorante_cmin <= ancorante_c && ancorante_c > 0) dist_status = 1;
+			// The edge result decides the status unless the spacing failed. A spacing failure left
+			// at 0 is not raised back to 1.
+			if (ancorante_cmin > 0 && ancorante_cmin <= ancorante_c && ancorante_c > 0 && !(ancorante_smin > ancorante_s && ancorante_s > 0)) dist_status = 1;
 			if (ancorante_cmin > 0 && ancorante_cmin > ancorante_c && ancorante_c > 0) dist_status = 0;
 			if (ancorante_cmin > 0 && ancorante_cmin <= ancorante_c && ancorante_c > 0 && dist_status != 0) dist_status = 1;
 
@@ -923,9 +923,9 @@ namespace ixraVel
 				double rr = uncino_r;
 				if (rr < 0) rr = -rr * d;
 				
-				// The hook counts for 0.7 of the straight length, minus the tail and 2π·r. The
+				// The hook counts for 0.7 of the straight length, minus the tail and π·r. The
 				// result is never less than 10·d.
-				x = 0.7 * Nd / ftrd1 - uncino_L1 - Math.PI * 2 * rr;
+				x = 0.7 * Nd / ftrd1 - uncino_L1 - Math.PI * rr;
                 x = Math.Max(10 * d, x);
 			}
 			
@@ -933,7 +933,7 @@ namespace ixraVel
 			{
 				// For a washer plate the outer diameter is set from the required bearing area over
 				// the hole. x keeps the area term and also becomes L - Lsvett.
-				x=Math.PI/4;
+				x=4/Math.PI;
 				x=x* Nd/fRdu;
 				rosetta.dext=Math.Sqrt(x + rosetta.dint * rosetta.dint );
 			}
