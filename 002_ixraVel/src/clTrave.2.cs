@@ -53,12 +53,21 @@ namespace ixraVel
                     // get dati sollecitazione from file (usando l'indice di condizione o combinazione)
                     List<clCarico> temp_list_sol = get_sollecitazioni_da_file(condizione.numero, -1, opt_fire);
 
-                    // The first nonzero condition seeds the result with its rows as read. Its
-                    // factor is never applied to them, only to the conditions added afterwards.
+                    // The first nonzero condition seeds the result with its rows, scaled by its
+                    // factor like the conditions added afterwards.
                     if (list_sol.Count == 0)
                     {
                         // If the first read returns null, AddRange throws.
                         list_sol.AddRange(temp_list_sol);
+                        foreach (clCarico sol_first in list_sol)
+                        {
+                            sol_first.Fx *= coeff;
+                            sol_first.Fy *= coeff;
+                            sol_first.Fz *= coeff;
+                            sol_first.Mx *= coeff;
+                            sol_first.My *= coeff;
+                            sol_first.Mz *= coeff;
+                        }
                     }
                     else if (temp_list_sol != null)
                     {
@@ -249,7 +258,7 @@ namespace ixraVel
                             // member length ends the whole block rather than being skipped. Rows
                             // after it are therefore lost.
                             if (posreale < 0 || posreale > trave.L + 1) break;
-                            temp_carico.xpos_abs = posreale;
+                            temp_carico.xpos_abs = DirlenSum + posreale;
                             list_sol.Add(temp_carico);
                             // DirlenSum is the start offset of the current member along the chain.
                             // DirlenL tracks the furthest absolute position reached, and neither
@@ -337,9 +346,9 @@ namespace ixraVel
                     }
                 }
                 objReader.Close();
-                // Each member's length is added after its rows are read, so positions are not
-                // offset here. xpos_abs holds only the position within the member, and DirlenSum
-                // is used only for DirlenL.
+                // Each member's length is added after its rows are read, so condition rows are
+                // offset by the lengths of the preceding members. Combination rows hold only the
+                // position within the member.
                 DirlenSum += trave.L;
             }
             travi_appoggi = null;
@@ -561,8 +570,8 @@ namespace ixraVel
                             val = 0;
 
                             var dd1 = clFunctionExtra.deformata_trave(-1, val, trave.L, legno.E0m, legno.Gm, A_mm, In_mm, Nc, Nt, q_sle, null, 1, 1, freccia_def_taglio, ft_tor, coeffShear);
-                            // The midspan point reuses posxcalc from the last step before midspan,
-                            // not the midspan abscissa itself.
+                            // The midspan point is plotted at the midspan abscissa.
+                            posxcalc = clFunctionExtra.trave_pos_x_abs(-1, val, trave.L);
                             list.Add(new double[] { Math.Round((DirlenSum + posxcalc), 0), -dd1, val });
 
                             
