@@ -767,11 +767,11 @@ namespace ixraVel
             int i = 0;
             string stringa = "";
             // With both indices negative, the stored view settings decide. Here the stored index
-            // is used as is, with no +1, unlike get_data_sollecitazione.
+            // gets +1, as in get_data_sollecitazione.
             if (ncond < 0 && ncomb < 0)
             {
-                if (this.carico_solaio_visualizza[2] == 0) ncond = this.carico_solaio_visualizza[3];
-                if (this.carico_solaio_visualizza[2] == 1) ncomb = this.carico_solaio_visualizza[3];
+                if (this.carico_solaio_visualizza[2] == 0) ncond = this.carico_solaio_visualizza[3] + 1;
+                if (this.carico_solaio_visualizza[2] == 1) ncomb = this.carico_solaio_visualizza[3] + 1;
             }
             //secodno filecarichi trave prendo le reazioni node n p1 al variare della condizione
             double conv_m2mm = 1000.0;
