@@ -132,9 +132,10 @@ namespace ixraVel
 
 		/// <summary>
 		/// Appends when prog is -1 or the list is empty: x = last x + Lsx, returning the new
-		/// number. Otherwise inserts at get_index_prec(prog) and returns 1. Returns -numero if an
-		/// exception is thrown. A negative b takes the last support's b, then b_default. A z of -1
-		/// takes the last support's z.
+		/// number. Otherwise inserts at x = prog after the support get_index_prec(prog) finds (first
+		/// when none precedes it) and returns 1. Returns -numero if an exception is thrown. A
+		/// negative b takes the last support's b, then b_default. A z of -1 takes the last
+		/// support's z.
 		/// </summary>
 		public int Add_appoggio(double prog, double Lsx, double Ldx, double b, double z)
 		{
@@ -187,10 +188,11 @@ namespace ixraVel
 
 				x_min_max();
 
+                A.x = prog;
                 int i_prec = get_index_prec(prog);
 				
 				//inserisci
-				Appoggi.Insert(i_prec, A);
+				Appoggi.Insert(i_prec < n ? i_prec + 1 : 0, A);
 				
 				return 1;
 				
@@ -400,6 +402,7 @@ namespace ixraVel
             coord[2] = Y0;
 
             lista.Add(coord);
+            coord = new double[] { X0, Y0 };
             
             int num = 0;
             if (Ltot > 0)
@@ -453,6 +456,7 @@ namespace ixraVel
             coord[2] = Y0;
 
             lista_coord.Add(coord);
+            coord = new double[] { X0, Y0 };
 
 
             nodo = new clNodo3D();
