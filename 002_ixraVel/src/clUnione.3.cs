@@ -423,10 +423,10 @@ namespace ixraVel
 
             if (xN.Attributes.GetNamedItem("gRd") != null)
             {
-                // The value is parsed as an int and then stored in the double gRd.
+                // The value is parsed as a double and stored in the double gRd.
                 try
                 {
-                    gRd = clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("gRd").Value);
+                    gRd = clFunctionsGen.func_converti_string_to_db(xN.Attributes.GetNamedItem("gRd").Value);
                 }
                 catch (Exception e)
                 {
