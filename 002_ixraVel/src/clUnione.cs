@@ -81,9 +81,9 @@ namespace ixraVel
                 this.xData = this.XmlDoc.CreateElement("DATA");
                 this.xRoot.AppendChild(this.xData);
             }
-            // The lookup asks for "DATI_INPUT" but the node created is "INPUT", so on a reloaded
-            // tree the lookup does not find it and another INPUT node is added on each call.
-            this.xDatiInput = this.xRoot.SelectSingleNode("DATI_INPUT");
+            // The lookup uses the same name as the node created, so a reloaded tree keeps its
+            // existing INPUT node.
+            this.xDatiInput = this.xRoot.SelectSingleNode("INPUT");
             if (this.xDatiInput == null)
             {
                 this.xDatiInput = this.XmlDoc.CreateElement("INPUT");
@@ -231,16 +231,17 @@ namespace ixraVel
                     }
                 }
             }
-            // This second pass runs over every hanger, including null entries and ones flagged as
-            // not existing, and reads both connectors with no null check; a null hanger or
-            // connector throws here.
+            // This second pass runs over every existing hanger and reads each connector that is
+            // present.
             if (this.scarpe.Count > 0)
             {
                 foreach (clScarpa scarpa in this.scarpe)
                 {
-                    if (scarpa.connettore_portata.duttilita > -1)
+                    if (scarpa == null || scarpa.esiste == 0)
+                        continue;
+                    if (scarpa.connettore_portata != null && scarpa.connettore_portata.duttilita > -1)
                         this.duttilita_calcolata = Math.Min(this.duttilita_calcolata, scarpa.connettore_portata.duttilita);
-                    if (scarpa.connettore_portante.duttilita > -1 && scarpa.tipo_collegamento == 0)
+                    if (scarpa.connettore_portante != null && scarpa.connettore_portante.duttilita > -1 && scarpa.tipo_collegamento == 0)
                         this.duttilita_calcolata = Math.Min(this.duttilita_calcolata, scarpa.connettore_portante.duttilita);
                 }
             }
@@ -369,9 +370,10 @@ namespace ixraVel
                                 if (piap.dist_status == 0)
                                 {
                                     this.status_verifica_dist_fori_piastre = 0;
-                                    // A failing plate inside a block sets only the hole-spacing
-                                    // status; unlike loose plates, it does not set status_verifica
-                                    // to 0, and break leaves only this block's plate loop.
+                                    this.status_verifica = 0;
+                                    // A failing plate inside a block sets the hole-spacing status
+                                    // and status_verifica to 0, like loose plates, and break
+                                    // leaves only this block's plate loop.
                                     break;
                                 }
                             }
