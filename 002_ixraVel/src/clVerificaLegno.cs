@@ -375,7 +375,7 @@ namespace ixraVel
                     dati_verifica_acciaio_j.Values.Add("Mecc", Math.Round(Mecc, 2));
 
                     //verifica presso-flessione sezione nominale[0], netta[1], di connessione1[2]
-                    double[] sigmax = clFunctionsGen.calcola_pressoflessione(this.piastra.s, this.piastra.h, this.piastra.h, fyd, -N, M);
+                    double[] sigmax = clFunctionsGen.calcola_pressoflessione(this.piastra.s, this.piastra.h, this.piastra.h, fyd, -N, M + Mecc);
                     // Index 2 is the connection section. The stress is rounded to 2 decimals
                     // before the factor is taken, so csic_pf comes from the rounded value.
                     double sigmax_0 = Math.Round(sigmax[2], 2);
