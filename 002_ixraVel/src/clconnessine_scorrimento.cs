@@ -338,8 +338,8 @@ namespace ixraVel
         }
 
         /// <summary>
-        /// Scans the option labels for "alu start", ignoring case, and when found replaces the
-        /// second label.
+        /// Scans the option labels for "alu start", ignoring case, and when found replaces that
+        /// label.
         /// </summary>
         public void check_opt_arr()
         {
@@ -349,7 +349,7 @@ namespace ixraVel
             {
                 if (opt_arr[j].ToLower() == "alu start")
                 {
-                    opt_arr[1] = "CORDOLO MET.";
+                    opt_arr[j] = "CORDOLO MET.";
                 }
             }
         }
@@ -390,7 +390,7 @@ namespace ixraVel
             if (xNode.Attributes.GetNamedItem("cn2") != null) connettore2_num = clFunctionsGen.func_converti_string_to_int(xNode.Attributes.GetNamedItem("cn2").Value);
             if (xNode.Attributes.GetNamedItem("ancnum") != null) ancoraggio_num = clFunctionsGen.func_converti_string_to_int(xNode.Attributes.GetNamedItem("ancnum").Value);
             if (xNode.Attributes.GetNamedItem("chiodatura") != null) chiodatura = clFunctionsGen.func_converti_string_to_int(xNode.Attributes.GetNamedItem("chiodatura").Value);
-            if (xNode.Attributes.GetNamedItem("cfsvrmin") != null) coeff_sovrares_min = clFunctionsGen.func_converti_string_to_int(xNode.Attributes.GetNamedItem("cfsvrmin").Value);
+            if (xNode.Attributes.GetNamedItem("cfsvrmin") != null) coeff_sovrares_min = clFunctionsGen.func_converti_string_to_db(xNode.Attributes.GetNamedItem("cfsvrmin").Value);
             if (xNode.Attributes.GetNamedItem("ancoranti_num") != null) ancoranti_num = clFunctionsGen.func_converti_string_to_int(xNode.Attributes.GetNamedItem("ancoranti_num").Value);
             
             
