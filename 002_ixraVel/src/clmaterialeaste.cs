@@ -46,12 +46,12 @@ namespace ixraVel {
             comportamento = 2;
             trazione_compressione = 1;
             tipo = 1;
-            // eps1 is changed only when -1 is passed; any other value leaves the previous eps1 in
-            // place rather than storing eps_1.
-            if (eps_1 == -1) eps1 = 0.002; //diagramma parabola rettangolo
-            // The && binds before ||, so epsu becomes 0.0035 when eps_u is -1 or when eps_u is
-            // positive and above eps1; in every other case epsu keeps its earlier value.
-            if (eps_u > 0 && eps_u > eps1 || eps_u == -1) epsu = 3.5 / 1000;
+            // eps1 takes 0.002 when -1 is passed, otherwise the given eps_1.
+            eps1 = (eps_1 == -1) ? 0.002 : eps_1; //diagramma parabola rettangolo
+            // epsu takes eps_u when it is positive and above eps1, 0.0035 when eps_u is -1;
+            // in every other case epsu keeps its earlier value.
+            if (eps_u > 0 && eps_u > eps1) epsu = eps_u;
+            else if (eps_u == -1) epsu = 3.5 / 1000;
             return 1;
         }
 
