@@ -392,8 +392,8 @@ namespace ixraVel
                     if (ny > cordoni_dJ[2]) cordoni_dJ[2] = ny;
                     if (ny < cordoni_dJ[3]) cordoni_dJ[3] = ny;
 
-                    rxsd = cord.Pin[0] - Pg[0];
-                    ryt = cord.Pin[1] - Pg[1];
+                    rxsd = cord.dist_Pg[0];
+                    ryt = cord.dist_Pg[1];
 
                     // The bead's own inertia is split by direction with |cos|³ and |sin|³ weights.
                     // At 0°, rx is Ilong and ry is Itrasv; at 90° they swap. The steady term
@@ -814,7 +814,7 @@ namespace ixraVel
 
             //ricalcolo verifica su caratteristiche globali
             Xtmp[0] = sig_id;
-            if (sig_id <= this.fwd) Xtmp[2] = 1;
+            Xtmp[2] = (sig_id <= this.fwd) ? 1 : 0;
             if (sig_id == 0) Xtmp[3] = 999;
             else Xtmp[3] = this.fwd / sig_id;
             if (Av == 0)
