@@ -157,11 +157,11 @@ namespace ixraVel
             k = Math.Min(k, 2);
             double Asw1 = arm_passo_y * Math.PI * arm_fi_y * arm_fi_y / 4;
             double Asw2 = arm_passo_z * Math.PI * arm_fi_z * arm_fi_z / 4;
-            double ro1 = Asw1 / (c1 + 6 * d1) * d1;
-            double ro2 = Asw2 / (c2 + 6 * d1) * d1;
+            double ro1 = Asw1 / ((c1 + 6 * d1) * d1);
+            double ro2 = Asw2 / ((c2 + 6 * d1) * d1);
 
-            // The reinforcement ratio is never taken below 0.02.
-            double ro = Math.Max(0.02, Sqrt(ro1 * ro2));
+            // The reinforcement ratio is never taken above 0.02.
+            double ro = Math.Min(0.02, Sqrt(ro1 * ro2));
 
             double sigma_cpd = 0.1;
 
@@ -175,17 +175,17 @@ namespace ixraVel
 
             double VRd1_2 = beta1 * Ved_kN * 1000 / (u1 * d1);
 
-            double _VRd1_ap1 = C_cls * k * Math.Pow(1000.0 * ro * fck, 1.0 / 3.0) + sigma_cpd * sigma_cpx;
+            double _VRd1_ap1 = C_cls * k * Math.Pow(100.0 * ro * fck, 1.0 / 3.0) + sigma_cpd * sigma_cpx;
             double _VRd1_ap2 = vRd2 + sigma_cpd * sigma_cpx;
 
-            double VRd1_2_min = Math.Min(_VRd1_ap1, _VRd1_ap2);
+            double VRd1_2_min = Math.Max(_VRd1_ap1, _VRd1_ap2);
 
             if (u1 * d1 < 0)
             {
                 return status_verifica_no_armature;
             }
 
-            // Ratio of the lower of the two resistances to the stress at u1; 999 marks a demand
+            // Ratio of the higher of the two resistances to the stress at u1; 999 marks a demand
             // that is not positive.
             status_verifica_no_armature = VRd1_2_min / VRd1_2;
             if (VRd1_2 <= 0)
