@@ -109,7 +109,7 @@ namespace ixraVel
 			if(asse) 
 			{ double[] BB=(double[])BL.GetBoundingBox();
 				P1 = new double[3] { BB[0] + 10, 0, 0 };
-				P2 = new double[3] { BB[1] - 10, 0, 0 };
+				P2 = new double[3] { BB[2] + 10, 0, 0 };
 				LND = BL.AddLine(P1, P2);
 				LND.PenStyle = VDProLib5.VdConstPen.vdPenUserPattern;
 				LND.LineTypeScale = linescale;
@@ -401,9 +401,9 @@ namespace ixraVel
 			VI.LayerName=vite.layername;
 		}
 		else
-		{ P2=new double[2] {-vite.d/2,Lf};
-			// Without a thread block, draws a tip outline: straight sides up to Lf - d (never
-			// below Lf), then a point of height d.
+		{ P2=new double[2] {-vite.d/2,Lc};
+			// Without a thread block, draws a tip outline from Lc: straight sides of length Lf - d
+			// (never below 0), then a point of height d.
 			PLL=BL.AddPolyLine(P2);P1[1]=P2[1]+Math.Max(0,Lf-vite.d);P1[0]=P2[0];
 			PLL.AppendVertex(P1);P1[1]=P1[1]+vite.d;P1[0]=0;
 			PLL.AppendVertex(P1);P1[1]=P1[1]-vite.d;P1[0]=vite.d/2;
