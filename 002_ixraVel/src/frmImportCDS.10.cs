@@ -164,7 +164,7 @@ namespace ixraVel
             }
 
             //** legge riga per riga i dati di testo estratti dall'RTF
-            StreamReader sr_cds = new StreamReader(pFile);
+            StreamReader sr_cds = null;
             bool errore_lettura_csat_cds = true;
             try
             {
@@ -420,13 +420,13 @@ namespace ixraVel
                             ((XmlElement)xf).SetAttribute("sezione", "0");
                         }
                         // Section "0" is looked up. If it is missing, a fake 200x200 rectangular
-                        // section is built. That element is never appended to ARCHIVIO_SEZIONI
-                        // here.
+                        // section is built and appended to ARCHIVIO_SEZIONI.
                         csat_temp = xf.Attributes.GetNamedItem("sezione").Value;
                         xf1 = xsezioni.SelectSingleNode("sezione[@numero='" + csat_temp + "']");
                         if (xf1 == null)
                         {
                             xf1 = xfile_temp.CreateElement("sezione");
+                            xsezioni.AppendChild(xf1);
                             ((XmlElement)xf1).SetAttribute("numero", "0");
                             ((XmlElement)xf1).SetAttribute("fake", "1");
                             ((XmlElement)xf1).SetAttribute("b", "200");
@@ -491,7 +491,6 @@ namespace ixraVel
                             txt = txt_rga_in.Replace(";", "").Trim();
                             if (txt == "")
                             {
-                                txt_rga_in = sr_cds.ReadLine();
                                 break;
                             }
                             csat1 = txt_rga_in.Split(';');
@@ -557,7 +556,7 @@ namespace ixraVel
                                     // A 100% row fills the *_fin attributes of the element created
                                     // by the 0% row with the same ID and description. Only when no
                                     // such element exists is a new one created.
-                                    xteztTemp = xcomb.SelectSingleNode("asta[@ID=" + iDasta + " and @combinazione_descrizione='" + comb_descr + "']");
+                                    xteztTemp = xcomb.SelectSingleNode("asta[@ID='" + iDasta + "' and @combinazione_descrizione='" + comb_descr + "']");
                                 }
                                 if (xteztTemp != null)
                                 {
@@ -840,6 +839,8 @@ namespace ixraVel
                                     sw_out.WriteLine(txt_rga_in);
                                 }
 
+                                list_dati_0.Clear();
+                                list_dati_100.Clear();
                                 int npunto = 0;
                                 while (true)
                                 {
