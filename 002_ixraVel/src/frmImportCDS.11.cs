@@ -369,7 +369,7 @@ namespace ixraVel
                             xtext = xx[1].Trim();
                             // Only the rectangular section type is translated. Other section types
                             // are stored as written in the export.
-                            if (xtext.StartsWith("rectan"))
+                            if (xtext.ToLower().StartsWith("rectan"))
                                 xtext="rettangolare";
                             ((XmlElement)xroot).SetAttribute("tiposez", xtext);
                             xtext = xx[3].Trim();
