@@ -64,8 +64,8 @@ namespace ixraVel
                 /* in caso di comb solo input*/
                 
                 /* cancella il contenuto del file xml temp */
-                foreach (XmlNode node in rootnode.ChildNodes)
-                    rootnode.RemoveChild(node);
+                for (int kn = rootnode.ChildNodes.Count - 1; kn >= 0; kn--)
+                    rootnode.RemoveChild(rootnode.ChildNodes[kn]);
                 
 
                 /* cancella parti esistenti */
@@ -224,8 +224,8 @@ namespace ixraVel
             elenco_fogli += "Load Case Definitions|";
             elenco_fogli += "Objects And Elements - Frames|";
             elenco_fogli += "Objects And Elements - Joints|";
-            // Names are lowercased for a case-insensitive substring match against TABLE_NAME. Here
-            // the provider's "$" suffix is not removed.
+            // Names are lowercased for a case-insensitive substring match against TABLE_NAME. The
+            // provider's "$" suffix and quotes are removed from TABLE_NAME first.
             elenco_fogli = elenco_fogli.ToLower();
 
             /* estrae il contenuto delle singole tabelle */
@@ -248,6 +248,8 @@ namespace ixraVel
                             comm.CommandText = "SELECT * FROM [" + name + "]";
                             da.SelectCommand = comm;
                             da.Fill(tb);
+                            name = name.Replace("$", "");
+                            name = name.Replace("'", "");
                             tb.TableName = name;
                             // Short sheets are skipped, as in the xlsx import.
                             if (tb.Rows.Count < 4)
@@ -274,8 +276,11 @@ namespace ixraVel
                 sr.Close();
                 sr.Dispose();
             }
-            // The tables are written to the same path as the schema above.
-            ds.WriteXml(fileTempXMLCombinazioni);
+            // The tables are added under ROOT and the document is saved to the same path as the schema above.
+            XmlDocument dsDoc = new XmlDocument();
+            dsDoc.LoadXml(ds.GetXml());
+            rootnode.AppendChild(doc.ImportNode(dsDoc.DocumentElement, true));
+            doc.Save(fileTempXMLCombinazioni);
             return l;
             #endregion
             #endregion
