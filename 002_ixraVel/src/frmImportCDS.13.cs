@@ -18,9 +18,8 @@ namespace ixraVel
             // values 0..99999 two runs can still pick the same name and overwrite each other.
             Random r = new Random();
             int random = r.Next(0, 100000);
-            // Only the first ".dat" in the path is replaced, so a folder name containing ".dat"
-            // changes the folder instead of the file name.
-            string fileReaded = fileDat.Replace(".dat", "_CMP_" + random.ToString() + ".dat");
+            // Only the file's extension is replaced, so a folder name containing ".dat" stays.
+            string fileReaded = Path.ChangeExtension(fileDat, null) + "_CMP_" + random.ToString() + ".dat";
 
             statuslabel.Visible = true;
             statuslabel.Text = "lettura dati dalle stampe CMP - " + fileSwGen + " in corso....";
@@ -53,16 +52,14 @@ namespace ixraVel
                 readFile.Dispose();
             }
             //lettura dei dati
-            readFile = new StreamReader(fileRes);
             try
             {
-                // The reader is opened a second time without closing the one above; only the last
-                // instance is closed in the finally block.
                 readFile = new StreamReader(fileRes);
             }
             catch (Exception ec)
             {
                 MessageBox.Show("impossibile aprire il file di testo per dati CMP. \n" + ec.Message);
+                return;
             }
 
             string riga = "";
@@ -636,7 +633,7 @@ namespace ixraVel
                                         i_sez++;
                                         // Seismic cases are numbered with their CdC id followed by
                                         // "D". In the internal load case list they are stored as
-                                        // 100 + their order in this table, and the member force
+                                        // 100 + their CdC id, and the member force
                                         // reader rebuilds the same number from "nD" + 100.
                                         cond_numero = ek[nextra].Trim() + "D";
                                         string cond_nome = ek[nextra + 2].Trim();
@@ -660,7 +657,7 @@ namespace ixraVel
                                         carCorrente = new clCarico();
                                         try
                                         {
-                                            carCorrente.numero = 100 + i_sez;
+                                            carCorrente.numero = 100 + clFunctionsGen.func_converti_string_to_int(ek[nextra].Trim());
                                             carCorrente.descrizione = cond_nome + " - " + cond_tipo_sis;
                                             carCorrente.nome = cond_nome;
                                             carCorrente.durata = carCorrente.Arr_durate_carico.Length - 1;
@@ -728,6 +725,7 @@ namespace ixraVel
                             int carico_num;
                             int durata_max = 0;
                             int sism = 0;
+                            double[] coeffComb = new double[CondizioniCarico.Count];
 
                             // Coefficients come in pairs of lines: a line of case labels, such as
                             // "1S" or "2D", then a line of values with the same number of tab
@@ -746,6 +744,15 @@ namespace ixraVel
                                 {
                                     if (ek[j].Trim() == "") { continue; }
                                     valore = clFunctionsGen.func_converti_string_to_db(ek[j]);
+                                    if (arr2[j].Contains("S") || arr2[j].Contains("D"))
+                                    {
+                                        int cc_num = clFunctionsGen.func_converti_string_to_int(arr2[j].Replace("S", "").Replace("D", "").Trim());
+                                        if (arr2[j].Contains("D")) { cc_num += 100; }
+                                        for (int kc = 0; kc < CondizioniCarico.Count; kc++)
+                                        {
+                                            if (CondizioniCarico[kc].numero == cc_num) { coeffComb[kc] = valore; break; }
+                                        }
+                                    }
                                     // Cases with a zero coefficient do not affect the duration or
                                     // seismic flag.
                                     if (valore == 0) { continue; }
@@ -768,6 +775,7 @@ namespace ixraVel
                                 }
                             }
                             if (riga == null) { break; }
+                            coeffCombinazioni.Add(coeffComb);
                             if (carCorrente == null)
                             {
                                 carCorrente = new clCarico();
@@ -1198,7 +1206,7 @@ namespace ixraVel
                     //matrice dei coefficienti delle combinazioni di carico
                     if (modo == "" || modo == "input")
                     {
-                        int nlistacomb = CombinazioniCarichi.Count;
+                        int nlistacomb = coeffCombinazioni.Count;
                         int nlistaccdc = CondizioniCarico.Count;
                         if (coeffCombinazioni.Count > 0)
                         {
