@@ -379,7 +379,10 @@ namespace ixraVel
             // Without a bracketed unit the table is skipped, since the dimensions cannot be
             // scaled.
             if (un == "")
+            {
+              strLine = sr.ReadLine();
               continue;
+            }
             // Dimensions are stored in mm: cm multiplies by 10 and m by 1000. Example: b = 12 cm
             // is stored as 120.
             scala = 1.0;
@@ -1073,7 +1076,7 @@ namespace ixraVel
             string[] splitStr_m = splitStr[10].Split(' ');
             double sc = 1;
             s1 = strLine.ToLower();
-            if (s1.Contains("[kg])"))//kg
+            if (s1.Contains("[kg]"))//kg
             {
               // Force factors convert to kN: daN and kg are divided by 100 (250 daN gives 2.5 kN),
               // N by 1000, t is multiplied by 10. With no recognised unit in the header, d1 stays
