@@ -23,7 +23,7 @@ namespace ixraVel
             // example "x.dat" becomes "x_Sismicad_4821.dat", so an older copy is not overwritten.
             // Two runs can still draw the same number.
             int ind_rnd = rnd.Next(0, 100000);
-            string fileDat1 = fileDat.Replace(".dat", "_Sismicad_" + ind_rnd.ToString() + ".dat");
+            string fileDat1 = Path.ChangeExtension(fileDat, null) + "_Sismicad_" + ind_rnd.ToString() + ".dat";
             statuslabel.Visible = true;
             statuslabel.Text = "lettura dati dalle stampe Sismicad - " + fileSwGen + " in corso....";
             fileRTF = fileSwGen;
@@ -53,7 +53,6 @@ namespace ixraVel
                 inputStream.Dispose();
             }
             catch { }
-            inputStream = new StreamReader(fileDat_larix_att);
             try
             {
                 inputStream = new StreamReader(fileDat_larix_att);
@@ -62,6 +61,7 @@ namespace ixraVel
             {
                 System.Windows.Forms.MessageBox.Show("impossibile aprire il file di testo per dati Sismicad. \n" +
                     Err.Message);
+                return;
             }
             string str = "";
             string value = "";
@@ -118,10 +118,9 @@ namespace ixraVel
             if (modo != "sollecitazioni")
             {
                 // elimina il nodo
-                foreach (XmlNode nodo_att in riferimenti.ChildNodes)
-                    riferimenti.RemoveChild(nodo_att);
-                // The named removals repeat the loop above for the sections that the loop can
-                // miss.
+                for (int k = riferimenti.ChildNodes.Count - 1; k >= 0; k--)
+                    riferimenti.RemoveChild(riferimenti.ChildNodes[k]);
+                // The named removals repeat the loop above.
                 XmlNode MyArchivioMateriale = riferimenti.SelectSingleNode("ARCHIVIO_MATERIALI");
                 if (MyArchivioMateriale != null) MyArchivioMateriale.ParentNode.RemoveChild(MyArchivioMateriale);
                 XmlNode MyArchivioSezioni = riferimenti.SelectSingleNode("ARCHIVIO_SEZIONI");
@@ -386,9 +385,8 @@ namespace ixraVel
                     #endregion
                     #region "lettura_nodi_3d"
                     // Nodes table. The header repeats groups of index and X, Y, Z side by side,
-                    // and num_dati is the header column count divided by 3, rounded down. For
-                    // example, 12 columns give 4. Each group is read at offsets 3i to 3i+3, so
-                    // adjacent groups share a column.
+                    // and num_dati is the header column count divided by 4, rounded down. For
+                    // example, 12 columns give 3. Each group is read at offsets 4i to 4i+3.
                     if (str.Contains("Indice") && str.Contains("Posizione"))
                     {
                         B = str.Split('\t');
@@ -406,7 +404,7 @@ namespace ixraVel
                         // conversion.
                         unitaMisura = "cm";
                         ((XmlElement)MyNodi).SetAttribute("UM", unitaMisura);
-                        dummy = ((double)B.Length) / 3;
+                        dummy = ((double)B.Length) / 4;
                         int num_dati = (int)Math.Floor(dummy);
                         found = true;
                         ind = 0;
@@ -416,22 +414,21 @@ namespace ixraVel
                             if (str == null) break;
                             A = str.Split('\t');
                             if (A.Length < 4) break;
-                            // When the line split into A is shorter than 3*num_dati+4, reading it
-                            // raises an exception that is not caught inside this loop, and the
-                            // whole import stops at the outer catch.
+                            // Groups that the row does not fully contain are not read.
                             for (int i = 0; i < num_dati; i++)
                             {
-                                if (A[3 * i] != "")
+                                if (4 * i + 3 >= A.Length) break;
+                                if (A[4 * i] != "")
                                 {
-                                    TestoDaLeggere = A[3 * i].Trim();
+                                    TestoDaLeggere = A[4 * i].Trim();
                                     XmlNode nodo = mydoc.CreateElement("nodo");
                                     MyNodi.AppendChild(nodo);
                                     ((XmlElement)nodo).SetAttribute("numero", TestoDaLeggere.Trim());
-                                    dummy = clFunctionsGen.func_converti_string_to_db(A[3 * i + (1)].Trim());
+                                    dummy = clFunctionsGen.func_converti_string_to_db(A[4 * i + (1)].Trim());
                                     ((XmlElement)nodo).SetAttribute("X", dummy.ToString());
-                                    dummy = clFunctionsGen.func_converti_string_to_db(A[3 * i + (2)].Trim());
+                                    dummy = clFunctionsGen.func_converti_string_to_db(A[4 * i + (2)].Trim());
                                     ((XmlElement)nodo).SetAttribute("Y", dummy.ToString());
-                                    dummy = clFunctionsGen.func_converti_string_to_db(A[3 * i + (3)].Trim());
+                                    dummy = clFunctionsGen.func_converti_string_to_db(A[4 * i + (3)].Trim());
                                     ((XmlElement)nodo).SetAttribute("Z", dummy.ToString());
                                 }
                             }
@@ -535,7 +532,7 @@ namespace ixraVel
                             string secMecc = "", materiale = "";
                             for (int i = 0; i < nn; i++)
                             {
-                                if (A[4 * i].Trim() != "")
+                                if (A[ind * i].Trim() != "")
                                 {
                                     try
                                     {
@@ -674,7 +671,7 @@ namespace ixraVel
                                 ((XmlElement)nodo).SetAttribute("durata", value);
                                 string sisma = "0";
                                 // A case whose description contains "sism" is treated as seismic.
-                                if (TestoDaLeggere.Contains("sism"))
+                                if (TestoDaLeggere.ToLower().Contains("sism"))
                                 {
                                     sisma = "1";
                                 }
@@ -785,9 +782,9 @@ namespace ixraVel
                                 string sisma = "0";
                                 int ind_dur = 0;
                                 // SLV combinations are seismic with duration index 4. Otherwise
-                                // the duration comes from the first column from index 4 that has a
-                                // non-zero coefficient and whose header is the short name of a
-                                // load case.
+                                // the duration is the largest among the columns from index 4 that
+                                // have a non-zero coefficient and whose header is the short name
+                                // of a load case.
                                 if (tipo_comb_ver_3_1_3 == "SLV")
                                 {
                                     sisma = "1";
@@ -798,12 +795,7 @@ namespace ixraVel
                                     bool trovata_condizione = false;
                                     for (int i1 = 4; i1 < B.Length; i1++)
                                     {
-                                        if (trovata_condizione) break;
                                         dummy = 0;
-                                        // ind_dur is reset for each column, so the result is the
-                                        // duration of that single matching case and not the
-                                        // maximum over all cases.
-                                        ind_dur = 0;
                                         try
                                         {
                                             dummy = clFunctionsGen.func_converti_string_to_db(A[i1].ToString());
