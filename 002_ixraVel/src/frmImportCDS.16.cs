@@ -198,6 +198,7 @@ namespace ixraVel
             bool ok_apri = true;
             try
             {
+                 xfile_test_open.Dispose();
                  xfile_test_open = new StreamReader(lettura_file_nome);
                  ok_apri = false;
             }
@@ -386,7 +387,8 @@ namespace ixraVel
                         if (xnodeSezione_tipo == null)
                         {
                             xnodeSezione_tipo = xDoc.CreateElement("sezione");
-                            ((XmlElement)(xnodeSezione_tipo)).SetAttribute("numero", "0");
+                            xnodeArchivio_sezioni.AppendChild(xnodeSezione_tipo);
+                            ((XmlElement)(xnodeSezione_tipo)).SetAttribute("numero", xsezione_array);
                             ((XmlElement)(xnodeSezione_tipo)).SetAttribute("tag", "fake");
                             ((XmlElement)(xnodeSezione_tipo)).SetAttribute("b", "200");
                             ((XmlElement)(xnodeSezione_tipo)).SetAttribute("h", "200");
@@ -559,10 +561,10 @@ namespace ixraVel
                             nBase = null;
 
                             // A 100% row is paired with the node that the 0% row of the same
-                            // combination text created. Start rows always create a new node.
+                            // member and combination text created. Start rows always create a new node.
                             if (xriga_inizio_comb == "fin")
                             {
-                                nBase = xNode_comb.SelectSingleNode("asta[@combinazione_descrizione='" + xdescrizione_combinazione + "']");
+                                nBase = xNode_comb.SelectSingleNode("asta[@numero='" + xcodice_casoCombinazione_String + "' and @combinazione_descrizione='" + xdescrizione_combinazione + "']");
                             }
 
                             nuova_comb = false;
@@ -639,7 +641,7 @@ namespace ixraVel
                                 // Otherwise the combination text is split into terms of the form
                                 // "coefficient*load name". Terms with a zero coefficient or no
                                 // name do not affect the duration.
-                                parts = scodice.Split(new char[] { '+' });
+                                parts = xdescrizione_combinazione.Split(new char[] { '+' });
                                 xdurata_comb = 0;
                                 //ciclo sulla lista dei carichi
                                 for (int z = 0; z < parts.Length; z++)
@@ -747,6 +749,7 @@ namespace ixraVel
             catch (Exception exp)
 			{
                 MessageBox.Show("Errore nella lettura dei dati Edilus. \n " + exp.Message);
+                f_result.Add("Errore nella lettura dei dati Edilus. \n " + exp.Message);
             }
             finally
             {
@@ -764,6 +767,7 @@ namespace ixraVel
 			catch (Exception exp)
 			{
                 MessageBox.Show("Impossibile salvare il file dati Edilus\n" + exp.Message);
+                f_result.Add("Impossibile salvare il file dati Edilus\n" + exp.Message);
             }
 
             using (xfile_test_open = new System.IO.StreamReader(lettura_file_nome))
@@ -775,10 +779,13 @@ namespace ixraVel
             //pulizia
             try
             {
-                // The export file is deleted once it has been imported. A failed delete is
-                // ignored.
-                File.Delete(lettura_file_nome);
-                File.Delete(xnameFileFromJasper);
+                // The export file is deleted once it has been imported without errors. A failed
+                // delete is ignored.
+                if (f_result.Count == 0)
+                {
+                    File.Delete(lettura_file_nome);
+                    File.Delete(xnameFileFromJasper);
+                }
             }
             catch
             {
