@@ -162,6 +162,8 @@ namespace ixraVel
                 xdd = root.SelectSingleNode("CARATTERISTICHE_COMBINATE_ASTE_TOT");
                 if (xdd != null) { xdd.ParentNode.RemoveChild(xdd); }
                 root.RemoveAll();
+                ((XmlElement)root).SetAttribute("fileRTF", fileRTF);
+                ((XmlElement)root).SetAttribute("sw", "Jasp");
             }
             // --------------------------------------------------
 
@@ -260,7 +262,7 @@ namespace ixraVel
                                 condizione.numero = clFunctionsGen.func_converti_string_to_int(words[idx].Trim());
                                 condizione.descrizione = words[idx + 1].Trim();
                                 condizione.tag = words[idx + 3].Trim();
-                                condizione.tag = "";
+                                if (condizione.tag != "E") { condizione.tag = ""; }
                                 if (condizione.tag == "E") { condizione.tag = "sisma"; }
 
                                 ((XmlElement)xdd).SetAttribute("numero", condizione.numero.ToString());
@@ -1524,10 +1526,8 @@ namespace ixraVel
                                     string piano_fin = words[idx + 4].Trim();
                                     ((XmlElement)xdd).SetAttribute("piano_fin", piano_fin);
 
-                                    // The factor read from the header is set back to 1 here, so
-                                    // beam offsets are stored as printed even though the table is
-                                    // marked mm.
-                                    UM_dx = 1;
+                                    // Beam offsets are converted to mm with the factor read from
+                                    // the header.
 
                                     // inlcinazione elemento
                                     sost = "0";
