@@ -130,6 +130,8 @@ namespace ixraVel
 
                 foreach(string vvv in vv)
                 {
+                    if(vvv.Trim() == "") continue;
+
                     FileInfo fi = new FileInfo(vvv);
                     if(fi.Name.ToLower().StartsWith("verastlegno"))
                     {
@@ -157,8 +159,8 @@ namespace ixraVel
                         break;
                     }
                 }
-                // Only this branch saves the document. The removals made for the other modes stay
-                // in memory in xdoc and are not written by this method.
+                // The document is saved here before the files are read. The single-file modes save
+                // it just before their reader below.
                 xdoc.Save(filename);
 
                 foreach(string vv_ in vv)
@@ -170,10 +172,9 @@ namespace ixraVel
 
                     if(vv_.Trim() == "") continue;
 
-                    // Every ".dat" in fileDat is replaced, with a random suffix from 0 to 99999.
-                    // For example "calc.dat" becomes "calc_Dolmen_4217.dat". If fileDat has no
-                    // ".dat", the name is unchanged.
-                    string fileDat1 = fileDat.Replace(".dat", "_Dolmen_" + xx.Next(0, 100000).ToString() + ".dat");
+                    // fileDat's extension is replaced, with a random suffix from 0 to 99999.
+                    // For example "calc.dat" becomes "calc_Dolmen_4217.dat".
+                    string fileDat1 = Path.ChangeExtension(fileDat, null) + "_Dolmen_" + xx.Next(0, 100000).ToString() + ".dat";
 
                     fileRTF = vv_;
 
@@ -300,6 +301,8 @@ namespace ixraVel
                 statuslabel.Text = "lettura dati dalle stampe Dolmen - file : " + fi.Name + " in corso....";
                 statuslabel.Visible = true;
 
+                xdoc.Save(filename);
+
                 if(modo == "input_txt")
                     file_carica_dati_Dolmen_txt_new(fileSwGen, modo);
                 if(modo == "completoVerAste_txt")
@@ -385,6 +388,8 @@ namespace ixraVel
             node = node2.SelectSingleNode("CARATTERISTICHE_COMBINATE_ASTE");
             if(node != null) node.ParentNode.RemoveChild(node);
 
+            xdoc.Save(filename);
+
             // Any modo containing "txt" goes through the multi-file loop. All other values fall
             // through to the rtf reader below.
             if(modo.Contains("txt"))
@@ -408,7 +413,7 @@ namespace ixraVel
 
                     // The input is copied to a uniquely named temporary .dat before parsing. The
                     // copy is deleted after the file is processed.
-                    fileDat1 = fileDat.Replace(".dat", "_Dolmen_" + xx.Next(0, 100000).ToString() + ".dat");
+                    fileDat1 = Path.ChangeExtension(fileDat, null) + "_Dolmen_" + xx.Next(0, 100000).ToString() + ".dat";
 
                     fileRTF = vv_;
 
