@@ -27,7 +27,7 @@ namespace ixraVel
 
             //
             // creazione copia
-            filename = fileDat.Replace(".dat", "_Dolmen_" + r.Next(0, 100000).ToString() + ".dat");
+            filename = Path.ChangeExtension(fileDat, null) + "_Dolmen_" + r.Next(0, 100000).ToString() + ".dat";
             // A failed copy is only reported here. The missing copy is caught a few lines below by
             // the File.Exists check, which returns with a message in the result list.
             try
@@ -113,6 +113,7 @@ namespace ixraVel
             Reazione_Vincolare_Max = new clCarico();
             string[] strA, Ztemp;
             bool sollecitazioni_aste = false;
+            bool caso_successivo = false;
             double nroasta_old = 0;
             string nome_asta_old = "";
             string asta_numero_old = "";
@@ -214,6 +215,8 @@ namespace ixraVel
                     //
                     ((XmlElement)nodoRaggruppamentoCaratteristiche).SetAttribute("UM", "kN");
                     ((XmlElement)nodoRaggruppamentoCaratteristiche).SetAttribute("UMm", "kNm");
+                    ((XmlElement)nodoRaggruppamentoCaratteristiche).RemoveAttribute("UM_orig");
+                    ((XmlElement)nodoRaggruppamentoCaratteristiche).RemoveAttribute("UMm_orig");
                     #endregion
                     //
 
@@ -309,6 +312,7 @@ namespace ixraVel
                             }
                             ((XmlElement)xnode_temp).SetAttribute("UM", um);
                             //
+                            string descrizione = "";
                             for (i = 0; i < 100; i++)
                             {
                                 strLine = srd.ReadLine();
@@ -324,13 +328,11 @@ namespace ixraVel
                                 //
                                 //
                                 sVal = strLine.Replace(" ", "").ToLower();
-                                string descrizione = "";
                                 try
                                 {
-                                    // Only a "Descrizione:" line sets the description. A
-                                    // "Norma:...Classe:" line gets an empty description unless
-                                    // both sit on the same printed line, because descrizione is
-                                    // reset on every line.
+                                    // Only a "Descrizione:" line sets the description. It is kept
+                                    // for the following "Norma:...Classe:" line, which uses it
+                                    // for the material it creates.
                                     if (strLine.Replace(" ", "").ToLower().StartsWith("descrizione:"))
                                     {
                                         descrizione = strLine.Trim().Split(':')[1].Trim();
@@ -388,6 +390,7 @@ namespace ixraVel
                                         classeLegno = "GL24h";
                                     }
                                     ((XmlElement)xnode_temp2).SetAttribute("classe", classeLegno); //classe
+                                    descrizione = "";
                                     //
                                 }
                             }
@@ -430,7 +433,7 @@ namespace ixraVel
                         //| Categoria |    |Casi di carico  |Casi di carico  |Casi di carico  |      Casi di carico
                         //|-----------|----|----------------|----------------|----------------|--------------------------
                         //|Permanenti |0.56| --- --- --- ---| 1--- 2--- 6--- 7|1--- 2--- 6--- 7|1 2 3 5 6 9 10 11 20 31 41
-                        if (strLine.Trim().StartsWith("|classi di durata|"))
+                        if (strLine.Trim().ToLower().StartsWith("|classi di durata|"))
                         {
                             strLine = srd.ReadLine();
                             _contatore_riga += 1;
@@ -479,10 +482,10 @@ namespace ixraVel
                                     //
                                     d_temp_0 = clFunctionsGen.func_converti_string_to_db(str[j + 1].Trim());
                                     ((XmlElement)xnode_temp2).SetAttribute("kmod", d_temp_0.ToString());
-                                    // Column 7 holds the load case list. It is wrapped in commas,
+                                    // The last column holds the load case list. It is wrapped in commas,
                                     // for example ",1,2,3,", so a case can be found by searching
                                     // for ",n," without matching part of another number.
-                                    sVal = "," + str[7].Replace(" ", "") + ",";
+                                    sVal = "," + str[str.Length - 1].Replace(" ", "") + ",";
                                     ((XmlElement)xnode_temp2).SetAttribute("casi_carico", sVal);
                                     ((XmlElement)xnode_temp2).SetAttribute("durata", carico_temp.durata.ToString());
                                     aDurata[carico_temp.durata, 0] = carico_temp.Arr_durate_carico[carico_temp.durata];
@@ -729,8 +732,8 @@ namespace ixraVel
 
                             riga = true;
                             // A second, ';'-separated section list may follow. It ends at the
-                            // first row missing a description, b or h. Its unit comes from um, the
-                            // force unit field, and not from the length unit.
+                            // first row missing a description, b or h. Its unit comes from um_l,
+                            // the length unit field.
                             while (riga)
                             {
                                 strLine = srd.ReadLine();
@@ -757,8 +760,8 @@ namespace ixraVel
                                         //
                                         //
                                         d_temp_0 = 1;
-                                        if (um == "cm") { d_temp_0 = 10; }
-                                        if (um == "m") { d_temp_0 = 1000; }
+                                        if (um_l == "cm") { d_temp_0 = 10; }
+                                        if (um_l == "m") { d_temp_0 = 1000; }
 
                                         double b = clFunctionsGen.func_converti_string_to_db(str[2]) * d_temp_0;
                                         ((XmlElement)xnode_temp2).SetAttribute("b", b.ToString()); //b
@@ -782,11 +785,12 @@ namespace ixraVel
                         //
                         //
                         //
-                        if (strLine.Trim().ToUpper() == "SOLLECITAZIONI ASTE")
+                        if (strLine.Trim().ToUpper() == "SOLLECITAZIONI ASTE" || caso_successivo)
                         {
                             // Skips blank lines up to the case or combination header. At the end
                             // of the file strLine becomes null and the loop condition reaches Trim
                             // on it, which throws; the outer catch handles this.
+                            if (!caso_successivo)
                             do
                             {
                                 strLine = srd.ReadLine();
@@ -794,17 +798,17 @@ namespace ixraVel
                                 strLine = strLine.Trim();
                             }
                             while (!(strLine.Trim() != "")); //cerco il caso di carico o di combinazione
+                            caso_successivo = false;
                             //
                             //
                             //
                             if (strLine.ToUpper().StartsWith("CASO DI CARICO"))
                             {
                                 // Example header: "Caso di carico : 3  Combinazione : 25
-                                // [daN;mmxdaN;mm]". The test above is on upper case, but these
-                                // Replace calls are case-sensitive, so they only take effect on an
-                                // upper-case header. A double space separates the case number in
+                                // [daN;mmxdaN;mm]". As in the test above, the line is upper-cased
+                                // before the Replace calls. A double space separates the case number in
                                 // strA[0] from the rest.
-                                sVal = strLine.Replace("CASO DI CARICO", "").Replace(":", "").Replace("COMBINAZIONE", "").Trim().Replace("  ", "|");
+                                sVal = strLine.ToUpper().Replace("CASO DI CARICO", "").Replace(":", "").Replace("COMBINAZIONE", "").Trim().Replace("  ", "|");
                                 strA = sVal.Split('|');
                                 //caso carico e caso combinazione
                                 s = "";
@@ -821,7 +825,14 @@ namespace ixraVel
                                     s = s.Trim();
                                 }
                                 //
-                                if ((nodoCombinazioni.SelectSingleNode("combinazione[@numero='" + ncomb + "']") == null)) break;
+                                if ((nodoCombinazioni.SelectSingleNode("combinazione[@numero='" + ncomb + "']") == null))
+                                {
+                                    do { strLine = srd.ReadLine(); } while (strLine != null && !strLine.Trim().ToUpper().StartsWith("CASO DI CARICO") && strLine.Trim().ToLower() != "verifiche");
+                                    if (strLine == null) break;
+                                    caso_successivo = strLine.Trim().ToUpper().StartsWith("CASO DI CARICO");
+                                    strLine = strLine.Trim();
+                                    continue;
+                                }
                                 //
 
                                 //Caso di carico : 3  Combinazione : 25  [daN;mmxdaN;mm]
@@ -931,6 +942,7 @@ namespace ixraVel
                                 // The tests are substring tests, checked in order. A unit
                                 // containing "T" anywhere, for example "daNxcm", ends on the ×10
                                 // rule. Example: "kNxmm" gives 1E-03 × 1 = 1E-03.
+                                if (um_m.ToUpper().Contains("N")) { fattore_UM_m_1 = d_temp_0 * 1E-03; }
                                 if (um_m.ToUpper().Contains("KG")) { fattore_UM_m_1 = d_temp_0 * 1E-02; }
                                 if (um_m.ToUpper().Contains("DAN")) { fattore_UM_m_1 = d_temp_0 * 1E-02; }
                                 if (um_m.ToUpper().Contains("KN")) { fattore_UM_m_1 = d_temp_0 * 1; }
@@ -955,6 +967,8 @@ namespace ixraVel
                                 {
                                     strLine = srd.ReadLine();
                                     if (strLine == null) break;
+                                    if (strLine.Trim().ToUpper().StartsWith("CASO DI CARICO")) { strLine = strLine.Trim(); caso_successivo = true; break; }
+                                    if (strLine.Trim().ToLower() == "verifiche") break;
 
                                     // Only "Asta <n> nodi: <i> - <j>" lines start a member. After
                                     // runs of spaces become '|', str[1] is the member number and
@@ -1069,6 +1083,7 @@ namespace ixraVel
                                 while (riga);
                                 //
                                 if (strLine == null) break;
+                                if (caso_successivo) continue;
                             }
                         }
 
@@ -1118,7 +1133,7 @@ namespace ixraVel
                                 ((XmlElement)xnode_temp2).SetAttribute("sezione", sVal); //idsez
                                 //
                                 //aggiunta importante perchè dovrebbe identificare il materiale quando è lo stesso per tutto lo scia
-                                if (nodo.SelectSingleNode("ARCHIVIO_MATERIALI").SelectNodes("materiale").Count == 1)
+                                if (nodo.SelectSingleNode("ARCHIVIO_MATERIALI") != null && nodo.SelectSingleNode("ARCHIVIO_MATERIALI").SelectNodes("materiale").Count == 1)
                                 {
                                     XmlNode xnode_temp3 = nodo.SelectSingleNode("ARCHIVIO_MATERIALI").SelectSingleNode("materiale");
                                     if (xnode_temp3 != null && xnode_temp3.Attributes.GetNamedItem("numero") != null)
