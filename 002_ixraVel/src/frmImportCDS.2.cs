@@ -223,7 +223,7 @@ namespace ixraVel
                 xCarico.descrizione = des;
                 ndur = "";
                 if (nn.Attributes.GetNamedItem("durata") != null) { ndur = nn.Attributes.GetNamedItem("durata").Value; }
-                if (nn.Attributes.GetNamedItem("ndurata") != null && ndur != "") { ndur = nn.Attributes.GetNamedItem("ndurata").Value; }
+                if (nn.Attributes.GetNamedItem("ndurata") != null && ndur == "") { ndur = nn.Attributes.GetNamedItem("ndurata").Value; }
                 xCarico.durata = clFunctionsGen.carico_durata_get_from_str(ndur);
                 xdis = "";
                 if (nn.Attributes.GetNamedItem("attiva") != null) { xdis = nn.Attributes.GetNamedItem("attiva").Value; }
@@ -273,7 +273,7 @@ namespace ixraVel
                 xCarico.numero = inum;
                 ndur = "";
                 if (nn.Attributes.GetNamedItem("durata") != null) { ndur = nn.Attributes.GetNamedItem("durata").Value; }
-                if (nn.Attributes.GetNamedItem("ndurata") != null && ndur != "") { ndur = nn.Attributes.GetNamedItem("ndurata").Value; }
+                if (nn.Attributes.GetNamedItem("ndurata") != null && ndur == "") { ndur = nn.Attributes.GetNamedItem("ndurata").Value; }
                 xCarico.durata = clFunctionsGen.carico_durata_get_from_str(ndur);
                 ics = "";
                 if (nn.Attributes.GetNamedItem("combinazione_tipo") != null) { ics = nn.Attributes.GetNamedItem("combinazione_tipo").Value; }
