@@ -257,6 +257,7 @@ namespace ixraVel
                             // one are kept.
                             ArchivioMateriali.RemoveAll();
                             nrow = 0;
+                            string descrizione = "";
                             for (nrow = 0; nrow < 100; nrow++)
                             {
                                 row = sr.ReadLine();
@@ -272,7 +273,6 @@ namespace ixraVel
                                 //Classe:GL24h
 
                                 string riga = row.Replace(" ", "").ToLower();
-                                string descrizione = "";
                                 if (row.Replace(" ", "").ToLower().StartsWith("descrizione:"))
                                 {
                                     try { descrizione = row.Split(':')[1].Trim(); }
@@ -314,6 +314,7 @@ namespace ixraVel
                                     // after telling the user, so the import does not stop here.
                                     if (!UMok) { MessageBox.Show("Dall'archivio materiali legno non è stato possibile ricavare la classe del legno per il materiale " + rr[0].Trim() + ".\n Verrà assegnata di default la classe Gl24h.\nSarà possibile successivamente modificare la classe nella definizione della connessione"); classe = "GL24h"; }
                                     ((XmlElement)MATERIALE).SetAttribute("classe", classe);
+                                    descrizione = "";
                                 }
                             }
                             if (row == null) break;
@@ -341,7 +342,7 @@ namespace ixraVel
                             }
                         }
                         // carichi / casi di carico
-                        if (row.Trim().StartsWith("|classi di durata|"))
+                        if (row.Trim().ToLower().StartsWith("|classi di durata|"))
                         {
                             row = sr.ReadLine();
                             conta_letture++;
@@ -608,8 +609,7 @@ namespace ixraVel
                                     string tipos = "rettangolare";
                                     ((XmlElement)SEZ).SetAttribute("tipo", tipos);
 
-                                    // This uses kun from the length unit, while the ';' rows below
-                                    // use the force unit UM instead.
+                                    // Lengths are scaled to mm with kun from the length unit.
                                     Double bb = clFunctionsGen.func_converti_string_to_db(rr[n1 + 1]) * kun;
                                     ((XmlElement)SEZ).SetAttribute("b", bb.ToString());
                                     Double th = clFunctionsGen.func_converti_string_to_db(rr[n1 + 2]) * kun;
@@ -653,8 +653,8 @@ namespace ixraVel
                                         ((XmlElement)SEZ).SetAttribute("tipo", tipos);
 
                                         kfattore = 1;
-                                        if (UM == "cm") kfattore = 10;
-                                        if (UM == "m") kfattore = 1000;
+                                        if (UML == "cm") kfattore = 10;
+                                        if (UML == "m") kfattore = 1000;
                                         Double bb = clFunctionsGen.func_converti_string_to_db(rsez[2]) * kfattore;
                                         ((XmlElement)SEZ).SetAttribute("b", bb.ToString());
                                         Double th = clFunctionsGen.func_converti_string_to_db(rsez[3]) * kfattore;
@@ -678,7 +678,7 @@ namespace ixraVel
                             while (row.Trim() == "");
                             if (row.ToUpper().StartsWith("CASO DI CARICO"))
                             {
-                                r = row.Replace("CASO DI CARICO", "");
+                                r = row.ToUpper().Replace("CASO DI CARICO", "");
                                 r = r.Replace(":", "");
                                 r = r.Replace("COMBINAZIONE", "");
                                 r = r.Trim();
@@ -690,7 +690,7 @@ namespace ixraVel
                                 string numcomb = rc[0].Trim();
                                 string comb_orig = rc[0].Trim();
                                 // controllo se combinazione associata ad un carico o ad un inviluppo
-                                if (COMBINAZIONI.SelectSingleNode("combinazione[@num_orig='" + comb_orig + "']") == null) break;
+                                if (COMBINAZIONI.SelectSingleNode("combinazione[@num_orig='" + comb_orig + "']") == null) continue;
                                 k1 = 0;
                                 k2 = 0;
                                 UM = "";
@@ -793,6 +793,7 @@ namespace ixraVel
                                 // The order matters. "T" is tested last and matches any unit
                                 // containing a T, including those with "kN"-type letters
                                 // uppercased, so the factor 10 overrides the earlier ones.
+                                if (UMm.ToUpper().Contains("N")) k6 = kfattore * 0.001;
                                 if (UMm.ToUpper().Contains("KG")) k6 = kfattore * 0.01;
                                 if (UMm.ToUpper().Contains("DAN")) k6 = kfattore * 0.01;
                                 if (UMm.ToUpper().Contains("KN")) k6 = kfattore * 1;
@@ -812,6 +813,14 @@ namespace ixraVel
                                     row = sr.ReadLine();
                                     if (row == null) break;
 
+                                    if (row.Trim().ToUpper().StartsWith("CASO DI CARICO"))
+                                    {
+                                        r = row.Trim().ToUpper().Replace("CASO DI CARICO", "").Replace(":", "").Replace("COMBINAZIONE", "").Trim().Replace("  ", "|");
+                                        comb_orig = r.Split('|')[0].Trim();
+                                        numcomb = comb_orig;
+                                        k3 = COMBINAZIONI.SelectNodes("combinazione[@num_orig='" + comb_orig + "']").Count;
+                                        continue;
+                                    }
                                     if (!row.Trim().StartsWith("Asta")) continue;
                                     if (!row.Contains("nodi")) continue;
 
@@ -962,7 +971,7 @@ namespace ixraVel
                                     // The member is linked to a material only when exactly one
                                     // material was imported. If there are several, the member is
                                     // left without a material.
-                                    if (ROOT.SelectSingleNode("ARCHIVIO_MATERIALI").SelectNodes("materiale").Count == 1)
+                                    if (ROOT.SelectSingleNode("ARCHIVIO_MATERIALI") != null && ROOT.SelectSingleNode("ARCHIVIO_MATERIALI").SelectNodes("materiale").Count == 1)
                                     {
                                         XmlNode nmat = ROOT.SelectSingleNode("ARCHIVIO_MATERIALI").SelectSingleNode("materiale");
                                         if (nmat != null && nmat.Attributes.GetNamedItem("numero") != null) ((XmlElement)xAstaDati).SetAttribute("materiale", nmat.Attributes.GetNamedItem("numero").Value);
@@ -1188,42 +1197,43 @@ namespace ixraVel
                                             ((XmlElement)progressivatabulato).SetAttribute("numcomb", numcaso);
                                             string nsezione = "in";
                                             if (bl > 0) nsezione = "fin";
-                                            nr = n1 + 1;
-                                            // The columns after the label are read in a fixed
-                                            // order: Mx, My, T, N, Vx, Vy. T is scaled with the
-                                            // moment factor k2, while N, Vx and Vy use k1.
-                                            Double valore = clFunctionsGen.func_converti_string_to_db(rr[nr++].Trim());
+                                            nr = n1 + 2;
+                                            // The columns after the label and description are
+                                            // N, T1, T2, Mt, Mx, My, stored as N, Vx, Vy, T, Mx, My.
+                                            // T is scaled with the moment factor k2, while N, Vx
+                                            // and Vy use k1.
+                                            Double valore = clFunctionsGen.func_converti_string_to_db(rr[nr + 4].Trim());
                                             if (System.Math.Abs(valore) < eps) valore = 0;
                                             string s1 = (valore * k2).ToString();
                                             ((XmlElement)ssollecitazione).SetAttribute("Mx_" + nsezione, s1.Trim());
                                             ((XmlElement)progressivatabulato).SetAttribute("Mx", s1.Trim());
 
-                                            valore = clFunctionsGen.func_converti_string_to_db(rr[nr++].Trim());
+                                            valore = clFunctionsGen.func_converti_string_to_db(rr[nr + 5].Trim());
                                             if (System.Math.Abs(valore) < eps) valore = 0;
                                             s1 = (valore * k2).ToString();
                                             ((XmlElement)ssollecitazione).SetAttribute("My_" + nsezione, s1.Trim());
                                             ((XmlElement)progressivatabulato).SetAttribute("My", s1.Trim());
 
-                                            valore = clFunctionsGen.func_converti_string_to_db(rr[nr++].Trim());
+                                            valore = clFunctionsGen.func_converti_string_to_db(rr[nr + 3].Trim());
                                             if (System.Math.Abs(valore) < eps) valore = 0;
                                             s1 = (valore * k2).ToString();
                                             ((XmlElement)ssollecitazione).SetAttribute("T_" + nsezione, s1.Trim());
                                             ((XmlElement)progressivatabulato).SetAttribute("T", s1.Trim());
 
                                             // N S D
-                                            valore = clFunctionsGen.func_converti_string_to_db(rr[nr++].Trim());
+                                            valore = clFunctionsGen.func_converti_string_to_db(rr[nr].Trim());
                                             if (System.Math.Abs(valore) < eps) valore = 0;
                                             s1 = (valore * k1).ToString();
                                             ((XmlElement)ssollecitazione).SetAttribute("N_" + nsezione, s1.Trim());
                                             ((XmlElement)progressivatabulato).SetAttribute("N", s1.Trim());
 
-                                            valore = clFunctionsGen.func_converti_string_to_db(rr[nr++].Trim());
+                                            valore = clFunctionsGen.func_converti_string_to_db(rr[nr + 1].Trim());
                                             if (System.Math.Abs(valore) < eps) valore = 0;
                                             s1 = (valore * k1).ToString();
                                             ((XmlElement)ssollecitazione).SetAttribute("Vx_" + nsezione, s1.Trim());
                                             ((XmlElement)progressivatabulato).SetAttribute("Vx", s1.Trim());
 
-                                            valore = clFunctionsGen.func_converti_string_to_db(rr[nr++].Trim());
+                                            valore = clFunctionsGen.func_converti_string_to_db(rr[nr + 2].Trim());
                                             if (System.Math.Abs(valore) < eps) valore = 0;
                                             s1 = (valore * k1).ToString();
                                             ((XmlElement)ssollecitazione).SetAttribute("Vy_" + nsezione, s1.Trim());
