@@ -32,7 +32,7 @@ namespace ixraVel
             // The printout is read from a copy named after the .dat file with "_Dolmen_" and a
             // random number from 0 to 99999, so the source file is never held open. The copy is
             // deleted at the end.
-            filename_mod = this.fileDat.Replace(".dat", "_Dolmen_" + randomizer.Next(0, 100000).ToString() + ".dat");
+            filename_mod = Path.ChangeExtension(this.fileDat, null) + "_Dolmen_" + randomizer.Next(0, 100000).ToString() + ".dat";
 
             System.IO.FileInfo fi;
 
@@ -345,6 +345,7 @@ namespace ixraVel
 
                             ((XmlElement)xorig).SetAttribute("UM", s1);
                             k = 0;
+                            string descrMat = "";
                             for (k = 0; k < 100; k++)
                             {
                                 s = streamReader.ReadLine();
@@ -358,11 +359,8 @@ namespace ixraVel
 
                                 s2 = s.Replace(" ", "").ToLower();
 
-                                string descrMat = "";
-                                // The description is taken only from the current line, so a
-                                // "descrizione:" line and the "norma:...classe:" line must be the
-                                // same line for the description to be stored. Otherwise
-                                // descrizione is empty.
+                                // The description of a "descrizione:" line is kept for the
+                                // following "norma:...classe:" line, which uses it.
                                 if (s.Replace(" ", "").ToLower().StartsWith("descrizione:"))
                                 {
                                     try
@@ -418,6 +416,7 @@ namespace ixraVel
                                     }
 
                                     ((XmlElement)x).SetAttribute("classe", classMat);
+                                    descrMat = "";
                                 }
                             }
                             if (s == null)
@@ -451,7 +450,7 @@ namespace ixraVel
                         }
 
                         // CLASSI DI DURATA
-                        if (s.Trim().StartsWith("|classi di durata|"))
+                        if (s.Trim().ToLower().StartsWith("|classi di durata|"))
                         {
                             // The duration table starts on the line after its header. The number
                             // of columns in this first row sets b_count; a shorter row ends the
@@ -520,10 +519,7 @@ namespace ixraVel
                                     // its classe_carico node has already been appended.
                                     vettDurCaCombinazione[combinazione.durata, 0] = combinazione.Arr_durate_carico[combinazione.durata];
                                     vettDurCaCombinazione[combinazione.durata, 1] = casiCarico;
-                                    // Column 2 holds the kmod text, not a class name. The later
-                                    // lookup that tests this column for "perm", "lun" and other
-                                    // prefixes therefore never matches a number, and the duration
-                                    // stays the neve/vento/sisma default.
+                                    // Column 2 holds the kmod text, not a class name.
                                     vettDurCaCombinazione[combinazione.durata, 2] = valore.ToString();
 
                                 }
@@ -701,14 +697,14 @@ namespace ixraVel
                                         combinazione.descrizione = descrizioneCaso;
 
                                         // The duration table can override the keyword default by
-                                        // finding ",num_orig," in a class's case list (see the
-                                        // note on column 2 above).
+                                        // finding ",num_orig," in a class's case list and reading
+                                        // that class's name in column 0.
                                         s2 = "," + num_orig.ToString() + ",";
                                         for (int jj = 0; jj < vettDurCaCombinazione.GetLength(0); jj++)
                                         {
                                             if (vettDurCaCombinazione[jj, 1] != null && vettDurCaCombinazione[jj, 1].Contains(s2))
                                             {
-                                                nomeCaso = vettDurCaCombinazione[jj, 2].Trim().ToLower();
+                                                nomeCaso = vettDurCaCombinazione[jj, 0].Trim().ToLower();
                                                 if (nomeCaso.StartsWith("perm"))
                                                     ndurata = 0;
                                                 if (nomeCaso.StartsWith("lun"))
@@ -857,11 +853,10 @@ namespace ixraVel
 
                                         //fattore unitario per sezione
                                         double fattore_sez = 1;
-                                        // This scales by s1, the force unit read from the units
-                                        // line, not by the length unit. With kN forces the factor
-                                        // stays 1 even when lengths are in cm.
-                                        if (s1 == "cm") fattore_sez = 10;
-                                        if (s1 == "m") fattore_sez = 1000;
+                                        // This scales by s4, the length unit read from the units
+                                        // line.
+                                        if (s4 == "cm") fattore_sez = 10;
+                                        if (s4 == "m") fattore_sez = 1000;
 
                                         double fatt_b = clFunctionsGen.func_converti_string_to_db(campi[2]) * fattore_sez;
                                         ((XmlElement)x1).SetAttribute("b", fatt_b.ToString());
@@ -899,15 +894,15 @@ namespace ixraVel
                             // riga caso carico 1 combinazione 1
                             if (s.ToUpper().StartsWith("CASO DI CARICO"))
                             {
-                                s2 = s.Replace("CASO DI CARICO", "");
+                                s2 = s.ToUpper().Replace("CASO DI CARICO", "");
                                 s2 = s2.Replace(":", "");
                                 s2 = s2.Replace("COMBINAZIONE", "");
                                 s2 = s2.Trim();
 
                                 // After removing the keywords, runs of two spaces separate the
                                 // case number from the combination number. Field 0 must be a
-                                // combination numero that already exists, or the whole import
-                                // stops.
+                                // combination numero that already exists, or the section is
+                                // skipped.
                                 s2 = s2.Replace("  ", "|");
                                 campi = s2.Split('|');
 
@@ -916,7 +911,7 @@ namespace ixraVel
 
                                 XmlNode cacomb1 = xcomb.SelectSingleNode("combinazione[@numero='" + numcaso + "']");
                                 if (cacomb1 == null)
-                                    break;
+                                    continue;
 
                                 s1 = "";
                                 s3 = "";
@@ -1032,6 +1027,8 @@ namespace ixraVel
                                 // order, so later matches win. "T" matches any unit containing the
                                 // letter T, so t·m gives 10×c_unit_m1. kNm contains neither M with
                                 // CM nor MM, so it gives 1.
+                                if (s3.ToUpper().Contains("N"))
+                                    f1 = c_unit_m1 * 0.001;
                                 if (s3.ToUpper().Contains("KG"))
                                     f1 = c_unit_m1 * 0.01;
                                 if (s3.ToUpper().Contains("DAN"))
@@ -1063,10 +1060,17 @@ namespace ixraVel
                                     s = streamReader.ReadLine();
                                     if (s == null)
                                         break;
+                                    // A later case header switches the rows that follow to that
+                                    // case; a case without combination is skipped.
+                                    if (s.Trim().ToUpper().StartsWith("CASO DI CARICO"))
+                                    {
+                                        numcaso = s.Trim().ToUpper().Replace("CASO DI CARICO", "").Replace(":", "").Replace("COMBINAZIONE", "").Trim().Replace("  ", "|").Split('|')[0].Trim();
+                                        continue;
+                                    }
                                     // Each member block starts with "Asta <n> nodi <in> <fin>".
                                     // Runs of spaces become single '|', so the name is field 1 and
                                     // the nodes are fields 3 and 4.
-                                    if (s.Trim().StartsWith("Asta"))                                  //  ASTA    NODO IN  NODO FIN
+                                    if (s.Trim().StartsWith("Asta") && xcomb.SelectSingleNode("combinazione[@numero='" + numcaso + "']") != null)                                  //  ASTA    NODO IN  NODO FIN
                                     {
                                         if (s.Contains("nodi"))
                                         {
@@ -1238,9 +1242,7 @@ namespace ixraVel
                                     ((XmlElement)x).SetAttribute("sezione", sezione);
 
                                     // The material is set only when exactly one material exists.
-                                    // If there is no material archive at all, this throws and ends
-                                    // the import through the outer catch.
-                                    if (root.SelectSingleNode("ARCHIVIO_MATERIALI").SelectNodes("materiale").Count == 1)
+                                    if (root.SelectSingleNode("ARCHIVIO_MATERIALI") != null && root.SelectSingleNode("ARCHIVIO_MATERIALI").SelectNodes("materiale").Count == 1)
                                     {
                                         x1 = root.SelectSingleNode("ARCHIVIO_MATERIALI").SelectSingleNode("materiale");
                                         if (x1 != null && x1.Attributes.GetNamedItem("numero") != null)
@@ -1483,9 +1485,8 @@ namespace ixraVel
                                                     if (vettDurCaCombinazione[jj, 1] != null && vettDurCaCombinazione[jj, 1].Contains("," + msh_cas + ","))
                                                     {
                                                         s2 = vettDurCaCombinazione[jj, 0].ToLower();
-                                                        // This lookup tests column 0, the class name, so it
-                                                        // can match, unlike the kmod column used for load
-                                                        // cases. Permanent keeps "0".
+                                                        // This lookup tests column 0, the class name.
+                                                        // Permanent keeps "0".
                                                         if (s2.StartsWith("lung"))
                                                             ndurata = "1";
                                                         if (s2.StartsWith("medi"))
@@ -1517,8 +1518,7 @@ namespace ixraVel
 
                                             // Forces are first kept in a temporary node per member
                                             // and label, then moved to the combination node when
-                                            // the member ends. The column order here is fixed: Mx,
-                                            // My, T (moments), then N, Vx, Vy (forces).
+                                            // the member ends.
                                             XmlNode asta = xsollastatemp.SelectSingleNode("asta[@numero='" + nomeAsta + "' and @numcomb='" + sigla + "']");
                                             if (asta == null)
                                             {
@@ -1610,6 +1610,15 @@ namespace ixraVel
                                 nlines++;
                                 if (s == null)
                                     break;
+                            }
+                            if (xsollastatemp != null)
+                            {
+                                foreach (XmlNode daElim in xsollastatemp.ChildNodes)
+                                {
+                                    XmlNode xxonly = xdoc.ImportNode(daElim, true);
+                                    xcaxtoc.AppendChild(xxonly);
+                                }
+                                xsollastatemp.RemoveAll();
                             }
                             // The main loop ends after the verification block, so no section after
                             // it is read.
