@@ -23,17 +23,17 @@ namespace ixraVel
             // The random suffix keeps the converted copy apart from other temporary .dat files
             // next to fileDat. It is deleted at the end of the method, so it must not be reused
             // between runs.
-            xTemp = fileDat.Replace(".dat", "_Midas_" + ran.Next(0, 100000).ToString() + ".dat");
+            xTemp = Path.ChangeExtension(fileDat, null) + "_Midas_" + ran.Next(0, 100000).ToString() + ".dat";
             statuslabel.Visible = true;
             statuslabel.Text = ("lettura dati dalle stampe Midas - " + fileSwGen + " in corso....");
             fileRTF = fileSwGen;
             if (modo == "sollecitazioni") {
                 fileRTF = fileSwGen_Sollecitazioni;
             }
-            // Only .txt printouts under 500000 bytes are converted to the temporary copy. Any
-            // other extension is read from xTemp, which therefore has to exist after conversion or
-            // the File.Exists check below stops the import.
-            if (new FileInfo(fileSwGen).Extension == ".txt" && new FileInfo(fileSwGen).Length < 500000) {
+            // Only printouts other than .txt and under 500000 bytes are converted to the temporary
+            // copy. Any printout other than .txt is read from xTemp, which therefore has to exist
+            // after conversion or the File.Exists check below stops the import.
+            if (new FileInfo(fileSwGen).Extension != ".txt" && new FileInfo(fileSwGen).Length < 500000) {
                 file_RTF_txt(fileRTF, xTemp);
             }
             string nomefile = fileSwGen;
@@ -121,7 +121,7 @@ namespace ixraVel
             CondizioniCarico = new List<clCarico>();
             ListCoeffCombinazioni = new List<clCombinazioneCarico>();
             // In input mode the named sections are removed first and then RemoveAll clears every
-            // remaining child and the attributes set just above, including fileRTF and sw.
+            // remaining child and the attributes, and fileRTF and sw are set again.
             if (modo == "input" || modo == "") {
                 XmlNode node = default(XmlNode);
                 node = root.SelectSingleNode("ARCHIVIO_MATERIALI");
@@ -145,6 +145,8 @@ namespace ixraVel
                     node.ParentNode.RemoveChild(node);
                 }
                 root.RemoveAll();
+                ((XmlElement)root).SetAttribute("fileRTF", fileRTF);
+                ((XmlElement)root).SetAttribute("sw", "Midas");
             }
             // In forces mode only the combination list and the beam forces are dropped, so
             // materials, sections, nodes and ASTE survive from the input pass.
@@ -484,6 +486,7 @@ namespace ixraVel
                         XmlNode xnodecomb = null;
                         string numBeam = "";
                         int lungh = 0;
+                        int inizioRiga = start1;
                         XmlNode abc = root.SelectSingleNode("CARATTERISTICHE_COMBINATE_ASTE");
                         if (abc == null) {
                             abc = xmlDoc.CreateElement("CARATTERISTICHE_COMBINATE_ASTE");
@@ -531,6 +534,9 @@ namespace ixraVel
 						scalaMfin = scalaF * scalaM;
 						((XmlElement)acc).SetAttribute("scalaM_orig", scalaMfin.ToString());
 						((XmlElement)acc).SetAttribute("scalaF_orig", scalaF.ToString());
+						if (scalaMfin == 0) {
+							MessageBox.Show("Unità di misura della tabella sollecitazioni non riconosciute (" + unitàmis1 + " , " + unitàmis2 + "): la tabella non è stata importata", "warning");
+						}
 
 						//azzero il numero dell'asta
 						numBeam = "";
@@ -541,7 +547,7 @@ namespace ixraVel
                         xnodecomb = null;
                         XmlNode aa = null;
                         try {
-                            while (flag) {
+                            while (flag && scalaMfin != 0) {
                                 riga = sr.ReadLine();
                                 if (riga == null) {
                                     break;
@@ -555,6 +561,7 @@ namespace ixraVel
                                 } else {
                                     parts = new string[12];
                                     icx = 0;
+                                    start1 = inizioRiga;
                                     lungh = lung[icx];
                                     scopia = riga.Substring(start1, lungh).Trim();
                                     // start1 is reused as the cut position and is reset to 0 after
@@ -753,7 +760,7 @@ namespace ixraVel
                 // interactive import.
                 GlobalMode = "auto_stru3D";
             }
-            xTemp = fileDat.Replace(".dat", "_Stru3D_" + ran.Next(0, 100000).ToString() + ".dat");
+            xTemp = Path.ChangeExtension(fileDat, null) + "_Stru3D_" + ran.Next(0, 100000).ToString() + ".dat";
             statuslabel.Visible = true;
             statuslabel.Text = ("lettura dati dalle stampe Stru3D - " + fileSwGen + " in corso....");
             fileRTF = fileSwGen;
