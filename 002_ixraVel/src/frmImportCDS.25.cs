@@ -10,7 +10,7 @@ namespace ixraVel
    {
       private void file_carica_dati_CDS_output()
       {
-         string pathfiletxt = fileDat.Replace(".dat", "_output.dat");
+         string pathfiletxt = Path.ChangeExtension(fileDat, null) + "_output.dat";
 
          statuslabel.Visible = true;
          statuslabel.Text = "lettura dati dalle stampe di output CDS - " + fileRTFOutput + " in corso....";
@@ -140,7 +140,7 @@ namespace ixraVel
                            // column index is shifted by one.
                            if (campi[0].Trim() == "") l = 1;
 
-                           campi[l + 1].ToLower().Contains("comb");
+                           if (campi.Length > l + 1) campi[l + 1].ToLower().Contains("comb");
 
                            if (linea.ToLower().Contains("n.ro") == true)
                            {
@@ -247,7 +247,7 @@ namespace ixraVel
                            // leggo la prossima linea
                            linea = sr1.ReadLine();
                            n++;
-                           if (linea == null) return;
+                           if (linea == null) break;
                            campi = linea.Split('\t');
 
                            // A line with fewer than five tab-separated fields ends the table;
