@@ -13,7 +13,7 @@ namespace ixraVel
       // example, "proj.dat" with mode "spaziale" gives "proj_input spaziale.dat" without the
       // space, that is "proj_inputspaziale.dat". Each mode therefore writes its own temporary
       // file.
-      var fileInput = fileDat.Replace(".dat", "_input" + mode + ".dat");
+      var fileInput = Path.ChangeExtension(fileDat, null) + "_input" + mode + ".dat";
       var fileStampeCDS = fileRTFInput;
       // The spatial import reads a different printout, the one stored in the project settings. The
       // planar import uses fileRTFInput.
@@ -41,9 +41,8 @@ namespace ixraVel
       XmlNode xcondizioni = null;
       XmlNode xnode = null;
 
-      // This loop runs its body only once. ret becomes non-zero either after a full read (ret++
-      // inside the try) or by the increment at the bottom, and the next test at the top then
-      // breaks out.
+      // This loop runs its body only once: a full read sets ret (ret++ inside the try) and the
+      // test at the bottom breaks out, while a read error returns from the catch.
       while (true)
       {
         filename = fileInput;
@@ -92,6 +91,12 @@ namespace ixraVel
         // In spatial mode a file without ROOT is left unchanged. The spatial import only adds to
         // data that a planar import has already created.
         if (nodeRoot0 == null && mode == "spaziale") return;
+        if (nodeRoot0 == null)
+        {
+          myFile.Close();
+          MessageBox.Show("Impossibile leggere il file di dati CDS");
+          return;
+        }
         nodeInput0 = nodeRoot0.SelectSingleNode("INPUT");
         // A planar import replaces the whole INPUT branch, so every section below is appended to
         // an empty node. A spatial import keeps the existing INPUT and adds to it.
@@ -863,10 +868,7 @@ namespace ixraVel
                 while (opend)
                 {
                   nn31 = pos;
-                  line = myFile.ReadLine();
-                  if (ctrlw == null) break;
-                  var wordsctrl = line.Split('\t');
-                  if (wordsctrl.Length < 4) break;
+                  var wordsctrl = ctrlw;
                   if (wordsctrl[nn31].Trim() != "")
                   {
                     var xnsj = myXmlSrc.CreateElement("nodo");
@@ -876,6 +878,10 @@ namespace ixraVel
                     ((XmlElement) xnsj).SetAttribute("Dquota", wordsctrl[nn31++].Trim());
                     ++nn31;
                   }
+                  line = myFile.ReadLine();
+                  if (line == null) break;
+                  ctrlw = line.Split('\t');
+                  if (ctrlw.Length < 4) break;
                 }
               }
               catch (Exception ex)
@@ -1417,7 +1423,7 @@ namespace ixraVel
               words2[nn31++] = "Qx_in";
               words2[nn31++] = "Qy_in";
               words2[nn31++] = "Qz_in";
-              words2[nn31++] = "Qi_fin";
+              words2[nn31++] = "Qx_fin";
               words2[nn31++] = "Qy_fin";
               words2[nn31++] = "Qz_fin";
               words2[nn31++] = "Mt";
@@ -1846,10 +1852,11 @@ namespace ixraVel
                 if (ctrl)
                   MessageBox.Show(line);
                 var mycombxml = new clCarico();
+                numCombPrec = 0;
                 xnode = myXmlSrc.CreateElement("COMBINAZIONI_CARICHI");
                 var words = line.Split('\t');
                 parameter = words[0];
-                if (words[0].Trim() == "") parameter = words[0];
+                if (words[0].Trim() == "") parameter = words[1];
                 parameter = parameter.Replace("COMBINAZIONI CARICHI", "").Trim();
                 parameter = parameter.Replace("COMBINAZIONI CARICHI", "").Trim();
                 parameter = parameter.Replace(".", "");
@@ -1897,10 +1904,10 @@ namespace ixraVel
                   parmy = parmy.Replace(" ", "_");
                   parmy = parmy.Replace("/", "");
                   words2[k] = parmy;
-                  // A header cell counts as a combination column only if it is non-empty and
-                  // shorter than 3 characters after cleaning. Combination numbers up to 99 pass
-                  // this test; label columns such as "numero" do not.
-                  if (words2[k].Trim() != "" && words2[k].Trim().Length < 3) ++numComb;
+                  // A header cell counts as a combination column only if it is non-empty and,
+                  // after cleaning, shorter than 3 characters or starting with a digit.
+                  // Combination numbers pass this test; label columns such as "numero" do not.
+                  if (words2[k].Trim() != "" && (words2[k].Trim().Length < 3 || char.IsDigit(words2[k].Trim()[0]))) ++numComb;
                   // XML attribute names cannot begin with a digit, so numeric combination headers
                   // get a "c" prefix. A header "12" becomes attribute "c12". The two checks
                   // together cover every leading digit, and a name prefixed in the first check no
@@ -1971,7 +1978,7 @@ namespace ixraVel
                 nodeInput0.AppendChild(xnode);
                 var words = line.Split('\t');
                 parameter = words[0];
-                if (words[0].Trim() == "") parameter = words[0];
+                if (words[0].Trim() == "") parameter = words[1];
                 parameter = parameter.Replace("COMBINAZIONI ", "").Trim();
                 parameter = parameter.Replace("COMBINAZIONI ", "").Trim();
                 parameter = parameter.Replace(".", "");
@@ -2041,13 +2048,15 @@ namespace ixraVel
         }
         catch (Exception ex) {
           MessageBox.Show("Errore nella lettura dei dati CDS. \n " + ex.Message + "\n" + fasefile);
+          this.Cursor = Cursors.Default;
+          return;
         }
         finally
         {
           myFile.Close();
           myFile.Dispose();
         }
-        // After one pass, ret is non-zero whether the read succeeded or failed, so the loop ends.
+        // After a successful pass, ret is non-zero, so the loop ends.
         if (ret != 0) break;
         ret++;
       }
@@ -2099,6 +2108,7 @@ namespace ixraVel
           // The condition list is rebuilt from scratch on every import, so conditions from an
           // earlier run do not pile up.
           xcondizioni.RemoveAll();
+          CondizioniCarico.Clear();
           var mycond = new clCarico();
           foreach (XmlNode xns in xnode.SelectNodes("carico"))
           {
