@@ -94,7 +94,8 @@ namespace ixraVel
                     // exists; Dir_default is updated only after a valid folder is chosen.
                     if (Dir_default !="" && System.IO.Directory.Exists(Dir_default))
                         folderBrowserDialog1.SelectedPath = Dir_default;
-                    folderBrowserDialog1.ShowDialog();
+                    if (folderBrowserDialog1.ShowDialog() != DialogResult.OK)
+                        return;
                     msg = "";
                     if (String.IsNullOrEmpty(folderBrowserDialog1.SelectedPath))
                         return;
@@ -515,13 +516,16 @@ namespace ixraVel
                             break;
                     }
                     // XLAM imports from IperSpace stop here: no test beam, no combination tab, no
-                    // result message and no status text; the finally-style reset at the end of the
-                    // method still runs because return leaves only this try block's remaining
-                    // statements, but the statuslabel update under "!= 9" is skipped.
+                    // result message and no status text; the save controls and wait label are reset
+                    // here before returning, but the statuslabel update under "!= 9" is skipped.
                     if (sw.ToLower().Contains("iperspace") && sw.ToLower().Contains("xlam"))
                     {
                         msg = "Lettura dei dati terminata!\n\n - Per utilizzare i dati importati -> 'Salva dati' e chiudi il form.\n\n";
                         msg += " - Per effettuare un test dei dati importati indicare un numero di asta nella maschera a destra ('asta spaz. num')";
+                        tsl_wait.Visible = false;
+                        salvaDatiToolStripMenuItem.Enabled = true;
+                        salvaToolStripButton.Enabled = true;
+                        Cursor = Cursors.Default;
                         return;
                     }
                     asta = new ixraVel.clTrave();
