@@ -642,7 +642,7 @@ namespace ixraVel
 
 
             // Yes saves the data and marks the form as saved before the owner is told to import
-            // the walls. Any exception is swallowed, and the form always closes afterwards. No and
+            // the walls. Any exception is shown, and the form always closes afterwards. No and
             // Cancel keep the form open.
             if (res == System.Windows.Forms.DialogResult.Yes)
             {
@@ -655,8 +655,9 @@ namespace ixraVel
                     kt.Invoke("import_xlam_Iperspace", "", null);
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show("Impossibile completare l'import delle pareti XLam" + "\n" + ex.Message);
                 }
                 this.Cursor = Cursors.Default;
                 this.Close();
@@ -740,8 +741,9 @@ namespace ixraVel
                     kt.Invoke("import_xlam_Sismicad", "", null);
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show("Impossibile completare l'import delle pareti XLam" + "\n" + ex.Message);
                 }
                 this.Cursor = Cursors.Default;
                 this.Close();
@@ -825,8 +827,9 @@ namespace ixraVel
                     kt.Invoke("import_xlam_Mastersap", "", null);
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show("Impossibile completare l'import delle pareti XLam" + "\n" + ex.Message);
                 }
                 this.Cursor = Cursors.Default;
                 this.Close();
