@@ -533,7 +533,7 @@ namespace ixraVel
                     // daN·cm gives 0.0001, for example 50000 daN·cm becomes 5 kN·m.
                     if (stringa.Contains("t")) moltForz = 10.0;
                     if (stringa.ToLower().Contains("kn")) moltForz = 1.0;
-                    if (stringa.ToLower().Contains("kn")) moltForz = 1.0;
+                    if (stringa.ToLower().Contains("dan")) moltForz = 0.01;
                     if (stringa.ToLower().Trim() == "n") moltForz = 0.001;
 
                     stringa = "";
