@@ -272,10 +272,11 @@ namespace ixraVel
                         html_string += "</tr>";
                         for (int i = 0; i < this.Matr_Comb_carichi.GetLength(0); i++)
                         {
-                            // Unlike in the first table, the name cell is used here without a null
-                            // check, so any exception falls to the catch below and the HTML built
+                            // As in the first table, rows whose name cell is null are left out;
+                            // any other exception falls to the catch below and the HTML built
                             // so far is still shown.
                             str = this.Matr_Comb_carichi[i, 0];
+                            if (str == null) continue;
                             html_string += "<tr style=\"border:1px solid black\">";
 
                             for (int k = str.Length; k < 30; k++)
