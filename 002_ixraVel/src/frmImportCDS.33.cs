@@ -29,6 +29,10 @@ namespace ixraVel
             {
                 statuslabel.Text = "Import dati annullato";
             }
+            else if (e.Error != null)
+            {
+                statuslabel.Text = "Import dati interrotto: " + e.Error.Message;
+            }
             else
             {
                 statuslabel.Text = "Import dati terminato";
@@ -40,9 +44,9 @@ namespace ixraVel
             {
                 try
                 {
-                    // A missing temporary file means the import produced no data, and this is
+                    // A failed import or a missing temporary file means no data, and this is
                     // reported as KO rather than as an exception.
-                    if (File.Exists(fileXmlSwGen_temp))
+                    if (e.Error == null && File.Exists(fileXmlSwGen_temp))
                     {
                         // saved is set only after the copy succeeds. A failed copy shows the error
                         // and leaves saved unchanged.
@@ -500,7 +504,7 @@ namespace ixraVel
                                                 {
                                                     if (debug)
                                                         RTB1.Text += intestazione_tra_2 + "\n";
-                                                    i = i + n1 + n2;
+                                                    i = i + n2;
                                                     if (i >= n_el)
                                                         break;
                                                     tr = riga_v[i];
