@@ -78,7 +78,7 @@ namespace ixraVel
             int rnd_calcolato = rnd.Next(0, 100000);
             // The random suffix keeps the converted text file apart from the .dat file and from
             // earlier runs. The file is deleted at the end of the import.
-            string fileDat1 = fileDat.Replace(".dat", "_ProSAP_" + rnd_calcolato.ToString() + ".dat");
+            string fileDat1 = Path.ChangeExtension(fileDat, null) + "_ProSAP_" + rnd_calcolato.ToString() + ".dat";
 
 
 
@@ -291,6 +291,7 @@ namespace ixraVel
                             vec1 = strLine1.Split('\t');
                             if (vec1.Length < 9)
                                 break;
+                            vec1 = vec1.Skip(i1).ToArray();
                             if (vec1[0].Trim() != "")
                             {
                                 try
@@ -463,6 +464,7 @@ namespace ixraVel
                             vec1_u = strLine1.Split('\t');
                             if (vec1_u.Length < 9)
                                 break;
+                            vec1_u = vec1_u.Skip(i1).ToArray();
                             if (vec1_u[0].Trim() != "")
                             {
                                 try
@@ -1090,6 +1092,7 @@ namespace ixraVel
                             i1 = 0;
                             if (vec1[0].Trim() == "") i1 = 1;
                             j1 = 0;
+                            inc = 0;
                             strx = "";
 
                             loop_ok1 = true;
@@ -1110,9 +1113,7 @@ namespace ixraVel
                                 arrTemp.AppendChild(nodeTemp);
                                 try
                                 {
-                                    // inc keeps counting from the previous section. It is reset
-                                    // before the nodes and materials tables but not here, so
-                                    // car1.numero may not start at 1.
+                                    // inc is reset before this table, so car1.numero starts at 1.
                                     inc++;
                                     nomi = vec1[i1].Trim();
                                     strz = vec1[i1 + 1].Trim();
@@ -1483,12 +1484,13 @@ namespace ixraVel
                                     // A new coefficient row starts only on a line with a number.
                                     // Continuation lines append to the same list, so each list is
                                     // the combination number followed by all its coefficients.
-                                    if (vec1[0].Trim() != "")
+                                    if (vec1[i1].Trim() != "")
                                     {
                                         mQda1 = new List<double>();
                                         mList1.Add(mQda1);
                                     }
                                     inc_riga = 0;
+                                    bool cmb_sismica = false;
                                     // Reads the combination's first line and then every
                                     // continuation line, that is, each line whose first column is
                                     // empty.
@@ -1502,7 +1504,7 @@ namespace ixraVel
                                                 mQda1.Add(scc_val);
                                             }
                                         }
-                                        for (ii1 = 1; ii1 < vec1.Length - i1; ii1++)
+                                        for (ii1 = 1; ii1 < vec1.Length - i1 && !cmb_sismica; ii1++)
                                         {
                                             scc = vec1[ii1 + i1].Trim();
                                             if (scc == "")
@@ -1513,7 +1515,7 @@ namespace ixraVel
                                             if (scc_val == 0)
                                                 continue;
 
-                                            scc = veci[ii1].Replace("CDC", "").Replace(".", "").Trim();
+                                            scc = veci[ii1 + i1].Replace("CDC", "").Replace(".", "").Trim();
 
                                             if (scc == "")
                                                 continue;
@@ -1539,8 +1541,7 @@ namespace ixraVel
 
                                                 // One seismic condition makes the whole combination
                                                 // seismic with duration 4. The break ends this
-                                                // line's scan, and k1 keeps what earlier conditions
-                                                // set.
+                                                // line's scan, and later lines are not scanned.
                                                 if (scc == "2")
                                                 {
                                                     ((XmlElement)nodeTemp).SetAttribute("combinazione_tipo", scc);
@@ -1551,6 +1552,8 @@ namespace ixraVel
                                                         car_tab.combinazione_tipo = 2;
                                                         car_tab.durata = 4;
                                                     }
+                                                    cmb_sismica = true;
+                                                    k1 = 4;
                                                     break;
                                                 }
                                             }
@@ -1583,7 +1586,7 @@ namespace ixraVel
                                         vec1 = strLine1.Split('\t');
                                         if (vec1.Length < 15)
                                             break;
-                                        if (vec1[0].Trim() != "")
+                                        if (vec1[i1].Trim() != "")
                                             break;
                                         inc_riga++;
                                     }
