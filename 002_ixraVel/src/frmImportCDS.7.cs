@@ -10,10 +10,10 @@ namespace ixraVel
 		#region write file in formato/esito winstrand
 		/// <summary>
 		/// Imports one report into the XML data file according to modo: "input" or "" reads the
-		/// full model, "sollecitazioni" reads only member end forces, "combinazioni" reads only
-		/// load cases and combinations. The outer loop re-runs the import when the user agrees to
-		/// read combinations or forces from a further report; every pass re-reads the chosen report
-		/// and rewrites the XML file.
+		/// full model, "sollecitazioni" reads it again, replacing it, for the member end forces,
+		/// "combinazioni" reads only load cases and combinations. The outer loop re-runs the
+		/// import when the user agrees to read combinations or forces from a further report; every
+		/// pass re-reads the chosen report and rewrites the XML file.
 		/// </summary>
 		private void file_carica_dati_WinStrand(string modo)
 		{
@@ -26,14 +26,13 @@ namespace ixraVel
 			while (true)
 			{
 				// A random suffix in 0..99999 gives each pass its own converted text file. For
-				// example "prog.dat" becomes "prog_WinStrand_4821.dat". Replace only works when
-				// fileDat contains ".dat"; otherwise the name is left unchanged.
+				// example "prog.dat" becomes "prog_WinStrand_4821.dat".
 				Random rnd = new System.Random();
 				string sdir_orig = fileDat;
 				string str_ext = ".dat";
 				string str_new = "_WinStrand_";
 				int rand_numb = rnd.Next(0, 100000);
-				string ssdir = sdir_orig.Replace(str_ext, str_new + rand_numb.ToString() + ".dat");
+				string ssdir = Path.ChangeExtension(sdir_orig, null) + str_new + rand_numb.ToString() + str_ext;
 
 				statuslabel.Visible = true;
 				statuslabel.Text = "lettura dati dalle stampe WinStrand - " + fileSwGen + " in corso....";
@@ -140,9 +139,10 @@ namespace ixraVel
 				clCarico ccc = new clCarico();
 				bool letto_comb_calcolo = false;
 
-				// A full input import drops every imported section, so re-importing a report never
-				// duplicates materials, sections, nodes or members.
-				if (modo == "input" || modo == "")
+				// A full input import, and the forces pass that re-reads the whole report, drop every
+				// imported section, so re-importing a report never duplicates materials, sections,
+				// nodes or members.
+				if (modo == "input" || modo == "" || modo == "sollecitazioni")
 				{
 					xn = rootProgetto.SelectSingleNode("ARCHIVIO_MATERIALI");
 					if (xn != null) xn.ParentNode.RemoveChild(xn);
@@ -165,7 +165,7 @@ namespace ixraVel
 					xn = rootProgetto.SelectSingleNode(xCondizioni_name);
 					if (xn != null) xn.ParentNode.RemoveChild(xn);
 				}
-				// The forces pass replaces only the end forces and keeps the model read earlier.
+				// The forces pass also replaces the end forces.
 				if (modo == "sollecitazioni")
 				{
 					xn = rootProgetto.SelectSingleNode("CARATTERISTICHE_COMBINATE_ASTE");
@@ -1116,8 +1116,8 @@ namespace ixraVel
 									ccc = new clCarico();
 									string name = ccc.Arr_durate_carico[iclasse];
 									((XmlElement)xn).SetAttribute("durata", name);
-									// This test is case-sensitive, unlike the name tests above.
-									if (stipo.Contains("sisma")) ssisma = "1";
+									// This test uses the name, like the duration tests above.
+									if (nome.ToLower().Contains("sisma")) ssisma = "1";
 									((XmlElement)xn).SetAttribute("sisma", ssisma);
 									ccc = new clCarico();
 									try
@@ -1203,7 +1203,7 @@ namespace ixraVel
 									((XmlElement)xn).SetAttribute("sigla", str_a2[noff + 1].Trim());
 									((XmlElement)xn).SetAttribute("sisma", "0");
 									string ssisma_sw = "0";
-									string sclasse_qp = str_a2[noff + 2].Trim().ToLower();
+									string sclasse_qp = str_a2.Length > noff + 2 ? str_a2[noff + 2].Trim().ToLower() : "";
 									// A combination is seismic only when its third field mentions
 									// both "sism" and "slv".
 									if (sclasse_qp.Contains("sism") && sclasse_qp.Contains("slv")) ssisma_sw = "1";
@@ -1299,11 +1299,16 @@ namespace ixraVel
 										double val = clFunctionsGen.func_converti_string_to_db(sval);
 										if (val != 0)
 										{
-											// The column heading is parsed as the load case
-											// number. It must agree with the reading-order numbers
-											// given to the load cases above.
+											// The column heading is matched with a load case name
+											// first, then parsed as the load case number, which must
+											// agree with the reading-order numbers given above.
 											int ncond = clFunctionsGen.func_converti_string_to_int(str_arr_orig[noff + 1 + ii]);
-											clCarico ccy = clFunctionsGen.func_find_carico("", ncond, ref CondizioniCarico);
+											clCarico ccy = null;
+											foreach (clCarico ccn in CondizioniCarico)
+											{
+												if (ccn.nome != null && ccn.nome.Trim().ToLower() == str_arr_orig[noff + 1 + ii].Trim().ToLower()) { ccy = ccn; break; }
+											}
+											if (ccy == null) ccy = clFunctionsGen.func_find_carico("", ncond, ref CondizioniCarico);
 											if (ccy != null)
 											{
 												if (ccy.durata > nmax) nmax = ccy.durata;
