@@ -138,8 +138,9 @@ namespace ixraVel
             clCarico Pr_NTC = new clCarico();
 
             // rimuove i figli dal nodo di importazione dati Iperspace
-            foreach (XmlNode nodx in root.ChildNodes)
-                root.RemoveChild(nodx);
+            foreach (XmlNode nodx in root.ChildNodes.Cast<XmlNode>().ToList())
+                if (modo != "save_comb" || (nodx.Name != xCombinazioni_name && nodx.Name != xCondizioni_name))
+                    root.RemoveChild(nodx);
 
             // rimuove i figli di rtf aggiornati con i nuovi dati Iperspace
             node = root.SelectSingleNode("ARCHIVIO_MATERIALI");
@@ -242,9 +243,9 @@ namespace ixraVel
                     fm = 10;
                 if (umF.ToLower() == "ton") 
                     fm = 10 * 1000;
-                // This is the value the code uses for "lb", not 4.448.
+                // 1 lb is about 4.448 N.
                 if (umF.ToLower() == "lb") 
-                    fm = 444;
+                    fm = 4.44822;
                 if (umF.ToLower() == "kip") 
                     fm = 4448.22;
 
@@ -780,8 +781,8 @@ namespace ixraVel
                     // aggiorna il nodo sollecitazioni aste con : n d v
                     node2 = xmlDoc2.CreateElement("stresses");
                     root.AppendChild(node2);
-                    node2.InnerXml = node.InnerXml;
                     node2.InnerText = node.InnerText;
+                    node2.InnerXml = node.InnerXml;
 
                     // aggiunge le unità si misura
                     ((System.Xml.XmlElement)node3).SetAttribute("UML_orig", umL);
