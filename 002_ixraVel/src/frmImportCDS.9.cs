@@ -58,7 +58,7 @@ namespace ixraVel
 				fP.Dispose();
 			}
 
-			var fP1 = new StreamReader(FileIn);
+			StreamReader fP1 = null;
 			try
 			{
 				fP1 = new StreamReader(FileIn);
@@ -66,6 +66,7 @@ namespace ixraVel
 			catch (Exception ex)
 			{
 				MessageBox.Show("impossibile aprire il file di testo per dati Modest. \n" + ex.Message);
+				return;
 			}
 
 			string s = "";
@@ -413,7 +414,7 @@ namespace ixraVel
 								{
 									try
 									{
-										TCC = oR[n + 2];
+										TCC = F_MF == 1 ? oR[n + 2] : "";
 										string TCCo = TCC;
 										if (TCC.Contains("SLU"))
 										{
@@ -427,9 +428,9 @@ namespace ixraVel
 										{
 											TCC = "SLV";
 										}
-										// SND is treated as SLV. Rows whose TCC contains none of
-										// SLU, SLV or SND are skipped.
-										if (!(TCC.ToLower().Contains("slu") || TCC.ToLower().Contains("snd") || TCC.ToLower().Contains("slv")))
+										// SND is treated as SLV. With a TCC column, rows whose TCC
+										// contains none of SLU, SLV or SND are skipped.
+										if (F_MF == 1 && !(TCC.ToLower().Contains("slu") || TCC.ToLower().Contains("snd") || TCC.ToLower().Contains("slv")))
 										{
 											continue;
 										}
@@ -818,7 +819,7 @@ namespace ixraVel
 											// Inside a group, membratura and b are read at fixed
 											// offsets after the type column. These offsets replace
 											// the header positions found above, while h and
-											// material still use the header positions.
+											// material use the header positions shifted by the group.
 											i_me = i_primariga;
 											comb = "generica";
 											if (i_me > 0)
@@ -845,14 +846,14 @@ namespace ixraVel
 											i_primariga++;
 											if (i_h > 0)
 											{
-												var dN_h = clFunctionsGen.func_converti_string_to_db(row[i_h]) * UMF;
+												var dN_h = clFunctionsGen.func_converti_string_to_db(row[i_h + i_sez2 * i]) * UMF;
 												((XmlElement)ogn).SetAttribute("h", dN_h.ToString());
 											}
 											i_primariga++;
 											comb = "0";
 											if (i_tpmat > 0)
 											{
-												comb = row[i_tpmat].Trim();
+												comb = row[i_tpmat + i_sez2 * i].Trim();
 											}
 											((XmlElement)ogn).SetAttribute("mat", comb);
 										}
@@ -1961,7 +1962,7 @@ namespace ixraVel
 										}
 									}
 									// The X coordinate is taken from the column before N.
-									dN = clFunctionsGen.func_converti_string_to_db(row[dColFM - 1].Trim());
+									dN = clFunctionsGen.func_converti_string_to_db(row[n + dColFM - 1].Trim());
 									// The member, nodes and combination form the key. A new
 									// element starts when X is 0 or the key changes. Otherwise the
 									// row fills the "_fin" values of the current element.
