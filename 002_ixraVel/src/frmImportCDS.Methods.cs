@@ -15,11 +15,11 @@ namespace ixraVel
             string fileDat = this.fileDat; // file originale dati axis
             string fileDat_ext = ".dat";
             string fileDat_temp_ext = "_Axis_"; 
-            // The temporary text file takes the name of the data file with ".dat" swapped for
+            // The temporary text file takes the name of the data file with its extension swapped for
             // "_Axis_" plus a random number plus ".dat". For example, "prog.dat" with id 4821
-            // gives "prog_Axis_4821.dat". Replace acts on every ".dat" in the path, not only the
-            // extension.
-            string fileDat_temp = fileDat.Replace(fileDat_ext, fileDat_temp_ext + id_random + ".dat");    // nuovo file con dati
+            // gives "prog_Axis_4821.dat". Only the file extension is replaced, not other text in
+            // the path.
+            string fileDat_temp = Path.ChangeExtension(fileDat, null) + fileDat_temp_ext + id_random + fileDat_ext;    // nuovo file con dati
 
             fileRTF = fileSwGen;
             if (modo =="sollecitazioni")
@@ -50,8 +50,8 @@ namespace ixraVel
 
             // The file is opened and closed once before the reader used for parsing is created.
             using (StreamReader sw = new StreamReader(NomeFile_dat)) { sw.Close(); sw.Dispose(); }
-            StreamReader sr = new StreamReader(NomeFile_dat);
-            try { sr = new StreamReader(NomeFile_dat); } catch (Exception ex) { MessageBox.Show("impossibile aprire il file di testo per dati Axis. \n" + ex.Message); }
+            StreamReader sr = null;
+            try { sr = new StreamReader(NomeFile_dat); } catch (Exception ex) { MessageBox.Show("impossibile aprire il file di testo per dati Axis. \n" + ex.Message); return; }
 
             string line = ""; bool headerEqual;
 
