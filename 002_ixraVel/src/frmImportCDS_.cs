@@ -13,7 +13,7 @@ public partial class frmImportCDS : Form
 		// The converted text goes to a temporary file beside fileDat with a random suffix, so a
 		// new import does not overwrite fileDat or the file from an earlier run. The file is
 		// deleted at the end.
-		string FileDat_temp = fileDat.Replace(".dat", "_Nolian_" + rnd.Next(0, 100000).ToString() + ".dat");
+		string FileDat_temp = Path.ChangeExtension(fileDat, null) + "_Nolian_" + rnd.Next(0, 100000).ToString() + ".dat";
 		statuslabel.Visible = true;
 		statuslabel.Text = "lettura dati dalle stampe Nolian - " + fileSwGen + " in corso....";
 		fileRTF = fileSwGen;
@@ -199,9 +199,9 @@ public partial class frmImportCDS : Form
 					// 120, and a 0.12 m height becomes 0.12 * 1000 = 120.
 					unita_di_misura = "cm";
 					f_x0 = 10;
-					if (riga6[2].Split('(').Length > 1)
+					if (riga6.Length > 1)
 					{
-						unita_di_misura = riga6[2].Split('(')[1].Replace(")", "").Trim();
+						unita_di_misura = riga6[1].Split(')')[0].Trim();
 						if (unita_di_misura == "mm") { f_x0 = 1; }
 						if (unita_di_misura == "m") { f_x0 = 1000; }
 					}
@@ -214,6 +214,7 @@ public partial class frmImportCDS : Form
 						// than the split header. Any later row is not read as a member.
 						if (chiave == null || chiave.Length < riga6.Length) { break; }
 						string[] riga7 = chiave.Split('\t');
+						if (riga7.Length < 4) { break; }
 						string a1 = riga7[0].Trim();
 						string a2 = riga7[1].Trim();
 						string a3 = riga7[2].Trim();
