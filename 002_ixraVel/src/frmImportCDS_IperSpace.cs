@@ -23,7 +23,7 @@ namespace ixraVel {
 			// "job.dat" becomes "job_iperspace_4711.dat".
 			int n = rnd.Next(0, 100000);
 
-			string fileDat_temp = fileDat.Replace(".dat", "_iperspace_" + n.ToString() + ".dat");
+			string fileDat_temp = Path.ChangeExtension(fileDat, null) + "_iperspace_" + n.ToString() + ".dat";
 
 			statuslabel.Visible = true;
 			statuslabel.Text = "lettura dati dalle stampe Iperspace - " + fileSwGen + " in corso....";
@@ -53,11 +53,12 @@ namespace ixraVel {
 			using (StreamReader reader = new StreamReader(fileRTF)) { reader.Close(); } // lo mantengo per errori di lettura dati
 			using (StreamReader reader = new StreamReader(fileSwGenTxt)) { reader.Close(); }
 
-			StreamReader streamReader = new StreamReader(fileSwGenTxt);
+			StreamReader streamReader = null;
 			try {
 				streamReader = new StreamReader(fileSwGenTxt);
 			} catch (System.Exception ex) {
 				MessageBox.Show("impossibile aprire il file di testo per dati Sismicad. \n" + ex.Message);
+				return;
 			}
 
 
@@ -115,8 +116,9 @@ namespace ixraVel {
 			clCarico ctemp = new clCarico();
 			List<double[]> Matr_Comb_carichi_temp = new List<double[]>();
 			if (modo == "" || modo == "iperspace_xlam" || modo == "save_comb") {
-				foreach(XmlNode nd in root.ChildNodes) {
-					root.RemoveChild(nd);
+				for (int k = root.ChildNodes.Count - 1; k >= 0; k--) {
+					if (modo != "save_comb" || (root.ChildNodes[k].Name != xCombinazioni_name && root.ChildNodes[k].Name != xCondizioni_name))
+						root.RemoveChild(root.ChildNodes[k]);
 				}
 				NNode = root.SelectSingleNode("ARCHIVIO_MATERIALI");
 				if (NNode != null)
@@ -263,6 +265,7 @@ namespace ixraVel {
 
 						if (dataLine == null) break;
 
+						bool materialiAzzerati = false;
 						try {
 							while ((dataLine = streamReader.ReadLine()) != null) {
 
@@ -313,16 +316,17 @@ namespace ixraVel {
 													break;
 												}
 											}
-										}
-										if (sttipomat == "legno") {
-											break;
+											if (sttipomat == "legno") {
+												break;
+											}
 										}
 									}
 
 									// materiali
 									NNode = root.SelectSingleNode("ARCHIVIO_MATERIALI");
-									if (NNode != null) // aggiunto il 11/06/17 x materiale xls
+									if (NNode != null && !materialiAzzerati) // aggiunto il 11/06/17 x materiale xls
 										NNode.RemoveAll();
+									materialiAzzerati = true;
 									if (NNode == null) {
 										NNode = xmldoc.CreateElement("ARCHIVIO_MATERIALI");
 										root.AppendChild(NNode);
@@ -392,6 +396,7 @@ namespace ixraVel {
 									recValue = dataBlock[1].Trim().Replace(" ", "");
 									((XmlElement)nodemateriale).SetAttribute("classe", recValue);
 								}
+								myInd++;
 							}
 						}
 						// curr_SLU temporarily holds the first timber class. The combination
@@ -595,7 +600,6 @@ namespace ixraVel {
 								if (dataBlock.Length < chkStr.Length) break;
 								if (chkStr[myshift + 1] == "0") continue;
 								recValue = dataBlock[myshift].Trim();
-								recValue = dataBlock[myshift + 2];
 								XmlNode nodeimpalcato = NNode.SelectSingleNode("impalcato[@numero='" + recValue + "']");
 								if (nodeimpalcato == null) {
 									nodeimpalcato = xmldoc.CreateElement("impalcato");
@@ -914,8 +918,10 @@ namespace ixraVel {
 							List<double> CondizioniCarico_temp = new List<double>();// scalare per la singola comb. i coeff in base allo SLU
 
 
+							bool rigaPendente = false;
 							while (trovato) {
-								dataLine = streamReader.ReadLine();
+								if (!rigaPendente) dataLine = streamReader.ReadLine();
+								rigaPendente = false;
 								if (dataLine == null) break;
 								string[] dataBlock = dataLine.Split(chSepar = new char[] { '\t' });
 								// A row with a different number of columns from the header ends
@@ -1069,6 +1075,7 @@ namespace ixraVel {
 											}
 										}
 									}
+									rigaPendente = true;
 									// salvo coeff condizioni di carico nell'apposito vector
 									// riempio con zero valori riferiti a condizioni prima non inserite
 									for (tagnumber = CondizioniCarico_temp.Count; tagnumber < CondizioniCarico.Count; tagnumber++) {
@@ -1901,7 +1908,7 @@ namespace ixraVel {
 						recValue += "Non è stato possibile leggere le condizioni di carico.\n";
 					recValue += "\n Verificare di aver stampato nella relazione anche le combinazioni dei carichi SLU";
 					MessageBox.Show(recValue);
-				} else { 
+				} else if (temp_cond_pos > 0 || modo != "sollecitazioni") { 
 
 					try { 
 						Matr_Comb_carichi = new string[temp_cond_pos, s1 + 1];
