@@ -19,8 +19,8 @@ namespace ixraVel {
             // from a crashed run does not clash.
             var qq = new Random();
             var qerr = qq.Next(0, 100000);
-            filenameWD = fileDat.Replace(".dat",
-                                         "_Sismicad_" + qerr + ".dat");
+            filenameWD = Path.ChangeExtension(fileDat, null) +
+                                         "_Sismicad_" + qerr + ".dat";
 
             statuslabel.Visible = true;
             statuslabel.Text = "lettura dati dalle stampe Sismicad - " + fileSwGen + " in corso....";
@@ -116,8 +116,8 @@ namespace ixraVel {
                 //materiali
                 if (modo != "sollecitazioni") {
                     //rimuovi precedenti nodi xml
-                    foreach (XmlNode mynodo in xRoot.ChildNodes) {
-                        xRoot.RemoveChild(mynodo);
+                    for (var i = xRoot.ChildNodes.Count - 1; i >= 0; i--) {
+                        xRoot.RemoveChild(xRoot.ChildNodes[i]);
                     }
                     xNodo = (XmlElement) xRoot.SelectSingleNode("ARCHIVIO_MATERIALI");
                     if (xNodo != null) {
@@ -197,9 +197,8 @@ namespace ixraVel {
                         lista_campi = myline.Split('\t');
 
 
-                        // The inner loop reads one line at its top and another at its bottom, so
-                        // every second data row is skipped. The outer loop also goes on with the
-                        // line that ended the table.
+                        // The inner loop reads one line at its top. The outer loop also goes on
+                        // with the line that ended the table.
                         while (true) {
                             myline = iHStream.ReadLine();
                             if (myline == null || myline.Trim() == "") {
@@ -259,7 +258,6 @@ namespace ixraVel {
                             if (materiale_comune == "") {
                                 materiale_comune = wclasse;
                             }
-                            myline = iHStream.ReadLine();
                         }
                         if (myline == null) {
                             break;
@@ -394,7 +392,7 @@ namespace ixraVel {
                                     xLista.SetAttribute("numero",
                                                         conto.ToString());
                                     xLista.SetAttribute("descrizione_breve",
-                                                        campi[1].Trim());
+                                                        campi[0].Trim());
                                     xLista.SetAttribute("descrizione",
                                                         campi[1].Trim());
                                     val_def = clFunctionsGen.func_converti_string_to_db(campi[2]);
@@ -765,7 +763,7 @@ namespace ixraVel {
                                 continue;
                             }
                             //numero asta
-                            xLista = xmlDoc.CreateElement("trave");
+                            xLista = xmlDoc.CreateElement("asta");
                             xNodo.AppendChild(xLista);
                             conto = conto + 1;
                             xLista.SetAttribute("numero",
@@ -853,6 +851,7 @@ namespace ixraVel {
                             xNodo = xmlDoc.CreateElement("ASTE");
                             xRoot.AppendChild(xNodo);
                         }
+                        conto = xNodo.SelectNodes("asta").Count;
                         nummat = 0;
                         if (lista_campi[0].Trim() == "") {
                             nummat = 1;
