@@ -65,7 +65,7 @@ namespace ixraVel
                         txt_nomefile = lista_files[0];
                     }
 
-                    filename = fileDat.Replace(@".dat", @"_Edilus_" + r.Next(0,100000).ToString() + @".dat");
+                    filename = Path.ChangeExtension(fileDat, null) + @"_Edilus_" + r.Next(0,100000).ToString() + @".dat";
 
                     fileRTF = nomefile;
                     fileSwGen_Sollecitazioni = nomefile;
@@ -126,7 +126,7 @@ namespace ixraVel
             // Temporary text file named after the .dat file, with a random suffix from 0 to 99999
             // so that repeated imports do not collide. For example, proj.dat becomes
             // proj_Edilus_4711.dat.
-            filename = fileDat.Replace(@".dat", @"_Edilus_" + r.Next(0, 100000).ToString() + @".dat");
+            filename = Path.ChangeExtension(fileDat, null) + @"_Edilus_" + r.Next(0, 100000).ToString() + @".dat";
 
             statuslabel.Visible = true;
             statuslabel.Text = "lettura dati dalle stampe Edilus - " + fileSwGen + " in corso....";
@@ -159,7 +159,6 @@ namespace ixraVel
                 sr.Close();
                 sr.Dispose();
             }
-            sr = new StreamReader(fileDatiRif);
 
 
             try
@@ -169,6 +168,7 @@ namespace ixraVel
             catch (Exception excp)
             {
                 MessageBox.Show("impossibile aprire il file di testo per dati Edilus. \n" + excp.Message);
+                return;
             }
             string txt_riga = "";
             string MaterialeUM = "";
@@ -319,7 +319,7 @@ namespace ixraVel
                         }
                         i = 0;
                         // If the header starts with a tab, data are shifted one column to the
-                        // right. Materials then read fixed columns 0-3 regardless of i.
+                        // right. Materials then read their four columns starting from i.
                         if (vtesto[0].Trim() == "")
                         {
                             i = 1;
@@ -341,9 +341,12 @@ namespace ixraVel
                         vtesto = txt_riga.Split('\t');
 
                         trovato_testo = true;
+                        bool rigaGiaLetta = false;
                         while (trovato_testo)
                         {
-                            txt_riga = sr.ReadLine();
+                            if (!rigaGiaLetta)
+                                txt_riga = sr.ReadLine();
+                            rigaGiaLetta = false;
                             if (txt_riga == null || txt_riga.Length < 5)
                             {
                                 break;
@@ -358,7 +361,7 @@ namespace ixraVel
                             // An empty first cell is treated as a spacer. The line after it is
                             // read, and that line ends the table if it is null or has fewer than 5
                             // cells.
-                            if (vval[0].Trim() != "")
+                            if (vval[i].Trim() != "")
                             {
 
                                 //materiali
@@ -366,12 +369,12 @@ namespace ixraVel
                                 {
                                     XmlNode nododet = xmlDoc.CreateElement("materiale");
                                     nodo.AppendChild(nododet);
-                                    ((XmlElement)nododet).SetAttribute("numero", clFunctionsGen.string_strip_0_in(vval[0].Trim()));
-                                    ((XmlElement)nododet).SetAttribute("desc_tipo", vval[1].Trim());
-                                    ((XmlElement)nododet).SetAttribute("descrizione", vval[2].Trim());
+                                    ((XmlElement)nododet).SetAttribute("numero", clFunctionsGen.string_strip_0_in(vval[i].Trim()));
+                                    ((XmlElement)nododet).SetAttribute("desc_tipo", vval[i + 1].Trim());
+                                    ((XmlElement)nododet).SetAttribute("descrizione", vval[i + 2].Trim());
                                     string Mtipo = "legno";
                                     ((XmlElement)nododet).SetAttribute("tipo", Mtipo);
-                                    string MClasse = vval[3].Trim();
+                                    string MClasse = vval[i + 3].Trim();
                                     ((XmlElement)nododet).SetAttribute("classe", MClasse);
 
                                 }
@@ -394,6 +397,7 @@ namespace ixraVel
                             {
                                 break;
                             }
+                            rigaGiaLetta = true;
 
 
                         }
@@ -679,9 +683,12 @@ namespace ixraVel
 
                             }
                             trovato_testo = true;
+                            bool rigaAstaLetta = false;
                             while (trovato_testo)
                             {
-                                txt_riga = sr.ReadLine();
+                                if (!rigaAstaLetta)
+                                    txt_riga = sr.ReadLine();
+                                rigaAstaLetta = false;
                                 if (txt_riga == null)
                                     break;
                                 vtesto = txt_riga.Split('\t');
@@ -731,6 +738,7 @@ namespace ixraVel
                                     txt_riga = sr.ReadLine();
                                     if (txt_riga == null || txt_riga.Length < 5)
                                         break;
+                                    rigaAstaLetta = true;
                                 }
 
                             }
@@ -790,9 +798,12 @@ namespace ixraVel
 
                             }
                             trovato_testo = true;
+                            bool rigaPilastroLetta = false;
                             while (trovato_testo)
                             {
-                                txt_riga = sr.ReadLine();
+                                if (!rigaPilastroLetta)
+                                    txt_riga = sr.ReadLine();
+                                rigaPilastroLetta = false;
                                 if (txt_riga == null)
                                     break;
                                 vtesto = txt_riga.Split('\t');
@@ -835,6 +846,7 @@ namespace ixraVel
                                     txt_riga = sr.ReadLine();
                                     if (txt_riga == null || txt_riga.Length < 5)
                                         break;
+                                    rigaPilastroLetta = true;
                                 }
 
                             }
