@@ -29,7 +29,7 @@ namespace ixraVel
 			System.Random r = new Random();
 			// The random suffix gives each import its own text file next to the .dat file. This
 			// avoids clashes with earlier runs, and the file is deleted at the end.
-			string filerndl = fileDat.Replace(".dat","_FaTA_"+ r.Next(0, 100000).ToString()+".dat");
+			string filerndl = Path.ChangeExtension(fileDat, null) + "_FaTA_"+ r.Next(0, 100000).ToString()+".dat";
 			statuslabel.Visible = true;
 			statuslabel.Text = "lettura dati dalle stampe FaTA - "+fileSwGen+" in corso....";
 			
@@ -192,6 +192,7 @@ namespace ixraVel
 				// stop null from reaching the next Contains call.
 				while(strLine != null)
 				{
+					endread = true;
 					if(strLine.Contains("Classe") && strLine.Contains("E0,mean"))
 					{
 						array = strLine.Split(new char[]{Convert.ToChar("\t")} );
@@ -548,7 +549,7 @@ namespace ixraVel
 										// A material name followed by a token in parentheses keeps
 										// that token, so it can match the full material
 										// description.
-										if(arr[i+1].StartsWith("("))
+										if(i+1 < arr.Length && arr[i+1].StartsWith("("))
 											mat = mat + " " + arr[i+1];
 									}
 								}
@@ -558,11 +559,11 @@ namespace ixraVel
 							double h=0, b=0;
 							if(OG > 0 && J3 > 0)
 							{
-								// h is rounded to a whole number in the original unit before it is
-								// scaled to mm. b is the rounded A divided by this scaled h.
+								// h is scaled to mm and rounded to a whole number. b is A, converted
+								// to mm², divided by this h and rounded.
 								h = Math.Sqrt(12 * J3/OG);
-								h=scalaF_orig*Math.Round(h);
-								double bsbloccato = Math.Round(OG /h);
+								h=Math.Round(scalaF_orig*h);
+								double bsbloccato = Math.Round(scalaF_orig*scalaF_orig*OG /h);
 								b = bsbloccato;
 							}
 							UM = "mm";
@@ -942,7 +943,7 @@ namespace ixraVel
 
 					// Floor table: existing floors are cleared so a new read replaces them. The
 					// loop runs only while endread is true. This block does not set it, so it uses
-					// whatever the previous block left.
+					// the value reset at the start of each pass of the main loop.
 					if(strLine.Contains("Impalcato") && strLine.Contains("Quota assoluta min") && strLine.Contains("Quota assoluta"))
 					{
 						array = strLine.Split(new char[]{Convert.ToChar("\t")} );
@@ -1346,11 +1347,10 @@ namespace ixraVel
 									do
 									{
 										strLine = objReader.ReadLine();
-										// Reaching end of file here returns from the method at
-										// once, so the XML is not saved, the reader is not closed
-										// and the text file is not deleted.
+										// Reaching end of file here leaves the search. The loops
+										// below then stop, so the data read so far is still saved.
 										if(strLine == null)
-											return;
+											break;
 										string[] arrnew = strLine.Split(new char[]{Convert.ToChar("\t")} );
 										if(arrnew.Length <= 1)
 											continue;
@@ -1363,7 +1363,7 @@ namespace ixraVel
 
 									strLine = objReader.ReadLine();
 									if(strLine == null)
-										return;
+										break;
 									arr = strLine.Split(new char[]{Convert.ToChar("\t")} );
 
 									if(arr.Length < 2)
