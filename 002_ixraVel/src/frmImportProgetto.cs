@@ -262,11 +262,24 @@ namespace ixraVel
 
             XmlDocument doc = new XmlDocument();
 
-            doc.Load(filename);
-            filename = token_decrypt;
-            if (File.Exists(temp_filename_file))
+            try
             {
-                File.Delete(temp_filename_file);
+                doc.Load(filename);
+            }
+            catch (Exception excep)
+            {
+                MessageBox.Show("Impossibile aprire il file:\n\n"
+                + excep.Message, "apertura file",
+                MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            finally
+            {
+                filename = token_decrypt;
+                if (File.Exists(temp_filename_file))
+                {
+                    File.Delete(temp_filename_file);
+                }
             }
             XmlNode xNodeRoot = doc.SelectSingleNode("Progetto");
             if (xNodeRoot == null)
