@@ -136,7 +136,7 @@ namespace ixraVel {
 
         s=""; if(onodeGeom.Attributes.GetNamedItem("df_c")!=null) s=onodeGeom.Attributes.GetNamedItem("df_c").Value;
         pProp=pCategory.AddChildItem(PropertyItemType.Text, "d. fori conn [mm]", s);
-        pProp.Tag=onodeGeom.Name+par_sep+"geometria-df_c";
+        pProp.Tag=onodeGeom.Name+par_sep+"df_c";
         pProp.Description="diametro fori connettori";
 
         s=""; if(onodeGeom.Attributes.GetNamedItem("df_a")!=null) s=onodeGeom.Attributes.GetNamedItem("df_a").Value;
@@ -343,7 +343,7 @@ namespace ixraVel {
 
 
           // id_conn
-          pProp1=pProp.AddChildItem(PropertyItemType.Combo, "connettore", ss);
+          pProp1=pProp.AddChildItem(PropertyItemType.Combo, "connettore", "");
           // The choices are numbered by position among the connettore nodes, starting at 0, so a
           // chosen index refers to the node order and not to the id attribute. When a connector
           // has no description, its id is shown instead.
@@ -353,7 +353,9 @@ namespace ixraVel {
             if(s=="" && onode4.Attributes.GetNamedItem("id")!=null) s=onode4.Attributes.GetNamedItem("id").Value;
             // ndx counts every connector, including those with neither description nor id, so the
             // indices stay aligned with the node order.
-            pProp1.Constraints.Add(s, ndx++);
+            pProp1.Constraints.Add(s, ndx);
+            if(onode4==onode3) pProp1.Value=ndx;
+            ndx++;
           }
           pProp1.Tag=onodeCar.Name+par_sep+onode2.Name+par_sep+"id_conn"+par_sep+i.ToString();
           pProp1.Description="connettore";
