@@ -237,11 +237,11 @@ namespace ixraVel
                         }
                     }
 
-                    // Cancel keeps the form open, but the config save and data cleanup below still
-                    // run.
+                    // Cancel keeps the form open and skips the config save and data cleanup below.
                     if (return_msgbox == DialogResult.Cancel)
                     {
                         e.Cancel = true;
+                        return;
                     }
                 }
             }
@@ -249,7 +249,7 @@ namespace ixraVel
 
 
             // The config is saved and all temporary data files are removed ("full") every time the
-            // form closes, whatever the save answer was.
+            // form closes, unless the save prompt was cancelled.
             try
             {
                 file_salva_config(false);
