@@ -841,7 +841,16 @@ namespace ixraVel
             {
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
-                doc.Load(filtmp);
+                try
+                {
+                    doc.Load(filtmp);
+                }
+                catch (XmlException ex)
+                {
+                    msg = "Impossibile leggere il file " + filtmp + " : \n" + ex.Message;
+                    MessageBox.Show(msg, "copia file dati", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 XmlNode root = doc.LastChild;
                 if (root == null)
                 {
