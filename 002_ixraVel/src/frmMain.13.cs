@@ -663,11 +663,14 @@ namespace ixraVel
             this.RTB_report.Text = "";
             this.RTB_verifica.Text = "";
             this.WBVerifiche.Navigate("about:blank");
-            // Progetto is created again here, after nuovo_progetto, so project settings made
-            // earlier in this method are lost; settings set later, such as the seismic option and
-            // the wind load, apply to this new instance.
-            Progetto = new clProgetto();
-            Progetto.inizializza();
+            // Progetto is created here only when none exists, so project settings made earlier
+            // are kept; settings set later, such as the seismic option and the wind load, apply
+            // to this instance.
+            if (Progetto == null)
+            {
+                Progetto = new clProgetto();
+                Progetto.inizializza();
+            }
 
             foreach (clSolaioLegno sol in struttura_platformframe.SolaiLegno)
             {
