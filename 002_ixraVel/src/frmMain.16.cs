@@ -402,6 +402,7 @@ namespace ixraVel
                                         blk.AddItem(face);
 
                                     dy += trave_banchina_in.h / 2;
+                                    clTrave trave_banchina_main = trave_banchina_in;
                                     foreach (clTrave trave_in_extra in parete.travi_banchina_extra)
                                     {
                                         // Extra sill beams with esiste == 0 or a null entry add no
@@ -431,6 +432,7 @@ namespace ixraVel
                                             dy += trave_banchina_in.h / 2;
                                         }
                                     }
+                                    trave_banchina_in = trave_banchina_main;
                                 }
 
                             }
@@ -926,6 +928,7 @@ namespace ixraVel
                                 if (solaio != null)
                                 {
                                     double[,] list_vertex_top = null, list_vertex_bot = null;
+                                    carico.solaio_Area = 0; carico.solaio_Area_falda1 = 0; carico.solaio_Area_falda2 = 0;
                                     if (carico.ListPt != null && (carico.geom_da_punti == 1))
                                     {
                                         List<double[,]> solai_pt = clFunctionDisegna.parete_list_vertex_solaio(ref parete, carico.numero);
@@ -1016,8 +1019,8 @@ namespace ixraVel
                                         L2 = (parete.colmo_x / Math.Cos(angolo_top_sx)) - carico.dXin + L_min_ext;
                                         // The left piece ends at the ridge or at the end of the
                                         // load, whichever comes first.
-                                        if(carico.dXin +carico.L< L2)
-                                            L2 = carico.L + carico.dXin;
+                                        if(carico.L< L2)
+                                            L2 = carico.L;
                                         pt_sup2 = new double[2] { carico.dXin + L2 - L_min_ext, 0 };
 
                                         L2 = Math.Max(0 * parete.s, carico.solaio_Lfin_sx) / Math.Sin((carico.solaio_alfa * PI) / 180);
@@ -1086,8 +1089,8 @@ namespace ixraVel
                                         pline.AppendVertex(pt2);
 
                                         L2 = (parete.b - parete.colmo_x) / Math.Cos(angolo) - carico.dXfin + L_min_ext2;
-                                        if(carico.dXfin +carico.L+ L_min_ext2< L2)
-                                            L2 = carico.L + carico.dXfin+ L_min_ext2;
+                                        if(carico.L< L2)
+                                            L2 = carico.L;
 
                                         pt_sup2 = new double[2] { -carico.dXfin - L2 + L_min_ext2, 0 };
 
