@@ -460,12 +460,12 @@ namespace ixraVel
                 qval = scarpa.connettore_portata.foratura.passo_long;
                 if (scarpa.connettore_portata.foratura.numero_file_long > 1)
                 {
-                    // An odd total gives rows of (i-1)/2 and one less. For example, 7 gives 3 and
-                    // 2, which draws one hole fewer than i.
+                    // An odd total gives the first row the larger half. For example, 7 gives 4
+                    // and 3.
                     if (clFunctionsGen.func_is_dispari(i) == 1)
                     {
-                        n1 = (i - 1) / 2;
-                        n2 = n1 - 1;
+                        n1 = (i + 1) / 2;
+                        n2 = i - n1;
                     }
                     else
                     {
@@ -977,8 +977,8 @@ namespace ixraVel
             catch
             {
             }
-            // Outside any try: a J drilling that is null or has no holes throws out of the method
-            // after the views have been built.
+            // A J drilling that is null or has no holes leaves the J hole dimensions out.
+            if (forJconnettori == null || forJconnettori.Fori.Count == 0) return;
             C1 = new double[2] { forJconnettori.Fori[0].Pin[0], forJconnettori.Fori[0].Pin[1] };
 
             pa1 = new double[2] { Pm[0] + C1[0], H };
