@@ -216,14 +216,14 @@ namespace ixraVel
             double[] p1 = new double[] { -sezione.b / 2, - sezione.h / 2};
             double[] p2 = new double[] { +sezione.b / 2, p1[1] };
             pt = new double[2]{ p1[0], dims[1]-dist };
-                cut_quoteVdim = VD1.ActiveDocument.Entities.AddDimAligned((object)p1, (object)p2, (object)pt);
+                cut_quoteVdim = VD.ActiveDocument.Entities.AddDimAligned((object)p1, (object)p2, (object)pt);
                 cut_quoteVdim.LayerName = Layer_quote;
                 cut_quoteVdim.dimText = "b=" + cut_quoteVdim.DimLength.ToString();
                 cut_quoteVdim.StyleName = DimStyle3.StyleName;
 
                 p2 = new double[] { p1[0], p1[1] + sezione.h  };
                 pt = new double[2] { dims[0] - dist, p1[1] };
-                cut_quoteVdim = VD1.ActiveDocument.Entities.AddDimAligned((object)p1, (object)p2, (object)pt);
+                cut_quoteVdim = VD.ActiveDocument.Entities.AddDimAligned((object)p1, (object)p2, (object)pt);
                 cut_quoteVdim.LayerName = Layer_quote;
                 cut_quoteVdim.dimText = "h=" + cut_quoteVdim.DimLength.ToString();
                 cut_quoteVdim.StyleName = DimStyle3.StyleName;
@@ -233,7 +233,7 @@ namespace ixraVel
                 pl.Move((object)P0, (object)Pins);
 
             pt = (double[])VD.ActiveDocument.GetBoundExtends();
-            VD1.CommandAction.Zoom("W", new double[2] { pt[0] - 20, pt[1] - 20 }, new double[2] { pt[2] + 20, pt[3] + 20 });
+            VD.CommandAction.Zoom("W", new double[2] { pt[0] - 20, pt[1] - 20 }, new double[2] { pt[2] + 20, pt[3] + 20 });
         }
 
         public void disegna_scarpa_Blk3D(clScarpa scarpa, ref AxVDPro VD)
