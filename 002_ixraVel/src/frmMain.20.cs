@@ -593,6 +593,7 @@ namespace ixraVel
             // both are zero the bolt is not drawn.
             if (tirafondo.L == 0)
                 tirafondo.L = tirafondo.Lnetta + tirafondo.Lsvett;
+            L = tirafondo.L;
             if (tirafondo.L == 0)
             {
                 MessageBox.Show("Attenzione! Impossibile disegnare il tirafondo:\n lunghezza = 0",
