@@ -274,7 +274,7 @@ namespace ixraVel {
             //-------------------asta
             if (VD.Name == this.VD2.Name) this.clear_VD2();
 
-            if (VD.Name == this.VD1.Name) this.clear_VD1();
+            if (VD.Name == this.VD1.Name) this.clear_VD2();
 
             // Each part type is drawn only when its key appears in elementi, via substring
             // matching; everything goes to VD2, whichever view is passed.
@@ -290,9 +290,8 @@ namespace ixraVel {
 
             if (elementi.Contains("BlocchiAncoraggio"))
             foreach (clBloccoAncoraggio ba in unione.BlocchiAncoraggio) {
-                // Anchor blocks are drawn here without the esiste check applied to the other part
-                // types.
-                disegna_ancoraggio_3D(ba, ref this.VD2);
+                // Anchor blocks are drawn here only when they exist, as for the other part types.
+                if ((ba.esiste == 1)) disegna_ancoraggio_3D(ba, ref this.VD2);
             }
 
             if (elementi.Contains("piastre")) 
@@ -617,8 +616,8 @@ namespace ixraVel {
                         p = new double[] { beta + k * u + xscost, cat + yscost, i * connettore.foratura.scost_file[2] + k * connettore.foratura.scost_x_fila[2] };
                         clForo f = new clForo();
 
-                        // Only x and y are stored in the hole, so a mirrored copy always lies at z
-                        // 0 even when the original had a z offset.
+                        // Only x and y are stored in the hole; the mirrored copy below takes the
+                        // original's z from p.
                         f.Pin = new double[]{
                         p[0],
                         p[1]};
@@ -636,7 +635,7 @@ namespace ixraVel {
                                 // (or y to c - y), e.g. c 200 sends x 50 to 150; a zero component
                                 // leaves that axis unchanged.
                                 if ((connettore.Specchia_vect[0] != 0 | connettore.Specchia_vect[1] != 0)) {
-                                    p = new double[3] { f.Pin[0], f.Pin[1], 0 };
+                                    p = new double[3] { f.Pin[0], f.Pin[1], p[2] };
                                     if ((connettore.Specchia_vect[0] != 0)) p[0] = -f.Pin[0] + connettore.Specchia_vect[0];
                                     if ((connettore.Specchia_vect[1] != 0)) p[1] = -f.Pin[1] + connettore.Specchia_vect[1];
                                     inserto = blk3.InsertBlock(orig, blk2.Name, 1, 1, 0); // inserto
@@ -661,7 +660,7 @@ namespace ixraVel {
                     if ((connettore.Specchia_vect != null)) {
                         if ((connettore.Specchia_vect.Length >= 2)) {
                             if ((connettore.Specchia_vect[0] != 0 | connettore.Specchia_vect[1] != 0)) {
-                                p = new double[3] { f.Pin[0], f.Pin[1], 0 };
+                                p = new double[3] { f.Pin[0], f.Pin[1], f.Pin.Length > 2 ? f.Pin[2] : 0 };
                                 if ((connettore.Specchia_vect[0] != 0)) p[0] = -f.Pin[0] + connettore.Specchia_vect[0];
                                 if ((connettore.Specchia_vect[1] != 0)) p[1] = -f.Pin[1] + connettore.Specchia_vect[1];
                                 inserto = blk3.InsertBlock(orig, blk2.Name, 1, 1, 0); // inserto
