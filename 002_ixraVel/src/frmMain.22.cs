@@ -48,10 +48,11 @@ namespace ixraVel
 
             double angolo_rad = connettore.angolo_alfa * ixraVel.frmMain.PI / 180;
 
-            // Two helper blocks are named from blk3Dname with a suffix. Only the "_Gruppo" block
-            // gets filled here. The "_Blocco" block is what the mirrored copies in hole mode
-            // insert.
+            // Two helper blocks are named from blk3Dname with a suffix. The "_Blocco" block holds
+            // the bar block at the origin, and the "_Gruppo" block gets filled below. The "_Blocco"
+            // block is what the mirrored copies in hole mode insert.
             blkblk = VD.ActiveDocument.Blocks.Add(connettore.blk3Dname + "_Blocco", newpoint);
+            blkblk.InsertBlock(SistRif_R, blk.Name, 1, 1, 0);
             blk_base_gruppo = VD.ActiveDocument.Blocks.Add(connettore.blk3Dname + "_Gruppo", newpoint);
 
             ZOffset = 0;
