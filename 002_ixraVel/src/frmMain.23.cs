@@ -529,7 +529,7 @@ namespace ixraVel
                                     // four values, or is degenerate, and then every wall is drawn.
                                     // Otherwise a wall is drawn only if both of its end points lie
                                     // inside [x0,x2]×[y0,y3].
-                                    if (this.BoxClipXY == null || this.BoxClipXY.Length != 4 || (this.BoxClipXY[0] != this.BoxClipXY[2] && this.BoxClipXY[1] != this.BoxClipXY[3] && !(parete_psx.Pin[0] < this.BoxClipXY[0] || parete_psx.Pfin[0] < this.BoxClipXY[0] || parete_psx.Pin[0] > this.BoxClipXY[2] || parete_psx.Pfin[0] > this.BoxClipXY[2] || parete_psx.Pin[1] < this.BoxClipXY[1] || parete_psx.Pfin[1] < this.BoxClipXY[1] || parete_psx.Pin[1] > this.BoxClipXY[3] || parete_psx.Pfin[1] > this.BoxClipXY[3])))
+                                    if (this.BoxClipXY == null || this.BoxClipXY.Length != 4 || this.BoxClipXY[0] == this.BoxClipXY[2] || this.BoxClipXY[1] == this.BoxClipXY[3] || !(parete_psx.Pin[0] < this.BoxClipXY[0] || parete_psx.Pfin[0] < this.BoxClipXY[0] || parete_psx.Pin[0] > this.BoxClipXY[2] || parete_psx.Pfin[0] > this.BoxClipXY[2] || parete_psx.Pin[1] < this.BoxClipXY[1] || parete_psx.Pfin[1] < this.BoxClipXY[1] || parete_psx.Pin[1] > this.BoxClipXY[3] || parete_psx.Pfin[1] > this.BoxClipXY[3]))
                                     {
                                         //disegno solo le pareti interne alla selezione box
                                         disegna_struttura_platform_frame_parete_pianta(ref parete_psx, ref struttura, ref VD);
@@ -542,9 +542,9 @@ namespace ixraVel
                             crc.LayerName = Layer_quote;
                             ori[0] = piano.Pk[0] + 100;
                             ori[1] = piano.Pk[1] + 100;
-                            // Coordinates are divided by 1000 to show metres. x is rounded to 3
-                            // decimals but y to 0, so y is shown as whole metres.
-                            mia_label = "Gk : (" + Math.Round(piano.Pk[0] / 1000, 3).ToString() + ";" + Math.Round(piano.Pk[1] / 1000, 0).ToString() + " m)";
+                            // Coordinates are divided by 1000 to show metres. x and y are both
+                            // rounded to 3 decimals.
+                            mia_label = "Gk : (" + Math.Round(piano.Pk[0] / 1000, 3).ToString() + ";" + Math.Round(piano.Pk[1] / 1000, 3).ToString() + " m)";
                             // altezza_testi stays 0, so these labels are created with zero height.
                             VDProLib5.vdText labelx = VD.ActiveDocument.Entities.AddText(mia_label, ori, (0.5 * altezza_testi));
                             labelx.LayerName = Layer_testi;
@@ -553,7 +553,7 @@ namespace ixraVel
                             crc.LayerName = Layer_quote;
                             ori[0] = piano.Pg[0] + 100;
                             ori[1] = piano.Pg[1] + 100;
-                            mia_label = "Gm : (" + Math.Round(piano.Pg[0] / 1000, 3).ToString() + ";" + Math.Round(piano.Pg[1] / 1000, 0).ToString() + " m)";
+                            mia_label = "Gm : (" + Math.Round(piano.Pg[0] / 1000, 3).ToString() + ";" + Math.Round(piano.Pg[1] / 1000, 3).ToString() + " m)";
                             labelx = VD.ActiveDocument.Entities.AddText(mia_label, ori, (0.5 * altezza_testi));
                             labelx.LayerName = Layer_testi;
 
@@ -565,7 +565,7 @@ namespace ixraVel
                             {
                                 // Columns are tested against the clip box by their start point
                                 // only.
-                                if (this.BoxClipXY == null || this.BoxClipXY.Length != 4 || (this.BoxClipXY[0] != this.BoxClipXY[2] && this.BoxClipXY[1] != this.BoxClipXY[3] && !(pil.Pin[0] < this.BoxClipXY[0] || pil.Pin[0] > this.BoxClipXY[2] || pil.Pin[1] < this.BoxClipXY[1] || pil.Pin[1] > this.BoxClipXY[3])))
+                                if (this.BoxClipXY == null || this.BoxClipXY.Length != 4 || this.BoxClipXY[0] == this.BoxClipXY[2] || this.BoxClipXY[1] == this.BoxClipXY[3] || !(pil.Pin[0] < this.BoxClipXY[0] || pil.Pin[0] > this.BoxClipXY[2] || pil.Pin[1] < this.BoxClipXY[1] || pil.Pin[1] > this.BoxClipXY[3]))
                                 {
                                     // disegno solo i pilastri interni alla selezione box
                                     disegna_pilastro(pil, ref VD, false, 2, false);
