@@ -344,10 +344,10 @@ namespace ixraVel
             // the first beam edge (vertices 0-1). traveYZ holds that x, a bottom y 100 below the
             // support, and a top y 100 above the crossing. If there is no crossing, traveYZ stays
             // all zero.
-            p0 = clFunctionsGen.geomInters(0, pt, pb, new double[2] { pw[0], -1000 }, new double[2] { pw[0], 1000 });
-            if (p0 != null)
+            pq1 = clFunctionsGen.geomInters(0, pt, pb, new double[2] { pw[0], -1000 }, new double[2] { pw[0], 1000 });
+            if (pq1 != null)
             {
-                traveYZ = new double[3] { p0[0], ca.Pins[2] - ca.h / 2.0 - 100, p0[1] + 100 };
+                traveYZ = new double[3] { pq1[0], ca.Pins[2] - ca.h / 2.0 - 100, pq1[1] + 100 };
             }
 
             // traccia sezione A-A
@@ -521,7 +521,7 @@ namespace ixraVel
                                 // For a downward slope, the mortar's top-left corner is raised by
                                 // -b*tan(slope). For example, b = 300 and -10 degrees give about
                                 // 52.9.
-                                pt[1] = -ca.b * System.Math.Tan(rot_traveYZ);
+                                pt[1] += -ca.b * System.Math.Tan(rot_traveYZ);
                             }
                             rect = blk_Vyz.AddRect(pt, dext, p.s);
                             if (cls_sagomaXY > 1)
@@ -901,13 +901,13 @@ namespace ixraVel
 
             // The section depth is measured at the bolt-group x. pw[1] is the y of the first beam
             // edge there, and pw[0] is the y of the first later edge found at that x. The starting
-            // values -1 and -1000 make the pw[1] > pw[0] test fail when no crossing is found, so
+            // values make the pw[1] > pw[0] test fail unless both crossings are found, so
             // the rectangle keeps the earlier p0 and dlen.
-            pw = new double[] { -1, -1000 };
-            p0 = clFunctionsGen.geomInters(0, pt, pb, new double[2] { dext, -1000 }, new double[2] { dext, 1000 });
-            if (p0 != null)
+            pw = new double[] { double.MaxValue, -1000 };
+            pq1 = clFunctionsGen.geomInters(0, pt, pb, new double[2] { dext, -1000 }, new double[2] { dext, 1000 });
+            if (pq1 != null)
             {
-                pw[1] = p0[1];
+                pw[1] = pq1[1];
             }
 
             // The loop starts at vertex 2 so it skips the edge already used above. It stops one
@@ -920,11 +920,11 @@ namespace ixraVel
 
                 if ((pt[0] < dext) && (pb[0] < dext)) { continue; }
                 if ((pt[0] > dext) && (pb[0] > dext)) { continue; }
-                p0 = clFunctionsGen.geomInters(0, pt, pb, new double[2] { dext, -1000 }, new double[2] { dext, 1000 });
+                pq1 = clFunctionsGen.geomInters(0, pt, pb, new double[2] { dext, -1000 }, new double[2] { dext, 1000 });
 
-                if (p0 != null)
+                if (pq1 != null)
                 {
-                    pw[0] = p0[1];
+                    pw[0] = pq1[1];
                     break;
                 }
             }
@@ -1265,10 +1265,10 @@ namespace ixraVel
                         if (pb[1] < pEdge[1])
                         {
                             // bordo superiore sopra i connettori
-                            sagoma_pts.Add(new double[] { -dext, pEdge[1] });
-                            sagoma_pts.Add(new double[] { -dext, pb[1] });
-                            sagoma_pts.Add(new double[] { dext, pb[1] });
-                            sagoma_pts.Add(new double[] { dext, pEdge[1] });
+                            sagoma_pts.Add(new double[] { pb[0], pEdge[1] });
+                            sagoma_pts.Add(new double[] { pb[0], pb[1] });
+                            sagoma_pts.Add(new double[] { pw[0], pb[1] });
+                            sagoma_pts.Add(new double[] { pw[0], pEdge[1] });
                         }
                     }
                     else
