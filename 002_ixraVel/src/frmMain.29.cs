@@ -2104,12 +2104,12 @@ namespace ixraVel
                                 }
                                 if (con_tr_rif == "ft")
                                 {
-                                    ang_fila = ang * ang_princ;
+                                    ang_fila = ang;
                                     ang_col = PI / 2;
                                 }
                                 if (con_tr_rif == "fp")
                                 {
-                                    ang_fila = ang * ang_princ;
+                                    ang_fila = ang_princ;
                                     ang_col = PI / 2;
                                 }
                                 //
@@ -2415,7 +2415,7 @@ namespace ixraVel
                             txt.LayerName = Layer_testi;
                             //
                             disegnp = "   - acciaio " + WZ2.acciaio.classi[WZ2.acciaio.classe];
-                            if (disegnp.StartsWith("espli"))
+                            if (WZ2.acciaio.classi[WZ2.acciaio.classe].StartsWith("espli"))
                             {
                                 disegnp = "   - acciaio " + WZ2.acciaio.classe_esplicita;
                             }
