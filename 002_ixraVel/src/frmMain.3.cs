@@ -127,7 +127,7 @@ namespace ixraVel
                 {
                     if (Auth == 1 || Auth == 3)
                     {
-                        if (action != "post_login")
+                        if (action == "post_login")
                         {
                             DialogResult dlgResult = MessageBox.Show("Esiste un file di progetto non salvato.\n Vuoi recuperare i dati?", "recupero file", MessageBoxButtons.YesNo);
 
