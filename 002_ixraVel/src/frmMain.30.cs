@@ -339,10 +339,9 @@ namespace ixraVel
             }
 
             VDProLib5.vdLayer lay = VD1.ActiveDocument.Layers.FindName(modello);
-            if (lay == null)
+            if (VD1.ActiveDocument.Layers.FindName(nome) == null)
             {
-                // The new layer is added only when the template layer is missing. If the template
-                // exists, no layer named nome is created here.
+                // The new layer is added whenever no layer named nome exists yet.
                 lay1 = VD1.ActiveDocument.Layers.Add(nome);
                 lay1.Label = nome;
                 lay1.LayerName = nome;
@@ -389,8 +388,8 @@ namespace ixraVel
                     {
                         for (int ij = 0; ij < ints.GetLength(1); ij++) pt[ij] = ints[ii, ij];
                         j = pl.GetNumVerticies() - 1;
-                        // Inserting at index count-1 keeps the two seed vertices together at the
-                        // ends, so the two RemoveVertex(0) calls strip only the first seed.
+                        // Inserting at index count-1 keeps the two seed vertices at the two ends,
+                        // so the first and the last vertex are stripped afterwards.
                         pl.InsertVertex(j, pt);
                     }
                 }
@@ -399,7 +398,7 @@ namespace ixraVel
             blk_origin.Erase();
             // If no intersections are found, removing two vertices leaves an empty polyline.
             pl.RemoveVertex(0);
-            pl.RemoveVertex(0);
+            pl.RemoveVertex(pl.GetNumVerticies() - 1);
             //
             double[,] vertici = (double[,])pl.VertexList;
             //
@@ -719,9 +718,8 @@ namespace ixraVel
             if (mSize.Height > maxH && maxH > 0)
             {
                 HRapp = maxH / (double)mSize.Height;
-                // The height ratio wins only when it is larger and the width was also scaled. When
-                // the height alone is over its limit, rapp stays 1 and the image is not resized.
-                if (rapp < HRapp && rapp != 1) rapp = HRapp;
+                // The smaller of the two ratios wins, so both limits are respected.
+                if (HRapp < rapp) rapp = HRapp;
             }
             NewW = mSize.Width * rapp;
             NewH = mSize.Height * rapp;
