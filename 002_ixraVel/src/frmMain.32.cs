@@ -378,7 +378,7 @@ namespace ixraVel
                         {
                             f.PenColor.ByLayer = true;
                             // Entities that are not yet exploded are exploded again and relabelled
-                            // with this call's "_expl" label, so the next highlight can match
+                            // with their own label plus "_expl", so the next highlight can match
                             // them.
                             if (f.Label.EndsWith("_expl") == false)
                             {
@@ -391,7 +391,7 @@ namespace ixraVel
                                         continue;
 
                                     explFigure.PenColor.ByLayer = true;
-                                    explFigure.Label = label_expl;
+                                    explFigure.Label = f.Label + "_expl";
                                 }
 
                             }
