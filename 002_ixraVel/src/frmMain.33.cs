@@ -933,10 +933,10 @@ namespace ixraVel
                                                                     }
                                                                     if ((tipo_soll.ToUpper() == "VORT"))
                                                                     {
-                                                                        // Here the orthogonal shear is taken as a magnitude,
-                                                                        // and it is the same value for every segment of the
-                                                                        // wall.
-                                                                        value = Math.Abs(s.Vort[0]);
+                                                                        // Here the orthogonal shear keeps its sign, as in the
+                                                                        // range scan, and it is the same value for every
+                                                                        // segment of the wall.
+                                                                        value = s.Vort[0];
                                                                     }
                                                                     // Keeps the value with the largest magnitude and
                                                                     // keeps its sign. Example: -8 replaces 5, and 6 does
@@ -959,7 +959,14 @@ namespace ixraVel
                                                                     value = 0;
                                                                     if ((tipo_soll.ToUpper() == "V"))
                                                                     {
-                                                                        value = Math.Abs(s.V[i]);
+                                                                        if ((s.V.Length > i))
+                                                                        {
+                                                                            value = Math.Abs(s.V[i]);
+                                                                        }
+                                                                        else
+                                                                        {
+                                                                            value = Math.Abs(s.V[0]);
+                                                                        }
                                                                     }
                                                                     if ((tipo_soll.ToUpper() == "N"))
                                                                     {
@@ -992,7 +999,7 @@ namespace ixraVel
                                                                     // The combination envelope also accepts "VORTO".
                                                                     if ((tipo_soll.ToUpper() == "VORT") || tipo_soll.ToUpper()=="VORTO")
                                                                     {
-                                                                        value = Math.Abs(s.Vort[0]);
+                                                                        value = s.Vort[0];
                                                                     }
                                                                     if ((Math.Abs(value) > Math.Abs(maxvalore_p[i])))
                                                                     {
@@ -1048,7 +1055,7 @@ namespace ixraVel
                                                                         }
                                                                         if ((tipo_soll.ToUpper() == "VORT"))
                                                                         {
-                                                                            value = Math.Abs(s.Vort[0]);
+                                                                            value = s.Vort[0];
                                                                         }
                                                                         if ((Math.Abs(value) > Math.Abs(maxvalore_p[i])))
                                                                         {
@@ -1103,7 +1110,7 @@ namespace ixraVel
                                                                         }
                                                                         if ((tipo_soll.ToUpper() == "VORT"))
                                                                         {
-                                                                            value = Math.Abs(s.Vort[0]);
+                                                                            value = s.Vort[0];
                                                                         }
                                                                         if ((Math.Abs(value) > Math.Abs(maxvalore_p[i])))
                                                                         {
