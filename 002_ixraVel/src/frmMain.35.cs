@@ -321,29 +321,36 @@ namespace ixraVel
                             {
                                 if (verifica == "generale" || verifica == "architravi/cordoli")
                                 {
-                                    // Combination 0 takes column 1 of the lintel table. Every
-                                    // other combination takes column 0.
+                                    // Combination 0 takes columns 21 and 22 of the lintel table,
+                                    // or column 1 when it is at least 1. Every other combination
+                                    // takes columns 20 and 21, or column 0 when it is at least 1.
                                     if (VisRis_combn_num == 0 && panel.ListVer_architravi_sbalzi.Count > 0)
                                     {
-                                        if (panel.cordolo_solaio.esiste == 1)
+                                        status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 21];
+                                        status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 22];
+                                        if (panel.cordolo_solaio.esiste == 0)
                                         {
-                                            status_cord[j] = Math.Min(status_cord[j], panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 1]);
+                                            status_cord[j] = -1;
                                         }
-                                        else
+                                        if (panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 1] >= 1)
                                         {
-                                            status_archsbal[j] = Math.Min(status_archsbal[j], panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 1]);
+                                            status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 1];
+                                            status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 1];
                                         }
                                     }
 
                                     if (VisRis_combn_num > 0 && panel.ListVer_architravi_sbalzi.Count > 0)
                                     {
-                                        if (panel.cordolo_solaio.esiste == 1)
+                                        status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 20];
+                                        status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 21];
+                                        if (panel.cordolo_solaio.esiste == 0)
                                         {
-                                            status_cord[j] = Math.Min(status_cord[j], panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 0]);
+                                            status_cord[j] = -1;
                                         }
-                                        else
+                                        if (panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 0] >= 1)
                                         {
-                                            status_archsbal[j] = Math.Min(status_archsbal[j], panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 0]);
+                                            status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 0];
+                                            status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 0];
                                         }
                                     }
                                 }
@@ -481,7 +488,7 @@ namespace ixraVel
                                     if (panel.ListVer_scorrimento.Count > j)
                                     {
                                         comb_index = Math.Min(VisRis_combn_num, panel.ListVer_scorrimento.Count - 1);
-                                        status[j] = Math.Min(status[j], panel.ListVer_scorrimento[comb_index][0, 0]);
+                                        status[j] = Math.Min(status[j], panel.ListVer_scorrimento[comb_index][j, 0]);
                                     }
                                 }
                                 if (verifica == "generale" || verifica == "ribaltamento")
@@ -570,7 +577,7 @@ namespace ixraVel
                                 }
                                 // At level 1, red marks a status below 1 and green a status of 1
                                 // or more.
-                                if (VisRis_liv == 1 && verifica != "instab. kc" && verifica != "archiutravi/cordoli")
+                                if (VisRis_liv == 1 && verifica != "instab. kc" && verifica != "architravi/cordoli")
                                 {
                                     if (status[j] < 1)
                                     {
@@ -600,7 +607,7 @@ namespace ixraVel
                                         stato_maschi[j] = colore_bianco;
                                     }
                                 }
-                                if (verifica == "archiutravi/cordoli")
+                                if (verifica == "architravi/cordoli")
                                 {
                                     stato_maschi[j] = colore_bianco;
                                 }
