@@ -28,20 +28,20 @@ namespace ixraVel
             try
             {
                 // cancella eventuali polyline comuni ad altri modelli 3D ( .Label= "maschio-##-#" )
-                foreach (vdFigure fig in VD.ActiveDocument.Entities)
+                foreach (vdFigure fig in VD.ActiveDocument.Entities.Cast<vdFigure>().ToList())
                 {
                     if (fig.Label != null)
                     {
                         label = fig.Label;
                         try
                         {
-                            // Only one entity is removed per call: the loop is left right after a
-                            // removal, because the collection being enumerated has just changed.
+                            // Every matching entity is removed: the loop runs over a copy of the
+                            // collection, so removals do not disturb the enumeration.
                             if ( label.StartsWith("maschio-") && label.EndsWith("-" + parete.numero.ToString()) )
                             {
                                 VD.ActiveDocument.Entities.RemoveItem(fig);
                                 VD.Refresh();
-                                break;
+                                continue;
                             }
 
                             // A figure labelled with the wall name also counts as an older drawing
@@ -50,7 +50,7 @@ namespace ixraVel
                             {
                                 VD.ActiveDocument.Entities.RemoveItem(fig);
                                 VD.Refresh();
-                                break;
+                                continue;
                             }
                         }
                         catch
@@ -573,7 +573,6 @@ namespace ixraVel
                                 if (colorstring_cordolo.Length > num)
                                     poly.PenColor.StringValue = colorstring_cordolo[num];
 
-                            poly.PenColor.StringValue = whiteColor;
                             if (VisRis_liv == 1 && parete.verifica_cordoli_architravi_cerchiature_opt == 1)
                                 poly.PenColor.StringValue = visColor;
 
@@ -665,11 +664,11 @@ namespace ixraVel
 
                             if (lung > 0)
                             {
-                                lung = parete.Ltop_tratto(apertura1.x + apertura1.b, x);
+                                lung = parete.Ltop_tratto(x, apertura1.x + apertura1.b);
                                 rect = blk.AddRect(P2, parete.cordolo_solaio.b, parete.cordolo_solaio.h);
                                 rect.Thickness = lung;
                                 rect.FillMode = VdConstFill.vdFillStyleOn;
-                                P = new double[2] { apertura1.x + apertura1.b, parete.h_x(apertura1.x + apertura1.b) };
+                                P = new double[2] { x, parete.h_x(x) };
 
                                 poly = rect.GetPolyFace(0);
                                 poly.PenColor.StringValue = whiteColor;
