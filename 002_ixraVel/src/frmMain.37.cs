@@ -77,7 +77,7 @@ namespace ixraVel
             }
             double u = Math.Min(e1, 1.25 * m_tir);
             double mm_Ft1RdA = 8 * u - 2 * d_AC_vite / 4;
-            double Ft1RdA = (mm_Ft1RdA * MrdA) / (2 - m_tir * u - d_AC_vite * (m_tir + u) / 4);//(13)
+            double Ft1RdA = (mm_Ft1RdA * MrdA) / (2 * m_tir * u - d_AC_vite * (m_tir + u) / 4);//(13)
             Ft1RdA = Ft1RdA / 2;
             ((XmlElement)xDataChild).SetAttribute("Ft1RdA", Math.Round(Ft1RdA, 0).ToString());
 
@@ -334,7 +334,7 @@ namespace ixraVel
             }
             double u = Math.Min(e1, 1.25 * m_tir);
             double mm_Ft1RdA = 8 * u - 2 * d_AC_vite / 4;
-            double Ft1RdA = (mm_Ft1RdA * MrdA) / (2 - m_tir * u - d_AC_vite * (m_tir + u) / 4);//(13)
+            double Ft1RdA = (mm_Ft1RdA * MrdA) / (2 * m_tir * u - d_AC_vite * (m_tir + u) / 4);//(13)
             Ft1RdA = Ft1RdA / 2;
             ((XmlElement)xDataChild).SetAttribute("Ft1RdA", Math.Round(Ft1RdA, 0).ToString());
 
@@ -488,7 +488,7 @@ namespace ixraVel
             fi = Math.Max(0, unione.status_verifica_csic);
             unione.status_verifica_csic = Math.Min(fi, mmStatusOfAll);
             fi = Math.Max(0, unione.status_verifica_csic_sism);
-            unione.status_verifica_csic_sism = Math.Min(fi, mmStatusOfAll);
+            unione.status_verifica_csic_sism = Math.Min(fi, mmStatus_sisma);
             unione.status_verifica_sovrres = 1;
             if (unione.sisma == 1 && unione.gRd > 1 && unione.gRd < unione.status_verifica_csic_sism && unione.Norma == 2)
             {
@@ -498,7 +498,10 @@ namespace ixraVel
             if (unione.status_verifica_csic < 1.0)
                 unione.status_verifica_str = 0;
 
-            tirafondo.cmax(bloccoAngoraggio.contropiastra.s);
+            if (bloccoAngoraggio.contropiastra != null)
+                tirafondo.cmax(bloccoAngoraggio.contropiastra.s);
+            else
+                tirafondo.cmax(piastra.s);
 
 
 
