@@ -88,7 +88,7 @@ namespace ixraVel
                // becomes 38, so a spacing of 37.8 fails.
                double dist_traz_long_min_0 = System.Math.Round(System.Math.Min(foratura.piastra_p_traz_long[0],
                  foratura.piastra_p_compr_long[0]), 0);
-               double dist_traz_trasv_min_0 = System.Math.Round(System.Math.Min(foratura.piastra_p_compr_trasv[0],
+               double dist_traz_trasv_min_0 = System.Math.Round(System.Math.Min(foratura.piastra_p_traz_trasv[0],
                     foratura.piastra_p_compr_trasv[0]), 0);
                double dist_a_long_min_0 = System.Math.Round(System.Math.Min(foratura.piastra_a_long[0],
                     foratura.piastra_a_long[0]), 0);
@@ -97,7 +97,7 @@ namespace ixraVel
 
                double dist_traz_long_min_1 = System.Math.Round(System.Math.Min(foratura.piastra_p_traz_long[1],
                     foratura.piastra_p_compr_long[1]), 0);
-               double dist_traz_trasv_min_1 = System.Math.Round(System.Math.Min(foratura.piastra_p_compr_trasv[1],
+               double dist_traz_trasv_min_1 = System.Math.Round(System.Math.Min(foratura.piastra_p_traz_trasv[1],
                     foratura.piastra_p_compr_trasv[1]), 0);
                double dist_a_long_min_1 = System.Math.Round(System.Math.Min(foratura.piastra_a_long[1],
                     foratura.piastra_a_long[1]), 0);
@@ -520,7 +520,7 @@ namespace ixraVel
                          disegna_filofisso(ref VD, null, ref filo, true, quota_fili, false);
                     clParete_PlatformFrame p; 
                     foreach (clParete_PlatformFrame p0 in struttura_platformframe.Pareti)
-                         if (p0.filo_fin.numero == filo.numero || p0.filo_in.numero == filo.numero)
+                         if ((p0.filo_fin != null && p0.filo_fin.numero == filo.numero) || (p0.filo_in != null && p0.filo_in.numero == filo.numero))
                          {
                               if ((tsb_strutturaPF_VD2_2D.Checked && p0.piano == struttura_platformframe.piano_attivo))
                               {
@@ -578,14 +578,14 @@ namespace ixraVel
 
                foreach (clParete_PlatformFrame par in struttura_platformframe.Pareti)
                {
-                    if (par.filo_in.numero == filofisso.numero)
+                    if (par.filo_in != null && par.filo_in.numero == filofisso.numero)
                     {
                          
                          par.Pin[0] = par.Pin[0] + spostX;
                          par.Pin[1] = par.Pin[1] + spostY;
                          if (disegnaPF) disegna_parete_PF_3D(par, ref VD2, false, false);
                     }
-                    if (par.filo_fin.numero == filofisso.numero)
+                    if (par.filo_fin != null && par.filo_fin.numero == filofisso.numero)
                     {
                          par.Pfin[0] = par.Pfin[0] + spostX;
                          par.Pfin[1] = par.Pfin[1] + spostY;
