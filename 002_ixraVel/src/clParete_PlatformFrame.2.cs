@@ -540,9 +540,8 @@ namespace ixraVel
           this.XmlDoc.AppendChild(this.xRoot);
         }
 
-        // This is looked up as DATI_INPUT at the document level but created as INPUT, so a new
-        // node is appended on every call.
-        this.xDatiInput = this.xRoot.OwnerDocument.SelectSingleNode("DATI_INPUT");
+        // Looked up under the name it is created with, so a reloaded tree keeps its INPUT node.
+        this.xDatiInput = this.xRoot.SelectSingleNode("INPUT");
         if (this.xDatiInput == null)
         {
           this.xDatiInput = this.xRoot.OwnerDocument.CreateElement("INPUT");
