@@ -697,7 +697,7 @@ namespace ixraVel
                 VDProLib5.vdPolyline pl;
                 p0 = new double[] { -vite.d / 2, yt };
                 pl = blk_pr.AddPolyLine(p0);
-                p1[1] = p0[1] + yt - vite.d; p1[0] = p0[0]; pl.AppendVertex(p1);
+                p1[1] = p0[1] + L - vite.d; p1[0] = p0[0]; pl.AppendVertex(p1);
                 p1[1] = p1[1] + vite.d; p1[0] = 0; pl.AppendVertex(p1);
                 p1[1] = p1[1] - vite.d; p1[0] = vite.d / 2; pl.AppendVertex(p1);
                 p1[1] = p0[1]; p1[0] = vite.d / 2; pl.AppendVertex(p1);
