@@ -20,7 +20,7 @@ namespace ixraVel
             tsb_stop.Visible = true;     // nel caso fosse visisble, false nel caso in cui dalla frmform21_frmRisultati si eliminino tutti gli elementi
             // A random suffix from 0 to 99999 keeps repeated imports from writing to the same .dat
             // file.
-            fileTemp = fileDat.Replace(".dat", "_Dolmen_" + numrandom.Next(0, 100000).ToString() + ".dat");
+            fileTemp = Path.ChangeExtension(fileDat, null) + "_Dolmen_" + numrandom.Next(0, 100000).ToString() + ".dat";
             statuslabel.Visible = true;
             statuslabel.Text = "lettura dati dalle stampe Dolmen - " + fileSwGen + " in corso....";
             

@@ -26,7 +26,7 @@ namespace ixraVel
             // number.
             Random rnd1 = new Random();
             int indice_file_casuale = rnd1.Next(0, 100000);
-            string file_temp_0 = fileDat.Replace(".dat", "_Dolmen_" + indice_file_casuale.ToString() + ".dat");
+            string file_temp_0 = Path.ChangeExtension(fileDat, null) + "_Dolmen_" + indice_file_casuale.ToString() + ".dat";
             statuslabel.Visible = true;
             statuslabel.Text = "lettura dati dalle stampe Dolmen - " + fileSwGen + " in corso....";
             // fileRTF is only recorded on ROOT as an attribute. The file that is actually read is
@@ -83,9 +83,6 @@ namespace ixraVel
 
             #endregion  Inserimento valori nel progress bar
 
-            // The reader is opened both here and inside the try. The one assigned inside the try
-            // is the one actually used for parsing.
-            fileio = new StreamReader(strFile);
             bool exc = true;
             try
             {

@@ -17,7 +17,7 @@ namespace ixraVel
         /// </summary>
         private void file_carica_dati_CDS()
         {
-            string fileTxt = fileDat.Replace(".dat", "_servizio.dat");
+            string fileTxt = Path.ChangeExtension(fileDat, null) + "_servizio.dat";
             statuslabel.Visible = true;
             statuslabel.Text = "lettura dati dalle stampe di servizio CDS - " + fileRTFServizio + " in corso....";
             fileRTF = fileRTFServizio;
@@ -42,7 +42,7 @@ namespace ixraVel
                 filePDFServizio = openFileDialog1.FileName;
                 frmMain.Progetto.CDS_Stampe_Servizio_PDF = filePDFServizio;
             }
-            string fileTxt = fileDat.Replace(".dat", "_servizio_pdf.txt");
+            string fileTxt = Path.ChangeExtension(fileDat, null) + "_servizio_pdf.txt";
             statuslabel.Visible = true;
             statuslabel.Text = "lettura dati dalle stampe di servizio PDF - " + filePDFServizio + " in corso....";
             fileRTF = filePDFServizio;
@@ -215,7 +215,7 @@ namespace ixraVel
         /// </summary>
         private void file_carica_dati_CDS_Soll_Xlam()
         {
-            string fileTxt = fileDat.Replace(".dat", "_xlam.dat");
+            string fileTxt = Path.ChangeExtension(fileDat, null) + "_xlam.dat";
             statuslabel.Visible = true;
             statuslabel.Text = "lettura verifiche pareti X-Lam CDS - " + fileRTFVerXlam + " in corso....";
             fileRTF = fileRTFVerXlam;

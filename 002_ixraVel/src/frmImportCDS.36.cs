@@ -380,7 +380,7 @@ namespace ixraVel
         private int carica_tabelle_stampa(string sw, string modo)
         {
             string fileStampa = (modo == "sollecitazioni" || modo == "verifichexlam") ? fileSwGen_Sollecitazioni : fileSwGen;
-            string fileTxt = fileDat.Replace(".dat", "_" + sw + "_" + new Random().Next(0, 100000).ToString() + ".dat");
+            string fileTxt = Path.ChangeExtension(fileDat, null) + "_" + sw + "_" + new Random().Next(0, 100000).ToString() + ".dat";
             statuslabel.Visible = true;
             statuslabel.Text = "lettura dati dalle stampe " + sw + " - " + fileStampa + " in corso....";
             fileRTF = fileStampa;
