@@ -368,6 +368,7 @@ namespace ixraVel
                             nodexmltemp.AppendChild(node);
                         }
                         ((XmlElement)node).SetAttribute("UM", um);
+                        string descr_materiale = "";
                         i = 0;
                         while (i < 100)
                         {
@@ -384,10 +385,8 @@ namespace ixraVel
                             }
 
                             testoRiga = strline.Replace(" ", "").ToLower();
-                            string descr_materiale = "";
-                            // descr_materiale is reset on every line, so a description is kept
-                            // only when the "norma:" and "classe:" data sit on the same line as
-                            // "descrizione:".
+                            // descr_materiale is kept from the "descrizione:" line for the
+                            // following "norma:...classe:" line, which uses it.
                             if (strline.Replace(" ", "").ToLower().StartsWith("descrizione:"))
                             {
                                 try
@@ -436,6 +435,7 @@ namespace ixraVel
                                     classe_d = "GL24h";
                                 }
                                 ((XmlElement)nodett).SetAttribute("classe", classe_d);
+                                descr_materiale = "";
                             }
                         }
                         if (strline == null) break; ;
@@ -677,7 +677,7 @@ namespace ixraVel
                         ciclo = true;
                         // A second format lists sections as "num;descr;b;h". It ends at the first
                         // row with fewer than 4 fields or with an empty b, h or description. Its
-                        // conversion uses the force unit um instead of fl.
+                        // conversion uses the length unit um_l.
                         while (ciclo)
                         {
                             #region lettura riga di stampa
@@ -699,7 +699,7 @@ namespace ixraVel
                                     string tipo1 = "rettangolare";
                                     ((XmlElement)nodett).SetAttribute("tipo", tipo1);
                                     conv = 1.0;
-                                    if (um == "cm") conv = 10.0; if (um == "m") conv = 1000.0;
+                                    if (um_l == "cm") conv = 10.0; if (um_l == "m") conv = 1000.0;
                                     double b1 = clFunctionsGen.func_converti_string_to_db(arr[2]) * conv;
                                     ((XmlElement)nodett).SetAttribute("b", b1.ToString());
                                     double h1 = clFunctionsGen.func_converti_string_to_db(arr[3]) * conv;
@@ -800,9 +800,7 @@ namespace ixraVel
                                 temp1 = arr[0].ToLower().Replace("sezione", "").Replace("n.", "").Trim();
                                 ((XmlElement)nodett).SetAttribute("sezione", temp1);
                                 // The material is assigned only when exactly one material exists.
-                                // This line throws if ARCHIVIO_MATERIALI is missing, and that
-                                // aborts the import through the outer catch.
-                                if (nodexmltemp.SelectSingleNode("ARCHIVIO_MATERIALI").SelectNodes("materiale").Count == 1)
+                                if (nodexmltemp.SelectSingleNode("ARCHIVIO_MATERIALI") != null && nodexmltemp.SelectSingleNode("ARCHIVIO_MATERIALI").SelectNodes("materiale").Count == 1)
                                 {
                                     node1 = nodexmltemp.SelectSingleNode("ARCHIVIO_MATERIALI").SelectSingleNode("materiale");
                                     if (node1 != null && node1.Attributes.GetNamedItem("numero") != null)
