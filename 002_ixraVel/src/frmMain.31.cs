@@ -95,7 +95,7 @@ namespace ixraVel
                 // nothing is left, Mrd stays 0.
                 csup = Vrd_param - Ncf;
                 Mrd = 0;
-                if (csup > 0)
+                if (csup > 0 && area > 0)
                 {
                     // The moment resistance is sum(d²)*csup/dmax. For example, bolts at ±100 mm
                     // with csup = 1e4 N give 2e4*1e4/100 = 2e6 Nmm.
@@ -494,8 +494,8 @@ namespace ixraVel
                     {
                         for (int i = 0; i < 6; i++)
                         {
-                            if (Carichi_opt_verifica_carichi[i] == 1 && fytrave < 0) caric[i] = 0;
-                            if (Carichi_opt_verifica_carichi[i] == 2 && fytrave > 0) caric[i] = 0;
+                            if (Carichi_opt_verifica_carichi[i] == 1 && caric[i] < 0) caric[i] = 0;
+                            if (Carichi_opt_verifica_carichi[i] == 2 && caric[i] > 0) caric[i] = 0;
                             if (Carichi_opt_verifica_carichi[i] == 3) caric[i] = 0;
                         }
                     }
@@ -576,11 +576,15 @@ namespace ixraVel
             {
                 parete_new = new clParete_PlatformFrame();
                 List<clParete_PlatformFrame> list_parete = new List<clParete_PlatformFrame>();
-                parete_new.numero = clFunctionsGen.get_num_new_parete(ref struttura_platformframe.archivio_pareti, ref list_parete);
                 parete_new.inizializza_default(struttura_platformframe.tipo);
                 struttura_platformframe.func_copia_parete_da_parete(parete_rif, parete_new, true);
                 nodo_parete_new = parete_rif.xml_write(ref parete_new.XmlDoc);
                 parete_new.xml_read(nodo_parete_new);
+                // The copy takes a new number (xml_read gave it the reference's) and the place of
+                // the wall just added, so the page's edits reach it too.
+                parete_new.numero = clFunctionsGen.get_num_new_parete(ref struttura_platformframe.archivio_pareti, ref list_parete);
+                struttura_platformframe.archivio_pareti[struttura_platformframe.archivio_pareti.Count - 1] = parete_new;
+                parete_PF_glob = parete_new;
             }
             int cc = parete_new.numero;
             parete_new.tag = "std";
