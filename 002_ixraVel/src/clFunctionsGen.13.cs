@@ -83,7 +83,7 @@ internal partial class clFunctionsGen {
             double N_;
             N_ = Ft - incBull;
             Ne = 0;
-            if (N_ > 0)
+            if (N_ > 0 && X_max_bul > 0)
                 Ne = dist2m * N_ / X_max_bul;
             Isfl = incBull;
             goto Giri;
