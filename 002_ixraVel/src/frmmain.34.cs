@@ -915,10 +915,9 @@ namespace ixraVel
                                         sol = condizione.Nf[i];
                                     if (tipo_soll.ToUpper() == "M")
                                         sol = condizione.N[i]*condizione.e[i];
-                                    // Vort is taken as an absolute value here, while the range
-                                    // search above used the signed value.
+                                    // Vort keeps its sign, as in the range search above.
                                     if (tipo_soll.ToUpper() == "VORT")
-                                        sol = Math.Abs(condizione.Vort[0]);
+                                        sol = condizione.Vort[0];
 
                                     // The strict comparison keeps the first value met when two
                                     // magnitudes are equal.
@@ -960,7 +959,7 @@ namespace ixraVel
                                         // In this branch the combination envelope also accepts
                                         // "VORTO" as the Vort type.
                                         if (tipo_soll.ToUpper() == "VORT" || tipo_soll.ToUpper() == "VORTO")
-                                            sol = Math.Abs(combinazione.Vort[0]);
+                                            sol = combinazione.Vort[0];
 
                                         if (Math.Abs(sol) > Math.Abs(sollecitazioni[i]))
                                             sollecitazioni[i] = sol;
@@ -998,7 +997,7 @@ namespace ixraVel
                                             if (tipo_soll.ToUpper() == "M")
                                                 sol = condizione.N[i] * condizione.e[i];
                                             if (tipo_soll.ToUpper() == "VORT")
-                                                sol = Math.Abs(condizione.Vort[0]);
+                                                sol = condizione.Vort[0];
 
                                             if (Math.Abs(sol) > Math.Abs(sollecitazioni[i]))
                                                 sollecitazioni[i] = sol;
@@ -1040,7 +1039,7 @@ namespace ixraVel
                                                 if (tipo_soll.ToUpper() == "M")
                                                     sol = combinazione.N[i] * combinazione.e[i];
                                                 if (tipo_soll.ToUpper() == "VORT")
-                                                    sol = Math.Abs(combinazione.Vort[0]);
+                                                    sol = combinazione.Vort[0];
 
                                                 if (Math.Abs(sol) > Math.Abs(sollecitazioni[i]))
                                                     sollecitazioni[i] = sol;
