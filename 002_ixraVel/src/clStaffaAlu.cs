@@ -938,6 +938,7 @@ namespace ixraVel
                     // carried beam. The longest entry that fits wins.
                     if (spinotti_NF_tipo < 0 || spinotto.L > b_trave_portata)
                     {
+                        s = "";
                         for (int ndx = aLista.Count - 1; ndx >= 0; ndx--)
                         {
                             if (aLista[ndx][1] <= b_trave_portata)
@@ -947,11 +948,14 @@ namespace ixraVel
                                 break;
                             }
                         }
-                        sr = s.Split('Ø');
-                        sr = sr[sr.Length - 1].Split('x');
-                        spinotto.d = clFunctionsGen.func_converti_string_to_db(sr[0]);
-                        spinotto.L = clFunctionsGen.func_converti_string_to_db(sr[1]);
-                        spinotto.descrizione_espl = s;
+                        if (s != "")
+                        {
+                            sr = s.Split('Ø');
+                            sr = sr[sr.Length - 1].Split('x');
+                            spinotto.d = clFunctionsGen.func_converti_string_to_db(sr[0]);
+                            spinotto.L = clFunctionsGen.func_converti_string_to_db(sr[1]);
+                            spinotto.descrizione_espl = s;
+                        }
                     }
                     /// *imposto la foratura dei fori con spinotti
                     if (spinotto.foratura == null) { spinotto.foratura = new clForatura(); }
@@ -1104,7 +1108,7 @@ namespace ixraVel
                             Uconnettore_anima.L = spinotto.L;
                             Uconnettore_anima.Lsec = spinotto.L;
                             Uconnettore_anima.descrizione_espl = spinotto.descrizione_espl;
-                            spinotto.numero_elementi = spinotto_num[0];
+                            spinotto.numero_elementi = spinotto_num[chiodatura];
                             Uconnettore_anima.Myk_espl = spinotto.Myk_espl;
                             Uconnettore_anima.numero_elementi = spinotto.numero_elementi;
                             if (!Uconnettore_anima.pg1_show.Contains("|staffaAlu|"))
@@ -1198,6 +1202,7 @@ namespace ixraVel
                         break;
                     }
                 }
+                if (s == "") { return false; }
                 string[] sr = s.Split('Ø');
                 sr = sr[sr.Length - 1].Split('x');
                 spinotto.d = clFunctionsGen.func_converti_string_to_db(sr[0]);
@@ -1358,10 +1363,10 @@ namespace ixraVel
             }
             double travePortantePassoSpinotti = (spinotti_NF_num - 1) * spinotti_NF_a2;
             // The correction runs only when the row of dowels at the chosen spacing is taller than
-            // the free height and the spacing is still above the minimum. In that case the spacing
+            // the free height and the spacing is not below the minimum. In that case the spacing
             // is reduced to the computed step if that step respects the minimum; otherwise the
             // count is reduced.
-            if (H - 2* passo_a1 < travePortantePassoSpinotti && spinotti_NF_a2>passo_a1_min)
+            if (H - 2* passo_a1 < travePortantePassoSpinotti && spinotti_NF_a2>=passo_a1_min)
             {
                 ///se possibile riduco il passo, altrimenti riduco il numero di spinotti per collocarli nell'altezza della staffa
                 int N_SpinottiNF = (int)Math.Floor((H - 2 * passo_a1) / passo_a1_min +1);
