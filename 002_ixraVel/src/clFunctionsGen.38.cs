@@ -370,7 +370,7 @@ namespace ixraVel {
                 sa.Rk_ca[0] = func_converti_string_to_db(xr.InnerText.Trim());
             }
 
-            xr = xStaffa.SelectSingleNode("resistenze/Rk_tot");
+            xr = xStaffa.SelectSingleNode("resistenze[Rk_ca_0]/Rk_tot");
             if (xr != null) {
                 sa.Rk_ca[1] = func_converti_string_to_db(xr.InnerText.Trim());
             }
