@@ -61,6 +61,15 @@ public class BlockhausTests
             Assert.InRange(r[0, 6], 0.1, r[0, 2]);
             Assert.Equal(Math.Round(r[0, 4] / w.Klat_sld, 3), r[0, 6], 3);
         }
+        // the floors' largest drifts (spost_max) are saved with the project and read back
+        Assert.Contains(s.Piani, p => p.spost_max[1, 0] > 0);
+        foreach (clPiano p in s.Piani)
+        {
+            var xd = new System.Xml.XmlDocument();
+            var letto = new clPiano();
+            letto.xml_read(p.xml_write(ref xd));
+            for (int i = 0; i < 4; i++) for (int k = 0; k < 4; k++) Assert.Equal(p.spost_max[i, k], letto.spost_max[i, k], 6);
+        }
         f.Dispose();
     }
 }

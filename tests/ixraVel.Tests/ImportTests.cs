@@ -44,6 +44,9 @@ public class ImportTests : IDisposable
         tr.CDS_asta3D_tipo = "trave"; tr.CDS_asta3D_piano = "1"; tr.CDS_asta3D_num = tr.CDS_asta2D_num = "1"; // "dati asta JASP" of the beam
 
         var imp = LeggiJasp(main);
+        var dati = new XmlDocument();
+        dati.Load(imp.fileXmlSwGen_temp);
+        Assert.Equal("Jasp", ((XmlElement)dati.SelectSingleNode("ROOT")).GetAttribute("sw")); // the data keep their program through the input import
         Call(imp, "salvaDatiToolStripMenuItem_Click", null, EventArgs.Empty); // "Salva dati", update all joints: Yes
 
         Assert.Contains("salva dati Jasp", visti);
@@ -52,6 +55,14 @@ public class ImportTests : IDisposable
         Assert.Equal(2, c.durata);   // Q1 medium-term, G1 permanent
         Assert.Equal(120, tr.b);
         Assert.Equal("GL24h", tr.legno.classe);
+
+        // an import file whose condition and combination carry only "ndurata" keeps their durations
+        string xf = Path.Combine(frmMain.DirTmp, "ndurata.xml");
+        File.WriteAllText(xf, "<ROOT><CONDIZIONI_CARICO><condizione numero=\"1\" ndurata=\"3\"/></CONDIZIONI_CARICO>"
+            + "<COMBINAZIONI_CALCOLO><combinazione numero=\"1\" ndurata=\"2\"/></COMBINAZIONI_CALCOLO></ROOT>");
+        Call(imp, "carica_dati_da_file_xml", xf);
+        Assert.Equal(3, Assert.Single(imp.CondizioniCarico).durata);
+        Assert.Equal(2, Assert.Single(imp.CombinazioniCarichi).durata);
     }
 
     [Fact]
@@ -121,5 +132,13 @@ public class ImportTests : IDisposable
             apri(null).action("import_xlam_Mastersap");
         }
         Assert.Equal(6, frmMain.Progetto.stampe_import_tipo); // MasterSAP
+
+        // Iperspace print: every timber material of "Materiali impiegati" is kept, with its class
+        var ip = apri(null);
+        ip.fileSwGen = Path.Combine(DataDir(), "iperspace_materiali.txt");
+        Call(ip, "file_carica_dati_Iperspace", "");
+        var x = new XmlDocument();
+        x.Load(ip.fileXmlSwGen_temp);
+        Assert.Equal(new[] { "GL24h", "C24" }, x.SelectNodes("ROOT/ARCHIVIO_MATERIALI/materiale[@tipo='legno']").Cast<XmlElement>().Select(m => m.GetAttribute("classe")));
     }
 }

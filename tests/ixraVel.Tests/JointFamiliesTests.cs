@@ -96,6 +96,8 @@ public class JointFamiliesTests : IDisposable
                 cs.Add(u.status_verifica_csic);
             }
             Assert.True(cs[1] > 2 * cs[0]);
+            // an anchor 50 mm from the next one, 100 mm minimum, fails its spacing though its edge distance is met
+            Assert.Equal(0, new clTirafondo { ancoraggio_tipo = 0, ancorante_c = 200, ancorante_cmin = 100, ancorante_s = 50, ancorante_smin = 100 }.verifica_distanze());
         }
     }
 

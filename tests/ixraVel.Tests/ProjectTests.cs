@@ -28,6 +28,7 @@ public class ProjectTests : IDisposable
         Call(f, "inserisci_nuova_unione", "LL1");
         Call(f, "inserisci_nuova_unione", "TT_01");
         frmMain.unioni[1].travi[0].b = 160;
+        frmMain.unioni[1].gRd = 1.3;
         // free mode (Auth 0) opens demo projects only: the project carries the demo flag and is
         // opened as a demo, so the reading code runs with the licence check in force
         frmMain.Progetto.demo = 1;
@@ -40,6 +41,8 @@ public class ProjectTests : IDisposable
         Call(f, "apri_progetto", p, "demo");
         Assert.Equal(new[] { "1 LL1", "2 TT_01" }, frmMain.unioni.Select(u => u.numero + " " + u.tipo));
         Assert.Equal(160, frmMain.unioni[1].travi[0].b);
+        // the joint's overstrength factor comes back with its fraction
+        Assert.Equal(1.3, frmMain.unioni[1].gRd);
         // recent projects: the opened one first, then the one saved before it, each once
         var recenti = Get<ToolStripMenuItem>(f, "progettiRecentiToolStripMenuItem").DropDownItems.Cast<ToolStripItem>().Where(i => i.Available).Select(i => i.Text).ToList();
         Assert.Equal(new[] { p, q }, recenti.Take(2));
@@ -61,6 +64,8 @@ public class ProjectTests : IDisposable
             Assert.Equal("struttura_PF", Get<string>(f, "Glob_mode"));
             Assert.Equal(tipo == "PF" ? 0 : 1, s.tipo);
             Assert.NotEmpty(s.archivio_pareti);
+            // the new project's sheet (A0) is kept in the project the structure uses
+            Assert.Equal(1, frmMain.Progetto.settings.tavole_dxf_formato);
             // the log walls take the first section of the log archive
             if (tipo == "BH") Assert.Equal(80, s.archivio_pareti[0].loghouse.sezione.b);
             f.Dispose();

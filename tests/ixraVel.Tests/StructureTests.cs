@@ -136,6 +136,14 @@ public class StructureTests : IDisposable
         Assert.Equal(1.2, pc.St);
         // soil C: Ss = 1.70 - 0.60 F0 ag = 1.70 - 0.6 x 2.72 x 0.091 = 1.55, at most 1.50
         Assert.Equal(1.5, pc.Ss[2], 6);
+        // the SLV design spectrum is never below 0.2 ag (NTC 3.2.5), here at T = 4 s
+        Assert.Equal(0.2 * pc.AgSLV, pc.spettro.Sed(4, 2, false, ref pc), 6);
+        // seismic risk class, SLV and SLD capacity 0.6 of the demand: the return-period search works
+        // with ag in g (the grid's ag is in g/10), so IS-V = PGA_C / ag comes out near 0.6
+        pc.Calcola_classe_sisma_bonus = 1;
+        var cs = new clClassificazioneSismica();
+        Assert.True(cs.verifiche_calcola_classe_sismica(frmMain.Progetto, null, new double[] { 0, 0.6, 0.6, 0 }));
+        Assert.InRange(cs.Isv, 0.55, 0.65);
         m.Dispose();
         f.Dispose();
     }

@@ -84,6 +84,14 @@ public class WallPagesTests : IDisposable
         Modifica(pg, "chiodo.dist_a1", (2 * tipo.chiodo.dist_a1).ToString());
         Calcola(f);
         for (int i = 0; i < pareti.Count; i++) Assert.Equal(Vrk[i] / 2, pareti[i].Vrk_parete, 6);
+
+        // "1. parete tipo" › duplica: the archive keeps the copy, with its own number and the nails' spacing
+        Call(f, "contextMenuStripTV_ClickedItem", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "parete_tipo_Duplica-1" }));
+        clParete_PlatformFrame copia = s.archivio_pareti.Last();
+        Assert.Equal(s.archivio_pareti.Count, s.archivio_pareti.Select(p => p.numero).Distinct().Count());
+        Assert.Equal("parete tipo " + copia.numero, copia.descrizione);
+        Assert.Equal(copia.numero, copia.num_archivio_std);
+        Assert.Equal(tipo.chiodo.dist_a1, copia.chiodo.dist_a1);
         f.Dispose();
     }
 
