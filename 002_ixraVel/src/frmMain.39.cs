@@ -69,18 +69,17 @@ namespace ixraVel
                 {
 
                     mdist = 1;
-                    // The inside test uses the hole's own Pin, without the pattern offset that is
-                    // applied to Pp below.
-                    if (!clFunctionsGen.func_Verifica_punto_interno_pl(fro.Pin, PltTemp, ref this.VD1))
+                    // When addPin is 1, the pattern origin fr.Pin is added and the hole becomes
+                    // plate coordinates. When addPin is 0, the hole's Pin is used as it stands.
+                    double[] Pp = new double[2] { addPin * fr.Pin[0] + fro.Pin[0], addPin * fr.Pin[1] + fro.Pin[1] };
+
+                    // The inside test uses Pp, the same position that is measured below.
+                    if (!clFunctionsGen.func_Verifica_punto_interno_pl(Pp, PltTemp, ref this.VD1))
                     {
                         // A hole outside the outline gets a negative distance, so it wins the
                         // minimum and shows up as the worst case for every edge.
                         mdist = -1;
                     }
-
-                    // When addPin is 1, the pattern origin fr.Pin is added and the hole becomes
-                    // plate coordinates. When addPin is 0, the hole's Pin is used as it stands.
-                    double[] Pp = new double[2] { addPin * fr.Pin[0] + fro.Pin[0], addPin * fr.Pin[1] + fro.Pin[1] };
 
                     dist = func_calcola_distanza_Pto_retta(Pp, Pini, Pfin, false);
 
@@ -579,11 +578,12 @@ namespace ixraVel
 
             clFunctionDisegna.VD_imposta_vista(ref VD, "VTOP");
 
+            object ultimaPrima = VD.ActiveDocument.Entities.Last;
             VD.CommandAction.CmdPolyLine("user");
 
-            // The last entity is assumed to be the polyline just drawn.
-            vdPolyline PlineX = (vdPolyline)VD.ActiveDocument.Entities.Last;
-            if (PlineX == null) { return; }
+            // The last entity is used only when it is a polyline added by this command.
+            vdPolyline PlineX = VD.ActiveDocument.Entities.Last as vdPolyline;
+            if (PlineX == null || ReferenceEquals(PlineX, ultimaPrima)) { return; }
 
             double[,] PlinePoints = (double[,])PlineX.VertexList;
             // A polyline with fewer than two points cannot define a wall, so it is deleted.
@@ -656,7 +656,7 @@ namespace ixraVel
 
         /// <summary>
         /// Returns the bracket with id 'new', creating it from the 'std' template when needed. A
-        /// pending one can be discarded (Yes), reused (No) or kept while a fresh copy is made
+        /// pending one can be discarded (Yes), reused (No) or left as it is with nothing returned
         /// (Cancel).
         /// </summary>
         private XmlNode func_xml_archivioangolari_addnew()
@@ -674,6 +674,7 @@ namespace ixraVel
                 // because no save follows on that path.
                 if (res == DialogResult.Yes) { exist_ANGOLARE_new.ParentNode.RemoveChild(exist_ANGOLARE_new); }
                 if (res == DialogResult.No) { ANGOLARE_new = exist_ANGOLARE_new; }
+                if (res == DialogResult.Cancel) { return null; }
             }
 
             XmlNode ANGOLARE_std = ANGOLARI.SelectSingleNode("angolare[@id='std']");
