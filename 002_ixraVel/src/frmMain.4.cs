@@ -319,7 +319,6 @@ namespace ixraVel
                         if (valore > 0.0 && valore != 123456.0)
                         {
                             asta.h = valore;
-                            goto dopo;
                         }
                         else
                         {
