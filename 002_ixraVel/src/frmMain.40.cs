@@ -116,7 +116,7 @@ namespace ixraVel
                     xa.ParentNode.RemoveChild(xa);
                     xd.Save(ArchivioComponentiFile);
                 }
-                if (rs == DialogResult.Cancel) ret = false;
+                if (rs == DialogResult.Cancel) return false;
             }
             xa = func_xml_archivioangolari_cerca_angolare("id", "temp");
             if (xa != null)
@@ -499,12 +499,13 @@ namespace ixraVel
                     start = Progetto.settings.unioni_numerazione_start - 1;
                     // se nuovo nodo da tools si sostituisce la numerazione- start sempre lo stesso 
                     if (tipo.StartsWith("tool|")) start = 10002;
+                    inew = unioni.Count + 1 + start;
                     for (newID = 1; newID < unioni.Count + 1; newID++)
                         if ((func_Find_unione(newID + start, ref unioni) == null))
                         {
                             // The first number after start not already taken by a joint is used.
                             // If every slot from 1 to Count is taken, inew keeps unioni.Count + 1,
-                            // which is not offset by start.
+                            // offset by start.
                             inew = newID + start;
                             break;
                         }
@@ -680,10 +681,10 @@ namespace ixraVel
 
                     double Xfin = pilastro.filo_in.x + pilastro.scostamenti_fili[0];
                     double Yfin = pilastro.filo_in.y + pilastro.scostamenti_fili[1];
-                    // End Z uses L, which already has the lower offset subtracted and the upper
+                    // End Z is start Z plus L, which already has the lower offset subtracted and the upper
                     // offset added. With h_interpiano 3.0, offsets 0.2 and 0.1, L is 2.9 and Pfin
-                    // Z is 3.0 + 2.9 = 5.9.
-                    double Zfin = Z_Min + pilastro.L;
+                    // Z is 3.2 + 2.9 = 6.1.
+                    double Zfin = Zint2 + pilastro.L;
                     pilastro.Pfin = new double[] { Xfin, Yfin, Zfin };
                 }
             }
