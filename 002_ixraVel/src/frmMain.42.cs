@@ -451,6 +451,7 @@ namespace ixraVel
             }
             catch (System.Exception ex)
             {
+                verifica_ok = false;
                 // Exceptions are swallowed; a message box appears only in test mode, otherwise the
                 // failure surfaces only through the report error entry.
                 if (modeTest)
