@@ -592,7 +592,7 @@ namespace ixraVel
 			double L_contatto = Math.Abs(y1 - y2);
 			// Contact width is the overlap of the two cross sections across the beam.
 			x1 = Math.Max(trave.Pin[0] - trave.b / 2, trave2.Pins[0] - 0.5 * trave2.b);
-			x2 = Math.Min(trave.Pin[0] - trave.b / 2, trave2.Pins[0] + 0.5 * trave2.b);
+			x2 = Math.Min(trave.Pin[0] + trave.b / 2, trave2.Pins[0] + 0.5 * trave2.b);
 			x1 = Math.Min(x1, x2);
 			x2 = Math.Min(trave.Pin[0] + trave.b / 2, trave2.Pins[0] + 0.5 * trave2.b);
 			double b_contatto = Math.Abs(x2 - x1);
