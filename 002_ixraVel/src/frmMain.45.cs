@@ -472,7 +472,7 @@ namespace ixraVel
         
        msg = "Fvrd,J,tot   :  " + Math.Round(Fv_rd / 1000.0,1).ToString() + " kN  : resistenza di progetto a taglio dell'ancoraggio (" +  ba.tirafondi_numero_X.ToString() + " tirafondi)";
       unione.xml_add_msg(msg, sStore, err_desc, FASE);
-      msg = "Nrd,1 vento  :  " + Math.Round(Fax / 1000 / 1000,2).ToString() + " kN  : resistenza di prog. a trazione del singolo tirafondo";
+      msg = "Nrd,1 vento  :  " + Math.Round(Fax / 1000,2).ToString() + " kN  : resistenza di prog. a trazione del singolo tirafondo";
       unione.xml_add_msg(msg, sStore, err_desc, FASE);
       }
 
@@ -530,7 +530,7 @@ namespace ixraVel
       
        msg = "Fvrd,J,tot   :  " + Math.Round(Fv_sd / 1000,1).ToString() + " kN  : resistenza di progetto a taglio dell'ancoraggio (" + ba.tirafondi_numero_X.ToString() + " tirafondi)";
       unione.xml_add_msg(msg, sStore, err_desc, FASE);
-      msg = "Nrd,1 sisma  :  " + Math.Round(Fax_sism / 1000 / 1000,2).ToString() + " kN  : resistenza di prog. a trazione del singolo tirafondo";
+      msg = "Nrd,1 sisma  :  " + Math.Round(Fax_sism / 1000,2).ToString() + " kN  : resistenza di prog. a trazione del singolo tirafondo";
       unione.xml_add_msg(msg, sStore, err_desc, FASE);
 
       }
@@ -1075,7 +1075,7 @@ namespace ixraVel
       List<string[]> xDistanze = null;
 
       sStore = "Verifica_distanze_connettore";
-      err_desc = "verifica distanze " + Cn.tipi[Cn.tipo] + " \n";
+      err_desc = "verifica distanze " + C.tipi[C.tipo] + " \n";
       err_extra = "VERIFICA";
       FASE = "verifica";
       
@@ -1213,7 +1213,7 @@ namespace ixraVel
             st[I, J++] = "verif.";
       }
 
-            rho_m = Cn.Kser(T.legno, 0);
+            rho_m = C.Kser(T.legno, 0);
         
           //Verifica
           if (VerificaAutomatica)
@@ -1369,7 +1369,7 @@ namespace ixraVel
               {
                   unione.status_verifica_str = 0;
               }
-              if (unione.stampa_num_max_verifiche > 0)
+              if (unione.stampa_num_max_verifiche > 0 && unione.carichiNodo.Count > 0)
               {
 
                   // When a limit on printed checks is set, the table is cut down to the critical
@@ -1379,10 +1379,13 @@ namespace ixraVel
               }
         
               
+              if (unione.carichiNodo.Count > 0)
+              {
                   stampa_xml_crea_tabella(ref unione.XmlDoc, ref xTab, st.GetLength(0), nc, "tabella_verifica_sollecitazioni", csW, "c", border, "verifica sollecitazioni", "", st);
                   xRow = xTab.ChildNodes[0].ChildNodes[0];
                   ((XmlElement)xRow).SetAttribute("merge", nc.ToString() + "|1");
                   ((XmlElement)xRow).SetAttribute("style", "bold");
+              }
 
           }
          
@@ -1394,14 +1397,14 @@ namespace ixraVel
           err_desc = "dati connettore \n";
           err_extra = "";
           FASE = "input";
-          msg = "designazione = " + Cn.designazione.Replace(Progetto.settings.dxf_symbol_fi, "d");
+          msg = "designazione = " + C.designazione.Replace(Progetto.settings.dxf_symbol_fi, "d");
           unione.xml_add_msg(msg, sStore, err_desc, FASE);
-          msg = "numero bulloni : " + Cn.numero_elementi.ToString();
+          msg = "numero bulloni : " + C.numero_elementi.ToString();
           unione.xml_add_msg(msg, sStore, err_desc, FASE);
 
          
 
-          msg =  "Myk [kNm] : " + Cn.Myk.ToString() + "   :   momento plastico caratteristico del connettore";
+          msg =  "Myk [kNm] : " + C.Myk.ToString() + "   :   momento plastico caratteristico del connettore";
           unione.xml_add_msg(msg, sStore, err_desc, FASE);
 
           
@@ -1497,7 +1500,7 @@ namespace ixraVel
             
               X2.Move(new double[] { 0, 0 }, new double[] { T.Pin[0], T.Pin[2] });
               X2.LayerName = T.layername;
-              Pi = new double[] { T.Pin[0] - dxxx - T.b / 2, T.Pin[2] - T.h / 2 };
+              Pi = new double[] { T.Pin[0] + dxxx, T.Pin[2] - T.h / 2 };
 
 
               
