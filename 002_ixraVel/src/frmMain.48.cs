@@ -99,7 +99,7 @@ namespace ixraVel
 
             foreach (clParete_PlatformFrame P in struttura_platformframe.Pareti)
             {
-                P.intersezioni_travi_data = new List<double[]>();
+                if (P.tag == "trave") P.intersezioni_travi_data = new List<double[]>();
 
                 if (P.tag == "std" || P.tag == "new") continue;      // pannello telaio standard (parete)
                 if (P.tag != "trave") continue;      // parete normale (no pannello di rovesciamento)
@@ -165,10 +165,10 @@ namespace ixraVel
                                     axis1 = clFunctionsGen.geomDistance(A, PuntoInters);  // distanza asse1 trave da parete P
                                     axis2 = clFunctionsGen.geomDistance(B, PuntoInters);  // distanza asse2 trave da parete P
                                     
-                                    // The two distances add up to P.b only when the foot lies
+                                    // Both distances are at most P.b only when the foot lies
                                     // between the beam ends, so columns beyond either end are
                                     // dropped.
-                                    if (axis1 + axis2 <= P.b)
+                                    if (axis1 <= P.b && axis2 <= P.b)
                                     {
                                         intersez[0] = -T.filo_in.numero;
                                         intersez[1] = axis1; // distanza asse1 trave da parete P
@@ -199,10 +199,10 @@ namespace ixraVel
 
                     np = pare.numero;
 
-                    // Walls whose sine magnitudes differ by less than 0.05 are taken as parallel
+                    // Walls whose angle difference has a sine magnitude below 0.05 are taken as parallel
                     // and get no crossing. The value is then reset, because the variable is reused
                     // for a height below.
-                    dist_fis_in = Math.Abs(Math.Sin(pare.alfa)) - Math.Abs(Math.Sin(P.alfa));
+                    dist_fis_in = Math.Sin(pare.alfa - P.alfa);
                     if (Math.Abs(dist_fis_in) >= 0.05)
                     {
                         dist_fis_in = 0;
@@ -538,7 +538,7 @@ namespace ixraVel
             }
             // Nothing to propose when no wall is missing roof wind and some cp is already set
             // elsewhere.
-            if (pareti_incomplete.Count == 0 && conto_pareti_cp == 0)
+            if (pareti_incomplete.Count == 0 && conto_pareti_cp != 0)
                 return;     // non ci sono pareti di copertura con azioni di vento o solai azioni da neve
 
             if (pareti_incomplete.Count > 0)
