@@ -20,7 +20,7 @@ namespace ixraVel
         /// walls. It then combines the load cases, runs the wall checks, writes the calculation XML
         /// and fills the pass/fail report. It returns 1 when the run completes, and also when there
         /// are no storeys. It returns 0 when the run stops early on invalid load conditions or
-        /// combinations, which leaves the report without results.
+        /// combinations, or on an error in the calculation, which leaves the report without results.
         /// </summary>
         private int verifica_struttura_LH()
         {
@@ -747,7 +747,7 @@ namespace ixraVel
                                         SommaCarx.V[0] = 0;
                                     }
 
-                                    wvalore = Math.Round(SommaCarx.V[0], 4);
+                                    wvalore = Math.Round(wvalore, 4);
                                     for (int i1 = 0; i1 < N; i1++)
                                     {
                                         SommaCarx.V[i1] = wvalore * pw.Klat_arr[i1] / pw.Klat;
@@ -1759,9 +1759,11 @@ namespace ixraVel
                 wxmlDatiCalc.Save(fileXML_DatiCalcolo);  //& (UN)
                 struttura_platformframe.bcalcolata = true;
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show("Errore in fase di calcolo:\n " + ex.Message);
+                this.Cursor = Cursors.Default;
+                return 0;
             }
             this.Cursor = Cursors.Default;
             //
@@ -1934,6 +1936,7 @@ namespace ixraVel
                 linea3 += "  VERIFICA";
             }
             linea3 += "  - c.sic minimo = " + System.Math.Round(wresult_ver_ribal, 3).ToString();
+            linee_result.Add(linea3);
 
             linea3 = "VERIFICA A RIBALTAMENTO GLOBALE: ";
             if (struttura_platformframe.status_ver_ribalt_glob < 1)
@@ -1946,6 +1949,7 @@ namespace ixraVel
                 linea3 += "  VERIFICA";
             }
             linea3 += "  - c.sic minimo = " + System.Math.Round(struttura_platformframe.status_ver_ribalt_glob, 3).ToString();
+            linee_result.Add(linea3);
 
             linea3 = "VERIFICA A SCORRIMENTO (GEN.): ";
             double wcsic = wresult_ver_scorrim;
