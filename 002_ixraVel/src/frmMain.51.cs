@@ -707,12 +707,12 @@ namespace ixraVel
                 double N1k;
                 // The plate-side bearing limit is the per-plate value times the number of plates.
                 // It is stored for later checks alongside the timber-side FvRk.
-                N1k = piastra.Vrrif * num_piastre;
+                N1k = piastra != null ? piastra.Vrrif * num_piastre : 0;
                 connettore.FvRk_rifollam_piastra = N1k;
-                if (connettore.FvRk > N1k && piastra.Vrrif > 0)
+                if (piastra != null && connettore.FvRk > N1k && piastra.Vrrif > 0)
                     valori_Rk[i_vkrk++] = N1k;
                 {
-                    connettore.Vrd_rifollamento_1p = piastra.Vrrif;
+                    connettore.Vrd_rifollamento_1p = piastra != null ? piastra.Vrrif : 0;
                     connettore.num_superfici_Joh = numerosup;
                     // For the ductility check, d is reused as the governing member thickness: t1,
                     // or t2 when it is thinner. It is then divided by the diameter to give the
