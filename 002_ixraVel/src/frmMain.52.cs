@@ -60,10 +60,6 @@ namespace ixraVel
                 return radice;
             }
 
-            // These two assignments happen before the null check on connettore below.
-            connettore.FvRk_rifollam_piastra = -1;
-            // calcolo la Fv,rd per connessione legno-legno
-            connettore.tipo_connessione = "L-L";
             int TipoUnione = 1;             // valore di default per il calcolo di connessione L-L (come un'unione a incastro)
 
             // verifico che siano stati definiti gli elementi
@@ -75,6 +71,11 @@ namespace ixraVel
                 elemento.InnerText = Warning;
                 return radice;
             }
+
+            // These two assignments happen after the null check on connettore above.
+            connettore.FvRk_rifollam_piastra = -1;
+            // calcolo la Fv,rd per connessione legno-legno
+            connettore.tipo_connessione = "L-L";
 
             clMaterialeLegno legno1 = trave.legno;
             // Both material checks run before returning, so both messages are added. The popup
@@ -436,7 +437,7 @@ namespace ixraVel
         /// <summary>
         /// Returns -1 when ta/db is not strictly between 0.5 and 1. Callers must treat -1 as not
         /// applicable. Example: ta/db = 0.75, Rd_sott = 100, Rd_spess = 200 gives alfa = 200, beta
-        /// = -50, Rd = 100. At ta/db = 1 the same inputs give 200.
+        /// = 0, Rd = 150. At ta/db = 1 the same inputs give 200.
         /// </summary>
         double calcola_rd_al_1_interpola(double ta, double db, double Rd_sott, double Rd_spess)
         {
@@ -445,7 +446,7 @@ namespace ixraVel
             if (rapp >= 1) return -1;
 
             double alfa = (Rd_spess - Rd_sott) / 0.5;
-            double beta = (Rd_sott * rapp - 0.5 * Rd_spess) / 0.5;
+            double beta = (Rd_sott - 0.5 * Rd_spess) / 0.5;
             double Rd = alfa * rapp + beta;
             return Rd;
         }
@@ -506,7 +507,7 @@ namespace ixraVel
             if (rapp >= 1) return -1;
 
             double alfa = (Rd_spess - Rd_sott) / 0.5;
-            double beta = (Rd_sott * rapp - 0.5 * Rd_spess) / 0.5;
+            double beta = (Rd_sott - 0.5 * Rd_spess) / 0.5;
             double Rd = alfa * rapp + beta;
             return Rd;
         }
@@ -640,8 +641,7 @@ namespace ixraVel
             Faxk = pow * fak * d * lef_min * kd;
             // The angle is in degrees. The divisor is 1.2 for alfa = 0 and 1 for alfa = 90°.
             Faxk /= (1.2 * Math.Pow(Math.Cos(alfa), 2) + Math.Pow(Math.Sin(alfa), 2));
-            // The result is divided by 1000 before it is stored in FaxkRk.
-            Faxk /= 1000;
+            // The result is stored in FaxkRk in N.
             vite.FaxkRk = Faxk;
             return warning;
         }
@@ -773,9 +773,8 @@ namespace ixraVel
             // the project folder.
             if (IniDir == "") IniDir = Application.StartupPath;
             saveFileDialog1.InitialDirectory = IniDir;
-            saveFileDialog1.ShowDialog();
-            // Returns an empty string on cancel only if defname was empty. Otherwise the default
-            // name comes back even when the dialog was cancelled.
+            // Returns an empty string when the dialog is cancelled.
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK) return "";
             return saveFileDialog1.FileName;
         }
         private void apri_formErb(string modo)
