@@ -1165,8 +1165,9 @@ namespace ixraVel
                         }
                         catch (Exception e6)
                         {
-                            // Platform-frame errors are shown only in test mode. Otherwise the
-                            // structure stays partly loaded and nothing is reported.
+                            // Platform-frame errors are shown in a dialog only in test mode. They
+                            // are always added to the opening report.
+                            mess.Add("Errore in fase di inizializzazione struttura platform-frame: " + e6.Message);
                             if (modeTest == true)
                             {
                                 MessageBox.Show("Errore in fase di inizializzazione struttura platform-frame:\n" + e6.Message);
@@ -1293,19 +1294,17 @@ namespace ixraVel
                         if (xind >= 0)
                         {
                             j = xind;
-                            // The loop only copies the found text into the entries above it. The
-                            // one at index 0 is never moved down, and the found entry then gets
-                            // the opened path.
+                            // The entries above the found one shift down by one, and the opened
+                            // path then goes in at the top.
                             while (j > 0)
                             {
-                                progettiRecentiToolStripMenuItem.DropDownItems[j - 1].Text = xs2;
-                                progettiRecentiToolStripMenuItem.DropDownItems[j].Tag = "ProgettoRecente-" + xs2;
-                                progettiRecentiToolStripMenuItem.DropDownItems[j].Text = xs2;
+                                progettiRecentiToolStripMenuItem.DropDownItems[j].Tag = progettiRecentiToolStripMenuItem.DropDownItems[j - 1].Tag;
+                                progettiRecentiToolStripMenuItem.DropDownItems[j].Text = progettiRecentiToolStripMenuItem.DropDownItems[j - 1].Text;
                                 j--;
                             }
                             xs2 = xs1;
-                            progettiRecentiToolStripMenuItem.DropDownItems[xind].Tag = "ProgettoRecente-" + xs2;
-                            progettiRecentiToolStripMenuItem.DropDownItems[xind].Text = xs2;
+                            progettiRecentiToolStripMenuItem.DropDownItems[0].Tag = "ProgettoRecente-" + xs2;
+                            progettiRecentiToolStripMenuItem.DropDownItems[0].Text = xs2;
                         }
                         else
                         {
