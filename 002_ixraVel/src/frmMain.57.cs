@@ -39,10 +39,9 @@ namespace ixraVel {
             if (unione == null)
             { unione = UnioneGlob; }
 
-            // This guard applies only to an explicit selection. When both numbers are -1 and
-            // UnioneGlob is null, execution goes on and unione.numero below is read on a null
-            // reference.
-            if (unione == null && numTrave != -1 && numUnione != -1)
+            // When no joint is resolved, neither by number nor from UnioneGlob, the method
+            // returns with an empty grid.
+            if (unione == null)
             {
 
                 return;
