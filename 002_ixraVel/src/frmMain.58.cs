@@ -18,7 +18,7 @@ namespace ixraVel
             XtremePropertyGrid.PropertyGridItem x1, x2, x3;
             int ii, k;
             double tdbl;
-            int nasta = asta.numero;
+            int nasta = asta == null ? 0 : asta.numero;
             string tipotxt = "CDS";
             if (Progetto.stampe_import_tipo == -1) tipotxt = "nessuno";
             if (Progetto.stampe_import_tipo > 0) tipotxt = Progetto.stampe_import_tipi[Progetto.stampe_import_tipo];
