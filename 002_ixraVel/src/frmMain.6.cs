@@ -125,6 +125,7 @@ namespace ixraVel
                 rVal = MessageBox.Show(msg, "import dati Iperspace", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
                 if (rVal == DialogResult.Cancel) return false;
             }
+            if (xDatiProg == null) return false;
             // msg is reused from here on for the clear-structure prompt and the wall alert, so it
             // must start empty.
             msg = "";
@@ -451,6 +452,7 @@ namespace ixraVel
                     q = 10;
                     if (cod == "m") q = 1000;
                     if (cod == "mm") q = 1;
+                    double qPareti = q;
 
                     foreach (XmlNode XN in xDatiProg.SelectNodes("PARETI/parete"))
                     {
@@ -765,7 +767,7 @@ namespace ixraVel
                                         if(XN.Attributes.GetNamedItem("spessore") != null)
                                         {
                                             cod = XN.Attributes.GetNamedItem("spessore").Value;
-                                            spe_Parete = q * clFunctionsGen.func_converti_string_to_db(cod);
+                                            spe_Parete = qPareti * clFunctionsGen.func_converti_string_to_db(cod);
                                         }
 
                                         /////////////////////////////////////
@@ -934,9 +936,9 @@ namespace ixraVel
                                                                                     // top and reaches the wall height. Otherwise the
                                                                                     // segment lies above the opening, which runs from
                                                                                     // the base up to the segment's bottom.
-                                                                                    if (aut_H < 10)
+                                                                                    if (aut_H - par.Pin[2] < 10)
                                                                                     {
-                                                                                        fin.y = aress_H;
+                                                                                        fin.y = aress_H - par.Pin[2];
                                                                                         fin.h = Math.Min(hParete, aut_L) - fin.y;
                                                                                     }
                                                                                     else
@@ -951,10 +953,10 @@ namespace ixraVel
                                                                                 fin.b = aress_L;
                                                                                 if(d_fin >= 0)
                                                                                 {
-                                                                                    if (aut_H < 10)
+                                                                                    if (aut_H - par.Pin[2] < 10)
                                                                                     {
-                                                                                        fin.h = fin.h - (fin.y - aut_H);
-                                                                                        fin.y = aress_H;
+                                                                                        fin.h = fin.h - (fin.y - (aut_H - par.Pin[2]));
+                                                                                        fin.y = aress_H - par.Pin[2];
                                                                                     }
                                                                                     else
                                                                                     {
@@ -1111,9 +1113,11 @@ namespace ixraVel
                     return false;
                 }
                 #endregion
+            }
 
                 #region LETTURA_SOLLECITAZIONI_XLAM
                 //IMPOTAZIONE DELLE SOLLECITAZIONI
+                if (action == "sollecitazioni") xVerificheXLAM = xDatiProg.SelectSingleNode("VERIFICHE_PARETI_XLAM");
                 if (xVerificheXLAM != null)
                 {
                     ///////////////////////////////
@@ -1222,11 +1226,9 @@ namespace ixraVel
                                         aN = q * clFunctionsGen.func_converti_stringE_to_db(xnodo8.Attributes.GetNamedItem("N").Value);
                                         sol.N[i] = Math.Round(aN, 2);
                                     }
-                                    if (xnodo8.Attributes.GetNamedItem("Mx") != null)
+                                    if (xnodo8.Attributes.GetNamedItem("Mx") != null && xnodo8.Attributes.GetNamedItem("My") != null)
                                     {
-                                        // The test is on Mx, but the value read is My; if My is
-                                        // missing this line throws and the remaining forces are
-                                        // not read.
+                                        // The test is on Mx and My, and the value read is My.
                                         aN = q * clFunctionsGen.func_converti_stringE_to_db(xnodo8.Attributes.GetNamedItem("My").Value);
                                         sol.M[i] = Math.Round(aN, 2);
                                     }
@@ -1329,7 +1331,6 @@ namespace ixraVel
 
                 }
                 #endregion
-            }
             #endregion
 
         #region SALVA_DATI
