@@ -540,7 +540,7 @@ namespace ixraVel
             cs.Constraints.Add("completa", 0);
             cs.Constraints.Add("solo a3+a4", 1);
             cs.Constraints.Add("nessuna", 2);
-            cs.Constraints.Add("NO a1,CG", 2);
+            cs.Constraints.Add("NO a1,CG", 3);
             cs.Value = connettore.dist_opt_ver;
             cs.Description = "opzione la verifica delle distanze minime del connettore:\n ";
             cs.Description += "completa = effettua la verifica completa\n ";
