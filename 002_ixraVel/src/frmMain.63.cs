@@ -105,11 +105,13 @@ namespace ixraVel
                             {
                                 // The first five characters, lower-cased and without spaces, are
                                 // compared to match an archive row to the selected maker.
-                                // Substring(0, 5) throws on names shorter than five characters,
-                                // and the catch then shows the error box. Index 0 lists every
-                                // maker.
-                                string p = cb.produttori[cb.produttore_index].ToLower().Replace(" ", "").Substring(0, 5);
-                                if (this.Archivio_StaffeAlu_List[cc][3].ToLower().Replace(" ", "").Substring(0,5) != p) continue;
+                                // Names shorter than five characters are compared whole. Index 0
+                                // lists every maker.
+                                string p = cb.produttori[cb.produttore_index].ToLower().Replace(" ", "");
+                                if (p.Length > 5) p = p.Substring(0, 5);
+                                string pr = this.Archivio_StaffeAlu_List[cc].Length > 3 ? this.Archivio_StaffeAlu_List[cc][3].ToLower().Replace(" ", "") : "";
+                                if (pr.Length > 5) pr = pr.Substring(0, 5);
+                                if (pr != p) continue;
 
                             }
                             string s = this.Archivio_StaffeAlu_List[cc][2];
