@@ -72,7 +72,6 @@ namespace ixraVel
                 }
                 //------------------  impongo un id univoco
                 string strTemp;
-                newSezione.numero = 101;
                 strTemp = "u" + newSezione.numero.ToString();
                 // Tries "u" + numero and increments numero until no archived section has that id,
                 // for at most 1000 attempts. For example, if ids u101 and u102 exist, the section
@@ -127,7 +126,7 @@ namespace ixraVel
                 //se non trovo la sezione nella lista ma presente la globale, impongo che sia uguale alla globale
                 if (sQuesta == null)
                 {
-                    if (numero == 101 && SezioneGlob.numero == 101)
+                    if (SezioneGlob != null && SezioneGlob.tag == "newlog" && SezioneGlob.numero == numero)
                     {
                         sQuesta = SezioneGlob;
                     }
