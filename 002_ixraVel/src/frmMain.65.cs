@@ -57,7 +57,7 @@ namespace ixraVel
             foreach (System.Xml.XmlNode xA in x.SelectNodes("*[@pg='1']"))
             {
                 cod = cod + 1;
-                j = 0;
+                j = 1;
                 upc = "";
                 strkey = cod.ToString();
                 if (xA.Attributes.GetNamedItem("caption") != null)
@@ -107,7 +107,7 @@ namespace ixraVel
                             foreach (System.Xml.XmlNode l in a.SelectNodes("*[@pg='1']"))
                             {
                                 item2 = PG1_add_item_from_xmlnode(item1, l);
-                                item2.Tag = cod.ToString() + "|" + k.ToString() + "|" + i.ToString();
+                                item2.Tag = cod.ToString() + "|" + (k - 1).ToString() + "|" + i.ToString();
                                 i = i + 1;
                             }
                         }
@@ -249,7 +249,7 @@ namespace ixraVel
             // check after adding an empty section picker.
             if (xml0.SelectNodes("PROFILO").Count > k)
             {
-                System.Xml.XmlNode xn = xml0.SelectNodes("PROFILO")[k];
+                System.Xml.XmlNode xn = xml0.SelectNodes("PROFILO[not(@list='0')]")[k];
 
                 cntRec = xml0.SelectNodes("PROFILO").Count;
 
