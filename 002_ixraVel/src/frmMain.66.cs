@@ -113,8 +113,8 @@ namespace ixraVel
 				msTVTop1.Image = imageListIco.Images[3];
 
 				msTVTop2.DisplayStyle = ToolStripItemDisplayStyle.Image;
-				// Delete and duplicate are offered only for num > 0. With num 0 only "add storey"
-				// appears.
+				// Delete is offered only for num > 0. With num 0 only "add storey" appears. The
+				// duplicate entry is filled but stays hidden: no drop-down handler takes its tag.
 				if (num > 0) {
 					msTVTop2.Visible = true;
 					msTVTop2.Text = "elimina piano";
@@ -464,10 +464,12 @@ namespace ixraVel
 				// The delete and duplicate actions live in msTVTop3's drop-down, in sub-items
 				// msTVTop31 and msTVTop32. The print button is filled in but kept hidden.
 				msTVTop3.Visible = true;
+				msTVTop31.Visible = true;
 				msTVTop31.Text = "elimina unione";
 				msTVTop31.Tag = "deleteunione-" + num.ToString();
 				msTVTop31.Image = imageListIco.Images[1];
 				msTVTop31.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
+				msTVTop32.Visible = true;
 				msTVTop32.Text = "duplica unione";
 				msTVTop32.Tag = "duplicaunione-" + num.ToString();
 				msTVTop32.Image = imageListIco.Images[6];
