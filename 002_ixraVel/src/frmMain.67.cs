@@ -93,6 +93,7 @@ namespace ixraVel
                     break;
                 case "ft0k":
                     mat.ft0k = clFunctionsGen.func_converti_string_to_db(value.ToString());
+                    mat.utente = 1;
                     break;
                 case "ft90k":
                     mat.ft90k = clFunctionsGen.func_converti_string_to_db(value.ToString());
