@@ -584,9 +584,8 @@ namespace ixraVel
                         }
                     }
 
-                    // Keys beginning "legno_" set wood properties. Most cases parse the property
-                    // name itself rather than value, so only frk, E9005, G05, Gr05, Grm and rom
-                    // take the entered number.
+                    // Keys beginning "legno_" set wood properties. Each case takes the entered
+                    // value, parsed as a number where the property is numeric.
                     if (voce.StartsWith("legno_"))
                     {
                         voce = voce.Replace("legno_", "");
@@ -594,59 +593,59 @@ namespace ixraVel
                         switch (voce)
                         {
                             case "famiglia":
-                                trave.legno.famiglia = voce;
+                                trave.legno.famiglia = value.ToString();
                                 break;
                             case "lamellare_famiglia":
-                                trave.legno.lamellare_famiglia = clFunctionsGen.func_converti_string_to_int(voce);
+                                trave.legno.lamellare_famiglia = clFunctionsGen.func_converti_string_to_int(value.ToString());
                                 break;
                             case "tipo":
-                                trave.legno.tipo = voce;
+                                trave.legno.tipo = value.ToString();
                                 break;      
                             // "ro" and "rok" both write the characteristic density rok.
                             case "ro":
-                                trave.legno.rok = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.rok = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "E005":
-                                trave.legno.E005 = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.E005 = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "E0m":
-                                trave.legno.E0m = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.E0m = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "E90m":
-                                trave.legno.E90m = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.E90m = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "fc0k":
-                                trave.legno.fc0k = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.fc0k = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "fc90k":
-                                trave.legno.fc90k = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.fc90k = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "fh0k":
-                                trave.legno.fh0k = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.fh0k = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "fhk_alfa":
-                                trave.legno.fhk_alfa = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.fhk_alfa = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "fmk":
-                                trave.legno.fmk = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.fmk = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "ft0k":
-                                trave.legno.ft0k = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.ft0k = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "ft90k":
-                                trave.legno.ft90k = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.ft90k = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "fvk":
-                                trave.legno.fvk = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.fvk = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "Gm":
-                                trave.legno.Gm = clFunctionsGen.func_converti_string_to_db(voce);
+                                trave.legno.Gm = clFunctionsGen.func_converti_string_to_db(value.ToString());
                                 break;
                             case "nome":
-                                trave.legno.nome = voce; 
+                                trave.legno.nome = value.ToString(); 
                                 break;
                             case "rok":
-                                trave.legno.rok = clFunctionsGen.func_converti_string_to_db(voce); 
+                                trave.legno.rok = clFunctionsGen.func_converti_string_to_db(value.ToString()); 
                                 break;
                             case "frk":
                                 trave.legno.frk = clFunctionsGen.func_converti_string_to_db(value.ToString()); 
