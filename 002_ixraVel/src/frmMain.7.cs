@@ -239,13 +239,17 @@ namespace ixraVel
                 clCombinazioneCarico comb_Caricoz;
 
                 // Both nodo1 and nodo2 are read from nodo. If the file was missing, nodo is still
-                // null and this line throws.
+                // null and the import stops here.
+                if (nodo == null)
+                {
+                    return false;
+                }
                 nodo1 = nodo.SelectSingleNode("PARETI_XLAM");
                 nodo2 = nodo.SelectSingleNode("COMBINAZIONI_CALCOLO");
 
-                // This throws when PARETI_XLAM is missing, because SelectSingleNode returns null.
+                // nPareti is 0 when PARETI_XLAM is missing, because SelectSingleNode returns null.
                 // The missing-section check above does not stop execution.
-                int nPareti = nodo.SelectSingleNode("PARETI_XLAM").SelectNodes("parete").Count;
+                int nPareti = nodo1 != null ? nodo1.SelectNodes("parete").Count : 0;
 
                 int N_pareti = 0;
                 int npar = 0;
@@ -790,6 +794,7 @@ namespace ixraVel
                             }
                             tmp = -1;
                             string posizione_M = "";
+                            bool sezTrovata = false;
                             foreach (XmlNode nodoz in nodox.SelectNodes("sollecitazione"))
                             {
                                 string sez = "";
@@ -800,8 +805,9 @@ namespace ixraVel
 
                                 // Only the first section found for each segment is used. Every
                                 // force at a different "sez" value is ignored.
-                                if (tmp < 0)
+                                if (!sezTrovata)
                                 {
+                                    sezTrovata = true;
                                     posizione_M = sez;
                                     tmp = clFunctionsGen.func_converti_string_to_db(sez);
                                 }
