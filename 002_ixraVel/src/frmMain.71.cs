@@ -199,8 +199,8 @@ namespace ixraVel
                 if (solaio == null) {
                     return;
                 }
-                // The layer number is Id - 880021, so 880023 removes the layer numbered 2.
-                i = idElementoAttivo - 880020 - 1;
+                // The layer number is Id - 880020, so 880023 removes the layer numbered 3.
+                i = idElementoAttivo - 880020;
                 // The loop runs over an array copy, so removing items from List_strati during the
                 // loop does not break the enumeration. Null entries are dropped as well.
                 foreach (clStratoSolaio strato in solaio.List_strati.ToArray()) {
@@ -678,7 +678,7 @@ namespace ixraVel
             // PG1.Tag is replaced only after the old tag has been checked above.
             PG1.Tag = strTag;
             List<clTrave> listaAste = null;
-            if (asta_legno_glob == null) {
+            if (asta_legno_glob == null || asta_legno_glob.numero != num1) {
                 asta_legno_glob = clFunctionsGen.func_Find_trave_legno("", num1, ref aste_legno);
             }
             verifica_aste_legno(ref listaAste, ref asta_legno_glob, true, false, 1, 0);
