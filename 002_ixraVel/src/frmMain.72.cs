@@ -229,18 +229,24 @@ namespace ixraVel
 						string _prev_parete_tag = this.parete_PF_glob.tag;
 						this.parete_PF_glob = new clParete_PlatformFrame();
 
-						// This dereferences struttura_platformframe.Pareti with no null check. If
-						// it is null, the exception goes to the outer catch.
-						clParete_PlatformFrame _PARETE = clFunctionsGen.func_find_paretePF("", parametro2, ref struttura_platformframe.Pareti);
+						// The previous wall is looked up in the same order as the new one below.
+						clParete_PlatformFrame _PARETE = clFunctionsGen.func_find_paretePF("", parametro2, ref Pareti_PF);
+						if (Glob_mode == "struttura_PF" && struttura_platformframe != null)
+						{
+							_PARETE = clFunctionsGen.func_find_paretePF("", parametro2, ref struttura_platformframe.Pareti);
+						}
 						if ((parametro1 == parametro2) && (_PARETE != null) && (_PARETE.tag == _prev_parete_tag))
 						{
-							this.parete_PF_glob = clFunctionsGen.func_find_paretePF("", parametro2, ref struttura_platformframe.Pareti);
+							this.parete_PF_glob = _PARETE;
 							this.tsbNoZoom2D_PF.Checked = false;
 							compila_PG1_paretePF("");
 							return;
 						}
 						//sono cambiati i parametri...lo disegno "pulito"
-						disegna_parete_PF_3D(_PARETE, ref VD2, false, false);
+						if (_PARETE != null)
+						{
+							disegna_parete_PF_3D(_PARETE, ref VD2, false, false);
+						}
 
 					}
 					// Search order: the standalone wall list first, then the structure's own wall
