@@ -79,9 +79,12 @@ namespace ixraVel
 			}
 			
 			string[] memo = TV1.SelectedNode.Tag.ToString().Split('-');
-			// A Tag without '-' returns here and leaves the items exactly as the last opening set
-			// them.
-			if (memo.GetLength(0) == 1) { return; }
+			// A Tag without '-' hides every item and returns.
+			if (memo.GetLength(0) == 1)
+			{
+				foreach (ToolStripMenuItem item in contextMenuStripTV.Items) { item.Visible = false; }
+				return;
+			}
 			
 			switch (memo[0])
 			{
