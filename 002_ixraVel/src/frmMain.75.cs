@@ -158,6 +158,7 @@ namespace ixraVel
                     catch (Exception)
                     {
                     }
+                    section = document.LastSection;
 
                     // An empty 10 pt paragraph after every element keeps a gap between consecutive
                     // tables, text blocks and images.
@@ -168,6 +169,7 @@ namespace ixraVel
                 if (xChild.Name == "testo")
                 {
                     PDF_AddText_fromXml(section, xChild);
+                    section = document.LastSection;
                     Paragraph paragraph = section.AddParagraph("");
                     paragraph.Format.Font.Size = 10;
                 }
@@ -322,7 +324,7 @@ namespace ixraVel
 
 
             // newpage="1" starts a new section, which begins on a new page; later elements in the
-            // caller still go to the caller's section.
+            // caller go to the document's last section.
             if (section == null || newpage == "1") section = document.AddSection();
             Table table = new Table();
             table = section.AddTable();
@@ -489,12 +491,12 @@ namespace ixraVel
                                 int numdown = 1;
                                 if (solo1_span.Length > 1) numdown = clFunctionsGen.func_converti_string_to_int(solo1_span[1].Trim());
                                 // A merge value of 0 rows down means "to the last row": with 5
-                                // rows and the cell in row 1, numdown becomes 5 - 1 - 1 = 3.
-                                if (numdown == 0) numdown = rows - c - 1;
+                                // rows and the cell in row 1, numdown becomes 5 - 1 = 4.
+                                if (numdown == 0) numdown = rows - c;
                                 // A rightward span below 1 means "to the last column": with 6
-                                // columns and the cell in column 2, numright becomes 6 - 1 - 2 =
-                                // 3.
-                                if (numright < 1) numright = cols - 1 - r;
+                                // columns and the cell in column 2, numright becomes 6 - 2 =
+                                // 4.
+                                if (numright < 1) numright = cols - r;
 
                                 // The merge attribute counts the cell itself, while MergeRight
                                 // counts only the extra cells, so 1 is subtracted; the result is
@@ -603,7 +605,15 @@ namespace ixraVel
             if (!System.IO.File.Exists(aBuffer)) return;
             MigraDocCore.DocumentObjectModel.Shapes.Image image = section.AddImage(ImageSource.FromFile(aBuffer));
 
-            double scale = image.Width;
+            double scale = 0;
+            try
+            {
+                using (System.Drawing.Image picture = System.Drawing.Image.FromFile(aBuffer))
+                    scale = picture.Width * 72.0 / picture.HorizontalResolution;
+            }
+            catch
+            {
+            }
             double newscale = 1;
             // Images wider than 300 are scaled down proportionally: a width of 600 gives a scale
             // of 0.5 on both axes.
