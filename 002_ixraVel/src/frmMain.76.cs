@@ -184,7 +184,7 @@ namespace ixraVel
                 // than written past the table.
                 for (int i = col_in; i < Math.Min(col_in + n1, tab.ColCount); i++)
                 {
-                    wi = words[i];
+                    wi = words[i - col_in];
 
                     // Inline <b> and <i> markers turn into cell styles and are removed from the
                     // text. A cell that ends up empty gets no paragraph.
@@ -222,7 +222,7 @@ namespace ixraVel
                 // Vertical filling always draws only a dashed bottom border. It ignores stile.
                 for (int i = row_in; i < Math.Min(row_in + n1, tab.RowCount); i++)
                 {
-                    tab.cell(i, col_in).addParagraph().Text = words[i];
+                    tab.cell(i, col_in).addParagraph().Text = words[i - row_in];
                     tab.cell(i, col_in).DefaultCharFormat.Font = font;
                     tab.cell(i, col_in).DefaultCharFormat.FontSize = (float)size;
                     tab.cell(i, col_in).Alignment = pos; //puo essere align.center,..
@@ -531,6 +531,8 @@ namespace ixraVel
                 if (unione != null)
                 {
                     t = clFunctionsGen.func_Find_trave_legno("", num_trave, ref unione.travi);
+                    if (t != null)
+                    {
                     clFunctionDisegna.disegna_trave_carichi_solaio(ref t, null, "", 0, 0, true, 0, true, true, "", false, ref VD1, "");
                     string file = t.fileimage_schema_carico_solaio;
                     string img =Create_Bitmap_VD(file, ref VD1,-1,0,0,0,0,true);
@@ -540,6 +542,7 @@ namespace ixraVel
                     {
                         clFunctionDisegna.imposta_colorlayers_nero_VD(ref VD1, "");
                         img = clFunctionDisegna.salva_IMG_VD("bmp", ref VD1, file, "", false, false, true, false, false);
+                    }
                     }
 
                     // A multi-support beam without a licence blocks the combined report and falls
