@@ -183,9 +183,9 @@ namespace ixraVel
 					}
 				}
 				
-				// Keeps only the rows actually written, so the row count passed to the table
-				// builder follows the last filled row.
-				n_rows = j_row;
+				// Keeps every labelled row, so the row count passed to the table builder does
+				// not depend on how many rows the last connector filled.
+				n_rows = System.Math.Max(n_rows, j_row);
 				
 				stampa_xml_crea_tabella(ref unione.XmlDoc, ref XTable, n_rows, n_cols, "tabella_connettori_duttilita", strStili, strAlign, strBorders, "dati connettori", "", matrix);
 				
