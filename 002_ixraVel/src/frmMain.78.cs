@@ -670,11 +670,11 @@ namespace ixraVel
                 nCol = 10;
                 colsw = "40|60";
                 // The fixed columns are 40+60+60 = 160. The remainder is split in sevenths, and
-                // six data columns take one seventh each. For example, page_W 800 with margins 50
+                // seven data columns take one seventh each. For example, page_W 800 with margins 50
                 // and 50 gives w_fix 540 and w_col 77.
                 int w_fix = StampaSetting_Gen.page_W - StampaSetting_Gen.Margini_L - StampaSetting_Gen.Margini_R - 40 - 60 - 60;
                 int w_col = w_fix / 7;
-                for (j = 0; j < 6; j++)  colsw += "|" + w_col.ToString();
+                for (j = 0; j < 7; j++)  colsw += "|" + w_col.ToString();
                 colsw += "|60";
                 ((System.Xml.XmlElement)xL1).SetAttribute("colsw", colsw);
                 arrData = new string[nRighe, nCol];
