@@ -239,6 +239,10 @@ namespace ixraVel
 
 
 
+                if (radice == null)
+                {
+                    return false;
+                }
                 pareti_c = radice.SelectSingleNode("VERIFICHE_PARETI_XLAM");
                 // This flag holds the moment rule chosen in the dialog below. 0 (Cancel) keeps My
                 // at the base as read from the listing. 1 (No) replaces it with the head shear
@@ -607,7 +611,10 @@ namespace ixraVel
                             }
 
 
-                            struttura_platformframe.Piani.Add(piano);
+                            if (!struttura_platformframe.Piani.Contains(piano))
+                            {
+                                struttura_platformframe.Piani.Add(piano);
+                            }
                         }
                         clFunctionsGen.piani_ordina(ref struttura_platformframe.Piani, false);
                         struttura_platformframe.calcola_h_interpiani();
@@ -701,6 +708,7 @@ namespace ixraVel
                         MessageBox.Show("Impossibile importare correttamente i dati dell'archivio materiali XLam:\n" + err4.Message);
                     }
 
+                    err = true;
                     try
                     {
                         impalcati = radice.SelectSingleNode("NODI3D");
@@ -760,6 +768,7 @@ namespace ixraVel
                     }
 
                     // 1.2) carico fili pareti
+                    err = true;
                     try
                     {
                         // The default unit here is cm, while IMPALCATI and NODI3D default to m.
@@ -975,14 +984,14 @@ namespace ixraVel
                                     }
                                 }
                             }
-                            h = piano.h_campagna - piano.h_interpiano;
+                            h = piano_c.h_campagna - piano_c.h_interpiano;
                             if (nodoFil_0.z != h)
                             {
                                 parete_PF.scostamenti_z_inf[0] = nodoFil_0.z - h;
                                 parete_PF.scostamenti_z_inf[1] = nodoFil_0.z - h;
                             }
 
-                            parete_PF.h = piano.h_interpiano + 0 * parete_PF.scostamenti_z_sup[0] - parete_PF.scostamenti_z_inf[0];
+                            parete_PF.h = piano_c.h_interpiano + 0 * parete_PF.scostamenti_z_sup[0] - parete_PF.scostamenti_z_inf[0];
                             parete_PF.cordolo_solaio.esiste = 0;
 
                             numero = "";
@@ -1035,7 +1044,7 @@ namespace ixraVel
                             }
 
                             parete_PF.func_geometria_da_fili();
-                            parete_PF.Pin[2] = piano.h_campagna - piano.h_interpiano + parete_PF.scostamenti_z_inf[0];
+                            parete_PF.Pin[2] = piano_c.h_campagna - piano_c.h_interpiano + parete_PF.scostamenti_z_inf[0];
 
                             parete_PF.XLam.ListTratti = new List<double[]>();
                             parete_PF.XLam.ListTratti_sottofinestre = new List<double[]>();
@@ -1271,6 +1280,7 @@ namespace ixraVel
                             parete_PF.num_archivio_std = parete_PF_tipo.numero;
 
                         }
+                        err = false;
                     }
                     catch (Exception err4)
                     {
