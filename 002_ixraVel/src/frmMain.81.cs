@@ -781,7 +781,7 @@ namespace ixraVel
 						BL.tirafondo.d.ToString() + " x " + 
 						Math.Round(BL.tirafondo.L,0).ToString() + " (" + Math.Round(BL.tirafondo.Leq_ancoraggio, 0) + ")";
 					dati[i++, j+1] = BL.tirafondi_numero_X.ToString() + " passo " + BL.tirafondi_passo_X.ToString() + " mm";
-					dati[i++, j+1] = BL.tirafondi_numero_X.ToString() + " passo " + BL.tirafondi_passo_Y.ToString() + " mm";
+					dati[i++, j+1] = BL.tirafondi_numero_Y.ToString() + " passo " + BL.tirafondi_passo_Y.ToString() + " mm";
 					
 					dati[i++, j + 1] = BL.tirafondi_numero.ToString();
 				}
