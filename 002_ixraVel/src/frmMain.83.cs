@@ -441,8 +441,8 @@ namespace ixraVel
             dialog.RestoreDirectory = true;
             dialog.Title = "salva disegno DXF/DWG";
             dialog.InitialDirectory = Application.StartupPath;
-            dialog.ShowDialog();
-            // The chosen name is passed on whatever the dialog returns.
+            if (dialog.ShowDialog() != DialogResult.OK) return;
+            // The chosen name is passed on only when the dialog is confirmed.
             stampa_dxf(dialog.FileName, ref VD);
         }
         
