@@ -120,10 +120,9 @@ namespace ixraVel
             if ((Glob_mode == "struttura_PF") && (Directory.Exists(Progetto.DirWork))) {
                 IniDir = Progetto.DirWork;
             }
-            // Dereferences UnioneGlob without a null check; this is reached in "nodi" mode only
-            // after the check on line 127 has not run yet, so UnioneGlob must not be null here
-            // when n1 is non-zero.
-            if ((Glob_mode == "nodi") && Directory.Exists(Progetto.DirWork) && !Directory.Exists(UnioneGlob.DirFiles)) {
+            // Applies only when a node is selected; without one the other folder rules decide
+            // IniDir.
+            if ((Glob_mode == "nodi") && (UnioneGlob != null) && Directory.Exists(Progetto.DirWork) && !Directory.Exists(UnioneGlob.DirFiles)) {
                 IniDir = Progetto.DirWork;
             }
             if ((n1 > 0) && (Directory.Exists(Progetto.DirWork))) { IniDir = Progetto.DirWork; }
@@ -175,10 +174,9 @@ namespace ixraVel
                         // unchanged.
                         fname = clFunctionsGen.filename_change_dir(fnm, DirTmp);
                         bln = VD.ActiveDocument.SaveAs(fname, VdConstFileVer.VD7);
-                        // The file is written in DirTmp and then moved onto the chosen name;
-                        // File.Move throws if the target already exists, and the catch then leaves
-                        // bln as it was.
-                        if (fname != fnm) { System.IO.File.Move(fname, fnm); Thread.Sleep(1000); }
+                        // The file is written in DirTmp and then moved onto the chosen name,
+                        // replacing any file already there.
+                        if (fname != fnm) { if (File.Exists(fname) && File.Exists(fnm)) { File.Delete(fnm); } System.IO.File.Move(fname, fnm); Thread.Sleep(1000); fname = fnm; }
                         if (LayerTesti != null) { LayerTesti.PenColor.StringValue = color; }
                         bln = true;
 
@@ -212,7 +210,10 @@ namespace ixraVel
                 string fnm = fname;
                 fname = clFunctionsGen.filename_change_dir(fnm, DirTmp);
                 sv = VD.ActiveDocument.SaveAs(fname, VdConstFileVer.BMP);
-                if (fname != fnm) { System.IO.File.Move(fname, fnm); Thread.Sleep(200); }
+                if (fname != fnm) {
+                    if (sv) { if (File.Exists(fnm)) { File.Delete(fnm); } System.IO.File.Move(fname, fnm); Thread.Sleep(200); }
+                    fname = fnm;
+                }
                 if (sv) {
                     if (bopendir) {
                         try {
