@@ -85,7 +85,7 @@ namespace ixraVel
                 if (System.IO.File.Exists(fileName))
                 {
                     // pulisce VD1
-                    clear_VD1();
+                    if (n == 0) clear_VD1();
                     // apre vd2
                     VD2.ActiveDocument.Open(fileName, 0, (short)0);
 
