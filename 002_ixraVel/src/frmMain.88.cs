@@ -233,7 +233,7 @@ namespace ixraVel
 			string label="";
 			if (fig != null)
 			{
-				label=fig.Label;
+				label=fig.Label ?? "";
 				fig.ShowGrips =true;
 				
 				string[] splt=label.Split(new char[] {'-'});
