@@ -460,7 +460,7 @@ namespace ixraVel
                                     // The shell thickness is read in cm and stored in mm, so 12
                                     // becomes 120.
                                     Sezione.s = 10 * a;
-                                    numsez = clFunctionsGen.func_converti_string_to_int(Node2.Attributes.GetNamedItem("tipo_elem").Value);
+                                    numsez = clFunctionsGen.func_converti_string_to_int(Node2.Attributes.GetNamedItem("tipo_mat").Value);
                                     Sezione.materiale.numero = numsez;
                                     this.ArchivioSezioni.Add(Sezione);
                                 }
@@ -1298,15 +1298,15 @@ namespace ixraVel
                                                                                                                     }
                                                                                                                 }
                                                                                                                 Lastb = P1.b;
-                                                                                                                totb = totb + Lastb;
-                                                                                                                // totb is already updated here, so this branch runs
-                                                                                                                // only for a setto of zero width.
+                                                                                                                // totb is not yet updated here, so this branch runs
+                                                                                                                // for the first setto attached.
                                                                                                                 if (totb == 0)
                                                                                                                 {
                                                                                                                     //il primo setto determina i parametri della parete
                                                                                                                     PF.num_archivio_std = P1.num_archivio_std;
                                                                                                                     PF.piano = np;
                                                                                                                 }
+                                                                                                                totb = totb + Lastb;
                                                                                                                 idxfili = idxfili + "-" + P1.numero.ToString() + "-";
                                                                                                                 XmlNode Nsetto = myXML.CreateElement("setto");
                                                                                                                 Nsetti_imp1.AppendChild(Nsetto);
@@ -1463,7 +1463,7 @@ namespace ixraVel
                                                                                                     conto1 = 0;
                                                                                                     if (!importa_scostamenti)
                                                                                                     {
-                                                                                                        foreach (XmlNode N4 in Nsoll_parete.SelectNodes("sezione[@num='" + (np1 - 1).ToString() + "']"))
+                                                                                                        foreach (XmlNode N4 in Nsoll_parete.SelectNodes("sezione[@num='" + numshellm_f.ToString() + "']"))
                                                                                                         {
                                                                                                             if (N4.Attributes.GetNamedItem("asc_in") != null
                                                                                                              && N4.Attributes.GetNamedItem("asc_fin") != null
