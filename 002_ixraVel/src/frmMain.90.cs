@@ -53,9 +53,10 @@ namespace ixraVel
             var frm = new frmMappaINGV();
             // associazione del metodo all'evento
             frm.CommunicateEvent += ComminicateFrm;
-            // The latitude is set to 42 before the map is shown, so the map form starts from that
-            // value.
-            Progetto.ParametriCalcolo.latitudine = 42;
+            // When no latitude is set yet, it is set to 42 before the map is shown, so the map
+            // form starts from that value.
+            if (Progetto.ParametriCalcolo.latitudine == 0)
+                Progetto.ParametriCalcolo.latitudine = 42;
             frm.Show();
         }
 
