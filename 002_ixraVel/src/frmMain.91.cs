@@ -263,8 +263,8 @@ namespace ixraVel
                     msg = "        M = ";
                     for (k = 0; k < soll.M.Length; k++)
                     {
-                        // M is divided by 1e6 in this report, unlike the 1000 used in the other
-                        // reports: 3,500,000 becomes 3.5.
+                        // M, in Nmm (N times e), is divided by 1e6 to give kNm: 3,500,000
+                        // becomes 3.5.
                         xin = Math.Round(soll.M[k] / 1e6, 2);
                         msg += xin.ToString() + " | ";
                     }
@@ -423,7 +423,7 @@ namespace ixraVel
                     RTB_verifica.Text += msg;
                 }
                 // This report reads the same Sollecitazioni_Scarichi list as the "scarichi"
-                // report. It scales M by 1000 and adds Ni and Nf.
+                // report. It scales M by 1e6 as that report does, and adds Ni and Nf.
                 foreach (clSollecitazione soll in
                     parete_PF_glob.Sollecitazioni_Scarichi)
                 {
@@ -452,7 +452,7 @@ namespace ixraVel
                     msg = "        M = ";
                     for (k = 0; k < soll.M.Length; k++)
                     {
-                        xin = Math.Round(soll.M[k] / 1000d, 2);
+                        xin = Math.Round(soll.M[k] / 1e6, 2);
                         msg += xin.ToString() + " | ";
                     }
                     msg += " kNm \n";
