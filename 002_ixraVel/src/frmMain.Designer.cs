@@ -51,7 +51,7 @@ namespace ixraVel
 				imgDGEsec = unione.xStampa.Attributes.GetNamedItem("imgDGEsec").Value;
 			}
 			if (!imgDGEsec.Contains("|2D|")) { imgDGEsec += "|2D|"; }
-			((XmlElement)unione.xStampa).SetAttribute("imgDGEsec", imgDGEsec);
+			if (unione.xStampa != null) { ((XmlElement)unione.xStampa).SetAttribute("imgDGEsec", imgDGEsec); }
 
 
 
@@ -63,7 +63,7 @@ namespace ixraVel
 			string tabella_borders = StampaSetting_Gen.tabella_borders;
 
 
-			((XmlElement)unione.xStampa).SetAttribute("imgDG", "3D|VISW|WIRE|2D|");
+			if (unione.xStampa != null) { ((XmlElement)unione.xStampa).SetAttribute("imgDG", "3D|VISW|WIRE|2D|"); }
 
 			int N_travi = 0;
 			foreach (clAstaGen asta_gen in unione.aste_gen)
