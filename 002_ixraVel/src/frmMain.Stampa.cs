@@ -472,11 +472,11 @@ namespace ixraVel
             ((XmlElement)xTabella).SetAttribute("align", align);
             ((XmlElement)xTabella).SetAttribute("border", imgTitle);
             // Produces one width per column, 11 + ncols_extra in total. Example with ncols_extra
-            // 0: "30|30|30|30|30|30|30|40|40|40|".
+            // 0: "30|30|30|30|30|30|30|40|40|40|40|".
             sVal = "30|";
             for (j = 1; j < 7; j++)
                 sVal = sVal + "30|";
-            sVal = sVal + "40|40|";
+            sVal = sVal + "40|40|40|";
             for (j = 0; j < ncols_extra; j++)
                 sVal = sVal + "30|";
             sVal = sVal + "40|";
