@@ -221,10 +221,14 @@ namespace ixraVel {
             }
 
             // A beam inclination outside ±65° is not accepted. It is replaced by 15° and the user
-            // is told, but Rxy, cRxy and tRxy above were already computed from the old value.
+            // is told, and Rxy, cRxy, tRxy and sRxy are recomputed from the new value.
             if (trave0.Rxy < -65 || trave0.Rxy > 65) {
                 System.Windows.Forms.MessageBox.Show("Attenzione! inclinazione della trave eccessiva.\n Verrà assunto un angolo di 15°");
                 trave0.Rxy = 15;
+                Rxy = trave0.Rxy * PI / 180;
+                cRxy = Math.Cos(Rxy);
+                tRxy = Math.Tan(Rxy);
+                sRxy = Math.Sin(Rxy);
             }
 
             // Both supports start as absent, and the configuration enables exactly one. In "1" the
@@ -1024,15 +1028,15 @@ namespace ixraVel {
                     // fcdt90fati_x and fcdt90fati_y enhance bearing stress for the timber beyond
                     // the contact edges, limited by f24rk. Each is the smaller of the values from
                     // the two sides.
-                    p = trave1.b / 2 - xysec[1, 0];
-                    double fcdt90fati_x = 1 + Math.Min(f24rk - 1, 0.5 * p / trave1.b);
-                    p = trave1.b / 2 + xysec[0, 0];
-                    fcdt90fati_x = Math.Min(fcdt90fati_x, 1 + Math.Min(f24rk - 1, 0.5 * p / trave1.b));
+                    p = trave1.h / 2 - xysec[1, 0];
+                    double fcdt90fati_x = 1 + Math.Min(f24rk - 1, 0.5 * p / trave1.h);
+                    p = trave1.h / 2 + xysec[0, 0];
+                    fcdt90fati_x = Math.Min(fcdt90fati_x, 1 + Math.Min(f24rk - 1, 0.5 * p / trave1.h));
 
-                    p = trave1.h / 2 - xysec[1, 1];
-                    double fcdt90fati_y = 1 + Math.Min(f24rk - 1, 0.5 * p / trave1.h);
-                    p = trave1.h / 2 + xysec[0, 1];
-                    fcdt90fati_y = Math.Min(fcdt90fati_y, 1 + Math.Min(f24rk - 1, 0.5 * p / trave1.h));
+                    p = trave1.b / 2 - xysec[1, 1];
+                    double fcdt90fati_y = 1 + Math.Min(f24rk - 1, 0.5 * p / trave1.b);
+                    p = trave1.b / 2 + xysec[0, 1];
+                    fcdt90fati_y = Math.Min(fcdt90fati_y, 1 + Math.Min(f24rk - 1, 0.5 * p / trave1.b));
 
                     Xt = Math.Min(legnoR_rok, Vrk_trave1);
                     Yt = Math.Min(Vrk_gruppo, Faxrk_vite1 * nef) / conn0.numero_elementi;
