@@ -206,13 +206,13 @@ namespace ixraVel
                                             if (par.ListVer_scorrimento.Count > j)
                                             {
                                                 num_comb = Math.Min(this.VisRis_combn_num, par.ListVer_scorrimento.Count - 1);
-                                                soll_verif[j] = Math.Min(soll_verif[j], par.ListVer_scorrimento[ num_comb ][0, 0]);
+                                                soll_verif[j] = Math.Min(soll_verif[j], par.ListVer_scorrimento[ num_comb ][j, 0]);
                                                 // The sliding check takes the lower of the wall
                                                 // result and the sill-beam result. Both lists are
                                                 // indexed with the same clamped combination number,
                                                 // so the second list must hold at least as many
                                                 // combinations as the first.
-                                                soll_verif[j] = Math.Min(soll_verif[j], par.ListVer_scorrimento_dorm[ num_comb ][0, 0]);
+                                                soll_verif[j] = Math.Min(soll_verif[j], par.ListVer_scorrimento_dorm[ num_comb ][j, 0]);
                                             }
                                         }
                                         if (verifica == "generale" || verifica == "ribaltamento")
