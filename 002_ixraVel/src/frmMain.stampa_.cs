@@ -62,17 +62,16 @@ namespace ixraVel
             {
                 if (x.esiste == 1 && x.stampa == 1)
                 {
-                    if (x.tipo == 2 || x.tipo == 0 || x.tipo == 4)
+                    if ((x.tipo == 2 || x.tipo == 0 || x.tipo == 4) && x.classe < x.classi_bulloni.Length)
                     {
                         // Types 0, 2 and 4 take their class name from the bolt list, and all other
                         // types use the steel list. A name containing "esplicito" adds the fyk /
-                        // fuk row. This is the same split used for the class cell below, except
-                        // for the out-of-range fallback.
+                        // fuk row. This is the same split used for the class cell below.
                         if (x.classi_bulloni[x.classe].ToLower().Contains("esplicito")) { isEspl = 1; }
                     }
                     else
                     {
-                        if (x.classi_acciaio[x.classe].ToLower().Contains("esplicito")) { isEspl = 1; }
+                        try { if (x.classi_acciaio[x.classe].ToLower().Contains("esplicito")) { isEspl = 1; } } catch { }
                     }
                 }
             }
@@ -129,14 +128,13 @@ namespace ixraVel
                 if (sc.foratura.foratura_circolare_opt < 2 && foratura_cd == -1) { foratura_cd = 0; }
                 if (sc.foratura.foratura_circolare_opt > 1 && foratura_cd == -1) { foratura_cd = 1; }
                 if (sc.foratura.foratura_circolare_opt > 1 && foratura_cd == 0) { foratura_cd = 2; }
-                // A grid connector seen after a circular one leaves state 1 as it is. This means
-                // the order of the connectors decides between state 1 and state 2.
-                if (sc.foratura.foratura_circolare_opt < 2 && foratura_cd == 0) { foratura_cd = 0; }
+                // A grid connector seen after a circular one moves state 1 to state 2.
+                if (sc.foratura.foratura_circolare_opt < 2 && foratura_cd == 1) { foratura_cd = 2; }
                 //se c'è qualcun'altro diverso da vite a X
-                if (sc.tipo != 2 || sc.vite_disposizione_X==0) { connettori_viti = false; }
+                if (sc.tipo != 2 || sc.vite_disposizione_X==0) { connettori_viti = false; if (foratura_cd == 3) { foratura_cd = sc.foratura.foratura_circolare_opt > 1 ? 2 : 0; } }
                 // Crossed-screw titles (3) are kept only while every connector so far is a screw
-                // in X layout. Once connettori_viti turns false it never turns true again, but a
-                // foratura_cd value of 3 that was already set stays.
+                // in X layout. Once connettori_viti turns false it never turns true again, and a
+                // foratura_cd value of 3 that was already set falls back to grid or mixed.
                 if (connettori_viti && sc.vite_disposizione_X == 1 && foratura_cd == 0) { foratura_cd = 3; }
             }
 
@@ -571,8 +569,8 @@ namespace ixraVel
                 if (connettori_viti)
                 {
                     Righe[i++, 0] = "caratteristiche di resistenza connettori a X";
-                    Righe[i++, 0] = "resistenza caratt. snervam. acciaio ";
                     Righe[i++, 0] = "semi angolo tra connettori a X";
+                    Righe[i++, 0] = "resistenza caratt. snervam. acciaio ";
                     Righe[i++, 0] = "resist.caratt.taglio vite per connessione legno/acciaio-legno [kN]";
                     Righe[i++, 0] = "modo di collasso secondo Johansen";
                     Righe[i++, 0] = "resistenza caratt. estrazione singola vite";
@@ -649,10 +647,11 @@ namespace ixraVel
                         if (c.viteWT != null || c.tipo != 2 || c.vite_gambo != 2)
                         {
                             // The values start at row 2 so that they line up after the unit
-                            // column. In the general layout, row 1 (γj) gets data through i--.
+                            // column. In both layouts, row 1 gets data through i--.
                             i = 2;
                             if (connettori_viti)
                             {
+                                i--;
                                 Righe[i++, j + 1] = c.viteWT.viti_semialfa_X.ToString();
                                 Righe[i++, j + 1] = c.viteWT.fyk.ToString();
                                 formato = Math.Round(c.FvRk / 1000, 2).ToString();
@@ -661,11 +660,11 @@ namespace ixraVel
                                 formato = c.modo_collasso;
                                 if (c.tipo_connessione != "") { formato = c.modo_collasso + " (" + c.tipo_connessione + ")"; }
                                 Righe[i++, j + 1] = formato;
-                                // These values are printed in their stored units with no /1000.
-                                // The unit labels still say kN.
-                                Righe[i++, j + 1] = Math.Round(c.viteWT.Faxk_alfa, 1).ToString();
-                                Righe[i++, j + 1] = Math.Round(c.viteWT.V1rk_X_tot, 1).ToString();
-                                Righe[i++, j + 1] = Math.Round(c.viteWT.V2rk_X_tot, 1).ToString();
+                                // These values are stored in N and printed in kN.
+                                Righe[i++, j + 1] = Math.Round(c.viteWT.Faxk_alfa / 1000, 1).ToString();
+                                Righe[i++, j + 1] = Math.Round(c.viteWT.V1rk_X_tot / 1000, 1).ToString();
+                                Righe[i++, j + 1] = Math.Round(c.viteWT.V2rk_X_tot / 1000, 1).ToString();
+                                Righe[i++, j + 1] = c.gammaM2_instab[unione.Norma].ToString();
                             }
                             else
                             {
