@@ -53,7 +53,7 @@ namespace ixraVel
                 return files;
             }
             // cancella file presenti
-            foreach (string s in Directory.GetFiles(path_save))           // loop lettura
+            foreach (string s in Directory.GetFiles(path_save, "spetto_elastico_*.txt"))           // loop lettura
             {
             
                 try
