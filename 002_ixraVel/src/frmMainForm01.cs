@@ -224,8 +224,8 @@ namespace ixraVel
                                             // picked with the same index, gives the longer text
                                             // placed in the row description.
                                             stringNew = new string[6]
-                                                                     { "estradosso",   "lato dx",    "lato sx", 
-                                                                            "intradosso", "estrem. iniz.",  "estrem.fin." };
+                                                                     { "estradosso",   "lato dx",    "intradosso", 
+                                                                            "lato sx", "estrem. iniz.",  "estrem.fin." };
                                             stringOld = new string[6]
                                                                      { "estradosso trave o, per le colonne lato parallelo alla base della sezione", 
                                                                        "lato destro, parallelo all'altezza della sezione",
