@@ -364,10 +364,14 @@ namespace ixraVel {
 
                     }
 
-                    // InnerText joins the text of every descendant, nested tabella elements
-                    // included, so their text also lands in this cell as one paragraph before the
-                    // nested table is added.
-                    sval = cell.InnerText;
+                    // The text of every child except nested tabella elements lands in this cell as
+                    // one paragraph before the nested table is added.
+                    sval = "";
+                    foreach (XmlNode nFiglio in cell.ChildNodes) {
+                        if (nFiglio.Name != "tabella" && nFiglio.NodeType != XmlNodeType.Comment && nFiglio.NodeType != XmlNodeType.ProcessingInstruction) {
+                            sval += nFiglio.InnerText;
+                        }
+                    }
                     if (sval.Length > 0) {
                         try {
                             T.cell(r, ntd).addParagraph().Text = sval;
