@@ -306,7 +306,7 @@ namespace ixraVel
 
             testoblk = disegna_blk_trave_profilo_dettaglio(ref t2, t2.blkprofilo_quotato_name, true, true, false, true, 0.0, true, ref VD).Name;
             blkTemp = VD.ActiveDocument.Blocks.FindName(testoblk);
-            pIns[1] = pIns[1] - pt[1] + distDis;
+            pIns[1] = pt[3] - pt[1] + distDis - ((double[])blkTemp.GetBoundingBox())[1];
             pIns[2] = 0;
             ins = blk_dett.InsertBlock(pIns, blkTemp.Name, 1, 1, 0);
             ins.Invalidate();
@@ -476,9 +476,8 @@ namespace ixraVel
 
                 vdPolyline lsx = blk_back.AddPolyLine(new double[,] { { pt[0], pt[1], pt[2] } });
                 lsx.AppendVertex(pt2);
-                // nVertex - 1 is taken from pl2's vertex count and used as an index into the
-                // 4-point rectangle plsx.
-                pm = (double[])plsx.GetVertexAt((short)(nVertex - 1));
+                // The last vertex index is taken from the 4-point rectangle plsx itself.
+                pm = (double[])plsx.GetVertexAt((short)(plsx.GetNumVerticies() - 1));
                 pt = new double[] { pm[0], pt1[1], pm[2] };
                 pt2 = new double[] { pm[0], pt2[1], pm[2] };
                 lsx.AppendVertex(pt2);
@@ -509,7 +508,7 @@ namespace ixraVel
 
                 vdPolyline lsx = blk_back.AddPolyLine(new double[,] { { pt[0], pt[1], pt[2] } });
                 lsx.AppendVertex(pt2);
-                pm = (double[])plsx.GetVertexAt((short)(nVertex - 1));
+                pm = (double[])plsx.GetVertexAt((short)(plsx.GetNumVerticies() - 1));
                 pt = new double[] { pm[0], pt1[1], pm[2] };
                 pt2 = new double[] { pm[0], pt2[1], pm[2] };
                 lsx.AppendVertex(pt2);
