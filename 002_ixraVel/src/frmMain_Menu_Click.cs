@@ -238,7 +238,7 @@ namespace ixraVel
                 pl_from_ListPt(pl_loop, pl0);
 
                 VDphatch.AddPolyPath(16, 
-                    pl0);
+                    pl0.VertexList);
             }
 
 
@@ -432,8 +432,8 @@ namespace ixraVel
                     xStaffe.AppendChild(xResist);
                 }
 
-                ((XmlElement)xResist).SetAttribute("pg", "0");
                 xResist.RemoveAll();
+                ((XmlElement)xResist).SetAttribute("pg", "0");
 
 
                 if (idProf.ToLower().Contains("mini"))
