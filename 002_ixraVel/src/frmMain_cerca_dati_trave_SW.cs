@@ -301,6 +301,7 @@ namespace ixraVel
                         // root, the section archive and the material archive. Each later valid
                         // value overwrites the earlier one. Only 1 to 3 are accepted; other values
                         // leave the current class unchanged.
+                        iTemp1 = 0;
                         if (ndASTE.Attributes.GetNamedItem("classe_servizio") != null)
                         {
                             iTemp1 = clFunctionsGen.func_converti_string_to_int(ndASTE.Attributes.GetNamedItem("classe_servizio").Value);
@@ -656,8 +657,8 @@ namespace ixraVel
                                 }
                             }
                         }
-                        // This conflict check runs only in joint mode. iTemp1 is the last integer
-                        // parsed above, not necessarily a service class read for this beam. Yes
+                        // This conflict check runs only in joint mode. iTemp1 is the last service
+                        // class parsed above for this beam, or 0 when none was found. Yes
                         // copies the beam's class onto the joint; No copies the joint's class onto
                         // the beam.
                         if (UnioneGlob != null && Glob_mode == "nodi"   && iTemp1 > 0 &&  UnioneGlob.classe_servizio != iTemp1)
