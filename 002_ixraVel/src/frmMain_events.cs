@@ -935,6 +935,8 @@ namespace ixraVel
 
             openFileDialog1.Multiselect = false;
             openFileDialog1.FileName = fileAperto;
+            if (openFileDialog1.ShowDialog() != DialogResult.OK) return;
+            fileAperto = openFileDialog1.FileName;
 
             VD2.ActiveDocument.Open(fileAperto, 0, 0);
 
@@ -960,6 +962,7 @@ namespace ixraVel
             {
                 MessageBox.Show("La stampa del giudizio motivato di accettazione dei risultati è disponibile solo per le strutture platform-frame e blockhaus",
                                              "stampa giudizio motivato", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
                 
             }
 
@@ -972,6 +975,7 @@ namespace ixraVel
         {
             // Generates floor panels for the plan with the arguments 1, 2, an angle of PI / 2 (90
             // degrees), 1000 and 600. The structure is redrawn afterwards.
+            if (this.struttura_platformframe == null) return;
             this.struttura_platformframe.genera_solai_piano(1, 2, PI / 2, 1000, 600);
 
             disegna_struttura_platform_frame(ref this.struttura_platformframe, ref this.VD2, true);
