@@ -283,6 +283,7 @@ namespace ixraVel
                     //qui ho trovato le sollecitazioni adatte hai 2 nodi in input di asta
 
                     asta.carichiCDS.Add(carico);
+                    ret = true;
 
                     errore = "";
                     if (node3.Attributes.GetNamedItem("Tx_" + nodo) != null)
@@ -345,8 +346,7 @@ namespace ixraVel
             asta.CDS_copia_carichi_da_carichiCDS();
             double angolo = asta.CDS_Rot;
 
-            // ret is never set to true on this path, so callers receive false even after a
-            // successful import.
+            // ret is set to true once at least one matching row has been read.
             return ret;
         }
         private bool cerca_carichi_trave_Sw(clTrave asta)
@@ -641,22 +641,25 @@ namespace ixraVel
                     {
                         errore = nReazioniVincolariNodi.Attributes.GetNamedItem("Fx").Value;
                     }
-                    // The errore buffer is not reset between components. A missing Fy therefore
-                    // reuses the Fx text, and likewise for the following components.
+                    // The errore buffer is reset before each component, so a missing
+                    // component reads as empty.
                     carico.Fx = molt * clFunctionsGen.func_converti_string_to_db(errore);
 
+                    errore = "";
                     if (nReazioniVincolariNodi.Attributes.GetNamedItem("Fy") != null)
                     {
                         errore = nReazioniVincolariNodi.Attributes.GetNamedItem("Fy").Value;
                     }
                     carico.Fy = molt * clFunctionsGen.func_converti_string_to_db(errore);
 
+                    errore = "";
                     if (nReazioniVincolariNodi.Attributes.GetNamedItem("Fz") != null)
                     {
                         errore = nReazioniVincolariNodi.Attributes.GetNamedItem("Fz").Value;
                     }
                     carico.Fz = molt * clFunctionsGen.func_converti_string_to_db(errore);
                     
+                    errore = "";
                     if (nReazioniVincolariNodi.Attributes.GetNamedItem("Mx") != null)
                     {
                         errore = nReazioniVincolariNodi.Attributes.GetNamedItem("Mx").Value;
@@ -665,6 +668,7 @@ namespace ixraVel
                     
 
                     
+                    errore = "";
                     if (nReazioniVincolariNodi.Attributes.GetNamedItem("My") != null)
                     {
                         errore = nReazioniVincolariNodi.Attributes.GetNamedItem("My").Value;
@@ -672,6 +676,7 @@ namespace ixraVel
                     carico.My = molt * clFunctionsGen.func_converti_string_to_db(errore);
 
 
+                    errore = "";
                     if (nReazioniVincolariNodi.Attributes.GetNamedItem("Mz") != null)
                     {
                         errore = nReazioniVincolariNodi.Attributes.GetNamedItem("Mz").Value;
