@@ -1001,7 +1001,7 @@ namespace ixraVel
                         w_a = piastra_1.s;
                     px = piastra_1.b / Math.Cos(piastra_angolo * PI / 180.0);
                     if (w_L < 0.0)
-                        cordone.L = px - 2.0 * w_L;
+                        cordone.L = px + 2.0 * w_L;
                     else
                         cordone.L = Math.Min(w_L, piastra_1.b / Math.Cos(piastra_angolo * PI / 180.0));
                     cordone.a = w_a;
@@ -1145,7 +1145,7 @@ namespace ixraVel
                         // Opposite screws overlap when the total thickness is at most twice the
                         // embedded length (L − countersink − plate − washer). The check applies
                         // only when rows are not staggered.
-                        if (spessore_tot >= 2.0 * (connettore.L - connettore.affondamento - px - connettore.rondella.esiste * connettore.rondella.H))
+                        if (spessore_tot <= 2.0 * (connettore.L - connettore.affondamento - px - connettore.rondella.esiste * connettore.rondella.H))
                         {
                             str1 = "La lunghezza delle viti opposte genera sovrapposizione : \n assegnare uno sfalsamento delle file o diminuire la lunghezza ";
                             unione.xml_add_msg_marked(str1, curr_fn, curr_fn_titolo, curr_sub_fn, true);
@@ -2106,7 +2106,7 @@ namespace ixraVel
                     // For AML, the two outer members each give FvRk, the inner pitches give one
                     // FvRk each, and the total is scaled by the plate count. For example, 3 plates
                     // give 2·FvRk(outer) + 1·FvRk(inner).
-                    pz = (piastre_numero - 1) * piastre_dist_bordo - piastra_1.s;
+                    pz = (piastre_numero - 1) * piastre_passo - piastra_1.s;
                     pz = 0.5 * (Math.Min(connettore.Lnetta, trave_1.b) - pz);
                     t1Thk = Math.Max(0.0, pz);
                     t2Thk = piastre_passo;
