@@ -761,6 +761,7 @@ namespace ixraVel
                                 // verifica a presso-flessione
                                 double[,] indVerifPF = new double[3, 14];
                                 int comb_count = 0;
+                                bool comb_fail = false;
 
                                 string[] numCombRes_pres = new string[3];  // per ogni sezione INIZIO,MEZZERIA e FINE
                                 string[] numCombRes_taglio = new string[3];  // per ogni sezione INIZIO,MEZZERIA e FINE
@@ -906,13 +907,13 @@ namespace ixraVel
                                             string curr_pos = pt_nome_pos[n_sez];
                                             // forze agenti
 
-                                            double N = clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("N_" + curr_pos).Value);
-                                            double Vx = clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("Vx_" + curr_pos).Value);
-                                            double Vy = clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("Vy_" + curr_pos).Value);
-                                            double T= clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("T_" + curr_pos).Value);
+                                            double N = UMfactor * clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("N_" + curr_pos).Value);
+                                            double Vx = UMfactor * clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("Vx_" + curr_pos).Value);
+                                            double Vy = UMfactor * clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("Vy_" + curr_pos).Value);
+                                            double T= UMfactor2 * clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("T_" + curr_pos).Value);
 
-                                            double Mx= clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("Mx_" + curr_pos).Value);              // è il momento applicato sull'asse x
-                                            double My = clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("My_" + curr_pos).Value);              // è il momento applicato sull'asse y
+                                            double Mx= UMfactor2 * clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("Mx_" + curr_pos).Value);              // è il momento applicato sull'asse x
+                                            double My = UMfactor2 * clFunctionsGen.func_converti_string_to_db(nodo3_t.Attributes.GetNamedItem("My_" + curr_pos).Value);              // è il momento applicato sull'asse y
 
                                             // A per-member option value of 3 disables the matching
                                             // action component in the check.
@@ -950,7 +951,7 @@ namespace ixraVel
                                             // Per section, the worst combination is kept. The
                                             // first combination always seeds the arrays, because
                                             // the initial zeros would otherwise never be beaten.
-                                            if (csic_pres_flex < csicRes_pres[n_sez] || comb_count == 1)
+                                            if (csic_pres_flex < csicRes_pres[n_sez] || numCombRes_pres[n_sez] == null)
                                             {
                                                 csicRes_pres[n_sez] = csic_pres_flex;
                                                 numCombRes_pres[n_sez] = comb_num;
@@ -1035,7 +1036,7 @@ namespace ixraVel
                                                 csicComb = csic_tag;
                                             }
 
-                                            if (csic_tag < csicRes_vt[n_sez] || comb_count == 1)
+                                            if (csic_tag < csicRes_vt[n_sez] || numCombRes_taglio[n_sez] == null)
                                             {
                                                 csicRes_vt[n_sez] = csic_tag;
                                                 numCombRes_taglio[n_sez] = comb_num;
@@ -1084,10 +1085,11 @@ namespace ixraVel
                                     if (fail)
                                     {
                                         listMessagi_asta.Add("Errore in fase di verifica comb n." + comb_num);
-                                        // A failed combination forces the member minimum to 0, but
-                                        // the value is recomputed from the per-section arrays
+                                        // A failed combination forces the member minimum to 0,
+                                        // also after the recomputation from the per-section arrays
                                         // after the loop.
                                         csicMin = 0;
+                                        comb_fail = true;
                                     }
 
                                     // csic minimo
@@ -1126,6 +1128,7 @@ namespace ixraVel
                                     csicMin = Math.Min(csicMin, csicRes_pres[i]);
                                     csicMin = Math.Min(csicMin, csicRes_vt[i]);
                                 }
+                                if (comb_fail) csicMin = 0;
 
                                 strMsg1 = "trave";
                                 if (asta.tipo == 1) strMsg1 = "pilastro";
