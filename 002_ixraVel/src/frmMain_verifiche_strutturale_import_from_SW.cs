@@ -470,7 +470,7 @@ namespace ixraVel
                         asta.Pfin = new double[3] { asta.nodo3D_fin.x, asta.nodo3D_fin.y, asta.nodo3D_fin.z };
 
                         // assegnazione sezione
-                        if (item.Attributes.GetNamedItem("Rot") != null)
+                        if (item.Attributes.GetNamedItem("sezione") != null)
                         {
                             if (item.Attributes.GetNamedItem("Rot") != null)
                             {
