@@ -18,6 +18,9 @@ namespace ixraVel
 
         clProgetto ProgettoL = new clProgetto();
 
+        // Set when a save must wait for the wB2 data requested by importa_dati_googlemap.
+        bool salvaDopoImportazione = false;
+
         /// <summary>
         /// InitializeComponent must run first because inizializza and carica_GD use the controls.
         /// The wB2 handler can be attached after inizializza: wB2 is only navigated from
@@ -89,7 +92,9 @@ namespace ixraVel
                 ProgettoL.ParametriCalcolo.Ss[j] = frmMain.Progetto.ParametriCalcolo.Ss[j];
             }
            
-            ProgettoL = frmMain.Progetto;
+            ProgettoL.ParametriCalcolo.cu = frmMain.Progetto.ParametriCalcolo.cu;
+            ProgettoL.ParametriCalcolo.Agmin = frmMain.Progetto.ParametriCalcolo.Agmin;
+            ProgettoL.ParametriCalcolo.Agmax = frmMain.Progetto.ParametriCalcolo.Agmax;
 
             carica_googlemap("");
         }
@@ -789,6 +794,11 @@ namespace ixraVel
             carica_GD();
             // Blanking wB2 means the next completed load holding ag30 carries fresh results.
             wB2.Navigate("about:blank");
+            if (salvaDopoImportazione)
+            {
+                salvaDopoImportazione = false;
+                salva_dati();
+            }
         }
 
 
@@ -1102,8 +1112,8 @@ namespace ixraVel
         {
             string message = "";
             message += "Vuoi aggiornare i parametri sismici relativi alla posizione attuale?";
-            // No saves the values as they stand. Yes first starts a new import from the map, then
-            // saves.
+            // No saves the values as they stand. Yes starts a new import from the map and saves
+            // once its data has loaded.
             DialogResult result1 = MessageBox.Show(message, "warning", MessageBoxButtons.YesNoCancel);
             if (result1 == DialogResult.No)
             {
@@ -1111,8 +1121,16 @@ namespace ixraVel
             }
             if (result1 == DialogResult.Yes)
             {
-                importa_dati_googlemap();
-                salva_dati();
+                if (this.wB1.Document != null && this.wB1.Document.GetElementById("lat") != null)
+                {
+                    salvaDopoImportazione = true;
+                    importa_dati_googlemap();
+                }
+                else
+                {
+                    importa_dati_googlemap();
+                    salva_dati();
+                }
             }
         }
 
