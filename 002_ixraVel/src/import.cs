@@ -219,7 +219,7 @@ namespace ixraVel
         
         /// <summary>
         /// The getter reads only the active member object, and "0" is returned when none applies.
-        /// The setter only stores the local field, so a value set here is never seen by the getter.
+        /// The setter stores the local field and passes the value to every member object that exists.
         /// </summary>
         public string layername
             {
@@ -234,7 +234,9 @@ namespace ixraVel
                     return "0";
                 }
                 set
-                { _layername = value; }
+                { _layername = value; if (asta_legno != null) asta_legno.layername = value;
+                if (asta_ca != null) asta_ca.layername = value;
+                if (asta_acciaio != null) asta_acciaio.layername = value; }
             }
         
         public string colorstring
@@ -296,9 +298,9 @@ namespace ixraVel
             else { XmlDoc = xRoot.OwnerDocument; }
 
             xData = xRoot.SelectSingleNode("DATA"); if (xData == null) { xData = XmlDoc.CreateElement("DATA"); xRoot.AppendChild(xData); }
-            // The lookup name DATI_INPUT differs from the created name INPUT, so a node created
-            // here is not found on the next call and another one gets appended.
-            xDatiInput = xRoot.SelectSingleNode("DATI_INPUT"); if (xDatiInput == null) { xDatiInput = XmlDoc.CreateElement("INPUT"); xRoot.AppendChild(xDatiInput); }
+            // The lookup name matches the created name INPUT, so a node created here is reused on
+            // the next call.
+            xDatiInput = xRoot.SelectSingleNode("INPUT"); if (xDatiInput == null) { xDatiInput = XmlDoc.CreateElement("INPUT"); xRoot.AppendChild(xDatiInput); }
             xVerifiche = xRoot.SelectSingleNode("VERIFICHE"); if (xVerifiche == null) { xVerifiche = XmlDoc.CreateElement("VERIFICHE"); xRoot.AppendChild(xVerifiche); }
             xMessaggi = xRoot.SelectSingleNode("MESSAGGI"); if (xMessaggi == null) { xMessaggi = XmlDoc.CreateElement("MESSAGGI"); xRoot.AppendChild(xMessaggi); }
             xStampa = xRoot.SelectSingleNode("STAMPA"); if (xStampa == null) { xStampa = XmlDoc.CreateElement("STAMPA"); xRoot.AppendChild(xStampa); }
