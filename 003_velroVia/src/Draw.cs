@@ -156,8 +156,8 @@ namespace velroVia
             #region trave1
 
             int endvalue = 1;
-            // Picks the end node of the first bar: index 1 unless opt is 100.
-            if (opt == 100)  // se non usi il carrellone in alto
+            // Picks the end node of the first bar: index 1 unless opt is 100 and a third node exists.
+            if (opt == 100 && modelB.Nodes.Count > 2)  // se non usi il carrellone in alto
                 endvalue = 2;
             ss = (new BarElement(modelB.Nodes[0], modelB.Nodes[endvalue]));
             modelB.Elements.Add(ss);
@@ -413,7 +413,7 @@ namespace velroVia
                                 // adjust the limits
                                 for (int i = 0; i < nnodi; i++)
                                 {
-                                    double[] pt_sample = new double[] { st.Nodes[i].Location.X * fattduez, st.Nodes[i].Location.Y * fattduez };
+                                    double[] pt_sample = new double[] { st.Nodes[i].Location.X * fattduez / raporto_TBH, st.Nodes[i].Location.Y * fattduez / raporto_TBH };
 
                                     confini = clFunctionGen.Box_from_Point(confini, pt_sample, dummy, dummy, dummy);
                                 }
@@ -430,12 +430,12 @@ namespace velroVia
 
                             //coordinate nodi finali
                             int x, y;
-                            x = (int)(confini[0] + dx);
-                            y = (int)(confini[1] + dy);
+                            x = Math.Max(0, (int)(confini[0] + dx));
+                            y = Math.Max(0, (int)(pb.Height - (confini[3] + dy)));
 
                             // size del crop x-w
-                            int w = (int)(confini[2] - confini[0]);
-                            int h_crop = (int)(confini[3] - confini[1]);
+                            int w = Math.Min((int)(confini[2] + dx), bmp.Width) - x;
+                            int h_crop = Math.Min((int)(pb.Height - (confini[1] + dy)), bmp.Height) - y;
 
                             // porto allo intorno
                             bmp = clFunctionGen.Bitmap_crop(bmp, x, y, w, h_crop);
@@ -469,7 +469,8 @@ namespace velroVia
 
                             using (System.IO.FileStream stream = new System.IO.FileStream(filename, FileMode.Open))
                             {
-                                immagine = Image.FromStream(stream);     // importo l'immagine dal file locale
+                                using (Image letta = Image.FromStream(stream))
+                                    immagine = new Bitmap(letta);     // importo l'immagine dal file locale
                             }
 
                             pb.Image = immagine;
@@ -732,10 +733,10 @@ namespace velroVia
         {
             if (beam == null) return;
 
-            // Order DX, DY, DZ, RX, RY, RZ: DX, DZ and RZ are released, the rest fixed.
-            Constraint release = new Constraint(DofConstraint.Released, DofConstraint.Fixed,
-                                             DofConstraint.Released, DofConstraint.Fixed,
-                                             DofConstraint.Fixed, DofConstraint.Released);
+            // Order DX, DY, DZ, RX, RY, RZ: only RY is released, the rest fixed.
+            Constraint release = new Constraint(DofConstraint.Fixed, DofConstraint.Fixed,
+                                             DofConstraint.Fixed, DofConstraint.Fixed,
+                                             DofConstraint.Released, DofConstraint.Fixed);
 
             try
             {
@@ -857,8 +858,8 @@ namespace velroVia
             int nnodi0 = 3;     //no giunti interni
             int nnodi1 = 2;     //no nodi estr
 
-            // Overwrites the default of 3 with the real node count of modelB.
-            nnodi0 = modelB.Nodes.Count;
+            // Overwrites the default of 3 with the real node count of model.
+            nnodi0 = model.Nodes.Count;
 
             try
             {
@@ -869,7 +870,7 @@ namespace velroVia
                 double draw_raggio_nodo = 10; //raggio in pixel
                 // bottom_left_top_right
 
-                foreach (var nd in modelB.Nodes)
+                foreach (var nd in model.Nodes)
                 {
                     if (nd == null) continue;
                     double[] pt_sample = new double[] { nd.Location.X * fattduezero,
@@ -883,7 +884,7 @@ namespace velroVia
                 // bottom_left_top_right
 
 
-                foreach (var st in modelB.Elements)
+                foreach (var st in model.Elements)
                 {
                     if (st == null) continue;
                     int nnodi = st.Nodes.Length;
@@ -965,7 +966,7 @@ namespace velroVia
                             #region draw_nodo
                             // disegno ciascun nodo nodo della cls
                             Pen myPen = new Pen(System.Drawing.Color.Black);
-                            foreach (var nd in modelB.Nodes)
+                            foreach (var nd in model.Nodes)
                             {
                                 if (nd == null) continue;
 
@@ -992,7 +993,7 @@ namespace velroVia
                             double b_stz = 0;
                             double Area = 0;
 
-                            foreach (var st in modelB.Elements)
+                            foreach (var st in model.Elements)
                             {
                                 if (st == null) continue;
                                 int nnodi = st.Nodes.Length;
@@ -1027,8 +1028,8 @@ namespace velroVia
                                 // adjust the limits
                                 for (int i = 0; i < nnodi; i++)
                                 {
-                                    double[] pt_sample = new double[] { st.Nodes[i].Location.X*fattduezero,
-                                                    st.Nodes[i].Location.Y*fattduezero };
+                                    double[] pt_sample = new double[] { st.Nodes[i].Location.X*fattduezero / raporto_TBH,
+                                                    st.Nodes[i].Location.Y*fattduezero / raporto_TBH };
 
                                     confini = clFunctionGen.Box_from_Point(confini, pt_sample, dummy, dummy, dummy);
                                 }
@@ -1045,12 +1046,12 @@ namespace velroVia
 
                             //coordinate nodi finali
                             int x, y;
-                            x = (int)(confini[0] + dx);
-                            y = (int)(confini[1] + dy);
+                            x = Math.Max(0, (int)(confini[0] + dx));
+                            y = Math.Max(0, (int)(pb.Height - (confini[3] + dy)));
 
                             // size del crop x-w
-                            int w = (int)(confini[2] - confini[0]);
-                            int h = (int)(confini[3] - confini[1]);
+                            int w = Math.Min((int)(confini[2] + dx), bmp.Width) - x;
+                            int h = Math.Min((int)(pb.Height - (confini[1] + dy)), bmp.Height) - y;
 
                             // porto allo intorno
                             bmp = clFunctionGen.Bitmap_crop(bmp, x, y, w, h);
@@ -1080,7 +1081,8 @@ namespace velroVia
 
                             using (System.IO.FileStream stream = new System.IO.FileStream(filename, FileMode.Open))
                             {
-                                immagine = Image.FromStream(stream);     // importo l'immagine dal file locale
+                                using (Image letta = Image.FromStream(stream))
+                                    immagine = new Bitmap(letta);     // importo l'immagine dal file locale
                             }
 
                             pb.Image = immagine;
