@@ -284,10 +284,10 @@ namespace velroVia
                     richTextBox1.Text += "EndReleaseCondition: " + bb.EndReleaseCondition.ToString_01() + "\n";
                     richTextBox1.Text += "StartReleaseCondition: " + bb.StartReleaseCondition.ToString_01() + "\n";
 
-                    // Every bar must carry a UniformLoad as its first load. A bar with no loads,
-                    // or with another load type first, throws here.
-                    UniformLoad ul = (UniformLoad)bb.Loads[0];             //funziona con travi taglio ed elasiche
-                    s = ul.Magnitude.ToString();
+                    // Only a UniformLoad as first load is reported. A bar with no loads, or with
+                    // another load type first, shows an empty value.
+                    UniformLoad ul = bb.Loads.Count > 0 ? bb.Loads[0] as UniformLoad : null;             //funziona con travi taglio ed elasiche
+                    s = ul != null ? ul.Magnitude.ToString() : "";
                     richTextBox1.Text += "loads : " + s + " [N/m]\n";
 
                     // The material must be a UniformIsotropicMaterial, otherwise the cast throws.
@@ -564,7 +564,7 @@ namespace velroVia
                 //qui - disegno CANVAS 2D ++++++++++++++++++++++++
 
 
-                splitContainer_Model3D.Panel1.Invalidate();    //ncessario per la cancellazione della schermato precedentemente, non c'è cancella documento
+                splitContainer_Model3D.Panel1.Refresh();    //ncessario per la cancellazione della schermato precedentemente, non c'è cancella documento
                 Graphics g = splitContainer_Model3D.Panel1.CreateGraphics();
 
                 System.Drawing.Point my_PointA = new System.Drawing.Point();
