@@ -100,14 +100,14 @@ namespace velroVia
                 psi2 = carico.ArrValPsi2[ncat + 2];
             }
 
-            // Snow uses slot 11 + ncatx, taken straight from the argument. For example, ncatx = 1
-            // reads index 12, and a negative ncatx gives a lower index.
+            // Snow uses slot 11 + ncat, taken from the ncat field. For example, ncat = 1
+            // reads index 12, and a negative ncatx keeps the old category.
             if (tagx.Contains("neve"))
             {
                 if (carico == null) carico = new clCarico();
-                psi0 = carico.ArrValPsi0[11 + ncatx];
-                psi1 = carico.ArrValPsi1[11 + ncatx];
-                psi2 = carico.ArrValPsi2[11 + ncatx];
+                psi0 = carico.ArrValPsi0[11 + ncat];
+                psi1 = carico.ArrValPsi1[11 + ncat];
+                psi2 = carico.ArrValPsi2[11 + ncat];
             }
             // Wind always uses slot 10, whatever the category.
             if (tagx.Contains("vento"))
