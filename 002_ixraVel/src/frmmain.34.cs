@@ -231,14 +231,14 @@ namespace ixraVel
                                 if (tipo_soll.ToUpper() == "M")
                                 {
 
-                                    // For M, the marker is replaced by the eccentricity e alone,
-                                    // but the range then grows with N*e. Example: N = -20000 and e
+                                    // For M, the marker is replaced by the moment N*e, and the
+                                    // range then grows with N*e. Example: N = -20000 and e
                                     // = 0.1 give a moment of -2000 for that point.
                                     val = sol.e[i];
                                     if (max_val == -1.1111111111E+10)
-                                        max_val = val;
+                                        max_val = sol.N[i] * val;
                                     if (min_val == -1.1111111111E+10)
-                                        min_val = val;
+                                        min_val = sol.N[i] * val;
                                     max_val = Math.Max(max_val, sol.N[i] * val);
                                     min_val = Math.Min(min_val, sol.N[i] * val);
                                     
@@ -358,9 +358,9 @@ namespace ixraVel
 
                                     val = sol.e[i];
                                     if (max_val == -1.1111111111E+10)
-                                        max_val = val;
+                                        max_val = sol.N[i] * val;
                                     if (min_val == -1.1111111111E+10)
-                                        min_val = val;
+                                        min_val = sol.N[i] * val;
                                     max_val = Math.Max(max_val, sol.N[i] * val);
                                     min_val = Math.Min(min_val, sol.N[i] * val);
                                 }
@@ -477,9 +477,9 @@ namespace ixraVel
 
                                             val = sol.e[i];
                                             if (max_val == -1.1111111111E+10)
-                                                max_val = val;
+                                                max_val = sol.N[i] * val;
                                             if (min_val == -1.1111111111E+10)
-                                                min_val = val;
+                                                min_val = sol.N[i] * val;
                                             max_val = Math.Max(max_val, sol.N[i] * val);
                                             min_val = Math.Min(min_val, sol.N[i] * val);
                                         }
@@ -599,9 +599,9 @@ namespace ixraVel
 
                                             val = sol.e[i];
                                             if (max_val == -1.1111111111E+10)
-                                                max_val = val;
+                                                max_val = sol.N[i] * val;
                                             if (min_val == -1.1111111111E+10)
-                                                min_val = val;
+                                                min_val = sol.N[i] * val;
                                             max_val = Math.Max(max_val, sol.N[i] * val);
                                             min_val = Math.Min(min_val, sol.N[i] * val);
                                         }
