@@ -239,16 +239,16 @@ namespace ixraVel
                                                         minvalore = Math.Min(minvalore, value);
                                                     }
                                                     // The moment is N times e. The first seen value
-                                                    // seeds both extremes with e alone and then widens
-                                                    // them with N*e. Example: with N = 10 and e = 0.2,
-                                                    // the extremes start at 0.2 and then take in 2.
+                                                    // seeds both extremes with N*e and the next ones
+                                                    // widen them. Example: with N = 10 and e = 0.2,
+                                                    // the extremes start at 2.
                                                     if ((tipo_soll.ToUpper() == "M"))
                                                     {
                                                         value = s.e[i];
                                                         if (maxvalore == -1.1111111111111e+010)
-                                                            maxvalore = value;
+                                                            maxvalore = s.N[i] * value;
                                                         if (minvalore == -1.1111111111111e+010)
-                                                            minvalore = value;
+                                                            minvalore = s.N[i] * value;
                                                         maxvalore = Math.Max(maxvalore, s.N[i] * value);
                                                         minvalore = Math.Min(minvalore, s.N[i] * value);
                                                     }
@@ -372,9 +372,9 @@ namespace ixraVel
                                                     {
                                                         value = s.e[i];
                                                         if (maxvalore == -1.1111111111111e+010)
-                                                            maxvalore = value;
+                                                            maxvalore = s.N[i] * value;
                                                         if (minvalore == -1.1111111111111e+010)
-                                                            minvalore = value;
+                                                            minvalore = s.N[i] * value;
                                                         maxvalore = Math.Max(maxvalore, s.N[i] * value);
                                                         minvalore = Math.Min(minvalore, s.N[i] * value);
                                                     }
@@ -486,9 +486,9 @@ namespace ixraVel
                                                         {
                                                             value = s.e[i];
                                                             if (maxvalore == -1.1111111111111e+010)
-                                                                maxvalore = value;
+                                                                maxvalore = s.N[i] * value;
                                                             if (minvalore == -1.1111111111111e+010)
-                                                                minvalore = value;
+                                                                minvalore = s.N[i] * value;
                                                             maxvalore = Math.Max(maxvalore, s.N[i] * value);
                                                             minvalore = Math.Min(minvalore, s.N[i] * value);
                                                         }
@@ -603,9 +603,9 @@ namespace ixraVel
                                                         {
                                                             value = s.e[i];
                                                             if (maxvalore == -1.1111111111111e+010)
-                                                                maxvalore = value;
+                                                                maxvalore = s.N[i] * value;
                                                             if (minvalore == -1.1111111111111e+010)
-                                                                minvalore = value;
+                                                                minvalore = s.N[i] * value;
                                                             maxvalore = Math.Max(maxvalore, s.N[i] * value);
                                                             minvalore = Math.Min(minvalore, s.N[i] * value);
                                                         }
