@@ -729,9 +729,8 @@ namespace ixraVel
 
 
             saveFileDialog1.Filter = "xml(*.xml)|*.xml";
-            // The dialog result is not checked; on Cancel FileName is empty, Save throws and the
-            // empty catch drops the error.
-            saveFileDialog1.ShowDialog();
+            // On Cancel nothing is saved: the shared dialog may still hold an earlier file's name.
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK) return;
 
 
 
