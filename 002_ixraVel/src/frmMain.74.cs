@@ -531,7 +531,7 @@ namespace ixraVel
             va = VD1.ActiveDocument.Get3dEntityFromPOINT(p1);
             if (va != null)
             {
-                tt = va.Label;
+                tt = va.Label ?? "";
             }
 
             // The label is shown only when non-empty, so an unlabelled entity or an empty pick
