@@ -722,7 +722,7 @@ namespace ixraVel
         /// A row of a timber member's page (a joint's beam, a post) to the handler that has a case for it: the form's
         /// own for its rows and an imported member's check options (AstaU_); the first commit's beam handler for the
         /// others (check options, section rotations in degrees, Rz, curved beam, floor loads, material type) and for
-        /// the material (legno_), which the form's own reads from the row's name and leaves to the class's values.
+        /// the material (legno_).
         /// The beam handler's answers: fill the page again (the callers do, after every edit); look the member's data
         /// up (for CDS_nodoIn only, a row of the form's own, which does it). The rows of PG1_voci_trave_campo set the
         /// field their tag names. An X-Lam floor's thickness makes its layers again with the same count, its number of
