@@ -41,6 +41,35 @@ public class BlockhausTests
         f.Dispose();
     }
 
+    // A log wall of several piers under the seismic X action: each pier takes its stiffness share of the wall's shear
+    // (Vx_arr[j] = Vexv · Klat_arr[j] / Klat), not a share of the first pier's share.
+    [Fact]
+    public void Taglio_sisma_X_ripartito_sui_maschi()
+    {
+        var f = Programma.Avvia();
+        f.Show();
+        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "BH");
+        Call(f, "nuova_struttura_PF", "");
+        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+
+        var xd = new System.Xml.XmlDocument();
+        xd.Load(Get<string>(f, "fileXML_DatiCalcolo"));
+        int n = 0;
+        foreach (clParete_PlatformFrame w in s.Pareti.Where(w => w.Klat > 0 && w.Klat_arr.Count(k => k > 0) > 1))
+        {
+            var x = (System.Xml.XmlElement)xd.SelectSingleNode("DATI_CALCOLO/PARETI/parete[@numero='" + w.numero + "']/sollecitazioni_sismiche");
+            double V = double.Parse(x.GetAttribute("Vexv"));
+            double[] Vj = x.GetAttribute("Vx_arr").Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).Select(double.Parse).ToArray();
+            if (Math.Abs(V) > 1) n++; // a wall across X takes no X shear
+            for (int j = 0; j < Vj.Length; j++) Assert.Equal(V * w.Klat_arr[j] / w.Klat, Vj[j], 3);
+        }
+        Assert.True(n > 0);
+        f.Dispose();
+    }
+
     [Fact]
     public void Deriva_SLD_parete_platform_frame()
     {
@@ -70,6 +99,27 @@ public class BlockhausTests
             letto.xml_read(p.xml_write(ref xd));
             for (int i = 0; i < 4; i++) for (int k = 0; k < 4; k++) Assert.Equal(p.spost_max[i, k], letto.spost_max[i, k], 6);
         }
+        f.Dispose();
+    }
+
+    // A new log section after one went into the archive (its id u101 now taken) gets the next number,
+    // and its page filled again for that number shows it
+    [Fact]
+    public void Seconda_sezione_log_nuova_mostrata()
+    {
+        var f = Programma.Avvia();
+        f.Show();
+        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "BH");
+        Call(f, "nuova_struttura_PF", "");
+        Call(f, "compila_PG1_ArchivioSezioniLog", "", 1000, true, "");
+        Call(f, "msTVTop_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Tag = "insertlog_archivio|101" }));
+        Call(f, "compila_PG1_ArchivioSezioniLog", "", 1000, true, "");
+        clSezione nuova = Get<clSezione>(f, "SezioneGlob");
+        Assert.Equal("u" + nuova.numero, nuova.id);
+        Assert.DoesNotContain(frmMain.ArchivioSezioniLog, x => x.numero == nuova.numero || x.id == nuova.id);
+        var pg = Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+        Call(f, "compila_PG1_ArchivioSezioniLog", "", nuova.numero, true, "");
+        Assert.NotEqual(0, pg.Categories.Count);
         f.Dispose();
     }
 }

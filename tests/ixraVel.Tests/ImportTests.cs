@@ -92,6 +92,28 @@ public class ImportTests : IDisposable
         Assert.Equal("ok", Assert.Single(aste).status_verifica);
     }
 
+    // A CDS report from before 16.7.0 gives the section's height as "h" (later ones as "s"): the beam takes it and
+    // goes on to its timber class, as with "s".
+    [Fact]
+    public void CDS_sezione_con_h_e_materiale()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var main = Programma.Avvia();
+        main.Show();
+        Call(main, "inserisci_nuova_unione", "TT_01");
+        clTrave tr = ((clUnione)typeof(frmMain).GetField("UnioneGlob", Any).GetValue(main)).travi[0];
+        tr.CDS_asta3D_num = "1"; tr.CDS_geom_auto = 1;
+        frmMain.Progetto.stampe_import_tipo = 0; // CDS
+        string xf = Path.Combine(frmMain.DirTmp, "cds_h.xml");
+        File.WriteAllText(xf, "<RELAZIONE><INPUT><DATI_ASTE_SPAZIALI><asta numero=\"1\" Sez=\"1\"/></DATI_ASTE_SPAZIALI>"
+            + "<Archivio_Sezioni_Acciaio><sezione Sez=\"1\" b=\"120\" h=\"240\" MatTip=\"1\"/></Archivio_Sezioni_Acciaio>"
+            + "<Caratteristiche_Materiale_Legno><materiale Mat=\"1\" classe=\"C24\"/></Caratteristiche_Materiale_Legno></INPUT></RELAZIONE>");
+        typeof(frmMain).GetField("xmlFileDatiCDS", Any).SetValue(main, xf);
+        Call(main, "cerca_dati_trave_CDS", tr, false);
+        Assert.Equal(240, tr.h);
+        Assert.Equal("C24", tr.legno.classe);
+    }
+
     // Data of a program read by the readers that write the import file through the printed tables: the import
     // type comes from the file's root ("sw") as for the first readers, so the main window reads that program's data.
     [Fact]
@@ -140,5 +162,34 @@ public class ImportTests : IDisposable
         var x = new XmlDocument();
         x.Load(ip.fileXmlSwGen_temp);
         Assert.Equal(new[] { "GL24h", "C24" }, x.SelectNodes("ROOT/ARCHIVIO_MATERIALI/materiale[@tipo='legno']").Cast<XmlElement>().Select(m => m.GetAttribute("classe")));
+    }
+
+    // SISMICAD data (Importa › sottostruttura legno SISMICAD): a member without "Rot" is imported, and its
+    // forces given in N and Nmm are checked as kN and kNm; its first combination, inactive, is passed over.
+    [Fact]
+    public void Sismicad_asta_senza_Rot_con_sollecitazioni_in_N_e_Nmm()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var main = Programma.Avvia();
+        main.Show();
+        main.xmlFileDatiSwGen = Path.Combine(frmMain.DirTmp, "sismicad.xml");
+        File.WriteAllText(main.xmlFileDatiSwGen, "<ROOT><CONDIZIONI_CARICO/>"
+            + "<ARCHIVIO_MATERIALI><materiale numero=\"1\" tipo=\"legno\" descrizione=\"Legno GL24h\" classe=\"GL24h\"/></ARCHIVIO_MATERIALI>"
+            + "<ARCHIVIO_SEZIONI UM=\"mm\"><sezione numero=\"1\" b=\"120\" h=\"240\"/></ARCHIVIO_SEZIONI>"
+            + "<CARMECCASTE><sezmecc numero=\"1\" sez=\"R120x240\" mat=\"Legno GL24h\"/></CARMECCASTE>"
+            + "<NODI3D UM=\"mm\"><nodo numero=\"1\" X=\"0\" Y=\"0\" Z=\"0\"/><nodo numero=\"2\" X=\"4000\" Y=\"0\" Z=\"0\"/></NODI3D>"
+            + "<ASTE UM=\"mm\"><asta tipo=\"trave\" numero=\"1\" Nodo_in=\"1\" Nodo_fin=\"2\" sezione=\"1\"/></ASTE>"
+            + "<COMBINAZIONI_CALCOLO><combinazione numero=\"1\" durata=\"2\" combinazione_tipo=\"1\" attiva=\"1\"/>"
+            + "<combinazione numero=\"2\" durata=\"2\" combinazione_tipo=\"1\" attiva=\"0\"/></COMBINAZIONI_CALCOLO>"
+            + "<CARATTERISTICHE_COMBINATE_ASTE UM=\"N\" UMm=\"Nmm\"/><CARATTERISTICHE_COMBINATE_ASTE_TOT><asta numero=\"1\" numcomb=\"2\"/>"
+            + "<asta numero=\"1\" numcomb=\"1\" N_in=\"0\" Vx_in=\"0\" Vy_in=\"6000\" T_in=\"0\" Mx_in=\"0\" My_in=\"0\""
+            + " N_mez=\"0\" Vx_mez=\"0\" Vy_mez=\"0\" T_mez=\"0\" Mx_mez=\"6000000\" My_mez=\"0\""
+            + " N_fin=\"0\" Vx_fin=\"0\" Vy_fin=\"6000\" T_fin=\"0\" Mx_fin=\"0\" My_fin=\"0\"/></CARATTERISTICHE_COMBINATE_ASTE_TOT></ROOT>");
+        frmMain.Progetto.stampe_import_tipo = 3; // the SISMICAD data read
+
+        Assert.True((bool)Call(main, "importa_substruttura_SISMICAD", ""));
+        clTrave t = Assert.Single((List<clTrave>)typeof(frmMain).GetField("aste_legno", Any).GetValue(main));
+        Assert.Equal(4000, t.L);
+        Assert.Equal("ok", t.status_verifica); // 6 kNm on 120x240 GL24h: about 5.2 N/mm2
     }
 }

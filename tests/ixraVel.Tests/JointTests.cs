@@ -57,6 +57,22 @@ public class JointTests
         }
     }
 
+    // Joint numbering set to start at 101 (settings): the first joint inserted from the menu gets 101, the next 102.
+    [Fact]
+    public void Numerazione_unioni_dal_numero_iniziale()
+    {
+        var m = Programma.Avvia();
+        m.Show();
+        Programma.Cartella("numerazione");
+        frmMain.Progetto.settings.unioni_numerazione_start = 101;
+        using (m)
+            foreach (int n in new[] { 101, 102 })
+            {
+                F<ToolStripDropDownButton>(m, "mnu_unioni_base").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "LL1").PerformClick();
+                Assert.Equal(n, Unione(m).numero);
+            }
+    }
+
     // Issue 3: the joint drawn by the program's own code is found in the 3D view's document, each member where the joint puts it.
     [Fact]
     public void LL1_disegnata_travi_affiancate_e_sovrapposte()

@@ -229,4 +229,28 @@ public class PageEditsTests : IDisposable
             Assert.Equal("1", Riga(pg, "Carichi_opt_verifica_carichi_0"));
         }
     }
+
+    // Issue 50: the fire pages of a beam on supports and of a truss: the row "intradosso" sets face 2 (with face 0 it
+    // takes the height), the row "lato sx" face 3 (with face 1 the width), as the fire check reads them
+    [Fact]
+    public void Pagine_fuoco_intradosso_e_lato_sx()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain m = Programma.Avvia())
+        {
+            m.Show();
+            Programma.Cartella("fuoco");
+            Action<string> pagina = nodo =>
+            {
+                var righe = Righe(Pagina(m, nodo).Categories).Where(i => (i.Tag as string ?? "").StartsWith("fuoco_esposizione_lato|")).ToList();
+                Assert.Contains(righe, i => i.Caption == "intradosso");
+                Assert.All(righe.Where(i => i.Caption == "intradosso"), i => Assert.EndsWith("|2", i.Tag as string));
+                Assert.All(righe.Where(i => i.Caption == "lato sx"), i => Assert.EndsWith("|3", i.Tag as string));
+            };
+            Get<ToolStripMenuItem>(m, "menuVerificaTraveAppoggi").PerformClick();
+            pagina("traveDataFuoco-" + frmMain.asta_legno_glob.numero + "-9999");
+            Get<ToolStripMenuItem>(m, "capriataTipoToolStripMenuItem").PerformClick();
+            pagina("capriata_fuoco_gen");
+        }
+    }
 }

@@ -328,4 +328,25 @@ public class ReportTests
             Assert.True(u[1] > u[0] && u[2] == 20, string.Join(" ", u));                  // u,fin over u,inst, u,lim 5 m / 250
         }
     }
+
+    // Issue 50: a table of the report on a new page (newpage="1") is printed before the text that follows it
+    [Fact]
+    public void Relazione_PDF_testo_dopo_una_tabella_su_nuova_pagina()
+    {
+        using (var f = Programma.Avvia())
+        {
+            var x = new XmlDocument();
+            x.LoadXml("<STAMPA><testo>prima</testo><tabella rows=\"1\" cols=\"1\" colsw=\"100\" newpage=\"1\"><tr><td>tabella</td></tr></tabella>"
+                + "<testo>dopo</testo></STAMPA>");
+            string pdf = Path.Combine(Path.GetTempPath(), "Relazione_" + Guid.NewGuid().ToString("N") + ".pdf");
+            Call(f, "PDF_CreateDocument_XML", x.DocumentElement, "opengenio|" + pdf);
+            var testo = new StringBuilder();
+            using (PdfDocument doc = PdfReader.Open(pdf, PdfDocumentOpenMode.ReadOnly))
+                foreach (PdfPage p in doc.Pages)
+                    for (int k = 0; k < p.Contents.Elements.Count; k++)
+                        testo.Append(new PDFParser().ExtractTextFromPDFBytes(p.Contents.Elements.GetDictionary(k).Stream.Value));
+            File.Delete(pdf);
+            Assert.Matches("prima.*tabella.*dopo", Regex.Replace(testo.ToString(), @"\s+", " "));
+        }
+    }
 }

@@ -149,6 +149,26 @@ public class StructureTests : IDisposable
     }
 
     [Fact]
+    public void Parametri_sismici_di_frmMappaINGV_chiusa_senza_salvare()
+    {
+        frmMain f = Struttura(false);
+        int cat = frmMain.Progetto.ParametriCalcolo.CatTerr;
+        var m = (frmMappaINGV)FormatterServices.GetUninitializedObject(typeof(frmMappaINGV));
+        typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(m, null);
+        typeof(frmMappaINGV).GetField("ProgettoL", BF).SetValue(m, new clProgetto());
+        foreach (string n in new[] { "InitializeComponent", "inizializza", "carica_GD" }) Call(m, n);
+        // soil typed in, then "Chiudi": "save the map's data as the project's?" No
+        object pg = Get<object>(m, "PG2");
+        Call(pg, "CommitValue", Call(pg, "FindItem", "Cat. terreno"), cat == 3 ? 4 : 3);
+        Programma.Rispondi(DialogResult.No);
+        Call(m, "chiudiToolStripMenuItem_Click", null, EventArgs.Empty);
+
+        Assert.Equal(cat, frmMain.Progetto.ParametriCalcolo.CatTerr);
+        m.Dispose();
+        f.Dispose();
+    }
+
+    [Fact]
     public void Calcolo_e_verifica_struttura()
     {
         frmMain f = Struttura(true);
