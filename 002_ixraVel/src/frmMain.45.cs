@@ -1794,7 +1794,7 @@ namespace ixraVel
                       }
                       // The 2D flag is added only if missing, so repeat runs do not duplicate it.
                       if (!msg.Contains("|2D|")) msg += "|2D|";
-                      ((XmlElement)unione.xStampa).SetAttribute("imgDGEsec",  msg);
+                      if (unione.xStampa != null) ((XmlElement)unione.xStampa).SetAttribute("imgDGEsec",  msg);
 
                       return true;
 
