@@ -408,7 +408,7 @@ namespace ixraVel
         }
         private void misuraDistanzaToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            VD1.CommandAction.CmdLine("USER");
+            if (!VD1.CommandAction.CmdLine("USER")) return;
             vdLine lin1= (vdLine)VD1.ActiveDocument.Entities.Last;
             lin1.Erase();
         }
