@@ -97,6 +97,7 @@ double alfa_deg = 999, double alfa2_deg = 999, double alfa3_deg = 999)
                 xNode.AppendChild(xMsg);
                 xMsg.InnerText = s;
                 kmod = 1;
+                s = "";
             }
 
             if (trave1 == null)
