@@ -110,6 +110,7 @@ namespace ixraVel
                 n_msg.AppendChild(n);
                 n.InnerText = s;
                 kmod = 1;
+                s = "";
             }
 
             if (trave1 == null)
