@@ -1116,7 +1116,7 @@ namespace ixraVel
                                         str = str + " (" + t.descrizione + ")";
 
                                 cat2 = PG1.AddCategory(str);
-                                proprieta = new string[] { "estradosso", "lato dx", "lato sx", "intradosso", "estrem. iniz.", "estrem.fin." };
+                                proprieta = new string[] { "estradosso", "lato dx", "intradosso", "lato sx", "estrem. iniz.", "estrem.fin." };
                                 dsc = new string[] { "estradosso trave o, per le colonne lato parallelo alla base della sezione",
                             "lato destro, parallelo all'altezza della sezione",
                             "intradosso trave, parallelo alla base. Nelle colonne lato corrispondente alla base",
