@@ -370,7 +370,7 @@ namespace ixraVel
             pgiTop.Expanded = true;
 
             pgiTop = PG1.AddCategory( @"esposizione" );
-            string[] desc = new string[] { "estradosso", "lato dx", "lato sx", "intradosso", "estrem. iniz.", "estrem.fin." };
+            string[] desc = new string[] { "estradosso", "lato dx", "intradosso", "lato sx", "estrem. iniz.", "estrem.fin." };
             string[] praDesc = new string[] { "estradosso trave o, per le colonne lato parallelo alla base della sezione",
                                               "lato destro, parallelo all'altezza della sezione",
                                               "intradosso trave, parallelo alla base. Nelle colonne lato corrispondente alla base",
