@@ -285,7 +285,7 @@ namespace ixraVel
             try
             {
                 // A member is added only when every lookup succeeds: start and end floor, both
-                // grid lines, a Rot attribute, a section with b, h, mat_num and descrizione, and a
+                // grid lines, a sezione attribute, a section with b, h, mat_num and descrizione, and a
                 // material of tipo "legno" with a classe. If any of these is missing, the member
                 // is skipped with no message.
                 root = DATI.SelectSingleNode("ASTE");
@@ -390,7 +390,7 @@ namespace ixraVel
                                     nd = DATI.SelectSingleNode("NODI3D/nodo[@piano='" + PianoFin.numero.ToString() + "' and @filo='" + _asta.filo_fin.numero.ToString() + "']");
                                     _asta.Pfin = new double[] { _asta.filo_fin.x + x, _asta.filo_fin.y + y, PianoFin.h_fond + dzf };
 
-                                    if (item.Attributes.GetNamedItem("Rot") != null)
+                                    if (item.Attributes.GetNamedItem("sezione") != null)
                                     {
                                         if (item.Attributes.GetNamedItem("Rot") != null)
                                         {
