@@ -119,8 +119,8 @@ namespace ixraVel
             }
             ++index2;
             ++index2;
-            // For brackets both column blocks fill the same eight rows, so num1 ends up as 9
-            // either way.
+            // The left-hand blocks fill eight rows and the right-hand ones seven; num1 keeps the
+            // larger count, 9, for the table.
             num1 = index1;
             index1 = 1;
 
@@ -174,7 +174,7 @@ namespace ixraVel
                 strArray1[index1++, index2] = angolare.angolare_R2k_tot[angolare.angolare_chiodatura_totale].ToString() + " kN"+ "";
                 strArray1[index1++, index2] = angolare.angolare_R4k_tot[angolare.angolare_chiodatura_totale].ToString() + " kN"+ "";
             }
-            num1 = index1;
+            num1 = Math.Max(num1, index1);
             stampa_xml_crea_tabella(
                 ref unione.XmlDoc,
                 ref xmlNode2,
@@ -185,10 +185,10 @@ namespace ixraVel
                 stampaSettingTablesBorders2,
                 stampaSettingTablesBorders1, "dati connettori", "",
                 strArray1);
-            // The title cell is the first cell of the first row, so it gets merged across all six
-            // columns as a bold header; if the picture block below runs, that same cell is reused
-            // for the image and its merge is overwritten to span one column and num1 rows.
-            XmlNode child = xmlNode2.ChildNodes[0].ChildNodes[0];
+            // The title cell is the second cell of the first row, so it gets merged across all six
+            // columns as a bold header; if the picture block below runs, the first cell holds
+            // the image and is merged to span one column and num1 rows.
+            XmlNode child = xmlNode2.ChildNodes[0].ChildNodes[1];
             ((XmlElement)child).SetAttribute("merge", aintColSize.ToString() + "|1");
             ((XmlElement)child).SetAttribute("style", "bold");
             if (File.Exists(fileImg))
@@ -601,9 +601,9 @@ namespace ixraVel
                 lstr = "trave second.";
             strArray1[index1++, index2] = lstr;
             ++index1;
-            lstr = "n. "+ sherpa.conn_side_grain_moment.numero_elementi.ToString()+" viti M"+ sherpa.conn_side_grain_moment.d.ToString(clFunctionsGen.string_format_decimale(1)) + "x"+sherpa.conn_side_grain_moment.d;
+            lstr = "n. "+ sherpa.conn_side_grain_moment.numero_elementi.ToString()+" viti M"+ sherpa.conn_side_grain_moment.d.ToString(clFunctionsGen.string_format_decimale(1)) + "x"+sherpa.conn_side_grain_moment.L;
             strArray1[index1++, index2] = lstr;
-                lstr = "n. "+ sherpa.conn_side_grain_inclined.numero_elementi.ToString()+" viti M" + sherpa.conn_side_grain_inclined.d.ToString(clFunctionsGen.string_format_decimale(1)) + "x" + sherpa.conn_side_grain_inclined.d;
+                lstr = "n. "+ sherpa.conn_side_grain_inclined.numero_elementi.ToString()+" viti M" + sherpa.conn_side_grain_inclined.d.ToString(clFunctionsGen.string_format_decimale(1)) + "x" + sherpa.conn_side_grain_inclined.L;
                 strArray1[index1++, index2] = lstr;
             // A concrete connection skips the value cell of the anchor header.
             if (sherpa.tipo_collegamento == 1)
@@ -613,9 +613,9 @@ namespace ixraVel
             else
             {
                 ++index1;
-                lstr = "n. " + sherpa.conn_endgrain_moment.numero_elementi.ToString() + " viti M" + sherpa.conn_endgrain_moment.d.ToString(clFunctionsGen.string_format_decimale(1)) + "x" + sherpa.conn_endgrain_moment.d;
+                lstr = "n. " + sherpa.conn_endgrain_moment.numero_elementi.ToString() + " viti M" + sherpa.conn_endgrain_moment.d.ToString(clFunctionsGen.string_format_decimale(1)) + "x" + sherpa.conn_endgrain_moment.L;
                 strArray1[index1++, index2] = lstr;
-                lstr = "n. " + sherpa.conn_endgrain_inclined.numero_elementi.ToString() + " viti M" + sherpa.conn_endgrain_inclined.d.ToString(clFunctionsGen.string_format_decimale(1)) + "x" + sherpa.conn_endgrain_inclined.d;
+                lstr = "n. " + sherpa.conn_endgrain_inclined.numero_elementi.ToString() + " viti M" + sherpa.conn_endgrain_inclined.d.ToString(clFunctionsGen.string_format_decimale(1)) + "x" + sherpa.conn_endgrain_inclined.L;
                 strArray1[index1++, index2] = lstr;
             }
             if (sherpa.tipo_collegamento == 1)
@@ -680,16 +680,15 @@ namespace ixraVel
 									((XmlElement)xmlNode2).SetAttribute("cols", aintColSize.ToString());
 									((XmlElement)xmlNode2).SetAttribute("rows", num1.ToString());
 								}
-								// The 3D picture is placed in the fourth row's first cell, while
-								// the span of num1 - 3 is written on the top-left cell. With both
-								// images present, that cell's earlier "1|3" merge is replaced.
+								// The 3D picture is placed in the fourth row's first cell, which
+								// spans the num1 - 3 rows below the logo.
 								if (File.Exists(lstrFilePath3))
 								{
 									string lstrFilePath5 = lstrFilePath3.Replace(".bmp", "rid.bmp");
 									ResizeImage(lstrFilePath5, lstrFilePath5, num2, num3, false);
 									((XmlElement)xmlNode2.ChildNodes[3].ChildNodes[0]).SetAttribute("img", lstrFilePath5);
-									((XmlElement)xmlNode2.ChildNodes[0].ChildNodes[0]).SetAttribute("border", "");
-									((XmlElement)xmlNode2.ChildNodes[0].ChildNodes[0]).SetAttribute("merge", "1|" + (num1 - 3).ToString());
+									((XmlElement)xmlNode2.ChildNodes[3].ChildNodes[0]).SetAttribute("border", "");
+									((XmlElement)xmlNode2.ChildNodes[3].ChildNodes[0]).SetAttribute("merge", "1|" + (num1 - 3).ToString());
 									((XmlElement)xmlNode2).SetAttribute("cols", aintColSize.ToString());
 									((XmlElement)xmlNode2).SetAttribute("rows", num1.ToString());
 								}
