@@ -341,8 +341,8 @@ namespace ixraVel
                             continue;
                         }
 
-                        // A storey with an existing number is updated in place and then added to
-                        // the list again.
+                        // A storey with an existing number is updated in place; a new one is added
+                        // to the list.
                         piano = clFunctionsGen.func_Find_piano("", num, ref struttura_platformframe.Piani);
 
                         if (piano == null)
@@ -369,7 +369,10 @@ namespace ixraVel
                             piano.descrizione = Str_msg;
                         }
 
-                        struttura_platformframe.Piani.Add(piano);
+                        if (!struttura_platformframe.Piani.Contains(piano))
+                        {
+                            struttura_platformframe.Piani.Add(piano);
+                        }
                     }
 
 
