@@ -321,37 +321,9 @@ namespace ixraVel
                             {
                                 if (verifica == "generale" || verifica == "architravi/cordoli")
                                 {
-                                    // Combination 0 takes columns 21 and 22 of the lintel table,
-                                    // or column 1 when it is at least 1. Every other combination
-                                    // takes columns 20 and 21, or column 0 when it is at least 1.
-                                    if (VisRis_combn_num == 0 && panel.ListVer_architravi_sbalzi.Count > 0)
+                                    if (VisRis_combn_num >= 0 && panel.ListVer_architravi_sbalzi.Count > 0)
                                     {
-                                        status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 21];
-                                        status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 22];
-                                        if (panel.cordolo_solaio.esiste == 0)
-                                        {
-                                            status_cord[j] = -1;
-                                        }
-                                        if (panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 1] >= 1)
-                                        {
-                                            status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 1];
-                                            status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 1];
-                                        }
-                                    }
-
-                                    if (VisRis_combn_num > 0 && panel.ListVer_architravi_sbalzi.Count > 0)
-                                    {
-                                        status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 20];
-                                        status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 21];
-                                        if (panel.cordolo_solaio.esiste == 0)
-                                        {
-                                            status_cord[j] = -1;
-                                        }
-                                        if (panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 0] >= 1)
-                                        {
-                                            status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 0];
-                                            status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 0];
-                                        }
+                                        stato_architravi_cordoli(panel, j, status_archsbal, status_cord);
                                     }
                                 }
 
@@ -623,42 +595,9 @@ namespace ixraVel
                                 {
                                     if (verifica == "generale" || verifica == "architravi/cordoli")
                                     {
-                                        if (VisRis_combn_num == 0 && panel.ListVer_architravi_sbalzi.Count > 0)
+                                        if (VisRis_combn_num >= 0 && panel.ListVer_architravi_sbalzi.Count > 0)
                                         {
-                                            // When combination index 0 is selected, the lintel and
-                                            // ring-beam ratios are read from columns 21 and 22.
-                                            // For any other combination they come from columns 20
-                                            // and 21.
-                                            status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 21];
-                                            status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 22];
-                                            // With no floor ring beam, the ring-beam status
-                                            // becomes -1 so that it is later drawn white.
-                                            if (panel.cordolo_solaio.esiste == 0)
-                                            {
-                                                status_cord[j] = -1;
-                                            }
-                                            // A ratio of at least 1 in the summary column (1 for
-                                            // combination 0, 0 otherwise) overrides both the
-                                            // lintel and the ring-beam status with that value.
-                                            if (panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 1] >= 1)
-                                            {
-                                                status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 1];
-                                                status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 1];
-                                            }
-                                        }
-                                        if (VisRis_combn_num > 0 && panel.ListVer_architravi_sbalzi.Count > 0)
-                                        {
-                                            status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 20];
-                                            status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 21];
-                                            if (panel.cordolo_solaio.esiste == 0)
-                                            {
-                                                status_cord[j] = -1;
-                                            }
-                                            if (panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 0] >= 1)
-                                            {
-                                                status_archsbal[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 0];
-                                                status_cord[j] = panel.ListVer_architravi_sbalzi[VisRis_combn_num][j, 0];
-                                            }
+                                            stato_architravi_cordoli(panel, j, status_archsbal, status_cord);
                                         }
                                     }
                                     if (VisRis_liv == 1)
@@ -1151,6 +1090,30 @@ namespace ixraVel
             VD1.CommandAction.Zoom("A", null, null);
 
             tsbVD1Rotate.Visible = true;
+        }
+
+        /// <summary>
+        /// The lintel and ring-beam ratios of opening j for the combination shown. With combination
+        /// index 0 they are read from columns 21 and 22 of the lintel table, with any other from
+        /// columns 20 and 21. With no floor ring beam, the ring-beam status becomes -1 so that it is
+        /// later drawn white. A ratio of at least 1 in the summary column (1 for combination 0, 0
+        /// otherwise) overrides both the lintel and the ring-beam status with that value.
+        /// </summary>
+        private void stato_architravi_cordoli(clParete_PlatformFrame panel, int j, double[] status_archsbal, double[] status_cord)
+        {
+            double[,] ver = panel.ListVer_architravi_sbalzi[VisRis_combn_num];
+            int c = VisRis_combn_num == 0 ? 1 : 0;
+            status_archsbal[j] = ver[j, 20 + c];
+            status_cord[j] = ver[j, 21 + c];
+            if (panel.cordolo_solaio.esiste == 0)
+            {
+                status_cord[j] = -1;
+            }
+            if (ver[j, c] >= 1)
+            {
+                status_archsbal[j] = ver[j, c];
+                status_cord[j] = ver[j, c];
+            }
         }
     }
 }
