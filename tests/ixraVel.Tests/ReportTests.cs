@@ -23,6 +23,20 @@ public class ReportTests
     static string Relazione(frmMain f, string nome) { return Path.Combine(new[] { Get<string>(f, "DirSaveRelazioni"), frmMain.Progetto.DirWork, Get<string>(f, "DirDoc") }.First(Directory.Exists), nome); }
     static string Testo_rtf(string file) { return Regex.Replace(Regex.Replace(File.ReadAllText(file), @"\\[a-z]+-?\d* ?|[{}]", " "), @"\s+", " "); }
 
+    // The text of the PDF report that the program writes from a report node
+    static string Testo_pdf(frmMain f, XmlNode stampa)
+    {
+        string pdf = Path.Combine(Path.GetTempPath(), "Relazione_" + Guid.NewGuid().ToString("N") + ".pdf");
+        Call(f, "PDF_CreateDocument_XML", stampa, "opengenio|" + pdf);
+        var testo = new StringBuilder();
+        using (PdfDocument doc = PdfReader.Open(pdf, PdfDocumentOpenMode.ReadOnly))
+            foreach (PdfPage p in doc.Pages)
+                for (int k = 0; k < p.Contents.Elements.Count; k++)
+                    testo.Append(new PDFParser().ExtractTextFromPDFBytes(p.Contents.Elements.GetDictionary(k).Stream.Value));
+        File.Delete(pdf);
+        return testo.ToString();
+    }
+
     // The program's notices and questions (message boxes) are closed as they open; the file dialog gets the file.
     static Timer Avvisi(List<string> testi, string file = null)
     {
@@ -66,16 +80,8 @@ public class ReportTests
             // what the free-mode gate of "relazione di calcolo › solo unione attuale" runs with a licence
             Call(f, "stampa_relazione", "");
             string rtf = Testo_rtf(Relazione(f, "Relazione_unione_1.rtf"));
-            string pdf = Path.Combine(Path.GetTempPath(), "Relazione_unione_" + Guid.NewGuid().ToString("N") + ".pdf");
-            Call(f, "PDF_CreateDocument_XML", u.xStampa, "opengenio|" + pdf);
-            var testo = new StringBuilder();
-            using (PdfDocument doc = PdfReader.Open(pdf, PdfDocumentOpenMode.ReadOnly))
-                foreach (PdfPage p in doc.Pages)
-                    for (int k = 0; k < p.Contents.Elements.Count; k++)
-                        testo.Append(new PDFParser().ExtractTextFromPDFBytes(p.Contents.Elements.GetDictionary(k).Stream.Value));
-            File.Delete(pdf);
 
-            foreach (string file in new[] { rtf, testo.ToString() })
+            foreach (string file in new[] { rtf, Testo_pdf(f, u.xStampa) })
             {
                 string letto = Regex.Replace(file, @"\s+", " ");
                 Assert.Contains("GL24h", letto);            // the timber of the members
@@ -338,15 +344,7 @@ public class ReportTests
             var x = new XmlDocument();
             x.LoadXml("<STAMPA><testo>prima</testo><tabella rows=\"1\" cols=\"1\" colsw=\"100\" newpage=\"1\"><tr><td>tabella</td></tr></tabella>"
                 + "<testo>dopo</testo></STAMPA>");
-            string pdf = Path.Combine(Path.GetTempPath(), "Relazione_" + Guid.NewGuid().ToString("N") + ".pdf");
-            Call(f, "PDF_CreateDocument_XML", x.DocumentElement, "opengenio|" + pdf);
-            var testo = new StringBuilder();
-            using (PdfDocument doc = PdfReader.Open(pdf, PdfDocumentOpenMode.ReadOnly))
-                foreach (PdfPage p in doc.Pages)
-                    for (int k = 0; k < p.Contents.Elements.Count; k++)
-                        testo.Append(new PDFParser().ExtractTextFromPDFBytes(p.Contents.Elements.GetDictionary(k).Stream.Value));
-            File.Delete(pdf);
-            Assert.Matches("prima.*tabella.*dopo", Regex.Replace(testo.ToString(), @"\s+", " "));
+            Assert.Matches("prima.*tabella.*dopo", Regex.Replace(Testo_pdf(f, x.DocumentElement), @"\s+", " "));
         }
     }
 }
