@@ -8,17 +8,24 @@ using static Programma;
 // Blockhaus (log-wall) building generated from the simplified input, computed and verified.
 public class BlockhausTests
 {
+    // File › new (blockhaus "BH" or platform frame "PF"), "GENERA" from the simplified input, the demo's wind and snow
+    static clStruttura_platform_frame Generata(frmMain f, string modo)
+    {
+        f.Show();
+        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, modo);
+        Call(f, "nuova_struttura_PF", "");
+        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        return s;
+    }
+
     [Fact]
     public void Pareti_log_scorrimento_dalle_connessioni()
     {
         // File › new › blockhaus, "GENERA" from the simplified input, the ground storey's walls set on the foundation
         var f = Programma.Avvia();
-        f.Show();
-        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "BH");
-        Call(f, "nuova_struttura_PF", "");
-        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
-        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
-        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        var s = Generata(f, "BH");
         double h0 = s.Piani.Min(p => p.h_fond);
         foreach (clParete_PlatformFrame w in s.Pareti) if (s.Piani.First(p => p.numero == w.piano).h_fond == h0) w.posizione_H = 0;
         Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
@@ -47,12 +54,7 @@ public class BlockhausTests
     public void Taglio_sisma_X_ripartito_sui_maschi()
     {
         var f = Programma.Avvia();
-        f.Show();
-        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "BH");
-        Call(f, "nuova_struttura_PF", "");
-        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
-        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
-        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        var s = Generata(f, "BH");
         Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
 
         var xd = new System.Xml.XmlDocument();
@@ -74,12 +76,7 @@ public class BlockhausTests
     public void Deriva_SLD_parete_platform_frame()
     {
         var f = Programma.Avvia();
-        f.Show();
-        typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
-        Call(f, "nuova_struttura_PF", "");
-        Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
-        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
-        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        var s = Generata(f, "PF");
         Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
         foreach (clParete_PlatformFrame w in s.Pareti)
         {
