@@ -65,7 +65,7 @@ namespace ixraVel
 
         /// <summary>
         /// An edit of the nail's rows on the "pannello" page (compila_PG1_connettore_ref, prefix
-        /// "chiodo."): the first commit's connector handler sets it, then the wall is checked as
+        /// "chiodo."): the connector handler sets it, then the wall is checked as
         /// after the other edits and the page filled again. The generic rows ("campo|", "param|")
         /// and the other pages return false.
         /// </summary>

@@ -42,7 +42,7 @@ public class BlockhausTests
             Assert.Equal(fd / 1000, w.ListVer_scorrimento[0][0, 3], 3);
             Assert.InRange(w.status_verifica_scorrimento, 0.1, 998);
         }
-        // walls with openings are checked for overturning too, with the logs over their openings (issue 46)
+        // walls with openings are checked for overturning too, with the logs over their openings
         Assert.Contains(s.Pareti, w => w.Aperture.Count > 0);
         Assert.All(s.Pareti.Where(w => w.Aperture.Count > 0), w => Assert.InRange(w.status_verifica_ribaltamento, 0.1, 998));
         f.Dispose();

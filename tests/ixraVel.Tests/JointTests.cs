@@ -73,7 +73,7 @@ public class JointTests
             }
     }
 
-    // Issue 3: the joint drawn by the program's own code is found in the 3D view's document, each member where the joint puts it.
+    // The joint drawn by the program's own code is found in the 3D view's document, each member where the joint puts it.
     [Fact]
     public void LL1_disegnata_travi_affiancate_e_sovrapposte()
     {
@@ -88,7 +88,7 @@ public class JointTests
         }
     }
 
-    // Issue 4: the joint's parameters shown in the grid from the tree; a person types a shorter overlap:
+    // The joint's parameters shown in the grid from the tree; a person types a shorter overlap:
     // the model keeps it, the joint is drawn again with it, and its check now reports the bolts out of the overlap.
     [Fact]
     public void LL1_sovrapposizione_cambiata_nella_griglia()
@@ -170,7 +170,7 @@ public class JointTests
         return null;
     }
 
-    // Issue 13: LL2 from the BASE menu, its beam 2's loads from the tree, "aggiungi comb. carico", Vy = 5 kN typed
+    // LL2 from the BASE menu, its beam 2's loads from the tree, "aggiungi comb. carico", Vy = 5 kN typed
     // in the grid: the joint is checked with it, as the same load imported from a CSV (1.0641).
     [Fact]
     public void LL2_carico_scritto_nella_griglia()
@@ -195,7 +195,7 @@ public class JointTests
         }
     }
 
-    // Issue 13: a fillet weld imported from the shipped DXF (the "verifica saldatura" menu after its file dialog);
+    // A fillet weld imported from the shipped DXF (the "verifica saldatura" menu after its file dialog);
     // its own tree node opens with no error box, its loads' page takes a load and its Fy (Vy) typed in the grid, and the printed
     // check is computed from it: 50 kN along the two 150 beads (140 effective each), sigma,id = sqrt(3)·50000/(2·140·5).
     [Fact]

@@ -10,7 +10,7 @@ using XtremePropertyGrid;
 using Xunit;
 using static Programma;
 
-// Issues 27, 30 and 34: rows of the pages that the first commit's builders fill, edited in the grid as a person does (the tree
+// Rows of the pages that the program's builders fill, edited in the grid as a person does (the tree
 // node selected, the row picked, its value typed): each reaches the element its node names, in the unit its page
 // shows, the page shows it again (after another node and back too), and the element's check reads it.
 public class PageEditsTests : IDisposable
@@ -230,7 +230,7 @@ public class PageEditsTests : IDisposable
         }
     }
 
-    // Issue 50: the fire pages of a beam on supports and of a truss: the row "intradosso" sets face 2 (with face 0 it
+    // The fire pages of a beam on supports and of a truss: the row "intradosso" sets face 2 (with face 0 it
     // takes the height), the row "lato sx" face 3 (with face 1 the width), as the fire check reads them
     [Fact]
     public void Pagine_fuoco_intradosso_e_lato_sx()

@@ -190,7 +190,7 @@ public class ReportTests
         }
     }
 
-    // Issue 35: the truss's tree node "Stampa RELAZIONE" in free mode refused with the EXTRA module's warning; behind the check, the report
+    // The truss's tree node "Stampa RELAZIONE" in free mode refused with the EXTRA module's warning; behind the check, the report
     // with the roof floor's check, the members' SLU table and every member
     [Fact]
     public void Relazione_capriata_rifiutata_in_versione_free_scritta_con_il_modulo_EXTRA()
@@ -234,7 +234,7 @@ public class ReportTests
             {
                 string nome = (t.descrizione != "" ? t.descrizione : t.nome.Replace("_", " ")) + " "; // each member's row, as the tables name it
                 Assert.Contains(nome, slu);
-                Assert.Contains(nome, fuoco);                             // and at fire (issue 40)
+                Assert.Contains(nome, fuoco);                             // and at fire
             });
             // the summary's fire row and least factor from the members' fire check
             Func<double, string> minimo = fs => "coeff. sic. minimo = " + Math.Round(new[] { c.coeff_sicurezza_SLU[0], c.coeff_sicurezza_SLU[1],
@@ -255,7 +255,7 @@ public class ReportTests
         }
     }
 
-    // Issue 39: the beam on supports' tree node "Tabulato verifiche" refused in free mode with the EXTRA module's warning; behind the check,
+    // The beam on supports' tree node "Tabulato verifiche" refused in free mode with the EXTRA module's warning; behind the check,
     // the node and its page's "STAMPA RELAZIONE" write its combinations and its SLU and SLE checks; the platform-frame structure report,
     // split into its parts, prints the floors' checks once, with floor 1's check table and its rows in the SLE tables
     [Fact]
@@ -335,7 +335,7 @@ public class ReportTests
         }
     }
 
-    // Issue 50: a table of the report on a new page (newpage="1") is printed before the text that follows it
+    // A table of the report on a new page (newpage="1") is printed before the text that follows it
     [Fact]
     public void Relazione_PDF_testo_dopo_una_tabella_su_nuova_pagina()
     {

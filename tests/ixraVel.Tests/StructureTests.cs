@@ -108,7 +108,7 @@ public class StructureTests : IDisposable
         var esterne = s.Pareti.Where(w => w.piano == top.numero && Math.Abs(Math.Cos(w.alfa)) > 0.99 && w.vento_cp_diretto[1] != 0).ToList();
         Assert.Equal(2, esterne.Count);
         Assert.Equal(0.5 * p * esterne.Sum(w => Math.Abs(w.vento_cp_diretto[1]) * w.Area / 1e6), top.vento_Ty[1], 1);
-        // the leeward pitch of a 10° roof, NTC 2018: cpe -0.6; -0.3 only from 45° up (issue 46)
+        // the leeward pitch of a 10° roof, NTC 2018: cpe -0.6; -0.3 only from 45° up
         pc.vento_alfa_falda = 10;
         pc.vento_calcola_cpe_default(-1);
         Assert.Equal(-0.6, pc.vento_cpe_falda[1], 6);
@@ -225,7 +225,7 @@ public class StructureTests : IDisposable
         Assert.True(w.Nrk_thd[0] > 0 && w.Nrk_thd[1] > 0);
         Assert.Equal(Math.Min(w.Nrk_thd[0] * 0.6 / 1.5, w.Nrk_thd[1]) / 1000, double.Parse(r1.GetAttribute("Nrd_thd")), 2);
         // a plain steel tie-down plate (60 x 3, no holes): its steel side is the smaller of the gross and
-        // net sections, both in N; the gross section governs (issue 46)
+        // net sections, both in N; the gross section governs
         clParCalcolo pc = frmMain.Progetto.ParametriCalcolo;
         var pl = new clPiastra { b = 60, s = 3 };
         pl.acciaio.calcola_fu_fy();
