@@ -25,8 +25,8 @@ namespace ixraVel
             int i = 0;
             // The first row of the floor list decides everything below: index 0 is the floor
             // number and index 3 equal to -1 marks a floor that sits on one side only.
-            List<double[]> abc = parete.ListSolaiVer(ref struttura.SolaiLegno, 0);
-            if (abc.Count > 0) i = (int)abc[0][0];
+            List<double[]> solai_ver = parete.ListSolaiVer(ref struttura.SolaiLegno, 0);
+            if (solai_ver.Count > 0) i = (int)solai_ver[0][0];
             // With no vertical floor listed, or a listed floor number of 0, the wall's own top
             // floor number is used; 0 from both sources means nothing to draw.
             if (i == 0) i = parete.xlam_solaio_testa_numero;
@@ -66,7 +66,7 @@ namespace ixraVel
             bool abSingle = false;
             // abSingle holds only when the list has exactly one row and that row is one-sided; it
             // later decides whether the second view is merged into the output block.
-            if (abc.Count > 0 && (abc[0][3] == -1) && (abc.Count == 1)) abSingle = true;
+            if (solai_ver.Count > 0 && (solai_ver[0][3] == -1) && (solai_ver.Count == 1)) abSingle = true;
 
             string ss;
             double[] p = new double[3];         
@@ -406,7 +406,7 @@ namespace ixraVel
             i1 = 0;
             // A one-sided floor on a wall that is not type 2, with a type 0 floor, swaps the
             // section and the transverse block between the two views.
-            if ((abc.Count > 0) && ((abc[0][3] == -1))) i1 = 1;
+            if ((solai_ver.Count > 0) && ((solai_ver[0][3] == -1))) i1 = 1;
             if (parete.tipo == 2) i1 = 0;
             if (S.tipo == 0 && i1 == 1) { BLK2 = BLTRAsolai.Name; BLK1 = BLTRAsolai_trasv.Name; }
 

@@ -95,9 +95,9 @@ namespace ixraVel
             double rad_angle_alfa_conn = 3.141592653589793 * conn.angolo_alfa / 180;
 
 
-            string sXXX = "trave di telaio";
-            if (parete.tipo == 2) sXXX = " parete XLAM";
-            if (parete.tipo == 1) sXXX = "log";
+            string descr_tipo_parete = "trave di telaio";
+            if (parete.tipo == 2) descr_tipo_parete = " parete XLAM";
+            if (parete.tipo == 1) descr_tipo_parete = "log";
 
             clTrave trave1 = new clTrave();
             if (parete.tipo == 1) trave1 = parete.loghouse.trave;
@@ -175,7 +175,7 @@ namespace ixraVel
             if ((parete.trave.descrizione == "") || (parete.trave.descrizione == null)) tmp_str = "trave di telaio";
             // tmp_str is overwritten here by the wall type label, so the description set just
             // above does not reach the text.
-            tmp_str = sXXX;
+            tmp_str = descr_tipo_parete;
             if (parete.tipo !=2) tmp_str = tmp_str + " " + b_travi.ToString() + "x" + h_travi.ToString();
 
             tmp_str = tmp_str + " " + trave1.legno.classe;

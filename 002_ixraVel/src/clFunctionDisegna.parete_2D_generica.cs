@@ -135,12 +135,12 @@ namespace ixraVel
             cv5.descr_2 = parete.legno_pannello.classe + " sp=" + parete.s_pannello.ToString() + " mm";
             // The intermediate beam is described with its own width when one is given, otherwise
             // with the main beam width; its height always comes from the main beam.
-            double ggz = parete.trave.b;
+            double b_trave_intermedia = parete.trave.b;
             if (parete.trave_intermedia_b > 0) {
-                ggz = parete.trave_intermedia_b;
+                b_trave_intermedia = parete.trave_intermedia_b;
             }
             cv5 = cmp3;
-            cv5.descr_2 = ggz.ToString() + "x" + parete.trave.h.ToString() + " " +
+            cv5.descr_2 = b_trave_intermedia.ToString() + "x" + parete.trave.h.ToString() + " " +
             parete.trave.legno.classe;
             if (parete.trave_solaio.esiste == 1) {
                 cv5 = cmp5;
@@ -335,7 +335,7 @@ namespace ixraVel
                 double[] qa = new double[2];
                 double[] qx = new double[2];
                 double[] qy = new double[2];
-                double[] xxx;
+                double[] bbox;
                 double[] PMax;
 
                 // Branch for beams, and for archive entries with num_archivio_std == -1, drawn as
@@ -498,9 +498,9 @@ namespace ixraVel
 
                         // The title goes two DimDist spacings below the lowest point already in
                         // the block, so it has to be drawn after all the geometry.
-                        xxx = (double[])blk.GetBoundingBox();
+                        bbox = (double[])blk.GetBoundingBox();
                         s = new double[2];
-                        s[1] = xxx[1] - DimDist;
+                        s[1] = bbox[1] - DimDist;
                         z = "TRAVE N. " +
                         parete.numero.ToString() +
                         "  - piano " +
@@ -1296,11 +1296,11 @@ namespace ixraVel
 
                         if (ReferenceEquals(parete, parete_PF_glob) || b_parete_sup == false) {
                             if (blk_l != null) {
-                                xxx = (double[])blk.GetBoundingBox();
-                                hpan = xxx[2];
-                                xxx = (double[])blk_l.GetBoundingBox();
+                                bbox = (double[])blk.GetBoundingBox();
+                                hpan = bbox[2];
+                                bbox = (double[])blk_l.GetBoundingBox();
                                 double[] pmin_loc = new double[2];
-                                pmin_loc[0] = hpan + distDis - xxx[0];
+                                pmin_loc[0] = hpan + distDis - bbox[0];
 
                                 // The side view is placed to the right of the front view, distDis
                                 // clear of it.
@@ -1325,8 +1325,8 @@ namespace ixraVel
                                       + " m)";
                             }
 
-                            xxx = (double[])blk.GetBoundingBox();
-                            hpan = xxx[1];
+                            bbox = (double[])blk.GetBoundingBox();
+                            hpan = bbox[1];
 
                             if (Glob_mode == "struttura_PF" && parete.tag != "std") {
                                 double hsDx = vdH2;

@@ -430,10 +430,10 @@ namespace ixraVel
                         p01t = clFunctionsGen.geomPolar(p02, alpha, a);
                         alpha = clFunctionsGen.geomAngle(p02, p1);
                         p1 = clFunctionsGen.geomPolar(p02, alpha, a);
-                        double[] pMmm_ = clFunctionsGen.geomMidPoint(p01t, p1);
-                        alpha = clFunctionsGen.geomAngle(p02, pMmm_);
-                        pMmm_ = clFunctionsGen.geomPolar(p02, alpha, Math.Min(distQ, 0.8 * a));
-                        dimsn = blk.AddDimAngular(p02, p01t, p1, pMmm_);
+                        double[] p_arco = clFunctionsGen.geomMidPoint(p01t, p1);
+                        alpha = clFunctionsGen.geomAngle(p02, p_arco);
+                        p_arco = clFunctionsGen.geomPolar(p02, alpha, Math.Min(distQ, 0.8 * a));
+                        dimsn = blk.AddDimAngular(p02, p01t, p1, p_arco);
                         dimsn.LayerName = Layer_quote;
                         dimsn.StyleName = dimst.StyleName;
                     }

@@ -584,20 +584,20 @@ namespace ixraVel
                 FullsizeImage.RotateFlip(RotateFlipType.Rotate180FlipNone);
                 FullsizeImage.RotateFlip(RotateFlipType.Rotate180FlipNone);
 
-                int heightemtem=FullsizeImage.Height;
-                int widthtemp = FullsizeImage.Width;
+                int height_orig=FullsizeImage.Height;
+                int width_orig = FullsizeImage.Width;
 
                 decimal increment = 0;
-                int width = widthtemp;
-                int height = heightemtem;
+                int width = width_orig;
+                int height = height_orig;
                 // With resize_ifbigger equal to 0 the image is scaled to NewWidth even when it is
                 // narrower.
-                if (widthtemp > NewWidth || frmMain.StampaSetting_Gen.resize_ifbigger==0 )
+                if (width_orig > NewWidth || frmMain.StampaSetting_Gen.resize_ifbigger==0 )
                 {
                    width = NewWidth;
                    // Integer arithmetic in this order: for example 600*800/1200 = 400, and the
                    // product may overflow for very large images.
-                   increment =(decimal)( heightemtem * width / widthtemp);
+                   increment =(decimal)( height_orig * width / width_orig);
                    increment= Math.Floor (increment);
                    height = clFunctionsGen.func_converti_string_to_int(increment.ToString());
                 }
@@ -609,7 +609,7 @@ namespace ixraVel
                     {
                         // Resize again for height
                         height = MaxHeight;
-                        increment = (decimal)(widthtemp * height / heightemtem);
+                        increment = (decimal)(width_orig * height / height_orig);
                         increment = Math.Floor(increment);
                         width = clFunctionsGen.func_converti_string_to_int(increment.ToString());
                     }
@@ -697,22 +697,22 @@ namespace ixraVel
             // controlli per .bmp o .img
             if (mode == "bmp" || mode == "immagine" || mode == "jpg" || mode == "img" || mode == "png")
             {
-                string modetem = "bmp";
+                string estensione = "bmp";
                 if (mode == "jpg")
-                    modetem = "jpg"; 
+                    estensione = "jpg"; 
                 if (mode == "img")
-                    modetem = "img";
+                    estensione = "img";
                 if (mode == "png")
-                    modetem = "png";
+                    estensione = "png";
 
                 if (!bopendir)
                 {
-                    if (!filename.ToLower().EndsWith("." + modetem))
-                        filename = System.IO.Path.Combine(dir, nome + "." + modetem);
+                    if (!filename.ToLower().EndsWith("." + estensione))
+                        filename = System.IO.Path.Combine(dir, nome + "." + estensione);
                 }
                 else
                 {
-                    filename = clFunctionExtra.file_salva_con_nome(modetem, dir, nome);
+                    filename = clFunctionExtra.file_salva_con_nome(estensione, dir, nome);
                     if (filename == "")
                         return filename;
                 }
