@@ -233,7 +233,7 @@ namespace ixraVel
                         // around the posts.
                         foreach (double xh1 in Xa)
                             {
-                            xh2 = (double)xh1;
+                            xh2 = xh1;
                             j += 1;
                             if (j > 0)
                                 {
@@ -282,7 +282,7 @@ namespace ixraVel
 
                        foreach (double xd1 in Xd)
                         {
-                            double xd = (double)xd1;
+                            double xd = xd1;
                             pt2 = new double[] { xd - l0 / 2, ip1[1] + l0, 0 };
                             rc = blk.AddRect(pt2, l0, h1);
                             rc.LayerName = layername;
@@ -1185,7 +1185,7 @@ namespace ixraVel
                 double dx;
                 foreach (double s in Sizes)
                     {
-                    l2 = (double)s;
+                    l2 = s;
                     num = num + 1;
                     ip1 = new double[] { ip[0], ip[1] };
                     dx = l1;

@@ -227,7 +227,7 @@ namespace ixraVel
                         line.PenStyle = VdConstPen.vdPenBLACK;
                         line.LineTypeScale = 0.5 * linescale;
 
-                        L = (double)a.tirafondo.L ;
+                        L = a.tirafondo.L ;
                         puntos[0] = posizione[0];
                         puntos[1] = posizione[1] + L + 10;
 

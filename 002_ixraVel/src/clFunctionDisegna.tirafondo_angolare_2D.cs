@@ -881,7 +881,7 @@ namespace ixraVel
                 if (pts.Length == 5)
                 {
                     phi1 = Math.Abs(pts[4] - pts[3]);
-                    d = (double)pts[2];
+                    d = pts[2];
 
                     center = clFunctionsGen.geomPolar(newpt, pts[3], Math.Abs(d));
                     clFunctionsGen.geomPolar(newpt, pts[4], Math.Abs(d));
