@@ -1233,8 +1233,7 @@ namespace ixraVel
             {
                 foreach (double hstrato in xlam.strati)
                 {
-                    double tmph = (double)hstrato;
-                    ret.strati.Add(tmph);
+                    ret.strati.Add(hstrato);
 
                 }
             }
