@@ -92,7 +92,7 @@ namespace ixraVel
             double angle2 = 0;
             // Connector angle alfa converted from degrees to radians, for example 45 degrees
             // becomes about 0.785.
-            double rad_angle_alfa_conn = 3.141592653589793 * conn.angolo_alfa / 180;
+            double rad_angle_alfa_conn = Math.PI * conn.angolo_alfa / 180;
 
 
             string descr_tipo_parete = "trave di telaio";
@@ -104,7 +104,7 @@ namespace ixraVel
             if (parete.tipo != 1) trave1 = parete.trave;
 
             if ((conn.tipo == (int)clConnettore.enum_tipi_connessione.TC_VTCD_SCREWS) && (conn.vite_disposizione_X == 1))
-                angle2 = 3.141592653589793 * conn.vite_X_angolo / 180;
+                angle2 = Math.PI * conn.vite_X_angolo / 180;
 
 
             double s0 = Math.Sin(angle);

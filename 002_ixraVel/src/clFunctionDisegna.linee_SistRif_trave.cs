@@ -804,7 +804,7 @@ namespace ixraVel
 
                 //------------------------------------------------------------
                 // asse Y : rotazione di 90 gradi attorno a z
-                matriceT.RotateZ(1.5707963267948966);
+                matriceT.RotateZ(Math.PI / 2);
 
                 asse = sistrif.AddLine(ref_point, new double[] { py, 0 });
                 asse.LayerName = str_layer_temp;
@@ -831,7 +831,7 @@ namespace ixraVel
                 // asse Z : rotazione di -90 gradi attorno a y
                 matriceT.Init();
                 // A rotation of -90 degrees about Y turns +X into +Z.
-                matriceT.RotateY(-1.5707963267948966);
+                matriceT.RotateY(-Math.PI / 2);
 
                 asse = sistrif.AddLine(ref_point, new double[] { pm, 0 });
                 asse.LayerName = str_layer_temp;
