@@ -686,7 +686,7 @@ namespace ixraVel
 									// 4.
 									if (connettore.rondella.auto > 1)
 									{
-										connettore.rondella.dext = (double)connettore.rondella.auto * connettore.d;
+										connettore.rondella.dext = connettore.rondella.auto * connettore.d;
 										connettore.rondella.H = Math.Ceiling(0.3 * connettore.d);
 									}
 
@@ -1243,7 +1243,7 @@ namespace ixraVel
 										// is dropped, so the inner diameter stays below the outer
 										// one. For example, d 12, auto 2 and gioco 1 give dext 24
 										// and dint 13.
-										connettore.rondella.dext = (double)connettore.rondella.auto * connettore.d;
+										connettore.rondella.dext = connettore.rondella.auto * connettore.d;
 										if (connettore.d + connettore.rondella.gioco >= connettore.rondella.dext)
 										{
 											connettore.rondella.gioco = 0.0;

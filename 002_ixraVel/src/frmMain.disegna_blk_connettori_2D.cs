@@ -438,7 +438,7 @@ namespace ixraVel
 
 		// disegno testa
     
-		sf_x=(double)1/vite.d;
+		sf_x=1/vite.d;
 		if(vite.d<=0) { return; }
 
 
@@ -504,7 +504,7 @@ namespace ixraVel
 		if(vite.d>4) { piolo_altezza=2;}
 
 		// i dati presi dai cataloghi
-		double d_bullone=(double)(1.1*(double)d_testa);
+		double d_bullone=1.1*d_testa;
 		if(d_testa==6)
 		{ d_bullone=6.5; }
 
@@ -561,7 +561,7 @@ namespace ixraVel
 				quota+=RR1; 
 				if(quota>=(vite.L-RR2)) { break; }
 			}
-		punt=new double[2] {-(double)d_bullone/2,quota};
+		punt=new double[2] {-d_bullone/2,quota};
 		PLL=BL_disegno.AddPolyLine(punt);
 		PLL.AppendVertex(punt);
 		punt=new double[2] {0,vite.L};
@@ -569,11 +569,11 @@ namespace ixraVel
 		punt=new double[2] // bullone
 		{ d_bullone/2,quota};
 		PLL.AppendVertex(punt);
-		punt=new double[2] {-(double)d_bullone/2,quota};
+		punt=new double[2] {-d_bullone/2,quota};
 			PLL.AppendVertex(punt);
 		PLL.LayerName=vite.layername;
 
-		punt=new double[2] {-(double)d_bullone/2,vite.L-RR2};
+		punt=new double[2] {-d_bullone/2,vite.L-RR2};
 		PLL=BL.AddPolyLine(punt);
 		PLL.AppendVertex(punt);
 		punt=new double[2] {0,vite.L};
@@ -582,17 +582,17 @@ namespace ixraVel
 		punt=new double[2] // bullone
 		{ d_bullone/2, vite.L-RR2};
 		PLL.AppendVertex(punt);
-		punt=new double[2] {-(double)d_bullone/2,vite.L-RR2};
+		punt=new double[2] {-d_bullone/2,vite.L-RR2};
         PLL.AppendVertex(punt);
 		PLL.LayerName=vite.layername;
 
 
 		// Despite its name, this variable is used as the shank radius d/2 for the top circle.
-		scala_punta=(double)(vite.d/2);
+		scala_punta=vite.d/2;
 		punt=new double[2] { 0 , 0 };
 		VDProLib5.vdCircle VC=BL_top.AddCircle(punt,scala_punta);
 		VC.LayerName=vite.layername;
-		VC=BL_top.AddCircle(punt,(double)d_bullone/2);
+		VC=BL_top.AddCircle(punt,d_bullone/2);
 		VC.LayerName=vite.layername;
 
 

@@ -401,7 +401,7 @@ namespace ixraVel
                         {
                             rect.Width = 80;
                             rect.Height = (int)myDouble1;
-                            rect.X = (int)50;
+                            rect.X = 50;
                             rect.Y = (int)intY;
                             // scrive il valore accanto alla colormap
                             if (this.VisRis_liv == 2 || verifica == "instab. kc")
@@ -470,7 +470,7 @@ namespace ixraVel
                         {
                             rect.Width = 80;
                             rect.Height = (int)myDouble1;
-                            rect.X = (int)50;
+                            rect.X = 50;
                             rect.Y = (int)intY;
 
                             stringa = "999";
