@@ -349,10 +349,10 @@ namespace ixraVel
                     Pen p = new Pen(b, 1);
                     Font f = new Font("Arial", 10);
                     double myDouble = 50;
-                    double myDouble1 = 30;
+                    double altezza_banda = 30;
                     double Double_NextY = 34;
                     string stringa = "";
-                    double intY = 10;
+                    double posY = 10;
                     pictureBox1.BorderStyle = BorderStyle.None;
                     pictureBox1.Top = 100;
                     pictureBox1.Left = 0;
@@ -376,8 +376,8 @@ namespace ixraVel
                         {
                             stringa = "Presso-Fless. fuori piano";
                         }
-                        gfx.DrawString(stringa, f, Brushes.Black, new PointF(9, (int)intY));
-                        intY = intY + 15;
+                        gfx.DrawString(stringa, f, Brushes.Black, new PointF(9, (int)posY));
+                        posY = posY + 15;
 
                         // combinazione
                         stringa = "inviluppo";
@@ -385,8 +385,8 @@ namespace ixraVel
                         // ("inviluppo").
                         if (this.VisRis_combn_num > 0) stringa = this.VisRis_combn_num.ToString();
                         stringa = "comb. : " + stringa;
-                        gfx.DrawString(stringa, f, Brushes.Black, new PointF(9, (int)intY));
-                        intY = intY + 15;
+                        gfx.DrawString(stringa, f, Brushes.Black, new PointF(9, (int)posY));
+                        posY = posY + 15;
 
                         // coeff. sicurezza
                         stringa = "coeff. sicurezza";
@@ -394,15 +394,15 @@ namespace ixraVel
                         {
                             stringa = "status verifiche";
                         }
-                        gfx.DrawString(stringa, f, Brushes.Black, new PointF(9, (int)intY));
-                        intY = intY + Double_NextY;
+                        gfx.DrawString(stringa, f, Brushes.Black, new PointF(9, (int)posY));
+                        posY = posY + Double_NextY;
 
                         for (i = 0; i < num_scala; i++)
                         {
                             rect.Width = 80;
-                            rect.Height = (int)myDouble1;
+                            rect.Height = (int)altezza_banda;
                             rect.X = 50;
-                            rect.Y = (int)intY;
+                            rect.Y = (int)posY;
                             // scrive il valore accanto alla colormap
                             if (this.VisRis_liv == 2 || verifica == "instab. kc")
                             {
@@ -420,8 +420,8 @@ namespace ixraVel
                                     val1 = minimo;
                                 }
                                 stringa = Math.Round(val1, 2).ToString();
-                                gfx.DrawString(stringa, f, Brushes.Black, new PointF(5, (int)intY));
-                                intY += Double_NextY;
+                                gfx.DrawString(stringa, f, Brushes.Black, new PointF(5, (int)posY));
+                                posY += Double_NextY;
 
                                 strcol = clFunctionsGen.verifica_get_color(val1, massimo);
                             }
@@ -439,8 +439,8 @@ namespace ixraVel
                                     stringa = "NON Ver.";
                                     strcol = col_0;
                                 }
-                                gfx.DrawString(stringa, f, Brushes.Black, new PointF(2, (int)intY));
-                                intY += Double_NextY;
+                                gfx.DrawString(stringa, f, Brushes.Black, new PointF(2, (int)posY));
+                                posY += Double_NextY;
                             }
                             strcol = strcol.Replace("(", "").Replace(")", "");
                             strcols = strcol.Split(new Char[] { ',' });
@@ -469,13 +469,13 @@ namespace ixraVel
                         if (this.VisRis_liv == 2 || verifica == "instab. kc")
                         {
                             rect.Width = 80;
-                            rect.Height = (int)myDouble1;
+                            rect.Height = (int)altezza_banda;
                             rect.X = 50;
-                            rect.Y = (int)intY;
+                            rect.Y = (int)posY;
 
                             stringa = "999";
-                            gfx.DrawString(stringa, f, Brushes.Black, new PointF(5, (int)intY));
-                            intY += Double_NextY;
+                            gfx.DrawString(stringa, f, Brushes.Black, new PointF(5, (int)posY));
+                            posY += Double_NextY;
 
                             strcol = col_1;
                             strcol = strcol.Replace("(", "").Replace(")", "");
