@@ -488,7 +488,7 @@ namespace ixraVel
 		double risega=0.24;
 		
 		double scala_testa=1;
-		double scala_punta=1;
+		double raggio_gambo=1;
 		double d_testa=vite.d;
 		double d_punta=vite.d;
 		double d_finale=vite.d;
@@ -587,10 +587,9 @@ namespace ixraVel
 		PLL.LayerName=vite.layername;
 
 
-		// Despite its name, this variable is used as the shank radius d/2 for the top circle.
-		scala_punta=vite.d/2;
+		raggio_gambo=vite.d/2;
 		punt=new double[2] { 0 , 0 };
-		VDProLib5.vdCircle VC=BL_top.AddCircle(punt,scala_punta);
+		VDProLib5.vdCircle VC=BL_top.AddCircle(punt,raggio_gambo);
 		VC.LayerName=vite.layername;
 		VC=BL_top.AddCircle(punt,d_bullone/2);
 		VC.LayerName=vite.layername;
