@@ -20,7 +20,7 @@ namespace ixraVel
             double[] dist_i = new double[2];
             // Cleared so that a connector without an anchor list leaves this null rather than
             // keeping the previous model's list.
-            angolare.angolare_ancoraggi_tipi = (string[])null;
+            angolare.angolare_ancoraggi_tipi = null;
             // Any value other than 2 is folded to 0, so from here on iXlam is either 0 or 2.
             if (iXlam != 2)
                 iXlam = 0;
@@ -94,7 +94,7 @@ namespace ixraVel
                 angolare.angolare_R1k_timber = new double[2, angolare.angolare_connettori.Length];
                 // The stored connector index may come from a model with a longer list. It is reset
                 // to 0 whenever it would fall outside this model's list.
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.angolare_R1k_timber[0, 0] = 22.6;
                 angolare.angolare_R1k_timber[0, 1] = 20.3;
@@ -239,7 +239,7 @@ namespace ixraVel
           "viti LBSH d5.0x50"
                 };
                 angolare.angolare_R1k_timber = new double[2, angolare.angolare_connettori.Length];
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.angolare_R1k_timber[0, 0] = 22.6;
                 angolare.angolare_R1k_timber[0, 1] = 20.3;
@@ -375,7 +375,7 @@ namespace ixraVel
           "viti LBSH d5.0x50"
                 };
                 angolare.angolare_R1k_timber = new double[2, angolare.angolare_connettori.Length];
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.angolare_R1k_timber[0, 0] = 45.3;
                 angolare.angolare_R1k_timber[0, 1] = 43.2;
@@ -501,7 +501,7 @@ namespace ixraVel
           "viti LBSH d5.0x50"
                 };
                 angolare.angolare_R1k_timber = new double[2, angolare.angolare_connettori.Length];
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.angolare_R1k_timber[0, 0] = 59.4;
                 angolare.angolare_R1k_timber[0, 1] = 55.9;
@@ -619,7 +619,7 @@ namespace ixraVel
           "viti LBSH d5.0x50"
                 };
                 angolare.angolare_R1k_timber = new double[2, angolare.angolare_connettori.Length];
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.angolare_R1k_timber[0, 0] = 89.4;
                 angolare.angolare_R1k_timber[0, 1] = 78.7;
@@ -786,7 +786,7 @@ namespace ixraVel
           "viti LBS d5.0x50"
                 };
                 angolare.angolare_R1k_timber = new double[2, angolare.angolare_connettori.Length];
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.angolare_R1k_timber[0, 0] = 31.4;
                 angolare.angolare_R1k_timber[0, 1] = 38.6;
@@ -919,7 +919,7 @@ namespace ixraVel
           "viti LBS d5.0x50"
                 };
                 angolare.angolare_R1k_timber = new double[2, angolare.angolare_connettori.Length];
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.angolare_R1k_timber[0, 0] = 45.5;
                 angolare.angolare_R1k_timber[0, 1] = 56.0;
@@ -1054,7 +1054,7 @@ namespace ixraVel
           "viti LBS d5.0x50"
                 };
                 angolare.angolare_R1k_timber = new double[2, angolare.angolare_connettori.Length];
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.angolare_R1k_timber[0, 0] = 55.0;
                 angolare.angolare_R1k_timber[0, 1] = 67.6;
@@ -1189,7 +1189,7 @@ namespace ixraVel
           "viti LBS d5.0x50"
                 };
                 angolare.angolare_R1k_timber = new double[2, angolare.angolare_connettori.Length];
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.angolare_R1k_timber[0, 0] = 70.7;
                 angolare.angolare_R1k_timber[0, 1] = 86.9;
@@ -1214,7 +1214,7 @@ namespace ixraVel
                 };
                 // Only this model resets the selected anchor type against its list. Any other
                 // model keeps the stored index as it is.
-                if ((double)angolare.angolare_ancoraggi_tipo >= (double)angolare.angolare_ancoraggi_tipi.Length)
+                if (angolare.angolare_ancoraggi_tipo >= angolare.angolare_ancoraggi_tipi.Length)
                     angolare.angolare_ancoraggi_tipo = 0;
                 angolare.angolare_fori_dist_L1 = new double[4]
                 {
@@ -1638,7 +1638,7 @@ namespace ixraVel
           18,
           18
                 };
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.Ancoraggio.tirafondi_numero = 1;
                 angolare.angolare_ancoraggi_numero = 1;
@@ -1744,12 +1744,12 @@ namespace ixraVel
                 foratura.passo_trasv = 10.0;
                 piastra.Forature.Add(foratura);
                 // Centring across the width: 60 − (5 − 1) × 10 = 20, so each side gets 10 mm.
-                num4 = piastra.b - ((double)foratura.numero_file_long - 1.0) * foratura.passo_trasv;
+                num4 = piastra.b - (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
                 foratura.dist_lato_trasv = 10.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 // The grid span along the length is (4 − 1) × 40 = 120, so the first row sits at
                 // 440 − 10 − 120 = 310 from the origin.
-                y = ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                y = (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 double[] dist_i6 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -1769,7 +1769,7 @@ namespace ixraVel
                 foratura.passo_trasv = 50.0;
                 piastra.Forature.Add(foratura);
                 // With one column, 60 − 0 = 60 gives a centred hole at (30, 50).
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 50.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i7 = new double[2]
@@ -1846,7 +1846,7 @@ namespace ixraVel
           50,
           50
                 };
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.Ancoraggio.tirafondi_numero = 2;
                 angolare.angolare_ancoraggi_numero = 2;
@@ -1935,10 +1935,10 @@ namespace ixraVel
                 piastra.Forature.Add(foratura);
                 // For the 140 mm plate: 140 − 40 = 100, so each side gets 50 mm and the nail grid
                 // is centred.
-                num4 = piastra.b - ((double)foratura.numero_file_long - 1.0) * foratura.passo_trasv;
+                num4 = piastra.b - (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
                 foratura.dist_lato_trasv = 10.0;
                 foratura.dist_lato_long = num4 / 2.0;
-                y = ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                y = (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 double[] dist_i8 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -1957,7 +1957,7 @@ namespace ixraVel
                 piastra.Forature.Add(foratura);
                 // With b = 140 and a single hole: 140 / 2 = 70, giving one hole at (70, 50) even
                 // though two anchors are counted above.
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 50.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i9 = new double[2]
@@ -2224,7 +2224,7 @@ namespace ixraVel
                 angolare.angolare_ancoraggi_numero = 0;
                 if (angolare.Ancoraggio.tirafondo.numero == 0)
                     angolare.Ancoraggio.tirafondo.numero = 0;
-                if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+                if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                     angolare.angolare_connettore = 0;
                 angolare.Ancoraggio.tirafondi_passo_X = 0.0;
                 angolare.Ancoraggio.tirafondi_dbordo_X = 0.0;
@@ -2346,7 +2346,7 @@ namespace ixraVel
                 piastra.Forature.Add(foratura);
                 // A half-pitch shift accounts for the row offset: 200 − 4.5 × 40 = 20, so each
                 // side gets 10 mm.
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 10.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i10 = new double[2]
@@ -2369,7 +2369,7 @@ namespace ixraVel
                 piastra.Forature.Add(foratura);
                 // Three anchor holes at 75 mm pitch: 200 − 150 = 50, so they sit at x = 25, 100
                 // and 175, 32 mm from the edge.
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 32.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i11 = new double[2]
@@ -2493,7 +2493,7 @@ namespace ixraVel
                 foratura.passo_long = 40.0;
                 foratura.passo_trasv = 10.0;
                 piastra.Forature.Add(foratura);
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 10.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i12 = new double[2]
@@ -2512,7 +2512,7 @@ namespace ixraVel
                 foratura.passo_long = 75.0;
                 foratura.passo_trasv = 75.0;
                 piastra.Forature.Add(foratura);
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 32.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i13 = new double[2]
@@ -2641,7 +2641,7 @@ namespace ixraVel
                 // The row offset is also subtracted when centring: 300 − 6 × 42 − 5 = 43, so each
                 // side gets 21.5 mm.
                 foratura.scost_fila = 5.0;
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long - foratura.scost_fila;
+                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long - foratura.scost_fila;
                 foratura.dist_lato_trasv = 10.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i14 = new double[2]
@@ -2661,7 +2661,7 @@ namespace ixraVel
                 foratura.passo_trasv = 240.0;
                 piastra.Forature.Add(foratura);
                 // Two anchor holes 240 mm apart: 300 − 240 = 60, so they sit at x = 30 and 270.
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 30.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i15 = new double[2]
@@ -2761,7 +2761,7 @@ namespace ixraVel
                 foratura.passo_trasv = 10.0;
                 piastra.Forature.Add(foratura);
                 // For TTP200: 200 − 6.5 × 28 = 18, so each side gets 9 mm.
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 8.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i16 = new double[2]
@@ -2781,7 +2781,7 @@ namespace ixraVel
                 foratura.passo_trasv = 28.0;
                 piastra.Forature.Add(foratura);
                 // The lower row has no offset: 200 − 6 × 28 = 32, so each side gets 16 mm.
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 8.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i17 = new double[2]
@@ -2884,7 +2884,7 @@ namespace ixraVel
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
                 // For TTP300: 300 − 13.5 × 21 = 16.5, so each side gets 8.25 mm.
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 8.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i18 = new double[2]
@@ -2904,10 +2904,10 @@ namespace ixraVel
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
                 // 300 − 6 × 42 = 48, so each side gets 24 mm.
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 // The lower grid is set back by its own depth: 5 + (2 − 1) × 25 = 30 from the
                 // edge.
-                foratura.dist_lato_trasv = 5.0 + ((double)foratura.numero_file_long - 1.0) * foratura.passo_trasv;
+                foratura.dist_lato_trasv = 5.0 + (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i19 = new double[2]
                 {
@@ -3008,7 +3008,7 @@ namespace ixraVel
                 foratura.passo_long = 21.0;
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 8.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i20 = new double[2]
@@ -3027,8 +3027,8 @@ namespace ixraVel
                 foratura.passo_long = 42.0;
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
-                foratura.dist_lato_trasv = 5.0 + ((double)foratura.numero_file_long - 1.0) * foratura.passo_trasv;
+                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                foratura.dist_lato_trasv = 5.0 + (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i21 = new double[2]
                 {
@@ -3097,7 +3097,7 @@ namespace ixraVel
                     foratura.nome = "foratura inferiore";
                     piastra.Forature.Add(foratura);
                     // For timber-to-timber: 200 − 5.5 × 25 = 62.5, so each side gets 31.25 mm.
-                    num4 = piastra.b - ((double)foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                    num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                     foratura.dist_lato_trasv = 25.0;
                     foratura.dist_lato_long = num4 / 2.0;
                     double[] dist_i22 = new double[2]
@@ -3119,7 +3119,7 @@ namespace ixraVel
                     foratura.numero = 1;
                     foratura.nome = "foratura inferiore";
                     piastra.Forature.Add(foratura);
-                    num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                    num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                     foratura.dist_lato_trasv = 25.0;
                     foratura.dist_lato_long = num4 / 2.0;
                     double[] dist_i23 = new double[2]
@@ -3142,7 +3142,7 @@ namespace ixraVel
                 foratura.passo_long = 25.0;
                 foratura.passo_trasv = 25.0;
                 // This value of y is not read again in this block.
-                y = ((double)foratura.numero_file_long - 1.0) * foratura.passo_trasv;
+                y = (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
                 foratura.dist_lato_trasv = 25.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i24 = new double[2]
@@ -3278,7 +3278,7 @@ namespace ixraVel
                     foratura.numero = 1;
                     foratura.nome = "foratura inferiore";
                     piastra.Forature.Add(foratura);
-                    num4 = piastra.b - ((double)foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                    num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                     foratura.dist_lato_trasv = 25.0;
                     foratura.dist_lato_long = num4 / 2.0;
                     double[] dist_i25 = new double[2]
@@ -3300,7 +3300,7 @@ namespace ixraVel
                     foratura.numero = 1;
                     foratura.nome = "foratura inferiore";
                     piastra.Forature.Add(foratura);
-                    num4 = piastra.b - ((double)foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                    num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                     foratura.dist_lato_trasv = 25.0;
                     foratura.dist_lato_long = num4 / 2.0;
                     double[] dist_i26 = new double[2]
@@ -3320,7 +3320,7 @@ namespace ixraVel
                 foratura.sfalsamento_file = 1;
                 foratura.passo_long = 25.0;
                 foratura.passo_trasv = 25.0;
-                y = ((double)foratura.numero_file_long - 1.0) * foratura.passo_trasv;
+                y = (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
                 foratura.dist_lato_trasv = 25.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i27 = new double[2]
@@ -3441,7 +3441,7 @@ namespace ixraVel
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
                 // For the 91 mm plate: 91 − 2.5 × 32 = 11, so each side gets 5.5 mm.
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 8.0;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i28 = new double[2]
@@ -3460,9 +3460,9 @@ namespace ixraVel
                 foratura.passo_long = 32.0;
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
-                num4 = piastra.b - ((double)foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 // The lower grid is set back by 5 + (5 − 1) × 25 = 105 from the edge.
-                foratura.dist_lato_trasv = 5.0 + ((double)foratura.numero_file_long - 1.0) * foratura.passo_trasv;
+                foratura.dist_lato_trasv = 5.0 + (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
                 foratura.dist_lato_long = num4 / 2.0;
                 double[] dist_i29 = new double[2]
                 {
@@ -3492,7 +3492,7 @@ namespace ixraVel
             }
             // A final clamp covers models whose blocks do not check the connector index
             // themselves.
-            if ((double)angolare.angolare_connettore >= (double)angolare.angolare_connettori.Length)
+            if (angolare.angolare_connettore >= angolare.angolare_connettori.Length)
                 angolare.angolare_connettore = 0;
         }
     }

@@ -551,7 +551,7 @@ namespace ixraVel
                     fn = (int)Math.Ceiling((double)fn / 2);
 
                 fd = piastra.Forature[0].d;
-                AreaFori = (double)fn * fd * piastra.s;
+                AreaFori = fn * fd * piastra.s;
             }
 
             double ANet = Area - AreaFori;

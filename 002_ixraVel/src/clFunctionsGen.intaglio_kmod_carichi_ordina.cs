@@ -745,7 +745,7 @@ namespace ixraVel
             string[] arstr = str.Split(new char[] { 'e' });
             NumberFormatInfo nfi = System.Globalization.CultureInfo.CurrentCulture.NumberFormat;
 
-            double v = (double)0;
+            double v = 0;
             double vE = 0;
             int pm = 1;
             if (arstr.Length > 1)
@@ -1515,7 +1515,7 @@ namespace ixraVel
         {
             // Negative positions are parked at 1e8 so that they sort last, and afterwards they are
             // set to -1. A real position of exactly 1e8 would also come back as -1.
-            double grande = (double)Math.Pow(10, 8);
+            double grande = Math.Pow(10, 8);
             foreach (double[] d in Maschiature)
             {
                 if (d[0] < 0)
