@@ -167,7 +167,7 @@ namespace ixraVel
                 };
                 // The grid is laid out rotated by a quarter turn. The same angle and the 10000
                 // argument recur for every flange grid in this method.
-                foratura_calcola_fori(foratura, 10000.0, dist_i1, 1.5707963267948966, 0.0, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i1, Math.PI / 2.0, 0.0, 0.0, 0.0);
                 // Second plate, tagged "angolare-2": the horizontal base that carries the single
                 // anchor hole.
                 piastra = new clPiastra();
@@ -315,7 +315,7 @@ namespace ixraVel
           angolare.angolare_fori_dist_L1[1],
           angolare.angolare_fori_dist_L1[0]
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i2, 1.5707963267948966, 0.0, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i2, Math.PI / 2.0, 0.0, 0.0, 0.0);
                 piastra = new clPiastra();
                 angolare.piastre.Add(piastra);
                 piastra.b = angolare.angolare_b;
@@ -441,7 +441,7 @@ namespace ixraVel
           angolare.angolare_fori_dist_L1[1],
           angolare.angolare_fori_dist_L1[0]
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i3, 1.5707963267948966, 0.0, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i3, Math.PI / 2.0, 0.0, 0.0, 0.0);
                 piastra = new clPiastra();
                 angolare.piastre.Add(piastra);
                 piastra.b = angolare.angolare_b;
@@ -561,7 +561,7 @@ namespace ixraVel
           angolare.angolare_fori_dist_L1[1],
           angolare.angolare_fori_dist_L1[0]
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i4, 1.5707963267948966, 0.0, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i4, Math.PI / 2.0, 0.0, 0.0, 0.0);
                 piastra = new clPiastra();
                 angolare.piastre.Add(piastra);
                 piastra.b = angolare.angolare_b;
@@ -679,7 +679,7 @@ namespace ixraVel
           angolare.angolare_fori_dist_L1[1],
           angolare.angolare_fori_dist_L1[0]
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i5, 1.5707963267948966, 0.0, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i5, Math.PI / 2.0, 0.0, 0.0, 0.0);
                 piastra = new clPiastra();
                 angolare.piastre.Add(piastra);
                 piastra.b = angolare.angolare_b;
@@ -857,7 +857,7 @@ namespace ixraVel
                 // rewrites both entries before the call, so nothing carries over between models.
                 dist_i[0] = angolare.angolare_fori_dist_L1[1];
                 dist_i[1] = angolare.angolare_fori_dist_L1[0];
-                foratura_calcola_fori(foratura, 10000.0, dist_i, 1.5707963267948966, 0.0, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i, Math.PI / 2.0, 0.0, 0.0, 0.0);
                 piastra = new clPiastra();
                 angolare.piastre.Add(piastra);
                 piastra.b = angolare.angolare_b;
@@ -992,7 +992,7 @@ namespace ixraVel
                 foratura.dist_lato_long = angolare.angolare_fori_dist_L1[1];
                 dist_i[0] = angolare.angolare_fori_dist_L1[1];
                 dist_i[1] = angolare.angolare_fori_dist_L1[0];
-                foratura_calcola_fori(foratura, 10000.0, dist_i, 1.5707963267948966, 0.0, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i, Math.PI / 2.0, 0.0, 0.0, 0.0);
                 piastra = new clPiastra();
                 angolare.piastre.Add(piastra);
                 piastra.b = angolare.angolare_b;
@@ -1127,7 +1127,7 @@ namespace ixraVel
                 foratura.dist_lato_long = angolare.angolare_fori_dist_L1[1];
                 dist_i[0] = angolare.angolare_fori_dist_L1[1];
                 dist_i[1] = angolare.angolare_fori_dist_L1[0];
-                foratura_calcola_fori(foratura, 10000.0, dist_i, 1.5707963267948966, 0.0, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i, Math.PI / 2.0, 0.0, 0.0, 0.0);
                 piastra = new clPiastra();
                 angolare.piastre.Add(piastra);
                 piastra.b = angolare.angolare_b;
@@ -1262,7 +1262,7 @@ namespace ixraVel
                 foratura.dist_lato_long = angolare.angolare_fori_dist_L1[1];
                 dist_i[0] = angolare.angolare_fori_dist_L1[1];
                 dist_i[1] = angolare.angolare_fori_dist_L1[0];
-                foratura_calcola_fori(foratura, 10000.0, dist_i, 1.5707963267948966, 0.0, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i, Math.PI / 2.0, 0.0, 0.0, 0.0);
                 piastra = new clPiastra();
                 angolare.piastre.Add(piastra);
                 piastra.b = angolare.angolare_b;
@@ -1755,7 +1755,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           piastra.h - foratura.dist_lato_trasv - y
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i6, 1.5707963267948966, 0.0, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i6, Math.PI / 2.0, 0.0, 0.0, 0.0);
                 // The anchor drilling goes on the same single plate, as a second drilling numbered
                 // 2.
                 foratura = new clForatura();
@@ -1944,7 +1944,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           piastra.h - foratura.dist_lato_trasv - y
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i8, 1.5707963267948966, 0.0, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i8, Math.PI / 2.0, 0.0, 0.0, 0.0);
                 foratura = new clForatura();
                 foratura.d = 17.0;
                 foratura.numero_file_long = 1;
@@ -2356,7 +2356,7 @@ namespace ixraVel
                 };
                 // Plate grids are laid out with angle parameters (0, −π/2), not the quarter turn
                 // used for the hold-down flanges.
-                foratura_calcola_fori(foratura, 10000.0, dist_i10, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i10, 0.0, -Math.PI / 2.0, 0.0, 0.0);
                 foratura = new clForatura();
                 foratura.d = 13.0;
                 foratura.numero_file_long = 1;
@@ -2377,7 +2377,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i11, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i11, 0.0, -Math.PI / 2.0, 0.0, 0.0);
             }
             // The local tipo is reset to "piastra_taglio", so none of the later tipo tests match
             // after this block.
@@ -2501,7 +2501,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           piastra.h - foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i12, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i12, 0.0, -Math.PI / 2.0, 0.0, 0.0);
                 foratura = new clForatura();
                 foratura.d = 13.0;
                 foratura.numero_file_long = 1;
@@ -2520,7 +2520,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i13, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i13, 0.0, -Math.PI / 2.0, 0.0, 0.0);
             }
             // Same pattern as TCP200N, with the larger dimensions and a different anchor set.
             if (tipo == "TCP300")
@@ -2649,7 +2649,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           piastra.h - foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i14, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i14, 0.0, -Math.PI / 2.0, 0.0, 0.0);
                 foratura = new clForatura();
                 foratura.d = 17.0;
                 foratura.numero_file_long = 1;
@@ -2669,7 +2669,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i15, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i15, 0.0, -Math.PI / 2.0, 0.0, 0.0);
             }
             if (tipo == "TTP200")
             {
@@ -2769,7 +2769,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           piastra.h - foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i16, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i16, 0.0, -Math.PI / 2.0, 0.0, 0.0);
                 foratura = new clForatura();
                 foratura.d = 5.0;
                 foratura.numero_file_long = 1;
@@ -2789,7 +2789,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i17, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i17, 0.0, -Math.PI / 2.0, 0.0, 0.0);
             }
             if (tipo == "TTP300")
             {
@@ -2892,7 +2892,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           piastra.h - foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i18, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i18, 0.0, -Math.PI / 2.0, 0.0, 0.0);
                 foratura = new clForatura();
                 foratura.d = 5.0;
                 foratura.numero_file_long = 2;
@@ -2914,7 +2914,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i19, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i19, 0.0, -Math.PI / 2.0, 0.0, 0.0);
             }
             if (tipo == "TTP1200")
             {
@@ -3016,7 +3016,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           piastra.h - foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i20, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i20, 0.0, -Math.PI / 2.0, 0.0, 0.0);
                 foratura = new clForatura();
                 foratura.d = 5.0;
                 foratura.numero_file_long = 2;
@@ -3035,7 +3035,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i21, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i21, 0.0, -Math.PI / 2.0, 0.0, 0.0);
             }
             // The connection type is left as the caller set it, so the text suffix and the
             // drilling chosen below both depend on the incoming legno_cemento.
@@ -3105,7 +3105,7 @@ namespace ixraVel
             foratura.dist_lato_long,
             foratura.dist_lato_trasv
                     };
-                    foratura_calcola_fori(foratura, 10000.0, dist_i22, 0.0, 1.5707963267948966, 0.0, 0.0);
+                    foratura_calcola_fori(foratura, 10000.0, dist_i22, 0.0, Math.PI / 2.0, 0.0, 0.0);
                 }
                 else
                 {
@@ -3127,7 +3127,7 @@ namespace ixraVel
             foratura.dist_lato_long,
             foratura.dist_lato_trasv
                     };
-                    foratura_calcola_fori(foratura, 10000.0, dist_i23, 0.0, 1.5707963267948966, 0.0, 0.0);
+                    foratura_calcola_fori(foratura, 10000.0, dist_i23, 0.0, Math.PI / 2.0, 0.0, 0.0);
                 }
                 // The upper drilling reuses num4 from whichever branch ran above, so its side
                 // distance follows the lower drilling's centring.
@@ -3150,7 +3150,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           piastra.h - foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i24, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i24, 0.0, -Math.PI / 2.0, 0.0, 0.0);
                 // The anchor object is replaced with a fresh one, dropping any anchor settings
                 // held before.
                 angolare.Ancoraggio.tirafondo = new clTirafondo();
@@ -3286,7 +3286,7 @@ namespace ixraVel
             foratura.dist_lato_long,
             foratura.dist_lato_trasv
                     };
-                    foratura_calcola_fori(foratura, 10000.0, dist_i25, 0.0, 1.5707963267948966, 0.0, 0.0);
+                    foratura_calcola_fori(foratura, 10000.0, dist_i25, 0.0, Math.PI / 2.0, 0.0, 0.0);
                 }
                 else
                 {
@@ -3308,7 +3308,7 @@ namespace ixraVel
             foratura.dist_lato_long,
             foratura.dist_lato_trasv
                     };
-                    foratura_calcola_fori(foratura, 10000.0, dist_i26, 0.0, 1.5707963267948966, 0.0, 0.0);
+                    foratura_calcola_fori(foratura, 10000.0, dist_i26, 0.0, Math.PI / 2.0, 0.0, 0.0);
                 }
                 foratura = new clForatura();
                 foratura.numero = 2;
@@ -3328,7 +3328,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           piastra.h - foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i27, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i27, 0.0, -Math.PI / 2.0, 0.0, 0.0);
                 angolare.Ancoraggio.tirafondo = new clTirafondo();
             }
             if (tipo.StartsWith("WHTPT"))
@@ -3449,7 +3449,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           piastra.h - foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i28, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i28, 0.0, -Math.PI / 2.0, 0.0, 0.0);
                 foratura = new clForatura();
                 foratura.d = 11.0;
                 foratura.numero_file_long = 5;
@@ -3469,7 +3469,7 @@ namespace ixraVel
           foratura.dist_lato_long,
           foratura.dist_lato_trasv
                 };
-                foratura_calcola_fori(foratura, 10000.0, dist_i29, 0.0, -1.5707963267948966, 0.0, 0.0);
+                foratura_calcola_fori(foratura, 10000.0, dist_i29, 0.0, -Math.PI / 2.0, 0.0, 0.0);
             }
             // Every drilling is flagged as not saved, so the generated holes are treated as
             // derived rather than stored.

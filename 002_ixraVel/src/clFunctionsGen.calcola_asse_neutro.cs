@@ -110,7 +110,7 @@ namespace ixraVel
                 double boltDiam = foratura.d - foratura.gioco;
                 // The net bolt diameter is the hole diameter less the clearance. Example: 14 - 1 =
                 // 13 mm gives an area of about 132.7 mm².
-                boltArea = 3.1415926535897931 * boltDiam * boltDiam / 4.0;
+                boltArea = Math.PI * boltDiam * boltDiam / 4.0;
                 frtd = Frtd_1b_kN * 1000.0;
                 maxDist = 0.0;
                 homInertia = 0.0;

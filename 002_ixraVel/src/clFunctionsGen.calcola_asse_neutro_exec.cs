@@ -39,7 +39,7 @@ internal partial class clFunctionsGen {
         // The bolt's effective diameter is hole diameter minus clearance. For example, 22 − 2 = 20
         // gives Fb = π·20²/4 ≈ 314.16.
         double Af = frtLeg.d - frtLeg.gioco;
-        double Fb = 3.1415926535897932384626433832795 * Af * Af / 4;
+        double Fb = Math.PI * Af * Af / 4;
         double Ft = Frtd_1b_kN * 1000;
         double ei = 0, J = 0, A = 0, Wm = 0, Micro = 0, i = 0, d = 0, d1 = 0;
         double et = 0, campoErrore = 0, X_max_bul = 0, xAsseN = 0;

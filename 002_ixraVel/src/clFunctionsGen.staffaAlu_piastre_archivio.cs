@@ -230,7 +230,7 @@ namespace ixraVel
             pAnima.MatrX.Init();
             // The web is rotated 90° about Y so it stands perpendicular to the flange. It is moved
             // by the flange thickness in z, which puts it on the flange face.
-            pAnima.MatrX.RotateY(-1.5707963267948966);
+            pAnima.MatrX.RotateY(-Math.PI / 2.0);
             pAnima.Pins = new double[] { 0, pAla.Pins[1], bloccoP.StaffaAlu.s };
             pAnima.MatrX.Translate(pAnima.Pins[0], pAnima.Pins[1], pAnima.Pins[2]);
 
