@@ -37,8 +37,7 @@ namespace ixraVel
         //*********************** inizio parete
         public static clApertura func_find_apertura(string voce, int numero, ref List<clApertura> listx)
         { 
-            clApertura o = listx.Find(p => p.numero == numero);
-            return o;
+            return listx.Find(p => p.numero == numero);
         }
         //********************** inizio parete: funzioni
         public static int get_numero_paretePF_new(ref List<clParete_PlatformFrame> Pareti)

@@ -454,8 +454,7 @@ namespace ixraVel
             // unchanged.
             double residuo = num / 1000;
             residuo = num - Math.Round(residuo) * 1000;
-            int index = (int)residuo;
-            return index;
+            return (int)residuo;
         }
         /// <summary>
         /// Ritorna tru se un punto è stato reso intelligente tramite bulges

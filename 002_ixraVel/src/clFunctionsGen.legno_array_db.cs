@@ -546,9 +546,7 @@ namespace ixraVel
             List<double> newarr = new List<double>();
             foreach (double val in Arr)
                 {
-                double db = (double)val;
-                double db2 = db;
-                newarr.Add(db2);
+                newarr.Add(val);
                 }
             return newarr;
             }
