@@ -27,14 +27,14 @@ namespace ixraVel
             // Plates are rebuilt from scratch on every call, so plates from a previously selected
             // model never survive a change of type.
             angolare.piastre.Clear();
-            double num4;
+            double b_libero;
             double y;
-            int num5 = 0;
+            int iwasher = 0;
             // The washer flag is read only when the parameter exists and its value is exactly "1".
             // Any other value, or a missing parameter, counts as no washer.
-            clParametro clParametro = func_Find_parametro("washer_exist", ref angolare.Parametri);
-            if (clParametro != null && clParametro.value == "1")
-                num5 = 1;
+            clParametro p_washer = func_Find_parametro("washer_exist", ref angolare.Parametri);
+            if (p_washer != null && p_washer.value == "1")
+                iwasher = 1;
             // The prefix test also matches "WHTPLATE…" and "WHTPT…". Those codes first receive
             // these hold-down defaults, and their own blocks further down then overwrite the
             // fields they set.
@@ -712,7 +712,7 @@ namespace ixraVel
             // This runs after the WHT15–WHT55 blocks, so it sees their geometry, gap and washer
             // flag. The WHT340–WHT740 blocks are applied after it, and their assignments take
             // effect after this call has run.
-            WHT_imposta_resistenze(ref angolare, tipo, iXlam, angolare.angolare_gap, num5);
+            WHT_imposta_resistenze(ref angolare, tipo, iXlam, angolare.angolare_gap, iwasher);
             if (tipo == "WHT340")
             {
                 // WHT340 sets only dimensions, totals, steel values and counts. It adds no plates
@@ -1744,9 +1744,9 @@ namespace ixraVel
                 foratura.passo_trasv = 10.0;
                 piastra.Forature.Add(foratura);
                 // Centring across the width: 60 − (5 − 1) × 10 = 20, so each side gets 10 mm.
-                num4 = piastra.b - (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
+                b_libero = piastra.b - (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
                 foratura.dist_lato_trasv = 10.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 // The grid span along the length is (4 − 1) × 40 = 120, so the first row sits at
                 // 440 − 10 − 120 = 310 from the origin.
                 y = (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
@@ -1769,9 +1769,9 @@ namespace ixraVel
                 foratura.passo_trasv = 50.0;
                 piastra.Forature.Add(foratura);
                 // With one column, 60 − 0 = 60 gives a centred hole at (30, 50).
-                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 50.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i7 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -1935,9 +1935,9 @@ namespace ixraVel
                 piastra.Forature.Add(foratura);
                 // For the 140 mm plate: 140 − 40 = 100, so each side gets 50 mm and the nail grid
                 // is centred.
-                num4 = piastra.b - (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
+                b_libero = piastra.b - (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
                 foratura.dist_lato_trasv = 10.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 y = (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 double[] dist_i8 = new double[2]
                 {
@@ -1957,9 +1957,9 @@ namespace ixraVel
                 piastra.Forature.Add(foratura);
                 // With b = 140 and a single hole: 140 / 2 = 70, giving one hole at (70, 50) even
                 // though two anchors are counted above.
-                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 50.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i9 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -2346,9 +2346,9 @@ namespace ixraVel
                 piastra.Forature.Add(foratura);
                 // A half-pitch shift accounts for the row offset: 200 − 4.5 × 40 = 20, so each
                 // side gets 10 mm.
-                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 10.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i10 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -2369,9 +2369,9 @@ namespace ixraVel
                 piastra.Forature.Add(foratura);
                 // Three anchor holes at 75 mm pitch: 200 − 150 = 50, so they sit at x = 25, 100
                 // and 175, 32 mm from the edge.
-                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 32.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i11 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -2493,9 +2493,9 @@ namespace ixraVel
                 foratura.passo_long = 40.0;
                 foratura.passo_trasv = 10.0;
                 piastra.Forature.Add(foratura);
-                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 10.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i12 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -2512,9 +2512,9 @@ namespace ixraVel
                 foratura.passo_long = 75.0;
                 foratura.passo_trasv = 75.0;
                 piastra.Forature.Add(foratura);
-                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 32.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i13 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -2641,9 +2641,9 @@ namespace ixraVel
                 // The row offset is also subtracted when centring: 300 − 6 × 42 − 5 = 43, so each
                 // side gets 21.5 mm.
                 foratura.scost_fila = 5.0;
-                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long - foratura.scost_fila;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long - foratura.scost_fila;
                 foratura.dist_lato_trasv = 10.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i14 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -2661,9 +2661,9 @@ namespace ixraVel
                 foratura.passo_trasv = 240.0;
                 piastra.Forature.Add(foratura);
                 // Two anchor holes 240 mm apart: 300 − 240 = 60, so they sit at x = 30 and 270.
-                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 30.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i15 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -2761,9 +2761,9 @@ namespace ixraVel
                 foratura.passo_trasv = 10.0;
                 piastra.Forature.Add(foratura);
                 // For TTP200: 200 − 6.5 × 28 = 18, so each side gets 9 mm.
-                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 8.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i16 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -2781,9 +2781,9 @@ namespace ixraVel
                 foratura.passo_trasv = 28.0;
                 piastra.Forature.Add(foratura);
                 // The lower row has no offset: 200 − 6 × 28 = 32, so each side gets 16 mm.
-                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 8.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i17 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -2884,9 +2884,9 @@ namespace ixraVel
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
                 // For TTP300: 300 − 13.5 × 21 = 16.5, so each side gets 8.25 mm.
-                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 8.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i18 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -2904,11 +2904,11 @@ namespace ixraVel
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
                 // 300 − 6 × 42 = 48, so each side gets 24 mm.
-                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 // The lower grid is set back by its own depth: 5 + (2 − 1) × 25 = 30 from the
                 // edge.
                 foratura.dist_lato_trasv = 5.0 + (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i19 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -3008,9 +3008,9 @@ namespace ixraVel
                 foratura.passo_long = 21.0;
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
-                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 8.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i20 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -3027,9 +3027,9 @@ namespace ixraVel
                 foratura.passo_long = 42.0;
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
-                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 foratura.dist_lato_trasv = 5.0 + (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i21 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -3097,9 +3097,9 @@ namespace ixraVel
                     foratura.nome = "foratura inferiore";
                     piastra.Forature.Add(foratura);
                     // For timber-to-timber: 200 − 5.5 × 25 = 62.5, so each side gets 31.25 mm.
-                    num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                    b_libero = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                     foratura.dist_lato_trasv = 25.0;
-                    foratura.dist_lato_long = num4 / 2.0;
+                    foratura.dist_lato_long = b_libero / 2.0;
                     double[] dist_i22 = new double[2]
                     {
             foratura.dist_lato_long,
@@ -3119,9 +3119,9 @@ namespace ixraVel
                     foratura.numero = 1;
                     foratura.nome = "foratura inferiore";
                     piastra.Forature.Add(foratura);
-                    num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                    b_libero = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                     foratura.dist_lato_trasv = 25.0;
-                    foratura.dist_lato_long = num4 / 2.0;
+                    foratura.dist_lato_long = b_libero / 2.0;
                     double[] dist_i23 = new double[2]
                     {
             foratura.dist_lato_long,
@@ -3129,7 +3129,7 @@ namespace ixraVel
                     };
                     foratura_calcola_fori(foratura, 10000.0, dist_i23, 0.0, Math.PI / 2.0, 0.0, 0.0);
                 }
-                // The upper drilling reuses num4 from whichever branch ran above, so its side
+                // The upper drilling reuses b_libero from whichever branch ran above, so its side
                 // distance follows the lower drilling's centring.
                 foratura = new clForatura();
                 foratura.numero = 2;
@@ -3144,7 +3144,7 @@ namespace ixraVel
                 // This value of y is not read again in this block.
                 y = (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
                 foratura.dist_lato_trasv = 25.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i24 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -3278,9 +3278,9 @@ namespace ixraVel
                     foratura.numero = 1;
                     foratura.nome = "foratura inferiore";
                     piastra.Forature.Add(foratura);
-                    num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                    b_libero = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                     foratura.dist_lato_trasv = 25.0;
-                    foratura.dist_lato_long = num4 / 2.0;
+                    foratura.dist_lato_long = b_libero / 2.0;
                     double[] dist_i25 = new double[2]
                     {
             foratura.dist_lato_long,
@@ -3300,9 +3300,9 @@ namespace ixraVel
                     foratura.numero = 1;
                     foratura.nome = "foratura inferiore";
                     piastra.Forature.Add(foratura);
-                    num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                    b_libero = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                     foratura.dist_lato_trasv = 25.0;
-                    foratura.dist_lato_long = num4 / 2.0;
+                    foratura.dist_lato_long = b_libero / 2.0;
                     double[] dist_i26 = new double[2]
                     {
             foratura.dist_lato_long,
@@ -3322,7 +3322,7 @@ namespace ixraVel
                 foratura.passo_trasv = 25.0;
                 y = (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
                 foratura.dist_lato_trasv = 25.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i27 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -3334,7 +3334,7 @@ namespace ixraVel
             if (tipo.StartsWith("WHTPT"))
             {
                 // The numeric part of the code selects the size, e.g. "WHTPT820" gives 820.
-                double num6 = ixraVel.clFunctionsGen.func_converti_string_to_db(tipo.Replace("WHTPT", ""));
+                double misura_WHTPT = ixraVel.clFunctionsGen.func_converti_string_to_db(tipo.Replace("WHTPT", ""));
                 tipo = "tie-down";
                 angolare.angolare_codice = tipo;
                 angolare.angolare_acciaio = "acciaio al carbonio S355 con zincatura galvanica";
@@ -3345,20 +3345,20 @@ namespace ixraVel
                 angolare.angolare_produttore = "Rothoblaas";
                 angolare.tipo = "tie-down";
                 angolare.angolare_tipo = "WHTPT";
-                angolare.descrizione = "WHT PLATE T " + num6.ToString();
+                angolare.descrizione = "WHT PLATE T " + misura_WHTPT.ToString();
                 angolare.angolare_b = 91.0;
                 angolare.angolare_L1 = 594.0;
                 angolare.angolare_L2 = 0.0;
                 angolare.angolare_s = 3.0;
                 // The tiers are applied in order: up to 600 gives 91 / 594 / 3, above 600 gives
                 // 118 / 722 / 4, and above 720 gives 145 / 826 / 5.
-                if (num6 > 600.0)
+                if (misura_WHTPT > 600.0)
                 {
                     angolare.angolare_b = 118.0;
                     angolare.angolare_L1 = 722.0;
                     angolare.angolare_s = 4.0;
                 }
-                if (num6 > 720.0)
+                if (misura_WHTPT > 720.0)
                 {
                     angolare.angolare_b = 145.0;
                     angolare.angolare_L1 = 826.0;
@@ -3441,9 +3441,9 @@ namespace ixraVel
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
                 // For the 91 mm plate: 91 − 2.5 × 32 = 11, so each side gets 5.5 mm.
-                num4 = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 0.5) * foratura.passo_long;
                 foratura.dist_lato_trasv = 8.0;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i28 = new double[2]
                 {
           foratura.dist_lato_long,
@@ -3460,10 +3460,10 @@ namespace ixraVel
                 foratura.passo_long = 32.0;
                 foratura.passo_trasv = 25.0;
                 piastra.Forature.Add(foratura);
-                num4 = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
+                b_libero = piastra.b - (foratura.numero_file_trasv - 1.0) * foratura.passo_long;
                 // The lower grid is set back by 5 + (5 − 1) × 25 = 105 from the edge.
                 foratura.dist_lato_trasv = 5.0 + (foratura.numero_file_long - 1.0) * foratura.passo_trasv;
-                foratura.dist_lato_long = num4 / 2.0;
+                foratura.dist_lato_long = b_libero / 2.0;
                 double[] dist_i29 = new double[2]
                 {
           foratura.dist_lato_long,
