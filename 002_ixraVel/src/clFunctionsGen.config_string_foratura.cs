@@ -732,7 +732,7 @@ namespace ixraVel
             conn.tipo = 4;
             conn.L = tirafondo.L;
             // A positive L overrides the bolt length; 0 or less keeps the bolt length.
-            if (L > (double)0)
+            if (L > 0)
             { conn.L = L; }
             conn.numero_elementi = tirafondo.numero_elementi;
             return conn;

@@ -1569,9 +1569,9 @@ namespace ixraVel
         {
             if (num == 0)
             {
-                return (double)1;
+                return 1;
             }
-            return (double)0;
+            return 0;
         }
 
 
@@ -1593,7 +1593,7 @@ namespace ixraVel
             {
                 double num1 = Math.Abs(func_converti_string_to_db(num.ToString()));
                 v = 0; //pari
-                double div = Math.Floor(num1 / (double)2);
+                double div = Math.Floor(num1 / 2);
                 // ritorna zero se il numero è pari
                 if (num1 - 2 * div > 0)
                 {
