@@ -908,7 +908,7 @@ namespace ixraVel
                     {
                         // The safety factor is installed resistance over demand, rounded to 2
                         // decimals. Example: 3 elements at 10 against Vres = 25 gives 1.2.
-                        XLam.connscorr_solaio_parete.csic = Math.Round((double)n_totale * Vedr / Vres, 2);
+                        XLam.connscorr_solaio_parete.csic = Math.Round(n_totale * Vedr / Vres, 2);
                     }
                     if(Vres == 0)
                     {

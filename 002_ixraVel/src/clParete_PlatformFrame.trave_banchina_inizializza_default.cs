@@ -787,7 +787,7 @@ namespace ixraVel
 
       this.cordolo_solaio.h = 240.0;
       // Rounds the thickness s up to the next multiple of 4, e.g. 161 becomes 164.
-      this.cordolo_solaio.b = (double)(Math.Ceiling(this.s / 4) * 4); //arrotondamento al multiplo di 4 pari immediatamente superire.
+      this.cordolo_solaio.b = Math.Ceiling(this.s / 4) * 4; //arrotondamento al multiplo di 4 pari immediatamente superire.
       this.cordolo_solaio.legno.classe = "C24";
       if (tipo == 2) this.cordolo_solaio.esiste = 0;//non esiste cordolo di solaio in pareti xlam
 

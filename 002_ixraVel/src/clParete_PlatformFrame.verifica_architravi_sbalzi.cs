@@ -767,7 +767,7 @@ namespace ixraVel
             }//raggruppamento
             #endregion verifiche_taglio_flessione_trazione
 
-            double verifica_archi_sbalzi = (double)ListVer_architravi_sbalzi[0][0, 0];
+            double verifica_archi_sbalzi = ListVer_architravi_sbalzi[0][0, 0];
             // When the wall passes overall, every lintel and jamb factor is raised to at least
             // that value. This also covers the 999 or -1 placeholders left on openings that were
             // never checked.
@@ -784,7 +784,7 @@ namespace ixraVel
                 }
             }
 
-            this.status_verifica_architravi[0] = (double)min_val;
+            this.status_verifica_architravi[0] = min_val;
             this.status_verifica_gen = Math.Min(this.status_verifica_gen, min_val);
             return min_val;
         }
