@@ -71,8 +71,7 @@ namespace ixraVel
     {
       // Bracket spacing is 10 plus the widths of the tie-down plate and the hold-down angle, each
       // counted only when its esiste flag is 1.
-      double dmm = 10 + this.piastra_tiedown.esiste * this.piastra_tiedown.b + this.Blocco_HoldDown.esiste * this.Blocco_HoldDown.angolare_b;
-      return dmm;
+      return 10 + this.piastra_tiedown.esiste * this.piastra_tiedown.b + this.Blocco_HoldDown.esiste * this.Blocco_HoldDown.angolare_b;
     }
 
     public bool bcordolo_acciaio()
@@ -222,8 +221,7 @@ namespace ixraVel
     #region metodi varibili interne
     private double func_calcola_h_x(double distX)
     {
-      double hval = this.h_x(distX);
-      return hval;
+      return this.h_x(distX);
     }
     #endregion
 
@@ -974,8 +972,7 @@ namespace ixraVel
 
       // Unknown types, and every type for non-XLAM walls beyond extra data, get a fresh detached
       // node, so writes to it are not kept.
-      System.Xml.XmlNode node = this.xExtraData.OwnerDocument.CreateElement("node");
-      return node;
+      return this.xExtraData.OwnerDocument.CreateElement("node");
 
     }
 

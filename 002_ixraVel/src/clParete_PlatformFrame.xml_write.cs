@@ -437,8 +437,7 @@ public partial class clParete_PlatformFrame
                 xMont.SetAttribute("classe", loghouse.Tacco0_montante_legno.legno.classe.ToString());
 
                 xNode = loghouse.Tacco0_connettore.xml_write(ref xDoc);
-                XmlNode xValue33 = clFunctionsGen.func_xml_copia_nodo(xDoc, "Tacco0_connettore", xNode);
-                xTacco0.AppendChild(xValue33);
+                xTacco0.AppendChild(clFunctionsGen.func_xml_copia_nodo(xDoc, "Tacco0_connettore", xNode));
             }
 
 
