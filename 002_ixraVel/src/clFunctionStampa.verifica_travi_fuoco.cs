@@ -77,7 +77,7 @@ namespace ixraVel
         string[,] matrix; string sdata; XmlNode node;
         XmlDocument pDoc = xStampa.OwnerDocument;
         // Scratch buffer, reused for each header line and each dictionary key.
-        string actReadStdOut = "";
+        string testo = "";
 
         string capitolo = "";
         // A chapter number becomes a prefix such as "4.2 - "; an empty one gives no prefix.
@@ -87,7 +87,7 @@ namespace ixraVel
         }
 
         //-----------------------------------
-         Dictionary<string, string> func_leggi_solo = new Dictionary<string,string>();
+         Dictionary<string, string> risultati = new Dictionary<string,string>();
 
         string gdatS; string[] gSep; string[] gmSep; string[] instSep; int ptrv;
         // The results file is a list of blocks. Each starts with "TRAVE <n> [", ends with "]", and
@@ -104,13 +104,13 @@ namespace ixraVel
             if (gdatS.StartsWith("TRAVE ") && gdatS.EndsWith("["))
             {
               // "TRAVE 12 [" leaves " 12 ", and that text is turned into the beam number.
-              actReadStdOut = gdatS.Replace("TRAVE", "").Replace("[", "");
-              ptrv = clFunctionsGen.func_converti_string_to_int(actReadStdOut);
+              testo = gdatS.Replace("TRAVE", "").Replace("[", "");
+              ptrv = clFunctionsGen.func_converti_string_to_int(testo);
 
               // A beam that already has a "data" entry is skipped at its opener. Its later block's
               // lines are then read by the outer loop as plain lines, which match no opener, so
               // the first block for a beam wins.
-              if (func_leggi_solo.ContainsKey("data-" + ptrv.ToString())) continue;
+              if (risultati.ContainsKey("data-" + ptrv.ToString())) continue;
               while (true)
               {
                 gdatS = objfileDati.ReadLine();
@@ -124,8 +124,8 @@ namespace ixraVel
                 {
                   if (gSep[0].Trim() != "")
                   {
-                    actReadStdOut = gSep[0].Trim() + "-" + ptrv.ToString();
-                    func_leggi_solo.Add(actReadStdOut, gSep[1]);
+                    testo = gSep[0].Trim() + "-" + ptrv.ToString();
+                    risultati.Add(testo, gSep[1]);
                   }
                 }
               }
@@ -350,11 +350,11 @@ namespace ixraVel
                   if ((dtrv.SezXlam == null) || (dtrv.tipo != 2))
                   {
                     sdata = "";
-                    if (func_leggi_solo.ContainsKey("data-" + dtrv.numero.ToString()))
+                    if (risultati.ContainsKey("data-" + dtrv.numero.ToString()))
                     {
                       // "data" holds semicolon-separated "name=value" pairs such as
                       // "beta_n=0.65;def=..."; only the four names below are read.
-                      sdata = func_leggi_solo["data-" + dtrv.numero.ToString()];
+                      sdata = risultati["data-" + dtrv.numero.ToString()];
                     }
                     gSep = new string[10];
                     if (sdata != "") gSep = sdata.Split(';');
@@ -387,9 +387,9 @@ namespace ixraVel
                       }
 
                       sdata = "";
-                      if (func_leggi_solo.ContainsKey("instab-" + dtrv.numero.ToString()))
+                      if (risultati.ContainsKey("instab-" + dtrv.numero.ToString()))
                       {
-                        sdata = func_leggi_solo["instab-" + dtrv.numero.ToString()];
+                        sdata = risultati["instab-" + dtrv.numero.ToString()];
                       }
                       gSep = new string[10];
                       if (sdata != "") gSep = sdata.Split(';');
@@ -697,9 +697,9 @@ namespace ixraVel
               {
 
                  sdata = "";
-                if (func_leggi_solo.ContainsKey("PF-" + dtrv.numero.ToString()))
+                if (risultati.ContainsKey("PF-" + dtrv.numero.ToString()))
                 {
-                  sdata = func_leggi_solo["PF-" + dtrv.numero.ToString()];
+                  sdata = risultati["PF-" + dtrv.numero.ToString()];
                 }
                 gSep = new string[10];
                 if (sdata != "") gSep = sdata.Split(';');
@@ -735,9 +735,9 @@ namespace ixraVel
 
 
                   sdata = "";
-                  if (func_leggi_solo.ContainsKey("VT-" + dtrv.numero.ToString()))
+                  if (risultati.ContainsKey("VT-" + dtrv.numero.ToString()))
                   {
-                    sdata = func_leggi_solo["VT-" + dtrv.numero.ToString()];
+                    sdata = risultati["VT-" + dtrv.numero.ToString()];
                   }
                   gSep = new string[10];
                   if (sdata != "") gSep = sdata.Split(';');

@@ -502,8 +502,8 @@ namespace ixraVel
                     // alone fails. Segment n maps to opening n-1.
                     if (n_tratto > 0 && n_tratto < (num_tratti_v - 1) && valore_sic_tratto < 1)
                     {
-                        var currApe222 = this.Aperture[n_tratto - 1];
-                        if ((currApe222.cerchiatura == 1) && (currApe222.piedritti.esiste == 1))
+                        var apertura = this.Aperture[n_tratto - 1];
+                        if ((apertura.cerchiatura == 1) && (apertura.piedritti.esiste == 1))
                         {
                             // Shear is qL/2 and moment is qL²/8 over the clear span. The same qL/2
                             // is reused further down as the axial force for the tensile stress
@@ -511,10 +511,10 @@ namespace ixraVel
                             Mmax_ApertPost_gr_ftd = Math.Abs(L_tratto * qv / 2);
                             Rd_ApertAnt_cor_arc = Math.Abs(L_tratto * L_tratto * qv / 8);
 
-                            ResArc_N = clFunctionsGen.calcola_cver_presso_flessione(ref currApe222.architrave, 0, 0, 0, kmodp, gM, Norma);
-                            ResArc_T = clFunctionsGen.calcola_cver_tag_tors(ref currApe222.architrave, 0, Mmax_ApertPost_gr_ftd, 0, kmodp, gM, Norma);
-                            ResArc_Post_N = clFunctionsGen.calcola_cver_presso_flessione(ref currApe222.architrave, Rd_ApertAnt_cor_arc, 0, 0, kmodp, gM, Norma);
-                            ResArc_Post_T = clFunctionsGen.calcola_cver_tag_tors(ref currApe222.architrave, 0, 0, 0, kmodp, gM, Norma);
+                            ResArc_N = clFunctionsGen.calcola_cver_presso_flessione(ref apertura.architrave, 0, 0, 0, kmodp, gM, Norma);
+                            ResArc_T = clFunctionsGen.calcola_cver_tag_tors(ref apertura.architrave, 0, Mmax_ApertPost_gr_ftd, 0, kmodp, gM, Norma);
+                            ResArc_Post_N = clFunctionsGen.calcola_cver_presso_flessione(ref apertura.architrave, Rd_ApertAnt_cor_arc, 0, 0, kmodp, gM, Norma);
+                            ResArc_Post_T = clFunctionsGen.calcola_cver_tag_tors(ref apertura.architrave, 0, 0, 0, kmodp, gM, Norma);
 
                             double MinGenArchitravi_1 = clFunctionsGen.MinMax(new double[] { ResArc_T[0], ResArc_N[0], ResArc_Post_T[0], ResArc_Post_N[0] })[1];
 
@@ -540,18 +540,18 @@ namespace ixraVel
                             // Any factor still at -1 is first turned into 999 so that Math.Min
                             // keeps the real results. Slots are 0 = overall, 1 = bending, 2 =
                             // shear, 3 = tension.
-                            for (int as_k = 0; as_k < currApe222.architrave.coeff_sicurezza_SLU.Length; as_k++)
+                            for (int as_k = 0; as_k < apertura.architrave.coeff_sicurezza_SLU.Length; as_k++)
                             {
-                                if (currApe222.architrave.coeff_sicurezza_SLU[as_k] == -1)
+                                if (apertura.architrave.coeff_sicurezza_SLU[as_k] == -1)
                                 {
-                                    currApe222.architrave.coeff_sicurezza_SLU[as_k] = 999;
+                                    apertura.architrave.coeff_sicurezza_SLU[as_k] = 999;
                                 }
-                                if (currApe222.piedritti.coeff_sicurezza_SLU[as_k] == -1)
+                                if (apertura.piedritti.coeff_sicurezza_SLU[as_k] == -1)
                                 {
-                                    currApe222.piedritti.coeff_sicurezza_SLU[as_k] = 999;
+                                    apertura.piedritti.coeff_sicurezza_SLU[as_k] = 999;
                                 }
                             }
-                            currApe222.architrave.coeff_sicurezza_SLU[2] = Math.Min(currApe222.architrave.coeff_sicurezza_SLU[2], Vd);
+                            apertura.architrave.coeff_sicurezza_SLU[2] = Math.Min(apertura.architrave.coeff_sicurezza_SLU[2], Vd);
 
                             Vd = 1 / ResArc_Post_T[0];
                             if (ResArc_Post_T[0] == 0)
@@ -559,39 +559,39 @@ namespace ixraVel
                                 Vd = 999;
                             }
                             ListVer1[n_tratto - 1, 2] = Math.Round(Vd, 3);
-                            currApe222.architrave.coeff_sicurezza_SLU[2] = Math.Min(currApe222.architrave.coeff_sicurezza_SLU[2], Vd);
+                            apertura.architrave.coeff_sicurezza_SLU[2] = Math.Min(apertura.architrave.coeff_sicurezza_SLU[2], Vd);
 
                             Vd = 1 / ResArc_N[0];
                             if (ResArc_N[0] == 0)
                             {
                                 Vd = 999;
                             }
-                            currApe222.architrave.coeff_sicurezza_SLU[1] = Math.Min(currApe222.architrave.coeff_sicurezza_SLU[1], Vd);
+                            apertura.architrave.coeff_sicurezza_SLU[1] = Math.Min(apertura.architrave.coeff_sicurezza_SLU[1], Vd);
                             Vd = 1 / ResArc_Post_N[0];
                             if (ResArc_Post_N[0] == 0)
                             {
                                 Vd = 999;
                             }
-                            currApe222.architrave.coeff_sicurezza_SLU[1] = Math.Min(currApe222.architrave.coeff_sicurezza_SLU[1], Vd);
+                            apertura.architrave.coeff_sicurezza_SLU[1] = Math.Min(apertura.architrave.coeff_sicurezza_SLU[1], Vd);
 
                             //calcolo in Mpa Tensione trazione
                             N_Applicato_apertAnterio = Math.Abs(Mmax_ApertPost_gr_ftd);
-                            double f_com = currApe222.architrave_Aapp();
+                            double f_com = apertura.architrave_Aapp();
                             // The tensile stress is the force divided by the lintel area, and the
                             // resistance is kmod/gammaM times fck. The result is their ratio, or
                             // 999 when no stress is applied.
                             tens_trd_kmod = N_Applicato_apertAnterio / f_com;
-                            ftrd = gam * currApe222.fck_app();
+                            ftrd = gam * apertura.fck_app();
                             Vd = ftrd / tens_trd_kmod;
                             if (tens_trd_kmod == 0)
                             {
                                 Vd = 999;
                             }
 
-                            currApe222.architrave.coeff_sicurezza_SLU[3] = Math.Min(currApe222.architrave.coeff_sicurezza_SLU[3], Vd);
+                            apertura.architrave.coeff_sicurezza_SLU[3] = Math.Min(apertura.architrave.coeff_sicurezza_SLU[3], Vd);
                             valore_sic_architravi = Math.Min(valore_sic_architravi, Vd);
 
-                            currApe222.architrave.coeff_sicurezza_SLU[0] = Math.Min(currApe222.architrave.coeff_sicurezza_SLU[0], valore_sic_architravi);
+                            apertura.architrave.coeff_sicurezza_SLU[0] = Math.Min(apertura.architrave.coeff_sicurezza_SLU[0], valore_sic_architravi);
 
                             status_verifica_cerchiature[n_tratto] = Math.Min(status_verifica_cerchiature[n_tratto], valore_sic_architravi);
 

@@ -23,7 +23,7 @@ namespace ixraVel
             double ncis;
             double ncis2;
             double V_1;
-            double Vrk_scorrimento_yesca;
+            double Vrk_connettore_cordolo;
             double Vsd, Lx_attachment_point, xx2, yy2, max_yol;
             double cs;
             double cs_0;
@@ -561,9 +561,9 @@ namespace ixraVel
                         pp = b - 2 * connettore_cordolo_parete.dist_a3;
                         Ned_connettore_top = (int)Math.Ceiling(Vrk_parete / 1000 / (connettore_cordolo_parete.FvRk / 1000));
                         V_1 = Ned_connettore_top * Math.Floor(pp / XLam.connscorr_cordolo_parete.passo_max);
-                        Vrk_scorrimento_yesca = connettore_cordolo_parete.FvRk / 1000;
+                        Vrk_connettore_cordolo = connettore_cordolo_parete.FvRk / 1000;
 
-                        if (Vrk_scorrimento_yesca == 0)
+                        if (Vrk_connettore_cordolo == 0)
                             pp = 999;
                     }
                 }
