@@ -848,7 +848,7 @@ namespace ixraVel
                     qd[1] = p0[1];
                     line2 = blk_Vxz.AddLine(qp, qd);
                     line2.PenStyle = VdConstPen.vdDashDot;
-                    line2.LineTypeScale = (double)linescale;
+                    line2.LineTypeScale = linescale;
 
                     if (tipo_conn_str == 1)
                     {

@@ -110,7 +110,7 @@ namespace ixraVel
 
                 // Integer half of the row count. For 5 rows it is 2, so rows 2, 3 and 4 are pushed
                 // further by extra_vert, which opens a central gap.
-                int ifile_mezza = (int)(connettore.foratura.numero_file_long / 2);
+                int ifile_mezza = connettore.foratura.numero_file_long / 2;
                 extra_vert = clFunctionsGen.connettore_calcola_extra_dist_centrale(ref connettore, 0);
 
                 int TEMP_offset_ridotto = 0;

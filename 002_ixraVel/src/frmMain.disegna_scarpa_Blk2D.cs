@@ -448,7 +448,7 @@ namespace ixraVel
                 if (nomeScarpa.StartsWith("05"))
                     P[1] -= scarpa.connettore_portata.dist_a1 * 0.5;
 
-                tr = (double)scarpa.connettore_portata.foratura.d / 2.0;
+                tr = scarpa.connettore_portata.foratura.d / 2.0;
                 // Half of the secondary connector count for the chosen nailing. Bolt types double
                 // it, since each position is counted on both sides.
                 i = scarpa.connettore_n_sec[scarpa.chiodatura_totale] / 2;
@@ -492,7 +492,7 @@ namespace ixraVel
                         i = i + 1;
                         if (i > 100) break;
                     }
-                    P[0] += (double)(scarpa.connettore_portata.foratura.passo_long);
+                    P[0] += scarpa.connettore_portata.foratura.passo_long;
                     Pm = new double[2] { P[0], P[1] + qval / 2 };
                     i = 0;
                     while (Pm[1] > scarpa.connettore_portata.foratura.d && qval>0)

@@ -102,7 +102,7 @@ namespace ixraVel
                 double totale_piastre = 0, spes;
                 foreach (double spess1 in tf.piastre_s)
                 {
-                    spes = (double)spess1;
+                    spes = spess1;
                     totale_piastre += Math.Abs(spes);
                 }
 
@@ -284,7 +284,7 @@ namespace ixraVel
                     Pdx = new double[] { tf.d / 2 + 1, P0b[1] };
                     foreach (double spess1 in tf.piastre_s)
                     {
-                        spes = (double)spess1;
+                        spes = spess1;
                         if (spes == 0) continue;
 
                         passo = 40;

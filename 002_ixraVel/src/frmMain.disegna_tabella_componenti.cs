@@ -128,7 +128,7 @@ namespace ixraVel
                         dim = blkTemp.AddDimAligned(P02, P01, P00);
                         // The dimension shows the real size in millimetres by undoing the drawing
                         // scale. For example, a drawn width of 16 at scale 0.1 is labelled 160.
-                        dim.dimText = ((Double)(w / scalaDis)).ToString();
+                        dim.dimText = (w / scalaDis).ToString();
                         dim.StyleName = DimStyle2.StyleName;
                         dim.LayerName = Layer_quote;
 
@@ -142,7 +142,7 @@ namespace ixraVel
                         dim.LayerName = Layer_quote;
                         // The vertical dimension sits distQuote to the left of the section and is
                         // labelled with the unscaled height in the same way.
-                        dim.dimText = ((Double)(h / scalaDis)).ToString();
+                        dim.dimText = (h / scalaDis).ToString();
 
                         // Labels start at the widest section plus distQuote, and the first line is
                         // lowered by one text height so its top lines up with the top of the

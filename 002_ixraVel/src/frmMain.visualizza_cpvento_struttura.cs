@@ -745,7 +745,7 @@ namespace ixraVel
                                 str_dati,
                                 stringFont,
                                 System.Drawing.Brushes.Black,
-                                new System.Drawing.PointF((Int32)9, (Int32)delta_y));
+                                new System.Drawing.PointF(9, (Int32)delta_y));
                             
                             delta_y += 15;
                             //scrivo la specifica della sollecitazione
@@ -773,7 +773,7 @@ namespace ixraVel
                                 str_dati,
                                 stringFont,
                                 System.Drawing.Brushes.Black,
-                                new System.Drawing.PointF((Int32)9, (Int32)delta_y));
+                                new System.Drawing.PointF(9, (Int32)delta_y));
                            
                             delta_y += 15;
 
@@ -789,7 +789,7 @@ namespace ixraVel
                                 str_dati,
                                 stringFont,
                                 System.Drawing.Brushes.Black,
-                                new System.Drawing.PointF((Int32)9, (Int32)delta_y));
+                                new System.Drawing.PointF(9, (Int32)delta_y));
 
                             delta_y += 20;                            
                             str_dati = "(";
@@ -828,7 +828,7 @@ namespace ixraVel
                                     str_dati,
                                     stringFont,
                                     System.Drawing.Brushes.Black,
-                                    new System.Drawing.PointF((Int32)5, (Int32)delta_y));
+                                    new System.Drawing.PointF(5, (Int32)delta_y));
                                 delta_y += step;
 
                                 //applico la colormap selezionata al maschio:
