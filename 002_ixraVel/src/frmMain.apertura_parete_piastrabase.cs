@@ -563,9 +563,7 @@ namespace ixraVel
                 return null;
 
             //trovo il nodo parete con argomento classe
-            XmlNode N1 = N.SelectSingleNode(tipocomponente + @"[@id='" + id + @"']");
-
-            return N1;
+            return N.SelectSingleNode(tipocomponente + @"[@id='" + id + @"']");
         }
 
 
