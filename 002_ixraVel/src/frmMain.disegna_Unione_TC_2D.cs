@@ -64,13 +64,13 @@ namespace ixraVel
             {
                 // The converted value goes into a local that is dropped, so a bad "Ry" string only
                 // gets swallowed by the catch and changes nothing in the drawing.
-                try { double aaa = clFunctionsGen.func_converti_string_to_db(par.value); }
+                try { double Ry = clFunctionsGen.func_converti_string_to_db(par.value); }
                 catch (Exception ee) { }
             }
             par = trave2.Parametri.Find(p => p.tag == "Ry");
             if (par != null)
             {
-                try { double aaa = clFunctionsGen.func_converti_string_to_db(par.value); }
+                try { double Ry = clFunctionsGen.func_converti_string_to_db(par.value); }
                 catch (Exception ee) { }
             }
             par = trave2.Parametri.Find(p => p.tag == "gioco");

@@ -219,13 +219,13 @@ namespace ixraVel
                         connettore.foratura.Fori.Add(foro);
 
 
-                        double dsncns, Lnccns;
+                        double Lnetta_foro, scala_L;
                         // This is the scale for the bar length. For example, Lnetta 100 with
                         // offsets 20 gives 1.2. If Lnetta is zero or negative, the division result
                         // is discarded and the scale becomes 1.
-                        dsncns = connettore.Lnetta + extra_off_y + extra_off_z;
-                        Lnccns = dsncns / connettore.Lnetta;
-                        if (connettore.Lnetta <= 0) Lnccns = 1;
+                        Lnetta_foro = connettore.Lnetta + extra_off_y + extra_off_z;
+                        scala_L = Lnetta_foro / connettore.Lnetta;
+                        if (connettore.Lnetta <= 0) scala_L = 1;
 
                         string blkname = blk.Name;
                         // The per-hole lengths are rounded to whole units.
@@ -245,15 +245,15 @@ namespace ixraVel
                                 disegna_connettore_blk3D(connettore, ref VD);
                             }
                             blkname = connettore.blk3Dname;
-                            Lnccns = 1;
+                            scala_L = 1;
                         }
-                        // From here on, dsncns is the rounded per-hole net length. The washers and
+                        // From here on, Lnetta_foro is the rounded per-hole net length. The washers and
                         // nuts below are placed against it.
-                        dsncns = connettore.Lnetta;
+                        Lnetta_foro = connettore.Lnetta;
                         // The insert is made at the origin, oriented by MatrXLocal, and only then
                         // moved. That way the local rotation turns about the origin and not about
                         // the hole.
-                        newblkref = blk_base_gruppo.InsertBlock(SistRif_R, blkname, 1, Lnccns, 0);
+                        newblkref = blk_base_gruppo.InsertBlock(SistRif_R, blkname, 1, scala_L, 0);
 
                         if (connettore.MatrXLocal != null)
                         {
@@ -278,7 +278,7 @@ namespace ixraVel
                                     // tirafondoCR     rondella, dado
                                     // tirafondoCRdado rondella
                                     // connettore normale:
-                                    double[] newpoint2 = new double[] { newpoint[0], newpoint[1], newpoint[2] + dsncns - connettore.rondella.H };
+                                    double[] newpoint2 = new double[] { newpoint[0], newpoint[1], newpoint[2] + Lnetta_foro - connettore.rondella.H };
                                     // The upper washer sits with its top face at the bar end:
                                     // depth plus net length minus the washer height.
                                     newblkref = blk_base_gruppo.InsertBlock(newpoint2, blk_rondella.Name, 1, 1, 0);
@@ -312,7 +312,7 @@ namespace ixraVel
                                 if (connettore.rondella.esiste > 0) h_rond = connettore.rondella.H;
                                 // The upper nut starts at the bar end. The zero factor keeps the
                                 // washer height out of the sum.
-                                double[] newpoint2 = new double[] { newpoint[0], newpoint[1], newpoint[2] +dsncns - 0 * h_rond}; 
+                                double[] newpoint2 = new double[] { newpoint[0], newpoint[1], newpoint[2] +Lnetta_foro - 0 * h_rond}; 
                                 if ((connettore.tipo != 4) || (disegna_rondella_insieme))
                                 {
                                    
@@ -392,12 +392,12 @@ namespace ixraVel
 
                    
 
-                    double dsncns, Lnccns;
-                    dsncns = connettore.Lnetta + extra_off_z1 + extra_off_z2;
+                    double Lnetta_foro, scala_L;
+                    Lnetta_foro = connettore.Lnetta + extra_off_z1 + extra_off_z2;
                     // This follows the same scaling rule as row mode: offsets 20 on Lnetta 100
                     // give 1.2, and Lnetta zero or negative gives 1.
-                    Lnccns = dsncns / connettore.Lnetta;
-                    if (connettore.Lnetta <= 0) Lnccns = 1;
+                    scala_L = Lnetta_foro / connettore.Lnetta;
+                    if (connettore.Lnetta <= 0) scala_L = 1;
 
                     string blkname = blk.Name;
                     connettore.Lnetta = Math.Round(L_netta_START + extra_off_z1 + extra_off_z2,0);
@@ -415,14 +415,14 @@ namespace ixraVel
                             disegna_connettore_blk3D(connettore, ref VD);
                         }
                         blkname = connettore.blk3Dname;
-                        Lnccns = 1;
+                        scala_L = 1;
                         // The bar is lowered by the first offset so its top stays in place while
                         // the second offset extends it.
                         newpoint[2] = -extra_off_z1; 
                     }
 
-                    dsncns = connettore.Lnetta;
-                    newblkref = blk_base_gruppo.InsertBlock(SistRif_R, blkname, 1, Lnccns, 0);
+                    Lnetta_foro = connettore.Lnetta;
+                    newblkref = blk_base_gruppo.InsertBlock(SistRif_R, blkname, 1, scala_L, 0);
 
                     if (connettore.MatrXLocal != null)
                     {
@@ -446,7 +446,7 @@ namespace ixraVel
                                 // tirafondoCR     rondella, dado
                                 // tirafondoCRdado rondella
                                 // connettore normale:
-                                double[] newpoint2 = new double[] { newpoint[0], newpoint[1], newpoint[2] + dsncns - 0*connettore.rondella.H };
+                                double[] newpoint2 = new double[] { newpoint[0], newpoint[1], newpoint[2] + Lnetta_foro - 0*connettore.rondella.H };
                                 newblkref = blk_base_gruppo.InsertBlock(newpoint2, blk_rondella.Name, 1, 1, 0);
                                 newblkref.Label = blk_rondella.Name;
                                 newblkref.Invalidate();
@@ -475,7 +475,7 @@ namespace ixraVel
                         {
                             h_rond = 0;
                             if (connettore.rondella.esiste > 0) h_rond = connettore.rondella.H;
-                            double[] newpoint2 = new double[] { newpoint[0], newpoint[1], newpoint[2] + dsncns - 0 * h_rond };                            
+                            double[] newpoint2 = new double[] { newpoint[0], newpoint[1], newpoint[2] + Lnetta_foro - 0 * h_rond };                            
                             if ((connettore.tipo != 4) || (disegna_rondella_insieme))
                             {
                                 newblkref = blk_base_gruppo.InsertBlock(newpoint2, blk_dado.Name, 1, 1, 0);

@@ -22,7 +22,7 @@ namespace ixraVel
             double m1 = 0;
             VDProLib5.vdRect rctf;
 
-            string mwf;
+            string testo_parete;
 
             clPiano piano = clFunctionsGen.func_Find_piano("", piano_att, ref struttura.Piani);
             if (piano == null) return;
@@ -211,17 +211,17 @@ namespace ixraVel
 
                 P_testo = clFunctionsGen.geomMidPoint(P0, Pin);
 
-                mwf = "parete " + parete.numero.ToString();
+                testo_parete = "parete " + parete.numero.ToString();
                 if ((parete.tag == "trave") || (parete.num_archivio_std == -1))
                 {
-                    mwf = "trave " + parete.numero.ToString() + " - " + parete.trave.b.ToString() + "x" + parete.trave.h.ToString() + " " + parete.trave.legno.classe;
+                    testo_parete = "trave " + parete.numero.ToString() + " - " + parete.trave.b.ToString() + "x" + parete.trave.h.ToString() + " " + parete.trave.legno.classe;
                     // Beam labels are placed 1000 before mid-length, but never closer than 200 to
                     // the start. For example, b = 5000 gives 1500 and b = 1500 gives 200.
                     Pin[0] = System.Math.Max(200, parete.b / 2 - 1000);
                 }
 
                 P_testo = new double[] { Pin[0], Pin[1] + (parete.s / 2) + 10 };
-                testoHSP = blk.AddText(mwf, P_testo, m1);
+                testoHSP = blk.AddText(testo_parete, P_testo, m1);
                 testoHSP.LayerName = Layer_pareti;
             }
             catch

@@ -374,11 +374,11 @@ namespace ixraVel {
                 foreach (clBloccoPiastre bp in unione.blocchiPiastre)
                 foreach (clPiastra p3 in bp.piastre) {
                     if ((p3.Saldature.Count > 0)) {
-                        bool de18 = p3.disegna_saldatura_2D;
+                        bool disegna_saldatura_2D_prec = p3.disegna_saldatura_2D;
                         // Plates with welds are forced to draw welds; a plate block that was built
                         // without them is rebuilt first.
                         p3.disegna_saldatura_2D = true;
-                        if ((!de18)) {
+                        if ((!disegna_saldatura_2D_prec)) {
                             this.disegna_piastra_blk(p3, ref VD); //ricreo perchè la disegna SOLO se le saldature sono a true
                         }
 
