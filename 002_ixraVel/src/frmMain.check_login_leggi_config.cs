@@ -268,8 +268,7 @@ namespace ixraVel
                         {
                             // Any value that fails to convert is ignored and leaves the previous
                             // setting in place; the same applies to every try block below.
-                            int ss = clFunctionsGen.func_converti_string_to_int(progetti_recenti.Attributes.GetNamedItem("sit").Value);
-                            Progetto.stampe_import_tipo = ss;
+                            Progetto.stampe_import_tipo = clFunctionsGen.func_converti_string_to_int(progetti_recenti.Attributes.GetNamedItem("sit").Value);
                         }
                         catch
                         {
