@@ -192,13 +192,13 @@ namespace ixraVel
             sx.nome = "solaio di piano";
             sx.descrizione = "solaio di piano";
             sx.numero = 1;
-            sx.carico.carico_pp = (double)1;
+            sx.carico.carico_pp = 1;
             sx.peso_proprio_espl = 1;
-            sx.carico.carico_var = (double)2;
-            sx.carico.carico_perm = (double)1;
+            sx.carico.carico_var = 2;
+            sx.carico.carico_perm = 1;
             sx.carico.cat_var = 0;
-            sx.carico.carico_neve = (double)0;
-            sx.carico.carico_neve_espl = (double)0;
+            sx.carico.carico_neve = 0;
+            sx.carico.carico_neve_espl = 0;
             SolaiLegno.Add(sx);
             // solaio copertura
             sx = new clSolaioLegno();
@@ -207,9 +207,9 @@ namespace ixraVel
             sx.descrizione = "solaio di copertura";
             sx.numero = 2;
             sx.peso_proprio_espl = 1;
-            sx.carico.carico_pp = (double)1;
-            sx.carico.carico_var = (double)0.5;
-            sx.carico.carico_perm = (double)1.0;
+            sx.carico.carico_pp = 1;
+            sx.carico.carico_var = 0.5;
+            sx.carico.carico_perm = 1.0;
             // -1 on the explicit snow value appears to mark the roof's snow as taken from the
             // computed value. neve_calcola must run before neve_qs is read, or carico_neve gets a
             // stale value.
@@ -228,11 +228,11 @@ namespace ixraVel
                 sx.descrizione = "scale";
                 sx.numero = 3;
                 sx.peso_proprio_espl = 1;
-                sx.carico.carico_pp = (double)1;
-                sx.carico.carico_var = (double)4;
-                sx.carico.carico_perm = (double)0.5;
-                sx.carico.carico_neve = (double)0;
-                sx.carico.carico_neve_espl = (double)0;
+                sx.carico.carico_pp = 1;
+                sx.carico.carico_var = 4;
+                sx.carico.carico_perm = 0.5;
+                sx.carico.carico_neve = 0;
+                sx.carico.carico_neve_espl = 0;
                 sx.carico.cat_var = 2;
                 SolaiLegno.Add(sx);
                 // balconi
@@ -242,10 +242,10 @@ namespace ixraVel
                 sx.descrizione = "ballatoi";
                 sx.numero = 4;
                 sx.peso_proprio_espl = 1;
-                sx.carico.carico_pp = (double)1;
-                sx.carico.carico_var = (double)4;
-                sx.carico.carico_perm = (double)1;
-                sx.carico.carico_neve_espl = (double)0;
+                sx.carico.carico_pp = 1;
+                sx.carico.carico_var = 4;
+                sx.carico.carico_perm = 1;
+                sx.carico.carico_neve_espl = 0;
                 sx.carico.cat_var = 2;
                 SolaiLegno.Add(sx);
             }
@@ -547,7 +547,7 @@ namespace ixraVel
             // is.
             if (parete_std.piastra_tiedown.Forature.Count > 0)
                 parete_std.connettore_tiedown.foratura.sfalsamento_file = parete_std.piastra_tiedown.Forature[0].sfalsamento_file;
-            parete_std.connettore_holdown.foratura.sfalsamento_file = (int)1;
+            parete_std.connettore_holdown.foratura.sfalsamento_file = 1;
             // assegno per default EC5
             progetto.ParametriCalcolo.Norma = 2; // EC5
             parete_std.Norma = progetto.ParametriCalcolo.Norma;
@@ -555,7 +555,7 @@ namespace ixraVel
             parete_std.tirafondo_scorrimento = Archivio_connettori_scorrimento[0];
 
             //
-            parete_std.connettore_tiedown.numero_elementi = (int)30;
+            parete_std.connettore_tiedown.numero_elementi = 30;
                 progetto.ParametriCalcolo.vento_carico.durata = 3;
                 progetto.ParametriCalcolo.vento_carico.cat_var = 8;
             if (tipo == 1)
@@ -597,7 +597,7 @@ namespace ixraVel
             // imposto classe servizio da parametri globali
             if (progetto.ParametriCalcolo.classe_servizio < 1)
             {
-                progetto.ParametriCalcolo.classe_servizio = (int)1;
+                progetto.ParametriCalcolo.classe_servizio = 1;
             }
             sx.carico.classe_servizio  = progetto.ParametriCalcolo.classe_servizio;
             sx.trave.classe_servizio = progetto.ParametriCalcolo.classe_servizio;
@@ -619,12 +619,12 @@ namespace ixraVel
             clVentoCondizione vc=new clVentoCondizione();
             // imposto una condizione v1
             vc.numero = 1;
-            vc.direzione = (double)0;
+            vc.direzione = 0;
             vc.descrizione = "vento +X";
             progetto.ParametriCalcolo.vento_condizioni.Add(vc);
             vc = new clVentoCondizione();
             vc.descrizione = "vento -X";
-            vc.direzione = (double)180;
+            vc.direzione = 180;
             vc.numero = 2;
             progetto.ParametriCalcolo.vento_condizioni.Add(vc);
             // regole platform frame
@@ -637,7 +637,7 @@ namespace ixraVel
             // hold down lungo la struttura
             q_opzione = 0; // "fissa" da automatico dal class SDandard di clParete_standard q_apertura
             // assegno le altezze per hold down CLT per piani (nodi)
-            progetto.ParametriCalcolo.H = (double)1; // non uso dislivelli
+            progetto.ParametriCalcolo.H = 1; // non uso dislivelli
         }
         /// <summary>
         /// Makes sure the floor archive holds at least numminimo entries. Null entries are removed
@@ -702,7 +702,7 @@ namespace ixraVel
             cnx.ancorante_Vrd = 39;
             cnx.acciaio_classe = 6;
             cnx.numero = 1;
-            cnx.L = (int)200;
+            cnx.L = 200;
             cnx.prescrizioni = "calcestruzzo non fessurato";
             cnx.nome = "M16+resina vinilestere";
             cnx.descrizione = "M16x200-5.8 + resina vinilestere";
@@ -721,7 +721,7 @@ namespace ixraVel
             cnx.Tserr = 120;
             // This anchor sets no design shear Vrd, so it keeps whatever value clTirafondo starts
             // with.
-            cnx.ancorante_Nrd = (int)122;
+            cnx.ancorante_Nrd = 122;
             cnx.acciaio_classe = 6;
             cnx.prescrizioni = "calcestruzzo non fessurato";
             cnx.nome = "M20+resina vinilestere";
@@ -738,8 +738,8 @@ namespace ixraVel
             cnx.L = (220);
             cnx.Hmin_cls = (230);
             cnx.Tserr = (0);
-            cnx.ancorante_Nrd = (double)27.1;
-            cnx.ancorante_Vrd = (double)28.1;
+            cnx.ancorante_Nrd = 27.1;
+            cnx.ancorante_Vrd = 28.1;
             cnx.acciaio_classe = 8;
             cnx.prescrizioni = "calcestruzzo fessurato e non fessurato";
             cnx.nome = "M16 HIT-RE 500";
@@ -756,8 +756,8 @@ namespace ixraVel
             cnx.L = (250);
             cnx.Hmin_cls = (270);
             cnx.Tserr = (0);
-            cnx.ancorante_Nrd = (double)35.9;
-            cnx.ancorante_Vrd = (double)26.2;
+            cnx.ancorante_Nrd = 35.9;
+            cnx.ancorante_Vrd = 26.2;
             cnx.acciaio_classe = 8;
             cnx.prescrizioni = "calcestruzzo fessurato e non fessurato";
             cnx.nome = "M20 HIT-RE 500";
@@ -774,8 +774,8 @@ namespace ixraVel
             cnx.L = (160);
             cnx.Hmin_cls = (160);
             cnx.Tserr = (0);
-            cnx.ancorante_Nrd = (double)10;
-            cnx.ancorante_Vrd = (double)10;
+            cnx.ancorante_Nrd = 10;
+            cnx.ancorante_Vrd = 10;
             cnx.acciaio_classe = 6;
             cnx.prescrizioni = "calcestruzzo fessurato e non fessurato";
             cnx.nome = "Ancorante chimico M10";
@@ -792,8 +792,8 @@ namespace ixraVel
             cnx.L = (160);
             cnx.Hmin_cls = (160);
             cnx.Tserr = (0);
-            cnx.ancorante_Nrd = (double)15;
-            cnx.ancorante_Vrd = (double)15;
+            cnx.ancorante_Nrd = 15;
+            cnx.ancorante_Vrd = 15;
             cnx.acciaio_classe = 6;
             cnx.prescrizioni = "calcestruzzo fessurato e non fessurato";
             cnx.nome = "Ancorante chimico M12";
@@ -855,7 +855,7 @@ namespace ixraVel
             pp = new clBloccoPiastre();
             // Numbers after the second entry follow the archive size, so an entry that is built
             // but never added does not use up a number. After two adds this one gets 3.
-            pp.numero = (int)Archivio_Angolari_scorrimento.Count+1;
+            pp.numero = Archivio_Angolari_scorrimento.Count+1;
             pp.angolare_connettore_cemento = ""; // angolare x ancoraggio in cls
             pp.angolare_db_id = 0;
             clFunctionsGen.angolare_compila_dati(ref pp, "TCF200", iXlam);
@@ -876,7 +876,7 @@ namespace ixraVel
             pp = new clBloccoPiastre();
             // This TTF200 entry is configured but never added to Archivio_Angolari_scorrimento, so
             // the next entry's number is computed from the same count and both get 4.
-            pp.numero = (int)Archivio_Angolari_scorrimento.Count + 1;
+            pp.numero = Archivio_Angolari_scorrimento.Count + 1;
             pp.angolare_connettore_cemento = ""; // angolare x ancoraggio in cls
             pp.angolare_db_id = 0;
             // angolare standard 200x222x698 tipo admic67002
@@ -890,7 +890,7 @@ namespace ixraVel
             pp = new clBloccoPiastre();
             // With TTF200 left out of the archive, Count is still 3 here, so this TTN240 entry is
             // numbered 4.
-            pp.numero = (int)Archivio_Angolari_scorrimento.Count + 1;
+            pp.numero = Archivio_Angolari_scorrimento.Count + 1;
             pp.angolare_connettore_cemento = ""; // angolare x ancoraggio in cls
             pp.angolare_db_id = 0;
             // angolare standard 200x222x698 tipo admic67002
