@@ -355,7 +355,7 @@ namespace ixraVel
 						}
 					}
 
-					LISTedef.Add(new double[] { (double)tipocarico, ascissa, dz });
+					LISTedef.Add(new double[] { tipocarico, ascissa, dz });
 
 				}
 			}

@@ -249,7 +249,7 @@ namespace ixraVel
                         {
                             foreach (XmlNode xnode1Q in xnode2.SelectNodes("CARATTERISTICHE_ASTE_COMBINAZIONE"))
                             {
-                                xnode1 = (XmlNode)xnode1Q;
+                                xnode1 = xnode1Q;
                                 foreach (XmlNode st in xnode1.SelectNodes("asta"))
                                 {
                                     ( (XmlElement)st).SetAttribute( "numero", "");
@@ -290,7 +290,7 @@ namespace ixraVel
                         {
                             foreach (XmlNode xnodeQ in xnode.SelectNodes("DATI_ASTE_SPAZIALI/asta"))
                             {
-                                xnode2Q = (XmlNode)xnodeQ;
+                                xnode2Q = xnodeQ;
 
                                 s1 = "";
                                 if (xnode2Q.Attributes.GetNamedItem("numero") != null)
@@ -302,7 +302,7 @@ namespace ixraVel
                                     {
                                         foreach (XmlNode xnode1Q in xnode2.SelectNodes("CARATTERISTICHE_ASTE_COMBINAZIONE"))
                                         {
-                                            xnode1 = (XmlNode)xnode1Q;
+                                            xnode1 = xnode1Q;
                                         }
                                     }
                                 }
@@ -892,7 +892,7 @@ namespace ixraVel
                 foreach (XmlNode xnode1Q in xnode_cond.SelectNodes("condizione"))
                 {
                     ii++;
-                    xnode1 = (XmlNode)xnode1Q;
+                    xnode1 = xnode1Q;
                     if (xnode1.Attributes.GetNamedItem("numero") != null)
                     {
                         if (xnode1.Attributes.GetNamedItem("numero").Value == s_num)
@@ -919,7 +919,7 @@ namespace ixraVel
                 {
                     num_durata = 0;
 
-                    xnode1 = (XmlNode)xnode1Q;
+                    xnode1 = xnode1Q;
                     if (xnode1.Attributes.GetNamedItem("combinazione_tipo") != null &&
                         xnode1.Attributes.GetNamedItem("durata") != null &&
                         xnode1.Attributes.GetNamedItem("numero") != null)
