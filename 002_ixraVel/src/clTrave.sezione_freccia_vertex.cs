@@ -496,8 +496,8 @@ namespace ixraVel
 				}
 			}
 
-            int wa_1s2 = 1;
-			int wa_2s2 = 1;
+            int vincoloI = 1;
+			int vincoloF = 1;
 			// Deflecting length excludes the rigid end stretches, and negative rigid lengths count
 			// as zero. Truss members with a true length use Ltravever instead of L.
 			double L1 = this.L - Math.Max(this.tratto_rigido_in, 0) - Math.Max(0, tratto_rigido_fin);
@@ -522,8 +522,8 @@ namespace ixraVel
 				// is passed to the deflection routine.
 				c = this.SezXlam.Kv / (legno.Gm * this.sezA());
 			}
-			double[] str_def = clFunctionExtra.deformata_trave_max(L1, legno.E0m, legno.Gm, this.sezA(), this.sezIx(), Mi1, Mi2, qi, null, wa_1s2, wa_2s2, freccia_def_taglio, Arig,c);
-			double[] str_defB = clFunctionExtra.deformata_trave_max(L1, legno.E0m, legno.Gm, this.sezA(), this.sezIx(), Mfi1, Mfi2, qf, null, wa_1s2, wa_2s2, freccia_def_taglio, Arig, c);
+			double[] str_def = clFunctionExtra.deformata_trave_max(L1, legno.E0m, legno.Gm, this.sezA(), this.sezIx(), Mi1, Mi2, qi, null, vincoloI, vincoloF, freccia_def_taglio, Arig,c);
+			double[] str_defB = clFunctionExtra.deformata_trave_max(L1, legno.E0m, legno.Gm, this.sezA(), this.sezIx(), Mfi1, Mfi2, qf, null, vincoloI, vincoloF, freccia_def_taglio, Arig, c);
 
 			// The quasi-permanent deflection times kdef is the creep increment. Net deflection is
 			// the instantaneous characteristic deflection plus this increment.

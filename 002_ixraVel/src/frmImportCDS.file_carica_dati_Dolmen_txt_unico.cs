@@ -153,26 +153,26 @@ namespace ixraVel
                 return listaErrori;
             }
 
-            XmlNode xcacse = root.SelectSingleNode("CARATTERISTICHE_COMBINATE_ASTE");
-            if (xcacse == null)
+            XmlNode nodeCarattComb = root.SelectSingleNode("CARATTERISTICHE_COMBINATE_ASTE");
+            if (nodeCarattComb == null)
             {
-                xcacse = xdoc.CreateElement("CARATTERISTICHE_COMBINATE_ASTE");
-                root.AppendChild(xcacse);
+                nodeCarattComb = xdoc.CreateElement("CARATTERISTICHE_COMBINATE_ASTE");
+                root.AppendChild(nodeCarattComb);
             }
             // From here until the load-case section, each container node is found or created and
             // is emptied only in full mode. In the other modes new nodes are added next to the old
             // ones.
             if (modo == "completoVerAste_txt")
-                xcacse.RemoveAll();
+                nodeCarattComb.RemoveAll();
 
-            XmlNode xcaxtoc = xcacse.SelectSingleNode("CARATTERISTICHE_ASTE_COMBINAZIONE");
-            if (xcaxtoc == null)
+            XmlNode nodeCarattAsteComb = nodeCarattComb.SelectSingleNode("CARATTERISTICHE_ASTE_COMBINAZIONE");
+            if (nodeCarattAsteComb == null)
             {
-                xcaxtoc = xdoc.CreateElement("CARATTERISTICHE_ASTE_COMBINAZIONE");
-                xcacse.AppendChild(xcaxtoc);
+                nodeCarattAsteComb = xdoc.CreateElement("CARATTERISTICHE_ASTE_COMBINAZIONE");
+                nodeCarattComb.AppendChild(nodeCarattAsteComb);
             }
             if (modo == "completoVerAste_txt")
-                xcaxtoc.RemoveAll();
+                nodeCarattAsteComb.RemoveAll();
 
             try
             {
@@ -235,8 +235,8 @@ namespace ixraVel
                     ((XmlElement)xxx1).SetAttribute("UM", "kN");
                     ((XmlElement)xxx1).SetAttribute("UMm", "kNm");
 
-                    ((XmlElement)xcaxtoc).SetAttribute("UM", "kN");
-                    ((XmlElement)xcaxtoc).SetAttribute("UMm", "kNm");
+                    ((XmlElement)nodeCarattAsteComb).SetAttribute("UM", "kN");
+                    ((XmlElement)nodeCarattAsteComb).SetAttribute("UMm", "kNm");
 
                     // Values with an absolute size below 1e-4 in the source units are stored as 0,
                     // so printed values like -0.00001 do not appear as tiny signed forces.
@@ -921,8 +921,8 @@ namespace ixraVel
                                 // The force units are read from the printout only once and are
                                 // then cached as UM_orig/UMm_orig on the combination node, so
                                 // later blocks and later imports reuse them.
-                                if (xcaxtoc.Attributes.GetNamedItem("UM_orig") != null && xcaxtoc.Attributes.GetNamedItem("UMm_orig") != null)
-                                { s1 = xcaxtoc.Attributes.GetNamedItem("UM_orig").Value; s3 = xcaxtoc.Attributes.GetNamedItem("UMm_orig").Value; }
+                                if (nodeCarattAsteComb.Attributes.GetNamedItem("UM_orig") != null && nodeCarattAsteComb.Attributes.GetNamedItem("UMm_orig") != null)
+                                { s1 = nodeCarattAsteComb.Attributes.GetNamedItem("UM_orig").Value; s3 = nodeCarattAsteComb.Attributes.GetNamedItem("UMm_orig").Value; }
                                 else
                                 {
                                     // Lines are skipped until a "Unità di misura: ... Prog e
@@ -981,15 +981,15 @@ namespace ixraVel
                                         break;
                                     }
 
-                                    ((XmlElement)xcacse).SetAttribute("UM_orig", s1);
-                                    ((XmlElement)xcacse).SetAttribute("UM", "kN");
-                                    ((XmlElement)xcacse).SetAttribute("UMm_orig", s3);
-                                    ((XmlElement)xcacse).SetAttribute("UMm", "kNm");
+                                    ((XmlElement)nodeCarattComb).SetAttribute("UM_orig", s1);
+                                    ((XmlElement)nodeCarattComb).SetAttribute("UM", "kN");
+                                    ((XmlElement)nodeCarattComb).SetAttribute("UMm_orig", s3);
+                                    ((XmlElement)nodeCarattComb).SetAttribute("UMm", "kNm");
 
-                                    ((XmlElement)xcaxtoc).SetAttribute("UM_orig", s1);
-                                    ((XmlElement)xcaxtoc).SetAttribute("UM", "kN");
-                                    ((XmlElement)xcaxtoc).SetAttribute("UMm_orig", s3);
-                                    ((XmlElement)xcaxtoc).SetAttribute("UMm", "kNm");
+                                    ((XmlElement)nodeCarattAsteComb).SetAttribute("UM_orig", s1);
+                                    ((XmlElement)nodeCarattAsteComb).SetAttribute("UM", "kN");
+                                    ((XmlElement)nodeCarattAsteComb).SetAttribute("UMm_orig", s3);
+                                    ((XmlElement)nodeCarattAsteComb).SetAttribute("UMm", "kNm");
                                 }
 
                                 //kN | kNm
@@ -1145,11 +1145,11 @@ namespace ixraVel
                                                             // One element per member and combination holds both
                                                             // the _in and _fin ends. A later row for the same
                                                             // end overwrites the earlier one.
-                                                            XmlNode asta = xcaxtoc.SelectSingleNode("asta[@numero='" + nomeAsta + "' and @numcomb='" + numcaso + "']");
+                                                            XmlNode asta = nodeCarattAsteComb.SelectSingleNode("asta[@numero='" + nomeAsta + "' and @numcomb='" + numcaso + "']");
                                                             if (asta == null)
                                                             {
                                                                 asta = xdoc.CreateElement("asta");
-                                                                xcaxtoc.AppendChild(asta);
+                                                                nodeCarattAsteComb.AppendChild(asta);
                                                                 ((XmlElement)asta).SetAttribute("numero", nomeAsta);
                                                                 ((XmlElement)asta).SetAttribute("numcomb", numcaso);
                                                                 ((XmlElement)asta).SetAttribute("tipo", "asta");
@@ -1284,7 +1284,7 @@ namespace ixraVel
                                         foreach (XmlNode daElim in xsollastatemp.ChildNodes)
                                         {
                                             XmlNode xxonly = xdoc.ImportNode(daElim, true);
-                                            xcaxtoc.AppendChild(xxonly);
+                                            nodeCarattAsteComb.AppendChild(xxonly);
 
                                         }
                                         xsollastatemp.RemoveAll();
@@ -1476,13 +1476,13 @@ namespace ixraVel
                                                 ((XmlElement)comb).SetAttribute("descrizione", sigla);
                                                 ((XmlElement)comb).SetAttribute("numero", sigla);
 
-                                                string msh_cas;
-                                                msh_cas = sigla.Split('-')[0].Trim();
-                                                ((XmlElement)comb).SetAttribute("caso", msh_cas);
+                                                string numero_caso;
+                                                numero_caso = sigla.Split('-')[0].Trim();
+                                                ((XmlElement)comb).SetAttribute("caso", numero_caso);
 
                                                 for (int jj = 0; jj < vettDurCaCombinazione.GetLength(0); jj++)
                                                 {
-                                                    if (vettDurCaCombinazione[jj, 1] != null && vettDurCaCombinazione[jj, 1].Contains("," + msh_cas + ","))
+                                                    if (vettDurCaCombinazione[jj, 1] != null && vettDurCaCombinazione[jj, 1].Contains("," + numero_caso + ","))
                                                     {
                                                         s2 = vettDurCaCombinazione[jj, 0].ToLower();
                                                         // This lookup tests column 0, the class name.
@@ -1499,7 +1499,7 @@ namespace ixraVel
                                                     }
                                                 }
                                                 ((XmlElement)comb).SetAttribute("durata", ndurata);
-                                                XmlNode caso = xcase.SelectSingleNode("caso[@numero='" + msh_cas + "']");
+                                                XmlNode caso = xcase.SelectSingleNode("caso[@numero='" + numero_caso + "']");
                                                 if (caso != null && caso.Attributes.GetNamedItem("descrizione") != null)
                                                 {
                                                     s2 = caso.Attributes.GetNamedItem("descrizione").Value.ToLower();
@@ -1595,7 +1595,7 @@ namespace ixraVel
                                         foreach (XmlNode daElim in xsollastatemp.ChildNodes)
                                         {
                                             XmlNode xxonly = xdoc.ImportNode(daElim, true);
-                                            xcaxtoc.AppendChild(xxonly);
+                                            nodeCarattAsteComb.AppendChild(xxonly);
 
                                         }
                                         xsollastatemp.RemoveAll();
@@ -1616,7 +1616,7 @@ namespace ixraVel
                                 foreach (XmlNode daElim in xsollastatemp.ChildNodes)
                                 {
                                     XmlNode xxonly = xdoc.ImportNode(daElim, true);
-                                    xcaxtoc.AppendChild(xxonly);
+                                    nodeCarattAsteComb.AppendChild(xxonly);
                                 }
                                 xsollastatemp.RemoveAll();
                             }

@@ -331,8 +331,8 @@ namespace ixraVel
 							((XmlElement)oN).SetAttribute("UM_orig", um.Split('*')[0].Trim());
 							((XmlElement)oN).SetAttribute("UMm_orig", um);
 							string An_ind = "in";
-							string genz, Nodo_in, Nodo_fin, TCC;
-							genz = "";
+							string numero_asta, Nodo_in, Nodo_fin, TCC;
+							numero_asta = "";
 							Nodo_in = "";
 							Nodo_fin = "";
 							TCC = "";
@@ -407,7 +407,7 @@ namespace ixraVel
 								// that the X of the member's first section has not been read yet.
 								if (oR.Length == 1)
 								{
-									genz = oR[0].Trim(); // numero asta
+									numero_asta = oR[0].Trim(); // numero asta
 									fxf = -1000; // inizializzo
 								}
 								if (oR.Length >= 9)
@@ -437,9 +437,9 @@ namespace ixraVel
 										if ((oR[0].Trim()) != "")
 										{
 											comb = oR[0].Trim(); // a volte non c'è il numero dell'asta
-											if (genz == "" && dRowOffset == 1)
+											if (numero_asta == "" && dRowOffset == 1)
 											{
-												genz = comb.Split('(')[0].Trim();
+												numero_asta = comb.Split('(')[0].Trim();
 											}
 											// The first cell, e.g. "12 (3 4)", loses its
 											// parentheses and is split on spaces. Three tokens
@@ -456,7 +456,7 @@ namespace ixraVel
 											{
 												if (asta_comb[0].Trim() != "")
 												{
-													genz = asta_comb[0].Trim();
+													numero_asta = asta_comb[0].Trim();
 												}
 												Nodo_in = asta_comb[1];
 												Nodo_fin = asta_comb[2];
@@ -527,7 +527,7 @@ namespace ixraVel
 											{
 												continue;
 											}
-											((XmlElement)ogn).SetAttribute("numero", genz);
+											((XmlElement)ogn).SetAttribute("numero", numero_asta);
 											((XmlElement)ogn).SetAttribute("comb", nn_comb_prec);
 											((XmlElement)ogn).SetAttribute("icomb", nn_aste.ToString());
 											((XmlElement)ogn).SetAttribute("TCC", TCCo);
@@ -538,7 +538,7 @@ namespace ixraVel
 										}
 										else
 										{
-											namef = "asta[@numero='" + genz + "' and @comb='" + nn_comb_prec + "'  and @icomb='";
+											namef = "asta[@numero='" + numero_asta + "' and @comb='" + nn_comb_prec + "'  and @icomb='";
 											namef = namef + nn_aste.ToString() + "' and @Nodo_in='" + Nodo_in + "' and @Nodo_fin='";
 											namef = namef + Nodo_fin + "' and @TCC='" + TCCo + "']";
 											ogn = oN.SelectSingleNode(namef);
@@ -550,7 +550,7 @@ namespace ixraVel
 												{
 													continue;
 												}
-												((XmlElement)ogn).SetAttribute("numero", genz);
+												((XmlElement)ogn).SetAttribute("numero", numero_asta);
 												((XmlElement)ogn).SetAttribute("comb", nn_comb_prec);
 												((XmlElement)ogn).SetAttribute("icomb", nn_aste.ToString());
 												((XmlElement)ogn).SetAttribute("TCC", TCC);
