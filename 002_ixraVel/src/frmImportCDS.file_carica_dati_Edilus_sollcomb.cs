@@ -278,7 +278,7 @@ namespace ixraVel
                 txt_rga_in = sr_cds.ReadLine();
                 string txt = "";
                 string[] csat1;
-                string classse_legno = "";
+                string classe_legno = "";
                 string iDasta = "";
                 string iDastaTipo = "";
                 string iDastaNum = "";
@@ -323,7 +323,7 @@ namespace ixraVel
                         // 24h" becomes one token "GL24h" and can match the archive.
                         txt = txt_rga_in.Replace(" GL ", " GL").Replace("MATERIALE:", "");
                         csat1 = txt.Split(' ');
-                        classse_legno = ""; nposi = 0;
+                        classe_legno = ""; nposi = 0;
                         for (nposi = 0; nposi < csat1.Length; nposi++)
                         {
                             txt = csat1[nposi].Trim().Replace("(", "").Replace(")", "").Replace(";", "");
@@ -341,7 +341,7 @@ namespace ixraVel
                                     {
                                         if (txt == archltemp.classe.ToLower())
                                         {
-                                            classse_legno = archltemp.classe;
+                                            classe_legno = archltemp.classe;
                                             break;
                                         }
                                     }
@@ -374,7 +374,7 @@ namespace ixraVel
                             ((XmlElement)xf).SetAttribute("Nodo_in", "0");
                             ((XmlElement)xf).SetAttribute("Nodo_fin", "0");
                             ((XmlElement)xf).SetAttribute("sezione", "0");
-                            ((XmlElement)xf).SetAttribute("materiale_classe", classse_legno);
+                            ((XmlElement)xf).SetAttribute("materiale_classe", classe_legno);
                         }
                         //+++   nuova asta
                         if (xf == null)
@@ -386,11 +386,11 @@ namespace ixraVel
                             ((XmlElement)xf).SetAttribute("Nodo_in", "0");
                             ((XmlElement)xf).SetAttribute("Nodo_fin", "0");
                             ((XmlElement)xf).SetAttribute("sezione", "0");
-                            ((XmlElement)xf).SetAttribute("materiale_classe", classse_legno);
+                            ((XmlElement)xf).SetAttribute("materiale_classe", classe_legno);
                         }
                         ((XmlElement)xf).SetAttribute("ID", iDasta);
                         //+++    materiale trave
-                        xf1 = xmateriali.SelectSingleNode("materiale[@classe='" + classse_legno + "']");
+                        xf1 = xmateriali.SelectSingleNode("materiale[@classe='" + classe_legno + "']");
                         // A material missing from the archive is added and marked fake="1". Its
                         // number is the archive's child count after appending, for example 3 when
                         // two materials were already present.
@@ -401,9 +401,9 @@ namespace ixraVel
                             nclasse = xmateriali.ChildNodes.Count;
                             ((XmlElement)xf1).SetAttribute("numero", nclasse.ToString());
                             ((XmlElement)xf).SetAttribute("materiale", nclasse.ToString());
-                            ((XmlElement)xf1).SetAttribute("classe", classse_legno);
+                            ((XmlElement)xf1).SetAttribute("classe", classe_legno);
                             ((XmlElement)xf1).SetAttribute("tipo", "legno");
-                            ((XmlElement)xf1).SetAttribute("descrizione", classse_legno);
+                            ((XmlElement)xf1).SetAttribute("descrizione", classe_legno);
                             ((XmlElement)xf1).SetAttribute("fake", "1");
                         }
                         else
@@ -740,7 +740,7 @@ namespace ixraVel
                     if (txt_rga_in == null) break;
                 }
                 // Only the material class of the last member read is checked here.
-                if (classse_legno == "")
+                if (classe_legno == "")
                 {
                     csat_cds = "Non è stato possibile determinare la classe del legno per l'asta ID = " + iDastaNum.ToLower() + ".";
                     csat_cds = csat_cds + "\n Il materiale andrà assegnato esplicitamente nei dati dell'asta in legno.";

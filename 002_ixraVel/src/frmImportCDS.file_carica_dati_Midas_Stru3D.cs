@@ -172,10 +172,10 @@ namespace ixraVel
             progressbar.Maximum = i_max;
             progressbar.Value = 0;
             try {
-                XmlNode combniazioni = root.SelectSingleNode(xCombinazioni_name);
-                if (combniazioni == null) {
-                    combniazioni = xmlDoc.CreateElement(xCombinazioni_name);
-                    root.AppendChild(combniazioni);
+                XmlNode combinazioni = root.SelectSingleNode(xCombinazioni_name);
+                if (combinazioni == null) {
+                    combinazioni = xmlDoc.CreateElement(xCombinazioni_name);
+                    root.AppendChild(combinazioni);
                 }
                 XmlNode condizioni = root.SelectSingleNode(xCondizioni_name);
                 if (condizioni == null) {
@@ -196,9 +196,9 @@ namespace ixraVel
                         if (!(node == null)) {
                             node.ParentNode.RemoveChild(node);
                         }
-                        // The combination list was just removed, so combniazioni usually becomes
+                        // The combination list was just removed, so combinazioni usually becomes
                         // null here and is recreated just below with the xCombinazioni_name tag.
-                        combniazioni = root.SelectSingleNode("CARATTERISTICHE_COMBINATE_ASTE");
+                        combinazioni = root.SelectSingleNode("CARATTERISTICHE_COMBINATE_ASTE");
                         // Skips at most 100 lines up to the dashed rule under the header. The
                         // dashes give the column widths used below. If no rule shows up, the last
                         // line read is used instead.
@@ -234,9 +234,9 @@ namespace ixraVel
                             durataW1 = parts[0].Length;
                             durataW2 = parts[1].Length;
                         }
-                        if (combniazioni == null) {
-                            combniazioni = xmlDoc.CreateElement(xCombinazioni_name);
-                            root.AppendChild(combniazioni);
+                        if (combinazioni == null) {
+                            combinazioni = xmlDoc.CreateElement(xCombinazioni_name);
+                            root.AppendChild(combinazioni);
                         }
                         if (condizioni == null) {
                             condizioni = xmlDoc.CreateElement(xCondizioni_name);
@@ -296,8 +296,8 @@ namespace ixraVel
                                         // lower it.
                                         if (nuovoC == 0) {
                                             //prendo il nodo in cui ho inserito l'ultima combinazione e lo completo
-                                            if (combniazioni.ChildNodes.Count != 0) {
-                                                XmlNode pp = combniazioni.LastChild;
+                                            if (combinazioni.ChildNodes.Count != 0) {
+                                                XmlNode pp = combinazioni.LastChild;
                                                 if (!(pp == null)) {
                                                     if (!(pp.Name != "combinazione")) {
                                                         ccombinazioneCorrente = new clCarico();
@@ -354,7 +354,7 @@ namespace ixraVel
                                                 if (parts[1].Trim().ToLower() != "gen.comb") {
                                                     continue;
                                                 }
-                                                int combisima = 0;
+                                                int comb_sisma = 0;
                                                 ccombinazioneCorrente = new clCarico();
                                                 // Combinations are numbered 1, 2, 3... in the order
                                                 // they are read. This numero is what the force
@@ -397,7 +397,7 @@ namespace ixraVel
                                                                 if (valoredb != 0) {
                                                                     ccombinazioneCorrente.combinazione_tipo = 2;
                                                                     ccombinazioneCorrente.durata = 4;
-                                                                    combisima = 1;
+                                                                    comb_sisma = 1;
                                                                     break;
                                                                 }
                                                                 scopia = "";
@@ -408,9 +408,9 @@ namespace ixraVel
                                                 comb.SetAttribute("numero", ccombinazioneCorrente.numero.ToString());
                                                 comb.SetAttribute("tipo", ccombinazioneCorrente.combinazione_tipo.ToString());
                                                 comb.SetAttribute("sigla", ccombinazioneCorrente.descrizione);
-                                                comb.SetAttribute("sisma", combisima.ToString());
+                                                comb.SetAttribute("sisma", comb_sisma.ToString());
                                                 comb.SetAttribute("durata", ccombinazioneCorrente.durata.ToString());
-                                                combniazioni.AppendChild(comb);
+                                                combinazioni.AppendChild(comb);
                                             } catch {
                                             }
                                         }
