@@ -592,8 +592,7 @@ namespace ixraVel
             {
                 calcola_VertexList_long(ruotata, Rot_PI);
             }
-            List<double[]> ListPt = clFunctionsGen.get_List_db_from_Array(this.VertexList_long);
-            return ListPt;
+            return clFunctionsGen.get_List_db_from_Array(this.VertexList_long);
         }
         /// <summary>
         /// Returns 1 when stored and 0 when fewer than three points are given. The rotation is
