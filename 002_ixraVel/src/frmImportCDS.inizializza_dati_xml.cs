@@ -176,7 +176,7 @@ namespace ixraVel
 
                 // Each section reader ignores a null node, so a file lacking a section keeps the
                 // previous list for that section.
-                crea_Condizoni_carico_da_xml(xcondizioni);
+                crea_Condizioni_carico_da_xml(xcondizioni);
                 crea_Combinazioni_calcolo_da_xml(xcombinazioni);
                 crea_TabCoeffComb_da_xml(xtabcoeffcomb);
 
@@ -189,7 +189,7 @@ namespace ixraVel
                 return;
             }
         }
-        private void crea_Condizoni_carico_da_xml(System.Xml.XmlNode xCondizioni)
+        private void crea_Condizioni_carico_da_xml(System.Xml.XmlNode xCondizioni)
         {
             if (xCondizioni == null)
             {
