@@ -65,10 +65,10 @@ namespace ixraVel
                 // A new table is appended at the end of xStampa, after the title block written
                 // just above it.
                 XnodeTabella = unione.XmlDoc.CreateElement("tabella"); 
-                xNode_tabella = (XmlNode)XnodeTabella;
+                xNode_tabella = XnodeTabella;
                 unione.xStampa.AppendChild(xNode_tabella);
             }
-            xNode_tabella = (XmlNode)XnodeTabella;
+            xNode_tabella = XnodeTabella;
 
             // In tabdati the first index is the row and the second is the column. ci counts rows
             // and ri counts columns, so this is 2 rows by 2 columns, and colsw "100|400" gives one
