@@ -249,8 +249,7 @@ namespace ixraVel
                     foreach (vdLayer l in VD2.ActiveDocument.Layers) {
                         Progetto.dxf_import_layers.Add(l.LayerName);
                     }
-                    object tmp = VD2.ActiveDocument.GetBoundExtends();
-                    double[] ex = (double[])tmp;
+                    double[] ex = (double[])VD2.ActiveDocument.GetBoundExtends();
                     // A zero vertical span of the drawing extents is taken to mean the file holds
                     // no entities.
                     if (ex[3] - ex[1] == 0) {

@@ -112,8 +112,7 @@ namespace ixraVel
                             {
                                 // bcalcolata is passed as the flag for timber checks; the summary
                                 // is rebuilt into the wall before parete.xVerifiche is shown.
-                                bool legno = struttura_platformframe.bcalcolata;
-                                XmlNode nw = clFunctionsGen.parete_get_xmlnode_sintesi_verifiche(ref parete, legno);
+                                XmlNode nw = clFunctionsGen.parete_get_xmlnode_sintesi_verifiche(ref parete, struttura_platformframe.bcalcolata);
                                 show_report_WB(ref parete.xVerifiche, true, ref RTB_verifica, "");
                             }
                         }
@@ -1062,8 +1061,7 @@ namespace ixraVel
 				result=VD1.ActiveDocument.SaveAs(filedwg, VdConstFileVer.vdSAVEVER_DXF);
 				if (result == false)
 				{
-					string errore=VD1.ActiveDocument.FileError.ToString();
-					MessageBox.Show(filedwg+"\n"+errore);
+					MessageBox.Show(filedwg+"\n"+VD1.ActiveDocument.FileError.ToString());
 				}
 				else
 				{

@@ -524,8 +524,7 @@ namespace ixraVel
         {
             // The first pick with "USER" lets the user choose interactively. Its result is
             // replaced by the entity found at the point picked next.
-            object ef = VD1.ActiveDocument.Get3dEntityFromPOINT("USER");
-            vdFigure va = (vdFigure)ef;
+            vdFigure va = (vdFigure)VD1.ActiveDocument.Get3dEntityFromPOINT("USER");
             object p1 = VD1.Utility.GetPoint();
             string tt = "";
             va = VD1.ActiveDocument.Get3dEntityFromPOINT(p1);
@@ -657,8 +656,7 @@ namespace ixraVel
         private void progettiRecentiToolStripMenuItem_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             // The caption of the dropped-down item is taken as the project path to open.
-            string e1 = e.ClickedItem.Text;
-            apri_progetto(e1, "");
+            apri_progetto(e.ClickedItem.Text, "");
         }
         private void verificaToolStripMenuItem_Click(object sender, EventArgs e)
         {

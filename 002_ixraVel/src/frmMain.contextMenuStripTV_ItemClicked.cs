@@ -23,8 +23,7 @@ namespace ixraVel
 			// AfterSelect by itself.
 			if (e.Node != TV1.SelectedNode) { return; }
 			
-			TreeViewEventArgs ee = new TreeViewEventArgs(e.Node);
-			TV1_AfterSelect(sender, ee);
+			TV1_AfterSelect(sender, new TreeViewEventArgs(e.Node));
 			
 			return;
 		}

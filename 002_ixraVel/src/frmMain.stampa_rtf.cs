@@ -658,8 +658,7 @@ namespace ixraVel
             List<XmlNode> br_l = new List<XmlNode>();
 
             //caricamento solaio
-            List<clTrave> tl = unione.travi;
-            foreach (clTrave t in tl)
+            foreach (clTrave t in unione.travi)
             {
                 // Loads taken from the floor are recomputed before their tables are copied, but
                 // only for beams that have loads and are marked for printing.

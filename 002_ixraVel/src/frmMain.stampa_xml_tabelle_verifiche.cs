@@ -336,8 +336,7 @@ namespace ixraVel
                     else
                     {
                         //cerco il minimo
-                        string s2 = arr3[icol_cmin];
-                        s = clFunctionsGen.func_converti_string_to_db(s2);
+                        s = clFunctionsGen.func_converti_string_to_db(arr3[icol_cmin]);
                         // k is not advanced here. Each row with a new smaller value overwrites the
                         // same slot, so the slot ends up holding the row with the smallest value.
                         // On a tie, the earlier row is kept.
