@@ -25,8 +25,8 @@ namespace ixraVel
             int num1 = 8;
             int num2 = 100;
             int num3 = 200;
-            string stampaSettingTablesBorders1 = StampaSetting_Gen.tabella_borders;
-            string stampaSettingTablesBorders2 = "l";
+            string tabella_borders = StampaSetting_Gen.tabella_borders;
+            string tabella_align = "l";
             string stampaSettingColsw = "";
             if (b_numerazione)
                 num1 += 2;
@@ -34,8 +34,8 @@ namespace ixraVel
                 XParent = unione.xStampa;
             XmlNode xmlNode2 = unione.XmlDoc.CreateElement("tabella");
             XParent.AppendChild(xmlNode2);
-            ((XmlElement)xmlNode2).SetAttribute("align", stampaSettingTablesBorders2);
-            ((XmlElement)xmlNode2).SetAttribute("border", stampaSettingTablesBorders1);
+            ((XmlElement)xmlNode2).SetAttribute("align", tabella_align);
+            ((XmlElement)xmlNode2).SetAttribute("border", tabella_borders);
             int aintColSize = 6;
             string fileImg = "";
             // A name that contains a backslash is taken as a full path; otherwise it is looked up
@@ -182,8 +182,8 @@ namespace ixraVel
                 aintColSize,
                 "tabella_geometria_angolare_" + angolare.numero.ToString(),
                 stampaSettingColsw,
-                stampaSettingTablesBorders2,
-                stampaSettingTablesBorders1, "dati connettori", "",
+                tabella_align,
+                tabella_borders, "dati connettori", "",
                 strArray1);
             // The title cell is the second cell of the first row, so it gets merged across all six
             // columns as a bold header; if the picture block below runs, the first cell holds
@@ -219,8 +219,8 @@ namespace ixraVel
             int num1 = 8;
             int num2 = 100;
             int num3 = 200;
-            string stampaSettingTablesBorders1 = StampaSetting_Gen.tabella_borders;
-            string stampaSettingTablesBorders2 = "l";
+            string tabella_borders = StampaSetting_Gen.tabella_borders;
+            string tabella_align = "l";
             string stampaSettingColsw = "";
             if (b_numerazione)
                 num1 += 2;
@@ -230,8 +230,8 @@ namespace ixraVel
                 XParent = unione.xStampa;
             XmlNode xmlNode2 = unione.XmlDoc.CreateElement("tabella");
             XParent.AppendChild(xmlNode2);
-            ((XmlElement)xmlNode2).SetAttribute("align", stampaSettingTablesBorders2);
-            ((XmlElement)xmlNode2).SetAttribute("border", stampaSettingTablesBorders1);
+            ((XmlElement)xmlNode2).SetAttribute("align", tabella_align);
+            ((XmlElement)xmlNode2).SetAttribute("border", tabella_borders);
             int aintColSize = 6;
             string fileImg = "";
             // Any stored picture for the hanger is used first. Only when it is missing is a 3D
@@ -415,8 +415,8 @@ namespace ixraVel
                 aintColSize,
                 "tabella_geometria_scarpa_" + scarpa.numero.ToString(),
                 stampaSettingColsw,
-                stampaSettingTablesBorders2,
-                stampaSettingTablesBorders1, "dati connettori", "",
+                tabella_align,
+                tabella_borders, "dati connettori", "",
                 strArray1);
             XmlNode child1 = xmlNode2.ChildNodes[0].ChildNodes[1];
             ((XmlElement)child1).SetAttribute("merge", aintColSize.ToString() + "|1");
@@ -483,8 +483,8 @@ namespace ixraVel
             int num1 = 8;
             int num2 = 100;
             int num3 = 200;
-            string stampaSettingTablesBorders1 = StampaSetting_Gen.tabella_borders;
-            string stampaSettingTablesBorders2 = "l";
+            string tabella_borders = StampaSetting_Gen.tabella_borders;
+            string tabella_align = "l";
             string stampaSettingColsw = "";
             if (b_numerazione)
                 num1 += 2;
@@ -492,8 +492,8 @@ namespace ixraVel
                 XParent = unione.xStampa;
             XmlNode xmlNode2 = unione.XmlDoc.CreateElement("tabella");
             XParent.AppendChild(xmlNode2);
-            ((XmlElement)xmlNode2).SetAttribute("align", stampaSettingTablesBorders2);
-            ((XmlElement)xmlNode2).SetAttribute("border", stampaSettingTablesBorders1);
+            ((XmlElement)xmlNode2).SetAttribute("align", tabella_align);
+            ((XmlElement)xmlNode2).SetAttribute("border", tabella_borders);
             int aintColSize = 6;
             string lstrFilePath1 = "";
             string path = Path.Combine(System.Windows.Forms.Application.StartupPath, "files");
@@ -641,8 +641,8 @@ namespace ixraVel
                 aintColSize,
                 "tabella_geometria_sherpa_" + sherpa.numero.ToString(),
                 stampaSettingColsw,
-                stampaSettingTablesBorders2,
-                stampaSettingTablesBorders1, "dati connettori", "",
+                tabella_align,
+                tabella_borders, "dati connettori", "",
                 strArray1);
             XmlNode child1 = xmlNode2.ChildNodes[0].ChildNodes[1];
             ((XmlElement)child1).SetAttribute("merge", aintColSize.ToString() + "|1");
