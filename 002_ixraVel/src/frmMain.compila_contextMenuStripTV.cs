@@ -575,9 +575,9 @@ namespace ixraVel
                 {
                     // Creates the material from the grid values and then reloads both grid and
                     // menu on the id that the creation call returns.
-                    int s2 = nuovo_materialelegno_daPG1();
-                    compila_PG1("matlegno", s2, 0);
-                    compila_msTV("matlegno", s2);
+                    int newID = nuovo_materialelegno_daPG1();
+                    compila_PG1("matlegno", newID, 0);
+                    compila_msTV("matlegno", newID);
                 }
                 else if (e.ClickedItem.Text == "inserisci nuovo")
                 {
