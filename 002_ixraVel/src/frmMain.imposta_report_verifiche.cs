@@ -52,7 +52,7 @@ namespace ixraVel
                         // An existing "marked" attribute is left as it is, whatever its value. The
                         // attribute is added only where it is missing, so running this again
                         // changes nothing.
-                        if (((string)sigla).ToLower().Contains("non ver") && xMsg.Attributes.GetNamedItem("marked") == null)
+                        if (sigla.ToLower().Contains("non ver") && xMsg.Attributes.GetNamedItem("marked") == null)
                         {
                             ((XmlElement)xMsg).SetAttribute("marked", "1");
                         }
@@ -421,8 +421,8 @@ namespace ixraVel
                                     {
                                         // The distance check is compared exactly with 0 and 1. Any
                                         // other value adds no suffix.
-                                        if (unione.Fuoco.status_verifica_distanza == (double)0) { nota += " - Ver.dist. : NO"; }
-                                        if (unione.Fuoco.status_verifica_distanza == (double)1) { nota += " - Ver.dist : OK"; }
+                                        if (unione.Fuoco.status_verifica_distanza == 0) { nota += " - Ver.dist. : NO"; }
+                                        if (unione.Fuoco.status_verifica_distanza == 1) { nota += " - Ver.dist : OK"; }
                                     }
 
                                     break;
@@ -523,7 +523,7 @@ namespace ixraVel
                     if (xMsg.Attributes.GetNamedItem("report") != null)
                     {
                         sigla = xMsg.Attributes.GetNamedItem("report").Value;
-                        if (((string)sigla).ToLower().Contains("non ver") && xMsg.Attributes.GetNamedItem("marked") == null)
+                        if (sigla.ToLower().Contains("non ver") && xMsg.Attributes.GetNamedItem("marked") == null)
                         {
                             ((XmlElement)xMsg).SetAttribute("marked", "1");
                         }
@@ -826,8 +826,8 @@ namespace ixraVel
                                     if (unione.fuoco_verifica_status >= 0) { nota = "c.sic.fuoco = " + Math.Round(mem_res, 2); }
                                     if (unione.Fuoco != null)
                                     {
-                                        if (unione.Fuoco.status_verifica_distanza == (double)0) { nota += " - Ver.dist. : NO"; }
-                                        if (unione.Fuoco.status_verifica_distanza == (double)1) { nota += " - Ver.dist : OK"; }
+                                        if (unione.Fuoco.status_verifica_distanza == 0) { nota += " - Ver.dist. : NO"; }
+                                        if (unione.Fuoco.status_verifica_distanza == 1) { nota += " - Ver.dist : OK"; }
                                     }
 
                                     break;

@@ -721,7 +721,7 @@ namespace ixraVel
                                     // and torsional parts, scaled by the wall's delta_X factor.
                                     // The "Vexv" attribute written before is replaced with this
                                     // combined value.
-                                    wvalore = ((double)vx) * wvalore + ((double)vm) * M1;
+                                    wvalore = vx * wvalore + vm * M1;
                                     wvalore = wvalore * pw.delta_X;
                                     ((System.Xml.XmlElement)node0).SetAttribute("Vexv",
                                         Math.Round(wvalore, 4).ToString());
@@ -770,7 +770,7 @@ namespace ixraVel
                                        Math.Round((vx) * (wvalore), 4).ToString());
                                     ((System.Xml.XmlElement)node0).SetAttribute("Vemx_sld",
                                         Math.Round((vm) * M1, 4).ToString());
-                                    wvalore = ((double)vx) * wvalore + ((double)vm) * M1;
+                                    wvalore = vx * wvalore + vm * M1;
                                     wvalore = wvalore * pw.delta_X;
                                     ((System.Xml.XmlElement)node0).SetAttribute("Vexv_sld",
                                         Math.Round(wvalore, 4).ToString());
@@ -811,7 +811,7 @@ namespace ixraVel
                                     ((System.Xml.XmlElement)node0).SetAttribute("Vemy",
                                         Math.Round((vm) * M1, 4).ToString());
 
-                                    wvalore = ((double)vx) * wvalore + ((double)vm) * M1;
+                                    wvalore = vx * wvalore + vm * M1;
 
                                     wvalore = wvalore * pw.delta_Y;
 
@@ -843,7 +843,7 @@ namespace ixraVel
                                             Math.Round((vx) * (wvalore), 4).ToString());
                                     ((System.Xml.XmlElement)node0).SetAttribute("Vemy_sld",
                                             Math.Round((vm) * M1, 4).ToString());
-                                    wvalore = ((double)vx) * wvalore + ((double)vm) * M1;
+                                    wvalore = vx * wvalore + vm * M1;
                                     wvalore = wvalore * pw.delta_Y;
                                     ((System.Xml.XmlElement)node0).SetAttribute("Vey_sld",
                                             Math.Round(wvalore, 4).ToString());
