@@ -422,9 +422,8 @@ namespace ixraVel {
                     i = 0;
                     // One row per layer. Rows are numbered from 1, and tags read
                     // "SezXlam.strato.<i>.s".
-                    foreach (double sg in trave.SezXlam.strati)
+                    foreach (double sp in trave.SezXlam.strati)
                     {
-                        double sp = (double)sg;
                         i++;
                         subItem_local2 = subItem_local.AddChildItem(PropertyItemType.PropertyItemString, "sp. " + (i).ToString(), sp.ToString() + " mm");
                         subItem_local2.Tag = "SezXlam.strato." + i.ToString() + ".s";

@@ -435,9 +435,8 @@ namespace ixraVel
                 // r makes sure each wall is counted at most once, even when several of its lists
                 // hold nonzero values.
                 int r = 0;
-                foreach (double vv in P.vento_cp_copertura_falda_in)
+                foreach (double v in P.vento_cp_copertura_falda_in)
                 {
-                    double v = (double) vv;
                     if (v != 0)
                     {
                         r++;
@@ -447,9 +446,8 @@ namespace ixraVel
                 }
                 if (r <= 0)
                 {
-                    foreach (double vv in P.vento_cp_copertura_falda_fin)
+                    foreach (double v in P.vento_cp_copertura_falda_fin)
                     {
-                        double v = (double)vv;
                         if (v != 0)
                         {
                             r++;
@@ -459,9 +457,8 @@ namespace ixraVel
                     }
                     if (r <= 0)
                     {
-                        foreach (double dd in P.vento_cp_diretto)
+                        foreach (double d in P.vento_cp_diretto)
                         {
-                            double d = (double)dd;
                             if (d != 0)
                             {
                                 r++;
@@ -478,16 +475,14 @@ namespace ixraVel
                 if (P != null)
                 {
                     double C3 = 0;
-                    foreach (double dd in P.vento_cp_copertura_falda_in)
+                    foreach (double d in P.vento_cp_copertura_falda_in)
                     {
-                        double d = (double) dd;
                         C3 += Math.Abs(d);
                     }
 
                     double C4 = 0;
-                    foreach (double dd in P.vento_cp_copertura_falda_fin)
+                    foreach (double d in P.vento_cp_copertura_falda_fin)
                     {
-                        double d = (double) dd;
                         C4 += Math.Abs(d);
                     }
 
