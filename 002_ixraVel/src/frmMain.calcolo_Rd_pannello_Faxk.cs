@@ -671,10 +671,10 @@ namespace ixraVel
                 return warning;
             }
 
-            double Ap = 3.141592653589793 * d * d / 4;
+            double Ap = Math.PI * d * d / 4;
             // Aan is the bolt-side limit, fdN times the gross shank area.
             double Aan = bullone.fdN * Ap;
-            double Ars = 3.141592653589793 * (Math.Pow(bullone.rondella.dext, 2) - Math.Pow(bullone.rondella.dint, 2)) / 4;
+            double Ars = Math.PI * (Math.Pow(bullone.rondella.dext, 2) - Math.Pow(bullone.rondella.dint, 2)) / 4;
             // With a steel plate the washer area is replaced by a disc whose diameter is min(12 t,
             // 4 d). Example: t = 5, d = 12 gives min(60, 48) = 48, area ≈ 1809.6 mm2.
             if (t_piastra > 0)
@@ -683,7 +683,7 @@ namespace ixraVel
                 double a2 = 4 * d;
                 double L = a1;
                 if (a2 < L) L = a2;
-                Ars = 3.141592653589793 * (L * L) / 4;
+                Ars = Math.PI * (L * L) / 4;
             }
 
             double fd90k = legno.fc90k;
