@@ -392,7 +392,7 @@ namespace ixraVel
       double gmod = Lv.gammaMu(unione.Norma, T.legno.classe, T.legno.colonna_DM2018, unione.gM_sism_2018,1);
       double kmod_gmod = fmod / gmod;
       double fc000 = T.legno.fc90k * kmod_gmod;
-      double fvvv = T.legno.fvk * kmod_gmod;
+      double fvd_vento = T.legno.fvk * kmod_gmod;
       double FT90 = T.legno.ft90k * 2;
 
       double Fax_d = C.FvRk  ;
@@ -449,12 +449,12 @@ namespace ixraVel
 
       msg = "fcd compr. vento  :  " + Math.Round(fc000,2).ToString() + " N/mm2 ; tensione resist. di prog. a compressione ortogonale per carico da vento";
       unione.xml_add_msg(msg, sStore, err_desc, FASE);
-      msg = "fvd vento  :  " + Math.Round(fvvv,2).ToString() + " N/mm2  : tensione resist. di prog. a taglio per carico da vento";
+      msg = "fvd vento  :  " + Math.Round(fvd_vento,2).ToString() + " N/mm2  : tensione resist. di prog. a taglio per carico da vento";
       unione.xml_add_msg(msg, sStore, err_desc, FASE);
 
       msg = "Fcd compr. vento  :  " + Math.Round(fc000 * Ac / 1000,2).ToString() + " kN : resistenza a compressione ortogonale per carico da vento";
       unione.xml_add_msg(msg, sStore, err_desc, FASE);
-      msg = "Fvd vento  :  " + Math.Round(fvvv * Au / 1000,2).ToString() + " kN  : resistenza a taglio per carico da vento";
+      msg = "Fvd vento  :  " + Math.Round(fvd_vento * Au / 1000,2).ToString() + " kN  : resistenza a taglio per carico da vento";
       unione.xml_add_msg(msg, sStore, err_desc, FASE);
 
       Fv_rd = 0;
@@ -862,9 +862,9 @@ namespace ixraVel
       // further down, by fixed index 6.
       st[I, J] = "MASCHIATURA"; I++;
       st[I, J] = Math.Round(fc000, 2).ToString(); I++;
-      st[I, J] = Math.Round(fvvv, 2).ToString(); I++;
+      st[I, J] = Math.Round(fvd_vento, 2).ToString(); I++;
       
-      W = (Math.Min(fc000 * Ac, fvvv * Au) / 1000.0);
+      W = (Math.Min(fc000 * Ac, fvd_vento * Au) / 1000.0);
       st[I, J] = Math.Round(W, 2).ToString(); I++;
       // The internal bar adds to the notch only when C.esiste is 1. At 0 its term is zero.
       double Fax_s = C.esiste * Fax_d * kmod_gmod / 1000;

@@ -29,10 +29,10 @@ namespace ixraVel
                 string[] split = profilo_id.Split('-');
                 if (split.Length < 2) return null;
                 string id = split[1];
-                XmlNode xSomething = xRip.SelectSingleNode("PROFILO/sezione[@id='" + id + "']");
+                XmlNode xSezione = xRip.SelectSingleNode("PROFILO/sezione[@id='" + id + "']");
                 string descr = "";
-                if (xSomething != null && xSomething.SelectSingleNode("descrizione") != null)
-                    descr = xSomething.SelectSingleNode("descrizione").InnerText;
+                if (xSezione != null && xSezione.SelectSingleNode("descrizione") != null)
+                    descr = xSezione.SelectSingleNode("descrizione").InnerText;
                 messaggio =
                     "Vuoi ripristinare l'intero archivio?\nScegli l'opzione:\n\n SI : annulla tutte le modifiche apportate ripristinando i valori di default per  tutti i materiali legno \n\n ";
                 messaggio +=
@@ -81,13 +81,13 @@ namespace ixraVel
                 {
                     // Restoring a single profile needs the selected section in both the user and
                     // the standard archive. If it is missing from either, nothing is saved.
-                    if (xSomething == null) return null;
+                    if (xSezione == null) return null;
                     XmlNode xStdFind = xStd.SelectSingleNode("PROFILO/sezione[@id='" + id + "']");
                     if (xStdFind == null) return null;
-                    xSomething.InnerXml = xStdFind.InnerXml;
+                    xSezione.InnerXml = xStdFind.InnerXml;
                     xRip.OwnerDocument.Save(ArchivioProfiliUtenteFile);
                     compila_PG1_ArchivioProfili(id, "");
-                    xRet = xSomething;
+                    xRet = xSezione;
                 }
             }
             return xRet;
