@@ -14,9 +14,7 @@ namespace ixraVel
         /// </summary>
         public double func_k(double beta_c, double lamda_rel, double beta_0)
         {
-            double y;
-            y = 0.5*(1 + beta_c*(lamda_rel - beta_0) + lamda_rel*lamda_rel);
-            return y;
+            return 0.5*(1 + beta_c*(lamda_rel - beta_0) + lamda_rel*lamda_rel);
         }
 
         /// <summary>
@@ -25,7 +23,7 @@ namespace ixraVel
         /// </summary>
         public double func_kc(double beta_c, double lamda_rel, double beta_0)
         {
-            double k, kc, y;
+            double k, kc;
             k = func_k(beta_c, lamda_rel, beta_0);
             kc = k + Math.Sqrt(k*k - lamda_rel*lamda_rel);
             // A zero denominator would make 1/kc infinite, so the factor is returned as 1 instead.
@@ -39,8 +37,7 @@ namespace ixraVel
             }
 
             kc = 1 / kc;
-            y = kc;
-            return y;
+            return kc;
         }
 
         /// <summary>
@@ -72,9 +69,7 @@ namespace ixraVel
         /// </summary>
         public double func_ni(double E, double G)
         {
-            double y;
-            y = 0.5*E/G - 1;
-            return y;
+            return 0.5*E/G - 1;
         }
 
         /// <summary>

@@ -681,9 +681,7 @@ namespace ixraVel
                 TriangleElement tri = new TriangleElement(n1, n2, n3, OriginElement);
                 area = tri.CalculateArea();   
                 // Verifica orientamento
-                var n3Height = n3.Position;
-                var n2Height = n2.Position;
-                if (n3Height.Z > n2Height.Z && area > 0)
+                if (n3.Position.Z > n2.Position.Z && area > 0)
                     { mesh.Triangles.Add(tri); }
                 DebugLog($"  Tri inf iniziale: N{n1.Id}-N{n2.Id}-N{n3.Id}");
             }
