@@ -436,7 +436,7 @@ namespace ixraVel
         /// </summary>
         private void ConvertTrianglesToQuads(UnifiedMesh mesh)
         {
-            List<TriangleElement> trianglesToRemove = new List<TriangleElement>();
+            List<TriangleElement> unmergedTriangles = new List<TriangleElement>();
             // The dictionary keys are positions in mesh.Triangles. Entries are only ever set to
             // true, so ContainsKey alone marks a triangle as used.
             Dictionary<int, bool> triangleUsed = new Dictionary<int, bool>();
@@ -476,15 +476,13 @@ namespace ixraVel
                 // Se il triangolo non è stato fuso, aggiungilo alla lista da mantenere
                 if (!merged)
                 {
-                    // Despite the list's name, it collects the triangles that were not merged.
-                    // These are the ones written back into mesh.Triangles below.
-                    trianglesToRemove.Add(mesh.Triangles[i]);
+                    unmergedTriangles.Add(mesh.Triangles[i]);
                 }
             }
 
             // Rimuovi triangoli utilizzati e mantieni quelli rimanenti
             mesh.Triangles.Clear();
-            mesh.Triangles.AddRange(trianglesToRemove);
+            mesh.Triangles.AddRange(unmergedTriangles);
             
             DebugLog($"  Risultato: {mesh.Quads.Count} quad, {mesh.Triangles.Count} triangoli rimanenti");
         }

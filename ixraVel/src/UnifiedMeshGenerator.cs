@@ -105,7 +105,7 @@ namespace ixraVel
         /// </summary>
         private void ConvertTrianglesToQuads(UnifiedMesh mesh)
         {
-            var convertedTriangles = new List<TriangleElement>();
+            var unmergedTriangles = new List<TriangleElement>();
             // The dictionary is used as a set of consumed indices, and only the keys matter.
             var processedIndices = new Dictionary<int, bool>();
 
@@ -136,13 +136,13 @@ namespace ixraVel
                     // A triangle that merged with an earlier one is never reached here, because
                     // its index was marked and it was skipped. A triangle merged as i is also not
                     // kept, since merged is true. Only unpaired triangles survive.
-                    convertedTriangles.Add(mesh.Triangles[i]);
+                    unmergedTriangles.Add(mesh.Triangles[i]);
                 }
             }
 
             // Sostituisci i triangoli con quelli non fusi
             mesh.Triangles.Clear();
-            mesh.Triangles.AddRange(convertedTriangles);
+            mesh.Triangles.AddRange(unmergedTriangles);
         }
 
         /// <summary>

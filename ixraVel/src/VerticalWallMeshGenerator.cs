@@ -940,11 +940,11 @@ namespace ixraVel
             // perimeter[0] is used, and finally the last vertex.
             int centerTopIndex = -1;
             double max = 0;
-            int ii = 0;
+            int higherCount = 0;
             for (int i = 1; i < n; i++)
             {
                 max = Math.Max(max, perimeter[i].DistanceXYTo(perimeter[0]));
-                if (perimeter[i].Z > perimeter[0].Z) { ii = ii + 1; }
+                if (perimeter[i].Z > perimeter[0].Z) { higherCount = higherCount + 1; }
             }
             for (int i = 1; i < n; i++)
                 {
@@ -952,8 +952,8 @@ namespace ixraVel
                     if (dist == max  && perimeter[i].Z == perimeter[0].Z ) {centerTopIndex = i; break; }
                 }
             if (centerTopIndex < 0 && n == 4 ) {centerTopIndex = 3 ;} //specific #1 case
-            if (centerTopIndex < 0 && ii < n - 1)
-            { centerTopIndex = ii; } //specific #2 case
+            if (centerTopIndex < 0 && higherCount < n - 1)
+            { centerTopIndex = higherCount; } //specific #2 case
             if (centerTopIndex < 0) {centerTopIndex = n-1;} 
                 
             Point3D P3 = perimeter[centerTopIndex];  // da tenere
