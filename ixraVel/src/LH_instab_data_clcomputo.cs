@@ -196,7 +196,7 @@ namespace ixraVel
         /// </summary>
         public double get_tot(int pos_tot, int pos_val_rif, double val_rif)
         {
-            double aa = 0;
+            double somma = 0;
             if (List_qta_arr.Count == 0) return 0;
                 // Column bounds are taken from the first row, so every row must be at least that
                 // long. An out-of-range pos_tot falls back to column 0.
@@ -213,9 +213,9 @@ namespace ixraVel
                         double val = qta_a[pos_val_rif];
                         if (val != val_rif) continue;
                     }
-                    aa += qta_a[pos_tot];
+                    somma += qta_a[pos_tot];
                 }
-            return aa;
+            return somma;
         }
 
 
@@ -520,7 +520,7 @@ namespace ixraVel
         /// </summary>
         public double voce_get_tot(clcomputo_voce voce, int pos_tot, int pos_val_rif, double val_rif)
         {
-            double aa = 0;
+            double somma = 0;
             if (voce == null) return 0;
             if (voce.List_qta_arr.Count == 0) return 0;
             double val = 0;
@@ -538,9 +538,9 @@ namespace ixraVel
                     // only when rounded.
                     if (val != val_rif) continue;
                 }
-                aa += qta_a[pos_tot];
+                somma += qta_a[pos_tot];
             }
-            return aa;
+            return somma;
         }
 
         public string descrizione = "";

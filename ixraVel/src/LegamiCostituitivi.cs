@@ -37,10 +37,10 @@ namespace ixraVel
 
         public double CalcolaRisultanteCompressione(double epsilonMax, double x, double larghezza)
         {
-            double epsilon = Math.Abs(CalcolaTensione(epsilonMax));
+            double sigmaMax = Math.Abs(CalcolaTensione(epsilonMax));
             // Triangular stress block: ½·σmax·b·x, with a lever arm of 2x/3 from the neutral
             // axis.
-            return 0.5 * epsilon * larghezza * x;
+            return 0.5 * sigmaMax * larghezza * x;
         }
 
         public double CalcolaBraccioRisultante(double epsilonMax, double x)

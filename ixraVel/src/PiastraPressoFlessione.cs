@@ -65,13 +65,13 @@ namespace ixraVel
             }
 
             // Converti ancoraggi
-            double area = 0;
-            if (tirafondo != null) area = tirafondo.d;
+            double diametro = 0;
+            if (tirafondo != null) diametro = tirafondo.d;
             // When both a tie rod and a connector are given, the connector diameter wins because
             // it is assigned last.
-            if (connettore != null) area = connettore.d;
+            if (connettore != null) diametro = connettore.d;
             // Treats the stored value as a diameter: d = 20 gives π·10² ≈ 314.16.
-            double area_ancor = Math.PI * Math.Pow(area / 2, 2); // Area = π/4 * d²
+            double area_ancor = Math.PI * Math.Pow(diametro / 2, 2); // Area = π/4 * d²
 
             // An out-of-range drilling index still returns 1 with no anchors added, so later
             // results carry no anchor force.
@@ -250,8 +250,8 @@ namespace ixraVel
                 // N is carried to moments about the plate centre h/2 so that it can be compared
                 // with R·cz.
                 double bracci_N_M = M + N * (centro - x); // Momento totale 
-                double mommgenti = R * cz;
-                double residuoM = mommgenti - Ma - bracci_N_M; // Momento ancoraggi 
+                double momCompr = R * cz;
+                double residuoM = momCompr - Ma - bracci_N_M; // Momento ancoraggi 
 
                 // Verifica convergenza
                 if (Math.Abs(residuoF) < tolleranzaForza)
