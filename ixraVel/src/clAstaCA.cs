@@ -322,7 +322,7 @@ namespace ixraVel
                 {
                     try
                     {
-                        this.numero = (int)clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("numero").Value);
+                        this.numero = clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("numero").Value);
                     }
                     catch (Exception eRR)
                     {
@@ -358,7 +358,7 @@ namespace ixraVel
                 {
                     try
                     {
-                        this.cls_classe = (int)clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("cls_classe").Value);
+                        this.cls_classe = clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("cls_classe").Value);
                     }
                     catch (Exception eRR)
                     {
@@ -413,7 +413,7 @@ namespace ixraVel
                 {
                     try
                     {
-                        this.colonna = (int)clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("colonna").Value);
+                        this.colonna = clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("colonna").Value);
                     }
                     catch (Exception eRR)
                     {
@@ -425,7 +425,7 @@ namespace ixraVel
                 {
                     try
                     {
-                        this.esiste = (int)clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("esiste").Value);
+                        this.esiste = clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("esiste").Value);
                     }
                     catch (Exception eRR)
                     {
@@ -498,7 +498,7 @@ namespace ixraVel
                 {
                     try
                     {
-                        this.sezione_tipo = (int)clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("sezione_tipo").Value);
+                        this.sezione_tipo = clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("sezione_tipo").Value);
                     }
                     catch (Exception eRR)
                     {

@@ -76,7 +76,7 @@ namespace ixraVel
                 }
 
                 int num_in_corona = (int)Data_fori[i][1];
-                double radius = (double)Data_fori[i][0];
+                double radius = Data_fori[i][0];
                 double alfa_interasse = Math.PI * 2 / num_in_corona;// angolo gradiente delle raggiere
                 // This uses sin of half the step, giving the chord. For 6 on r=100 it gives
                 // the chord of 100.
