@@ -1272,9 +1272,7 @@ namespace ixraVel
             Ntir_tot = Math.Max(0, Ntir_tot);
 
 
-            double ret = psiM_x * psiM_y;
-
-            return ret;
+            return psiM_x * psiM_y;
         }
 
         public double get_PsiSus(double Ftot, double Fpp)

@@ -152,8 +152,7 @@ namespace ixraVel
             get
             {
                 string filename_tmp = "capriata_input_" + numero.ToString() + ".dax";
-                string filename = System.IO.Path.Combine(frmMain.DirTmp, filename_tmp);
-                return filename;
+                return System.IO.Path.Combine(frmMain.DirTmp, filename_tmp);
             }
             set { }
         }
@@ -164,20 +163,17 @@ namespace ixraVel
         public string filename_datibar_out(int num_bar,string tipo_tab)
         {
             string filename_tmp = "capriata_out_" + numero.ToString() + "_" + tipo_tab + "_bar" + num_bar.ToString() + ".dax";
-            string filename = System.IO.Path.Combine(frmMain.DirTmp, filename_tmp);
-            return filename;
+            return System.IO.Path.Combine(frmMain.DirTmp, filename_tmp);
         }
         public string filename_dati_verifica_trave(int numtrave)
         {
             string filename_tmp = "capriata_" + numero.ToString() + "_vertrave_" + numtrave.ToString() + ".dax";
-            string filename = System.IO.Path.Combine(frmMain.DirTmp, filename_tmp);
-            return filename;
+            return System.IO.Path.Combine(frmMain.DirTmp, filename_tmp);
         }
         public string filename_corrispondenza_travi_beam()
         {
             string filename_tmp = "capriata_" + numero.ToString() + "_ctb.dax";
-            string filename = System.IO.Path.Combine(frmMain.DirTmp, filename_tmp);
-            return filename; 
+            return System.IO.Path.Combine(frmMain.DirTmp, filename_tmp);
         }
         /// <summary>
         /// An empty in_out drops that part. Example: numero 3 with "" gives "capriata_3_", with
@@ -195,8 +191,7 @@ namespace ixraVel
             get
             {
                 string filename_tmp = "capriata_out_" + numero.ToString() + ".dax";
-                string filename = System.IO.Path.Combine(frmMain.DirTmp, filename_tmp);
-                return filename;
+                return System.IO.Path.Combine(frmMain.DirTmp, filename_tmp);
             }
             set { }
         }

@@ -173,8 +173,7 @@ namespace ixraVel
 		/// </summary>
 		public double barra_incollata_lad_min()//funzione per determinare la minima lunghezza di ancoraggio
 		{
-			double res = System.Math.Max(10*this.d,0.5*this.d*this.d);
-			return res;
+			return System.Math.Max(10*this.d,0.5*this.d*this.d);
 		}
 		public bool is_tipo_chiodo(){if(tipo==1 || tipo==2 || tipo==6){return true;}return false;}
 		public bool is_tipo_bullone() { if (tipo == 0 || tipo == 4 || tipo == 5) { return true; }return false; }
