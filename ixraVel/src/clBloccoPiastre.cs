@@ -2482,15 +2482,15 @@ namespace ixraVel
                 portapilastro.note += "Incollaggio con Resina XEPOX (vedi schede produttore per montaggio e dimensioni fresature)";
             }
             //----------derivo il tirafondo
-            double memev = 0;
-            double memem = 0;
-            double memen = 0;
-            double memeu = 0;
-            double memex = 0;
-            double memey = 0;
+            double Leff_min = 0;
+            double Leff_max = 0;
+            double Vrd_Leff_min = 0;
+            double Nrd_Leff_max = 0;
+            double Vrd_Leff_max = 0;
+            double Nrd_Leff_min = 0;
             tirafondo.ancorante_tipo = 1;
-            // The anchor tables give, for the two rod sizes, the effective length limits (memev,
-            // memem) and the tension and shear values at each limit. Higher values apply when fyk
+            // The anchor tables give, for the two rod sizes, the effective length limits (Leff_min,
+            // Leff_max) and the tension and shear values at each limit. Higher values apply when fyk
             // is 640 or more.
             if (portapilastro.ancoraggio_index ==3) // chemical
             {
@@ -2503,40 +2503,40 @@ namespace ixraVel
                 }
                 if (tirafondo.d == 12)
                 {
-                    memev = 110;
-                    memem = 240;
-                    memey = Math.Round(24.88 * 5 / 6, 2);
-                    memeu = Math.Round(33.6 * 5 / 6, 2);
+                    Leff_min = 110;
+                    Leff_max = 240;
+                    Nrd_Leff_min = Math.Round(24.88 * 5 / 6, 2);
+                    Nrd_Leff_max = Math.Round(33.6 * 5 / 6, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memey = 20.733333333333334;
-                        memeu = 44.666666666666664;
+                        Nrd_Leff_min = 20.733333333333334;
+                        Nrd_Leff_max = 44.666666666666664;
                     }
-                    memen = Math.Round(16.8, 2);
-                    memex = Math.Round(16.8, 2);
+                    Vrd_Leff_min = Math.Round(16.8, 2);
+                    Vrd_Leff_max = Math.Round(16.8, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memen = Math.Round(27.2, 2);
-                        memex = Math.Round(27.2, 2);
+                        Vrd_Leff_min = Math.Round(27.2, 2);
+                        Vrd_Leff_max = Math.Round(27.2, 2);
                     }
                 }
                 if (tirafondo.d == 16)
                 {
-                    memev = 128;
-                    memem = 320;
-                    memey = Math.Round(33.44 * 5 / 6, 2);
-                    memeu = Math.Round(52.0 * 5 / 6, 2);
+                    Leff_min = 128;
+                    Leff_max = 320;
+                    Nrd_Leff_min = Math.Round(33.44 * 5 / 6, 2);
+                    Nrd_Leff_max = Math.Round(52.0 * 5 / 6, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memey = 23.22222222222222;
-                        memeu = 58.05555555555556;
+                        Nrd_Leff_min = 23.22222222222222;
+                        Nrd_Leff_max = 58.05555555555556;
                     }
-                    memen = Math.Round(31.2, 2);
-                    memex = Math.Round(31.2, 2);
+                    Vrd_Leff_min = Math.Round(31.2, 2);
+                    Vrd_Leff_max = Math.Round(31.2, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memen = Math.Round(50.4, 2);
-                        memex = Math.Round(50.4, 2);
+                        Vrd_Leff_min = Math.Round(50.4, 2);
+                        Vrd_Leff_max = Math.Round(50.4, 2);
                     }
                 }
             }
@@ -2546,40 +2546,40 @@ namespace ixraVel
                 tirafondo.ancorante_produttore = "Rothoblaas";
                 if (tirafondo.d == 12)
                 {
-                    memev = 110;
-                    memem = 240;
-                    memey = Math.Round(24.88 * 5 / 6, 2);
-                    memeu = Math.Round(33.6 * 5 / 6, 2);
+                    Leff_min = 110;
+                    Leff_max = 240;
+                    Nrd_Leff_min = Math.Round(24.88 * 5 / 6, 2);
+                    Nrd_Leff_max = Math.Round(33.6 * 5 / 6, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memey = 20.733333333333334;
-                        memeu = 44.666666666666664;
+                        Nrd_Leff_min = 20.733333333333334;
+                        Nrd_Leff_max = 44.666666666666664;
                     }
-                    memen = Math.Round(16.8, 2);
-                    memex = Math.Round(16.8, 2);
+                    Vrd_Leff_min = Math.Round(16.8, 2);
+                    Vrd_Leff_max = Math.Round(16.8, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memen = Math.Round(27.2, 2);
-                        memex = Math.Round(27.2, 2);
+                        Vrd_Leff_min = Math.Round(27.2, 2);
+                        Vrd_Leff_max = Math.Round(27.2, 2);
                     }
                 }
                 if (tirafondo.d == 16)
                 {
-                    memev = 128;
-                    memem = 320;
-                    memey = Math.Round(33.44 * 5 / 6, 2);
-                    memeu = Math.Round(52.0 * 5 / 6, 2);
+                    Leff_min = 128;
+                    Leff_max = 320;
+                    Nrd_Leff_min = Math.Round(33.44 * 5 / 6, 2);
+                    Nrd_Leff_max = Math.Round(52.0 * 5 / 6, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memey = 23.22222222222222;
-                        memeu = 58.05555555555556;
+                        Nrd_Leff_min = 23.22222222222222;
+                        Nrd_Leff_max = 58.05555555555556;
                     }
-                    memen = Math.Round(31.2, 2);
-                    memex = Math.Round(31.2, 2);
+                    Vrd_Leff_min = Math.Round(31.2, 2);
+                    Vrd_Leff_max = Math.Round(31.2, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memen = Math.Round(50.4, 2);
-                        memex = Math.Round(50.4, 2);
+                        Vrd_Leff_min = Math.Round(50.4, 2);
+                        Vrd_Leff_max = Math.Round(50.4, 2);
                     }
                 }
             }
@@ -2589,58 +2589,58 @@ namespace ixraVel
                 tirafondo.ancorante_produttore = "Rothoblaas";
                 if (tirafondo.d == 12)
                 {
-                    memev = 110;
-                    memem = 240;
-                    memey = Math.Round(10.388888888888888, 2);
-                    memeu = Math.Round(22.61111111111111, 2);
+                    Leff_min = 110;
+                    Leff_max = 240;
+                    Nrd_Leff_min = Math.Round(10.388888888888888, 2);
+                    Nrd_Leff_max = Math.Round(22.61111111111111, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memey = 10.388888888888888;
-                        memeu = 22.61111111111111;
+                        Nrd_Leff_min = 10.388888888888888;
+                        Nrd_Leff_max = 22.61111111111111;
                     }
-                    memen = Math.Round(16.8, 2);
-                    memex = Math.Round(16.8, 2);
+                    Vrd_Leff_min = Math.Round(16.8, 2);
+                    Vrd_Leff_max = Math.Round(16.8, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memen = Math.Round(29.84, 2);
-                        memex = Math.Round(27.2, 2);
+                        Vrd_Leff_min = Math.Round(29.84, 2);
+                        Vrd_Leff_max = Math.Round(27.2, 2);
                     }
                 }
                 if (tirafondo.d == 16)
                 {
-                    memev = 128;
-                    memem = 320;
-                    memey = Math.Round(16.11111111111111, 2);
-                    memeu = Math.Round(40.22222222222222, 2);
+                    Leff_min = 128;
+                    Leff_max = 320;
+                    Nrd_Leff_min = Math.Round(16.11111111111111, 2);
+                    Nrd_Leff_max = Math.Round(40.22222222222222, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memey = 16.11111111111111;
-                        memeu = 40.22222222222222;
+                        Nrd_Leff_min = 16.11111111111111;
+                        Nrd_Leff_max = 40.22222222222222;
                     }
-                    memen = Math.Round(31.2, 2);
-                    memex = Math.Round(31.2, 2);
+                    Vrd_Leff_min = Math.Round(31.2, 2);
+                    Vrd_Leff_max = Math.Round(31.2, 2);
                     if (tirafondo.fyk >= 640)
                     {
-                        memen = Math.Round(46.32, 2);
-                        memex = Math.Round(50.4, 2);
+                        Vrd_Leff_min = Math.Round(46.32, 2);
+                        Vrd_Leff_max = Math.Round(50.4, 2);
                     }
                 }
             }
             // The effective anchor length is clamped between the table's minimum and maximum. For
             // M12, it is clamped between 110 and 240.
-            if (memev * memem > 0)
+            if (Leff_min * Leff_max > 0)
             {
-                tirafondo.Leff_ancoraggio = Math.Max(memev, tirafondo.Leff_ancoraggio);
-                tirafondo.Leff_ancoraggio = Math.Min(memem, tirafondo.Leff_ancoraggio);
+                tirafondo.Leff_ancoraggio = Math.Max(Leff_min, tirafondo.Leff_ancoraggio);
+                tirafondo.Leff_ancoraggio = Math.Min(Leff_max, tirafondo.Leff_ancoraggio);
             }
             // Nrd and Vrd are interpolated linearly on the effective length between the two table
             // ends and rounded to two decimals.
-            if (memen * memex * memey * memeu > 0)
+            if (Vrd_Leff_min * Vrd_Leff_max * Nrd_Leff_min * Nrd_Leff_max > 0)
             {
-                tirafondo.ancorante_Nrd = clFunctionsGen.func_interpolazione_lineare(tirafondo.Leff_ancoraggio, memev,
-                                        memem, memey, memeu);
-                tirafondo.ancorante_Vrd = clFunctionsGen.func_interpolazione_lineare(tirafondo.Leff_ancoraggio, memev,
-                                        memem, memen, memex);
+                tirafondo.ancorante_Nrd = clFunctionsGen.func_interpolazione_lineare(tirafondo.Leff_ancoraggio, Leff_min,
+                                        Leff_max, Nrd_Leff_min, Nrd_Leff_max);
+                tirafondo.ancorante_Vrd = clFunctionsGen.func_interpolazione_lineare(tirafondo.Leff_ancoraggio, Leff_min,
+                                        Leff_max, Vrd_Leff_min, Vrd_Leff_max);
                 tirafondo.ancorante_Nrd = Math.Round(tirafondo.ancorante_Nrd, 2);
                 tirafondo.ancorante_Vrd = Math.Round(tirafondo.ancorante_Vrd, 2);
             }
