@@ -1010,16 +1010,16 @@ namespace ixraVel
                     {
                         try
                         {
-                            string imparo = xComponente.SelectSingleNode("fiE").InnerText;
-                            nE = clFunctionsGen.func_converti_string_to_int(imparo.Substring(imparo.IndexOf("@") + 1));
-                            int iorof = imparo.IndexOf("x");
-                            if (iorof>-1)
+                            string fiE_testo = xComponente.SelectSingleNode("fiE").InnerText;
+                            nE = clFunctionsGen.func_converti_string_to_int(fiE_testo.Substring(fiE_testo.IndexOf("@") + 1));
+                            int pos_x = fiE_testo.IndexOf("x");
+                            if (pos_x>-1)
                             {
                                 DX = clFunctionsGen.func_converti_string_to_db(
-                                    imparo.Substring(iorof+1,
-                                    imparo.IndexOf("@") - iorof-1));                                
+                                    fiE_testo.Substring(pos_x+1,
+                                    fiE_testo.IndexOf("@") - pos_x-1));                                
                             }
-                            fiE = clFunctionsGen.func_converti_string_to_int(imparo.Substring(0, iorof));
+                            fiE = clFunctionsGen.func_converti_string_to_int(fiE_testo.Substring(0, pos_x));
                             }
                         catch(Exception ex)
                         {

@@ -576,11 +576,11 @@ namespace ixraVel
                     // insertion.
                     vite.viteWT.Lc();
 
-                    string xblootname = vite.viteWT.bll2D_name;
-                    VDProLib5.vdBlock blh = VD.ActiveDocument.Blocks.FindName(xblootname);
+                    string blkname_WT = vite.viteWT.bll2D_name;
+                    VDProLib5.vdBlock blh = VD.ActiveDocument.Blocks.FindName(blkname_WT);
                     if (blh != null)
                     {
-                        ins = blk_pr.InsertBlock(pt, xblootname, 1, 1, rotazione);
+                        ins = blk_pr.InsertBlock(pt, blkname_WT, 1, 1, rotazione);
                         ins.Invalidate(); ins.LayerName = vite.layername;
                         {
                             VDProLib5.vdLine line;
