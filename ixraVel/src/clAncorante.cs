@@ -837,15 +837,15 @@ namespace ixraVel
                 this.ccr = get_CcrN();
                 // Each edge distance is capped at ccrN, so a distant edge does not enlarge the
                 // projected area beyond the full cone.
-                double cccc1 = Math.Min(c1, ccr);
-                double cccc11 = Math.Min(c11, ccr);
-                double cccc2 = Math.Min(c2, ccr);
-                double cccc22 = Math.Min(c22, ccr);
+                double c1_lim = Math.Min(c1, ccr);
+                double c11_lim = Math.Min(c11, ccr);
+                double c2_lim = Math.Min(c2, ccr);
+                double c22_lim = Math.Min(c22, ccr);
 
 
                 // Projected width equals the capped edges plus the spacing span. Example: ccr =
                 // 300, c1 = 100, c11 = 500, n1 = 2, s1 = 200 gives 100 + 200 + 300 = 600.
-                double x = (cccc1 + ((n1 - 1) * s1) + cccc11), y = (cccc2 + ((n2 - 1) * s2) + cccc22);
+                double x = (c1_lim + ((n1 - 1) * s1) + c11_lim), y = (c2_lim + ((n2 - 1) * s2) + c22_lim);
 
                 ret = x * y;
 
@@ -870,13 +870,13 @@ namespace ixraVel
             {
                 double scrNp = get_ScrNp();
                 double ccrNp = scrNp / 2;
-                double cccc1 = Math.Min(c1, ccrNp);
-                double cccc11 = Math.Min(c11, ccrNp);
-                double cccc2 = Math.Min(c2, ccrNp);
-                double cccc22 = Math.Min(c22, ccrNp);
+                double c1_lim = Math.Min(c1, ccrNp);
+                double c11_lim = Math.Min(c11, ccrNp);
+                double c2_lim = Math.Min(c2, ccrNp);
+                double c22_lim = Math.Min(c22, ccrNp);
 
 
-                double x = (cccc1 + ((n1 - 1) * s1) + cccc11), y = (cccc2 + ((n2 - 1) * s2) + cccc22);
+                double x = (c1_lim + ((n1 - 1) * s1) + c11_lim), y = (c2_lim + ((n2 - 1) * s2) + c22_lim);
 
                 ret = x * y;
                 ret = Math.Round(ret, 2);
