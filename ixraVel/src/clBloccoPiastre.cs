@@ -1697,11 +1697,11 @@ namespace ixraVel
                                                         fcol.dist_lato_trasv + 0.5 * fcol.d,
                                                         p1.b - (fcol.dist_lato_long + 0.5 * fcol.d),
                                                         0, DE[0], DE[1]);
-                    double dele = fcol.delta_distanza_dal_bordo(p1.h, p1.b);
-                    if (dele > 0)
+                    double delta_bordo = fcol.delta_distanza_dal_bordo(p1.h, p1.b);
+                    if (delta_bordo > 0)
                     {
-                        fcol.piastra_e1 += dele;
-                        fcol.piastra_e2 += dele;
+                        fcol.piastra_e1 += delta_bordo;
+                        fcol.piastra_e2 += delta_bordo;
                         if (fcol.piastra_e1 > DE[0])
                         {
                             double RF = DE[0] / fcol.piastra_e1;
@@ -1721,7 +1721,7 @@ namespace ixraVel
                                 }
                                 else if (fe.Pin[1] >= p1.b / 2)
                                 {
-                                    fe.Pin[1] -= dele;
+                                    fe.Pin[1] -= delta_bordo;
                                 }
                                 else
                                 {
