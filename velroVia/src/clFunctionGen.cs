@@ -1101,7 +1101,7 @@ namespace velroVia
             // nstep of 0 or below (other than -1) checks only the two ends and the middle.
             if (nstep > 0)
             {
-                double dx = (double)(1.0 / nstep);
+                double dx = 1.0 / nstep;
 
                 for (double x = -1; x < 1;)
                 {
@@ -1210,7 +1210,7 @@ namespace velroVia
 
             if (nstep > 0)
             {
-                double dx = (double)(1.0 / nstep);
+                double dx = 1.0 / nstep;
 
                 for (double x = -1; x < 1;)
                 {

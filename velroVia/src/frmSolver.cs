@@ -1123,7 +1123,7 @@ namespace velroVia
                 RTB1.Text += "\n\n LOADS:";
                 foreach (Element curva in modelB.Elements)
                 {
-                    BarElement be = (BarElement)(object)curva;
+                    BarElement be = (BarElement)curva;
                     string scurva = "bar " + curva.Tag + " (label " + curva.Label + "):\n";
                     RTB1.Text += "\n" + scurva;
                     for (int i = 0; i < curva.Loads.Count; i++)
@@ -1136,7 +1136,7 @@ namespace velroVia
                         // other load shows its type name only.
                         if (scurva.ToLower().Contains(".uniform"))
                         {
-                            UniformLoad qld = (UniformLoad)(object)curva.Loads[i];
+                            UniformLoad qld = (UniformLoad)curva.Loads[i];
                             scurva = qld.Case.CaseName + " ; ";
                             scurva += "mgm: " + qld.Magnitude.ToString() + " ; dir : " + qld.Direction.ToString() + " ; rif : " + qld.CoordinationSystem.ToString();
                         }
@@ -1210,7 +1210,7 @@ namespace velroVia
                     file.WriteLine(sr);
                     for (int iel = 0; iel < nKk; iel++)
                     {
-                        BarElement be = (BarElement)(object)modelB.Elements[iel];
+                        BarElement be = (BarElement)modelB.Elements[iel];
                         // A uniform section has the same properties at every point, so reading
                         // them at xi = 0 stands for the whole bar. Material Ey is read at the same
                         // point.
@@ -1230,12 +1230,12 @@ namespace velroVia
                         itemout = new List<string>();
                         if(isinglefiles==1) itemout.Add("BAR LOAD CASES FORCES:");
                         
-                        BarElement be = (BarElement)(object)modelB.Elements[iel];
+                        BarElement be = (BarElement)modelB.Elements[iel];
                         sr = "bar:" + be.Label;
                         file.WriteLine(sr);
                         if(isinglefiles==1) itemout.Add(sr);
                         //--- tipo di sezione per le aste
-                        UniformGeometric1DSection sez = (UniformGeometric1DSection)(object)be.Section;
+                        UniformGeometric1DSection sez = (UniformGeometric1DSection)be.Section;
                         //---- stampa le sollecitazioni
                         for (int ic = 0; ic < nCasi; ic++)
                         {
@@ -1324,7 +1324,7 @@ namespace velroVia
                             // output name without its extension, the tag and the bar label, plus
                             // the extension. For example, out.dat and bar12 give
                             // out_lcf_bar12.dat. These files are overwritten, not appended.
-                            string s = filename.Replace(filenameout, "") + "_lcf_" + ((BarElement)be).Label + filenameout;
+                            string s = filename.Replace(filenameout, "") + "_lcf_" + be.Label + filenameout;
                             s = System.IO.Path.Combine(fih.DirectoryName, s);
                             using (StreamWriter file2 = new StreamWriter(s, false))
                             {
@@ -1348,13 +1348,13 @@ namespace velroVia
                     {
                         itemout = new List<string>();
                         if(isinglefiles==1) itemout.Add("BAR COMBINED FORCES:");
-                        BarElement be = (BarElement)(object)modelB.Elements[iel];
+                        BarElement be = (BarElement)modelB.Elements[iel];
                         _1DCrossSectionGeometricProperties prp = be.Section.GetCrossSectionPropertiesAt(0);
                         sr = "bar:" + be.Label;
                         file.WriteLine(sr);
                         if(isinglefiles==1) itemout.Add(sr);
                         //--- tipo di sezione per le aste
-                        UniformGeometric1DSection sez = (UniformGeometric1DSection)(object)be.Section;
+                        UniformGeometric1DSection sez = (UniformGeometric1DSection)be.Section;
                         //---
                         int restype_count = modelB.LastResult.ElementForces.Count;
                         for (int ic = 0; ic < nCom; ic++)
@@ -1423,7 +1423,7 @@ namespace velroVia
                         //------------------testo su file
                         if (isinglefiles == 1)
                         {
-                            string s = filename.Replace(filenameout, "") + "_lccf_" + ((BarElement)be).Label + filenameout;
+                            string s = filename.Replace(filenameout, "") + "_lccf_" + be.Label + filenameout;
                             s = System.IO.Path.Combine(fih.DirectoryName, s);
                             using (StreamWriter file2 = new StreamWriter(s, false))
                             {
@@ -1458,7 +1458,7 @@ namespace velroVia
                         itemout = new List<string>();
                         if (isinglefiles == 1) itemout.Add("BAR LOAD CASES DISPLACEMENTS:");
                         
-                        BarElement be = (BarElement)(object)modelB.Elements[iel];
+                        BarElement be = (BarElement)modelB.Elements[iel];
                         sr = "bar:" + be.Label;
                         file.WriteLine(sr);
                         if (isinglefiles == 1) itemout.Add(sr);
@@ -1525,7 +1525,7 @@ namespace velroVia
                             //-------output spostamenti separato per condizione
                         if(isinglefiles==1)
                         {
-                            string s = filename.Replace(filenameout, "") + "_lcd_" + ((BarElement)be).Label + filenameout;
+                            string s = filename.Replace(filenameout, "") + "_lcd_" + be.Label + filenameout;
                             s = System.IO.Path.Combine(fih.DirectoryName, s);
                             using (StreamWriter file2 = new StreamWriter(s, false))
                             {
@@ -1554,7 +1554,7 @@ namespace velroVia
                     if(isinglefiles==1) itemout.Add(sr);
                     for (int iel = 0; iel < nKk; iel++)//elemento asta Brief
                     {
-                        BarElement be = (BarElement)(object)modelB.Elements[iel];
+                        BarElement be = (BarElement)modelB.Elements[iel];
                         sr = "bar:" + be.Label;
                         file.WriteLine(sr);
                         if(isinglefiles==1) itemout.Add(sr);
@@ -1621,7 +1621,7 @@ namespace velroVia
                         //------------------testo su file
                         if (isinglefiles == 1)
                         {
-                            string s = filename.Replace(filenameout, "") + "_ccd_" + ((BarElement)be).Label + filenameout;
+                            string s = filename.Replace(filenameout, "") + "_ccd_" + be.Label + filenameout;
                             s = System.IO.Path.Combine(fih.DirectoryName, s);
                             using (StreamWriter file2 = new StreamWriter(s, false))
                             {
