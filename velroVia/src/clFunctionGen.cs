@@ -69,8 +69,7 @@ namespace velroVia
         public static double coeff_Poisson(double E, double G)
         {
             if(G <=0) return 0;
-            double nu = (E / (2.0 * G)) - 1.0;
-            return nu;
+            return (E / (2.0 * G)) - 1.0;
         }
 
 
@@ -242,8 +241,7 @@ namespace velroVia
             ris = geomPolar(DB1, angle, Length);
             // The cast truncates toward zero rather than rounding, so 2.9 becomes 2 and -2.9
             // becomes -2.
-            Point P2 = new Point((int)ris[0], (int)ris[1]);
-            return P2;
+            return new Point((int)ris[0], (int)ris[1]);
         }
 
 
@@ -288,8 +286,7 @@ namespace velroVia
         public double[] Array_double_from_Point(Point P)
         {
             // Point coordinates are integers, so the resulting doubles are whole numbers.
-            double[] x = new double[] { P.X, P.Y };
-            return x;
+            return new double[] { P.X, P.Y };
         }
 
         public Point Point_from_array_double(double[] P)
@@ -413,10 +410,7 @@ namespace velroVia
             Rectangle R = new Rectangle(X0, Y0, b, h);
 
 
-            Bitmap target = source.Clone(R, source.PixelFormat);
-
-
-            return target;
+            return source.Clone(R, source.PixelFormat);
         }
 
         //Funzioni per la curva m legno

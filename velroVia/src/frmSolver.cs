@@ -227,8 +227,7 @@ namespace velroVia
                     staus = "Impossibile eseguire il calcolo";
                     modelB.Solve();
                     staus = "Impossibile creare il file dei risultati";
-                    string fileinput = filename;
-                    errcode = write_modelB_results("",fileResultDest,fileinput);
+                    errcode = write_modelB_results("",fileResultDest,filename);
                     staus = errcode;
                     if (errcode != "")
                     {
