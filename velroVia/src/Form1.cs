@@ -569,7 +569,7 @@ namespace velroVia
 
                 System.Drawing.Point my_PointA = new System.Drawing.Point();
                 System.Drawing.Point my_PointB = new System.Drawing.Point();
-                Pen dashedPen = new Pen(Color.Blue);
+                Pen pen = new Pen(Color.Blue);
                 Brush brus = new SolidBrush(Color.Red);
                 int i1 = 0;
 
@@ -635,8 +635,8 @@ namespace velroVia
                         my_PointB.Y = (int)(scala_draw * el.Nodes[1].Location.Y + spost_y);
 
 
-                        dashedPen.Color = Color.Black;  //mode 0
-                        g.DrawLine(dashedPen, my_PointA, my_PointB);
+                        pen.Color = Color.Black;  //mode 0
+                        g.DrawLine(pen, my_PointA, my_PointB);
 
                         continue;
                     }

@@ -1015,7 +1015,7 @@ namespace velroVia
         {
             // Returns [value, iso position in -1..1]. The ends are sampled 1e-5 inside the bar so
             // the evaluation stays within the element rather than exactly at a node.
-            double max_val = -2;//Posizione del massimo
+            double pos_max = -2;//Posizione del massimo
             double Fm_val = 0;//Massimo inviluppato
             if (bar == null) return null;
             // An unrecognized force_type keeps value at 0 everywhere, so the result is [0,
@@ -1048,7 +1048,7 @@ namespace velroVia
 
             // From here the reported position is 0 unless a later sample strictly exceeds the
             // current envelope in absolute value.
-            max_val = 0;
+            pos_max = 0;
             x0 = 0;
 
             fx = bar.GetExactInternalForceAt(x0);
@@ -1065,9 +1065,9 @@ namespace velroVia
 
             // Strict ">" keeps the earlier position on ties. opt_sign > 0 accepts only positive
             // values and opt_sign < 0 only negative ones.
-            if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { max_val = x0; Fm_val = value; }
-            if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { max_val = x0; Fm_val = value; }
-            if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { max_val = x0; Fm_val = value; }
+            if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { pos_max = x0; Fm_val = value; }
+            if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { pos_max = x0; Fm_val = value; }
+            if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { pos_max = x0; Fm_val = value; }
 
             x0 = 1 - 0.00001; ;
 
@@ -1083,9 +1083,9 @@ namespace velroVia
             if (force_type_low == "my") value = fx.My;
             if (force_type_low == "mz") value = fx.Mz;
 
-            if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { max_val = x0; Fm_val = value; }
-            if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { max_val = x0; Fm_val = value; }
-            if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { max_val = x0; Fm_val = value; }
+            if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { pos_max = x0; Fm_val = value; }
+            if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { pos_max = x0; Fm_val = value; }
+            if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { pos_max = x0; Fm_val = value; }
 
             // The step is 1/nstep over a span of 2, giving 2 * nstep - 1 interior points. Example:
             // nstep 10 gives a 0.1 step and 19 points. 0 is skipped because it was already
@@ -1117,14 +1117,14 @@ namespace velroVia
                     if (force_type_low == "my") value = fx.My;
                     if (force_type_low == "mz") value = fx.Mz;
 
-                    if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { max_val = x; Fm_val = value; }
-                    if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { max_val = x; Fm_val = value; }
-                    if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { max_val = x; Fm_val = value; }
+                    if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { pos_max = x; Fm_val = value; }
+                    if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { pos_max = x; Fm_val = value; }
+                    if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { pos_max = x; Fm_val = value; }
                 }
 
             }
 
-            return new double[] { Fm_val, max_val };
+            return new double[] { Fm_val, pos_max };
         }
 
         //ottiene i valori massimi di spostamenti e forze in una asta per una condizione
@@ -1133,7 +1133,7 @@ namespace velroVia
         public static double[] Brief_get_max_bar_displacement(ref BriefFiniteElementNet.Elements.BarElement bar, BriefFiniteElementNet.LoadCase load_case, BriefFiniteElementNet.LoadCombination combination, string Displ_type, int nstep, int opt_sign)
         {
             // Same scan as the force version, applied to displacement components DX..RZ.
-            double max_val = -2;//Posizione del massimo
+            double pos_max = -2;//Posizione del massimo
             double Fm_val = 0;//Massimo inviluppato
             if (bar == null) return null;
             if (Displ_type == "") return null;
@@ -1161,7 +1161,7 @@ namespace velroVia
             if (opt_sign > 0 && value > 0) Fm_val = value;
             if (opt_sign < 0 && value < 0) Fm_val = value;
 
-            max_val = 0;
+            pos_max = 0;
             x0 = 0;
 
             fx = bar.GetInternalDisplacementAt(x0);
@@ -1176,9 +1176,9 @@ namespace velroVia
             if (force_type_low == "ry") value = fx.RY;
             if (force_type_low == "rz") value = fx.RZ;
 
-            if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { max_val = x0; Fm_val = value; }
-            if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { max_val = x0; Fm_val = value; }
-            if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { max_val = x0; Fm_val = value; }
+            if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { pos_max = x0; Fm_val = value; }
+            if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { pos_max = x0; Fm_val = value; }
+            if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { pos_max = x0; Fm_val = value; }
 
             x0 = 1 - 0.00001; ;
 
@@ -1194,9 +1194,9 @@ namespace velroVia
             if (force_type_low == "ry") value = fx.RY;
             if (force_type_low == "rz") value = fx.RZ;
 
-            if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { max_val = x0; Fm_val = value; }
-            if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { max_val = x0; Fm_val = value; }
-            if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { max_val = x0; Fm_val = value; }
+            if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { pos_max = x0; Fm_val = value; }
+            if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { pos_max = x0; Fm_val = value; }
+            if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { pos_max = x0; Fm_val = value; }
 
             // The default here is denser than for forces: 100 gives a step of 0.01 and 199
             // interior points.
@@ -1226,14 +1226,14 @@ namespace velroVia
                     if (force_type_low == "ry") value = fx.RY;
                     if (force_type_low == "rz") value = fx.RZ;
 
-                    if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { max_val = x; Fm_val = value; }
-                    if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { max_val = x; Fm_val = value; }
-                    if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { max_val = x; Fm_val = value; }
+                    if (opt_sign == 0 && Math.Abs(value) > Math.Abs(Fm_val)) { pos_max = x; Fm_val = value; }
+                    if (opt_sign > 0 && Math.Abs(value) > Math.Abs(Fm_val) && value > 0) { pos_max = x; Fm_val = value; }
+                    if (opt_sign < 0 && Math.Abs(value) > Math.Abs(Fm_val) && value < 0) { pos_max = x; Fm_val = value; }
                 }
 
             }
 
-            return new double[] { Fm_val, max_val };
+            return new double[] { Fm_val, pos_max };
         }
 
         //Valori massimi per asta, per una condizione( o una combo) e  

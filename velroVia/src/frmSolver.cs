@@ -93,7 +93,7 @@ namespace velroVia
             fnameOut = @"F:/cancella/datacarsol_trave su appoggi-1-u9999_out.dat";
             string s1 = "";
             string bopen = "";
-            string saus = "";
+            string ssinglefiles = "";
 
             //------------
 
@@ -151,14 +151,14 @@ namespace velroVia
                     if (cmdval[i].StartsWith("closeafter:")) closeafter = cmdval[i].Replace("closeafter:", "").Trim();
                     if (cmdval[i].StartsWith("bopenout:")) bopen = cmdval[i].Replace("bopenout:", "").Trim();
                     if (cmdval[i].StartsWith("bopenout:")) bopen = cmdval[i].Replace("bopenout:", "").Trim();
-                    if (cmdval[i].StartsWith("singlefiles:")) saus = cmdval[i].Replace("singlefiles:", "").Trim();
+                    if (cmdval[i].StartsWith("singlefiles:")) ssinglefiles = cmdval[i].Replace("singlefiles:", "").Trim();
                 }
             }
             // An empty evento: value falls back to the default event name, so the caller must
             // create the event under that name.
             if (evento == "") evento = "kipsolvercall"; 
             if (bopen == "0" || bopen == "no") binitopen = false;
-            if (saus == "1") isinglefiles = 1;
+            if (ssinglefiles == "1") isinglefiles = 1;
             fileReadDati = fnameIN;
             FileNameDest = fnameOut;
             int icalcolato = calculate_from_file(fnameIN, fnameOut, binitopen,isinglefiles);
@@ -432,7 +432,7 @@ namespace velroVia
                                     args = input.Split(new char[] { ';' });
                                     BarElement be = new BarElement();
                                     int tag = 0;
-                                    double EL = 0; double Giprf = 0; double Poisson = 0; double Rok = 0; double Rom = 0;
+                                    double EL = 0; double G = 0; double Poisson = 0; double Rok = 0; double Rom = 0;
                                     string descrizione = ""; string nome = ""; string gruppo = ""; string sType = ""; string sclasse = "";
                                     for (int i = 0; i < args.Length; i++)
                                     {
@@ -440,7 +440,7 @@ namespace velroVia
                                         // E, G and P are used as written; the UMF and UMm factors
                                         // do not apply to materials.
                                         if (args[i].StartsWith("E=")) EL = clFunctionGen.func_converti_string_to_db(args[i].Replace("E=", ""));
-                                        if (args[i].StartsWith("G=")) Giprf = clFunctionGen.func_converti_string_to_db(args[i].Replace("G=", ""));
+                                        if (args[i].StartsWith("G=")) G = clFunctionGen.func_converti_string_to_db(args[i].Replace("G=", ""));
                                         if (args[i].StartsWith("P=")) Poisson = clFunctionGen.func_converti_string_to_db(args[i].Replace("P=", ""));
                                         if (args[i].StartsWith("name=")) nome = args[i].Replace("name=", "");
                                         if (args[i].StartsWith("description=")) descrizione = args[i].Replace("description=", "");
@@ -458,11 +458,11 @@ namespace velroVia
                                     // The material needs nonzero E, G and P after this fill-in
                                     // step. A value of 0 or less for P or G is taken as missing
                                     // and derived from the other two.
-                                    if (Poisson <= 0) Poisson = clFunctionGen.Material_Poisson_fromEG(EL, Giprf);
-                                    if(Giprf<=0) Giprf = clFunctionGen.Materiale_G_from_PE(EL, Poisson);
+                                    if (Poisson <= 0) Poisson = clFunctionGen.Material_Poisson_fromEG(EL, G);
+                                    if(G<=0) G = clFunctionGen.Materiale_G_from_PE(EL, Poisson);
                                     // A zero product means at least one modulus is still zero
                                     // after the fill-in, and the whole read fails.
-                                    if (Poisson*EL*Giprf == 0)
+                                    if (Poisson*EL*G == 0)
                                     {
                                         s = "Impossibile leggere i moduli elastici del materiale " + tag.ToString(); return s;
                                     }
@@ -735,7 +735,7 @@ namespace velroVia
                                     args = input.Split(new char[] { ';' });
                                     BarElement be = new BarElement();
                                     string scomb = ""; string sdescriz = ""; int icomb=0;
-                                    string stypecase = ""; int idurata = 0; int ictabar = 0;
+                                    string stypecase = ""; int idurata = 0; int itipo_comb = 0;
                                     string sccomb = "";
 
                                     for (int i = 0; i < args.Length; i++)
@@ -745,7 +745,7 @@ namespace velroVia
                                         if (args[i].StartsWith("description=")) sdescriz = args[i].Replace("description=", "").Trim();
                                         if (args[i].StartsWith("LoadType=")) stypecase = args[i].Replace("LoadType=", "").Trim().ToLower(); //da mettere a minuscolo x confronto sotto
                                         if (args[i].StartsWith("duration=")) idurata = clFunctionGen.func_converti_string_to_int(args[i].Replace("duration=", ""));
-                                        if (args[i].StartsWith("comb_type=")) ictabar = clFunctionGen.func_converti_string_to_int(args[i].Replace("comb_type=", ""));
+                                        if (args[i].StartsWith("comb_type=")) itipo_comb = clFunctionGen.func_converti_string_to_int(args[i].Replace("comb_type=", ""));
                                         if (args[i].StartsWith("ccomb=")) sccomb = args[i].Replace("ccomb=", "").Trim().ToLower();
                                     }
 
@@ -784,7 +784,7 @@ namespace velroVia
                                     // CondizioniCarico.
                                     ccd.coeff_comb = clFunctionGen.array_db_from_string(sccomb, '|', CondizioniCarico.Count);
                                     ccd.idurata_car_min = idurata;
-                                    ccd.tipo = ictabar;
+                                    ccd.tipo = itipo_comb;
                                     CombinazioniCalcolo.Add(ccd);
                                 }
                             }
@@ -813,7 +813,7 @@ namespace velroVia
                                 {
                                     args = input.Split(new char[] { ';' });
                                     int ictabar=0; string sbar = ""; int icaso = 0; string sTipoCar = "";
-                                    double[] qx0s = null; double[] qx1s=new double[1]; double[] qy1s= new double[1];
+                                    double[] xpos = null; double[] qx1s=new double[1]; double[] qy1s= new double[1];
                                     double[] qz1s = new double[1]; double[] Fx0s = new double[6];
                                     string sqx0=""; string sqy0 = ""; string sqz0 = ""; string sposx0 = ""; string save = "";
                                     double pos_iso = -100; double pos_abs = -1;
@@ -853,14 +853,14 @@ namespace velroVia
                                     qx1s = clFunctionGen.array_db_from_string(sqx0, '|', 1);
                                     qy1s = clFunctionGen.array_db_from_string(sqy0, '|', 1);
                                     qz1s = clFunctionGen.array_db_from_string(sqz0, '|', 1);
-                                    if(sposx0!="")qx0s = clFunctionGen.array_db_from_string(sposx0, '|', 1);
+                                    if(sposx0!="")xpos = clFunctionGen.array_db_from_string(sposx0, '|', 1);
                                     // A non-uniform partial load needs xpos= with at least two
                                     // positions; otherwise the read fails.
-                                    if (sTipoCar=="nup" && qx0s == null)
+                                    if (sTipoCar=="nup" && xpos == null)
                                     {
                                         s = "Carichi parziali non uniformi non definiti correttamente!"; return s; 
                                     }
-                                    if (sTipoCar == "nup" && qx0s.Length<2)
+                                    if (sTipoCar == "nup" && xpos.Length<2)
                                     {
                                         s = "Carichi parziali non uniformi non definiti correttamente!"; return s;
                                     }
@@ -888,7 +888,7 @@ namespace velroVia
                                             s = "Impossibile assegnare il carico all'asta " + ictabar.ToString() + " : elemento non presente"; return s;
                                         }
                                         if(sTipoCar=="u")clFunctionGen.bar_define_Uniformload(sTipoCar,ref bel,lds,qx1s[0], qy1s[0], qz1s[0], sref);
-                                        if(sTipoCar=="nup") clFunctionGen.bar_define_NonUniform_partial_load(sTipoCar,bel, lds, qx0s, qx1s, qy1s, qz1s, sref);
+                                        if(sTipoCar=="nup") clFunctionGen.bar_define_NonUniform_partial_load(sTipoCar,bel, lds, xpos, qx1s, qy1s, qz1s, sref);
                                         if (sTipoCar == "f") clFunctionGen.bar_define_Concentratedload(sTipoCar,ref bel, lds, Fx0s[0], Fx0s[1], Fx0s[2], Fx0s[3], Fx0s[4], Fx0s[5],pos_iso,pos_abs, sref);
                                     }
                                     else
@@ -898,7 +898,7 @@ namespace velroVia
                                         {
                                             Element bel = modelB.Elements[iel] as BarElement;
                                             if (sTipoCar == "u") clFunctionGen.bar_define_Uniformload(sTipoCar, ref bel, lds, qx1s[0], qy1s[0], qz1s[0], sref);
-                                            if (sTipoCar == "nup") clFunctionGen.bar_define_NonUniform_partial_load(sTipoCar, bel, lds, qx0s, qx1s, qy1s, qz1s, sref);
+                                            if (sTipoCar == "nup") clFunctionGen.bar_define_NonUniform_partial_load(sTipoCar, bel, lds, xpos, qx1s, qy1s, qz1s, sref);
                                             if (sTipoCar == "f") clFunctionGen.bar_define_Concentratedload(sTipoCar, ref bel, lds, Fx0s[0], Fx0s[1], Fx0s[2], Fx0s[3], Fx0s[4], Fx0s[5], pos_iso,pos_abs, sref);
                                         }
                                     }
@@ -1154,7 +1154,7 @@ namespace velroVia
         public string write_modelB_results(string sdata, string fileout, string filedatainput)
         {
             if (modelB == null) return "modello non generato";
-            int nKk = modelB.Elements.Count;
+            int nAste = modelB.Elements.Count;
             int nCom = ListCombinations.Count;
             int nCasi = ListLoadCases.Count;
             double x = 0;
@@ -1207,7 +1207,7 @@ namespace velroVia
             //--------
                     sr = "BARS:";
                     file.WriteLine(sr);
-                    for (int iel = 0; iel < nKk; iel++)
+                    for (int iel = 0; iel < nAste; iel++)
                     {
                         BarElement be = (BarElement)modelB.Elements[iel];
                         // A uniform section has the same properties at every point, so reading
@@ -1224,7 +1224,7 @@ namespace velroVia
                     sr = "BAR LOAD CASES FORCES:";
                     itemFase = sr;
                     file.WriteLine(sr);
-                    for (int iel = 0; iel < nKk; iel++)//elemento asta Brief
+                    for (int iel = 0; iel < nAste; iel++)//elemento asta Brief
                     {
                         itemout = new List<string>();
                         if(isinglefiles==1) itemout.Add("BAR LOAD CASES FORCES:");
@@ -1343,7 +1343,7 @@ namespace velroVia
                     sr = "BAR COMBINED FORCES:";
                     itemFase = sr;
                     file.WriteLine(sr);
-                    for (int iel = 0; iel < nKk; iel++)//elemento asta Brief
+                    for (int iel = 0; iel < nAste; iel++)//elemento asta Brief
                     {
                         itemout = new List<string>();
                         if(isinglefiles==1) itemout.Add("BAR COMBINED FORCES:");
@@ -1452,7 +1452,7 @@ namespace velroVia
                     // xst is reset to the same 0.1 step for the displacement blocks; any change to
                     // the step must be made in both places.
                     xst = 0.1;
-                    for (int iel = 0; iel < nKk; iel++)//elemento asta Brief
+                    for (int iel = 0; iel < nAste; iel++)//elemento asta Brief
                     {
                         itemout = new List<string>();
                         if (isinglefiles == 1) itemout.Add("BAR LOAD CASES DISPLACEMENTS:");
@@ -1551,7 +1551,7 @@ namespace velroVia
                     LoadCombination lds3;
                     itemout.Clear();
                     if(isinglefiles==1) itemout.Add(sr);
-                    for (int iel = 0; iel < nKk; iel++)//elemento asta Brief
+                    for (int iel = 0; iel < nAste; iel++)//elemento asta Brief
                     {
                         BarElement be = (BarElement)modelB.Elements[iel];
                         sr = "bar:" + be.Label;
@@ -1837,22 +1837,22 @@ namespace velroVia
         }
         private void mensolaToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string modulabile = @"C:/Users/user/Dropbox/sw/FEM/testBrief_1.dat";
+            string filedati = @"C:/Users/user/Dropbox/sw/FEM/testBrief_1.dat";
             // Runs a fixed test model through the same pipeline as a call from the command line,
             // writing to the current output path.
-            importa_calcola_modello(modulabile, FileNameDest, true, bopenOut);
+            importa_calcola_modello(filedati, FileNameDest, true, bopenOut);
         }
 
         private void campateToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string modulabile = @"C:/Users/user/Dropbox/sw/FEM/testBrief_2.dat";
-            importa_calcola_modello(modulabile, FileNameDest, true, bopenOut);
+            string filedati = @"C:/Users/user/Dropbox/sw/FEM/testBrief_2.dat";
+            importa_calcola_modello(filedati, FileNameDest, true, bopenOut);
         }
 
         private void capriata1ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string modulabile = @"C:/Users/user/Dropbox/sw/FEM/testBrief_capriata2.dat";
-            importa_calcola_modello(modulabile, FileNameDest, true, bopenOut);
+            string filedati = @"C:/Users/user/Dropbox/sw/FEM/testBrief_capriata2.dat";
+            importa_calcola_modello(filedati, FileNameDest, true, bopenOut);
         }
 
         private void ripetiToolStripMenuItem_Click(object sender, EventArgs e)
