@@ -10,7 +10,7 @@ namespace ixraVel
         /// <summary>
         /// Applies one property-grid edit, identified by the property name in voce, to the timber
         /// material numbered num in the archive. A num of 1000 selects the temporary material held
-        /// in MatLegnjoTmp instead of an archive entry.
+        /// in MatLegnoTmp instead of an archive entry.
         /// </summary>
         private void PG1_change_MaterialeLegno(string voce, int num, object value)
         {
@@ -34,7 +34,7 @@ namespace ixraVel
             // The temporary material overrides the archive lookup even if the archive also holds
             // an entry numbered 1000.
             if (num == 1000)
-                mat = MatLegnjoTmp;
+                mat = MatLegnoTmp;
             switch (voce)
             {
                 case "descrizione":
@@ -136,10 +136,10 @@ namespace ixraVel
                     mat.utente = 1;
                     break;
             }
-            // Writes the edited temporary material back to the field, keeping MatLegnjoTmp as the
+            // Writes the edited temporary material back to the field, keeping MatLegnoTmp as the
             // single owner of the unsaved material.
             if (num == 1000)
-                MatLegnjoTmp = mat;
+                MatLegnoTmp = mat;
         }
         /// <summary>
         /// Same edit rules as PG1_change_MaterialeLegno, but applied to a material passed by

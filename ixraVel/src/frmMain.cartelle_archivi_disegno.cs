@@ -71,7 +71,7 @@ namespace ixraVel
         private List<clSezione> ArchivioSezioni = new List<clSezione>();
         public static List<clSezione> ArchivioSezioniLog = new List<clSezione>();
         private List<clBlocco> Blocchi = new List<clBlocco>();
-        private clMaterialeLegno MatLegnjoTmp = new clMaterialeLegno();
+        private clMaterialeLegno MatLegnoTmp = new clMaterialeLegno();
         private bool BulloneDimAuto = true;
         private string SettingMode = "";
         private string div_report = "--------------------------------------------------";

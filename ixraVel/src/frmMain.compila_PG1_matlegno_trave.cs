@@ -157,7 +157,7 @@ namespace ixraVel
 
 
 
-            MatLegnjoTmp = Mat;
+            MatLegnoTmp = Mat;
 
             category.Expanded = true;
 

@@ -629,10 +629,10 @@ namespace ixraVel
                     newID = i;
                 }
             }
-            // MatLegnjoTmp itself is added to the archive, not a copy, and objMatTmp is never
+            // MatLegnoTmp itself is added to the archive, not a copy, and objMatTmp is never
             // used.
-            this.MatLegnjoTmp.numero = newID;
-            ArchivioMaterialeLegno.Add(this.MatLegnjoTmp);
+            this.MatLegnoTmp.numero = newID;
+            ArchivioMaterialeLegno.Add(this.MatLegnoTmp);
             DialogResult ss = MessageBox.Show("Vuoi aggiornare l'archivio standard?", "message", MessageBoxButtons.YesNo);
             if (ss == DialogResult.Yes) this.aggiorna_archivio_matLegno_std();
             return newID;
