@@ -144,10 +144,10 @@ namespace ixraVel
             double Api = trave.b - 2 * maschiatura_rigidezza_db;
             // The notch depth is taken as a quarter of the beam height: h = 200 gives Hi = 50.
             double Hi = trave.h / 4;
-            double Aaa = trave.b * Hi;
+            double Acomp = trave.b * Hi;
             // With no heel length the compressed area is zeroed, and the compression resistances
             // computed from it become zero.
-            if (tacco_L == 0) Aaa = 0;
+            if (tacco_L == 0) Acomp = 0;
 
             //calcolo berlage trave semplice
             double E0m = trave.legno.E0m;
@@ -265,7 +265,7 @@ namespace ixraVel
             // The area for rolling shear is taken as b squared.
             double Apc = trave.b * trave.b;
             if (tacco_L == 0) Apc = 0;
-            masch_Acomp = Aaa;
+            masch_Acomp = Acomp;
             // Areas from the section replace the geometric ones only with resistance option 1, a
             // positive value and a heel present; each area is checked on its own.
             if (sezione.log_Acomp > 0 && tacco_L > 0 && maschiatura_resistenza_opt_calcolo == 1)

@@ -288,8 +288,8 @@ namespace ixraVel
                         double yn = y00 + dy1 / 2;
                         for (int ji = 0; ji < ndetform; ji++)
                         {
-                            double b__1 = dy1 * this.b;
-                            s1 += E0eff * yn * b__1;
+                            double dA = dy1 * this.b;
+                            s1 += E0eff * yn * dA;
                             yn += dy1;
                         }
                         Sy0_sup += s1;

@@ -239,7 +239,7 @@ namespace ixraVel
         public void calcola_geometria()
         {
 
-            double Sx, Sy, MSg, nx, ny, rx, ry, cosalfa, sinalfa, L, AAA, lato, A2;
+            double Sx, Sy, MSg, nx, ny, rx, ry, cosalfa, sinalfa, L, A_cordone, lato, A2;
 
             double[] PP = new double[2];
             double[] dPgcor = new double[2];
@@ -276,7 +276,7 @@ namespace ixraVel
                 if (L > 0)
                 {
                     lato = cord.dist_cordoni;
-                    AAA = cord.A();
+                    A_cordone = cord.A();
 
                     // Rounding to one decimal stops floating residue from counting a bead in the
                     // wrong direction. At 90°, cos is about 6e-17 and rounds to 0. An inclined
@@ -285,19 +285,19 @@ namespace ixraVel
                     if (Math.Round(Math.Abs(sinalfa), 1) > 0) this.num_cordoni_eff[2] = this.num_cordoni_eff[2] + 1;
                     // Projected areas are rounded bead by bead. For example, A 600 at 30° adds 520
                     // to Avx and 300 to Avy.
-                    Avx = Avx + Math.Round((AAA * Math.Abs(cosalfa)), 0);
-                    Avy = Avy + Math.Round((AAA * Math.Abs(sinalfa)), 0);
+                    Avx = Avx + Math.Round((A_cordone * Math.Abs(cosalfa)), 0);
+                    Avy = Avy + Math.Round((A_cordone * Math.Abs(sinalfa)), 0);
 
-                    MSg = MSg + AAA;
+                    MSg = MSg + A_cordone;
                     PP = clFunctionsGen.geomPolar(cord.Pin, alfa, cord.L / 2);
-                    Sx = Sx + AAA * PP[0];
-                    Sy = Sy + AAA * PP[1];
+                    Sx = Sx + A_cordone * PP[0];
+                    Sy = Sy + A_cordone * PP[1];
 
-                    quG[0] = quG[0] + AAA * Math.Abs(cosalfa) * PP[0];
-                    quG[1] = quG[1] + AAA * Math.Abs(cosalfa) * PP[1];
+                    quG[0] = quG[0] + A_cordone * Math.Abs(cosalfa) * PP[0];
+                    quG[1] = quG[1] + A_cordone * Math.Abs(cosalfa) * PP[1];
 
-                    ruG[0] = ruG[0] + AAA * Math.Abs(sinalfa) * PP[0];
-                    ruG[1] = ruG[1] + AAA * Math.Abs(sinalfa) * PP[1];
+                    ruG[0] = ruG[0] + A_cordone * Math.Abs(sinalfa) * PP[0];
+                    ruG[1] = ruG[1] + A_cordone * Math.Abs(sinalfa) * PP[1];
                 }
             }
 
@@ -349,9 +349,9 @@ namespace ixraVel
                 {
                     Ltot = Ltot + LL * cord.numero_cordoni;
 
-                    AAA = cord.A();
-                    Sx = AAA * Math.Abs(cosalfa);
-                    Sy = AAA * Math.Abs(sinalfa);
+                    A_cordone = cord.A();
+                    Sx = A_cordone * Math.Abs(cosalfa);
+                    Sy = A_cordone * Math.Abs(sinalfa);
                     PP = clFunctionsGen.geomPolar(cord.Pin, alfa, cord.L / 2);
                     cord.dist_Pg[0] = Math.Abs(Pg[0] - PP[0]);
                     cord.dist_Pg[1] = Math.Abs(Pg[1] - PP[1]);
@@ -397,11 +397,11 @@ namespace ixraVel
 
                     // The bead's own inertia is split by direction with |cos|³ and |sin|³ weights.
                     // At 0°, rx is Ilong and ry is Itrasv; at 90° they swap. The steady term
-                    // AAA·r² is then added.
+                    // A_cordone·r² is then added.
                     rx = cord.Ilong() * Math.Abs(Math.Pow(cosalfa, 3)) + cord.Itrasv() * Math.Abs(Math.Pow(sinalfa, 3));
                     ry = cord.Ilong() * Math.Abs(Math.Pow(sinalfa, 3)) + cord.Itrasv() * Math.Abs(Math.Pow(cosalfa, 3));
-                    Iyg = Iyg + rx + AAA * (rxsd * rxsd);
-                    Ixg = Ixg + ry + AAA * (ryt * ryt);
+                    Iyg = Iyg + rx + A_cordone * (rxsd * rxsd);
+                    Ixg = Ixg + ry + A_cordone * (ryt * ryt);
 
                 }
             }
@@ -615,11 +615,11 @@ namespace ixraVel
             double r1 = Avx / (Avx + Avy);
             // Fx and Fy together are taken as shear over the whole area. For example, 10 and 5 kN
             // on 1500 mm² give 10 N/mm².
-            double r11 = 1000 * (Fx_kN + Fy_kN) / Av; //calcoliamo sempre le tensioni sulla sigola gola per un fattore cons
-            double r222 = 1000 * (Fz_kN) / Av;
+            double tau_Fxy = 1000 * (Fx_kN + Fy_kN) / Av; //calcoliamo sempre le tensioni sulla sigola gola per un fattore cons
+            double sig_Fz = 1000 * (Fz_kN) / Av;
 
             // With N_solo_traz set, the normal term is dropped whenever Fx_kN is negative.
-            if (N_solo_traz == true && Fx_kN < 0) r222 = 0;
+            if (N_solo_traz == true && Fx_kN < 0) sig_Fz = 0;
 
 
             //sollecitazioni valutate sui cordoni Longitudinali e Trasversali
@@ -649,13 +649,13 @@ namespace ixraVel
             //calcolo della sigid
             /////////////////
 
-            sptot = Math.Max(Math.Abs(spx + dox + r222), Math.Abs(spx + dov + r222));
-            sptot = Math.Max(sptot, Math.Abs(spy + dox + r222));
-            sptot = Math.Max(sptot, Math.Abs(spy + dov + r222));
+            sptot = Math.Max(Math.Abs(spx + dox + sig_Fz), Math.Abs(spx + dov + sig_Fz));
+            sptot = Math.Max(sptot, Math.Abs(spy + dox + sig_Fz));
+            sptot = Math.Max(sptot, Math.Abs(spy + dov + sig_Fz));
 
             sptot = sptot * r2;
             ott = sptot;
-            sig_id = Math.Sqrt(sptot * sptot + 3 * (ott * ott + r11 * r11));
+            sig_id = Math.Sqrt(sptot * sptot + 3 * (ott * ott + tau_Fxy * tau_Fxy));
 
             //calcolo della fw,d
             ff = beta(acciaio.classi[acciaio.classe]);
@@ -691,11 +691,11 @@ namespace ixraVel
                 
                 if(L > 0)
                 {
-                    double AAA = cord.A();
-                    if (AAA != 0)
+                    double A_cordone = cord.A();
+                    if (A_cordone != 0)
                     {
-                        double coseffettivo = AAA * Math.Abs(cosalfa);
-                        double sinseffettivo = AAA * Math.Abs(sinalfa);
+                        double coseffettivo = A_cordone * Math.Abs(cosalfa);
+                        double sinseffettivo = A_cordone * Math.Abs(sinalfa);
 
                         double[] PP = clFunctionsGen.geomPolar(cord.Pin, alfa, cord.L / 2);
                         if (Avx > 0 && coseffettivo > 0) cord.tau_p = cord.tau_p + (Math.Abs(Fx_kN) * 1000) / Avx;
@@ -751,13 +751,13 @@ namespace ixraVel
 
                         if (Ipx + Ipy == 0 && Ip == 0)
                         {
-                            double n = AAA / this.Av;
+                            double n = A_cordone / this.Av;
                             if (Av == 0) n = 0;
 
-                            double iii = cord.Ilong();
-                            if (iii > 0)
+                            double I_long = cord.Ilong();
+                            if (I_long > 0)
                             {
-                                n = 1000 * 1000 * Math.Abs(Mz_kN) * 0.5 * L / iii;
+                                n = 1000 * 1000 * Math.Abs(Mz_kN) * 0.5 * L / I_long;
                                 cord.sigma_ort = cord.sigma_ort + r2 * n ;
                                 cord.tau_ort = cord.tau_ort + r2 * n ;
                             }
