@@ -379,7 +379,7 @@ namespace ixraVel {
                 // than a circle's bore (above) are not subtracted in this branch.
                 foreach (double area1 in arrareasect)
                 {
-                    area_un = (double)area1;
+                    area_un = area1;
                     areasect += area_un;
                 }
             }

@@ -664,7 +664,7 @@ namespace ixraVel
                         if ( j > 0 ) { xN2.InnerText += "-"; }
                         // InnerText is reassigned on every value, so the text grows by repeated
                         // rebuilding.
-                        xN2.InnerText += Math.Round( (double)p[j] , 0 ).ToString();
+                        xN2.InnerText += Math.Round( p[j] , 0 ).ToString();
                     }
                     xN2.InnerText += "|";
                 }

@@ -74,7 +74,7 @@ namespace ixraVel
             double ss;
 			foreach (double s in piastre_s)
 			{
-                ss = (double)s;
+                ss = s;
                 db += Math.Abs(ss);
 			}
 			return db;

@@ -177,10 +177,10 @@ namespace ixraVel
             this.inst_lamdax = l_inst_1 / i1;
             this.inst_lamday = l_inst_1 / i2;
 
-            double sig_crit_x = ((Math.PI * Math.PI * ((double)(this.legno.E005))) / (Math.Pow(inst_lamdax, 2)));
-            double sig_crit_y = ((Math.PI * Math.PI * ((double)(this.legno.E005))) / (Math.Pow(inst_lamday, 2)));
-            this.inst_lamda_rel_x = Math.Sqrt((double)(this.legno.fc0k) / sig_crit_x);
-            this.inst_lamda_rel_y = Math.Sqrt((double)(this.legno.fc0k) / sig_crit_y);
+            double sig_crit_x = ((Math.PI * Math.PI * (this.legno.E005)) / (Math.Pow(inst_lamdax, 2)));
+            double sig_crit_y = ((Math.PI * Math.PI * (this.legno.E005)) / (Math.Pow(inst_lamday, 2)));
+            this.inst_lamda_rel_x = Math.Sqrt(this.legno.fc0k / sig_crit_x);
+            this.inst_lamda_rel_y = Math.Sqrt(this.legno.fc0k / sig_crit_y);
 
 
 
@@ -198,10 +198,10 @@ namespace ixraVel
             double Luce = 1 * L;
             // This is the critical bending stress for lateral buckling. It uses 5% E and G and
             // falls back to the ratio of mean G to mean E when G05 is 0.
-            double beta_0 = Math.PI * b * b * (double)legno.E005 * Math.Sqrt(legno.G05 / legno.E005) / (Luce * h);
-            double beta_90 = Math.PI * h * h * (double)legno.E005 * Math.Sqrt(legno.G05 / legno.E005) / (Luce * this.b);
-            if (legno.G05 == 0) beta_0 = Math.PI * b * b * (double)legno.E005 * Math.Sqrt(legno.Gm / legno.E0m) / (Luce * h);
-            if (legno.G05 == 0) beta_90 = Math.PI * h * h * (double)legno.E005 * Math.Sqrt(legno.Gm / legno.E0m) / (Luce * this.b);
+            double beta_0 = Math.PI * b * b * legno.E005 * Math.Sqrt(legno.G05 / legno.E005) / (Luce * h);
+            double beta_90 = Math.PI * h * h * legno.E005 * Math.Sqrt(legno.G05 / legno.E005) / (Luce * this.b);
+            if (legno.G05 == 0) beta_0 = Math.PI * b * b * legno.E005 * Math.Sqrt(legno.Gm / legno.E0m) / (Luce * h);
+            if (legno.G05 == 0) beta_90 = Math.PI * h * h * legno.E005 * Math.Sqrt(legno.Gm / legno.E0m) / (Luce * this.b);
             this.inst_lamda_rel_x_m = Math.Sqrt(legno.fmk / beta_0);
             this.inst_lamda_rel_y_m = Math.Sqrt(legno.fmk / beta_90);
 
@@ -272,10 +272,10 @@ namespace ixraVel
             // An XLAM beam (tipo 2 with a section) uses the section's own Jx instead of the
             // rectangle formula.
             if (this.tipo == 2 && SezXlam != null) Jmx1 = SezXlam.Jx;
-            Ed1 = (double)legno.E0m * 10;
+            Ed1 = legno.E0m * 10;
             // Mass per length adds a fixed 3.0 to the self-weight term. A zero-density wood still
             // gives a finite frequency.
-            double rok = (double)legno.rok / 1000000 * P1 + 3.0;
+            double rok = legno.rok / 1000000 * P1 + 3.0;
             double frq_c160 = costante / (2 * (Math.PI * Luce * Luce));
             double E_J = Ed1 * Jmx1 / rok;
             double frq_c161 = frq_c160 * Math.Sqrt(E_J);
@@ -1103,7 +1103,7 @@ namespace ixraVel
                     }//fine while eof
                 }
                 //preparo il prossimo loop
-                temp += (double)trle.L;
+                temp += trle.L;
             }//fine foreach travi                        
             travi = null; reaz = null;
             if (reazioni.Count > 0)
