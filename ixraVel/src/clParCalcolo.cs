@@ -1116,8 +1116,7 @@ namespace ixraVel
             if (Tr <= 0) _cr = 1;
             _cr = Math.Log(_cr);
             double _B = 1 - 0.2 * Math.Log(-_cr);
-            double _cr1 = 0.75 * Math.Sqrt(_B);
-            return _cr1;
+            return 0.75 * Math.Sqrt(_B);
         }
         public double vento_ct;
         public double vento_cp;

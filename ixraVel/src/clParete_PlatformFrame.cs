@@ -312,8 +312,7 @@ namespace ixraVel
                 if (tipo == 1) return loghouse.trave.b;
                 if (tipo == 2 && XLam == null) return 0;
                 if (tipo == 2 && XLam != null) return XLam.spessore();
-                double sp = montante.h + (1 + pannello_doppio) * s_pannello;
-                return sp;
+                return montante.h + (1 + pannello_doppio) * s_pannello;
             }
             set { }
         }

@@ -427,8 +427,7 @@ namespace ixraVel
             if (F_kN == -1) F_kN = this.Fsd;
             // Average pressure in N/mm2 from a force in kN over the projected area s * d; 100 kN
             // on s = 20 and d = 50 gives 100. The method does not guard against a zero s or d.
-            double r = 1000 * F_kN / (this.piastra.s * this.perno_d);
-            return r;
+            return 1000 * F_kN / (this.piastra.s * this.perno_d);
         }
 
         /// <summary>

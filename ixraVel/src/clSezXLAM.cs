@@ -472,8 +472,7 @@ namespace ixraVel
             this.strati = new List<double>();
             foreach (double spess in this.strati_orig)
             {
-                double sp = (double)spess;
-                this.strati.Add(sp);
+                this.strati.Add(spess);
             }
             this.primo_strato_verticale = this.primo_strato_verticale_orig;
             return 1;
@@ -483,8 +482,7 @@ namespace ixraVel
             double o = 0;
             foreach (double spess in this.strati)
             {
-                double sp = (double)spess;
-                o += sp;
+                o += spess;
             }
             return o;
         }
@@ -498,16 +496,14 @@ namespace ixraVel
             double V = 1000 * Math.Abs(V_kN);
             double E = this.Layers[0].E0mModulus;
             //V[N] * Sx05[mm3] * E[N/mm2] / (Jx[mm4] *b[mm])
-            double o = V * this.Sx05 * E / (this.Kfless * this.b);
-            return o;
+            return V * this.Sx05 * E / (this.Kfless * this.b);
         }
 
         public double tau_max_y(double V_kN)
         {
             double V = 1000 * Math.Abs(V_kN);
             double E = this.Layers[0].E0mModulus;
-            double o = V * this.Sy05 * E / (this.Kfless * this.b);
-            return o;
+            return V * this.Sy05 * E / (this.Kfless * this.b);
         }
 
         /// <summary>
