@@ -159,13 +159,13 @@ namespace ixraVel
                     MessageBox.Show("Impossibile caricare correttamente i dati del parametro.\n Errore in fase di lettura.\n\n" + exc.Message);
                 }
             }            
-            // deb counts the direct "opzione" children; the options array is sized to exactly that
+            // n_opzioni counts the direct "opzione" children; the options array is sized to exactly that
             // many rows.
-            int deb=xN.SelectNodes("opzione").Count;
-            if (deb > 0) {
-                opzioni = new string[deb,2];
+            int n_opzioni=xN.SelectNodes("opzione").Count;
+            if (n_opzioni > 0) {
+                opzioni = new string[n_opzioni,2];
                 try {
-                    for (int i = 0; i < deb; i++) {
+                    for (int i = 0; i < n_opzioni; i++) {
                         // SelectNodes is run again on every pass, re-querying the children each
                         // time; the order matches the count taken above.
                         xN2 = xN.SelectNodes("opzione")[i];

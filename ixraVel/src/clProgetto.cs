@@ -645,15 +645,15 @@ namespace ixraVel
 
             // The layer list is a child element, not an attribute, so it is read with XPath
             // relative to xN.
-            string lswxp;
+            string xpath;
             Xml.XmlNodeList xNList;
 
 
             {
 
-                lswxp = "dxf_import_layers";
+                xpath = "dxf_import_layers";
 
-                xNsub = xN.SelectSingleNode(lswxp);
+                xNsub = xN.SelectSingleNode(xpath);
                 // The list is replaced only when "dxf_import_layers" exists. A file without it
                 // keeps the list the object already had.
                 if (xNsub != null)
