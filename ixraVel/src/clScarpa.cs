@@ -685,12 +685,12 @@ namespace ixraVel
                 // example, nTot = 7 gives n2 = 4 and n1 = 3.
                 if (clFunctionsGen.func_is_dispari(nTot) == 1)
                 {
-                    n2 = (int)(nTot + 1) / 2;
+                    n2 = (nTot + 1) / 2;
                     n1 = nTot - n2;
                 }
                 else
                 {
-                    n2 = (int)(nTot / 2);
+                    n2 = nTot / 2;
                     n1 = n2;
                 }
 
@@ -924,12 +924,12 @@ namespace ixraVel
             {
                 if (clFunctionsGen.func_is_dispari(nTot) == 1)
                 {
-                    n2 = (int)(nTot + 1) / 2;
+                    n2 = (nTot + 1) / 2;
                     n1 = nTot - n2;
                 }
                 else
                 {
-                    n2 = (int)(nTot / 2);
+                    n2 = nTot / 2;
                     n1 = n2;
                 }
 
