@@ -500,7 +500,7 @@ namespace ixraVel
 
       for (jit = 0; jit < Forature.Count; jit++)
       {
-        foratura = (clForatura)Forature[jit];
+        foratura = Forature[jit];
 
         if (foratura.Fori.Count != 0)
         {
@@ -510,7 +510,7 @@ namespace ixraVel
 
           for (kit = 0; kit < Forature.Count; kit++)
           {
-            clForatura foratura2 = (clForatura)Forature[kit];
+            clForatura foratura2 = Forature[kit];
             double dk=0;
             // Only pairs with kit > jit are compared so each pair of groups is measured once.
             if (kit > jit)
@@ -1033,7 +1033,7 @@ namespace ixraVel
       // An index beyond the list leaves no hole group, so d = 0 and the net areas equal the gross
       // ones.
       if (num_foratura<this.Forature.Count)
-        foratura = (clForatura)this.Forature[num_foratura];
+        foratura = this.Forature[num_foratura];
       if (foratura != null)
       {
         d = foratura.d;
