@@ -871,7 +871,7 @@ namespace ixraVel
             this.Name = "frmImportCDS";
             this.Text = "Leggi carichi da progetto strutturale";
             this.Load += new System.EventHandler(this.frmImportCDS_Load);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmInportCDS_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmImportCDS_FormClosing);
             this.menuStrip1.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
             this.toolStrip1.ResumeLayout(false);

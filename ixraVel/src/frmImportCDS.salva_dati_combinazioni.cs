@@ -556,7 +556,7 @@ namespace ixraVel
         /// The closing handler decides whether to save, then offers follow-up imports that depend
         /// on the import type and the Tag. X-LAM tags return early, before any of these prompts.
         /// </summary>
-        private void frmInportCDS_FormClosing(object sender, FormClosingEventArgs e)
+        private void frmImportCDS_FormClosing(object sender, FormClosingEventArgs e)
         {
 
             if (frmMain.Progetto.stampe_import_tipo < 0)
