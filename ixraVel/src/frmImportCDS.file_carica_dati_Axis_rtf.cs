@@ -49,7 +49,7 @@ namespace ixraVel
             RTB1.Text = "";
 
             // The file is opened and closed once before the reader used for parsing is created.
-            using (StreamReader sw = new StreamReader(NomeFile_dat)) { sw.Close(); sw.Dispose(); }
+            using (StreamReader check = new StreamReader(NomeFile_dat)) { check.Close(); check.Dispose(); }
             StreamReader sr = null;
             try { sr = new StreamReader(NomeFile_dat); } catch (Exception ex) { MessageBox.Show("impossibile aprire il file di testo per dati Axis. \n" + ex.Message); return; }
 
@@ -97,7 +97,7 @@ namespace ixraVel
             double scale_factor_moments_max = 0;
             string load_file_txt = params_path.Replace(".xml", "_sollecitazioni.dat");
             bool flag_sollecitazioni_di_estremita_trave = false;
-            string load_previous_line_text = "";
+            string riga = "";
 
             double cgal = 0;
             try
@@ -111,10 +111,10 @@ namespace ixraVel
                 }
                 using (StreamWriter file_sollecitazioni = new StreamWriter(load_file_txt))
                 {
-                    load_previous_line_text = "dati import sollecitazioni progetto esterno";
-                    file_sollecitazioni.WriteLine(load_previous_line_text);
-                    load_previous_line_text = "asta;ext;comb;durata;ndurata;sisma;N;Vx;Vy;Mz;Mx;My";
-                    file_sollecitazioni.WriteLine(load_previous_line_text);
+                    riga = "dati import sollecitazioni progetto esterno";
+                    file_sollecitazioni.WriteLine(riga);
+                    riga = "asta;ext;comb;durata;ndurata;sisma;N;Vx;Vy;Mz;Mx;My";
+                    file_sollecitazioni.WriteLine(riga);
                     line = sr.ReadLine();
                     while (line != null)
                     {
@@ -197,7 +197,7 @@ namespace ixraVel
                                 string trave_pos = ""; int eof_check = CombinazioniCarichi.Count;  string combN = "";  string loadN = "";  
                                 string trave_uscita = "";   // flag di lettura trave: "in" inizio, "fin" fine
                                 int check_CombN = 5;
-                                int load_check_load_counter_reset = 0;
+                                int conta_righe = 0;
 
                                 while (headerEqual)
                                 {
@@ -222,7 +222,7 @@ namespace ixraVel
                                         if (row_0[0].Trim() != "")
                                         {
                                             trave_uscita = "in";
-                                            load_check_load_counter_reset = 0;
+                                            conta_righe = 0;
                                             trave_pos = row_0[0].Trim();
                                             line = sr.ReadLine();
                                             if (line == null || trave_pos == "—")
@@ -247,10 +247,10 @@ namespace ixraVel
                                         if (row_0[3].Trim() != "" && row_0[3].Trim() != "0")
                                         {
                                             trave_uscita = "fin";
-                                            load_check_load_counter_reset = 0;
+                                            conta_righe = 0;
                                         }
 
-                                        load_check_load_counter_reset++;
+                                        conta_righe++;
 
                                         combN = "";
                                         loadN = row_0[check_CombN].Trim().ToLower();
@@ -259,7 +259,7 @@ namespace ixraVel
                                         // is always taken as combination 1, and so is a "masse"
                                         // row. Other cells lose "co" and "#" after lowercasing, so
                                         // "CO#12" gives "12".
-                                        if (loadN == "masse" || load_check_load_counter_reset == 1) combN = "1";
+                                        if (loadN == "masse" || conta_righe == 1) combN = "1";
 
                                         // Without the critical combinations node no row can be
                                         // matched, so the beam table is abandoned after warning
@@ -279,21 +279,21 @@ namespace ixraVel
                                         XmlNode CombN = CombinazioneCarichi.SelectSingleNode("combinazione[@numero='" + combN + "']");
                                         if (CombN != null && CombN.Attributes.GetNamedItem("sisma") != null && CombN.Attributes.GetNamedItem("durata") != null)
                                         {
-                                            string load_check_load_bench_duration = CombN.Attributes.GetNamedItem("durata").Value;
+                                            string durata = CombN.Attributes.GetNamedItem("durata").Value;
 
-                                            string load_check_load_bench_duration_n = load_check_load_bench_duration;
+                                            string ndurata = durata;
                                             if (CombN.Attributes.GetNamedItem("ndurata") != null)
                                             {
-                                                load_check_load_bench_duration_n = CombN.Attributes.GetNamedItem("ndurata").Value;
+                                                ndurata = CombN.Attributes.GetNamedItem("ndurata").Value;
                                             }
 
                                             // scrittura nuovo file sollecitazioni per asta
-                                            load_previous_line_text = trave_pos + ";";
-                                            load_previous_line_text += trave_uscita + ";";
-                                            load_previous_line_text += combN + ";";
-                                            load_previous_line_text += load_check_load_bench_duration + ";";
-                                            load_previous_line_text += load_check_load_bench_duration_n + ";";
-                                            load_previous_line_text += CombN.Attributes.GetNamedItem("sisma").Value + ";";
+                                            riga = trave_pos + ";";
+                                            riga += trave_uscita + ";";
+                                            riga += combN + ";";
+                                            riga += durata + ";";
+                                            riga += ndurata + ";";
+                                            riga += CombN.Attributes.GetNamedItem("sisma").Value + ";";
                                             // If a cell fails to convert, a message is shown, but
                                             // the line built so far is still written below, so it
                                             // can have fewer than the twelve columns.
@@ -302,12 +302,12 @@ namespace ixraVel
                                                 check_I = 6; //Nx
                                                 string loadN_string_to_convert = row_0[check_I++].Trim();
                                                 double loadN_to_convert = clFunctionsGen.func_converti_string_to_db(loadN_string_to_convert) * scale_factor_forces_max;
-                                                load_previous_line_text += loadN_to_convert.ToString() + ";";
+                                                riga += loadN_to_convert.ToString() + ";";
 
                                                 // Vx
                                                 loadN_string_to_convert = row_0[check_I++].Trim();
                                                 loadN_to_convert = clFunctionsGen.func_converti_string_to_db(loadN_string_to_convert) * scale_factor_forces_max;
-                                                load_previous_line_text += loadN_to_convert.ToString() + ";";
+                                                riga += loadN_to_convert.ToString() + ";";
 
                                                 // Vy
                                                 loadN_string_to_convert = row_0[check_I++].Trim();
@@ -317,31 +317,31 @@ namespace ixraVel
                                                 // finish end ("fin"). N, Vx and Mz keep the sign
                                                 // they have in the report.
                                                 if (trave_uscita == "in") loadN_to_convert = -loadN_to_convert;
-                                                load_previous_line_text += loadN_to_convert.ToString() + ";";
+                                                riga += loadN_to_convert.ToString() + ";";
 
                                                 // Mz
                                                 loadN_string_to_convert = row_0[check_I++].Trim();
                                                 loadN_to_convert = clFunctionsGen.func_converti_string_to_db(loadN_string_to_convert) * scale_factor_moments_max;
-                                                load_previous_line_text += loadN_to_convert.ToString() + ";";
+                                                riga += loadN_to_convert.ToString() + ";";
 
                                                 // Mx
                                                 loadN_string_to_convert = row_0[check_I++].Trim();
                                                 loadN_to_convert = clFunctionsGen.func_converti_string_to_db(loadN_string_to_convert) * scale_factor_moments_max;
                                                 if (trave_uscita == "fin") loadN_to_convert = -loadN_to_convert;
-                                                load_previous_line_text += loadN_to_convert.ToString() + ";";
+                                                riga += loadN_to_convert.ToString() + ";";
 
                                                 // My
                                                 loadN_string_to_convert = row_0[check_I++].Trim();
                                                 loadN_to_convert = clFunctionsGen.func_converti_string_to_db(loadN_string_to_convert) * scale_factor_moments_max;
                                                 if (trave_uscita == "fin") loadN_to_convert = -loadN_to_convert;
-                                                load_previous_line_text += loadN_to_convert.ToString() + ";";
+                                                riga += loadN_to_convert.ToString() + ";";
                                             }
                                             catch (Exception ex)
                                             {
                                                 MessageBox.Show("impossibile leggere le sollecitazioni dell'asta " + trave_pos + " : \n" + ex.Message);
                                             }
 
-                                            file_sollecitazioni.WriteLine(load_previous_line_text);
+                                            file_sollecitazioni.WriteLine(riga);
                                         }
                                     }
                                 }
@@ -413,7 +413,7 @@ namespace ixraVel
                             headerEqual = true; int eof_check = CombinazioniCarichi.Count;  string combN = "";  string loadN = "";
                             string new_pos = "";
                             int check_loadN = 4;
-                            int load_check_load_counter_check_current = 0;
+                            int conta_righe = 0;
                             while (headerEqual)
                             {
                                 line = sr.ReadLine();
@@ -424,7 +424,7 @@ namespace ixraVel
                                     break;
                                 if (row_0[0].Trim() != "") // se prima riga di blocco asta (codice) allora è nuovo blocco
                                 {
-                                    load_check_load_counter_check_current = 0;
+                                    conta_righe = 0;
                                     new_pos = row_0[0].Trim();
                                     line = sr.ReadLine();
                                     if (line == null || new_pos == "—")
@@ -445,11 +445,11 @@ namespace ixraVel
                                         break;
                                 }
 
-                                load_check_load_counter_check_current++;
+                                conta_righe++;
                                 combN = "";
                                 loadN = row_0[check_loadN].Trim().ToLower();
                                 combN = loadN.Replace("co", "").Replace("#", "").Trim();
-                                if (loadN == "masse" || load_check_load_counter_check_current == 1) combN = "1";
+                                if (loadN == "masse" || conta_righe == 1) combN = "1";
 
                                 XmlNode CombinazioneCarichi = xRoot.SelectSingleNode(xCombinazioni_name);
                                 // In the truss table a missing combinations node ends the table
@@ -460,37 +460,37 @@ namespace ixraVel
                                 XmlNode CombN = CombinazioneCarichi.SelectSingleNode("combinazione[@numero='" + combN + "']");
                                 if (CombN != null && CombN.Attributes.GetNamedItem("sisma") != null && CombN.Attributes.GetNamedItem("durata") != null)
                                 {
-                                    string load_check_load_bench_duration = CombN.Attributes.GetNamedItem("durata").Value;
-                                    string load_check_load_bench_duration_n = load_check_load_bench_duration;
+                                    string durata = CombN.Attributes.GetNamedItem("durata").Value;
+                                    string ndurata = durata;
                                     if (CombN.Attributes.GetNamedItem("ndurata") != null)
                                     {
-                                        load_check_load_bench_duration_n = CombN.Attributes.GetNamedItem("ndurata").Value;
+                                        ndurata = CombN.Attributes.GetNamedItem("ndurata").Value;
                                     }
 
                                     // scrittura nuovo file sollecitazioni per asta
-                                    load_previous_line_text = new_pos + ";";
-                                    load_previous_line_text += "in" + ";";
-                                    load_previous_line_text += combN + ";";
-                                    load_previous_line_text += load_check_load_bench_duration + ";";
-                                    load_previous_line_text += load_check_load_bench_duration_n + ";";
-                                    load_previous_line_text += CombN.Attributes.GetNamedItem("sisma").Value + ";";
+                                    riga = new_pos + ";";
+                                    riga += "in" + ";";
+                                    riga += combN + ";";
+                                    riga += durata + ";";
+                                    riga += ndurata + ";";
+                                    riga += CombN.Attributes.GetNamedItem("sisma").Value + ";";
 
                                     // A truss row carries only axial force. It produces two
                                     // identical lines, one for "in" and one for "fin", with N and
                                     // zeros for Vx, Vy, Mz, Mx and My.
-                                    string load_check_load_bench_duration_but = new_pos + ";";
-                                    load_check_load_bench_duration_but += "fin" + ";";
-                                    load_check_load_bench_duration_but += combN + ";";
-                                    load_check_load_bench_duration_but += load_check_load_bench_duration + ";";
-                                    load_check_load_bench_duration_but += load_check_load_bench_duration_n + ";";
-                                    load_check_load_bench_duration_but += CombN.Attributes.GetNamedItem("sisma").Value + ";";
+                                    string riga_fin = new_pos + ";";
+                                    riga_fin += "fin" + ";";
+                                    riga_fin += combN + ";";
+                                    riga_fin += durata + ";";
+                                    riga_fin += ndurata + ";";
+                                    riga_fin += CombN.Attributes.GetNamedItem("sisma").Value + ";";
 
                                     check_I = 5; //Nx
                                     string loadN_string_to_convert = row_0[check_I].Trim();
                                     double loadN_to_convert = clFunctionsGen.func_converti_string_to_db(loadN_string_to_convert) * scale_factor_forces_max;
-                                    load_previous_line_text += loadN_to_convert.ToString() + ";" + "0;0;0;0;0;"; load_check_load_bench_duration_but += loadN_to_convert.ToString() + ";" + "0;0;0;0;0;";
-                                    file_sollecitazioni.WriteLine(load_previous_line_text);
-                                    file_sollecitazioni.WriteLine(load_check_load_bench_duration_but);
+                                    riga += loadN_to_convert.ToString() + ";" + "0;0;0;0;0;"; riga_fin += loadN_to_convert.ToString() + ";" + "0;0;0;0;0;";
+                                    file_sollecitazioni.WriteLine(riga);
+                                    file_sollecitazioni.WriteLine(riga_fin);
                                 }
                             }
                         }
