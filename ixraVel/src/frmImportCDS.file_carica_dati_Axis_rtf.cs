@@ -35,8 +35,8 @@ namespace ixraVel
             FileInfo fil_fileRTF = new FileInfo(fileRTF);
             // A negative result from the report-to-text conversion aborts the import before any
             // file or XML is touched.
-            int n_errori = this.file_RTF_txt(fileRTF, fileDat_temp);
-            if (n_errori < 0)
+            int n_righe = this.file_RTF_txt(fileRTF, fileDat_temp);
+            if (n_righe < 0)
                 return;
 
             string NomeFile_dat = fileDat_temp;

@@ -172,7 +172,7 @@ namespace ixraVel {
 			XmlNode NNodeSetti = root.SelectSingleNode("VERIFICHE_PARETI_XLAM");
 			string str_comb = "";
 			string curr_SLU = "";
-			string sSlico = "";
+			string bsec = "";
 			string str_memb = "";
 			int n2 = 0;
 			string tipo_meccanismo = "";
@@ -1023,7 +1023,7 @@ namespace ixraVel {
 										if (dataBlock[casoPos].Trim() == "" && dataBlock[0].Trim() == "") break;
 										if (dataBlock[casoPos].Trim() == "" && dataBlock[0].Trim() != "") break;
 										recValue = dataBlock[casoPos].Trim(); //caso
-										XmlNode acaso = NNodeCarichi.SelectSingleNode("condizione[@descrizione='" + recValue + "']");
+										XmlNode cond_esistente = NNodeCarichi.SelectSingleNode("condizione[@descrizione='" + recValue + "']");
 										casoStr = dataBlock[casoPos + 2].Trim().ToLower();
 										tempStr = dataBlock[casoPos + 1].Trim().ToLower();
 										value = clFunctionsGen.func_converti_string_to_db(tempStr);
@@ -1034,7 +1034,7 @@ namespace ixraVel {
 										// the vector.
 										if (casoStr == "no") value = 0;
 										CondizioniCarico_temp.Add(value);
-										if (acaso == null) {
+										if (cond_esistente == null) {
 											XmlNode cond_node = xmldoc.CreateElement("condizione");
 											NNodeCarichi.AppendChild(cond_node);
 											try {
@@ -1586,10 +1586,10 @@ namespace ixraVel {
 						// Outside "verifichexlam" mode, the geometry is also copied under the
 						// matching wall in PARETI.
 						if (modo != "verifichexlam") {
-							XmlNode padn = root.SelectSingleNode("PARETI/parete[@numero='" + sParete + "']");
-							if (padn != null) {
+							XmlNode xParete = root.SelectSingleNode("PARETI/parete[@numero='" + sParete + "']");
+							if (xParete != null) {
 								nodexml = xmldoc.CreateElement("geometria_setti");
-								padn.AppendChild(nodexml);
+								xParete.AppendChild(nodexml);
 								clFunctionsGen.xml_copia_dati_nodo(nodexml, nodemateriale, true, true, true);
 							}
 						}
@@ -1641,14 +1641,14 @@ namespace ixraVel {
 						((XmlElement)nodemateriale).SetAttribute("UM", "N");
 						myInd = 0;
 						if (chkStr[0].Trim() == "") myInd = 1;
-						sSlico = "";
+						bsec = "";
 						while (true) {
 							dataLine = streamReader.ReadLine();
 							if (dataLine == null) break;
 							// The rows after this heading belong to the secondary direction and
 							// are tagged bsec="sec". The flag stays set until the table ends.
 							if (dataLine.ToLower().Contains("verifiche nella direzione secondaria")) {
-								sSlico = "sec";
+								bsec = "sec";
 								continue;
 							}
 
@@ -1664,7 +1664,7 @@ namespace ixraVel {
 								nodemateriale.AppendChild(nodexml);
 								((XmlElement)nodexml).SetAttribute("comb", tipo_meccanismo);
 							}
-							((XmlElement)nodexml).SetAttribute("bsec", sSlico);
+							((XmlElement)nodexml).SetAttribute("bsec", bsec);
 							((XmlElement)nodexml).SetAttribute("X", dataBlock[myInd]);
 							tipo_meccanismo = dataBlock[myInd + 1];
 							((XmlElement)nodexml).SetAttribute("comb", dataBlock[myInd + 1]);
@@ -1723,12 +1723,12 @@ namespace ixraVel {
 						myInd = 0;
 						if (chkStr[0].Trim() == "") myInd = 1;
 
-						sSlico = "";
+						bsec = "";
 						while (true) {
 							dataLine = streamReader.ReadLine();
 							if (dataLine == null) break;
 							if (dataLine.ToLower().Contains("verifiche nella direzione secondaria")) {
-								sSlico = "sec";
+								bsec = "sec";
 								continue;
 							}
 
@@ -1742,7 +1742,7 @@ namespace ixraVel {
 								nodemateriale.AppendChild(nodexml);
 								((XmlElement)nodexml).SetAttribute("comb", tipo_meccanismo);
 							}
-							((XmlElement)nodexml).SetAttribute("bsec", sSlico);
+							((XmlElement)nodexml).SetAttribute("bsec", bsec);
 							((XmlElement)nodexml).SetAttribute("X", dataBlock[myInd]);
 							((XmlElement)nodexml).SetAttribute("comb", dataBlock[myInd + 1]);
 							tipo_meccanismo = dataBlock[myInd + 1];
@@ -1796,13 +1796,13 @@ namespace ixraVel {
 						myInd = 0;
 						if (chkStr[0].Trim() == "") myInd = 1;
 
-						sSlico = "";
+						bsec = "";
 						string str_search = "";
 						while (true) {
 							dataLine = streamReader.ReadLine();
 							if (dataLine == null) break;
 							if (dataLine.ToLower().Contains("verifiche nella direzione secondaria")) {
-								sSlico = "sec";
+								bsec = "sec";
 								continue;
 							}
 
@@ -1816,7 +1816,7 @@ namespace ixraVel {
 								nodemateriale.AppendChild(nodexml);
 								((XmlElement)nodexml).SetAttribute("comb", str_search);
 							}
-							((XmlElement)nodexml).SetAttribute("bsec", sSlico);
+							((XmlElement)nodexml).SetAttribute("bsec", bsec);
 							((XmlElement)nodexml).SetAttribute("X", dataBlock[myInd]);
 							str_search = dataBlock[myInd + 1];
 							((XmlElement)nodexml).SetAttribute("comb", dataBlock[myInd + 1]);

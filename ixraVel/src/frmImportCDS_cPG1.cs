@@ -110,14 +110,14 @@ namespace ixraVel
                 RTB1.Text += "- terza : denominazione dell'asse locale dell'asta\n";
 
                 //including image
-                string f3 = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "img");
+                string file_img = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "img");
                 // The image is pasted into RTB1 through the clipboard, so whatever the user had on
                 // the clipboard is replaced. When the file is missing, the text is shown without
                 // the image.
-                f3 = System.IO.Path.Combine(f3, "sistemi_riferimento_locali_aste.jpg");
-                if (System.IO.File.Exists(f3) && frmMain.Progetto.stampe_import_tipo != 1)
+                file_img = System.IO.Path.Combine(file_img, "sistemi_riferimento_locali_aste.jpg");
+                if (System.IO.File.Exists(file_img) && frmMain.Progetto.stampe_import_tipo != 1)
                 {
-                    Clipboard.SetImage(System.Drawing.Image.FromFile(f3));
+                    Clipboard.SetImage(System.Drawing.Image.FromFile(file_img));
                     RTB1.Paste();
                 }
 

@@ -17,10 +17,10 @@ namespace ixraVel {
             string filenameWD;
             // A random suffix gives each import its own temporary text file, so a leftover file
             // from a crashed run does not clash.
-            var qq = new Random();
-            var qerr = qq.Next(0, 100000);
+            var r = new Random();
+            var id_random = r.Next(0, 100000);
             filenameWD = Path.ChangeExtension(fileDat, null) +
-                                         "_Sismicad_" + qerr + ".dat";
+                                         "_Sismicad_" + id_random + ".dat";
 
             statuslabel.Visible = true;
             statuslabel.Text = "lettura dati dalle stampe Sismicad - " + fileSwGen + " in corso....";
@@ -631,11 +631,11 @@ namespace ixraVel {
                             n1 = campi[fak++].Trim();
                             // xpath_letterale quotes the description, so section names containing
                             // apostrophes still form valid XPath.
-                            var anoNode = xRoot.SelectSingleNode("ARCHIVIO_SEZIONI_LEGNO/sezione[@descrizione=" +
+                            var nodo_sezione = xRoot.SelectSingleNode("ARCHIVIO_SEZIONI_LEGNO/sezione[@descrizione=" +
                                                                  xpath_letterale(n1) + "]");
                             // A member whose section is not in the timber section archive is
                             // skipped without a number, so only timber members get numbered.
-                            if (anoNode == null) {
+                            if (nodo_sezione == null) {
                                 continue;
                             }
                             //numero asta
@@ -652,8 +652,8 @@ namespace ixraVel {
                                                 n1);
 
                             var sez_id = "";
-                            if (anoNode.Attributes.GetNamedItem("numero") != null) {
-                                sez_id = anoNode.Attributes.GetNamedItem("numero").Value;
+                            if (nodo_sezione.Attributes.GetNamedItem("numero") != null) {
+                                sez_id = nodo_sezione.Attributes.GetNamedItem("numero").Value;
                             }
 
                             xLista.SetAttribute("seznum",
@@ -757,9 +757,9 @@ namespace ixraVel {
                                 break;
                             }
                             n1 = campi[fak++].Trim();
-                            var anoNode = xRoot.SelectSingleNode("ARCHIVIO_SEZIONI_LEGNO/sezione[@descrizione=" +
+                            var nodo_sezione = xRoot.SelectSingleNode("ARCHIVIO_SEZIONI_LEGNO/sezione[@descrizione=" +
                                                                  xpath_letterale(n1) + "]");
-                            if (anoNode == null) {
+                            if (nodo_sezione == null) {
                                 continue;
                             }
                             //numero asta
@@ -774,8 +774,8 @@ namespace ixraVel {
                             xLista.SetAttribute("sezione",
                                                 n1);
                             var sez_id = "";
-                            if (anoNode.Attributes.GetNamedItem("numero") != null) {
-                                sez_id = anoNode.Attributes.GetNamedItem("numero").Value;
+                            if (nodo_sezione.Attributes.GetNamedItem("numero") != null) {
+                                sez_id = nodo_sezione.Attributes.GetNamedItem("numero").Value;
                             }
 
                             xLista.SetAttribute("seznum",
@@ -878,9 +878,9 @@ namespace ixraVel {
                             var sez = n2;
                             // For pillars the section is in the second column, because the first
                             // holds the trunk id.
-                            var anoNode = xRoot.SelectSingleNode("ARCHIVIO_SEZIONI_LEGNO/sezione[@descrizione=" + xpath_letterale(n2) +
+                            var nodo_sezione = xRoot.SelectSingleNode("ARCHIVIO_SEZIONI_LEGNO/sezione[@descrizione=" + xpath_letterale(n2) +
                                                                  "]");
-                            if (anoNode == null) {
+                            if (nodo_sezione == null) {
                                 continue;
                             }
                             //numero asta
@@ -894,8 +894,8 @@ namespace ixraVel {
                             xLista.SetAttribute("sezione",
                                                 sez);
                             n1 = "";
-                            if (anoNode.Attributes.GetNamedItem("numero") != null) {
-                                n1 = anoNode.Attributes.GetNamedItem("numero").Value;
+                            if (nodo_sezione.Attributes.GetNamedItem("numero") != null) {
+                                n1 = nodo_sezione.Attributes.GetNamedItem("numero").Value;
                             }
 
                             xLista.SetAttribute("seznum",
@@ -1061,12 +1061,12 @@ namespace ixraVel {
                         break;
                     }
 
-                    var myLedgerNome = "";
-                    // The family-name line comes just before a combination table. myLedgerNome is
+                    var nome_famiglia = "";
+                    // The family-name line comes just before a combination table. nome_famiglia is
                     // reset each time the outer loop passes, though, so it is kept only when the
                     // header sits on that same pass.
                     if (myline.Contains("Il nome compatto della famiglia è ")) {
-                        myLedgerNome = myline.Replace("Il nome compatto della famiglia è ", "")
+                        nome_famiglia = myline.Replace("Il nome compatto della famiglia è ", "")
                                              .Replace(".", "")
                                              .Trim()
                                              .ToUpper();
@@ -1086,7 +1086,7 @@ namespace ixraVel {
                         // combination tables for different families can follow one another.
                         conto = xNodo.SelectNodes("combinazione").Count;
                         nummat = 0;
-                        n2 = myLedgerNome;
+                        n2 = nome_famiglia;
 
                         //trova i campi
                         var myCnt = 0;
@@ -1331,7 +1331,7 @@ namespace ixraVel {
                             }
 
 
-                            var apponodo = "";
+                            var estremo = "";
                             while (flag) {
                                 // Each iteration handles the current myline before reading the
                                 // next one, because the first data row was already read as the
@@ -1401,7 +1401,7 @@ namespace ixraVel {
                                                 }
 
                                             }
-                                            apponodo = "in";
+                                            estremo = "in";
                                         }
 
                                         // An end row with no earlier start row writes onto
@@ -1409,12 +1409,12 @@ namespace ixraVel {
                                         // element from an earlier table.
                                         if ((campi[fdx2] == "31")|| (campi[fdx2] == "30"))
                                         {
-                                            apponodo = "fin";
+                                            estremo = "fin";
                                         }
                                         wlabel = campi[nummat + fdx1].Trim();
                                         val_def = clFunctionsGen.func_converti_string_to_db(wlabel);
                                         val_def = val_def * scalaF;
-                                        xLista.SetAttribute("N_" + apponodo,
+                                        xLista.SetAttribute("N_" + estremo,
                                                             val_def.ToString());
                                         wlabel = campi[nummat + fdx1 + 1].Trim();
                                         val_def = clFunctionsGen.func_converti_string_to_db(wlabel);
@@ -1423,42 +1423,42 @@ namespace ixraVel {
                                         // negated at the final end. This maps the report's sign
                                         // convention onto the one the stored forces use. Swapping
                                         // either pair flips the sign of the stored values.
-                                        if (apponodo == "in") {
+                                        if (estremo == "in") {
                                             val_def = -val_def;
                                         }
-                                        xLista.SetAttribute("Vy_" + apponodo,
+                                        xLista.SetAttribute("Vy_" + estremo,
                                                             val_def.ToString());
                                         wlabel = campi[nummat + fdx1 + 2].Trim();
                                         val_def = clFunctionsGen.func_converti_string_to_db(wlabel);
                                         val_def = val_def * scalaF;
-                                        if (apponodo == "in") {
+                                        if (estremo == "in") {
                                             val_def = -val_def;
                                         }
-                                        xLista.SetAttribute("Vx_" + apponodo,
+                                        xLista.SetAttribute("Vx_" + estremo,
                                                             val_def.ToString());
                                         wlabel = campi[nummat + fdx1 + 3].Trim();
                                         val_def = clFunctionsGen.func_converti_string_to_db(wlabel);
                                         val_def = val_def * scalaM;
-                                        xLista.SetAttribute("T_" + apponodo,
+                                        xLista.SetAttribute("T_" + estremo,
                                                             val_def.ToString());
                                         wlabel = campi[nummat + fdx1 + 4].Trim();
                                         val_def = clFunctionsGen.func_converti_string_to_db(wlabel);
                                         val_def = val_def * scalaM;
-                                        if (apponodo == "fin") {
+                                        if (estremo == "fin") {
                                         
                                             val_def = -val_def;
                                         }
 
 
-                                        xLista.SetAttribute("My_" + apponodo,
+                                        xLista.SetAttribute("My_" + estremo,
                                                             val_def.ToString());
                                         wlabel = campi[nummat + fdx1 + 5].Trim();
                                         val_def = clFunctionsGen.func_converti_string_to_db(wlabel);
                                         val_def = val_def * scalaM;
-                                        if (apponodo == "fin") {
+                                        if (estremo == "fin") {
                                             val_def = -val_def;
                                         }
-                                        xLista.SetAttribute("Mx_" + apponodo,
+                                        xLista.SetAttribute("Mx_" + estremo,
                                                             val_def.ToString());
                                     }
                                     catch (Exception err) {
@@ -1581,11 +1581,11 @@ namespace ixraVel {
                                 if (asta.Attributes.GetNamedItem("sezione") != null) {
                                     n1 = asta.Attributes.GetNamedItem("sezione").Value;
                                 }
-                                var apporNode = xRoot.SelectSingleNode("CARMECCASTE/sezmecc[@numero=" + xpath_letterale(n1) + "]");
-                                if (apporNode != null) {
+                                var nodo_sezmecc = xRoot.SelectSingleNode("CARMECCASTE/sezmecc[@numero=" + xpath_letterale(n1) + "]");
+                                if (nodo_sezmecc != null) {
                                     n1 = "";
-                                    if (apporNode.Attributes.GetNamedItem("mat") != null) {
-                                        n1 = apporNode.Attributes.GetNamedItem("mat").Value;
+                                    if (nodo_sezmecc.Attributes.GetNamedItem("mat") != null) {
+                                        n1 = nodo_sezmecc.Attributes.GetNamedItem("mat").Value;
                                     }
                                     if (n1 != "") {
                                         xNodo1 = (XmlElement) xRoot.SelectSingleNode("ARCHIVIO_MATERIALI/materiale[@classe=" + xpath_letterale(n1) + "]");

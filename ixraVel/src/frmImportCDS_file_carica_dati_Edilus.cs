@@ -139,8 +139,8 @@ namespace ixraVel
 
             // The report is converted to tab-separated text. A negative result aborts the import;
             // otherwise the value is used as the progress-bar maximum.
-            int rt = file_RTF_txt(fileRTF, filename);
-            if (rt < 0)
+            int n_righe = file_RTF_txt(fileRTF, filename);
+            if (n_righe < 0)
             {
                 return;
             }
@@ -269,7 +269,7 @@ namespace ixraVel
             {
                 progressbar.Visible = true;
                 progressbar.Minimum = 0;
-                progressbar.Maximum = rt;
+                progressbar.Maximum = n_righe;
                 progressbar.Value = 0;
 
                 txt_riga = sr.ReadLine();
