@@ -32,22 +32,22 @@ namespace ixraVel
 
 		/// <summary>
 		/// The owner is notified through this delegate with "calcola", "salva_combinazioni",
-		/// "genera_condizioni_default" or "genera_combinazioni_default". jn is invoked directly, so
+		/// "genera_condizioni_default" or "genera_combinazioni_default". comunica is invoked directly, so
 		/// the owner subscribes before the menus are used.
 		/// </summary>
 		public delegate void Communicate(string action, string tag, Object obj);
-		private Communicate jn;
+		private Communicate comunica;
 		public event Communicate CommunicateEvent
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				this.jn += value;
+				this.comunica += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				this.jn -= value;
+				this.comunica -= value;
 			}
 		}
 
@@ -471,7 +471,7 @@ namespace ixraVel
 					}
 					if (res == DialogResult.Yes) {
 						salva_dati(modo);
-						this.jn("calcola", "", null);
+						this.comunica("calcola", "", null);
 						Close();
 						return;
 					}
@@ -492,12 +492,12 @@ namespace ixraVel
 
 			if (tag=="genera_combinazioni_default") {
 				this.saved=true;
-				this.jn(tag, "", null);
+				this.comunica(tag, "", null);
 				Close();
 			}
 			if (tag=="genera_condizioni_default") {
 				this.saved=true;
-				this.jn(tag, "", null);
+				this.comunica(tag, "", null);
 				Close();
 			}
 		}
@@ -763,9 +763,9 @@ namespace ixraVel
 			if (mode == "combinazioni_carico") {
 				object obj=this.Condizioni_Carico;
 				try {
-					this.jn("salva_combinazioni", "condizioni", obj);
+					this.comunica("salva_combinazioni", "condizioni", obj);
 					obj=this.Combinazioni_Carico;
-					this.jn("salva_combinazioni", "combinazioni", obj);
+					this.comunica("salva_combinazioni", "combinazioni", obj);
 					this.saved = true;
 				} catch (Exception) {
 					MessageBox.Show("Impossibile salvare le modifiche\n " );
