@@ -231,8 +231,7 @@ namespace ixraVel
 			XmlNode nodo = doc.LastChild;
 			if (nodo==null) return null;
 				
-			XmlNode nodo2=nodo.SelectSingleNode(archivio);
-			return nodo2;
+			return nodo.SelectSingleNode(archivio);
 		}
 		
 		/// <summary>

@@ -461,17 +461,13 @@ namespace ixraVel
             // 60 gives m = ln(1.2)/ln(1.44) = 0.5, so the result is 0.05 * 1.2^0.5 ≈ 0.0548. Tr
             // equal to Tr1 returns p1. Both values must be positive: for Tr above Tr1, a zero p2
             // gives 0 and a zero p1 gives NaN. Tr1 must differ from Tr2.
-            double ag = 0;
-
             double y1 = Math.Log(p1);
 
             double m = Math.Log(p2 / p1) / Math.Log(Tr2 / Tr1);
            
             double y = y1 + m * Math.Log(Tr / Tr1);
          
-            ag = Math.Exp(y);
-
-            return ag;
+            return Math.Exp(y);
         }
 
 
@@ -1016,7 +1012,6 @@ namespace ixraVel
                     carica_googlemap("");
                     break;
                 case "latitudine":
-                    string LatitudineApp = clFunctionsGen.kf_format_str_number(e.item.Value.ToString());
                     temp = double.Parse(clFunctionsGen.kf_format_str_number(e.item.Value.ToString()));
                     ProgettoL.ParametriCalcolo.latitudine = temp;
                     carica_googlemap("");

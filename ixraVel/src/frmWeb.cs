@@ -632,7 +632,6 @@ namespace ixraVel
                 if (p == null) { continue; }
                 if (p.pg == 0) { continue; }
                 strCss = "";
-                string tval111 = p.value;
                 if (p.opzioni != null && p.opzioni.GetLength(0) != 0)
                 {
                     icont = 0;
