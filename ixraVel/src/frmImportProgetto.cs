@@ -607,15 +607,15 @@ namespace ixraVel
             {
                 return;
             }
-            foreach (TreeNode TVDisegno in tvn0.Nodes)
+            foreach (TreeNode tvnUnione in tvn0.Nodes)
             {
-                if (TVDisegno.Checked)
+                if (tvnUnione.Checked)
                 {
-                    if (TVDisegno.Name.StartsWith("u"))
+                    if (tvnUnione.Name.StartsWith("u"))
                     {
                         // Entries here hold the node key and display text, e.g. {"u12", "12. Trave
                         // (angolo)"}, not the {numero, label} shape of ListRead.
-                        ListImported.Add(new string[] { TVDisegno.Name, TVDisegno.Text });
+                        ListImported.Add(new string[] { tvnUnione.Name, tvnUnione.Text });
                     }
                 }
             }
@@ -652,13 +652,13 @@ namespace ixraVel
             {
                 return ListImported;
             }
-            foreach (TreeNode TVDisegno in tvn0.Nodes)
+            foreach (TreeNode tvnUnione in tvn0.Nodes)
             {
-                if (TVDisegno.Checked)
+                if (tvnUnione.Checked)
                 {
-                    if (TVDisegno.Name.StartsWith("u"))
+                    if (tvnUnione.Name.StartsWith("u"))
                     {
-                        ListImported.Add(new string[] { TVDisegno.Name, TVDisegno.Text });
+                        ListImported.Add(new string[] { tvnUnione.Name, tvnUnione.Text });
                     }
                 }
             }
