@@ -652,7 +652,7 @@ namespace ixraVel
                     this.salva_dati(false);
                     this.saved = true;
 
-                    kt.Invoke("import_xlam_Iperspace", "", null);
+                    comunica.Invoke("import_xlam_Iperspace", "", null);
 
                 }
                 catch (Exception ex)
@@ -738,7 +738,7 @@ namespace ixraVel
                     this.salva_dati(false);
 		    this.saved = true;
 
-                    kt.Invoke("import_xlam_Sismicad", "", null);
+                    comunica.Invoke("import_xlam_Sismicad", "", null);
 
                 }
                 catch (Exception ex)
@@ -824,7 +824,7 @@ namespace ixraVel
                     this.salva_dati(false);
 		    this.saved = true;
 
-                    kt.Invoke("import_xlam_Mastersap", "", null);
+                    comunica.Invoke("import_xlam_Mastersap", "", null);
 
                 }
                 catch (Exception ex)

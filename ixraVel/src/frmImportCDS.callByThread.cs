@@ -6,14 +6,14 @@ namespace ixraVel
     public partial class frmImportCDS : Form
     {
         /// <summary>
-        /// Passes an action to the main form through kt on the form's UI thread, so it can be
+        /// Passes an action to the main form through comunica on the form's UI thread, so it can be
         /// called from the import worker as well.
         /// </summary>
         private void callByThread(string action, string tag, Object obj)
         {
-            if (kt == null) return;
-            if (InvokeRequired) Invoke(kt, action, tag, obj);
-            else kt(action, tag, obj);
+            if (comunica == null) return;
+            if (InvokeRequired) Invoke(comunica, action, tag, obj);
+            else comunica(action, tag, obj);
         }
     }
 }

@@ -118,7 +118,7 @@ namespace ixraVel
         private System.Windows.Forms.ToolStripMenuItem soloSollecitazioniCombinateToolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem nolianToolStripMenuItem;
 
-        private Communicate kt;
+        private Communicate comunica;
  
         /// <summary>
         /// Until something assigns the matrix it is null, not an empty array. Any code that reads

@@ -2447,7 +2447,7 @@ namespace ixraVel
                         // The project is saved and RTB1 is tagged before the member import runs,
                         // so that import works on the stored data.
                         salva_dati(false); RTB1.Tag = "Jasp_saved";
-                        kt.Invoke("import_aste_jasp", "", null);
+                        comunica.Invoke("import_aste_jasp", "", null);
                     }
 
 

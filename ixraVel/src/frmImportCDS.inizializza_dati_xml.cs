@@ -565,17 +565,17 @@ namespace ixraVel
 
         }
         /// <summary>
-        /// Subscriptions are forwarded to the kt delegate, so handlers are stored there.
+        /// Subscriptions are forwarded to the comunica delegate, so handlers are stored there.
         /// </summary>
         public event Communicate CommunicateEvent
         {
             add
             {
-                kt += value;
+                comunica += value;
             }
             remove
             {
-                kt -= value;
+                comunica -= value;
             }
         }
     }

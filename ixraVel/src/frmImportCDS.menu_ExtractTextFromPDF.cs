@@ -19,7 +19,7 @@ namespace ixraVel
         /// <summary>
         /// Runs on the UI thread after the background import ends. On success it refreshes the form
         /// in "asta" mode. In "auto_stru3D" mode it also copies the temporary XML over the final
-        /// file, reports OK or KO through kt, and always closes the form.
+        /// file, reports OK or KO through comunica, and always closes the form.
         /// </summary>
         private void backgroundWorker1_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
@@ -51,12 +51,12 @@ namespace ixraVel
                         // saved is set only after the copy succeeds. A failed copy shows the error
                         // and leaves saved unchanged.
                         File.Copy(fileXmlSwGen_temp, fileXmlSwGen, true);
-                        kt("auto_import_stru3D", "OK", CombinazioniCarichi);
+                        comunica("auto_import_stru3D", "OK", CombinazioniCarichi);
                         saved = true;
                     }
                     else
                     {
-                        kt("auto_import_stru3D", "KO", CombinazioniCarichi);
+                        comunica("auto_import_stru3D", "KO", CombinazioniCarichi);
                     }
                 }
                 catch(Exception e1)

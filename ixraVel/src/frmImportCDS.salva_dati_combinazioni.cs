@@ -118,33 +118,33 @@ namespace ixraVel
 
                 if (this.Tag.ToString() == "import_xlam_CDS")
                 {
-                    kt.Invoke("import_xlam_CDS_3", "", null);
+                    comunica.Invoke("import_xlam_CDS_3", "", null);
                 }
 
                 if (this.Tag.ToString() == "import_xlam_CDS_ReadSoll")
                 {
-                    kt.Invoke("import_xlam_CDS_ReadSoll", "", null);
+                    comunica.Invoke("import_xlam_CDS_ReadSoll", "", null);
                 }
 
                 if (this.Tag.ToString() == "import_verifichexlam_Iperspace")
                 {
-                    kt.Invoke("import_verifichexlam_Iperspace", "", null);
+                    comunica.Invoke("import_verifichexlam_Iperspace", "", null);
                 }
 
                 if (this.Tag.ToString() == "import_verifichexlam_Mastersap")
                 {
-                    kt.Invoke("import_verifichexlam_Mastersap", "", null);
+                    comunica.Invoke("import_verifichexlam_Mastersap", "", null);
                 }
 
                 //SISMICAD
                 if (this.Tag.ToString() == "import_verifichexlam_Sismicad")
                 {
-                    kt.Invoke("import_verifichexlam_Sismicad", "", null);
+                    comunica.Invoke("import_verifichexlam_Sismicad", "", null);
                 }
 
                 if (this.Tag.ToString() == "import_xlam_Sismicad")
                 {
-                    kt.Invoke("import_verifichexlam_Sismicad", "", null);
+                    comunica.Invoke("import_verifichexlam_Sismicad", "", null);
                 }
 
 
@@ -511,7 +511,7 @@ namespace ixraVel
 
                             // The Yes/No answer and the definitive file path travel in one string
                             // separated by "|", together with the combination list.
-                            kt.Invoke(s, r_aggiorna_anche_tutto + "|" + f_xml_def, CombinazioniCarichi);
+                            comunica.Invoke(s, r_aggiorna_anche_tutto + "|" + f_xml_def, CombinazioniCarichi);
 
 
                             this.RTB1.Text += "Procedura terminata";
@@ -524,7 +524,7 @@ namespace ixraVel
                         if (File.Exists(s_asta))
                         {
                             s = "nuovo_file_import_sollecitazioni";
-                            kt.Invoke(s, "", null);
+                            comunica.Invoke(s, "", null);
                             File.Copy(s_asta, f_xml_def.Replace(".xml", "_sollecitazioni.dat"), true);
                         }
                         else
@@ -537,7 +537,7 @@ namespace ixraVel
                                     s = "import_xlam_CDS_Q";
                                 }
                             }
-                            kt.Invoke(s, "", null);
+                            comunica.Invoke(s, "", null);
                         }
 
                         saved = true;
@@ -586,7 +586,7 @@ namespace ixraVel
                         result = MessageBox.Show(t, "import dati aste JASP", MessageBoxButtons.YesNo);
                         if (result == DialogResult.Yes)
                         {
-                            kt.Invoke("import_aste_jasp", "", null);
+                            comunica.Invoke("import_aste_jasp", "", null);
                         }
                     }
                     // After Yes the form always closes, even if salva_dati returned early on an
@@ -630,7 +630,7 @@ namespace ixraVel
                     result = MessageBox.Show(t, "import dati aste JASP", MessageBoxButtons.YesNo);
                     if (result == DialogResult.Yes)
                     {
-                        kt.Invoke("import_aste_jasp", "", null);
+                        comunica.Invoke("import_aste_jasp", "", null);
                     }
                     e.Cancel = false;
                     xchiedi = false;
@@ -650,7 +650,7 @@ namespace ixraVel
                     {
                         salva_dati(false);
                         tsl_wait.Visible = true;
-                        kt.Invoke("import_aste_sismicad", "", null);
+                        comunica.Invoke("import_aste_sismicad", "", null);
                         tsl_wait.Visible = false;
                     }
                     e.Cancel = false;
@@ -674,7 +674,7 @@ namespace ixraVel
 
                         salva_dati(false);
                         tsl_wait.Visible = true;
-                        kt.Invoke("import_xlam_CDS", "", null);
+                        comunica.Invoke("import_xlam_CDS", "", null);
                         tsl_wait.Visible = false;
 
                     }
