@@ -524,7 +524,7 @@ namespace ixraVel
             nc = 11 + ncols_extra;
             i = 3;
             string spunt = "";
-            string yeees;
+            string esito;
             foreach (XmlNode xV in saldatura.xVerifiche.SelectNodes("verifica"))
             {
 
@@ -592,12 +592,12 @@ namespace ixraVel
                 spunt = "";
                 if (xV.Attributes.GetNamedItem("status") != null)
                     spunt = xV.Attributes.GetNamedItem("status").Value;
-                yeees = "VERIF.";
+                esito = "VERIF.";
                 // Any status containing "no" or "ko", in any case, is reported as not verified. A
                 // missing or other status is reported as verified.
                 if (spunt.ToLower().Contains("no") || spunt.ToLower().Contains("ko"))
-                    yeees = "NON VER.";
-                ArrDati[i, j++] = yeees;
+                    esito = "NON VER.";
+                ArrDati[i, j++] = esito;
                 i++;
             }
 

@@ -1761,9 +1761,9 @@ namespace ixraVel {
 
 
             if (chkTabConn.Checked) {
-                string connettouno = disegna_tabella_connettori(ref unione, 90, ref VD1).Name;
+                string vBlkName = disegna_tabella_connettori(ref unione, 90, ref VD1).Name;
                 vdBlock blockTabella2D;
-                blockTabella2D = VD1.ActiveDocument.Blocks.FindName(connettouno);
+                blockTabella2D = VD1.ActiveDocument.Blocks.FindName(vBlkName);
                 if (blockTabella2D != null) {
                     double[] pinMax4 = new double[3] { 0, 0, 0 };
                     pinMax4 = (double[])blockTabella2D.GetBoundingBox();

@@ -258,16 +258,16 @@ alfa_gradi2, connettore);
             double Faxk = 0;
             // The point-side penetration is the connector length minus the members it passes
             // through. For example, L = 100, t1 = 40, t2 = 30 in a three-member joint gives 30 mm.
-            double ReNap = connettore.L - t1;
-            if (t3 > 0) ReNap = ReNap - t2;
+            double penetrazione_punta = connettore.L - t1;
+            if (t3 > 0) penetrazione_punta = penetrazione_punta - t2;
             if (connettore.is_tipo_chiodo())
             {
                 // For screws with a shank, penetration is capped by the threaded length.
                 if (connettore.tipo == 2 && connettore.vite_gambo == 1)
-                    ReNap = Math.Min(connettore.Lfilettatura, (ReNap));
+                    penetrazione_punta = Math.Min(connettore.Lfilettatura, (penetrazione_punta));
                 // Stored non-negative, so a connector shorter than the head-side members counts as
                 // zero penetration.
-                connettore.L_penetrazione_gambo_liscio_viti_latopunta = Math.Max(0, ReNap);
+                connettore.L_penetrazione_gambo_liscio_viti_latopunta = Math.Max(0, penetrazione_punta);
             }
 
             var t = 0d;

@@ -388,14 +388,14 @@ namespace ixraVel
                     int countkey = keys.Length;
                     string asta_num = "";
                     string[] vals;
-                    string noddotuttomaiuscolo = "in";
+                    string estremo = "in";
                     if (asta.CDS_nodoIn == 0) 
                     {
-                        noddotuttomaiuscolo = "fin"; 
+                        estremo = "fin"; 
                     }
                     // Rows are selected by prefix "<asta3D_num>;in;" or "<asta3D_num>;fin;".
                     // Columns 0 and 1 are this key, so the parse loop starts at index 2.
-                    string key = asta.CDS_asta3D_num + ";" + noddotuttomaiuscolo + ";";
+                    string key = asta.CDS_asta3D_num + ";" + estremo + ";";
                     clCarico car = new clCarico();
 
 
