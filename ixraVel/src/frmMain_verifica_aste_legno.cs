@@ -882,13 +882,13 @@ namespace ixraVel
                                             objCarico.durata = curr_durata;
                                             objCarico.combinazione_tipo = curr_combtype;
 
-                                            int Exit_value = 0;
+                                            int comb_tipo = 0;
 
                                             // Seismic (SLV) combinations request the seismic
                                             // material safety factor from gammaM.
-                                            if (curr_combtype == 2) Exit_value = 1;
+                                            if (curr_combtype == 2) comb_tipo = 1;
            
-                                            double  FScls =     clFunctionsGen.gammaM(Progetto.ParametriCalcolo.Norma, asta.legno.classe, 0, Exit_value, Progetto.ParametriCalcolo.gM_sism_2018,0); 
+                                            double  FScls =     clFunctionsGen.gammaM(Progetto.ParametriCalcolo.Norma, asta.legno.classe, 0, comb_tipo, Progetto.ParametriCalcolo.gM_sism_2018,0); 
                                             objCarico.classe_servizio = Progetto.ParametriCalcolo.classe_servizio;
                               
                                             // A service class set on the member's timber overrides
