@@ -459,8 +459,8 @@ namespace ixraVel
             {
                 catGeometria = cornice.AddChildItem(PropertyItemType.Combobox, "simmetrica", foratura.simmetrica);
                 catGeometria.Tag = "foratura|0|simmetrica";
-                catGeometria.Constraints.Add("NO", (int)0);
-                catGeometria.Constraints.Add("SI", (int)1);
+                catGeometria.Constraints.Add("NO", 0);
+                catGeometria.Constraints.Add("SI", 1);
                 catGeometria.Value = foratura.simmetrica[0];
                 catGeometria.Description = "foratura simmetrica sul lato opposto";
             }
