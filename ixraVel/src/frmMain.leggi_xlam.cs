@@ -152,7 +152,7 @@ namespace ixraVel
         }
         private void tsb_PF_unisci_vert_Click(object sender, EventArgs e)
         {
-            pareti_PF_unisci_verticaletente();
+            pareti_PF_unisci_verticalmente();
         }
 
         private void toolStripButton20_Click_1(object sender, EventArgs e)

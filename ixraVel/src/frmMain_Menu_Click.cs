@@ -22,7 +22,7 @@ namespace ixraVel
         /// ComminicateFrm to receive the result. The tag on parete_PF_glob tells the later handler
         /// which operation is running.
         /// </summary>
-        private void pareti_PF_unisci_verticaletente()
+        private void pareti_PF_unisci_verticalmente()
         {
             parete_PF_glob = new clParete_PlatformFrame();
             parete_PF_glob.tag = "unifyVmode";
