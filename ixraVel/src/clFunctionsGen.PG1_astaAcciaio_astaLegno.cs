@@ -619,12 +619,13 @@ namespace ixraVel
                     double dd = xx1 - x1;
                     // A leftover shorter than 300 mm is added to the current panel, so that panel
                     // exceeds the maximum width. For example, l = 2500 and blimit = 1200 at a = 1
-                    // give x1 = 2400 and dd = 100, so that panel ends at 2500 with b = 1300. A
-                    // warning is logged on the wall and returned in out_err.
+                    // give x1 = 2400 and dd = 100, so that panel ends at 2500 with b = 1300 and is
+                    // the last of the stretch. A warning is logged on the wall and returned in out_err.
                     if ( dd < 300 && dd > 0 )
                     {
                         b += dd;
                         x1 = xx1;
+                        nx = a + 1;
                         String sdum = "Il pannello " + ( List_Tratti.Count + 2 ).ToString() + " < 300 mm.\n";
                         sdum += "Il pannello " + ( List_Tratti.Count + 1 ).ToString() + " è stato allungato di " + dd.ToString();
                         sdum += " mm " + "oltre la lunghezza massima impostata";

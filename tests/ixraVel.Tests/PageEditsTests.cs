@@ -253,4 +253,14 @@ public class PageEditsTests : IDisposable
             pagina("capriata_fuoco_gen");
         }
     }
+
+    // An X-Lam wall 2500 long with panels of at most 1200: the last 100 join the second panel (1300), which ends the stretch
+    [Fact]
+    public void Pannelli_parete_resto_corto()
+    {
+        var p = new clParete_PlatformFrame { b = 2500, b_max_pannello = 1200, xMessaggi = new System.Xml.XmlDocument().CreateElement("MESSAGGI") };
+        p.verifica_aperture();
+        var tratti = clFunctionsGen.parete_get_List_Tratti_x_pannelli(ref p, 0);
+        Assert.Equal(new[] { "0 1200 1200 0", "1200 2500 1300 -1" }, tratti.Select(r => string.Join(" ", r.Take(4))));
+    }
 }
