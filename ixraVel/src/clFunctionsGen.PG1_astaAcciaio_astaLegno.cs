@@ -588,11 +588,12 @@ namespace ixraVel
             if ( parete.b_max_pannello < 300 && parete.b_max_pannello >= 0 ) return List_Tratti;
             double blimit = parete.b_max_pannello;
             int nn = parete.Arr_Lx.GetLength( 0 );
-            // Arr_Lx holds one row per solid stretch, one more than the openings. nn is read
-            // before verifica_aperture runs, so the loop uses the row count from before that call.
+            // Arr_Lx holds one row per solid stretch, one more than the openings. When
+            // verifica_aperture rebuilds it, nn is read again, so the loop covers every stretch.
             if ( nn != parete.Aperture.Count + 1 )
             {
                 parete.verifica_aperture();
+                nn = parete.Arr_Lx.GetLength( 0 );
             }
             System.Collections.Generic.List<string> out_err = new System.Collections.Generic.List<string>();
             for ( int i = 0; i < nn; i++ )

@@ -263,4 +263,15 @@ public class PageEditsTests : IDisposable
         var tratti = clFunctionsGen.parete_get_List_Tratti_x_pannelli(ref p, 0);
         Assert.Equal(new[] { "0 1200 1200 0", "1200 2500 1300 -1" }, tratti.Select(r => string.Join(" ", r.Take(4))));
     }
+
+    // A wall 5000 long given an opening (2000 to 3000) after its stretches were made: both stretches are split, the opening between
+    [Fact]
+    public void Pannelli_parete_apertura_nuova()
+    {
+        var p = new clParete_PlatformFrame { b = 5000, b_max_pannello = 1200 };
+        p.verifica_aperture();
+        p.Aperture.Add(new clApertura { x = 2000, b = 1000 });
+        var tratti = clFunctionsGen.parete_get_List_Tratti_x_pannelli(ref p, 1);
+        Assert.Equal(new double[] { 0, 1200, 2000, 3000, 4200 }, tratti.Select(r => r[0]));
+    }
 }
