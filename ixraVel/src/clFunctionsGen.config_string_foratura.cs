@@ -433,8 +433,8 @@ namespace ixraVel
             {
                 string line_temp = line;
                 if (remove_first == true && chr_firstlast != "") { line_temp = line_temp.Substring(1, line_temp.Length - 1).Trim(); }
-                // This removes chr_firstlast.Length + 1 characters from the end.
-                if (remove_last == true && chr_firstlast != "") { line_temp = line_temp.Substring(0, line_temp.Length - chr_firstlast.Length - 1).Trim(); }
+                // This removes chr_firstlast.Length characters from the end.
+                if (remove_last == true && chr_firstlast != "") { line_temp = line_temp.Substring(0, line_temp.Length - chr_firstlast.Length).Trim(); }
                 line_temp = line_temp.Trim();
                 // Runs of ChrContinuos collapse into one separator before the split, so repeated
                 // spacing yields no empty fields except at a leading run.

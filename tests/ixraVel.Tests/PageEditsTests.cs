@@ -274,4 +274,11 @@ public class PageEditsTests : IDisposable
         var tratti = clFunctionsGen.parete_get_List_Tratti_x_pannelli(ref p, 1);
         Assert.Equal(new double[] { 0, 1200, 2000, 3000, 4200 }, tratti.Select(r => r[0]));
     }
+
+    // A line wrapped in one-character delimiters, first and last removed: the last field keeps its data
+    [Fact]
+    public void Riga_tra_delimitatori_tiene_l_ultimo_campo()
+    {
+        Assert.Equal(new[] { "12", "ab" }, clFunctionsGen.string_to_array_str("|12|ab|", false, ' ', '|', true, true, "|"));
+    }
 }
