@@ -659,8 +659,9 @@ namespace ixraVel
                     for (var j = 0; j <= p.Length - 1; j++)
                     {
                         // Coordinates are joined with "-" and points ended with "|"; values are
-                        // rounded to whole units, so decimals are lost and a negative value puts a
-                        // second "-" in the text, which the reader splits on.
+                        // rounded to whole units, so decimals are lost; a negative value keeps its
+                        // sign after the joining "-", and the reader splits only on a "-" that
+                        // follows a digit.
                         if ( j > 0 ) { xN2.InnerText += "-"; }
                         // InnerText is reassigned on every value, so the text grows by repeated
                         // rebuilding.
@@ -1034,7 +1035,7 @@ namespace ixraVel
                 {
                     s = ss[ i ].Trim();
                     if ( s == "" ) continue;
-                    var val = clFunctionsGen.Array_db_from_str( s, new char [] { '-' } );
+                    var val = Array.ConvertAll( System.Text.RegularExpressions.Regex.Split( s, "(?<=[0-9])-" ), v => clFunctionsGen.func_converti_string_to_db( v.Trim() ) );
                     if ( val != null)
                     {
                         if ( val.Length >= 2 ) this.ListPt.Add( val);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using ixraVel;
 using Xunit;
 using static Programma;
@@ -115,5 +116,19 @@ public class ProjectTests : IDisposable
         Assert.Equal(new[] { "1 LL1", "2 TT_01", "3 LL1" }, frmMain.unioni.Select(u => u.numero + " " + u.tipo));
         fi.Dispose();
         f.Dispose();
+    }
+
+    // A load outlined by points keeps them when it is copied (its own save and read): the left
+    // points, with negative ordinate and side -1, too
+    [Fact]
+    public void Sovraccarico_per_punti_copiato_con_i_punti_a_sinistra()
+    {
+        var a = new clSovraccarico { geom_da_punti = 1 };
+        a.ListPt = new System.Collections.Generic.List<double[]> { new double[] { 0, 500, 1 }, new double[] { 3000, 500, 1 },
+            new double[] { 3000, -400, -1 }, new double[] { -200, -400, -1 } };
+        var b = new clSovraccarico();
+        var doc = new XmlDocument();
+        b.copia_da_sovraccarico(a, ref doc);
+        Assert.Equal(a.ListPt, b.ListPt);
     }
 }
