@@ -127,8 +127,9 @@ namespace ixraVel
             foreach (System.Xml.XmlNode xndata in xndatalist)
             {
                 trave = new clTrave();
-                // A new clTrave is matched by its own default name and is not read from xndata, so
-                // ridge and purlin are replaced only when that default matches.
+                // Each beam is read from its node and then matched by the name read, so the
+                // "colmo" node becomes the ridge and the "arcareccio" node the purlin.
+                trave.xml_read(xndata);
                 if (trave.nome.ToLower() == "colmo")
                 {
                    this.colmo = trave;

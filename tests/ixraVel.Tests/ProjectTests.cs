@@ -131,4 +131,22 @@ public class ProjectTests : IDisposable
         b.copia_da_sovraccarico(a, ref doc);
         Assert.Equal(a.ListPt, b.ListPt);
     }
+
+    // A timber roof read from its node takes its ridge and purlin beams from the "trave" children
+    [Fact]
+    public void Copertura_legno_letta_con_colmo_e_arcareccio()
+    {
+        var doc = new XmlDocument();
+        XmlNode x = doc.CreateElement("CoperturaLegno");
+        foreach (string n in ("numero descrizione capriata_passo capriata_esiste capriate_numero spingente pareteIn pareteFin larghezza lunghezza H " +
+            "dxIn_capriata dz arcarecci_passo arcarecci_sporgenza arcarecci_numero_sx arcarecci_numero_dx arcarecci_numero arcarecci_dxin colorIndex " +
+            "colorbylayer colorTransparency Peso sovr_pemanente sovr_add_conc sovr_NCatCar sovr_neve sovr_var sovr_var_psi ecc_appoggio L_appoggio " +
+            "massa_sismica alfadx alfasx Lfalda_dx Lfalda_sx").Split(' '))
+            x.AppendChild(doc.CreateElement(n)).InnerText = n == "colorbylayer" ? "False" : "1";
+        x.AppendChild(new clTrave { nome = "colmo", b = 160 }.xml_write(ref doc));
+        x.AppendChild(new clTrave { nome = "arcareccio", b = 80 }.xml_write(ref doc));
+        var c = new clCoperturaLegno();
+        c.xml_read(x);
+        Assert.Equal(new[] { 160.0, 80 }, new[] { c.colmo.b, c.arcareccio.b });
+    }
 }
