@@ -53,9 +53,17 @@ return;
 
 public clUnione DeepCopy()
 {
-    // MemberwiseClone is shallow. Lists such as travi, piastre and carichiNodo, and the XML nodes,
-    // are shared with the original, so changing them in the copy also changes the source.
+    // MemberwiseClone is shallow, so the beams, plates and node loads are copied through their own
+    // XML write and read, as the joint's save does, and the XML nodes are taken from a clone of the
+    // joint's document; changing these in the copy leaves the source alone. The other lists are
+    // still shared with the original.
     clUnione cUnioneCopy = (clUnione)this.MemberwiseClone();
+    XmlDocument xDoc = new XmlDocument();
+    cUnioneCopy.travi = this.travi.ConvertAll(t => { clTrave t2 = new clTrave(); t2.xml_read(t.xml_write(ref xDoc)); return t2; });
+    cUnioneCopy.piastre = this.piastre.ConvertAll(p => { clPiastra p2 = new clPiastra(); p2.xml_read(p.xml_write(ref xDoc)); return p2; });
+    cUnioneCopy.carichiNodo = this.carichiNodo.ConvertAll(c => { clCarico c2 = new clCarico(); c2.xml_read(c.xml_write(ref xDoc)); return c2; });
+    cUnioneCopy.xRoot = ((XmlDocument)this.XmlDoc.Clone()).DocumentElement;
+    cUnioneCopy.inizializza_unione();
     return cUnioneCopy;
 }
 

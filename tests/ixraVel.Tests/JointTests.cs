@@ -144,6 +144,28 @@ public class JointTests
         }
     }
 
+    // A joint's deep copy has its own beams, plates, node loads and XML tree: editing them in the copy
+    // leaves the joint as it was
+    [Fact]
+    public void LL1_copia_profonda_indipendente()
+    {
+        using (frmMain m = NuovaUnioneLL1())
+        {
+            clUnione u = Unione(m);
+            u.travi[0].b = 160;
+            var c = new clCarico { numero = 1, Fz = 5 };
+            u.carichiNodo.Add(c);
+            int np = u.piastre.Count;
+            clUnione d = u.DeepCopy();
+            d.travi[0].b = 200;
+            d.carichiNodo.Last().Fz = 9;
+            d.piastre.Add(new clPiastra());
+            d.xVerifiche.AppendChild(d.XmlDoc.CreateElement("copia"));
+            Assert.Equal(new object[] { 160.0, 5.0, np, null }, new object[] { u.travi[0].b, c.Fz, u.piastre.Count, u.xVerifiche.SelectSingleNode("copia") });
+            Assert.Equal(200, d.travi[0].b);
+        }
+    }
+
     // Embedding strength of a bolt at an angle to the grain, given in degrees as the grid shows it (EC5 8.5.1.1):
     // fh,0 along the grain, fh,0 / (k90 sin² + cos²) at an angle, k90 = 1.35 + 0.015 d for softwood
     [Fact]
