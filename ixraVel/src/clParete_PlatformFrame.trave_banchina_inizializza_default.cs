@@ -339,9 +339,6 @@ namespace ixraVel
           //posizione montante su questo tie down.
           dcatet = Math.Max(item[0] + s_ala / 2, xt - dist_alette_HD / 2);
           tiedown_alette.Add(new[] { dcatet, -1 }); //-1 lato sinistro
-          // The same left-side entry is added twice, so each tie-down yields three entries: two
-          // with side -1 and one with side 1.
-          tiedown_alette.Add(new[] { dcatet, -1 }); //-1 lato sinistro
 
           // The right bracket is clamped the same way at the segment end.
           dcatet = Math.Min(item[0] + ltratto - s_ala / 2, xt + dist_alette_HD / 2);

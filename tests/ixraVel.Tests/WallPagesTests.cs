@@ -181,6 +181,17 @@ public class WallPagesTests : IDisposable
         f.Dispose();
     }
 
+    // The steel sill beam's brackets of a one-piece 1200 wall with one tie-down at 600 (100 apart from it, flange
+    // 10): one on its left, one on its right, one closing the segment.
+    [Fact]
+    public void Alette_trave_banchina_una_per_lato_del_tiedown()
+    {
+        var w = new clParete_PlatformFrame { b = 1200 };
+        w.trave_banchina.tipo = 1;
+        w.PosTieHoldDown.Add(new double[] { 600, 600 });
+        Assert.Equal(new[] { "500 -1", "700 1", "1195 0" }, w.trave_banchina_acciaio_get_List_pos_alette(200, 0, 10).Select(a => a[0] + " " + a[1]));
+    }
+
     [Fact]
     public void Holdown_di_archivio_modificato_nelle_pareti()
     {
