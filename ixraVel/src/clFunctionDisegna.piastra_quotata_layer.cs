@@ -400,8 +400,8 @@ namespace ixraVel
 
                             }
                             if (i == n_lat_q_trasv || i == n_lato_q_long) p0 = clFunctionsGen.geomPolar(pM, a, 2 * distQ);
-                            pM = (double[])pln.GetVertexAt((short)i);
                         }
+                        pM = (double[])pln.GetVertexAt((short)i);
                     }// vertici
                 }
 

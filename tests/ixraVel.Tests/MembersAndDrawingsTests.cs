@@ -123,6 +123,19 @@ public class MembersAndDrawingsTests
         Assert.Contains("scheda tipo : " + frmMain.unioni.Find(x => x.numero == n).scheda_nodo_tipo, File.ReadAllText(dxf));
     }
 
+    // A plain rectangular plate drawn with its dimensions (disegna_piastra_2D with quote): in this mode only sloped
+    // sides are dimensioned, and a rectangle has none, so its block holds no dimension.
+    [Fact]
+    public void Piastra_rettangolare_quotata_senza_quote_oblique()
+    {
+        frmMain f = Main();
+        var VD = (AxVDProLib5.AxVDPro)Get(f, "VD1");
+        clPiastra p = new clPiastra { b = 300, h = 200, perno_d0 = 0 };
+        Call(f, "disegna_piastra_2D", p, VD, true, true, false, false);
+        VDProLib5.vdBlock blk = VD.ActiveDocument.Blocks.FindName(p.blk2D_name_front_quotata);
+        Assert.DoesNotContain(blk.Cast<VDProLib5.vdFigure>(), e => e is VDProLib5.vdDimension);
+    }
+
     [Fact]
     public void EsecutiviPareti_Piante_Computo()
     {
