@@ -788,8 +788,8 @@ namespace ixraVel
                 VertexList_top[1, 1] = b / 2;
             }
             // Corner indices shift by one when the left chamfer adds a vertex.
-            this.VertexList_top[3 + smus_sx, 0] = -this.VertexList_top[0, 0];
-			this.VertexList_top[3 + smus_sx, 1] = -this.VertexList_top[0, 1];
+            this.VertexList_top[3 + smus_sx, 0] = -Math.Round(tanang * b / 2, 2);
+			this.VertexList_top[3 + smus_sx, 1] = -b / 2;
             if (smus_dx == 1 && smussat_dx != null)
             {
                 VertexList_top[3 + smus_sx, 0] = smussat_dx[0];

@@ -136,6 +136,16 @@ public class MembersAndDrawingsTests
         Assert.DoesNotContain(blk.Cast<VDProLib5.vdFigure>(), e => e is VDProLib5.vdDimension);
     }
 
+    // Plan outline of a 200 x 3000 beam with only the start-top chamfer (50 x 30): the start-bottom corner stays
+    // at the beam's edge, y = -100.
+    [Fact]
+    public void Pianta_trave_con_solo_smusso_sinistro()
+    {
+        clTrave t = new clTrave { b = 200, L = 3000, smussatura_sx_dx = 50, smussatura_sx_dz = 30 };
+        double[,] V = t.calcola_VertexList_top();
+        Assert.Equal(new double[] { 0, 70, 50, 100, 3000, 100, 3000, -100, 0, -100 }, V.Cast<double>());
+    }
+
     [Fact]
     public void EsecutiviPareti_Piante_Computo()
     {
