@@ -402,7 +402,7 @@ namespace ixraVel
 
 			// colonne condizioni
 			if (modo=="combinazioni_carico" && col==0 && row >= 0) {
-				if (this.Condizioni_Carico.Count >= row) return;
+				if (row >= this.Condizioni_Carico.Count) return;
 
 				int j=0;
 				contextMenuStrip1.Items[j].Visible=true;
@@ -411,7 +411,7 @@ namespace ixraVel
 				j++;
 
 				string testo="disattiva", tag="disattiva_condizione";
-				if (this.Condizioni_Carico[i].attiva==0) {
+				if (this.Condizioni_Carico[row].attiva==0) {
 					testo="attiva";
 					tag="attiva_condizione";
 				}

@@ -192,4 +192,18 @@ public class ImportTests : IDisposable
         Assert.Equal(4000, t.L);
         Assert.Equal("ok", t.status_verifica); // 6 kNm on 120x240 GL24h: about 5.2 N/mm2
     }
+
+    // Load combinations (frmData): a right click on a condition's description builds that condition's menu,
+    // "attiva" for the inactive one it was made on.
+    [Fact]
+    public void Combinazioni_menu_della_condizione()
+    {
+        var f = new frmData { modo = "combinazioni_carico" };
+        f.Condizioni_Carico.Add(new clCondizioneCarico { descrizione = "G1" });
+        f.Condizioni_Carico.Add(new clCondizioneCarico { descrizione = "Q1", attiva = 0 });
+        Call(f, "compila_contexMenuStrip", "combinazioni_carico", 0, 1); // the grid's right click, current cell on "Q1"
+        var menu = Programma.Get<ContextMenuStrip>(f, "contextMenuStrip1");
+        Assert.Equal("elimina_condizione", menu.Items[0].Tag);
+        Assert.Equal("attiva condizione", menu.Items[1].Text);
+    }
 }
