@@ -1132,10 +1132,8 @@ namespace ixraVel
             fileio.Dispose();
             try
             {
-                // Both the parsed file and the temporary copy are deleted. For a .txt input
-                // strFile is the report itself, so the user's source file is deleted. Failures are
-                // ignored.
-                System.IO.File.Delete(strFile);
+                // Only the temporary copy is deleted; for a .txt input strFile is the report
+                // itself, which is kept. Failures are ignored.
                 System.IO.File.Delete(file_temp_0);
             }
             catch

@@ -193,6 +193,16 @@ public class ImportTests : IDisposable
         Assert.Equal("ok", t.status_verifica); // 6 kNm on 120x240 GL24h: about 5.2 N/mm2
     }
 
+    // frmImportCDS as the import menus open it, answering to frmMain
+    static frmImportCDS Apri(frmMain main)
+    {
+        var i = new frmImportCDS(null);
+        i.CommunicateEvent += (frmImportCDS.Communicate)Delegate.CreateDelegate(typeof(frmImportCDS.Communicate), main, typeof(frmMain).GetMethod("ComminicateFrm", Any));
+        i.Show();
+        i.dirTmp = frmMain.DirTmp;
+        return i;
+    }
+
     // Load combinations (frmData): a right click on a condition's description builds that condition's menu,
     // "attiva" for the inactive one it was made on.
     [Fact]
@@ -205,5 +215,19 @@ public class ImportTests : IDisposable
         var menu = Programma.Get<ContextMenuStrip>(f, "contextMenuStrip1");
         Assert.Equal("elimina_condizione", menu.Items[0].Tag);
         Assert.Equal("attiva condizione", menu.Items[1].Text);
+    }
+
+    // Dolmen, earlier versions (Importa › Dolmen › versioni precedenti): the .txt report read stays where it was.
+    [Fact]
+    public void Dolmen_precedenti_la_relazione_letta_resta()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 15; // as its menu sets it
+        string txt = Path.Combine(Programma.Cartella("dolmen"), "relazione.txt");
+        File.WriteAllText(txt, "Unità di misura: cm;daN;;daNcm\n");
+        i.fileSwGen = txt; // the file dialog's choice
+        Call(i, "file_carica_dati_Dolmen_Precedenti", "txt_old");
+        Assert.True(File.Exists(txt));
     }
 }
