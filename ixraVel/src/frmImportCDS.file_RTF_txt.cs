@@ -111,12 +111,13 @@ namespace ixraVel {
 				try {
 					Cursor = Cursors.WaitCursor;
 					RTB1.LoadFile(fileRTFloc);
-					// When LoadFile fails, ret stays -1 but RTB1 is still empty, so the write
-					// below empties the data file.
+					// When LoadFile fails, the data file is left as it is and -1 is returned.
 					Counter = RTB1.Lines.Count();
 					ret = Counter;
 				} catch (Exception ex) {
 					MessageBox.Show("Attenzione! non è possibile caricare il file di stampe del progetto " + frmMain.Progetto.stampe_import_tipi[frmMain.Progetto.stampe_import_tipo] + ". \n Chiudere il file (se aperto da un'altra applicazione) e riprovare." + "\n\n" + ex.Message);
+					Cursor = Cursors.Default;
+					return -1;
 				}
 
 				//  ho caricato il file lo salvo come dat.. perchè va ovunque funziona sempre !!!!

@@ -230,4 +230,19 @@ public class ImportTests : IDisposable
         Call(i, "file_carica_dati_Dolmen_Precedenti", "txt_old");
         Assert.True(File.Exists(txt));
     }
+
+    // A print report that cannot be loaded (an RTF with font size 0, which Mono's RichTextBox refuses; on Windows
+    // one in another format): the conversion fails (-1) and leaves the data file as it was.
+    [Fact]
+    public void Relazione_non_caricabile_lettura_fallita()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 1; // ProSAP, as its menu sets it
+        string dir = Programma.Cartella("rtf"), rtf = Path.Combine(dir, "relazione.rtf"), dat = Path.Combine(dir, "dati.dat");
+        File.WriteAllText(rtf, "{\\rtf1\\fs0 relazione}");
+        File.WriteAllText(dat, "dati letti prima\n");
+        Assert.Equal(-1, (int)Call(i, "file_RTF_txt", rtf, dat));
+        Assert.Equal("dati letti prima\n", File.ReadAllText(dat));
+    }
 }
