@@ -457,8 +457,9 @@ namespace ixraVel
 				if (cn.descrizione_espl != "") str += cn.descrizione_espl;
 				else str += cn.descrizione;
 				m[ni, 2] = str;
-				ni = ni + 1;
 			}
+			// The fastener row keeps its place, empty without a bolt.
+			ni = ni + 1;
 			
 			// Skips one row, which becomes the "caratt. resistenza" section heading.
 			ni = ni + 1;
@@ -497,8 +498,7 @@ namespace ixraVel
 			((XmlElement)x).SetAttribute("merge", n_col_righe.ToString() + "|1");
 			((XmlElement)x).SetAttribute("style", "bold");
 
-			// Row 8 is the resistance heading only when a bolt row was written; the merge relies
-			// on that layout.
+			// Row 8 is the resistance heading.
 			x = xParent.ChildNodes[8].ChildNodes[0];
 			((XmlElement)x).SetAttribute("merge", n_col_righe.ToString() + "|1");
 			((XmlElement)x).SetAttribute("style", "bold");

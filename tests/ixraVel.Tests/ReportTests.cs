@@ -335,6 +335,25 @@ public class ReportTests
         }
     }
 
+    // The column-base table of a connection without bolts: the empty fastener row keeps its place, so the
+    // resistance heading stays at row 8 and the compression row follows it
+    [Fact]
+    public void Tabella_portapilastro_senza_bulloni_con_intestazione_resistenze()
+    {
+        using (var f = Programma.Avvia())
+        {
+            var u = new clUnione();
+            u.inizializza_unione();
+            var b = new clBloccoPiastre { portapilastro = new clPortaPilastro { descrizione = "portapilastro a croce", R1ck_timber = 50 } };
+            b.piastre.Add(new clPiastra { b = 200, h = 200, s = 10 });
+            b.piastre.Add(new clPiastra { b = 160, h = 250, s = 8 });
+            var tab = (XmlNode)typeof(frmMain).GetMethod("stampa_xml_tab_dati_portapilastro", BF).Invoke(f, new object[] { u, b, null, false });
+            Assert.Equal("", tab.ChildNodes[7].ChildNodes[1].InnerText);                 // fissaggi legno: none
+            Assert.Equal("caratt. resistenza", tab.ChildNodes[8].ChildNodes[0].InnerText);
+            Assert.Equal(new[] { "compressione", "R1,ck, timber", "50 kN" }, tab.ChildNodes[9].ChildNodes.Cast<XmlNode>().Select(c => c.InnerText));
+        }
+    }
+
     // A table of the report on a new page (newpage="1") is printed before the text that follows it
     [Fact]
     public void Relazione_PDF_testo_dopo_una_tabella_su_nuova_pagina()
