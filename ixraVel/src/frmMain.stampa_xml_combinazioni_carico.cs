@@ -391,7 +391,7 @@ namespace ixraVel
 				des = "aste 3D n. " + asta.CDS_asta3D_num;
 				// 03-10-2012 nuovo campo estremo dell'asta
 				if (asta.CDS_nodoIn == 1) des += " / estremo iniz.";
-				if (asta.CDS_nodoIn == 1) des += " / estremo fin.";
+				if (asta.CDS_nodoIn == 0) des += " / estremo fin.";
 
 				if (asta.CDS_Nodi[0] != "" && asta.CDS_Nodi[1] != "")
 					des += "  -  nodo in. = " + asta.CDS_Nodi[0] + " | nodo fin. = " + asta.CDS_Nodi[1];

@@ -354,6 +354,33 @@ public class ReportTests
         }
     }
 
+    // The load table of a member linked to a 3D member prints the end it refers to: "estremo asta" 1 the initial, 0 the final
+    [Fact]
+    public void Tabella_combinazioni_asta_3D_con_il_suo_estremo()
+    {
+        var testi = new List<string>();
+        using (Avvisi(testi))
+        using (var f = Programma.Avvia())
+        {
+            f.Show();
+            f.inserisci_nuova_unione("LL1");
+            clUnione u = Get<clUnione>(f, "UnioneGlob");
+            clTrave t = u.travi[1];
+            t.carichi.Add(new clCarico { numero = 1, Fy = 2, descrizione = "SLU" });
+            t.CDS_asta3D_num = "12";
+            Func<int, string> riga = estremo =>
+            {
+                t.CDS_nodoIn = estremo;
+                var tab = (XmlNode)typeof(frmMain).GetMethod("stampa_xml_tab_combinazioni_carico_trave", BF).Invoke(f, new object[] { u, t, null, false });
+                return tab.ChildNodes[1].ChildNodes[0].InnerText;
+            };
+            Assert.Contains("aste 3D n. 12 / estremo iniz.", riga(1));
+            Assert.DoesNotContain("estremo fin.", riga(1));
+            Assert.Contains("aste 3D n. 12 / estremo fin.", riga(0));
+            Assert.DoesNotContain("estremo iniz.", riga(0));
+        }
+    }
+
     // A table of the report on a new page (newpage="1") is printed before the text that follows it
     [Fact]
     public void Relazione_PDF_testo_dopo_una_tabella_su_nuova_pagina()
