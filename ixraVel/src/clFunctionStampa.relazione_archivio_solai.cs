@@ -323,9 +323,7 @@ namespace ixraVel
                             if (solaio.tipo == 1)
                             {
                                 str = "- spess.pannello : " + solaio.xlam_s + " mm\n";
-                                // This line prints xlam_s both as the thickness in mm and as the
-                                // density in kg/m3, so the density shown is the thickness value.
-                                str += "- rok  = " + solaio.xlam_s + " kg/m3";
+                                str += "- rok  = " + solaio.xlam_rok + " kg/m3";
                             }
 
                             str += "\n- peso : " + Math.Round(solaio.peso_propio_calcolato_no_strati(), 2).ToString() + " kN/m2";

@@ -350,7 +350,7 @@ namespace ixraVel {
                                 if (sl.tipo == 1)
                                 {
                                     ctext = "- spess.pannello : " + sl.xlam_s.ToString() + " mm\n";
-                                    ctext += "- rok  = " + sl.xlam_s.ToString() + " kg/m3";
+                                    ctext += "- rok  = " + sl.xlam_rok.ToString() + " kg/m3";
                                 }
 
                                 ctext += "\n- peso : " + Math.Round(sl.peso_propio_calcolato_no_strati(), 2).ToString() + " kN/m2";

@@ -381,6 +381,35 @@ public class ReportTests
         }
     }
 
+    // The floors' characteristics of the structure's and of the truss's reports give an XLam floor's panel density, not its thickness
+    [Fact]
+    public void Caratteristiche_solaio_XLam_con_la_densita_del_pannello()
+    {
+        var testi = new List<string>();
+        using (Avvisi(testi))
+        using (var f = Programma.Avvia())
+        {
+            var s = new clStruttura_platform_frame();
+            var solaio = new clSolaioLegno { numero = 1, descrizione = "solaio XLam", tipo = 1, xlam_s = 160, xlam_rok = 470 };
+            s.SolaiLegno.Add(solaio);
+            var testo = new List<string>();
+            foreach (bool struttura in new[] { true, false })
+            {
+                var d = new XmlDocument();
+                XmlNode x = d.AppendChild(d.CreateElement("STAMPA"));
+                if (struttura) clFunctionStampa.stampa_xml_relazione_struttura_archivio_solai(ref s, true, true, ref frmMain.Progetto, ref x, "c", "1", "", "|i_archivio_solai|");
+                else clFunctionStampa.stampa_xml_relazione_archivio_solai(new List<clSolaioLegno> { solaio }, ref s, true, true, ref frmMain.Progetto, ref x, "c", "1", "", "|i_archivio_solai|");
+                testo.Add(x.SelectSingleNode("tabella[@nome='tabella_archivio_solai_2']").InnerText);
+            }
+            Assert.DoesNotContain(testi, t => t.Contains("Errore in fase di stampa"));
+            Assert.All(testo, t =>
+            {
+                Assert.Contains("- spess.pannello : 160 mm", t);
+                Assert.Contains("- rok  = 470 kg/m3", t);
+            });
+        }
+    }
+
     // A table of the report on a new page (newpage="1") is printed before the text that follows it
     [Fact]
     public void Relazione_PDF_testo_dopo_una_tabella_su_nuova_pagina()
