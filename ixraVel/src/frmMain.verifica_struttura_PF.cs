@@ -16,8 +16,8 @@ namespace ixraVel
 		/// Runs the full platform-frame structural check: it derives storey masses and stiffnesses,
 		/// spreads seismic and wind shears over the walls, combines load cases, verifies each wall
 		/// and writes the pass/fail report. It returns 0 when the run stops early on missing
-		/// storeys or invalid load conditions and 1 otherwise, including after a user stop or a
-		/// caught exception.
+		/// storeys, invalid load conditions or an error that ends the calculation (no report is
+		/// built then), and 1 otherwise, including after a user stop.
 		/// </summary>
 		private int verifica_struttura_PF()
 		{
@@ -1681,6 +1681,8 @@ namespace ixraVel
 			catch(Exception ex0)
 			{
 				System.Windows.Forms.MessageBox.Show("Errore in fase di verifica della struttura :\n\n" + ex0.Message, "calcolo struttura", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				this.Cursor = System.Windows.Forms.Cursors.Default;
+				return 0;
 			}
 
 			this.Cursor = System.Windows.Forms.Cursors.Default;

@@ -207,6 +207,24 @@ public class StructureTests : IDisposable
         Assert.StartsWith("RISULTATI VERIFICHE", Get<RichTextBox>(f, "RTB_verifica").Text);
         f.Dispose();
     }
+    // A wall whose seismic storey is the foundation (0) gets no actions by load case, and the wind on its
+    // storey finds none: the computation stops on the error, with no results report and no shear check
+    // passed with the untouched minimum 999
+    [Fact]
+    public void Calcolo_struttura_interrotto_da_un_errore_non_verificato()
+    {
+        frmMain f = Struttura(true);
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        s.Pareti[0].piano_sismico = 0;
+        var visti = Programma.Rispondi(DialogResult.OK);
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+        Assert.Contains("calcolo struttura", visti);                 // "Errore in fase di verifica della struttura"
+        Assert.DoesNotContain("RISULTATI VERIFICHE", Get<RichTextBox>(f, "RTB_verifica").Text);
+        Assert.NotEqual(999, s.status_ver_taglio);
+        Assert.False(s.bcalcolata);
+        f.Dispose();
+    }
     [Fact]
     public void Connessioni_pareti_e_eccentricita_accidentale()
     {
