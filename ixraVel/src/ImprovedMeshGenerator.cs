@@ -254,7 +254,7 @@ namespace ixraVel
         }
 
         /// <summary>
-        /// Ordina i punti 2D in senso antiorario rispetto al centro
+        /// Ordina i punti 2D del contorno in senso antiorario
         /// </summary>
         private List<Point2DProj> OrderPoints2D(List<Point2DProj> points)
         {
@@ -273,16 +273,16 @@ namespace ixraVel
             
             DebugLog($"Ordinamento punti 2D, centro: ({centerX:F2}, {centerY:F2})");
             
-            // Ordina per angolo polare
+            // Mantiene l'ordine del contorno, invertito se percorso in senso orario
             List<Point2DProj> ordered = new List<Point2DProj>(points);
-            // Atan2 returns values in (-π, π], so the loop starts at the point nearest angle -π.
-            // Points at equal angles keep no defined order, because List.Sort is unstable.
-            ordered.Sort((p1, p2) =>
-            {
-                double angle1 = Math.Atan2(p1.Y - centerY, p1.X - centerX);
-                double angle2 = Math.Atan2(p2.Y - centerY, p2.X - centerX);
-                return angle1.CompareTo(angle2);
-            });
+            // The input order is the outline itself, so it is kept; a negative signed area
+            // (clockwise) reverses it. Any simple polygon, convex or not, comes out
+            // counter-clockwise.
+            double area2 = 0;
+            for (int i = 0; i < ordered.Count; i++)
+                area2 += ordered[i].X * ordered[(i + 1) % ordered.Count].Y - ordered[(i + 1) % ordered.Count].X * ordered[i].Y;
+            if (area2 < 0)
+                ordered.Reverse();
             
             if (debugMode)
             {
@@ -360,9 +360,8 @@ namespace ixraVel
 
             // Proietta perimetro esterno in 2D
             var outer2D = ProjectTo2D(polygon.OuterPerimeter, normal, center);
-            // Projected vertices are re-sorted by polar angle around their 2D mean, so the input
-            // order is discarded. This yields a simple counter-clockwise loop only when the
-            // polygon is star-shaped about that mean, for example convex.
+            // Projected vertices keep their input order, turned counter-clockwise if needed, so a
+            // concave outline such as an L stays a simple loop.
             var outer2DOrdered = OrderPoints2D(outer2D);
 
             // Proietta e ordina buchi

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -57,6 +58,23 @@ namespace ixraVel.Tests
             Assert.Equal(0, frmMain.StampaSetting_Gen.stampa_num_max_verifiche);
             Assert.Equal(0, frmMain.unioni[0].stampa_num_max_verifiche);
             Assert.Equal(1, frmMain.Progetto.settings.formato_stampe);
+        }
+
+        // An L-shaped outline (area 6) is meshed along its own edges: the triangles cover it
+        // exactly and none falls in the notch x > 1, y > 1.
+        [Fact]
+        public void Mesh_di_un_contorno_a_L_copre_la_sua_area()
+        {
+            var elle = new List<Point3D> { new Point3D(0, 0, 0), new Point3D(4, 0, 0), new Point3D(4, 1, 0),
+                new Point3D(1, 1, 0), new Point3D(1, 3, 0), new Point3D(0, 3, 0) };
+            UnifiedMesh mesh = new ImprovedMeshGenerator().GenerateMesh(new PolygonRegion("L", elle, new List<List<Point3D>>(), "", false), false);
+            Assert.Equal(6, mesh.Triangles.Sum(t => t.CalculateArea()), 6);
+            foreach (TriangleElement t in mesh.Triangles)
+            {
+                double cx = (t.Node1.Position.X + t.Node2.Position.X + t.Node3.Position.X) / 3;
+                double cy = (t.Node1.Position.Y + t.Node2.Position.Y + t.Node3.Position.Y) / 3;
+                Assert.False(cx > 1 && cy > 1);
+            }
         }
     }
 }
