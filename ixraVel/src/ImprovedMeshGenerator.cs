@@ -700,10 +700,10 @@ namespace ixraVel
             // Controlla se il triangolo è vuoto (nessun altro punto all'interno)
             for (int j = 0; j < n; j++)
             {
-                // Only the ear's own three corners are skipped by position. Bridge vertices are
-                // inserted twice with the same coordinates, so a duplicate of a corner lies on the
-                // triangle and blocks that ear.
-                if (j == i || j == (i - 1 + n) % n || j == (i + 1) % n)
+                // The ear's own three corners are skipped, and so are their bridge copies: bridge
+                // vertices are inserted twice as the same instance, and a copy of a corner lies
+                // on the triangle without being inside it.
+                if (j == i || j == (i - 1 + n) % n || j == (i + 1) % n || polygon[j] == prev || polygon[j] == curr || polygon[j] == next)
                     continue;
 
                 if (IsPointInTriangle2D(polygon[j], prev, curr, next))

@@ -61,7 +61,8 @@ namespace ixraVel.Tests
         }
 
         // An L-shaped outline (area 6) is meshed along its own edges: the triangles cover it
-        // exactly and none falls in the notch x > 1, y > 1.
+        // exactly and none falls in the notch x > 1, y > 1. A 10 x 10 panel with a 4 x 3 opening
+        // leaves 88, with the L as opening 94.
         [Fact]
         public void Mesh_di_un_contorno_a_L_copre_la_sua_area()
         {
@@ -75,6 +76,13 @@ namespace ixraVel.Tests
                 double cy = (t.Node1.Position.Y + t.Node2.Position.Y + t.Node3.Position.Y) / 3;
                 Assert.False(cx > 1 && cy > 1);
             }
+
+            var pannello = new List<Point3D> { new Point3D(-3, -3, 0), new Point3D(7, -3, 0), new Point3D(7, 7, 0), new Point3D(-3, 7, 0) };
+            var foro = new List<Point3D> { new Point3D(0, 0, 0), new Point3D(4, 0, 0), new Point3D(4, 3, 0), new Point3D(0, 3, 0) };
+            mesh = new ImprovedMeshGenerator().GenerateMesh(new PolygonRegion("P", pannello, new List<List<Point3D>> { foro }, "", false), false);
+            Assert.Equal(88, mesh.Triangles.Sum(t => t.CalculateArea()), 6);
+            mesh = new ImprovedMeshGenerator().GenerateMesh(new PolygonRegion("P", pannello, new List<List<Point3D>> { elle }, "", false), false);
+            Assert.Equal(94, mesh.Triangles.Sum(t => t.CalculateArea()), 6);
         }
     }
 }
