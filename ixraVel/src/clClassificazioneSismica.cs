@@ -252,9 +252,10 @@ namespace ixraVel
 
 
             double CRm = 0;
-            // fi runs 1..3, so trapezoids cover SLC-SLV, SLV-SLD and SLD-SLO. Example, Tr_SLV =
-            // 475, Tr_SLD = 50: 0.0698 + 0.5816 + 0.1474 gives PAM = 0.902%, class "A".
-            for (int fi = 1; fi < CR.Length - 2; fi += 1)
+            // fi runs 1..4, so trapezoids cover SLC-SLV, SLV-SLD, SLD-SLO and SLO-SLID. Example,
+            // Tr_SLV = 475, Tr_SLD = 50: 0.1032 + 0.0698 + 0.5816 + 0.1474 + 0.2331 gives PAM =
+            // 1.135%, class "B".
+            for (int fi = 1; fi < CR.Length - 1; fi += 1)
             {
                 CRm = (CR[fi] + CR[fi + 1]) / 2;
                 double dlamda = lamda[fi + 1] - lamda[fi];

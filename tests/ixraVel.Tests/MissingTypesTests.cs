@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -83,6 +84,25 @@ namespace ixraVel.Tests
             Assert.Equal(88, mesh.Triangles.Sum(t => t.CalculateArea()), 6);
             mesh = new ImprovedMeshGenerator().GenerateMesh(new PolygonRegion("P", pannello, new List<List<Point3D>> { elle }, "", false), false);
             Assert.Equal(94, mesh.Triangles.Sum(t => t.CalculateArea()), 6);
+        }
+
+        // Seismic risk class: PAM is the area under the cost-rate curve, the SLR rectangle and the
+        // four trapezoids SLC-SLV, SLV-SLD, SLD-SLO and SLO-SLID (CG 8.3.4.1).
+        [Fact]
+        public void Classe_sismica_PAM_comprende_il_tratto_SLO_SLID()
+        {
+            Programma.Ferma(); // the program's data files beside the test host
+            var p = new clProgetto();
+            p.ParametriCalcolo.Calcola_classe_sisma_bonus = 1;
+            var cs = new clClassificazioneSismica();
+            Assert.True(cs.verifiche_calcola_classe_sismica(p, null, new double[] { 0.6, 0.6 }));
+            double S = cs.lamda_SLC * cs.CR_SLR
+                + (cs.lamda_SLV - cs.lamda_SLC) * (cs.CR_SLC + cs.CR_SLV) / 2
+                + (cs.lamda_SLD - cs.lamda_SLV) * (cs.CR_SLV + cs.CR_SLD) / 2
+                + (cs.lamda_SLO - cs.lamda_SLD) * (cs.CR_SLD + cs.CR_SLO) / 2
+                + (cs.lamda_SLID - cs.lamda_SLO) * (cs.CR_SLO + cs.CR_SLID) / 2;
+            Assert.Equal(Math.Round(S, 4), cs.PAM, 6);
+            Assert.Equal(clClassificazioneSismica.classe_sisma_bonus_PAM_get_class_num(cs.PAM), cs.sismabonus_classe_PAM);
         }
     }
 }
