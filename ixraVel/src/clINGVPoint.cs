@@ -75,6 +75,7 @@ namespace ixraVel
             double dx = 0;
             double dy = 0;
             double tot = 0;
+            clINGVPoint Pti = null;
             foreach(clINGVPoint Pt in ListPt)
             {
                 if(Pt!=null)
@@ -84,15 +85,15 @@ namespace ixraVel
                         dx = this.LON - Pt.LON;
                         dy = this.LAT - Pt.LAT;
                         Pt.dist = System.Math.Sqrt(dx * dx + dy * dy);
-                        if (Pt.peso != 0) tot = tot + Pt.dist;
+                        if (Pt.peso != 0) tot = tot + 1 / Pt.dist;
+                        if (Pt.peso != 0 && Pt.dist == 0) Pti = Pt;
                     }
                 }
             }
-            // A single point at zero distance (the same coordinates) is copied as is, because the
-            // weighted sum below would divide by zero.
-            if (tot==0 && ListPt.Count==1 && ListPt[0].peso!=0)
+            // A point at zero distance (the same coordinates) is copied as is, because the
+            // inverse-distance weights below would divide by zero.
+            if (Pti != null)
             {
-                clINGVPoint Pti = ListPt[0];
                 this.ID = Pti.ID;
                 this.LAT = Pti.LAT;
                 this.LON = Pti.LON;
@@ -105,7 +106,7 @@ namespace ixraVel
                 }
                 return 1;
             }
-            // With two or more points, a zero total means none was usable.
+            // A zero total means no point was usable.
             if (tot==0) return 0;
             double to1 = 0;
             double to2 = 0;
@@ -121,14 +122,14 @@ namespace ixraVel
                     {
                         if (!(Pt.LON <= 0) && !(Pt.LAT <= 0) && Pt.peso!=0)
                         {
-                            to1 = to1 + Pt.dist * Pt.ag[jj];
-                            to2 = to2 + Pt.dist * Pt.F0[jj];
-                            to3 = to3 + Pt.dist * Pt.Tc[jj];                            
+                            to1 = to1 + Pt.ag[jj] / Pt.dist;
+                            to2 = to2 + Pt.F0[jj] / Pt.dist;
+                            to3 = to3 + Pt.Tc[jj] / Pt.dist;                            
                         }
                     }
                 }
-                // This divides by the sum of dist values. For example, distances 1 and 3 with ag
-                // 0.1 and 0.2 give (0.1*1 + 0.2*3) / 4 = 0.175.
+                // This divides by the sum of 1/dist values. For example, distances 1 and 3 with ag
+                // 0.1 and 0.2 give (0.1/1 + 0.2/3) / (1 + 1/3) = 0.125.
                 this.ag[jj]  = to1 / tot;
                 this.F0[jj]  = to2 / tot;
                 this.Tc[jj]  = to3 / tot;

@@ -104,5 +104,30 @@ namespace ixraVel.Tests
             Assert.Equal(Math.Round(S, 4), cs.PAM, 6);
             Assert.Equal(clClassificazioneSismica.classe_sisma_bonus_PAM_get_class_num(cs.PAM), cs.sismabonus_classe_PAM);
         }
+
+        // Site values from the grid points around it by inverse distance (NTC, Allegato A): points
+        // 0.1 and 0.3 away weigh 3 to 1; a grid point at the site itself gives its own values.
+        [Fact]
+        public void Punto_INGV_interpolato_con_l_inverso_della_distanza()
+        {
+            var vicino = new clINGVPoint { LON = 12.6, LAT = 42.0 };
+            var lontano = new clINGVPoint { LON = 12.8, LAT = 42.0 };
+            for (int i = 0; i < 9; i++)
+            {
+                vicino.ag[i] = 1.0; vicino.F0[i] = 2.0; vicino.Tc[i] = 0.3;
+                lontano.ag[i] = 2.0; lontano.F0[i] = 3.0; lontano.Tc[i] = 0.5;
+            }
+            var sito = new clINGVPoint { LON = 12.5, LAT = 42.0 };
+            Assert.Equal(1, sito.interpola_da_punti(new List<clINGVPoint> { vicino, lontano }));
+            Assert.Equal(1.25, sito.ag[6], 6);
+            Assert.Equal(2.25, sito.F0[6], 6);
+            Assert.Equal(0.35, sito.Tc[6], 6);
+
+            sito = new clINGVPoint { LON = 12.6, LAT = 42.0 };
+            Assert.Equal(1, sito.interpola_da_punti(new List<clINGVPoint> { lontano, vicino }));
+            Assert.Equal(1.0, sito.ag[0], 6);
+            Assert.Equal(2.0, sito.F0[0], 6);
+            Assert.Equal(0.3, sito.Tc[0], 6);
+        }
     }
 }
