@@ -90,7 +90,7 @@ namespace ixraVel
                 DebugLog($"  P{i}: {outerProj[i]}");
             }
 
-            // 3. Ordina per angolo polare
+            // 3. Ordina in senso antiorario (ordine del contorno)
             var outerOrdered = OrderPoints2D(outerProj);
 
             DebugLog("\nPerimetro esterno ordinato:");
@@ -363,17 +363,16 @@ namespace ixraVel
             centerX /= points.Count;
             centerY /= points.Count;
 
-            // Ordina per angolo polare dal centroide
+            // Mantiene l'ordine del contorno, invertito se percorso in senso orario
             var ordered = new List<Point2DProj>(points);
-            // Sorting by angle around the centroid only reproduces the boundary order when the
-            // shape is star-shaped about its centroid. The result always runs counterclockwise,
-            // with angles increasing from -π to π.
-            ordered.Sort((p1, p2) =>
-            {
-                double angle1 = Math.Atan2(p1.Y - centerY, p1.X - centerX);
-                double angle2 = Math.Atan2(p2.Y - centerY, p2.X - centerX);
-                return angle1.CompareTo(angle2);
-            });
+            // The input order is the outline itself, so it is kept; a negative signed area about
+            // the centroid (clockwise) reverses it. Any simple polygon, convex or not, comes out
+            // counterclockwise.
+            double area2 = 0;
+            for (int i = 0; i < ordered.Count; i++)
+                area2 += (ordered[i].X - centerX) * (ordered[(i + 1) % ordered.Count].Y - centerY) - (ordered[(i + 1) % ordered.Count].X - centerX) * (ordered[i].Y - centerY);
+            if (area2 < 0)
+                ordered.Reverse();
 
             return ordered;
         }

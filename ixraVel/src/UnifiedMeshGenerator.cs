@@ -379,8 +379,8 @@ namespace ixraVel
 
         private List<Point2DProjection> OrderPoints2D(List<Point2DProjection> points)
         {
-            // With fewer than three points there is no angle to order by, so the list is returned
-            // as is.
+            // With fewer than three points there is no orientation to fix, so the list is
+            // returned as is.
             if (points.Count < 3) return points;
 
             // Calcola centroide
@@ -393,18 +393,15 @@ namespace ixraVel
             cx /= points.Count;
             cy /= points.Count;
 
-            // Ordina per angolo
+            // Mantiene l'ordine del contorno, invertito se orario
             var ordered = new List<Point2DProjection>(points);
-            // Points are re-sorted by angle around their 2D centroid, in the range -π..π. The
-            // input order is discarded, so only outlines that are star-shaped around their
-            // centroid keep their true boundary. The result is counter-clockwise in the (u, v)
-            // frame.
-            ordered.Sort((p1, p2) =>
-            {
-                double a1 = Math.Atan2(p1.Y - cy, p1.X - cx);
-                double a2 = Math.Atan2(p2.Y - cy, p2.X - cx);
-                return a1.CompareTo(a2);
-            });
+            // The input order is the outline itself, so it is kept; a negative signed area about
+            // the 2D centroid (clockwise) reverses it. Any simple outline, convex or not, comes
+            // out counter-clockwise in the (u, v) frame.
+            double area2 = 0;
+            for (int i = 0; i < ordered.Count; i++)
+                area2 += (ordered[i].X - cx) * (ordered[(i + 1) % ordered.Count].Y - cy) - (ordered[(i + 1) % ordered.Count].X - cx) * (ordered[i].Y - cy);
+            if (area2 < 0) ordered.Reverse();
 
             return ordered;
         }
