@@ -525,12 +525,11 @@ namespace ixraVel
             // Check che nessun vertice sia dentro il triangolo prev-curr-next
             for (int j = 0; j < n; j++)
             {
-                if (j == i || j == prevIdx || j == nextIdx)
+                // Bridge endpoints appear twice in the merged list as the same instance; a copy of
+                // a corner lies on the triangle without being inside it, so it is skipped too.
+                if (j == i || j == prevIdx || j == nextIdx || polygon[j] == prev || polygon[j] == curr || polygon[j] == next)
                     continue;
 
-                // Bridge endpoints appear twice in the merged list, so a copy of a corner point
-                // can land on the triangle boundary. Boundary points count as inside here and
-                // block that ear.
                 if (IsPointInTriangle2D(polygon[j], prev, curr, next))
                     return false;
             }

@@ -533,10 +533,10 @@ namespace ixraVel
             // Controlla altri vertici
             for (int j = 0; j < n; j++)
             {
-                // The test skips only the ear's own three positions. Duplicated bridge vertices at
-                // other positions are still tested, and because a point on an edge counts as
-                // inside, they can block ears.
-                if (j != i && j != (i - 1 + n) % n && j != (i + 1) % n)
+                // The test skips the ear's own three positions and their bridge copies, the same
+                // instances at other positions: a copy of a corner lies on the triangle without
+                // being inside it.
+                if (j != i && j != (i - 1 + n) % n && j != (i + 1) % n && polygon[j] != prev && polygon[j] != curr && polygon[j] != next)
                 {
                     if (IsPointInTriangle2D(polygon[j], prev, curr, next))
                         return false;

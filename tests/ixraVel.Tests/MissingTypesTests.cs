@@ -63,7 +63,7 @@ namespace ixraVel.Tests
 
         // An L-shaped outline (area 6) is meshed along its own edges: the triangles cover it
         // exactly and none falls in the notch x > 1, y > 1. A 10 x 10 panel with a 4 x 3 opening
-        // leaves 88, with the L as opening 94. The other two generators mesh the L the same.
+        // leaves 88, with the L as opening 94; the same in all three generators.
         [Fact]
         public void Mesh_di_un_contorno_a_L_copre_la_sua_area()
         {
@@ -85,12 +85,14 @@ namespace ixraVel.Tests
             mesh = new ImprovedMeshGenerator().GenerateMesh(new PolygonRegion("P", pannello, new List<List<Point3D>> { elle }, "", false), false);
             Assert.Equal(94, mesh.Triangles.Sum(t => t.CalculateArea()), 6);
 
-            // the same outline through the other two generators
+            // the same outline and openings through the other two generators
             var generatori = new List<Func<PolygonRegion, UnifiedMesh>> { r => new FixedMeshGenerator().GenerateMesh(r, false),
                 r => new UnifiedMeshGenerator().GenerateMesh(new List<PolygonRegion> { r }, new List<Line1D>(), false) };
             foreach (var g in generatori)
             {
                 Assert.Equal(6, g(new PolygonRegion("L", elle, new List<List<Point3D>>(), "", false)).Triangles.Sum(t => t.CalculateArea()), 6);
+                Assert.Equal(88, g(new PolygonRegion("P", pannello, new List<List<Point3D>> { foro }, "", false)).Triangles.Sum(t => t.CalculateArea()), 6);
+                Assert.Equal(94, g(new PolygonRegion("P", pannello, new List<List<Point3D>> { elle }, "", false)).Triangles.Sum(t => t.CalculateArea()), 6);
             }
         }
 
