@@ -780,8 +780,9 @@ namespace ixraVel
                 System.Windows.Forms.MessageBox.Show("Impossibile calcolare i parametri sismici (err 51)!", "parametri sismici", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 return 0;
             }
-            // Fewer than five rows is rejected, so the Count == 2 block below is never reached.
-            if (Punti_INGV.Count < 5)
+            // Fewer than five rows is rejected, except two: the header and the grid point at the
+            // site itself, which the Count == 2 block below checks.
+            if (Punti_INGV.Count < 5 && Punti_INGV.Count != 2)
             {
                 System.Windows.Forms.MessageBox.Show("Impossibile calcolare i parametri sismici (err 52)!", "parametri sismici", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 return 0;

@@ -116,7 +116,8 @@ namespace ixraVel.Tests
         }
 
         // Site values from the grid points around it by inverse distance (NTC, Allegato A): points
-        // 0.1 and 0.3 away weigh 3 to 1; a grid point at the site itself gives its own values.
+        // 0.1 and 0.3 away weigh 3 to 1; a grid point at the site itself gives its own values,
+        // also when the site is looked up in the grid file.
         [Fact]
         public void Punto_INGV_interpolato_con_l_inverso_della_distanza()
         {
@@ -138,6 +139,13 @@ namespace ixraVel.Tests
             Assert.Equal(1.0, sito.ag[0], 6);
             Assert.Equal(2.0, sito.F0[0], 6);
             Assert.Equal(0.3, sito.Tc[0], 6);
+
+            // a site on the grid point LON 12.50, LAT 41.95 of files/INGV_allB.csv takes its values
+            Programma.Rispondi(DialogResult.OK);
+            var par = new clParCalcolo();
+            Assert.Equal(1, par.parametri_sismici_INGV_da_coordinate(41.95, 12.50, ""));
+            Programma.Ferma();
+            Assert.Equal(0.910, par.MatrixParSis[0, 6], 6);
         }
     }
 }
