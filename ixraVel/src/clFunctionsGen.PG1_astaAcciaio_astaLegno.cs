@@ -588,11 +588,12 @@ namespace ixraVel
             if ( parete.b_max_pannello < 300 && parete.b_max_pannello >= 0 ) return List_Tratti;
             double blimit = parete.b_max_pannello;
             int nn = parete.Arr_Lx.GetLength( 0 );
-            // Arr_Lx holds one row per solid stretch, one more than the openings. nn is read
-            // before verifica_aperture runs, so the loop uses the row count from before that call.
+            // Arr_Lx holds one row per solid stretch, one more than the openings. When
+            // verifica_aperture rebuilds it, nn is read again, so the loop covers every stretch.
             if ( nn != parete.Aperture.Count + 1 )
             {
                 parete.verifica_aperture();
+                nn = parete.Arr_Lx.GetLength( 0 );
             }
             System.Collections.Generic.List<string> out_err = new System.Collections.Generic.List<string>();
             for ( int i = 0; i < nn; i++ )
@@ -619,12 +620,13 @@ namespace ixraVel
                     double dd = xx1 - x1;
                     // A leftover shorter than 300 mm is added to the current panel, so that panel
                     // exceeds the maximum width. For example, l = 2500 and blimit = 1200 at a = 1
-                    // give x1 = 2400 and dd = 100, so that panel ends at 2500 with b = 1300. A
-                    // warning is logged on the wall and returned in out_err.
+                    // give x1 = 2400 and dd = 100, so that panel ends at 2500 with b = 1300 and is
+                    // the last of the stretch. A warning is logged on the wall and returned in out_err.
                     if ( dd < 300 && dd > 0 )
                     {
                         b += dd;
                         x1 = xx1;
+                        nx = a + 1;
                         String sdum = "Il pannello " + ( List_Tratti.Count + 2 ).ToString() + " < 300 mm.\n";
                         sdum += "Il pannello " + ( List_Tratti.Count + 1 ).ToString() + " è stato allungato di " + dd.ToString();
                         sdum += " mm " + "oltre la lunghezza massima impostata";

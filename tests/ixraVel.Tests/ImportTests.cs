@@ -192,4 +192,57 @@ public class ImportTests : IDisposable
         Assert.Equal(4000, t.L);
         Assert.Equal("ok", t.status_verifica); // 6 kNm on 120x240 GL24h: about 5.2 N/mm2
     }
+
+    // frmImportCDS as the import menus open it, answering to frmMain
+    static frmImportCDS Apri(frmMain main)
+    {
+        var i = new frmImportCDS(null);
+        i.CommunicateEvent += (frmImportCDS.Communicate)Delegate.CreateDelegate(typeof(frmImportCDS.Communicate), main, typeof(frmMain).GetMethod("ComminicateFrm", Any));
+        i.Show();
+        i.dirTmp = frmMain.DirTmp;
+        return i;
+    }
+
+    // Load combinations (frmData): a right click on a condition's description builds that condition's menu,
+    // "attiva" for the inactive one it was made on.
+    [Fact]
+    public void Combinazioni_menu_della_condizione()
+    {
+        var f = new frmData { modo = "combinazioni_carico" };
+        f.Condizioni_Carico.Add(new clCondizioneCarico { descrizione = "G1" });
+        f.Condizioni_Carico.Add(new clCondizioneCarico { descrizione = "Q1", attiva = 0 });
+        Call(f, "compila_contexMenuStrip", "combinazioni_carico", 0, 1); // the grid's right click, current cell on "Q1"
+        var menu = Programma.Get<ContextMenuStrip>(f, "contextMenuStrip1");
+        Assert.Equal("elimina_condizione", menu.Items[0].Tag);
+        Assert.Equal("attiva condizione", menu.Items[1].Text);
+    }
+
+    // Dolmen, earlier versions (Importa › Dolmen › versioni precedenti): the .txt report read stays where it was.
+    [Fact]
+    public void Dolmen_precedenti_la_relazione_letta_resta()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 15; // as its menu sets it
+        string txt = Path.Combine(Programma.Cartella("dolmen"), "relazione.txt");
+        File.WriteAllText(txt, "Unità di misura: cm;daN;;daNcm\n");
+        i.fileSwGen = txt; // the file dialog's choice
+        Call(i, "file_carica_dati_Dolmen_Precedenti", "txt_old");
+        Assert.True(File.Exists(txt));
+    }
+
+    // A print report that cannot be loaded (an RTF with font size 0, which Mono's RichTextBox refuses; on Windows
+    // one in another format): the conversion fails (-1) and leaves the data file as it was.
+    [Fact]
+    public void Relazione_non_caricabile_lettura_fallita()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 1; // ProSAP, as its menu sets it
+        string dir = Programma.Cartella("rtf"), rtf = Path.Combine(dir, "relazione.rtf"), dat = Path.Combine(dir, "dati.dat");
+        File.WriteAllText(rtf, "{\\rtf1\\fs0 relazione}");
+        File.WriteAllText(dat, "dati letti prima\n");
+        Assert.Equal(-1, (int)Call(i, "file_RTF_txt", rtf, dat));
+        Assert.Equal("dati letti prima\n", File.ReadAllText(dat));
+    }
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -57,6 +59,93 @@ namespace ixraVel.Tests
             Assert.Equal(0, frmMain.StampaSetting_Gen.stampa_num_max_verifiche);
             Assert.Equal(0, frmMain.unioni[0].stampa_num_max_verifiche);
             Assert.Equal(1, frmMain.Progetto.settings.formato_stampe);
+        }
+
+        // An L-shaped outline (area 6) is meshed along its own edges: the triangles cover it
+        // exactly and none falls in the notch x > 1, y > 1. A 10 x 10 panel with a 4 x 3 opening
+        // leaves 88, with the L as opening 94; the same in all three generators.
+        [Fact]
+        public void Mesh_di_un_contorno_a_L_copre_la_sua_area()
+        {
+            var elle = new List<Point3D> { new Point3D(0, 0, 0), new Point3D(4, 0, 0), new Point3D(4, 1, 0),
+                new Point3D(1, 1, 0), new Point3D(1, 3, 0), new Point3D(0, 3, 0) };
+            UnifiedMesh mesh = new ImprovedMeshGenerator().GenerateMesh(new PolygonRegion("L", elle, new List<List<Point3D>>(), "", false), false);
+            Assert.Equal(6, mesh.Triangles.Sum(t => t.CalculateArea()), 6);
+            foreach (TriangleElement t in mesh.Triangles)
+            {
+                double cx = (t.Node1.Position.X + t.Node2.Position.X + t.Node3.Position.X) / 3;
+                double cy = (t.Node1.Position.Y + t.Node2.Position.Y + t.Node3.Position.Y) / 3;
+                Assert.False(cx > 1 && cy > 1);
+            }
+
+            var pannello = new List<Point3D> { new Point3D(-3, -3, 0), new Point3D(7, -3, 0), new Point3D(7, 7, 0), new Point3D(-3, 7, 0) };
+            var foro = new List<Point3D> { new Point3D(0, 0, 0), new Point3D(4, 0, 0), new Point3D(4, 3, 0), new Point3D(0, 3, 0) };
+            mesh = new ImprovedMeshGenerator().GenerateMesh(new PolygonRegion("P", pannello, new List<List<Point3D>> { foro }, "", false), false);
+            Assert.Equal(88, mesh.Triangles.Sum(t => t.CalculateArea()), 6);
+            mesh = new ImprovedMeshGenerator().GenerateMesh(new PolygonRegion("P", pannello, new List<List<Point3D>> { elle }, "", false), false);
+            Assert.Equal(94, mesh.Triangles.Sum(t => t.CalculateArea()), 6);
+
+            // the same outline and openings through the other two generators
+            var generatori = new List<Func<PolygonRegion, UnifiedMesh>> { r => new FixedMeshGenerator().GenerateMesh(r, false),
+                r => new UnifiedMeshGenerator().GenerateMesh(new List<PolygonRegion> { r }, new List<Line1D>(), false) };
+            foreach (var g in generatori)
+            {
+                Assert.Equal(6, g(new PolygonRegion("L", elle, new List<List<Point3D>>(), "", false)).Triangles.Sum(t => t.CalculateArea()), 6);
+                Assert.Equal(88, g(new PolygonRegion("P", pannello, new List<List<Point3D>> { foro }, "", false)).Triangles.Sum(t => t.CalculateArea()), 6);
+                Assert.Equal(94, g(new PolygonRegion("P", pannello, new List<List<Point3D>> { elle }, "", false)).Triangles.Sum(t => t.CalculateArea()), 6);
+            }
+        }
+
+        // Seismic risk class: PAM is the area under the cost-rate curve, the SLR rectangle and the
+        // four trapezoids SLC-SLV, SLV-SLD, SLD-SLO and SLO-SLID (CG 8.3.4.1).
+        [Fact]
+        public void Classe_sismica_PAM_comprende_il_tratto_SLO_SLID()
+        {
+            Programma.Ferma(); // the program's data files beside the test host
+            var p = new clProgetto();
+            p.ParametriCalcolo.Calcola_classe_sisma_bonus = 1;
+            var cs = new clClassificazioneSismica();
+            Assert.True(cs.verifiche_calcola_classe_sismica(p, null, new double[] { 0.6, 0.6 }));
+            double S = cs.lamda_SLC * cs.CR_SLR
+                + (cs.lamda_SLV - cs.lamda_SLC) * (cs.CR_SLC + cs.CR_SLV) / 2
+                + (cs.lamda_SLD - cs.lamda_SLV) * (cs.CR_SLV + cs.CR_SLD) / 2
+                + (cs.lamda_SLO - cs.lamda_SLD) * (cs.CR_SLD + cs.CR_SLO) / 2
+                + (cs.lamda_SLID - cs.lamda_SLO) * (cs.CR_SLO + cs.CR_SLID) / 2;
+            Assert.Equal(Math.Round(S, 4), cs.PAM, 6);
+            Assert.Equal(clClassificazioneSismica.classe_sisma_bonus_PAM_get_class_num(cs.PAM), cs.sismabonus_classe_PAM);
+        }
+
+        // Site values from the grid points around it by inverse distance (NTC, Allegato A): points
+        // 0.1 and 0.3 away weigh 3 to 1; a grid point at the site itself gives its own values,
+        // also when the site is looked up in the grid file.
+        [Fact]
+        public void Punto_INGV_interpolato_con_l_inverso_della_distanza()
+        {
+            var vicino = new clINGVPoint { LON = 12.6, LAT = 42.0 };
+            var lontano = new clINGVPoint { LON = 12.8, LAT = 42.0 };
+            for (int i = 0; i < 9; i++)
+            {
+                vicino.ag[i] = 1.0; vicino.F0[i] = 2.0; vicino.Tc[i] = 0.3;
+                lontano.ag[i] = 2.0; lontano.F0[i] = 3.0; lontano.Tc[i] = 0.5;
+            }
+            var sito = new clINGVPoint { LON = 12.5, LAT = 42.0 };
+            Assert.Equal(1, sito.interpola_da_punti(new List<clINGVPoint> { vicino, lontano }));
+            Assert.Equal(1.25, sito.ag[6], 6);
+            Assert.Equal(2.25, sito.F0[6], 6);
+            Assert.Equal(0.35, sito.Tc[6], 6);
+
+            sito = new clINGVPoint { LON = 12.6, LAT = 42.0 };
+            Assert.Equal(1, sito.interpola_da_punti(new List<clINGVPoint> { lontano, vicino }));
+            Assert.Equal(1.0, sito.ag[0], 6);
+            Assert.Equal(2.0, sito.F0[0], 6);
+            Assert.Equal(0.3, sito.Tc[0], 6);
+
+            // a site on the grid point LON 12.50, LAT 41.95 of files/INGV_allB.csv takes its values
+            Programma.Rispondi(DialogResult.OK);
+            var par = new clParCalcolo();
+            Assert.Equal(1, par.parametri_sismici_INGV_da_coordinate(41.95, 12.50, ""));
+            Programma.Ferma();
+            Assert.Equal(0.910, par.MatrixParSis[0, 6], 6);
         }
     }
 }

@@ -253,4 +253,32 @@ public class PageEditsTests : IDisposable
             pagina("capriata_fuoco_gen");
         }
     }
+
+    // An X-Lam wall 2500 long with panels of at most 1200: the last 100 join the second panel (1300), which ends the stretch
+    [Fact]
+    public void Pannelli_parete_resto_corto()
+    {
+        var p = new clParete_PlatformFrame { b = 2500, b_max_pannello = 1200, xMessaggi = new System.Xml.XmlDocument().CreateElement("MESSAGGI") };
+        p.verifica_aperture();
+        var tratti = clFunctionsGen.parete_get_List_Tratti_x_pannelli(ref p, 0);
+        Assert.Equal(new[] { "0 1200 1200 0", "1200 2500 1300 -1" }, tratti.Select(r => string.Join(" ", r.Take(4))));
+    }
+
+    // A wall 5000 long given an opening (2000 to 3000) after its stretches were made: both stretches are split, the opening between
+    [Fact]
+    public void Pannelli_parete_apertura_nuova()
+    {
+        var p = new clParete_PlatformFrame { b = 5000, b_max_pannello = 1200 };
+        p.verifica_aperture();
+        p.Aperture.Add(new clApertura { x = 2000, b = 1000 });
+        var tratti = clFunctionsGen.parete_get_List_Tratti_x_pannelli(ref p, 1);
+        Assert.Equal(new double[] { 0, 1200, 2000, 3000, 4200 }, tratti.Select(r => r[0]));
+    }
+
+    // A line wrapped in one-character delimiters, first and last removed: the last field keeps its data
+    [Fact]
+    public void Riga_tra_delimitatori_tiene_l_ultimo_campo()
+    {
+        Assert.Equal(new[] { "12", "ab" }, clFunctionsGen.string_to_array_str("|12|ab|", false, ' ', '|', true, true, "|"));
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using ixraVel;
 using Xunit;
 using static Programma;
@@ -115,5 +116,37 @@ public class ProjectTests : IDisposable
         Assert.Equal(new[] { "1 LL1", "2 TT_01", "3 LL1" }, frmMain.unioni.Select(u => u.numero + " " + u.tipo));
         fi.Dispose();
         f.Dispose();
+    }
+
+    // A load outlined by points keeps them when it is copied (its own save and read): the left
+    // points, with negative ordinate and side -1, too
+    [Fact]
+    public void Sovraccarico_per_punti_copiato_con_i_punti_a_sinistra()
+    {
+        var a = new clSovraccarico { geom_da_punti = 1 };
+        a.ListPt = new System.Collections.Generic.List<double[]> { new double[] { 0, 500, 1 }, new double[] { 3000, 500, 1 },
+            new double[] { 3000, -400, -1 }, new double[] { -200, -400, -1 } };
+        var b = new clSovraccarico();
+        var doc = new XmlDocument();
+        b.copia_da_sovraccarico(a, ref doc);
+        Assert.Equal(a.ListPt, b.ListPt);
+    }
+
+    // A timber roof read from its node takes its ridge and purlin beams from the "trave" children
+    [Fact]
+    public void Copertura_legno_letta_con_colmo_e_arcareccio()
+    {
+        var doc = new XmlDocument();
+        XmlNode x = doc.CreateElement("CoperturaLegno");
+        foreach (string n in ("numero descrizione capriata_passo capriata_esiste capriate_numero spingente pareteIn pareteFin larghezza lunghezza H " +
+            "dxIn_capriata dz arcarecci_passo arcarecci_sporgenza arcarecci_numero_sx arcarecci_numero_dx arcarecci_numero arcarecci_dxin colorIndex " +
+            "colorbylayer colorTransparency Peso sovr_pemanente sovr_add_conc sovr_NCatCar sovr_neve sovr_var sovr_var_psi ecc_appoggio L_appoggio " +
+            "massa_sismica alfadx alfasx Lfalda_dx Lfalda_sx").Split(' '))
+            x.AppendChild(doc.CreateElement(n)).InnerText = n == "colorbylayer" ? "False" : "1";
+        x.AppendChild(new clTrave { nome = "colmo", b = 160 }.xml_write(ref doc));
+        x.AppendChild(new clTrave { nome = "arcareccio", b = 80 }.xml_write(ref doc));
+        var c = new clCoperturaLegno();
+        c.xml_read(x);
+        Assert.Equal(new[] { 160.0, 80 }, new[] { c.colmo.b, c.arcareccio.b });
     }
 }

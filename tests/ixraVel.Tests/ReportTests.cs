@@ -335,6 +335,81 @@ public class ReportTests
         }
     }
 
+    // The column-base table of a connection without bolts: the empty fastener row keeps its place, so the
+    // resistance heading stays at row 8 and the compression row follows it
+    [Fact]
+    public void Tabella_portapilastro_senza_bulloni_con_intestazione_resistenze()
+    {
+        using (var f = Programma.Avvia())
+        {
+            var u = new clUnione();
+            u.inizializza_unione();
+            var b = new clBloccoPiastre { portapilastro = new clPortaPilastro { descrizione = "portapilastro a croce", R1ck_timber = 50 } };
+            b.piastre.Add(new clPiastra { b = 200, h = 200, s = 10 });
+            b.piastre.Add(new clPiastra { b = 160, h = 250, s = 8 });
+            var tab = (XmlNode)typeof(frmMain).GetMethod("stampa_xml_tab_dati_portapilastro", BF).Invoke(f, new object[] { u, b, null, false });
+            Assert.Equal("", tab.ChildNodes[7].ChildNodes[1].InnerText);                 // fissaggi legno: none
+            Assert.Equal("caratt. resistenza", tab.ChildNodes[8].ChildNodes[0].InnerText);
+            Assert.Equal(new[] { "compressione", "R1,ck, timber", "50 kN" }, tab.ChildNodes[9].ChildNodes.Cast<XmlNode>().Select(c => c.InnerText));
+        }
+    }
+
+    // The load table of a member linked to a 3D member prints the end it refers to: "estremo asta" 1 the initial, 0 the final
+    [Fact]
+    public void Tabella_combinazioni_asta_3D_con_il_suo_estremo()
+    {
+        var testi = new List<string>();
+        using (Avvisi(testi))
+        using (var f = Programma.Avvia())
+        {
+            f.Show();
+            f.inserisci_nuova_unione("LL1");
+            clUnione u = Get<clUnione>(f, "UnioneGlob");
+            clTrave t = u.travi[1];
+            t.carichi.Add(new clCarico { numero = 1, Fy = 2, descrizione = "SLU" });
+            t.CDS_asta3D_num = "12";
+            Func<int, string> riga = estremo =>
+            {
+                t.CDS_nodoIn = estremo;
+                var tab = (XmlNode)typeof(frmMain).GetMethod("stampa_xml_tab_combinazioni_carico_trave", BF).Invoke(f, new object[] { u, t, null, false });
+                return tab.ChildNodes[1].ChildNodes[0].InnerText;
+            };
+            Assert.Contains("aste 3D n. 12 / estremo iniz.", riga(1));
+            Assert.DoesNotContain("estremo fin.", riga(1));
+            Assert.Contains("aste 3D n. 12 / estremo fin.", riga(0));
+            Assert.DoesNotContain("estremo iniz.", riga(0));
+        }
+    }
+
+    // The floors' characteristics of the structure's and of the truss's reports give an XLam floor's panel density, not its thickness
+    [Fact]
+    public void Caratteristiche_solaio_XLam_con_la_densita_del_pannello()
+    {
+        var testi = new List<string>();
+        using (Avvisi(testi))
+        using (var f = Programma.Avvia())
+        {
+            var s = new clStruttura_platform_frame();
+            var solaio = new clSolaioLegno { numero = 1, descrizione = "solaio XLam", tipo = 1, xlam_s = 160, xlam_rok = 470 };
+            s.SolaiLegno.Add(solaio);
+            var testo = new List<string>();
+            foreach (bool struttura in new[] { true, false })
+            {
+                var d = new XmlDocument();
+                XmlNode x = d.AppendChild(d.CreateElement("STAMPA"));
+                if (struttura) clFunctionStampa.stampa_xml_relazione_struttura_archivio_solai(ref s, true, true, ref frmMain.Progetto, ref x, "c", "1", "", "|i_archivio_solai|");
+                else clFunctionStampa.stampa_xml_relazione_archivio_solai(new List<clSolaioLegno> { solaio }, ref s, true, true, ref frmMain.Progetto, ref x, "c", "1", "", "|i_archivio_solai|");
+                testo.Add(x.SelectSingleNode("tabella[@nome='tabella_archivio_solai_2']").InnerText);
+            }
+            Assert.DoesNotContain(testi, t => t.Contains("Errore in fase di stampa"));
+            Assert.All(testo, t =>
+            {
+                Assert.Contains("- spess.pannello : 160 mm", t);
+                Assert.Contains("- rok  = 470 kg/m3", t);
+            });
+        }
+    }
+
     // A table of the report on a new page (newpage="1") is printed before the text that follows it
     [Fact]
     public void Relazione_PDF_testo_dopo_una_tabella_su_nuova_pagina()
