@@ -1035,7 +1035,7 @@ namespace ixraVel
                 {
                     s = ss[ i ].Trim();
                     if ( s == "" ) continue;
-                    var val = Array.ConvertAll( System.Text.RegularExpressions.Regex.Split( s, "(?<=[0-9])-" ), v => clFunctionsGen.func_converti_string_to_db( v.Trim() ) );
+                    var val = clFunctionsGen.Array_db_from_str( System.Text.RegularExpressions.Regex.Replace( s, "(?<=[0-9])-", "|" ) );
                     if ( val != null)
                     {
                         if ( val.Length >= 2 ) this.ListPt.Add( val);
