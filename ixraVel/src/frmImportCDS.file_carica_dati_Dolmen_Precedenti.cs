@@ -940,14 +940,15 @@ namespace ixraVel
                                         progressbar.PerformStep();
 
                                         if (strline == null) break;
-                                        if (strline.Trim() == "") continue;
+                                        if (strline.Trim() == "") break;
 
                                         //leggo riga completa
 
                                         arr = strline.Split('|');
-                                        // Shorter rows are skipped rather than ending the table.
-                                        // The table ends only at the end of the file.
-                                        if (arr.Length < arr_intestazioni.Length) continue;
+                                        // The table ends at its blank line or at the first shorter
+                                        // row. The loop above then reads the line that tells whether
+                                        // another station or another member follows.
+                                        if (arr.Length < arr_intestazioni.Length) break;
                                         #endregion lettura dati dalla riga di stampa
                                         //mi devo creare i nodi delle combinazioni aggiungendo quelli mancanti ad ogni ciclo di elaborazione
                                         string _CombinazioneCarico;

@@ -231,6 +231,31 @@ public class ImportTests : IDisposable
         Assert.True(File.Exists(txt));
     }
 
+    // The earlier-versions Dolmen report data/dolmen_precedenti.txt read as its menu reads it, on a first import.
+    static XmlDocument LeggiDolmenPrecedenti()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 15;
+        File.Delete(i.fileXmlSwGen_temp);
+        i.fileSwGen = Path.Combine(DataDir(), "dolmen_precedenti.txt");
+        Call(i, "file_carica_dati_Dolmen_Precedenti", "txt_old");
+        var x = new XmlDocument();
+        x.Load(i.fileXmlSwGen_temp);
+        return x;
+    }
+
+    // Each force table ends at its blank line: the stations and members after it keep their own forces.
+    [Fact]
+    public void Dolmen_precedenti_sollecitazioni_di_ogni_asta_e_progressiva()
+    {
+        XmlNode c = LeggiDolmenPrecedenti().SelectSingleNode("ROOT/CARATTERISTICHE_COMBINATE_ASTE/CARATTERISTICHE_ASTE_COMBINAZIONE");
+        var a1 = (XmlElement)c.SelectSingleNode("asta[@numero='1' and @numcomb='7-1']");
+        Assert.Equal("1", a1.GetAttribute("Mx_in"));  // member 1 at 0,00
+        Assert.Equal("2", a1.GetAttribute("Mx_fin")); // member 1 at 4,00
+        Assert.Equal("5", ((XmlElement)c.SelectSingleNode("asta[@numero='2' and @numcomb='7-1']")).GetAttribute("Mx_in"));
+    }
+
     // A print report that cannot be loaded (an RTF with font size 0, which Mono's RichTextBox refuses; on Windows
     // one in another format): the conversion fails (-1) and leaves the data file as it was.
     [Fact]
