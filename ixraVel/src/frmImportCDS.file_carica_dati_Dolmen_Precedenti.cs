@@ -649,11 +649,11 @@ namespace ixraVel
                                 node.AppendChild(nodett);
                                 ((XmlElement)nodett).SetAttribute("numero", arr[indice_var].Trim());
                                 // Example of the expected row layout: number, base, height, km,
-                                // ksh, and further columns. Cells +8 and +9 are read as km and ksh
+                                // ksh, and further columns. Cells +3 and +4 are read as km and ksh
                                 // in this layout.
-                                testoRiga = arr[indice_var + 8].Trim();
+                                testoRiga = arr[indice_var + 3].Trim();
                                 ((XmlElement)nodett).SetAttribute("km", testoRiga);
-                                testoRiga = arr[indice_var + 9].Trim();
+                                testoRiga = arr[indice_var + 4].Trim();
                                 ((XmlElement)nodett).SetAttribute("ksh", testoRiga);
                                 string tipo1 = "rettangolare";
                                 ((XmlElement)nodett).SetAttribute("tipo", tipo1);

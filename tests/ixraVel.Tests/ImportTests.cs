@@ -256,6 +256,15 @@ public class ImportTests : IDisposable
         Assert.Equal("5", ((XmlElement)c.SelectSingleNode("asta[@numero='2' and @numcomb='7-1']")).GetAttribute("Mx_in"));
     }
 
+    // A rectangular section row "| num | base | altezza | km | ksh | E0/05 | Gg | G0 |": km and ksh from their cells.
+    [Fact]
+    public void Dolmen_precedenti_sezione_rettangolare()
+    {
+        var s = (XmlElement)LeggiDolmenPrecedenti().SelectSingleNode("ROOT/ARCHIVIO_SEZIONI/sezione[@numero='1']");
+        Assert.Equal("1", s.GetAttribute("km"));
+        Assert.Equal("0,00", s.GetAttribute("ksh"));
+    }
+
     // A print report that cannot be loaded (an RTF with font size 0, which Mono's RichTextBox refuses; on Windows
     // one in another format): the conversion fails (-1) and leaves the data file as it was.
     [Fact]
