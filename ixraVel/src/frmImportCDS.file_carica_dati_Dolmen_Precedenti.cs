@@ -659,11 +659,11 @@ namespace ixraVel
                                 ((XmlElement)nodett).SetAttribute("tipo", tipo1);
                                 conv = fl;
                                 // With the example row "|1|,150 m|,150 m|..." and metres set, fl
-                                // is 1000, so b and h are both 150 mm. The numeric parser has to
-                                // cope with the trailing unit text.
-                                double b1 = clFunctionsGen.func_converti_string_to_db(arr[indice_var + 1]) * conv;
+                                // is 1000, so b and h are both 150 mm. The trailing unit text is
+                                // left out of the number.
+                                double b1 = clFunctionsGen.func_converti_string_to_db(arr[indice_var + 1].Trim().Split(' ')[0]) * conv;
                                 ((XmlElement)nodett).SetAttribute("b", b1.ToString());
-                                double h1 = clFunctionsGen.func_converti_string_to_db(arr[indice_var + 2]) * conv;
+                                double h1 = clFunctionsGen.func_converti_string_to_db(arr[indice_var + 2].Trim().Split(' ')[0]) * conv;
                                 ((XmlElement)nodett).SetAttribute("h", h1.ToString());
                                 ((XmlElement)nodett).SetAttribute("UM", "mm");
                                 testoRiga = "sez. " + arr[indice_var].Trim() + " (" + arr[indice_var + 1] + "x" + arr[indice_var + 2] + ")";

@@ -256,13 +256,16 @@ public class ImportTests : IDisposable
         Assert.Equal("5", ((XmlElement)c.SelectSingleNode("asta[@numero='2' and @numcomb='7-1']")).GetAttribute("Mx_in"));
     }
 
-    // A rectangular section row "| num | base | altezza | km | ksh | E0/05 | Gg | G0 |": km and ksh from their cells.
+    // A rectangular section row "| num | base | altezza | km | ksh | E0/05 | Gg | G0 |": km and ksh from their cells,
+    // base and height printed with their unit (",120 m") in mm.
     [Fact]
     public void Dolmen_precedenti_sezione_rettangolare()
     {
         var s = (XmlElement)LeggiDolmenPrecedenti().SelectSingleNode("ROOT/ARCHIVIO_SEZIONI/sezione[@numero='1']");
         Assert.Equal("1", s.GetAttribute("km"));
         Assert.Equal("0,00", s.GetAttribute("ksh"));
+        Assert.Equal("120", s.GetAttribute("b"));
+        Assert.Equal("240", s.GetAttribute("h"));
     }
 
     // A print report that cannot be loaded (an RTF with font size 0, which Mono's RichTextBox refuses; on Windows
