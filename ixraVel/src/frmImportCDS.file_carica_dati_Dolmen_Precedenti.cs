@@ -508,36 +508,42 @@ namespace ixraVel
                         {
 
                             if (arr.Length < ll) break;
-                            nodett = xmlfiletemp.CreateElement("classe_carico");
-                            node.AppendChild(nodett);
-                            try
+                            // A row holds two classes side by side: name, kmod and load cases in
+                            // cells +0, +1, +3 and in cells +5, +6, +7. A row whose second name
+                            // is blank holds only the first class.
+                            for (int k = indice_var; k <= indice_var + 5; k += 5)
                             {
-                                carico1 = new clCarico();
-                                testoRiga = arr[indice_var].ToLower().Trim();
-                                // A label with no matching prefix leaves the durata default from
-                                // clCarico. The index is used below to store the row in
-                                // arr_casi_durate.
-                                if (testoRiga.StartsWith("perm")) carico1.durata = 0;
-                                if (testoRiga.StartsWith("lun")) carico1.durata = 1;
-                                if (testoRiga.StartsWith("med")) carico1.durata = 2;
-                                if (testoRiga.StartsWith("bre")) carico1.durata = 3;
-                                if (testoRiga.StartsWith("ist")) carico1.durata = 4;
-                                conv = clFunctionsGen.func_converti_string_to_db(arr[indice_var + 1].Trim());
-                                ((XmlElement)nodett).SetAttribute("kmod", conv.ToString());
-                                // The load-case list is read from fixed cell 7, whatever
-                                // indice_var is. It is wrapped in commas, such as ",8,9,10,", so
-                                // that the later lookup of ",9," matches whole case numbers only.
-                                string temp1 = "," + arr[7].Replace(" ", "") + ",";
-                                ((XmlElement)nodett).SetAttribute("casi_carico", temp1);
-                                ((XmlElement)nodett).SetAttribute("durata", carico1.durata.ToString());
-                                // A row that throws still gets an empty classe_carico node,
-                                // because the node is appended before the try block.
-                                arr_casi_durate[carico1.durata, 0] = carico1.Arr_durate_carico[carico1.durata]; //voce di carico
-                                arr_casi_durate[carico1.durata, 1] = temp1;
-                                arr_casi_durate[carico1.durata, 2] = conv.ToString();
-                            }
-                            catch
-                            {
+                                if (k > indice_var && (arr.Length <= k + 2 || arr[k].Trim() == "")) break;
+                                nodett = xmlfiletemp.CreateElement("classe_carico");
+                                node.AppendChild(nodett);
+                                try
+                                {
+                                    carico1 = new clCarico();
+                                    testoRiga = arr[k].ToLower().Trim();
+                                    // A label with no matching prefix leaves the durata default from
+                                    // clCarico. The index is used below to store the row in
+                                    // arr_casi_durate.
+                                    if (testoRiga.StartsWith("perm")) carico1.durata = 0;
+                                    if (testoRiga.StartsWith("lun")) carico1.durata = 1;
+                                    if (testoRiga.StartsWith("med")) carico1.durata = 2;
+                                    if (testoRiga.StartsWith("bre")) carico1.durata = 3;
+                                    if (testoRiga.StartsWith("ist")) carico1.durata = 4;
+                                    conv = clFunctionsGen.func_converti_string_to_db(arr[k + 1].Trim());
+                                    ((XmlElement)nodett).SetAttribute("kmod", conv.ToString());
+                                    // The load-case list is wrapped in commas, such as ",8,9,10,", so
+                                    // that the later lookup of ",9," matches whole case numbers only.
+                                    string temp1 = "," + arr[k == indice_var ? k + 3 : k + 2].Replace(" ", "") + ",";
+                                    ((XmlElement)nodett).SetAttribute("casi_carico", temp1);
+                                    ((XmlElement)nodett).SetAttribute("durata", carico1.durata.ToString());
+                                    // A row that throws still gets an empty classe_carico node,
+                                    // because the node is appended before the try block.
+                                    arr_casi_durate[carico1.durata, 0] = carico1.Arr_durate_carico[carico1.durata]; //voce di carico
+                                    arr_casi_durate[carico1.durata, 1] = temp1;
+                                    arr_casi_durate[carico1.durata, 2] = conv.ToString();
+                                }
+                                catch
+                                {
+                                }
                             }
                             strline = fileio.ReadLine(); indice_riga++;
                             if (strline == null) break;

@@ -256,6 +256,16 @@ public class ImportTests : IDisposable
         Assert.Equal("5", ((XmlElement)c.SelectSingleNode("asta[@numero='2' and @numcomb='7-1']")).GetAttribute("Mx_in"));
     }
 
+    // A duration row "Lunga durata | 0,70 | | 7 | | Istantaneo | 1,10 | 8" holds two classes: case 7 is long-term, case 8
+    // instantaneous, and so are their combinations.
+    [Fact]
+    public void Dolmen_precedenti_durate_delle_due_classi_della_riga()
+    {
+        XmlNode c = LeggiDolmenPrecedenti().SelectSingleNode("ROOT/COMBINAZIONI_CALCOLO");
+        Assert.Equal("1", ((XmlElement)c.SelectSingleNode("combinazione[@sigla='7-1']")).GetAttribute("durata"));
+        Assert.Equal("4", ((XmlElement)c.SelectSingleNode("combinazione[@sigla='8-1']")).GetAttribute("durata"));
+    }
+
     // A rectangular section row "| num | base | altezza | km | ksh | E0/05 | Gg | G0 |": km and ksh from their cells,
     // base and height printed with their unit (",120 m") in mm.
     [Fact]
