@@ -342,15 +342,15 @@ namespace ixraVel
 
                         conv = 1.0;
                         // The length part of the moment unit scales the value and the force part
-                        // is applied on top. For example, "daNcm" matches "cm" (conv 0.01), but fm
-                        // stays 1 because the string is not exactly "dan", so fm ends up 0.01.
-                        // "kNm" gives 1.
+                        // (the unit without its trailing m, cm or mm) is applied on top. For
+                        // example, "daNcm" matches "cm" (conv 0.01) and "dan" (0.01), so fm ends
+                        // up 0.0001. "kNm" gives 1.
                         if (um_m.ToLower().Contains("mm")) conv = 0.001;
                         if (um_m.ToLower().Contains("cm")) conv = 0.01;
 
-                        if (um_m.ToLower() == "n") fm = 0.001;
-                        if (um_m.ToLower() == "t") fm = 10.0;
-                        if (um_m.ToLower() == "kg" || um_m.ToLower() == "dan") fm = 0.01;
+                        if (um_m.ToLower().TrimEnd('c', 'm') == "n") fm = 0.001;
+                        if (um_m.ToLower().TrimEnd('c', 'm') == "t") fm = 10.0;
+                        if (um_m.ToLower().TrimEnd('c', 'm') == "kg" || um_m.ToLower().TrimEnd('c', 'm') == "dan") fm = 0.01;
                         fm = conv * fm;
                     }
                     #endregion

@@ -231,6 +231,25 @@ public class ImportTests : IDisposable
         Assert.True(File.Exists(txt));
     }
 
+    // A report in daN and daNcm: a moment of 100000 daNcm is 10 kNm, a force of 300 daN 3 kN.
+    [Fact]
+    public void Dolmen_precedenti_momenti_in_daNcm()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 15;
+        File.Delete(i.fileXmlSwGen_temp);
+        i.fileSwGen = Path.Combine(Programma.Cartella("dolmen"), "relazione.txt");
+        File.WriteAllText(i.fileSwGen, "Unità di misura: cm;daN;;daNcm\n\nVERIFICHE\n\n----- ASTA (sezione n. 1; L=400) (1 - 2) 1\n"
+            + "----- PROGR.(1) 0,00\nSollecitazioni:\n| comb | Mx | My | T | N | Vx | Vy |\n| 1 | 100000 | 0 | 0 | 0 | 0 | 300 |\n\n");
+        Call(i, "file_carica_dati_Dolmen_Precedenti", "txt_old");
+        var x = new XmlDocument();
+        x.Load(i.fileXmlSwGen_temp);
+        var a = (XmlElement)x.SelectSingleNode("ROOT/CARATTERISTICHE_COMBINATE_ASTE/CARATTERISTICHE_ASTE_COMBINAZIONE/asta[@numero='1']");
+        Assert.Equal(10, double.Parse(a.GetAttribute("Mx_in")), 6);
+        Assert.Equal(3, double.Parse(a.GetAttribute("Vy_in")), 6);
+    }
+
     // The earlier-versions Dolmen report data/dolmen_precedenti.txt read as its menu reads it, on a first import.
     static XmlDocument LeggiDolmenPrecedenti()
     {
