@@ -126,8 +126,8 @@ namespace ixraVel
             }
 
             // This stays true unless the spatial print found next to the input print is loaded
-            // here. When it is false, the spatial selection step further down is skipped so the
-            // same data is not read twice.
+            // here, or the saved one further down. When it is false, the spatial file dialog
+            // further down is skipped so the same data is not read twice.
             bool carica_generale = true;
             if (System.IO.File.Exists(this.fileRTFInput))
             {
@@ -192,36 +192,39 @@ namespace ixraVel
                         ".\n\n" +
                         " Vuoi usarlo come file delle stampe di input spaziale?" + "\n\n", "Seleziona file Stampe Input CDS",
                         MessageBoxButtons.YesNoCancel);
-                        // Choosing Yes loads the saved spatial file and returns, so the output,
-                        // service and X-LAM steps do not run on this path.
+                        // Choosing Yes loads the saved spatial file and skips the file dialog
+                        // below; the output, service and X-LAM steps follow as usual.
                         if (res == DialogResult.Yes)
                         {
                             carica_RTF_CDS("input_spaziale");                            
-                            return;
+                            carica_generale = false;
                         }
                     }
-                    this.openFileDialog1.Filter = format;
-                    this.openFileDialog1.DefaultExt = "*.rtf";
-
-                    this.openFileDialog1.FileName = frmMain.Progetto.CDS_Stampe_Input_spaziale;
-                    if (System.IO.File.Exists(frmMain.Progetto.CDS_Stampe_Input_spaziale) == false)
+                    if (carica_generale)
                     {
-                        // InitialDirectory is also set to DirPrjCDS on the next line without any
-                        // condition, so this branch does not change the result.
+                        this.openFileDialog1.Filter = format;
+                        this.openFileDialog1.DefaultExt = "*.rtf";
+
+                        this.openFileDialog1.FileName = frmMain.Progetto.CDS_Stampe_Input_spaziale;
+                        if (System.IO.File.Exists(frmMain.Progetto.CDS_Stampe_Input_spaziale) == false)
+                        {
+                            // InitialDirectory is also set to DirPrjCDS on the next line without any
+                            // condition, so this branch does not change the result.
+                            this.openFileDialog1.InitialDirectory = DirPrjCDS;
+                        }
+                        
                         this.openFileDialog1.InitialDirectory = DirPrjCDS;
+                        res = MessageBox.Show("Seleziona il file per l'import dei dati di input spaziale.",
+                            "Seleziona file stampe input spaziale CDS", MessageBoxButtons.OK);
+
+                        this.openFileDialog1.ShowDialog();
+
+                        if (System.IO.File.Exists(this.openFileDialog1.FileName))
+                        {
+                            frmMain.Progetto.CDS_Stampe_Input_spaziale = this.openFileDialog1.FileName;
+                            carica_RTF_CDS("input_spaziale");
+                        } 
                     }
-                    
-                    this.openFileDialog1.InitialDirectory = DirPrjCDS;
-                    res = MessageBox.Show("Seleziona il file per l'import dei dati di input spaziale.",
-                        "Seleziona file stampe input spaziale CDS", MessageBoxButtons.OK);
-
-                    this.openFileDialog1.ShowDialog();
-
-                    if (System.IO.File.Exists(this.openFileDialog1.FileName))
-                    {
-                        frmMain.Progetto.CDS_Stampe_Input_spaziale = this.openFileDialog1.FileName;
-                        carica_RTF_CDS("input_spaziale");
-                    } 
                 }
                 
             }

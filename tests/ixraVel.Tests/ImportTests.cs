@@ -311,4 +311,26 @@ public class ImportTests : IDisposable
         Assert.Equal(-1, (int)Call(i, "file_RTF_txt", rtf, dat));
         Assert.Equal("dati letti prima\n", File.ReadAllText(dat));
     }
+
+    // X-LAM walls from a CDS project (Importa › X-Lam › CDS): the spatial print saved in the project, kept with Yes,
+    // is followed by the output print of the folder, as a spatial print chosen in the dialog is (the prints here are
+    // ones the conversion refuses, so only the steps taken are followed).
+    [Fact]
+    public void XLam_CDS_stampa_spaziale_salvata_poi_le_stampe_di_output()
+    {
+        Programma.Rispondi(DialogResult.No, "Seleziona file Stampe Input CDS");
+        var i = Apri(Programma.Avvia());
+        string dir = Programma.Cartella("xlamimp");
+        foreach (string f in new[] { "Stampa1.rtf", "Stampa1_spaziale.rtf", "Stampa2.rtf" })
+            File.WriteAllText(Path.Combine(dir, f), "{\\rtf1\\fs0 stampa}");
+        frmMain.Progetto.CDS_DirPrj = dir;
+        frmMain.Progetto.CDS_Stampe_Input_spaziale = Path.Combine(dir, "Stampa1_spaziale.rtf");
+        using (var cartella = new Timer { Interval = 100 }) // the folder dialog: OK on the project's folder
+        {
+            cartella.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name != "MessageBoxForm").SelectMany(f => f.Controls.OfType<Button>()).FirstOrDefault(b => b.Text == "OK")?.PerformClick();
+            cartella.Start();
+            i.action("import_xlam_CDS");
+        }
+        Assert.EndsWith("Stampa2.rtf", i.fileRTFOutput);
+    }
 }
