@@ -1642,13 +1642,14 @@ namespace ixraVel
                                     UM_dz = UM_dx * clFunctionsGen.func_converti_string_to_db(words[idx + 12].Trim());
                                     ((XmlElement)xdd).SetAttribute("dzf", UM_dz.ToString());
 
-                                    sost = words[idx + 11].Trim();
+                                    // The restraint cells follow the offsets.
+                                    sost = words[idx + 13].Trim();
                                     kk = sost.Split(')');
                                     sost = "";
                                     if (kk.Length > 1) { sost = kk[1].Trim(); }
                                     ((XmlElement)xdd).SetAttribute("vin_ini_num", kk[0].Trim());
                                     ((XmlElement)xdd).SetAttribute("vin_ini", sost);
-                                    sost = words[idx + 12].Trim();
+                                    sost = words[idx + 14].Trim();
                                     kk = sost.Split(')');
                                     sost = "";
                                     if (kk.Length > 1) { sost = kk[1].Trim(); }

@@ -92,6 +92,23 @@ public class ImportTests : IDisposable
         Assert.Equal("ok", Assert.Single(aste).status_verifica);
     }
 
+    // A beam row whose restraint cells follow its offsets: the restraints are read from those cells, not from Δyf and Δzf.
+    [Fact]
+    public void Jasp_vincoli_delle_travi()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var main = Programma.Avvia();
+        main.Show();
+        var imp = LeggiJasp(main);
+        var dati = new XmlDocument();
+        dati.Load(imp.fileXmlSwGen_temp);
+        var asta = (XmlElement)dati.SelectSingleNode("ROOT/ASTE/asta[@tipo='trave']");
+        Assert.Equal("2", asta.GetAttribute("vin_ini_num"));
+        Assert.Equal("cerniera", asta.GetAttribute("vin_ini"));
+        Assert.Equal("3", asta.GetAttribute("vin_fin_num"));
+        Assert.Equal("incastro", asta.GetAttribute("vin_fin"));
+    }
+
     // A CDS report from before 16.7.0 gives the section's height as "h" (later ones as "s"): the beam takes it and
     // goes on to its timber class, as with "s".
     [Fact]
