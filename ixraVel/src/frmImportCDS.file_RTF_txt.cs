@@ -71,13 +71,19 @@ namespace ixraVel {
 				}
 
 
-				// Opening and closing the source makes a locked or unreadable file throw here,
-				// before any copy or load.
-				var stream = new StreamReader(fileRTFloc);
+				// Opening and closing the source makes a locked or unreadable file fail here,
+				// before any copy or load: the error is shown and -1 returned.
+				try {
+					var stream = new StreamReader(fileRTFloc);
 
-				stream.ReadLine();
-				stream.Close();
-				stream.Dispose();
+					stream.ReadLine();
+					stream.Close();
+					stream.Dispose();
+				} catch (Exception ex) {
+					MessageBox.Show("Impossibile caricare il file :" + fileRTFloc + "\n\nerror:" + ex.Message);
+					Cursor = Cursors.Default;
+					return -1;
+				}
 
 				var fn = new FileInfo(fileRTFloc);
 				if (fn.Extension.ToLower() == ".csv" || fn.Extension.ToLower() == ".txt") {

@@ -329,6 +329,20 @@ public class ImportTests : IDisposable
         Assert.Equal("dati letti prima\n", File.ReadAllText(dat));
     }
 
+    // A print report held open by another program without sharing: the conversion fails (-1), the cursor back to normal.
+    [Fact]
+    public void Relazione_bloccata_lettura_fallita()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 1; // ProSAP, as its menu sets it
+        string dir = Programma.Cartella("rtf"), rtf = Path.Combine(dir, "relazione.rtf"), dat = Path.Combine(dir, "dati.dat");
+        File.WriteAllText(rtf, "{\\rtf1 relazione}");
+        using (new FileStream(rtf, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            Assert.Equal(-1, (int)Call(i, "file_RTF_txt", rtf, dat));
+        Assert.Equal(Cursors.Default, i.Cursor);
+    }
+
     // X-LAM walls from a CDS project (Importa › X-Lam › CDS): the spatial print saved in the project, kept with Yes,
     // is followed by the output print of the folder, as a spatial print chosen in the dialog is (the prints here are
     // ones the conversion refuses, so only the steps taken are followed).
