@@ -310,6 +310,9 @@ namespace velroVia
             double UM_scala_L = 1;
             double UM_scala_F = 1;
             double UM_scala_M = 1;
+            // Factor from mm to the model's length unit: 1 while lengths are taken as written,
+            // 0.001 once a UMm= line takes node coordinates to metres.
+            double UM_scala_mm = 1;
             // With binizializza true a fresh Model is created, so nodes and bars from an earlier
             // read are not kept. With false, new entries would be added to the existing modelB.
             if (binizializza || modelB == null) modelB = new Model();
@@ -352,6 +355,7 @@ namespace velroVia
                         if (input.StartsWith("UMm="))
                         {
                             s = input.Replace("UMm=", "").Trim().ToLower();
+                            UM_scala_mm = 0.001;
                             // Node coordinates are multiplied by this factor: X=250 with UMm=cm is
                             // stored as 2.5.
                             if (s == "mm") UM_scala_L = 0.001;//il dato è in UM mm
@@ -483,8 +487,10 @@ namespace velroVia
                         {
                             s1 = "SECTIONS";
                             // Section sizes have their own scale, set by a "UM=" line inside the
-                            // block: mm gives 1, cm gives 10, m gives 1000. For example, b=30 with
-                            // UM=cm is stored as 300. Without such a line the length factor of
+                            // block, that brings them to the length unit of the nodes: mm gives 1,
+                            // cm gives 10, m gives 1000 while nodes are taken as written (b=30 with
+                            // UM=cm is stored as 300), and 0.001, 0.01, 1 after a UMm= line, which
+                            // takes the nodes to metres. Without such a line the length factor of
                             // UMm= is used.
                             double UM_s_scala = UM_scala_L;
                             while ((input = reader.ReadLine().Trim()) != null)
@@ -493,9 +499,9 @@ namespace velroVia
                                 if (input.StartsWith("UM="))
                                 {
                                     s = input.Replace("UM=", "").Replace(";", "");
-                                    if (s == "mm") UM_s_scala = 1;
-                                    if (s == "cm") UM_s_scala = 10;
-                                    if (s == "m") UM_s_scala = 1000;
+                                    if (s == "mm") UM_s_scala = UM_scala_mm;
+                                    if (s == "cm") UM_s_scala = 10 * UM_scala_mm;
+                                    if (s == "m") UM_s_scala = 1000 * UM_scala_mm;
                                 }
                                 if (input.StartsWith("section:"))
                                 {
