@@ -54,6 +54,17 @@ public class VelroViaSolverTests
     }
 
     [Fact]
+    public void BarLoads_NonUniformKeepsEveryDirection()
+    {
+        // a linear load written with qx, qy and qz (as ixraVel writes it) loads the bar in every direction given
+        string dir = Run("NODES:[\nnode:1;X=0;Y=0;Z=0;constrain=1|1|1|1|0|0\nnode:2;X=4000;Y=0;Z=0;constrain=0|1|1|0|0|0\n]\n" + Head
+            + "BAR_LOADS:[\nbar:1;case=1;type=nup;xpos=-1|1;qx=0|0;qy=-2|-2;qz=-1|-1;sr=global\n]\n");
+        string nodes = Path.Combine(dir, "m_out_nlcf.dax");
+        Assert.Equal(4000, Val(nodes, "node n1", "condizione 1:", "Fy"), 3);
+        Assert.Equal(2000, Val(nodes, "node n1", "condizione 1:", "Fz"), 3);
+    }
+
+    [Fact]
     public void Units_SectionSizesFollowNodeLengthUnit()
     {
         // UMm=mm takes the nodes to metres: the sections' UM=mm must take b and h to metres too (E in N/m2, q in N/m)

@@ -948,9 +948,8 @@ namespace velroVia
             carico.StartLocation = new BriefFiniteElementNet.IsoPoint(x_in);
             carico.EndLocation = new BriefFiniteElementNet.IsoPoint(x_fin);
 
-            // A single load object is reused, so when several directions are supplied each block
-            // overwrites Direction and SeverityFunction, and only the last non-null one (z over y
-            // over x) is added.
+            // Each direction supplied becomes its own PartialNonUniformLoad, and a fresh object is
+            // created after each Add so the loads do not share state.
             if (qx != null && qx.Length >= num)
             {
                 carico.Direction = BriefFiniteElementNet.Vector.I;
@@ -959,6 +958,8 @@ namespace velroVia
                 carico.CoordinationSystem = sistema;
                 carico.StartLocation = new BriefFiniteElementNet.IsoPoint(x_in);
                 carico.EndLocation = new BriefFiniteElementNet.IsoPoint(x_fin);
+                bar.Loads.Add(carico);
+                carico = new BriefFiniteElementNet.Loads.PartialNonUniformLoad();
             }
             if (qy != null && qy.Length >= num)
             {
@@ -968,6 +969,8 @@ namespace velroVia
                 carico.CoordinationSystem = sistema;
                 carico.StartLocation = new BriefFiniteElementNet.IsoPoint(x_in);
                 carico.EndLocation = new BriefFiniteElementNet.IsoPoint(x_fin);
+                bar.Loads.Add(carico);
+                carico = new BriefFiniteElementNet.Loads.PartialNonUniformLoad();
             }
             if (qz != null && qz.Length >= num)
             {
@@ -977,9 +980,9 @@ namespace velroVia
                 carico.CoordinationSystem = sistema;
                 carico.StartLocation = new BriefFiniteElementNet.IsoPoint(x_in);
                 carico.EndLocation = new BriefFiniteElementNet.IsoPoint(x_fin);
+                bar.Loads.Add(carico);
             }
 
-            bar.Loads.Add(carico);
             return 1;
         }
 
