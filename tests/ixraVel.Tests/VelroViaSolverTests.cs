@@ -65,11 +65,17 @@ public class VelroViaSolverTests
     }
 
     [Fact]
-    public void Units_SectionSizesFollowNodeLengthUnit()
+    public void Units_SectionsAndPositionsFollowNodeLengthUnit()
     {
-        // UMm=mm takes the nodes to metres: the sections' UM=mm must take b and h to metres too (E in N/m2, q in N/m)
+        // UMm=mm takes the nodes to metres: the sections' UM=mm takes b and h to metres too (E in N/m2, q in N/m)
         string dir = Run("UMm=mm\nNODES:[\nnode:1;X=0;Y=0;Z=0;constrain=1|1|1|1|0|0\nnode:2;X=4000;Y=0;Z=0;constrain=0|1|1|0|0|0\n]\n"
             + Head.Replace("E=11000;G=690", "E=11000000000;G=690000000") + "BAR_LOADS:[\nbar:1;case=1;type=u;qz=-2000;sr=global\n]\n");
         Assert.Equal(-0.0091, Val(Path.Combine(dir, "m_out_lcd_bar1.dat"), "condizione 1:", "x=0;", "Dz"), 4); // 5qL⁴/384EI
+        // and a concentrated load's pos_abs too: 1000 mm of a 4000 mm bar splits P 3/4 to 1/4
+        dir = Run("UMm=mm\nNODES:[\nnode:1;X=0;Y=0;Z=0;constrain=1|1|1|1|0|0\nnode:2;X=4000;Y=0;Z=0;constrain=0|1|1|0|0|0\n]\n" + Head
+            + "BAR_LOADS:[\nbar:1;case=1;type=f;Fz=-1000;pos_abs=1000;sr=global\n]\n");
+        string nodes = Path.Combine(dir, "m_out_nlcf.dax");
+        Assert.Equal(750, Val(nodes, "node n1", "condizione 1:", "Fz"), 3);
+        Assert.Equal(250, Val(nodes, "node n2", "condizione 1:", "Fz"), 3);
     }
 }

@@ -839,8 +839,9 @@ namespace velroVia
 
                                         if (args[i].StartsWith("xpos=")) sposx0 = args[i].Replace("xpos=", "");
 
-                                        // Only the concentrated components are multiplied by the
-                                        // unit factors; qx, qy and qz go to the helpers as read.
+                                        // Only the concentrated components, and pos_abs by the
+                                        // length factor of the nodes, are multiplied by the unit
+                                        // factors; qx, qy and qz go to the helpers as read.
                                         if (args[i].StartsWith("Fx=")) Fx0s[0] = UM_scala_F * clFunctionGen.func_converti_string_to_db(args[i].Replace("Fx=", ""));
                                         if (args[i].StartsWith("Fy=")) Fx0s[1] = UM_scala_F * clFunctionGen.func_converti_string_to_db(args[i].Replace("Fy=", ""));
                                         if (args[i].StartsWith("Fz=")) Fx0s[2] = UM_scala_F * clFunctionGen.func_converti_string_to_db(args[i].Replace("Fz=", ""));
@@ -848,7 +849,7 @@ namespace velroVia
                                         if (args[i].StartsWith("My=")) Fx0s[4] = UM_scala_M * clFunctionGen.func_converti_string_to_db(args[i].Replace("My=", ""));
                                         if (args[i].StartsWith("Mz=")) Fx0s[5] = UM_scala_M * clFunctionGen.func_converti_string_to_db(args[i].Replace("Mz=", ""));
                                         if (args[i].StartsWith("pos_iso=")) pos_iso = clFunctionGen.func_converti_string_to_db(args[i].Replace("pos_iso=", ""));
-                                        if (args[i].StartsWith("pos_abs=")) pos_abs = clFunctionGen.func_converti_string_to_db(args[i].Replace("pos_abs=", ""));
+                                        if (args[i].StartsWith("pos_abs=")) pos_abs = UM_scala_L * clFunctionGen.func_converti_string_to_db(args[i].Replace("pos_abs=", ""));
                                     }
                                     // Without type= the load is taken as uniform ("u"). "nup" is a
                                     // non-uniform partial load and "f" a concentrated one.
