@@ -392,6 +392,10 @@ namespace ixraVel
             if (xNode.Attributes.GetNamedItem("chiodatura") != null) chiodatura = clFunctionsGen.func_converti_string_to_int(xNode.Attributes.GetNamedItem("chiodatura").Value);
             if (xNode.Attributes.GetNamedItem("cfsvrmin") != null) coeff_sovrares_min = clFunctionsGen.func_converti_string_to_db(xNode.Attributes.GetNamedItem("cfsvrmin").Value);
             if (xNode.Attributes.GetNamedItem("ancoranti_num") != null) ancoranti_num = clFunctionsGen.func_converti_string_to_int(xNode.Attributes.GetNamedItem("ancoranti_num").Value);
+            if (xNode.Attributes.GetNamedItem("bel") != null) b_elemento = clFunctionsGen.func_converti_string_to_db(xNode.Attributes.GetNamedItem("bel").Value);
+            if (xNode.Attributes.GetNamedItem("dmb") != null) dist_min_bordo = clFunctionsGen.func_converti_string_to_db(xNode.Attributes.GetNamedItem("dmb").Value);
+            if (xNode.Attributes.GetNamedItem("descr_conn") != null) descrizione_connessione = xNode.Attributes.GetNamedItem("descr_conn").Value;
+            if (xNode.Attributes.GetNamedItem("descr_anc") != null) descrizione_ancoraggio = xNode.Attributes.GetNamedItem("descr_anc").Value;
             
             
             
@@ -427,6 +431,10 @@ namespace ixraVel
             ((System.Xml.XmlElement)xNode).SetAttribute("chiodatura", chiodatura.ToString());
             ((System.Xml.XmlElement)xNode).SetAttribute("cfsvrmin", coeff_sovrares_min.ToString());
             ((System.Xml.XmlElement)xNode).SetAttribute("ancoranti_num", ancoranti_num.ToString());                              
+            ((System.Xml.XmlElement)xNode).SetAttribute("bel", b_elemento.ToString());
+            ((System.Xml.XmlElement)xNode).SetAttribute("dmb", dist_min_bordo.ToString());
+            ((System.Xml.XmlElement)xNode).SetAttribute("descr_conn", descrizione_connessione);
+            ((System.Xml.XmlElement)xNode).SetAttribute("descr_anc", descrizione_ancoraggio);
         } // Fine xml_write
     }
 }

@@ -89,6 +89,12 @@ public class XLamTests : IDisposable
         var s = (clStruttura_platform_frame)typeof(frmMain).GetField("struttura_platformframe", BF).GetValue(f);
         // the wall's connection data (EXTRA_DATA/XLAM_DATA/CONNESSIONI) go with the project
         ((XmlElement)s.Pareti[0].xmlNode_get_type("scorrimento")).SetAttribute("passo", "300");
+        // and so do its connection on the c.a.'s element width and edge distance (they count the anchors of a segment) and descriptions
+        clconnessine_scorrimento c = s.Pareti[0].XLam.connscorr_dir_ca;
+        c.value_changed_data("b_elemento", "100", "connscorr_dir_ca");
+        c.value_changed_data("dist_min_bordo", "40", "connscorr_dir_ca");
+        c.value_changed_data("descrizione_connessione", "angolare a taglio", "connscorr_dir_ca");
+        c.value_changed_data("descrizione_ancoraggio", "ancorante chimico", "connscorr_dir_ca");
         frmMain.Progetto.demo = 1;
         string p = Path.Combine(dir, "xlam.kleg");
         Call(f, "Salva_con_nome", p);
@@ -98,6 +104,8 @@ public class XLamTests : IDisposable
         Assert.Equal("300", ((XmlElement)s.Pareti[0].xmlNode_get_type("scorrimento")).GetAttribute("passo"));
         // and stay the wall's own, so the checks can add their nodes to them
         Assert.NotNull(s.Pareti[0].xmlNode_get_type("pannelli").ParentNode);
+        c = s.Pareti[0].XLam.connscorr_dir_ca;
+        Assert.Equal(new object[] { 100.0, 40.0, "angolare a taglio", "ancorante chimico" }, new object[] { c.b_elemento, c.dist_min_bordo, c.descrizione_connessione, c.descrizione_ancoraggio });
         f.Dispose();
     }
 
