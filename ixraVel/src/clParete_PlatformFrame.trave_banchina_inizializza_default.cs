@@ -483,9 +483,11 @@ namespace ixraVel
       else
       {
         double hmezzo = func_calcola_h_x(this.colmo_x);
+        hini = func_calcola_h_x(xin);
+        hfin = func_calcola_h_x(xfin);
 
-        // Trapezoid areas on each side of the ridge. hini and hfin still hold this.h here and are
-        // not taken from h_x, so only the ridge height varies.
+        // Trapezoid areas on each side of the ridge, between the heights at the two ends and at
+        // the ridge.
         area = (this.colmo_x - xin) * (hini + hmezzo) / 2;
         area += (xfin - this.colmo_x) * (hfin + hmezzo) / 2;
         hmedio = area / (xfin - xin);

@@ -193,6 +193,15 @@ public class WallPagesTests : IDisposable
     }
 
     [Fact]
+    public void Altezza_media_di_un_tratto_a_cavallo_del_colmo()
+    {
+        // gable wall 6 m, eaves 2700, ridge 1000 higher at mid-span: from 2000 to 4000 the top goes
+        // 3366.7 - 3700 - 3366.7, mean 3533.3
+        var w = new clParete_PlatformFrame { b = 6000, h = 2700, colmo_x = 3000, colmo_h = 1000 };
+        Assert.Equal(3533.33, w.func_hm(2000, 4000), 2);
+    }
+
+    [Fact]
     public void Holdown_di_archivio_modificato_nelle_pareti()
     {
         frmMain f = Struttura(out clStruttura_platform_frame s);
