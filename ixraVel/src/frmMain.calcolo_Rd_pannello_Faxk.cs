@@ -190,7 +190,8 @@ namespace ixraVel
             double L = 0;
             // Share of the withdrawal resistance used as rope effect, by connector type. Type 0
             // gets 25% only if it has a washer. Type 1 gets 15% or 50% by nail kind. Type 2 gets
-            // 100%. Type 3 and unknown types get none.
+            // 100%. Type 6 gets 50%, as the improved-adherence nails of type 1. Type 3 and unknown
+            // types get none.
             switch (connettore.tipo)
             {
                 case 0:
@@ -208,7 +209,7 @@ namespace ixraVel
                     L = 0 * Faxk;
                     break;
                 case 6:
-                    L = Math.Min(Faxk / 4, 0.5 * Rd);
+                    L = 0.5 * Faxk;
                     break;
                 default:
                     L = 0;

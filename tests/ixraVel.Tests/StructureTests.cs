@@ -319,4 +319,20 @@ public class StructureTests : IDisposable
         Assert.Equal(0, pg.Categories.Count);
         f.Dispose();
     }
+
+    // The sheathing-to-stud check of a wall nailed with improved-adherence (Anker) nails 4 x 60: as ring-shank nails,
+    // half the withdrawal resistance is the rope effect, a quarter of it added to the modes from C-I on
+    [Fact]
+    public void Pannello_montante_con_chiodi_Anker_ed_effetto_fune()
+    {
+        frmMain f = Struttura(true);
+        clParete_PlatformFrame w = Get<clStruttura_platform_frame>(f, "struttura_platformframe").Pareti[0];
+        var c = new clConnettore { tipo = 6, d = 4, L = 60 };
+        c.calcola_fu_fy();
+        c.calcola_FaxRk(w.montante.legno, 0);
+        typeof(frmMain).GetMethod("calcolo_Rd_UB_pannello_legno", BF).Invoke(f, new object[] { w.legno_pannello, w.montante, w.s_pannello, 60 - w.s_pannello, c, w });
+        Assert.True(c.FaxkRk > 0);
+        Assert.Equal(0.5 * c.FaxkRk, c.Vrk_fune, 6);
+        f.Dispose();
+    }
 }
