@@ -69,7 +69,7 @@ namespace ixraVel
                 List<clParete_PlatformFrame> arr_parete = new List<clParete_PlatformFrame>();
                 foreach (clParete_PlatformFrame parete in struttura_platformframe.Pareti)
                 {
-                    if (parete.piano == piano)
+                    if (parete.piano == struttura_platformframe.Piani[struttura_platformframe.Piani.Count-1].numero)
                     {
                         arr_parete.Add(parete);
                     }
@@ -81,8 +81,8 @@ namespace ixraVel
                     return false;
                 }
 
-                // The reference floor is the last entry in Piani. Its numero becomes the piano
-                // used in the texts and for the slab list.
+                // The reference floor is the last entry in Piani, whose walls are taken above. Its
+                // numero becomes the piano used in the texts and for the slab list.
                 clPiano pi_ = struttura_platformframe.Piani[struttura_platformframe.Piani.Count-1];
                 if (pi_ == null)
                 {

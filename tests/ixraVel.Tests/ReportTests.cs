@@ -422,4 +422,33 @@ public class ReportTests
             Assert.Matches("prima.*tabella.*dopo", Regex.Replace(Testo_pdf(f, x.DocumentElement), @"\s+", " "));
         }
     }
+
+    // The "giudizio motivato" of a computed 2-storey platform-frame structure checks the mass of the top floor: its table
+    // lists the walls of that floor, whose slabs and software mass it compares
+    [Fact]
+    public void Giudizio_motivato_con_le_pareti_del_piano_controllato()
+    {
+        var testi = new List<string>();
+        using (Avvisi(testi))
+        using (var f = Programma.Avvia())
+        {
+            f.Show();
+            typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
+            Call(f, "nuova_struttura_PF", "");
+            Programma.Cartella("giudizioPF");
+            Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" })); // GENERA
+            var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+            s.imposta_vento_neve_demo(ref frmMain.Progetto); // snow and wind data of the demo projects
+            Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+            int piano = s.Piani[s.Piani.Count - 1].numero;
+            var d = new XmlDocument();
+            XmlNode x = d.AppendChild(d.CreateElement("STAMPA"));
+            clFunctionStampa.stampa_xml_relazione_struttura_GiudizioMotivato(ref s, false, ref frmMain.Progetto, ref x, "c", "1", "", "");
+            XmlNode tab = x.SelectSingleNode("tabella[@nome='tabella_geometria_pareti_2']");
+            Assert.NotEqual(1, piano);
+            Assert.Contains("riferiti al piano " + piano, x.InnerText);
+            Assert.Equal(s.Pareti.Where(w => w.piano == piano).Select(w => w.numero.ToString()),
+                tab.ChildNodes.Cast<XmlNode>().Skip(3).Take(tab.ChildNodes.Count - 4).Select(r => r.ChildNodes[0].InnerText));
+        }
+    }
 }
