@@ -269,9 +269,9 @@ namespace ixraVel
                                 // cat_var indexes both category arrays, so they must have the same
                                 // positions.
                                 msg = sovr.carico.ArrCat1[sovr.carico.cat_var] + "." + sovr.carico.ArrCat1str[sovr.carico.cat_var];
-                                // The category label is cut to its first 10 characters so it fits
-                                // the narrow column.
-                                msg = msg.Substring(0, 10);
+                                // A category label longer than 10 characters is cut to its first 10
+                                // so it fits the narrow column.
+                                msg = msg.Substring(0, Math.Min(10, msg.Length));
                                 data1[irow, icol++] = msg;
                                 data1[irow, icol++] = Math.Round(sovr.carico.carico_psivar, 2).ToString("0.00");
                                 //
@@ -487,9 +487,9 @@ namespace ixraVel
                                 data1[irow, icol++] = Math.Round(carico_.carico_var, 2).ToString("0.00");
                                 //
                                 msg = carico_.ArrCat1[carico_.cat_var] + "." + carico_.ArrCat1str[carico_.cat_var];
-                                // The slab category label is cut to 10 characters, as in the wall
-                                // table.
-                                msg = msg.Substring(0, 10);
+                                // The slab category label is cut to at most 10 characters, as in the
+                                // wall table.
+                                msg = msg.Substring(0, Math.Min(10, msg.Length));
                                 data1[irow, icol++] = msg;
                                 //
                                 pp = carico_.ArrValPsi2[carico_.cat_var + 2];

@@ -449,6 +449,15 @@ public class ReportTests
             Assert.Contains("riferiti al piano " + piano, x.InnerText);
             Assert.Equal(s.Pareti.Where(w => w.piano == piano).Select(w => w.numero.ToString()),
                 tab.ChildNodes.Cast<XmlNode>().Skip(3).Take(tab.ChildNodes.Count - 4).Select(r => r.ChildNodes[0].InnerText));
+
+            // the roof slab of category B (offices): its short category name is printed whole
+            clSolaioLegno solaio = s.SolaiLegno.Single(x1 => x1.numero == (int)s.List_solai_usati_piano(piano)[0][0]);
+            solaio.carico.cat_var = 1;
+            d = new XmlDocument();
+            x = d.AppendChild(d.CreateElement("STAMPA"));
+            Assert.True(clFunctionStampa.stampa_xml_relazione_struttura_GiudizioMotivato(ref s, false, ref frmMain.Progetto, ref x, "c", "1", "", ""));
+            Assert.Contains("B.uffici", x.SelectSingleNode("tabella[@nome='tabella_masse_piano_2']").InnerText);
+            Assert.DoesNotContain(testi, t => t.Contains("Errore in fase di stampa"));
         }
     }
 }
