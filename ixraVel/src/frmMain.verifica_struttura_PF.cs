@@ -241,11 +241,9 @@ namespace ixraVel
 					double[] Km = new double[2];
 					int nTipo = 1;
 					clPiano pSup_master = null;
-					// The storey above is read from struttura_platformframe.Piani by index m-1,
-					// while the loop walks the sorted lstPiani. The two only match when Piani is
-					// already in the sorted order.
+					// The storey above is the previous one of lstPiani, sorted from the top.
 					if(m>0)
-					pSup_master = struttura_platformframe.Piani[m-1];
+					pSup_master = lstPiani[m-1];
 					
 					// nTipo is always 1 here, so the factor is always 0.5. Each wall's self-weight
 					// and own-wall mass count half to this storey, and the storey above adds its

@@ -186,6 +186,9 @@ public class StructureTests : IDisposable
         double S = (pc.Ss[2] > 0 ? pc.Ss[2] : 1) * pc.St;
         double Fh = pc.AgSLV * S * pc.F0[2] / pc.q * W;
         Assert.True(W > 0);
+        // a storey's mass: its walls' carried mass and half their own, and half the own mass of the walls on the storey above
+        Assert.Equal(s.Pareti.Where(w => w.piano_sismico == piani[0].numero).Sum(w => w.massa_sismica + 0.5 * w.massa_sismica_parete)
+            + s.Pareti.Where(w => w.piano == piani[1].numero).Sum(w => 0.5 * w.massa_sismica_parete), piani[0].massa_sismica, 6);
         Assert.Equal(Fh, piani[0].Ts[2], 6);
         Assert.Equal(Fh, piani.Sum(p => p.Ts_piano[2]), 6);
         foreach (clPiano p in piani) Assert.Equal(Fh * p.h_fond * p.massa_sismica / Wz, p.Ts_piano[2], 6);
