@@ -987,9 +987,9 @@ namespace ixraVel
 
 				// Adds the wind resultants of the storey directly above to each storey. The
 				// eccentricity is recomputed as the force-weighted mean of the two.
-				for(int k=0;k<struttura_platformframe.Piani.Count;k++)
+				for(int k=0;k<lstPiani.Count;k++)
 				{
-					clPiano P = struttura_platformframe.Piani[k];
+					clPiano P = lstPiani[k];
 					
 					pSup = clFunctionsGen.find_piano_sup(ref P,ref struttura_platformframe.Piani);
 					nPiSup = 0;
@@ -999,9 +999,8 @@ namespace ixraVel
 						double[] TyArr = pSup.vento_Ty;
 						double[] MxArr = pSup.vento_eccTx;
 						double[] MyArr = pSup.vento_eccTy;
-						// This reads the upper storey's values as they stand. Its accumulation
-						// depends on the order of Piani, so a top-down order gives full cumulative
-						// sums.
+						// The storeys are walked from the top, so the upper storey's values are
+						// already the sums of every storey above it.
 						for(int j=0;j<nVentocond;j++)
 						{
 							double Txi = P.vento_Tx[j] + TxArr[j];

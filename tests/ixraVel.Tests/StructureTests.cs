@@ -338,4 +338,30 @@ public class StructureTests : IDisposable
         Assert.Equal(0.5 * c.FaxkRk, c.Vrk_fune, 6);
         f.Dispose();
     }
+    // A third storey added on the generated building, its walls from the DXF plan, wind computed: a storey's wind shear at 90°
+    // is half the force on its own walls facing the wind and the whole force on those of every storey above
+    [Fact]
+    public void Vento_su_tre_piani_dai_piani_sovrastanti()
+    {
+        frmMain f = Struttura(true);
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        Click(f, "msTVTop_ItemClicked", "addpiano-0");
+        frmMain.Progetto.layer_import_pareti = "PARETI";
+        frmMain.Progetto.layer_import_finestre = "FINESTRE";
+        frmMain.Progetto.layer_import_porte = "PORTE";
+        frmMain.Progetto.dxf_pianta_tipo = Path.Combine(Application.StartupPath, "demo", "dxf", "pianta_tipo.dxf");
+        s.piano_attivo = s.Piani.Last().numero;
+        Click(f, "msTVTop_ItemClicked", "import_da_dxf");
+        Click(f, "toolstrip_struttura_platformframe_ItemClicked", "calcolo_vento_auto");
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+
+        clParCalcolo pc = frmMain.Progetto.ParametriCalcolo;
+        double p = pc.vento_pressione / pc.vento_cp / 1000;
+        Func<clPiano, double> F = q => p * s.Pareti.Where(w => w.piano == q.numero && Math.Abs(Math.Cos(w.alfa)) > 0.99 && w.vento_cp_diretto[1] != 0)
+            .Sum(w => Math.Abs(w.vento_cp_diretto[1]) * w.Area / 1e6);
+        Assert.Equal(3, s.Piani.Count);
+        Assert.All(s.Piani, q => Assert.InRange(q.vento_Ty[1] - 0.5 * F(q) - s.Piani.Where(x => x.h_fond > q.h_fond).Sum(F), -0.05, 0.05));
+        f.Dispose();
+    }
 }
