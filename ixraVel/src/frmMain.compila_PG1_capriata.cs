@@ -238,7 +238,7 @@ namespace ixraVel
                     itm.Constraints.Add("NO", 0);
                     itm.Constraints.Add("SI (tutto)", 1);
                     itm.Constraints.Add("Solo unioni", 2);
-                    itm.Constraints.Add("Solo travi", 2);
+                    itm.Constraints.Add("Solo travi", 3);
                     itm.Value = unione.stampa_relazione;
 
                     itm = cat1.AddChildItem(PropertyItemType.PropertyItemEnum, "Comb. Tab. Verifica", unione.stampa_num_max_verifiche);
@@ -395,7 +395,7 @@ namespace ixraVel
                     itm.Constraints.Add("NO", 0);
                     itm.Constraints.Add("SI (tutto)", 1);
                     itm.Constraints.Add("Solo unioni", 2);
-                    itm.Constraints.Add("Solo travi", 2);
+                    itm.Constraints.Add("Solo travi", 3);
                     itm.Value = unione.stampa_relazione;
 
                     itm = cat1.AddChildItem(PropertyItemType.PropertyItemEnum, "Comb. Tab. Verifica", unione.stampa_num_max_verifiche);

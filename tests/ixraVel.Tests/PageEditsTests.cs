@@ -254,6 +254,25 @@ public class PageEditsTests : IDisposable
         }
     }
 
+    // The truss's pages: "stampa unica" Solo travi picked is kept (not Solo unioni) and shown again
+    [Fact]
+    public void Pagine_capriata_stampa_e_sezione()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain m = Programma.Avvia())
+        {
+            m.Show();
+            Programma.Cartella("capriata");
+            Get<ToolStripMenuItem>(m, "capriataTipoToolStripMenuItem").PerformClick();
+            foreach (string pagina in new[] { "capriata_dati_generali", "capriata_opt_calcolo" })
+            {
+                var righe = Get<List<KeyValuePair<string, object>>>(Righe(Pagina(m, pagina).Categories).Single(i => i.Tag as string == "stampa_relazione").Constraints, "list");
+                Modifica(m, pagina, "stampa_relazione", righe.Single(c => c.Key == "Solo travi").Value);
+                Assert.Equal("Solo travi", Righe(Pagina(m, pagina).Categories).Single(i => i.Tag as string == "stampa_relazione").MaskedText);
+            }
+        }
+    }
+
     // An X-Lam wall 2500 long with panels of at most 1200: the last 100 join the second panel (1300), which ends the stretch
     [Fact]
     public void Pannelli_parete_resto_corto()
