@@ -557,7 +557,7 @@ namespace ixraVel
                     itm = cat1.AddChildItem(PropertyItemType.PropertyItemString, "b [mm]", cap.catena.b);
                     itm.Tag = "b_tipo";
                     itm.Description = "base della sezione tipo [mm]\nSe modificata verrà assegnata in automatico a tutte le travi della capriata";
-                    itm = cat1.AddChildItem(PropertyItemType.PropertyItemString, "h [mm]", cap.catena.b);
+                    itm = cat1.AddChildItem(PropertyItemType.PropertyItemString, "h [mm]", cap.catena.h);
                     itm.Tag = "h_tipo";
                     itm.Description = "altezza della sezione tipo [mm]\nSe modificata verrà assegnata in automatico a tutte le travi della capriata";
                     cat1.Expanded = true;

@@ -254,7 +254,7 @@ public class PageEditsTests : IDisposable
         }
     }
 
-    // The truss's pages: "stampa unica" Solo travi picked is kept (not Solo unioni) and shown again
+    // The truss's pages: "stampa unica" Solo travi picked is kept (not Solo unioni) and shown again; the section's h shown as typed
     [Fact]
     public void Pagine_capriata_stampa_e_sezione()
     {
@@ -270,6 +270,10 @@ public class PageEditsTests : IDisposable
                 Modifica(m, pagina, "stampa_relazione", righe.Single(c => c.Key == "Solo travi").Value);
                 Assert.Equal("Solo travi", Righe(Pagina(m, pagina).Categories).Single(i => i.Tag as string == "stampa_relazione").MaskedText);
             }
+            // the geometry page's section: h typed 260 is the members' height, its row shows it again (not b)
+            Modifica(m, "capriata_parametri", "h_tipo", "260");
+            Assert.Equal(260, frmMain.capriate.Single().catena.h);
+            Assert.Equal(new[] { "260", Convert.ToString(frmMain.capriate.Single().catena.b, CultureInfo.InvariantCulture) }, new[] { "h_tipo", "b_tipo" }.Select(r => Riga(Pagina(m, "capriata_parametri"), r)));
         }
     }
 
