@@ -174,8 +174,8 @@ namespace ixraVel
 
             double a = 0; 
 
-            // The second analysis-model link list is rebuilt from the posts (Pilastri) on the
-            // chosen floor. Both type values "0" and "1" collect the same list.
+            // The second analysis-model link list is rebuilt from the members on the chosen
+            // floor: the beams (Travi) for type "0", the posts (Pilastri) for type "1".
             if (voce == "CDS_asta3D_piano_2")
             {
                 XtremePropertyGrid.PropertyGridItem item;
@@ -196,7 +196,7 @@ namespace ixraVel
 
                     if (item2.Value.ToString() == "0")
                     {
-                        foreach (clTrave trave2 in struttura_platformframe.Pilastri)
+                        foreach (clTrave trave2 in struttura_platformframe.Travi)
                         {
                             if (trave2.piano == piano)
                             {
@@ -216,7 +216,7 @@ namespace ixraVel
                         }
                     }
 
-                    // If the floor has no posts, or more than 30, no choices are offered. The type
+                    // If the floor has no such members, or more than 30, no choices are offered. The type
                     // cell is cleared and the number cell keeps no constraints.
                     if (lst.Count == 0 || lst.Count > 30)
                     {

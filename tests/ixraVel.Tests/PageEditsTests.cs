@@ -277,6 +277,31 @@ public class PageEditsTests : IDisposable
         }
     }
 
+    // A platform-frame structure from an imported project (Jasp), the tree's "cerca" page: floor 1 picked with the type
+    // "trave" the page shows offers the numbers of that storey's beams, not of its posts
+    [Fact]
+    public void Cerca_asta_Jasp_travi_del_piano()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain f = Programma.Avvia())
+        {
+            f.Show();
+            typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
+            Call(f, "nuova_struttura_PF", "");
+            clStruttura_platform_frame s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+            frmMain.Progetto.stampe_import_tipo = 8;
+            s.Travi.Add(new clTrave { piano = 1, tipo = 0, CDS_asta2D_num = "12" });
+            s.Pilastri.Add(new clTrave { piano = 1, tipo = 1, CDS_asta2D_num = "5" });
+            // the "cerca" node's page (TV1_AfterSelect), then the grid's handler of its floor row
+            clTrave cerca = frmMain.asta_legno_glob = new clTrave { tag = "search" };
+            f.compila_PG1_asta_legno(ref cerca, 0);
+            var pg = Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+            Assert.Equal(0, pg.FindItem(814682).Value);
+            typeof(frmMain).GetMethod("PG1_change_trave_ref", BF).Invoke(f, new object[] { "CDS_asta3D_piano_2", cerca, 1 });
+            Assert.Equal(new object[] { "12" }, Get<List<KeyValuePair<string, object>>>(pg.FindItem(814683).Constraints, "list").Select(c => c.Value));
+        }
+    }
+
     // An X-Lam wall 2500 long with panels of at most 1200: the last 100 join the second panel (1300), which ends the stretch
     [Fact]
     public void Pannelli_parete_resto_corto()
