@@ -378,6 +378,7 @@ namespace ixraVel
                     break;
 
                 case "archivio_solai|delete":
+                case "deletesolaio":
                     archivio_solai_gestisci(struttura_platformframe.SolaiLegno, "delete", num);
                     break;
                 case "archivio_solai|add":

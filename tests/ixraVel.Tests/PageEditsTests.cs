@@ -302,6 +302,32 @@ public class PageEditsTests : IDisposable
         }
     }
 
+    // A floor node ("solaio-N") of a platform-frame structure, its tree menu's "elimina" clicked and confirmed: the floor
+    // leaves the structure's floor archive, as its archive node's "elimina" does
+    [Fact]
+    public void Menu_albero_elimina_solaio()
+    {
+        var box = Programma.Rispondi(DialogResult.No, "warning gestione archivio solai");
+        using (frmMain f = Programma.Avvia())
+        {
+            f.Show();
+            typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
+            Call(f, "nuova_struttura_PF", "");
+            clStruttura_platform_frame s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+            int n = s.SolaiLegno[0].numero, tot = s.SolaiLegno.Count;
+            TreeView tv = Get<TreeView>(f, "TV1");
+            tv.SelectedNode = tv.Nodes.Add("solaio " + n);
+            tv.SelectedNode.Tag = "solaio-" + n;
+            Call(f, "contextMenuStripTV_Opening", null, new System.ComponentModel.CancelEventArgs());
+            ContextMenuStrip menu = Get<ContextMenuStrip>(f, "contextMenuStripTV");
+            Assert.Equal("elimina", menu.Items[0].Text);
+            Call(f, "contextMenuStripTV_ClickedItem", menu, new ToolStripItemClickedEventArgs(menu.Items[0]));
+            Assert.Contains("warning gestione archivio solai", box);
+            Assert.Equal(tot - 1, s.SolaiLegno.Count);
+            Assert.DoesNotContain(s.SolaiLegno, x => x.numero == n);
+        }
+    }
+
     // An X-Lam wall 2500 long with panels of at most 1200: the last 100 join the second panel (1300), which ends the stretch
     [Fact]
     public void Pannelli_parete_resto_corto()
