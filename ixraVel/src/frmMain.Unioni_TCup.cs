@@ -769,6 +769,14 @@ namespace ixraVel {
                 unione.xml_add_msg(txt, p1, popup1, titolo1);
 
             }
+            else {
+                // Without a timber column (configuration 2, a concrete member) the rods' withdrawal
+                // and shear values are taken from the beam's timber.
+                conn0.calcola_FaxRk(trave0.legno, 0, 0);
+                Vrk = trave0.legno.fvk * beffR * heffR;
+                legnoR_rok = conn0.FaxkRk;
+                Vrk_gruppo = Vrk * nef;
+            }
 
             if (tipo_connessione == 0) {
                 if (trave1.esiste == 0) {

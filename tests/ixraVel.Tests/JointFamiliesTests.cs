@@ -133,4 +133,25 @@ public class JointFamiliesTests : IDisposable
             Assert.Equal(forze(1004, 2), forze(1004, 3));
         }
     }
+
+    // The rod joint on a concrete column (configuration 2, no timber column), the rods bolted through the beam (0)
+    // or glued in it (1): the rods keep a withdrawal and a shear resistance, so 1 kN passes.
+    [Fact]
+    public void TCup_su_colonna_in_ca_resiste_a_trazione_e_taglio()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain m = Avvia())
+            foreach (string conn in new[] { "0", "1" })
+            {
+                Voci(F<ToolStripDropDownItem>(m, "mnu_unioni_travecolonna")).First(v => (v.Tag as string) == "TCup").PerformClick();
+                clUnione u = F<clUnione>(m, "UnioneGlob");
+                u.Parametri.Add(new clParametro { tag = "configurazione", value = "2" });
+                u.Parametri.Add(new clParametro { tag = "connessione_trave", value = conn });
+                Verifica(m);
+                string x = u.xVerifiche.OuterXml;
+                Assert.DoesNotContain("Faxd = 0", x);
+                Assert.DoesNotContain("Vrd = 0", x);
+                Assert.InRange(u.status_verifica_csic, 1, 999);
+            }
+    }
 }
