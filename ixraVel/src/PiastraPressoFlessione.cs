@@ -247,11 +247,11 @@ namespace ixraVel
 
                 // Momento rispetto al centro (h/2)
                 double centro = h / 2.0;
-                // N is carried to moments about the plate centre h/2 so that it can be compared
-                // with R·cz.
-                double bracci_N_M = M + N * (centro - x); // Momento totale 
+                // Moments about the neutral axis: the compression block (arm cz) and the tensioned
+                // anchors turn the same way, and N, acting at the plate centre h/2, has the arm x - h/2.
+                double bracci_N_M = M - N * (centro - x); // Momento totale 
                 double momCompr = R * cz;
-                double residuoM = momCompr - Ma - bracci_N_M; // Momento ancoraggi 
+                double residuoM = momCompr + Ma - bracci_N_M; // Momento ancoraggi 
 
                 // Verifica convergenza
                 if (Math.Abs(residuoF) < tolleranzaForza)
@@ -298,7 +298,7 @@ namespace ixraVel
             }
 
             // Reached only when 50 scalings fail to balance force within 1 N.
-            return Rf * czf - Maf - (M + N * (h / 2.0 - x));
+            return Rf * czf + Maf - (M - N * (h / 2.0 - x));
         }
 
         /// <summary>
@@ -413,9 +413,9 @@ namespace ixraVel
                 // Equazioni residue
                 double residuoF = R - N - Fa;
                 double centro = h / 2.0;
-                double bracci_N_M = M + N * (centro - x);
+                double bracci_N_M = M - N * (centro - x);
                 double momCompr = R * cz;
-                double residuoM = momCompr - Ma - bracci_N_M;
+                double residuoM = momCompr + Ma - bracci_N_M;
 
                 // Verifica convergenza
                 if (Math.Abs(residuoF) < toleranzaForza && Math.Abs(residuoM) < toleranzaMomento)

@@ -147,5 +147,27 @@ namespace ixraVel.Tests
             Programma.Ferma();
             Assert.Equal(0.910, par.MatrixParSis[0, 6], 6);
         }
+
+        // A plate pressed off-centre, moments about the neutral axis: 300 x 400 with no anchors, N = 100 kN
+        // at 100 mm (M = 10 kNm) gives the triangular block x = 3 (200 - 100) = 300 and 2N / (b x) = 2.22
+        // N/mm2; the same N centred on the plate with anchors compresses all of it, N / (b h) = 0.83 N/mm2,
+        // and pulls no anchor.
+        [Fact]
+        public void Piastra_presso_inflessa_asse_neutro_e_tensione()
+        {
+            var pp = new PiastraPressoFlessione { b = 300, h = 400, N = 100000, M = 10e6 };
+            pp.Calcola();
+            Assert.True(pp.converged);
+            Assert.Equal(300, pp.PosizioneAsseNeutro, 1);
+            Assert.Equal(2.222, pp.TensioneMaxCompressione, 2);
+
+            pp = new PiastraPressoFlessione { b = 300, h = 400, N = 100000, M = 0 };
+            pp.Ancoraggi.Add(new Ancoraggio(350, 50, 314.16, "T1"));
+            pp.Ancoraggi.Add(new Ancoraggio(350, 250, 314.16, "T2"));
+            pp.Calcola();
+            Assert.Equal(0, pp.parzializzata);
+            Assert.Equal(0.833, pp.TensioneMaxCompressione, 2);
+            Assert.Equal(0, pp.MaxTrazioneTotaleAncoraggi);
+        }
     }
 }
