@@ -192,8 +192,8 @@ namespace ixraVel
 
             // Verifica convergenza
             converged = true;
-            // converged is false only when all 100 iterations ran out; the last x is still
-            // returned and used.
+            // Here converged turns false only when all 100 iterations ran out (the strain search of
+            // the partly tensioned plate may turn it false later); the last x is still returned and used.
             if (iter >= maxIterazioni)
             {
                 converged = false;
@@ -380,9 +380,9 @@ namespace ixraVel
         {
             // Ipotesi iniziale
             double epsilon = -0.002;
-            // With N ≤ 0 this tolerance is zero or negative and the force test can never pass; the
-            // loop then ends after 100 iterations.
-            double toleranzaForza = N * 0.001; // 0.1% della forza assiale
+            // Taken on |N| and never below the 1 N of the neutral-axis search, so that the force test
+            // can pass for a pulled or unloaded plate too.
+            double toleranzaForza = Math.Max(Math.Abs(N) * 0.001, 1.0); // 0.1% della forza assiale, min 1 N
             // The moment tolerance never goes below 1000 Nmm, so small moments are checked against
             // that floor.
             double toleranzaMomento = Math.Max(Math.Abs(M) * 0.001, 1000); // 0.1% del momento, min 1000 Nmm
@@ -451,7 +451,8 @@ namespace ixraVel
                 }
             }
 
-            // Returns the last iterate even without convergence; no flag is set here.
+            // Returns the last iterate when the loop runs out, and the result is marked as not converged.
+            converged = false;
             return epsilon;
         }
 

@@ -169,5 +169,18 @@ namespace ixraVel.Tests
             Assert.Equal(0.833, pp.TensioneMaxCompressione, 2);
             Assert.Equal(0, pp.MaxTrazioneTotaleAncoraggi);
         }
+
+        // A plate pulled (N = -50 kN) and bent (M = 5 kNm): the compressive strain that balances the pull on
+        // the two anchors is not found (they take some 12 N), and the result says it did not converge.
+        [Fact]
+        public void Piastra_tesa_non_in_equilibrio_non_risulta_convergente()
+        {
+            var pp = new PiastraPressoFlessione { b = 300, h = 400, N = -50000, M = 5e6 };
+            pp.Ancoraggi.Add(new Ancoraggio(350, 50, 314.16, "T1"));
+            pp.Ancoraggi.Add(new Ancoraggio(350, 250, 314.16, "T2"));
+            pp.Calcola();
+            Assert.Equal(1, pp.parzializzata);
+            Assert.False(pp.converged);
+        }
     }
 }
