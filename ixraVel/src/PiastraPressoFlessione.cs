@@ -192,8 +192,8 @@ namespace ixraVel
 
             // Verifica convergenza
             converged = true;
-            // Here converged turns false only when all 100 iterations ran out (the strain search of
-            // the partly tensioned plate may turn it false later); the last x is still returned and used.
+            // Here converged turns false only when all 100 iterations ran out (the compressed or the
+            // partly tensioned branch may turn it false later); the last x is still returned and used.
             if (iter >= maxIterazioni)
             {
                 converged = false;
@@ -321,6 +321,9 @@ namespace ixraVel
             // Takes the larger signed value of the two edges, so the sign convention of N and M
             // decides which edge is reported.
             TensioneMaxCompressione = Math.Max(sigmaTotale_max, sigmaTotale_min);
+            // These stresses hold only if both edges are compressed; an edge in tension means the
+            // search ended on no equilibrium, and the result is marked as not converged.
+            if (Math.Min(sigmaTotale_max, sigmaTotale_min) < 0) converged = false;
             MaxTrazioneTotaleAncoraggi = 0;
             // Overwrites the solved x with a marker above h, meaning the whole plate is
             // compressed.

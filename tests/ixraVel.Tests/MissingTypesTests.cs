@@ -181,6 +181,15 @@ namespace ixraVel.Tests
             pp.Calcola();
             Assert.Equal(1, pp.parzializzata);
             Assert.False(pp.converged);
+
+            // with M = 20 kNm the search ends on a wholly compressed plate, whose edge N/A - M h/2 / I = -1.25
+            // N/mm2 is in tension: no such plate, so no converged result either
+            pp = new PiastraPressoFlessione { b = 300, h = 400, N = -50000, M = 20e6 };
+            pp.Ancoraggi.Add(new Ancoraggio(350, 50, 314.16, "T1"));
+            pp.Ancoraggi.Add(new Ancoraggio(350, 250, 314.16, "T2"));
+            pp.Calcola();
+            Assert.Equal(0, pp.parzializzata);
+            Assert.False(pp.converged);
         }
     }
 }
