@@ -530,11 +530,15 @@ namespace ixraVel
                     if ((cordone.numero_cordoni > 1) && (cordone.dist_cordoni > 0))
                     {
                         Pin0[0] = cordone.dist_cordoni / 2;
-                        // The second solid reuses the same polyline with the vertical leg flipped
-                        // (a*verso instead of -a*verso), so the two fillets face each other across
-                        // the gap.
+                        // The second solid is a polyline of its own, like the first but with the
+                        // vertical leg flipped (a*verso instead of -a*verso), so the two fillets
+                        // face each other across the gap.
                         double[,] apt2 = { { 0, 0, 0 }, { 0, a * cordone.verso, 0 }, { -a, 0, 0 }, { 0, 0, 0 } };
-                        pl.VertexList = apt2;
+                        if (b_blk && blk2 != null) { pl = blk2.AddPolyLine(apt2); } else { pl = VD3D.ActiveDocument.Entities.AddPolyLine(apt2); }
+                        pl.Flag = VDProLib5.VdConstPlineFlag.vdPlineFlagClosed; //1
+                        pl.FillMode = VDProLib5.VdConstFill.vdPFillModeNonzeroWinding;
+                        pl.Thickness = cordone.L;
+                        pl.LayerName = saldatura.layername;
                         face = pl.GetPolyFace(0);
                         face.LayerName = saldatura.layername;
                         Pin0 = new double[2] { 0, a / 2 };
@@ -810,7 +814,11 @@ namespace ixraVel
                         {
                             Pin0[0] = cordone.dist_cordoni / 2;
                             double[,] apt2 = { { 0, 0, 0 }, { 0, a * cordone.verso, 0 }, { -a, 0, 0 }, { 0, 0, 0 } };
-                            pl.VertexList = apt2;
+                            if (b_blk && blk2 != null) { pl = blk2.AddPolyLine(apt2); } else { pl = VD3D.ActiveDocument.Entities.AddPolyLine(apt2); }
+                            pl.Flag = VDProLib5.VdConstPlineFlag.vdPlineFlagClosed; //1
+                            pl.FillMode = VDProLib5.VdConstFill.vdPFillModeNonzeroWinding;
+                            pl.Thickness = cordone.L;
+                            pl.LayerName = saldatura.layername;
                             face = pl.GetPolyFace(0);
                             face.LayerName = saldatura.layername;
                             Pin0 = new double[2] { 0, a / 2 };

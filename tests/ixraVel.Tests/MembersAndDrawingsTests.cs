@@ -106,6 +106,28 @@ public class MembersAndDrawingsTests
         Assert.Contains(v.Attributes["csic"].Value, rtf);
     }
 
+    // A double fillet weld along a 6 mm plate (a = 5, L = 100, along Y like the plate welds): in 3D each fillet is a
+    // solid of its own, extruded along the seam, standing on the strip the 2D plan draws for it on its side of the plate.
+    [Fact]
+    public void Saldatura_DoppioCordone_3D()
+    {
+        var VD = new AxVDProLib5.AxVDPro();
+        var s = new clSaldatura();
+        s.Cordoni.Add(new clSaldaturaCordone { L = 100, a = 5, numero_cordoni = 2, dist_cordoni = 6, Rxy = 90, Pin = new double[] { 0, -50 } });
+        clFunctionDisegna.disegna_saldatura(ref s, false, false, false, true, true, true, ref VD, ref VD);
+        Func<string, Type, List<double[]>> box = (n, t) => VD.ActiveDocument.Blocks.FindName(n).Cast<VDProLib5.vdFigure>()
+            .Where(e => e.GetType() == t).Select(e => ((double[])e.GetBoundingBox()).Select(v => Math.Round(v, 6)).ToArray()).OrderBy(b => b[0]).ToList();
+        List<double[]> piano = box(s.blkname_2D, typeof(VDProLib5.vdRect)), solidi = box(s.blkname_3D, typeof(VDProLib5.vdPolyline));
+        Assert.Equal(new[] { -8.0, -50, -3, 50 }, piano[0].Take(4));
+        Assert.Equal(new[] { 3.0, -50, 8, 50 }, piano[1].Take(4));
+        Assert.Equal(2, solidi.Count);
+        Assert.All(solidi, b => Assert.Equal(new[] { -50.0, 50, 0, 5 }, new[] { b[1], b[3], b[4], b[5] }));
+
+        // the same seam drawn on its own
+        clFunctionDisegna.disegna_cordone_saldatura(ref s, 0, 2, false, false, false, false, true, true, ref VD, ref VD);
+        Assert.Equal(solidi, box(s.blkname_3D + "-c0", typeof(VDProLib5.vdPolyline)));
+    }
+
     [Fact]
     public void EsecutivoUnione_DXF()
     {
