@@ -503,9 +503,10 @@ namespace ixraVel
                     
                     mat.Init();
                     x0 = 0;
-                    if (cordone.numero_cordoni > 1 && cordone.dist_cordoni > 0) { x0 = cordone.dist_cordoni / 2; }
+                    if (cordone.numero_cordoni > 1 && cordone.dist_cordoni > 0) { x0 = (cordone.dist_cordoni + a) / 2; }
                     // Matrix steps are applied in order. First the profile is shifted sideways by
-                    // half a throat toward verso, plus half the gap for a double seam. It is then
+                    // half a throat toward verso, plus half the gap and half a throat for a double
+                    // seam, so it lies beside the gap like the 2D strip. It is then
                     // turned 90° about Y to lay the extrusion flat, turned by Rxy in plan, and
                     // finally moved to the seam position. Reordering these changes where the solid
                     // ends up.
@@ -544,9 +545,9 @@ namespace ixraVel
                         Pin0 = new double[2] { 0, a / 2 };
                         face.Move(Vo, Pin0);
                         mat.Init();
-                        // Mirror of the first transform: the shift uses -verso and always adds
-                        // half the gap.
-                        mat.Translate(0, (-cordone.verso) * a / 2 + cordone.dist_cordoni / 2, 0);
+                        // Mirror of the first transform: the shift uses -verso and takes off x0,
+                        // so this fillet lies on the other side of the gap.
+                        mat.Translate(0, (-cordone.verso) * a / 2 - x0, 0);
                         mat.RotateY(PI / 2);
                         mat.RotateZ(Rxy);
                         z0 = 0; if (cordone.Pin.Length > 2) { z0 = cordone.Pin[2]; } //29-08-2015
@@ -793,7 +794,7 @@ namespace ixraVel
 
                         mat.Init();
                         x0 = 0;
-                        if (cordone.numero_cordoni > 1 && cordone.dist_cordoni > 0) { x0 = cordone.dist_cordoni / 2; }
+                        if (cordone.numero_cordoni > 1 && cordone.dist_cordoni > 0) { x0 = (cordone.dist_cordoni + a) / 2; }
                         mat.Translate(0, (cordone.verso) * a / 2 + x0, 0);
                         mat.RotateY(PI / 2);
                         mat.RotateZ(Rxy);
@@ -824,7 +825,7 @@ namespace ixraVel
                             Pin0 = new double[2] { 0, a / 2 };
                             face.Move(Vo, Pin0);
                             mat.Init();
-                            mat.Translate(0, (-cordone.verso) * a / 2 + cordone.dist_cordoni / 2, 0);
+                            mat.Translate(0, (-cordone.verso) * a / 2 - x0, 0);
                             mat.RotateY(PI / 2);
                             mat.RotateZ(Rxy);
                             z0 = 0; if (cordone.Pin.Length > 2) { z0 = cordone.Pin[2]; } //29-08-2015

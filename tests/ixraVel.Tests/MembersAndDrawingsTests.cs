@@ -122,6 +122,7 @@ public class MembersAndDrawingsTests
         Assert.Equal(new[] { 3.0, -50, 8, 50 }, piano[1].Take(4));
         Assert.Equal(2, solidi.Count);
         Assert.All(solidi, b => Assert.Equal(new[] { -50.0, 50, 0, 5 }, new[] { b[1], b[3], b[4], b[5] }));
+        for (int i = 0; i < 2; i++) Assert.Equal(new[] { piano[i][0], piano[i][2] }, new[] { solidi[i][0], solidi[i][2] });
 
         // the same seam drawn on its own
         clFunctionDisegna.disegna_cordone_saldatura(ref s, 0, 2, false, false, false, false, true, true, ref VD, ref VD);
