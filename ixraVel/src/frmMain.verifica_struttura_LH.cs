@@ -268,14 +268,13 @@ namespace ixraVel
                         double[] wang = new double[2];
                         // nn is fixed at 1, so coeffM is always 0.5. Each storey gets half of the
                         // self mass of its own walls and half of the self mass of the walls on the
-                        // storey below. For example, a wall with massa_sismica 5 and
+                        // storey above. For example, a wall with massa_sismica 5 and
                         // massa_sismica_parete 2 adds 5 + 1 = 6 to its storey and 1 to the storey
-                        // above.
+                        // below.
                         int nn = 1;
                         clPiano p1 = null;
-                        // p1 is taken from struttura_platformframe.Piani at index i-1, while pker
-                        // comes from the sorted copy. The two lists are used with the same index.
-                        if (i > 0) p1 = struttura_platformframe.Piani[i - 1];
+                        // p1 is the storey above: the previous one of sortList_piani, sorted from the top.
+                        if (i > 0) p1 = sortList_piani[i - 1];
 
                         double coeffM = 1;
                         if (nn == 1) coeffM = 0.5;
@@ -335,14 +334,14 @@ namespace ixraVel
                             }
                         }
 
-                        // nel caso nn == 1 somma anche le pareti del piano sotto
+                        // nel caso nn == 1 somma anche le pareti del piano sopra
                         if (nn == 1 && p1 != null)
                         {
                             foreach (clParete_PlatformFrame pker2 in struttura_platformframe.Pareti)
                             {
                                 if (pker2.piano == p1.numero)
                                 {
-                                    // Walls of the storey below add only half of their own mass
+                                    // Walls of the storey above add only half of their own mass
                                     // and weight to this storey. Their applied loads are
                                     // multiplied by 0.
                                     wp_condmassa = (0 * pker2.massa_sismica) + (pker2.massa_sismica_parete * coeffM);

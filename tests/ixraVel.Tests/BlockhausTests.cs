@@ -56,6 +56,10 @@ public class BlockhausTests
         var f = Programma.Avvia();
         var s = Generata(f, "BH");
         Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+        // the lowest storey's mass: its walls' carried mass and half their own, and half the own mass of the walls above
+        var piani = s.Piani.OrderBy(p => p.h_fond).ToList();
+        Assert.Equal(s.Pareti.Where(w => w.piano == piani[0].numero).Sum(w => w.massa_sismica + 0.5 * w.massa_sismica_parete)
+            + s.Pareti.Where(w => w.piano == piani[1].numero).Sum(w => 0.5 * w.massa_sismica_parete), piani[0].massa_sismica, 6);
 
         var xd = new System.Xml.XmlDocument();
         xd.Load(Get<string>(f, "fileXML_DatiCalcolo"));
