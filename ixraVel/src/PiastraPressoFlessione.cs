@@ -192,8 +192,8 @@ namespace ixraVel
 
             // Verifica convergenza
             converged = true;
-            // converged is false only when all 100 iterations ran out; the last x is still
-            // returned and used.
+            // Here converged turns false only when all 100 iterations ran out (the compressed or the
+            // partly tensioned branch may turn it false later); the last x is still returned and used.
             if (iter >= maxIterazioni)
             {
                 converged = false;
@@ -247,11 +247,11 @@ namespace ixraVel
 
                 // Momento rispetto al centro (h/2)
                 double centro = h / 2.0;
-                // N is carried to moments about the plate centre h/2 so that it can be compared
-                // with R·cz.
-                double bracci_N_M = M + N * (centro - x); // Momento totale 
+                // Moments about the neutral axis: the compression block (arm cz) and the tensioned
+                // anchors turn the same way, and N, acting at the plate centre h/2, has the arm x - h/2.
+                double bracci_N_M = M - N * (centro - x); // Momento totale 
                 double momCompr = R * cz;
-                double residuoM = momCompr - Ma - bracci_N_M; // Momento ancoraggi 
+                double residuoM = momCompr + Ma - bracci_N_M; // Momento ancoraggi 
 
                 // Verifica convergenza
                 if (Math.Abs(residuoF) < tolleranzaForza)
@@ -298,7 +298,7 @@ namespace ixraVel
             }
 
             // Reached only when 50 scalings fail to balance force within 1 N.
-            return Rf * czf - Maf - (M + N * (h / 2.0 - x));
+            return Rf * czf + Maf - (M - N * (h / 2.0 - x));
         }
 
         /// <summary>
@@ -321,6 +321,9 @@ namespace ixraVel
             // Takes the larger signed value of the two edges, so the sign convention of N and M
             // decides which edge is reported.
             TensioneMaxCompressione = Math.Max(sigmaTotale_max, sigmaTotale_min);
+            // These stresses hold only if both edges are compressed; an edge in tension means the
+            // search ended on no equilibrium, and the result is marked as not converged.
+            if (Math.Min(sigmaTotale_max, sigmaTotale_min) < 0) converged = false;
             MaxTrazioneTotaleAncoraggi = 0;
             // Overwrites the solved x with a marker above h, meaning the whole plate is
             // compressed.
@@ -380,9 +383,9 @@ namespace ixraVel
         {
             // Ipotesi iniziale
             double epsilon = -0.002;
-            // With N ≤ 0 this tolerance is zero or negative and the force test can never pass; the
-            // loop then ends after 100 iterations.
-            double toleranzaForza = N * 0.001; // 0.1% della forza assiale
+            // Taken on |N| and never below the 1 N of the neutral-axis search, so that the force test
+            // can pass for a pulled or unloaded plate too.
+            double toleranzaForza = Math.Max(Math.Abs(N) * 0.001, 1.0); // 0.1% della forza assiale, min 1 N
             // The moment tolerance never goes below 1000 Nmm, so small moments are checked against
             // that floor.
             double toleranzaMomento = Math.Max(Math.Abs(M) * 0.001, 1000); // 0.1% del momento, min 1000 Nmm
@@ -413,9 +416,9 @@ namespace ixraVel
                 // Equazioni residue
                 double residuoF = R - N - Fa;
                 double centro = h / 2.0;
-                double bracci_N_M = M + N * (centro - x);
+                double bracci_N_M = M - N * (centro - x);
                 double momCompr = R * cz;
-                double residuoM = momCompr - Ma - bracci_N_M;
+                double residuoM = momCompr + Ma - bracci_N_M;
 
                 // Verifica convergenza
                 if (Math.Abs(residuoF) < toleranzaForza && Math.Abs(residuoM) < toleranzaMomento)
@@ -451,7 +454,8 @@ namespace ixraVel
                 }
             }
 
-            // Returns the last iterate even without convergence; no flag is set here.
+            // Returns the last iterate when the loop runs out, and the result is marked as not converged.
+            converged = false;
             return epsilon;
         }
 

@@ -503,9 +503,10 @@ namespace ixraVel
                     
                     mat.Init();
                     x0 = 0;
-                    if (cordone.numero_cordoni > 1 && cordone.dist_cordoni > 0) { x0 = cordone.dist_cordoni / 2; }
+                    if (cordone.numero_cordoni > 1 && cordone.dist_cordoni > 0) { x0 = (cordone.dist_cordoni + a) / 2; }
                     // Matrix steps are applied in order. First the profile is shifted sideways by
-                    // half a throat toward verso, plus half the gap for a double seam. It is then
+                    // half a throat toward verso, plus half the gap and half a throat for a double
+                    // seam, so it lies beside the gap like the 2D strip. It is then
                     // turned 90° about Y to lay the extrusion flat, turned by Rxy in plan, and
                     // finally moved to the seam position. Reordering these changes where the solid
                     // ends up.
@@ -530,19 +531,23 @@ namespace ixraVel
                     if ((cordone.numero_cordoni > 1) && (cordone.dist_cordoni > 0))
                     {
                         Pin0[0] = cordone.dist_cordoni / 2;
-                        // The second solid reuses the same polyline with the vertical leg flipped
-                        // (a*verso instead of -a*verso), so the two fillets face each other across
-                        // the gap.
+                        // The second solid is a polyline of its own, like the first but with the
+                        // vertical leg flipped (a*verso instead of -a*verso), so the two fillets
+                        // face each other across the gap.
                         double[,] apt2 = { { 0, 0, 0 }, { 0, a * cordone.verso, 0 }, { -a, 0, 0 }, { 0, 0, 0 } };
-                        pl.VertexList = apt2;
+                        if (b_blk && blk2 != null) { pl = blk2.AddPolyLine(apt2); } else { pl = VD3D.ActiveDocument.Entities.AddPolyLine(apt2); }
+                        pl.Flag = VDProLib5.VdConstPlineFlag.vdPlineFlagClosed; //1
+                        pl.FillMode = VDProLib5.VdConstFill.vdPFillModeNonzeroWinding;
+                        pl.Thickness = cordone.L;
+                        pl.LayerName = saldatura.layername;
                         face = pl.GetPolyFace(0);
                         face.LayerName = saldatura.layername;
                         Pin0 = new double[2] { 0, a / 2 };
                         face.Move(Vo, Pin0);
                         mat.Init();
-                        // Mirror of the first transform: the shift uses -verso and always adds
-                        // half the gap.
-                        mat.Translate(0, (-cordone.verso) * a / 2 + cordone.dist_cordoni / 2, 0);
+                        // Mirror of the first transform: the shift uses -verso and takes off x0,
+                        // so this fillet lies on the other side of the gap.
+                        mat.Translate(0, (-cordone.verso) * a / 2 - x0, 0);
                         mat.RotateY(PI / 2);
                         mat.RotateZ(Rxy);
                         z0 = 0; if (cordone.Pin.Length > 2) { z0 = cordone.Pin[2]; } //29-08-2015
@@ -789,7 +794,7 @@ namespace ixraVel
 
                         mat.Init();
                         x0 = 0;
-                        if (cordone.numero_cordoni > 1 && cordone.dist_cordoni > 0) { x0 = cordone.dist_cordoni / 2; }
+                        if (cordone.numero_cordoni > 1 && cordone.dist_cordoni > 0) { x0 = (cordone.dist_cordoni + a) / 2; }
                         mat.Translate(0, (cordone.verso) * a / 2 + x0, 0);
                         mat.RotateY(PI / 2);
                         mat.RotateZ(Rxy);
@@ -810,13 +815,17 @@ namespace ixraVel
                         {
                             Pin0[0] = cordone.dist_cordoni / 2;
                             double[,] apt2 = { { 0, 0, 0 }, { 0, a * cordone.verso, 0 }, { -a, 0, 0 }, { 0, 0, 0 } };
-                            pl.VertexList = apt2;
+                            if (b_blk && blk2 != null) { pl = blk2.AddPolyLine(apt2); } else { pl = VD3D.ActiveDocument.Entities.AddPolyLine(apt2); }
+                            pl.Flag = VDProLib5.VdConstPlineFlag.vdPlineFlagClosed; //1
+                            pl.FillMode = VDProLib5.VdConstFill.vdPFillModeNonzeroWinding;
+                            pl.Thickness = cordone.L;
+                            pl.LayerName = saldatura.layername;
                             face = pl.GetPolyFace(0);
                             face.LayerName = saldatura.layername;
                             Pin0 = new double[2] { 0, a / 2 };
                             face.Move(Vo, Pin0);
                             mat.Init();
-                            mat.Translate(0, (-cordone.verso) * a / 2 + cordone.dist_cordoni / 2, 0);
+                            mat.Translate(0, (-cordone.verso) * a / 2 - x0, 0);
                             mat.RotateY(PI / 2);
                             mat.RotateZ(Rxy);
                             z0 = 0; if (cordone.Pin.Length > 2) { z0 = cordone.Pin[2]; } //29-08-2015

@@ -69,7 +69,7 @@ namespace ixraVel
                 List<clParete_PlatformFrame> arr_parete = new List<clParete_PlatformFrame>();
                 foreach (clParete_PlatformFrame parete in struttura_platformframe.Pareti)
                 {
-                    if (parete.piano == piano)
+                    if (parete.piano == struttura_platformframe.Piani[struttura_platformframe.Piani.Count-1].numero)
                     {
                         arr_parete.Add(parete);
                     }
@@ -81,8 +81,8 @@ namespace ixraVel
                     return false;
                 }
 
-                // The reference floor is the last entry in Piani. Its numero becomes the piano
-                // used in the texts and for the slab list.
+                // The reference floor is the last entry in Piani, whose walls are taken above. Its
+                // numero becomes the piano used in the texts and for the slab list.
                 clPiano pi_ = struttura_platformframe.Piani[struttura_platformframe.Piani.Count-1];
                 if (pi_ == null)
                 {
@@ -269,9 +269,9 @@ namespace ixraVel
                                 // cat_var indexes both category arrays, so they must have the same
                                 // positions.
                                 msg = sovr.carico.ArrCat1[sovr.carico.cat_var] + "." + sovr.carico.ArrCat1str[sovr.carico.cat_var];
-                                // The category label is cut to its first 10 characters so it fits
-                                // the narrow column.
-                                msg = msg.Substring(0, 10);
+                                // A category label longer than 10 characters is cut to its first 10
+                                // so it fits the narrow column.
+                                msg = msg.Substring(0, Math.Min(10, msg.Length));
                                 data1[irow, icol++] = msg;
                                 data1[irow, icol++] = Math.Round(sovr.carico.carico_psivar, 2).ToString("0.00");
                                 //
@@ -487,9 +487,9 @@ namespace ixraVel
                                 data1[irow, icol++] = Math.Round(carico_.carico_var, 2).ToString("0.00");
                                 //
                                 msg = carico_.ArrCat1[carico_.cat_var] + "." + carico_.ArrCat1str[carico_.cat_var];
-                                // The slab category label is cut to 10 characters, as in the wall
-                                // table.
-                                msg = msg.Substring(0, 10);
+                                // The slab category label is cut to at most 10 characters, as in the
+                                // wall table.
+                                msg = msg.Substring(0, Math.Min(10, msg.Length));
                                 data1[irow, icol++] = msg;
                                 //
                                 pp = carico_.ArrValPsi2[carico_.cat_var + 2];

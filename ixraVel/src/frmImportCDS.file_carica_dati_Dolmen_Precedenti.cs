@@ -342,15 +342,15 @@ namespace ixraVel
 
                         conv = 1.0;
                         // The length part of the moment unit scales the value and the force part
-                        // is applied on top. For example, "daNcm" matches "cm" (conv 0.01), but fm
-                        // stays 1 because the string is not exactly "dan", so fm ends up 0.01.
-                        // "kNm" gives 1.
+                        // (the unit without its trailing m, cm or mm) is applied on top. For
+                        // example, "daNcm" matches "cm" (conv 0.01) and "dan" (0.01), so fm ends
+                        // up 0.0001. "kNm" gives 1.
                         if (um_m.ToLower().Contains("mm")) conv = 0.001;
                         if (um_m.ToLower().Contains("cm")) conv = 0.01;
 
-                        if (um_m.ToLower() == "n") fm = 0.001;
-                        if (um_m.ToLower() == "t") fm = 10.0;
-                        if (um_m.ToLower() == "kg" || um_m.ToLower() == "dan") fm = 0.01;
+                        if (um_m.ToLower().TrimEnd('c', 'm') == "n") fm = 0.001;
+                        if (um_m.ToLower().TrimEnd('c', 'm') == "t") fm = 10.0;
+                        if (um_m.ToLower().TrimEnd('c', 'm') == "kg" || um_m.ToLower().TrimEnd('c', 'm') == "dan") fm = 0.01;
                         fm = conv * fm;
                     }
                     #endregion
@@ -508,36 +508,42 @@ namespace ixraVel
                         {
 
                             if (arr.Length < ll) break;
-                            nodett = xmlfiletemp.CreateElement("classe_carico");
-                            node.AppendChild(nodett);
-                            try
+                            // A row holds two classes side by side: name, kmod and load cases in
+                            // cells +0, +1, +3 and in cells +5, +6, +7. A row whose second name
+                            // is blank holds only the first class.
+                            for (int k = indice_var; k <= indice_var + 5; k += 5)
                             {
-                                carico1 = new clCarico();
-                                testoRiga = arr[indice_var].ToLower().Trim();
-                                // A label with no matching prefix leaves the durata default from
-                                // clCarico. The index is used below to store the row in
-                                // arr_casi_durate.
-                                if (testoRiga.StartsWith("perm")) carico1.durata = 0;
-                                if (testoRiga.StartsWith("lun")) carico1.durata = 1;
-                                if (testoRiga.StartsWith("med")) carico1.durata = 2;
-                                if (testoRiga.StartsWith("bre")) carico1.durata = 3;
-                                if (testoRiga.StartsWith("ist")) carico1.durata = 4;
-                                conv = clFunctionsGen.func_converti_string_to_db(arr[indice_var + 1].Trim());
-                                ((XmlElement)nodett).SetAttribute("kmod", conv.ToString());
-                                // The load-case list is read from fixed cell 7, whatever
-                                // indice_var is. It is wrapped in commas, such as ",8,9,10,", so
-                                // that the later lookup of ",9," matches whole case numbers only.
-                                string temp1 = "," + arr[7].Replace(" ", "") + ",";
-                                ((XmlElement)nodett).SetAttribute("casi_carico", temp1);
-                                ((XmlElement)nodett).SetAttribute("durata", carico1.durata.ToString());
-                                // A row that throws still gets an empty classe_carico node,
-                                // because the node is appended before the try block.
-                                arr_casi_durate[carico1.durata, 0] = carico1.Arr_durate_carico[carico1.durata]; //voce di carico
-                                arr_casi_durate[carico1.durata, 1] = temp1;
-                                arr_casi_durate[carico1.durata, 2] = conv.ToString();
-                            }
-                            catch
-                            {
+                                if (k > indice_var && (arr.Length <= k + 2 || arr[k].Trim() == "")) break;
+                                nodett = xmlfiletemp.CreateElement("classe_carico");
+                                node.AppendChild(nodett);
+                                try
+                                {
+                                    carico1 = new clCarico();
+                                    testoRiga = arr[k].ToLower().Trim();
+                                    // A label with no matching prefix leaves the durata default from
+                                    // clCarico. The index is used below to store the row in
+                                    // arr_casi_durate.
+                                    if (testoRiga.StartsWith("perm")) carico1.durata = 0;
+                                    if (testoRiga.StartsWith("lun")) carico1.durata = 1;
+                                    if (testoRiga.StartsWith("med")) carico1.durata = 2;
+                                    if (testoRiga.StartsWith("bre")) carico1.durata = 3;
+                                    if (testoRiga.StartsWith("ist")) carico1.durata = 4;
+                                    conv = clFunctionsGen.func_converti_string_to_db(arr[k + 1].Trim());
+                                    ((XmlElement)nodett).SetAttribute("kmod", conv.ToString());
+                                    // The load-case list is wrapped in commas, such as ",8,9,10,", so
+                                    // that the later lookup of ",9," matches whole case numbers only.
+                                    string temp1 = "," + arr[k == indice_var ? k + 3 : k + 2].Replace(" ", "") + ",";
+                                    ((XmlElement)nodett).SetAttribute("casi_carico", temp1);
+                                    ((XmlElement)nodett).SetAttribute("durata", carico1.durata.ToString());
+                                    // A row that throws still gets an empty classe_carico node,
+                                    // because the node is appended before the try block.
+                                    arr_casi_durate[carico1.durata, 0] = carico1.Arr_durate_carico[carico1.durata]; //voce di carico
+                                    arr_casi_durate[carico1.durata, 1] = temp1;
+                                    arr_casi_durate[carico1.durata, 2] = conv.ToString();
+                                }
+                                catch
+                                {
+                                }
                             }
                             strline = fileio.ReadLine(); indice_riga++;
                             if (strline == null) break;
@@ -649,21 +655,21 @@ namespace ixraVel
                                 node.AppendChild(nodett);
                                 ((XmlElement)nodett).SetAttribute("numero", arr[indice_var].Trim());
                                 // Example of the expected row layout: number, base, height, km,
-                                // ksh, and further columns. Cells +8 and +9 are read as km and ksh
+                                // ksh, and further columns. Cells +3 and +4 are read as km and ksh
                                 // in this layout.
-                                testoRiga = arr[indice_var + 8].Trim();
+                                testoRiga = arr[indice_var + 3].Trim();
                                 ((XmlElement)nodett).SetAttribute("km", testoRiga);
-                                testoRiga = arr[indice_var + 9].Trim();
+                                testoRiga = arr[indice_var + 4].Trim();
                                 ((XmlElement)nodett).SetAttribute("ksh", testoRiga);
                                 string tipo1 = "rettangolare";
                                 ((XmlElement)nodett).SetAttribute("tipo", tipo1);
                                 conv = fl;
                                 // With the example row "|1|,150 m|,150 m|..." and metres set, fl
-                                // is 1000, so b and h are both 150 mm. The numeric parser has to
-                                // cope with the trailing unit text.
-                                double b1 = clFunctionsGen.func_converti_string_to_db(arr[indice_var + 1]) * conv;
+                                // is 1000, so b and h are both 150 mm. The trailing unit text is
+                                // left out of the number.
+                                double b1 = clFunctionsGen.func_converti_string_to_db(arr[indice_var + 1].Trim().Split(' ')[0]) * conv;
                                 ((XmlElement)nodett).SetAttribute("b", b1.ToString());
-                                double h1 = clFunctionsGen.func_converti_string_to_db(arr[indice_var + 2]) * conv;
+                                double h1 = clFunctionsGen.func_converti_string_to_db(arr[indice_var + 2].Trim().Split(' ')[0]) * conv;
                                 ((XmlElement)nodett).SetAttribute("h", h1.ToString());
                                 ((XmlElement)nodett).SetAttribute("UM", "mm");
                                 testoRiga = "sez. " + arr[indice_var].Trim() + " (" + arr[indice_var + 1] + "x" + arr[indice_var + 2] + ")";
@@ -940,14 +946,15 @@ namespace ixraVel
                                         progressbar.PerformStep();
 
                                         if (strline == null) break;
-                                        if (strline.Trim() == "") continue;
+                                        if (strline.Trim() == "") break;
 
                                         //leggo riga completa
 
                                         arr = strline.Split('|');
-                                        // Shorter rows are skipped rather than ending the table.
-                                        // The table ends only at the end of the file.
-                                        if (arr.Length < arr_intestazioni.Length) continue;
+                                        // The table ends at its blank line or at the first shorter
+                                        // row. The loop above then reads the line that tells whether
+                                        // another station or another member follows.
+                                        if (arr.Length < arr_intestazioni.Length) break;
                                         #endregion lettura dati dalla riga di stampa
                                         //mi devo creare i nodi delle combinazioni aggiungendo quelli mancanti ad ogni ciclo di elaborazione
                                         string _CombinazioneCarico;

@@ -241,11 +241,9 @@ namespace ixraVel
 					double[] Km = new double[2];
 					int nTipo = 1;
 					clPiano pSup_master = null;
-					// The storey above is read from struttura_platformframe.Piani by index m-1,
-					// while the loop walks the sorted lstPiani. The two only match when Piani is
-					// already in the sorted order.
+					// The storey above is the previous one of lstPiani, sorted from the top.
 					if(m>0)
-					pSup_master = struttura_platformframe.Piani[m-1];
+					pSup_master = lstPiani[m-1];
 					
 					// nTipo is always 1 here, so the factor is always 0.5. Each wall's self-weight
 					// and own-wall mass count half to this storey, and the storey above adds its
@@ -989,9 +987,9 @@ namespace ixraVel
 
 				// Adds the wind resultants of the storey directly above to each storey. The
 				// eccentricity is recomputed as the force-weighted mean of the two.
-				for(int k=0;k<struttura_platformframe.Piani.Count;k++)
+				for(int k=0;k<lstPiani.Count;k++)
 				{
-					clPiano P = struttura_platformframe.Piani[k];
+					clPiano P = lstPiani[k];
 					
 					pSup = clFunctionsGen.find_piano_sup(ref P,ref struttura_platformframe.Piani);
 					nPiSup = 0;
@@ -1001,9 +999,8 @@ namespace ixraVel
 						double[] TyArr = pSup.vento_Ty;
 						double[] MxArr = pSup.vento_eccTx;
 						double[] MyArr = pSup.vento_eccTy;
-						// This reads the upper storey's values as they stand. Its accumulation
-						// depends on the order of Piani, so a top-down order gives full cumulative
-						// sums.
+						// The storeys are walked from the top, so the upper storey's values are
+						// already the sums of every storey above it.
 						for(int j=0;j<nVentocond;j++)
 						{
 							double Txi = P.vento_Tx[j] + TxArr[j];

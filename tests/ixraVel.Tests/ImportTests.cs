@@ -92,6 +92,23 @@ public class ImportTests : IDisposable
         Assert.Equal("ok", Assert.Single(aste).status_verifica);
     }
 
+    // A beam row whose restraint cells follow its offsets: the restraints are read from those cells, not from Δyf and Δzf.
+    [Fact]
+    public void Jasp_vincoli_delle_travi()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var main = Programma.Avvia();
+        main.Show();
+        var imp = LeggiJasp(main);
+        var dati = new XmlDocument();
+        dati.Load(imp.fileXmlSwGen_temp);
+        var asta = (XmlElement)dati.SelectSingleNode("ROOT/ASTE/asta[@tipo='trave']");
+        Assert.Equal("2", asta.GetAttribute("vin_ini_num"));
+        Assert.Equal("cerniera", asta.GetAttribute("vin_ini"));
+        Assert.Equal("3", asta.GetAttribute("vin_fin_num"));
+        Assert.Equal("incastro", asta.GetAttribute("vin_fin"));
+    }
+
     // A CDS report from before 16.7.0 gives the section's height as "h" (later ones as "s"): the beam takes it and
     // goes on to its timber class, as with "s".
     [Fact]
@@ -231,6 +248,72 @@ public class ImportTests : IDisposable
         Assert.True(File.Exists(txt));
     }
 
+    // A report in daN and daNcm: a moment of 100000 daNcm is 10 kNm, a force of 300 daN 3 kN.
+    [Fact]
+    public void Dolmen_precedenti_momenti_in_daNcm()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 15;
+        File.Delete(i.fileXmlSwGen_temp);
+        i.fileSwGen = Path.Combine(Programma.Cartella("dolmen"), "relazione.txt");
+        File.WriteAllText(i.fileSwGen, "Unità di misura: cm;daN;;daNcm\n\nVERIFICHE\n\n----- ASTA (sezione n. 1; L=400) (1 - 2) 1\n"
+            + "----- PROGR.(1) 0,00\nSollecitazioni:\n| comb | Mx | My | T | N | Vx | Vy |\n| 1 | 100000 | 0 | 0 | 0 | 0 | 300 |\n\n");
+        Call(i, "file_carica_dati_Dolmen_Precedenti", "txt_old");
+        var x = new XmlDocument();
+        x.Load(i.fileXmlSwGen_temp);
+        var a = (XmlElement)x.SelectSingleNode("ROOT/CARATTERISTICHE_COMBINATE_ASTE/CARATTERISTICHE_ASTE_COMBINAZIONE/asta[@numero='1']");
+        Assert.Equal(10, double.Parse(a.GetAttribute("Mx_in")), 6);
+        Assert.Equal(3, double.Parse(a.GetAttribute("Vy_in")), 6);
+    }
+
+    // The earlier-versions Dolmen report data/dolmen_precedenti.txt read as its menu reads it, on a first import.
+    static XmlDocument LeggiDolmenPrecedenti()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 15;
+        File.Delete(i.fileXmlSwGen_temp);
+        i.fileSwGen = Path.Combine(DataDir(), "dolmen_precedenti.txt");
+        Call(i, "file_carica_dati_Dolmen_Precedenti", "txt_old");
+        var x = new XmlDocument();
+        x.Load(i.fileXmlSwGen_temp);
+        return x;
+    }
+
+    // Each force table ends at its blank line: the stations and members after it keep their own forces.
+    [Fact]
+    public void Dolmen_precedenti_sollecitazioni_di_ogni_asta_e_progressiva()
+    {
+        XmlNode c = LeggiDolmenPrecedenti().SelectSingleNode("ROOT/CARATTERISTICHE_COMBINATE_ASTE/CARATTERISTICHE_ASTE_COMBINAZIONE");
+        var a1 = (XmlElement)c.SelectSingleNode("asta[@numero='1' and @numcomb='7-1']");
+        Assert.Equal("1", a1.GetAttribute("Mx_in"));  // member 1 at 0,00
+        Assert.Equal("2", a1.GetAttribute("Mx_fin")); // member 1 at 4,00
+        Assert.Equal("5", ((XmlElement)c.SelectSingleNode("asta[@numero='2' and @numcomb='7-1']")).GetAttribute("Mx_in"));
+    }
+
+    // A duration row "Lunga durata | 0,70 | | 7 | | Istantaneo | 1,10 | 8" holds two classes: case 7 is long-term, case 8
+    // instantaneous, and so are their combinations.
+    [Fact]
+    public void Dolmen_precedenti_durate_delle_due_classi_della_riga()
+    {
+        XmlNode c = LeggiDolmenPrecedenti().SelectSingleNode("ROOT/COMBINAZIONI_CALCOLO");
+        Assert.Equal("1", ((XmlElement)c.SelectSingleNode("combinazione[@sigla='7-1']")).GetAttribute("durata"));
+        Assert.Equal("4", ((XmlElement)c.SelectSingleNode("combinazione[@sigla='8-1']")).GetAttribute("durata"));
+    }
+
+    // A rectangular section row "| num | base | altezza | km | ksh | E0/05 | Gg | G0 |": km and ksh from their cells,
+    // base and height printed with their unit (",120 m") in mm.
+    [Fact]
+    public void Dolmen_precedenti_sezione_rettangolare()
+    {
+        var s = (XmlElement)LeggiDolmenPrecedenti().SelectSingleNode("ROOT/ARCHIVIO_SEZIONI/sezione[@numero='1']");
+        Assert.Equal("1", s.GetAttribute("km"));
+        Assert.Equal("0,00", s.GetAttribute("ksh"));
+        Assert.Equal("120", s.GetAttribute("b"));
+        Assert.Equal("240", s.GetAttribute("h"));
+    }
+
     // A print report that cannot be loaded (an RTF with font size 0, which Mono's RichTextBox refuses; on Windows
     // one in another format): the conversion fails (-1) and leaves the data file as it was.
     [Fact]
@@ -244,5 +327,41 @@ public class ImportTests : IDisposable
         File.WriteAllText(dat, "dati letti prima\n");
         Assert.Equal(-1, (int)Call(i, "file_RTF_txt", rtf, dat));
         Assert.Equal("dati letti prima\n", File.ReadAllText(dat));
+    }
+
+    // A print report held open by another program without sharing: the conversion fails (-1), the cursor back to normal.
+    [Fact]
+    public void Relazione_bloccata_lettura_fallita()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 1; // ProSAP, as its menu sets it
+        string dir = Programma.Cartella("rtf"), rtf = Path.Combine(dir, "relazione.rtf"), dat = Path.Combine(dir, "dati.dat");
+        File.WriteAllText(rtf, "{\\rtf1 relazione}");
+        using (new FileStream(rtf, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            Assert.Equal(-1, (int)Call(i, "file_RTF_txt", rtf, dat));
+        Assert.Equal(Cursors.Default, i.Cursor);
+    }
+
+    // X-LAM walls from a CDS project (Importa › X-Lam › CDS): the spatial print saved in the project, kept with Yes,
+    // is followed by the output print of the folder, as a spatial print chosen in the dialog is (the prints here are
+    // ones the conversion refuses, so only the steps taken are followed).
+    [Fact]
+    public void XLam_CDS_stampa_spaziale_salvata_poi_le_stampe_di_output()
+    {
+        Programma.Rispondi(DialogResult.No, "Seleziona file Stampe Input CDS");
+        var i = Apri(Programma.Avvia());
+        string dir = Programma.Cartella("xlamimp");
+        foreach (string f in new[] { "Stampa1.rtf", "Stampa1_spaziale.rtf", "Stampa2.rtf" })
+            File.WriteAllText(Path.Combine(dir, f), "{\\rtf1\\fs0 stampa}");
+        frmMain.Progetto.CDS_DirPrj = dir;
+        frmMain.Progetto.CDS_Stampe_Input_spaziale = Path.Combine(dir, "Stampa1_spaziale.rtf");
+        using (var cartella = new Timer { Interval = 100 }) // the folder dialog: OK on the project's folder
+        {
+            cartella.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name != "MessageBoxForm").SelectMany(f => f.Controls.OfType<Button>()).FirstOrDefault(b => b.Text == "OK")?.PerformClick();
+            cartella.Start();
+            i.action("import_xlam_CDS");
+        }
+        Assert.EndsWith("Stampa2.rtf", i.fileRTFOutput);
     }
 }

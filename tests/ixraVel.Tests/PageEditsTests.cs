@@ -254,6 +254,80 @@ public class PageEditsTests : IDisposable
         }
     }
 
+    // The truss's pages: "stampa unica" Solo travi picked is kept (not Solo unioni) and shown again; the section's h shown as typed
+    [Fact]
+    public void Pagine_capriata_stampa_e_sezione()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain m = Programma.Avvia())
+        {
+            m.Show();
+            Programma.Cartella("capriata");
+            Get<ToolStripMenuItem>(m, "capriataTipoToolStripMenuItem").PerformClick();
+            foreach (string pagina in new[] { "capriata_dati_generali", "capriata_opt_calcolo" })
+            {
+                var righe = Get<List<KeyValuePair<string, object>>>(Righe(Pagina(m, pagina).Categories).Single(i => i.Tag as string == "stampa_relazione").Constraints, "list");
+                Modifica(m, pagina, "stampa_relazione", righe.Single(c => c.Key == "Solo travi").Value);
+                Assert.Equal("Solo travi", Righe(Pagina(m, pagina).Categories).Single(i => i.Tag as string == "stampa_relazione").MaskedText);
+            }
+            // the geometry page's section: h typed 260 is the members' height, its row shows it again (not b)
+            Modifica(m, "capriata_parametri", "h_tipo", "260");
+            Assert.Equal(260, frmMain.capriate.Single().catena.h);
+            Assert.Equal(new[] { "260", Convert.ToString(frmMain.capriate.Single().catena.b, CultureInfo.InvariantCulture) }, new[] { "h_tipo", "b_tipo" }.Select(r => Riga(Pagina(m, "capriata_parametri"), r)));
+        }
+    }
+
+    // A platform-frame structure from an imported project (Jasp), the tree's "cerca" page: floor 1 picked with the type
+    // "trave" the page shows offers the numbers of that storey's beams, not of its posts
+    [Fact]
+    public void Cerca_asta_Jasp_travi_del_piano()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain f = Programma.Avvia())
+        {
+            f.Show();
+            typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
+            Call(f, "nuova_struttura_PF", "");
+            clStruttura_platform_frame s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+            frmMain.Progetto.stampe_import_tipo = 8;
+            s.Travi.Add(new clTrave { piano = 1, tipo = 0, CDS_asta2D_num = "12" });
+            s.Pilastri.Add(new clTrave { piano = 1, tipo = 1, CDS_asta2D_num = "5" });
+            // the "cerca" node's page (TV1_AfterSelect), then the grid's handler of its floor row
+            clTrave cerca = frmMain.asta_legno_glob = new clTrave { tag = "search" };
+            f.compila_PG1_asta_legno(ref cerca, 0);
+            var pg = Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1");
+            Assert.Equal(0, pg.FindItem(814682).Value);
+            typeof(frmMain).GetMethod("PG1_change_trave_ref", BF).Invoke(f, new object[] { "CDS_asta3D_piano_2", cerca, 1 });
+            Assert.Equal(new object[] { "12" }, Get<List<KeyValuePair<string, object>>>(pg.FindItem(814683).Constraints, "list").Select(c => c.Value));
+        }
+    }
+
+    // A floor node ("solaio-N") of a platform-frame structure, its tree menu's "elimina" clicked and confirmed: the floor
+    // leaves the structure's floor archive, as its archive node's "elimina" does
+    [Fact]
+    public void Menu_albero_elimina_solaio()
+    {
+        var box = Programma.Rispondi(DialogResult.No, "warning gestione archivio solai");
+        using (frmMain f = Programma.Avvia())
+        {
+            f.Show();
+            typeof(frmMain).GetField("Glob_mode2", BF).SetValue(f, "PF");
+            Call(f, "nuova_struttura_PF", "");
+            clStruttura_platform_frame s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+            int n = s.SolaiLegno[0].numero, tot = s.SolaiLegno.Count;
+            TreeView tv = Get<TreeView>(f, "TV1");
+            tv.SelectedNode = tv.Nodes.Add("solaio " + n);
+            tv.SelectedNode.Tag = "solaio-" + n;
+            Call(f, "contextMenuStripTV_Opening", null, new System.ComponentModel.CancelEventArgs());
+            ContextMenuStrip menu = Get<ContextMenuStrip>(f, "contextMenuStripTV");
+            Assert.Equal("elimina", menu.Items[0].Text);
+            Call(f, "contextMenuStripTV_ClickedItem", menu, new ToolStripItemClickedEventArgs(menu.Items[0]));
+            Assert.Contains("warning gestione archivio solai", box);
+            Assert.Equal(tot - 1, s.SolaiLegno.Count);
+            Assert.DoesNotContain(s.SolaiLegno, x => x.numero == n);
+        }
+    }
+
     // An X-Lam wall 2500 long with panels of at most 1200: the last 100 join the second panel (1300), which ends the stretch
     [Fact]
     public void Pannelli_parete_resto_corto()

@@ -186,6 +186,9 @@ public class StructureTests : IDisposable
         double S = (pc.Ss[2] > 0 ? pc.Ss[2] : 1) * pc.St;
         double Fh = pc.AgSLV * S * pc.F0[2] / pc.q * W;
         Assert.True(W > 0);
+        // a storey's mass: its walls' carried mass and half their own, and half the own mass of the walls on the storey above
+        Assert.Equal(s.Pareti.Where(w => w.piano_sismico == piani[0].numero).Sum(w => w.massa_sismica + 0.5 * w.massa_sismica_parete)
+            + s.Pareti.Where(w => w.piano == piani[1].numero).Sum(w => 0.5 * w.massa_sismica_parete), piani[0].massa_sismica, 6);
         Assert.Equal(Fh, piani[0].Ts[2], 6);
         Assert.Equal(Fh, piani.Sum(p => p.Ts_piano[2]), 6);
         foreach (clPiano p in piani) Assert.Equal(Fh * p.h_fond * p.massa_sismica / Wz, p.Ts_piano[2], 6);
@@ -317,6 +320,48 @@ public class StructureTests : IDisposable
         // a group node shows no rows (they were the snow page's, under the group's tag)
         tv.SelectedNode = tv.Nodes.Find("dati struttura", true).Single();
         Assert.Equal(0, pg.Categories.Count);
+        f.Dispose();
+    }
+
+    // The sheathing-to-stud check of a wall nailed with improved-adherence (Anker) nails 4 x 60: as ring-shank nails,
+    // half the withdrawal resistance is the rope effect, a quarter of it added to the modes from C-I on
+    [Fact]
+    public void Pannello_montante_con_chiodi_Anker_ed_effetto_fune()
+    {
+        frmMain f = Struttura(true);
+        clParete_PlatformFrame w = Get<clStruttura_platform_frame>(f, "struttura_platformframe").Pareti[0];
+        var c = new clConnettore { tipo = 6, d = 4, L = 60 };
+        c.calcola_fu_fy();
+        c.calcola_FaxRk(w.montante.legno, 0);
+        typeof(frmMain).GetMethod("calcolo_Rd_UB_pannello_legno", BF).Invoke(f, new object[] { w.legno_pannello, w.montante, w.s_pannello, 60 - w.s_pannello, c, w });
+        Assert.True(c.FaxkRk > 0);
+        Assert.Equal(0.5 * c.FaxkRk, c.Vrk_fune, 6);
+        f.Dispose();
+    }
+    // A third storey added on the generated building, its walls from the DXF plan, wind computed: a storey's wind shear at 90°
+    // is half the force on its own walls facing the wind and the whole force on those of every storey above
+    [Fact]
+    public void Vento_su_tre_piani_dai_piani_sovrastanti()
+    {
+        frmMain f = Struttura(true);
+        var s = Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        Click(f, "msTVTop_ItemClicked", "addpiano-0");
+        frmMain.Progetto.layer_import_pareti = "PARETI";
+        frmMain.Progetto.layer_import_finestre = "FINESTRE";
+        frmMain.Progetto.layer_import_porte = "PORTE";
+        frmMain.Progetto.dxf_pianta_tipo = Path.Combine(Application.StartupPath, "demo", "dxf", "pianta_tipo.dxf");
+        s.piano_attivo = s.Piani.Last().numero;
+        Click(f, "msTVTop_ItemClicked", "import_da_dxf");
+        Click(f, "toolstrip_struttura_platformframe_ItemClicked", "calcolo_vento_auto");
+        Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
+
+        clParCalcolo pc = frmMain.Progetto.ParametriCalcolo;
+        double p = pc.vento_pressione / pc.vento_cp / 1000;
+        Func<clPiano, double> F = q => p * s.Pareti.Where(w => w.piano == q.numero && Math.Abs(Math.Cos(w.alfa)) > 0.99 && w.vento_cp_diretto[1] != 0)
+            .Sum(w => Math.Abs(w.vento_cp_diretto[1]) * w.Area / 1e6);
+        Assert.Equal(3, s.Piani.Count);
+        Assert.All(s.Piani, q => Assert.InRange(q.vento_Ty[1] - 0.5 * F(q) - s.Piani.Where(x => x.h_fond > q.h_fond).Sum(F), -0.05, 0.05));
         f.Dispose();
     }
 }

@@ -52,4 +52,30 @@ public class VelroViaSolverTests
         Assert.Equal(750, Val(nodes, "node n1", "condizione 2:", "Fz"), 3);
         Assert.Equal(250, Val(nodes, "node n2", "condizione 2:", "Fz"), 3);
     }
+
+    [Fact]
+    public void BarLoads_NonUniformKeepsEveryDirection()
+    {
+        // a linear load written with qx, qy and qz (as ixraVel writes it) loads the bar in every direction given
+        string dir = Run("NODES:[\nnode:1;X=0;Y=0;Z=0;constrain=1|1|1|1|0|0\nnode:2;X=4000;Y=0;Z=0;constrain=0|1|1|0|0|0\n]\n" + Head
+            + "BAR_LOADS:[\nbar:1;case=1;type=nup;xpos=-1|1;qx=0|0;qy=-2|-2;qz=-1|-1;sr=global\n]\n");
+        string nodes = Path.Combine(dir, "m_out_nlcf.dax");
+        Assert.Equal(4000, Val(nodes, "node n1", "condizione 1:", "Fy"), 3);
+        Assert.Equal(2000, Val(nodes, "node n1", "condizione 1:", "Fz"), 3);
+    }
+
+    [Fact]
+    public void Units_SectionsAndPositionsFollowNodeLengthUnit()
+    {
+        // UMm=mm takes the nodes to metres: the sections' UM=mm takes b and h to metres too (E in N/m2, q in N/m)
+        string dir = Run("UMm=mm\nNODES:[\nnode:1;X=0;Y=0;Z=0;constrain=1|1|1|1|0|0\nnode:2;X=4000;Y=0;Z=0;constrain=0|1|1|0|0|0\n]\n"
+            + Head.Replace("E=11000;G=690", "E=11000000000;G=690000000") + "BAR_LOADS:[\nbar:1;case=1;type=u;qz=-2000;sr=global\n]\n");
+        Assert.Equal(-0.0091, Val(Path.Combine(dir, "m_out_lcd_bar1.dat"), "condizione 1:", "x=0;", "Dz"), 4); // 5qL⁴/384EI
+        // and a concentrated load's pos_abs too: 1000 mm of a 4000 mm bar splits P 3/4 to 1/4
+        dir = Run("UMm=mm\nNODES:[\nnode:1;X=0;Y=0;Z=0;constrain=1|1|1|1|0|0\nnode:2;X=4000;Y=0;Z=0;constrain=0|1|1|0|0|0\n]\n" + Head
+            + "BAR_LOADS:[\nbar:1;case=1;type=f;Fz=-1000;pos_abs=1000;sr=global\n]\n");
+        string nodes = Path.Combine(dir, "m_out_nlcf.dax");
+        Assert.Equal(750, Val(nodes, "node n1", "condizione 1:", "Fz"), 3);
+        Assert.Equal(250, Val(nodes, "node n2", "condizione 1:", "Fz"), 3);
+    }
 }
