@@ -348,9 +348,10 @@ namespace ixraVel
                         if (um_m.ToLower().Contains("mm")) conv = 0.001;
                         if (um_m.ToLower().Contains("cm")) conv = 0.01;
 
-                        if (um_m.ToLower().TrimEnd('c', 'm') == "n") fm = 0.001;
-                        if (um_m.ToLower().TrimEnd('c', 'm') == "t") fm = 10.0;
-                        if (um_m.ToLower().TrimEnd('c', 'm') == "kg" || um_m.ToLower().TrimEnd('c', 'm') == "dan") fm = 0.01;
+                        string um_f = um_m.ToLower().TrimEnd('c', 'm');
+                        if (um_f == "n") fm = 0.001;
+                        if (um_f == "t") fm = 10.0;
+                        if (um_f == "kg" || um_f == "dan") fm = 0.01;
                         fm = conv * fm;
                     }
                     #endregion
