@@ -145,9 +145,15 @@ namespace ixraVel {
             classi_acciaio = xN.SelectSingleNode("classi_acciaio").InnerText;
             classe = xN.SelectSingleNode("classe").InnerText;
             gamma = clFunctionsGen.func_converti_string_to_db(xN.SelectSingleNode("gamma").InnerText);
-            // E is parsed as an int, so any fractional part in the file is not kept as written;
-            // the other strain and strength fields are not read here.
+            // E is parsed as an int, so any fractional part in the file is not kept as written.
             E = clFunctionsGen.func_converti_string_to_int(xN.SelectSingleNode("E").InnerText);
+            // The strength, the strains and the law are optional: a file without them keeps the
+            // current values.
+            fcd = clFunctionsGen.func_converti_string_to_db(clFunctionsGen.xml_get_innernode_or_attribute(xN, fcd, "fcd"));
+            eps1 = clFunctionsGen.func_converti_string_to_db(clFunctionsGen.xml_get_innernode_or_attribute(xN, eps1, "eps1"));
+            epsu = clFunctionsGen.func_converti_string_to_db(clFunctionsGen.xml_get_innernode_or_attribute(xN, epsu, "epsu"));
+            comportamento = clFunctionsGen.func_converti_string_to_int(clFunctionsGen.xml_get_innernode_or_attribute(xN, comportamento, "comportamento"));
+            trazione_compressione = clFunctionsGen.func_converti_string_to_int(clFunctionsGen.xml_get_innernode_or_attribute(xN, trazione_compressione, "trazione_compressione"));
         }
 
         /// scrivo gli attributi nel nodo xml

@@ -149,4 +149,24 @@ public class ProjectTests : IDisposable
         c.xml_read(x);
         Assert.Equal(new[] { 160.0, 80 }, new[] { c.colmo.b, c.arcareccio.b });
     }
+
+    // A concrete material read from its node keeps its law (parabola-rectangle, compression only, fcd 20 reached at
+    // eps1 0.002): sigma at a strain of -0.001 is 15; the node of an older file, without those elements, keeps the
+    // elastic defaults (E·eps)
+    [Fact]
+    public void Materiale_cls_letto_con_la_sua_legge()
+    {
+        var doc = new XmlDocument();
+        XmlNode x = doc.CreateElement("materiale");
+        foreach (string n in "numero tipo classe_legno classi_acciaio classe gamma E".Split(' '))
+            x.AppendChild(doc.CreateElement(n)).InnerText = n == "E" ? "30000" : "1";
+        var vecchio = new clMaterialeAste();
+        vecchio.xml_read(x);
+        Assert.Equal(-30, vecchio.sigma(-0.001), 9);
+        foreach (var v in new[] { ("fcd", 20.0), ("eps1", 0.002), ("epsu", 0.0035), ("comportamento", 2), ("trazione_compressione", 1) })
+            x.AppendChild(doc.CreateElement(v.Item1)).InnerText = v.Item2.ToString();
+        var cls = new clMaterialeAste();
+        cls.xml_read(x);
+        Assert.Equal(new[] { 15.0, 20, 0 }, new[] { cls.sigma(-0.001), cls.sigma(-0.003), cls.sigma(0.001) }.Select(s => Math.Round(s, 9)));
+    }
 }
