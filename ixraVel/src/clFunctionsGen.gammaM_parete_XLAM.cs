@@ -670,9 +670,8 @@ namespace ixraVel
             catch (Exception e2)
             {
                 MessageBox.Show("Impossibile importare correttamente le sollecitazioni delle pareti X-Lam:\n"+ e2.Message);
+                return false;
             }
-            // The file is saved even after an exception was caught, and the method returns true in
-            // that case as well.
             if (bsave) doc.Save(fileXmlDati);
 
             return true;

@@ -52,6 +52,20 @@ public class XLamTests : IDisposable
         f.Dispose();
     }
 
+    // Forces of a wall that cannot be read (a section named 1' breaks the search of its rows): the import tells
+    // the error and returns false, as its other failures do, not true as if the forces had been read.
+    [Fact]
+    public void Sollecitazioni_XLam_non_lette_import_fallito()
+    {
+        var visti = Programma.Rispondi(DialogResult.OK);
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, File.ReadAllText(Path.Combine(DataDir(), "xlam_soll.xml")).Replace("num=\"1\"", "num=\"1'\""));
+        var w = new clParete_PlatformFrame { numero = 1 };
+        var comb = new System.Collections.Generic.List<clCombinazioneCarico> { new clCombinazioneCarico { numero = 1, tipo = 1, idurata_car_min = 4 } };
+        Assert.False(clFunctionsGen.parete_XLAM_importa_sollecitazioni(ref w, "", file, ref comb, true));
+        Assert.Single(visti);
+    }
+
     [Fact]
     public void Connessione_solaio_parete_XLam_salvata_e_riaperta()
     {
