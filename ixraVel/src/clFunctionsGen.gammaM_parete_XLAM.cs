@@ -699,9 +699,9 @@ namespace ixraVel
                 parete.XLam.ListTratti.Add(new double[5] { x1, x2, quota_mm,0,0 });
                 x1 = ListaAperture[j][1];
             }
-            // The last segment ends at x2, which is the wall width b only when there are no
-            // openings; otherwise x2 stays at the left edge of the last opening.
-            parete.XLam.ListTratti.Add(new double[5] { x1, x2, quota_mm,0,0 });
+            // The last segment runs from the last opening's right edge (0 without openings) to the
+            // wall width b.
+            parete.XLam.ListTratti.Add(new double[5] { x1, parete.b, quota_mm,0,0 });
 
             return true;
         }

@@ -66,6 +66,16 @@ public class XLamTests : IDisposable
         Assert.Single(visti);
     }
 
+    // The solid stretches of a 4 m wall with a door from 1000 to 2200 mm, at 50 mm: 0-1000 and 2200-4000 (the wall's end).
+    [Fact]
+    public void Tratti_XLam_ai_lati_della_porta()
+    {
+        var w = new clParete_PlatformFrame { b = 4000 };
+        w.Aperture.Add(new clApertura { x = 1000, b = 1200, y = 0, h = 2100 });
+        clFunctionsGen.parete_XLAM_calcola_tratti(ref w, 50);
+        Assert.Equal(new[] { new[] { 0.0, 1000 }, new[] { 2200.0, 4000 } }, w.XLam.ListTratti.Select(t => new[] { t[0], t[1] }));
+    }
+
     [Fact]
     public void Connessione_solaio_parete_XLam_salvata_e_riaperta()
     {
