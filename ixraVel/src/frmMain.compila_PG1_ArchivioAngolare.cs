@@ -344,18 +344,15 @@ namespace ixraVel {
 
           // id_conn
           pProp1=pProp.AddChildItem(PropertyItemType.Combo, "connettore", "");
-          // The choices are numbered by position among the connettore nodes, starting at 0, so a
-          // chosen index refers to the node order and not to the id attribute. When a connector
-          // has no description, its id is shown instead.
-          ndx=0; foreach(XmlNode onode4 in onode.SelectNodes("connettori/connettore")) {
+          // Each choice holds the connector's id attribute, the one the configuration's id_conn
+          // names. When a connector has no description, its id is shown instead.
+          foreach(XmlNode onode4 in onode.SelectNodes("connettori/connettore")) {
             s="";
             if(onode4.Attributes.GetNamedItem("descrizione")!=null) s=onode4.Attributes.GetNamedItem("descrizione").Value;
             if(s=="" && onode4.Attributes.GetNamedItem("id")!=null) s=onode4.Attributes.GetNamedItem("id").Value;
-            // ndx counts every connector, including those with neither description nor id, so the
-            // indices stay aligned with the node order.
-            pProp1.Constraints.Add(s, ndx);
-            if(onode4==onode3) pProp1.Value=ndx;
-            ndx++;
+            ss=""; if(onode4.Attributes.GetNamedItem("id")!=null) ss=onode4.Attributes.GetNamedItem("id").Value;
+            pProp1.Constraints.Add(s, ss);
+            if(onode4==onode3) pProp1.Value=ss;
           }
           pProp1.Tag=onodeCar.Name+par_sep+onode2.Name+par_sep+"id_conn"+par_sep+i.ToString();
           pProp1.Description="connettore";

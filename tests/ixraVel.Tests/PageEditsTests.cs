@@ -328,6 +328,29 @@ public class PageEditsTests : IDisposable
         }
     }
 
+    // The bracket archive's page, a configuration's "connettore" row: the second connector picked and written to the archive
+    // by the row's tag is the one the configuration shows again (the row holds the connector's id, which the configuration reads)
+    [Fact]
+    public void Archivio_angolari_connettore_della_configurazione()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain f = Programma.Avvia())
+        {
+            f.Show();
+            var x = new System.Xml.XmlDocument();
+            x.Load(frmMain.ArchivioComponentiFile);
+            x.SelectSingleNode("*/ANGOLARI").InnerXml += "<angolare id='ang1' name='angolare 1'><connettori><connettore id='conn0' descrizione='chiodo 4x60' />"
+                + "<connettore id='conn1' descrizione='vite 5x50' /></connettori><caratteristiche><caratteristica giunzione='1' id_conn='conn0' /></caratteristiche></angolare>";
+            x.Save(frmMain.ArchivioComponentiFile = Path.Combine(Programma.Cartella("angolari"), "ArchivioComponenti.xml"));
+            f.compila_TV("archivio_angolari");
+            string nodo = "archivio_angolare|ang1", tag = "caratteristiche|caratteristica|id_conn|0";
+            var righe = Get<List<KeyValuePair<string, object>>>(Righe(Pagina(f, nodo).Categories).Single(i => i.Tag as string == tag).Constraints, "list");
+            Call(f, "func_xml_archivioangolari_update", "ang1", tag, Riga(Modifica(f, nodo, tag, righe.Single(c => c.Key == "vite 5x50").Value), tag));
+            f.compila_PG1_ArchivioAngolare("ang1", "ANGOLARI");
+            Assert.Equal("vite 5x50/1 lato", Righe(Get<AxXtremePropertyGrid.AxPropertyGrid>(f, "PG1").Categories).Single(i => i.Caption == "configurazione 1").Value);
+        }
+    }
+
     // An X-Lam wall 2500 long with panels of at most 1200: the last 100 join the second panel (1300), which ends the stretch
     [Fact]
     public void Pannelli_parete_resto_corto()
