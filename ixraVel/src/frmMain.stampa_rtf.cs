@@ -567,7 +567,8 @@ namespace ixraVel
                 clTrave t;
                 t = clFunctionsGen.func_Find_trave_legno("", num_trave, ref unione.travi);
                 clFunctionDisegna.disegna_trave_carichi_solaio(ref t, null, "", 0, 0, true, 0, true, true, "", false, ref VD1, "");
-                string file = t.fileimage_schema_carico_solaio;
+                // A negative number (all beams) usually finds no beam; the file name is then empty.
+                string file = t == null ? "" : t.fileimage_schema_carico_solaio;
                 Create_Bitmap_VD(file, ref VD1, -1, 0, 0, 0,0,true);
                 if (t != null && t.schema_carichi > 1 && Auth_CP != 1 && Auth_extra_TA == 0)
                 {

@@ -256,7 +256,7 @@ public class ReportTests
     }
 
     // The beam on supports' tree node "Tabulato verifiche" refused in free mode with the EXTRA module's warning; behind the check,
-    // the node and its page's "STAMPA RELAZIONE" write its combinations and its SLU and SLE checks; the platform-frame structure report,
+    // the node, its page's "STAMPA RELAZIONE" and the print of all its joint's beams write its combinations and its SLU and SLE checks; the platform-frame structure report,
     // split into its parts, prints the floors' checks once, with floor 1's check table and its rows in the SLE tables
     [Fact]
     public void Tabulato_trave_su_appoggi_e_verifiche_solai_della_struttura_scritti_con_il_modulo_EXTRA()
@@ -291,6 +291,10 @@ public class ReportTests
                 ToolStripMenuItem stampa = Get<ToolStripMenuItem>(f, "msTVTop1");
                 Assert.Equal(new object[] { "STAMPA RELAZIONE", true }, new object[] { stampa.Text, stampa.Available });
                 Call(f, "msTVTop_ItemClicked", stampa.Owner, new ToolStripItemClickedEventArgs(stampa));
+                testo.Add(Testo_rtf(rtf));
+                // every beam of its joint (a negative beam number, no report node): the joint's report
+                File.Delete(rtf = Relazione(f, "Relazione_di_calcolo.rtf"));
+                typeof(frmMain).GetMethod("stampa_rtf_tab_verifica_trave_solaio", BF).Invoke(f, new object[] { Get<clUnione>(f, "UnioneGlob"), -1, null });
                 testo.Add(Testo_rtf(rtf));
             }
             finally { frmMain.Auth = auth; frmMain.Auth_CP = cp; }
