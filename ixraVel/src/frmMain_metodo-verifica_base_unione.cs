@@ -1135,7 +1135,12 @@ namespace ixraVel
                         unione.xml_add_msg_marked(str1, curr_fn, curr_fn_titolo, curr_sub_fn, true);
                     }
                 }
-                if (viti_opposte || unione.tipo2 == "A2L")
+                // viti_opposte is set only further down, with the length checks; the same test
+                // (too short to cross two beams and reach n d into the third) is made here.
+                bool opposte = connettore.is_tipo_chiodo() && trave_2 != null && trave_3 != null && trave_2.esiste * trave_3.esiste > 0
+                    && connettore.rondella.H * connettore.rondella.esiste + (piastra_1 != null && piastra_1.esiste == 1 ? piastra_1.s : 0.0)
+                    + (connettore.tipo != 1 ? 6 : connettore.chiodo_tipo < 2 ? 12 : 8) * connettore.d + trave_1.b + trave_2.b > connettore.L;
+                if (opposte || unione.tipo2 == "A2L")
                 {
                     if (connettore.foratura.sfalsamento_file == 0)
                     {

@@ -121,6 +121,30 @@ public class JointTests
         click(40, 1);
     }
 
+    // LL2 (three 200 mm beams) with 8 mm screws: at 350 mm they cannot cross two beams and reach 6 d into the third, so
+    // they go in from both sides as opposite pairs, and two of them (700 mm) overlap in the 600 mm; at 500 mm they cross
+    // all three and are not opposite.
+    [Fact]
+    public void LL2_viti_opposte_che_si_sovrappongono()
+    {
+        using (frmMain m = Programma.Avvia())
+        {
+            m.Show();
+            Programma.Cartella("unioni");
+            frmMain.VerificaAutomatica = true;
+            F<ToolStripDropDownButton>(m, "mnu_unioni_base").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "LL2").PerformClick();
+            clConnettore c = Unione(m).bulloni[0];
+            c.tipo = 2;
+            c.d = 8;
+            foreach (double L in new[] { 350.0, 500.0 })
+            {
+                c.L = c.Lsec = L;
+                bool sovrapposte = Verifica(m, 1).xVerifiche.OuterXml.Contains("viti opposte genera sovrapposizione");
+                Assert.Equal(L == 350, sovrapposte);
+            }
+        }
+    }
+
     // Duplicated from the tree's tools: an independent copy of the joint, verified as the original.
     [Fact]
     public void LL1_duplicata()
