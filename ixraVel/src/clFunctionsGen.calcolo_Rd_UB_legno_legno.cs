@@ -57,7 +57,7 @@ namespace ixraVel
                     emin_mm = t2;
                     if (t3 > 0 && t3 < t2)
                         emin_mm = t3;
-                    n.InnerText = "lunghezza di ammorsamento della vite insufficiente: " + Math.Round(emin_mm, 1) + " < 8*d = " + 8.0 * connettore.d + " mm";
+                    n.InnerText = "lunghezza di ammorsamento della vite insufficiente: " + Math.Round(emin_mm, 1) + " < 4*d = " + 4.0 * connettore.d + " mm";
                     connettore.FvRk = 0;
                     connettore.FaxkRk = 0;
                     return root;

@@ -42,7 +42,7 @@ double alfa_deg = 999, double alfa2_deg = 999, double alfa3_deg = 999)
                     temp = t2;
                     // The message reports the shorter of the two checked thicknesses.
                     if ((t3 > 0 && t3 < t2)) temp = t3;
-                    xMsg.InnerText = "lunghezza di ammorsamento della vite insufficiente: " + Math.Round(temp, 1) + " < 8*d = " + 8 * connettore.d + " mm";
+                    xMsg.InnerText = "lunghezza di ammorsamento della vite insufficiente: " + Math.Round(temp, 1) + " < 4*d = " + 4 * connettore.d + " mm";
                     // On this exit both shear and withdrawal resistance are zeroed, so a rejected
                     // screw contributes nothing downstream.
                     connettore.FvRk = 0;

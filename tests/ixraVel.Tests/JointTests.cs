@@ -145,6 +145,30 @@ public class JointTests
         }
     }
 
+    // The timber-to-timber check (both the window's and the shared one) of an 8 mm screw that goes 20 mm into
+    // the second 200 mm beam: under the 4 d = 32 mm it asks, which its message gives; 40 mm is enough.
+    [Fact]
+    public void Vite_poco_ammorsata_legno_legno()
+    {
+        using (frmMain m = NuovaUnioneLL1())
+        {
+            clUnione u = Unione(m);
+            clTrave b1 = u.travi[0], b2 = u.travi[1], b3 = null;
+            clConnettore c = u.bulloni[0];
+            c.tipo = 2;
+            c.d = 8;
+            MethodInfo finestra = typeof(frmMain).GetMethod("calcolo_Rd_UB_legno_legno", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (double t2 in new[] { 20.0, 40.0 })
+            {
+                var x = (System.Xml.XmlNode)finestra.Invoke(m, new object[] { b1, b2, b3, 200.0, t2, 0.0, c, u, 999.0, 999.0, 999.0 });
+                string msg = t2 < 32 ? "lunghezza di ammorsamento della vite insufficiente: 20 < 4*d = 32 mm" : "";
+                Assert.Equal(msg, x.SelectSingleNode("messaggi").InnerText);
+                x = clFunctionsGen.calcolo_Rd_UB_legno_legno(ref b1, ref b2, ref b3, 200, t2, 0, ref c, ref u, 999, 999, 999);
+                Assert.Equal(msg, x.SelectSingleNode("messaggi").InnerText);
+            }
+        }
+    }
+
     // Duplicated from the tree's tools: an independent copy of the joint, verified as the original.
     [Fact]
     public void LL1_duplicata()
