@@ -987,7 +987,7 @@ namespace ixraVel
                             }
                             else
                             {
-                                boltForce = msd * (maxDist - axis) / inertia;
+                                boltForce = msd * (maxDist - axis) * boltArea / inertia;
                                 sigmaC = sigmaC * axis / (axis + dheff);
                                 break;
                             }
@@ -1050,7 +1050,7 @@ namespace ixraVel
                             }
                             else
                             {
-                                boltForce = -msd * (maxDist - compDepth) / inertia;
+                                boltForce = -msd * (maxDist - compDepth) * boltArea / inertia;
                                 sigmaC = sigmaC * compDepth / (compDepth + dheff);
                                 break;
                             }

@@ -201,6 +201,26 @@ public class WallPagesTests : IDisposable
         Assert.Equal(3533.33, w.func_hm(2000, 4000), 2);
     }
 
+    // A base plate 200 x 300 with two bolts (hole 14, clearance 1) at 50 and 250 under pure bending of 10 kNm either
+    // way: the elastic pure-bending run (option 4) gives the governing bolt's force, as the general run (option 0)
+    // does for the same plate, moment and neutral axis, not that bolt's stress.
+    [Fact]
+    public void Bullone_teso_della_piastra_a_flessione_semplice()
+    {
+        var fo = new clForatura { d = 14, gioco = 1 };
+        foreach (double y in new[] { 50.0, 250.0 }) fo.Fori.Add(new clForo { Pin = new[] { 100, y, 0 } });
+        var pl = new clPiastra { b = 200, h = 300 };
+        pl.Forature.Add(fo);
+        foreach (double M in new[] { -10.0, 10.0 })
+        {
+            double[] r4 = clFunctionsGen.func_calcola_asse_neutro(10000, 10, ref pl, 0, 0, 0, 0, 50, M, 0, 0, 4);
+            double[] r0 = clFunctionsGen.func_calcola_asse_neutro(10000, 10, ref pl, 0, 0, 0, 0, 50, M, 0, 0, 0);
+            Assert.Equal(r0[3], r4[3], 6);
+            Assert.True(r0[1] > 1000);
+            Assert.Equal(r0[1], r4[1], 6);
+        }
+    }
+
     [Fact]
     public void Holdown_di_archivio_modificato_nelle_pareti()
     {
