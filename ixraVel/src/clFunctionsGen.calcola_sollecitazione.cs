@@ -12,7 +12,7 @@ namespace ixraVel
         /// <summary>
         /// Adds one floor or roof load to the per-panel axial force N, eccentricity e and shear
         /// Vort held in sollecitazione. A distributed load accumulates on every panel it overlaps
-        /// and is also split over openings and overhangs. A concentrated load is written to the
+        /// and is also split over openings and overhangs. A concentrated load is added to the
         /// first panel that contains it.
         /// </summary>
         public static void func_calcola_sollecitazione(double carico_val_kN,
@@ -356,19 +356,23 @@ namespace ixraVel
                         for (i = 0; i < Arr_Lx.GetLength(0); i++)
                         {
                             // Concentrated load: the first panel containing Xin takes it all. N
-                            // and Vort are overwritten, not added, and the loop stops.
+                            // and Vort are added to the loads the panel already carries, and the
+                            // loop stops.
                             if ((Arr_Lx[i, 1] + Arr_Lx[i, 0] < Xin) || (Arr_Lx[i, 1] > XFin)) continue;
-                            sollecitazione.N[i] = Math.Round(carico_val_N * Math.Sin(alfa), 10);
-                            // Eccentricity of the point load from the panel centre, clamped below
-                            // to half the panel width.
-                            sollecitazione.e[i] = Xin - (Arr_Lx[i, 1]) - 0.5 * Arr_Lx[i, 0];    // nuovo 07/12/2012
+                            double N = sollecitazione.N[i];
+                            double dN = Math.Round(carico_val_N * Math.Sin(alfa), 10);
+                            sollecitazione.N[i] = N + dN;
+                            // Eccentricity of the point load from the panel centre, combined with
+                            // the earlier loads' one as their mean weighted by N (0 when the
+                            // total is 0), then clamped below to half the panel width.
+                            sollecitazione.e[i] = N + dN == 0 ? 0 : (N * sollecitazione.e[i] + dN * (Xin - (Arr_Lx[i, 1]) - 0.5 * Arr_Lx[i, 0])) / (N + dN);    // nuovo 07/12/2012
 
                             if (Math.Abs(sollecitazione.e[i]) > Arr_Lx[i, 0] / 2)
                             {
                                 sollecitazione.e[i] = Math.Sign(sollecitazione.e[i]) * Arr_Lx[i, 0] / 2;
                             }
 
-                            sollecitazione.Vort[i] = Math.Round(carico_val_N * Math.Cos(alfa), 10);
+                            sollecitazione.Vort[i] += Math.Round(carico_val_N * Math.Cos(alfa), 10);
                             break;
                         }
                     }

@@ -201,6 +201,30 @@ public class WallPagesTests : IDisposable
         Assert.Equal(3533.33, w.func_hm(2000, 4000), 2);
     }
 
+    // A post's point load, 5 kN of own weight, set a quarter into the first panel of wall 1, which already carries
+    // its floor's own weight: that panel's own-weight action keeps the floor's part and adds the post's (N summed, e
+    // their mean weighted by N); the other panels keep theirs.
+    [Fact]
+    public void Carico_concentrato_su_pannello_gia_caricato()
+    {
+        frmMain f = Struttura(out clStruttura_platform_frame s);
+        s.imposta_vento_neve_demo(ref frmMain.Progetto);
+        Calcola(f);
+        clParete_PlatformFrame w = s.Pareti[0];
+        clSollecitazione S = clFunctionsGen.func_find_sollecitazione("tag-pp", 0, ref w.Sollecitazioni);
+        double[] N = (double[])S.N.Clone(), e = (double[])S.e.Clone();
+        Assert.True(N[0] < -1000);
+        var p = new clSovraccarico { numero = w.get_numero_sovraccarico_new(), dXin = w.Arr_Lx[0, 1] + w.Arr_Lx[0, 0] / 4 };
+        p.carico.carico_pp = 5;
+        w.carichi.Add(p);
+        Calcola(f);
+        S = clFunctionsGen.func_find_sollecitazione("tag-pp", 0, ref w.Sollecitazioni);
+        Assert.Equal(N[0] - 5000, S.N[0], 6);
+        Assert.Equal((N[0] * e[0] + 5000 * w.Arr_Lx[0, 0] / 4) / (N[0] - 5000), S.e[0], 6);
+        for (int i = 1; i < N.Length; i++) Assert.Equal(N[i], S.N[i], 6);
+        f.Dispose();
+    }
+
     // A base plate 200 x 300 with two bolts (hole 14, clearance 1) at 50 and 250 under pure bending of 10 kNm either
     // way: the elastic pure-bending run (option 4) gives the governing bolt's force, as the general run (option 0)
     // does for the same plate, moment and neutral axis, not that bolt's stress.
