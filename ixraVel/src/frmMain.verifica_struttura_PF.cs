@@ -944,12 +944,13 @@ namespace ixraVel
 									Tx0 = Math.Abs(Tx0)*Math.Sign(P0.vento_cp_diretto[j]);
 									Ty0 = Math.Abs(Ty0)*Math.Sign(P0.vento_cp_diretto[j]);
 									// This keeps a running force-weighted centroid of the
-									// resultant. MyArr holds the Y line of action of the X forces,
-									// and MxArr holds the X line of action of the Y forces.
+									// resultant. MxArr holds the Y line of action of the X forces
+									// (it becomes the eccentricity of Tx), and MyArr holds the X
+									// line of action of the Y forces (that of Ty).
 									if(Tx0 != 0)
-									MyArr_sup[j] = (Tx0*P2[1] + TxArr_sup[j]*MyArr_sup[j])/(Tx0 + TxArr_sup[j]);
+									MxArr_sup[j] = (Tx0*P2[1] + TxArr_sup[j]*MxArr_sup[j])/(Tx0 + TxArr_sup[j]);
 									if(Ty0 != 0)
-									MxArr_sup[j] = (Ty0*P2[0] + TyArr_sup[j]*MxArr_sup[j])/(Ty0 + TyArr_sup[j]);
+									MyArr_sup[j] = (Ty0*P2[0] + TyArr_sup[j]*MyArr_sup[j])/(Ty0 + TyArr_sup[j]);
 									TxArr_sup[j] = TxArr_sup[j] + Tx0;
 									TyArr_sup[j] = TyArr_sup[j] + Ty0; 
 								} //S_V == nothing
