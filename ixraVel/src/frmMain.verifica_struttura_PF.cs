@@ -986,8 +986,9 @@ namespace ixraVel
 				if(tsb_stopCalc.Checked)
 				{goto sfcalcolo;}
 
-				// Adds the wind resultants of the storey directly above to each storey. The
-				// eccentricity is recomputed as the force-weighted mean of the two.
+				// Adds the wind resultants of the storey directly above to each storey. Each
+				// eccentricity is recomputed as the mean of the two of its force, weighted by
+				// it, the upper one first moved from the upper stiffness centre to this one.
 				for(int k=0;k<lstPiani.Count;k++)
 				{
 					clPiano P = lstPiani[k];
@@ -1006,11 +1007,11 @@ namespace ixraVel
 						{
 							double Txi = P.vento_Tx[j] + TxArr[j];
 							if(Txi != 0) 
-							P.vento_eccTx[j] = (TxArr[j]*MyArr[j] + P.vento_eccTx[j]*P.vento_Tx[j])/Txi;
+							P.vento_eccTx[j] = (TxArr[j]*(MxArr[j] + (P.Pk[1] - pSup.Pk[1])/1000) + P.vento_eccTx[j]*P.vento_Tx[j])/Txi;
 							
 							double Tyi = P.vento_Ty[j] + TyArr[j];
 							if(Tyi != 0)
-							P.vento_eccTy[j] = (TyArr[j]*MxArr[j] + P.vento_eccTy[j]*P.vento_Ty[j])/Tyi;
+							P.vento_eccTy[j] = (TyArr[j]*(MyArr[j] + (pSup.Pk[0] - P.Pk[0])/1000) + P.vento_eccTy[j]*P.vento_Ty[j])/Tyi;
 								
 							P.vento_Tx[j] = Txi;
 							P.vento_Ty[j] = Tyi;

@@ -363,13 +363,13 @@ public class StructureTests : IDisposable
         Assert.Equal(3, s.Piani.Count);
         Assert.All(s.Piani, q => Assert.InRange(q.vento_Ty[1] - 0.5 * F(q) - s.Piani.Where(x => x.h_fond > q.h_fond).Sum(F), -0.05, 0.05));
         // and its eccentricities (m) from the storey's stiffness centre, at each condition: Tx's from the Y of the X forces' resultant
-        // (Pk y - y), Ty's from the X of the Y forces' (x - Pk x), each 0 with no force; the top storey carries half of its own walls
-        foreach (clPiano q in s.Piani.Where(x => x.h_fond == s.Piani.Max(y => y.h_fond)))
+        // (Pk y - y), Ty's from the X of the Y forces' (x - Pk x), each 0 with no force; half of its own walls and all of those above
+        foreach (clPiano q in s.Piani)
             for (int j = 0; j < 2; j++)
             {
-                var muri = s.Pareti.Where(w => w.piano == q.numero).Select(w => new { w, V = clFunctionsGen.func_find_sollecitazione("tag-vento-" + j, 0, ref w.Sollecitazioni_condizione) })
+                var muri = s.Pareti.Where(w => s.Piani.Single(x => x.numero == w.piano).h_fond >= q.h_fond).Select(w => new { w, V = clFunctionsGen.func_find_sollecitazione("tag-vento-" + j, 0, ref w.Sollecitazioni_condizione) })
                     .Where(m => m.V != null).Select(m => new { x = (m.w.Pin[0] + m.w.Pfin[0]) / 2, y = (m.w.Pin[1] + m.w.Pfin[1]) / 2,
-                        F = Math.Sign(m.w.vento_cp_diretto[j]) * Math.Abs(m.V.Vort[0] * m.w.Area / 1e6), c = Math.Abs(Math.Sin(m.w.alfa)), sn = Math.Abs(Math.Cos(m.w.alfa)) }).ToList();
+                        F = (m.w.piano == q.numero ? 0.5 : 1) * Math.Sign(m.w.vento_cp_diretto[j]) * Math.Abs(m.V.Vort[0] * m.w.Area / 1e6), c = Math.Abs(Math.Sin(m.w.alfa)), sn = Math.Abs(Math.Cos(m.w.alfa)) }).ToList();
                 double Tx = muri.Sum(m => m.F * m.c), Ty = muri.Sum(m => m.F * m.sn);
                 Assert.InRange(q.vento_eccTx[j] - (Math.Abs(Tx) < 0.01 ? 0 : (q.Pk[1] - muri.Sum(m => m.F * m.c * m.y) / Tx) / 1000), -0.011, 0.011);
                 Assert.InRange(q.vento_eccTy[j] - (Math.Abs(Ty) < 0.01 ? 0 : (muri.Sum(m => m.F * m.sn * m.x) / Ty - q.Pk[0]) / 1000), -0.011, 0.011);
