@@ -943,14 +943,15 @@ namespace ixraVel
 									Ty0 = Math.Round(Ty0, 4);
 									Tx0 = Math.Abs(Tx0)*Math.Sign(P0.vento_cp_diretto[j]);
 									Ty0 = Math.Abs(Ty0)*Math.Sign(P0.vento_cp_diretto[j]);
-									// This keeps a running force-weighted centroid of the
-									// resultant. MxArr holds the Y line of action of the X forces
-									// (it becomes the eccentricity of Tx), and MyArr holds the X
-									// line of action of the Y forces (that of Ty).
+									// This sums the moments of the forces, divided by the force
+									// sums below, so forces that cancel on the way lose nothing.
+									// MxArr holds the Y line of action of the X forces (it becomes
+									// the eccentricity of Tx), and MyArr holds the X line of action
+									// of the Y forces (that of Ty).
 									if(Tx0 != 0)
-									MxArr_sup[j] = (Tx0*P2[1] + TxArr_sup[j]*MxArr_sup[j])/(Tx0 + TxArr_sup[j]);
+									MxArr_sup[j] = MxArr_sup[j] + Tx0*P2[1];
 									if(Ty0 != 0)
-									MyArr_sup[j] = (Ty0*P2[0] + TyArr_sup[j]*MyArr_sup[j])/(Ty0 + TyArr_sup[j]);
+									MyArr_sup[j] = MyArr_sup[j] + Ty0*P2[0];
 									TxArr_sup[j] = TxArr_sup[j] + Tx0;
 									TyArr_sup[j] = TyArr_sup[j] + Ty0; 
 								} //S_V == nothing
@@ -961,12 +962,15 @@ namespace ixraVel
 					{
 						double Px = P.Pk[0];
 						double Py = P.Pk[1];
+						MxArr_sup[j] = MxArr_sup[j]/TxArr_sup[j];
+						MyArr_sup[j] = MyArr_sup[j]/TyArr_sup[j];
 						
 						TxArr_sup[j] = Math.Round(TxArr_sup[j], 2);
 						TyArr_sup[j] = Math.Round(TyArr_sup[j], 2);
 						
 						// The centroid is turned into an eccentricity from the stiffness centre
-						// and converted with /1000. It is zeroed when the matching force is zero.
+						// and converted with /1000. It is zeroed when the matching force is zero
+						// (the division above means nothing there).
 						MxArr_sup[j] = Py - MxArr_sup[j];
 						MyArr_sup[j] = MyArr_sup[j] - Px;
 							

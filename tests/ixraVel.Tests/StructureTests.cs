@@ -353,6 +353,8 @@ public class StructureTests : IDisposable
         frmMain.Progetto.dxf_pianta_tipo = Path.Combine(Application.StartupPath, "demo", "dxf", "pianta_tipo.dxf");
         s.piano_attivo = s.Piani.Last().numero;
         Click(f, "msTVTop_ItemClicked", "import_da_dxf");
+        // its back wall (y 5950) 600 higher, the high side of a mono-pitch roof: its force at 0° no longer equals the front wall's
+        s.Pareti.Single(w => w.piano == s.piano_attivo && w.Pin[1] == 5950).scostamenti_z_sup = new double[] { 600, 600 };
         Click(f, "toolstrip_struttura_platformframe_ItemClicked", "calcolo_vento_auto");
         Call(f, "strutturaToolStripMenuItem_Click", null, EventArgs.Empty);
 
