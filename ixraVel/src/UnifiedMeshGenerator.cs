@@ -110,7 +110,7 @@ namespace ixraVel
             var processedIndices = new Dictionary<int, bool>();
 
             // Pairing is greedy. Each triangle merges with the first later unprocessed neighbour
-            // found, so the result depends on triangle order.
+            // found that forms a convex quad with it, so the result depends on triangle order.
             for (int i = 0; i < mesh.Triangles.Count; i++)
             {
                 if (processedIndices.ContainsKey(i)) continue;
@@ -189,14 +189,29 @@ namespace ixraVel
                 if (!isShared) unique.Add(n2);
             }
 
-            // Caso ideale: 2 nodi condivisi e 2 nodi unici
-            if (shared.Count == 2 && unique.Count == 2)
+            // Caso ideale: 2 nodi condivisi e 2 nodi unici, e quad convesso: le diagonali
+            // shared[0]-shared[1] e unique[0]-unique[1] si incrociano
+            if (shared.Count == 2 && unique.Count == 2
+                && OppositeSides(shared[0].Position, shared[1].Position, unique[0].Position, unique[1].Position)
+                && OppositeSides(unique[0].Position, unique[1].Position, shared[0].Position, shared[1].Position))
             {
                 // Crea quad con ordinamento appropriato
                 return new QuadElement(shared[0], unique[0], shared[1], unique[1], t1.Origine, 0);
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// True when p and q lie strictly on opposite sides of the line through a and b, in the
+        /// plane of the four points.
+        /// </summary>
+        private bool OppositeSides(Point3D a, Point3D b, Point3D p, Point3D q)
+        {
+            var ab = new Point3D(b.X - a.X, b.Y - a.Y, b.Z - a.Z);
+            var cp = CrossProduct(ab, new Point3D(p.X - a.X, p.Y - a.Y, p.Z - a.Z));
+            var cq = CrossProduct(ab, new Point3D(q.X - a.X, q.Y - a.Y, q.Z - a.Z));
+            return cp.X * cq.X + cp.Y * cq.Y + cp.Z * cq.Z < 0;
         }
 
         /// <summary>

@@ -96,6 +96,23 @@ namespace ixraVel.Tests
             }
         }
 
+        // Quads merged from the triangles of a 4 x 4 panel with a V notch in its bottom edge (area 14):
+        // two triangles pair only where their union is a convex quad, so no element has a corner
+        // turning the wrong way; one quad and one triangle still cover the area.
+        [Fact]
+        public void Mesh_a_quad_solo_quad_convessi()
+        {
+            var intaglio = new List<Point3D> { new Point3D(0, 0, 0), new Point3D(2, 1, 0), new Point3D(4, 0, 0),
+                new Point3D(4, 4, 0), new Point3D(0, 4, 0) };
+            UnifiedMesh mesh = new UnifiedMeshGenerator().GenerateMesh(new List<PolygonRegion> { new PolygonRegion("V", intaglio, new List<List<Point3D>>(), "", false) }, new List<Line1D>(), true);
+            Assert.Equal(14, mesh.Triangles.Sum(t => t.CalculateArea()) + mesh.Quads.Sum(q => q.CalculateArea()), 6);
+            QuadElement q = Assert.Single(mesh.Quads);
+            var n = new[] { q.Node1.Position, q.Node2.Position, q.Node3.Position, q.Node4.Position };
+            var giri = Enumerable.Range(0, 4).Select(i => Math.Sign((n[(i + 1) % 4].X - n[i].X) * (n[(i + 2) % 4].Y - n[(i + 1) % 4].Y)
+                - (n[(i + 1) % 4].Y - n[i].Y) * (n[(i + 2) % 4].X - n[(i + 1) % 4].X))).ToList();
+            Assert.True(giri.All(g => g == giri[0] && g != 0), string.Join(" ", n));
+        }
+
         // Seismic risk class: PAM is the area under the cost-rate curve, the SLR rectangle and the
         // four trapezoids SLC-SLV, SLV-SLD, SLD-SLO and SLO-SLID (CG 8.3.4.1).
         [Fact]
