@@ -1264,12 +1264,11 @@ namespace ixraVel
             foreach (clForo f in foratura_orig.Fori)
             {
                 double[] P = new double[] { f.Pin[0], f.Pin[1] };
-                // The rotation is always about this pattern's own Pin. Prot only switches it on or
-                // off. With ordTransf 1 and a rotation, the point is rotated and then moved by
-                // (dx, dy).
+                // The rotation is about the pivot Prot. With ordTransf 1 and a rotation, the point
+                // is rotated and then moved by (dx, dy).
                 if (ordTransf == 1 && Prot != null && Rot != 0)
                 {
-                    P = clFunctionsGen.geomPoint2D_rotated(P, Pin, Rot);
+                    P = clFunctionsGen.geomPoint2D_rotated(P, Prot, Rot);
                     P = new double[] { P[0] + dx, P[1] + dy };
                 }
                 // Without a rotation, or with ordTransf 0, the point is first moved by (dx, dy).
@@ -1280,7 +1279,7 @@ namespace ixraVel
                 // With ordTransf 0 the rotation follows the translation.
                 if (ordTransf == 0 && Prot != null && Rot != 0)
                 {
-                    P = clFunctionsGen.geomPoint2D_rotated(P, Pin, Rot);
+                    P = clFunctionsGen.geomPoint2D_rotated(P, Prot, Rot);
                 }
                 clForo foro = new clForo();
                 foro.d = f.d;

@@ -169,6 +169,22 @@ public class MembersAndDrawingsTests
         Assert.Equal(new double[] { 0, 70, 50, 100, 3000, 100, 3000, -100, 0, -100 }, V.Cast<double>());
     }
 
+    // Holes at (200, 0) and (300, 0) copied into another pattern, turned 90° about the pivot (100, 0): rotated then
+    // moved by (50, 0) they land at (150, 100) and (150, 200); moved first, at (100, 150) and (100, 250). The pivot
+    // given, not the receiving pattern's own Pin (here 500, 500), is the centre of the turn.
+    [Fact]
+    public void Foratura_copiata_ruotata_attorno_al_perno()
+    {
+        var orig = new clForatura();
+        orig.Fori.Add(new clForo { Pin = new double[] { 200, 0 } });
+        orig.Fori.Add(new clForo { Pin = new double[] { 300, 0 } });
+        var copia = new clForatura { Pin = new double[] { 500, 500, 0 } };
+        copia.copia_fori(orig, true, 50, 0, Math.PI / 2, new double[] { 100, 0 }, 1);
+        Assert.Equal(new[] { 150.0, 100, 150, 200 }, copia.Fori.SelectMany(h => h.Pin).Select(v => Math.Round(v, 6)));
+        copia.copia_fori(orig, true, 50, 0, Math.PI / 2, new double[] { 100, 0 }, 0);
+        Assert.Equal(new[] { 100.0, 150, 100, 250 }, copia.Fori.SelectMany(h => h.Pin).Select(v => Math.Round(v, 6)));
+    }
+
     [Fact]
     public void EsecutiviPareti_Piante_Computo()
     {
