@@ -417,7 +417,7 @@ namespace ixraVel
         /// <summary>
         /// Rebuilds Cordoni from the section. The list is cleared first, so a null section or an
         /// unsupported type leaves it empty and returns 0. The section type is read from
-        /// sezione.tipi at index this.tipo.
+        /// sezione.tipi at index sezione.tipo.
         /// </summary>
         public int imposta_cordoni_da_sezione(clSezione sezione,int opt_interna,int opt_esterna,double dL)
         {
@@ -426,7 +426,7 @@ namespace ixraVel
 
             if (sezione == null) return 0;
 
-            string sz = sezione.tipi[this.tipo];
+            string sz = sezione.tipi[sezione.tipo];
             // Only a shortening is applied: a positive dL becomes 0, and a negative dL shortens
             // each bead.
             if(dL>0) dL=0;

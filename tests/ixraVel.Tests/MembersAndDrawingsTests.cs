@@ -146,6 +146,24 @@ public class MembersAndDrawingsTests
         Assert.Contains("scheda tipo : " + frmMain.unioni.Find(x => x.numero == n).scheda_nodo_tipo, File.ReadAllText(dxf));
     }
 
+    // Beads from the section: the shape follows the section's own type, not the weld's. An HEA 200 (h 190, r 18,
+    // flanges 10) under a full-penetration weld gets the double web bead 190 - 2 (18 + 10) = 134 long; a round
+    // tube under a fillet weld is no HEA and gets none.
+    [Fact]
+    public void Saldatura_cordoni_dal_tipo_della_sezione()
+    {
+        var s = new clSaldatura { tipo = 1, a = 5 };
+        var hea = new clSezione { tipo = 0, h = 190, b = 200, a = 6.5, e = 10, r = 18 };
+        Assert.Equal(1, s.imposta_cordoni_da_sezione(hea, 0, 0, 0));
+        clSaldaturaCordone c = Assert.Single(s.Cordoni);
+        Assert.Equal(134, c.L, 6);
+        Assert.Equal(6.5, c.dist_cordoni, 6);
+
+        s = new clSaldatura { tipo = 0, a = 5 };
+        Assert.Equal(0, s.imposta_cordoni_da_sezione(new clSezione { tipo = 5, h = 200, b = 200, a = 6.5, e = 10, r = 18 }, 0, 0, 0));
+        Assert.Empty(s.Cordoni);
+    }
+
     // A plain rectangular plate drawn with its dimensions (disegna_piastra_2D with quote): in this mode only sloped
     // sides are dimensioned, and a rectangle has none, so its block holds no dimension.
     [Fact]
