@@ -1079,10 +1079,10 @@ namespace ixraVel
             }
             // Rotation keeps the distance from the centre and adds angle_rad to the polar angle.
             ret = geomPolar(centro, ang + angle_rad, dist);
-            // A point on the centre comes back as (0,0), not as the centre itself.
+            // A point on the centre has no polar angle (ang is NaN there) and stays on the centre.
             if(dist==0)
             {
-                ret = new double[2];
+                ret = new double[] { Pcentre[0], Pcentre[1] };
             }
             return ret;
         }//------------------------

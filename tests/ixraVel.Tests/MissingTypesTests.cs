@@ -113,6 +113,16 @@ namespace ixraVel.Tests
             Assert.True(giri.All(g => g == giri[0] && g != 0), string.Join(" ", n));
         }
 
+        // A 2 x 1 outline turned 90° about its own first corner (3, 2): that corner stays where it is, and the
+        // others swing round it to (3, 4), (2, 4) and (2, 2).
+        [Fact]
+        public void Contorno_ruotato_attorno_al_suo_vertice()
+        {
+            double[,] V = clFunctionsGen.get_Vertex_array_rotated_moved(new double[,] { { 3, 2 }, { 5, 2 }, { 5, 3 }, { 3, 3 } },
+                null, Math.PI / 2, new double[] { 3, 2 }, null);
+            Assert.Equal(new double[] { 3, 2, 3, 4, 2, 4, 2, 2 }, V.Cast<double>().Select(v => Math.Round(v, 6)));
+        }
+
         // Seismic risk class: PAM is the area under the cost-rate curve, the SLR rectangle and the
         // four trapezoids SLC-SLV, SLV-SLD, SLD-SLO and SLO-SLID (CG 8.3.4.1).
         [Fact]
