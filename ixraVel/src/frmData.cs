@@ -466,6 +466,7 @@ namespace ixraVel
 					DialogResult res = MessageBox.Show("Vuoi salvare le modifiche?", "salva", MessageBoxButtons.YesNoCancel);
 					if (res == DialogResult.No) {
 						this.saved = true;
+						this.comunica("calcola", "", null);
 						Close();
 					}
 					if (res == DialogResult.Yes) {
@@ -475,6 +476,7 @@ namespace ixraVel
 						return;
 					}
 				} else {
+					this.comunica("calcola", "", null);
 					Close();
 				}
 			}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -82,6 +83,23 @@ public class SolverCallTests : IDisposable
         Assert.Equal(10000, cap.L);
         Assert.True(Reazioni(cap) > R0 * 1.1);
         f.Dispose();
+    }
+
+    // Load combinations (frmData) › "calcola": the program is told to compute when the combinations were saved
+    // already, and when the save it then asks for is declined
+    [Fact]
+    public void Combinazioni_calcola_avvia_il_calcolo()
+    {
+        var visti = Programma.Rispondi(DialogResult.No);
+        var avvisi = new List<string>();
+        foreach (bool modificate in new[] { false, true })
+        {
+            var d = new frmData { modo = "combinazioni_carico", saved = !modificate };
+            d.CommunicateEvent += (azione, tag, obj) => avvisi.Add(azione);
+            Programma.Call(d, "Msmenu_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "calcola" }));
+        }
+        Assert.Equal(new[] { "salva" }, visti);
+        Assert.Equal(new[] { "calcola", "calcola" }, avvisi);
     }
 
     // the truss's support reactions: the vertical forces of its nodes in the solver's first combination
