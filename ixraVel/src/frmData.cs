@@ -692,7 +692,7 @@ namespace ixraVel
 			sf.Title = "export csv combinazioni carico";
 			sf.InitialDirectory=frmMain.Progetto.DirWork;
 			sf.FileName="combinazioni_calcolo_kip.csv";
-			sf.ShowDialog();
+			if (sf.ShowDialog() != DialogResult.OK) return;
 			
 			if (sf.FileName == null) return;
 			if (sf.FileName=="") return;

@@ -86,4 +86,42 @@ public class StartTests : IDisposable
         main.Dispose();
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "files", "ArchivioComponenti.xml"), archivio, true);
     }
+
+    // The program's file dialog answered as it opens: OK on the file given, or Cancel where none is given.
+    static Timer Dialogo(string file)
+    {
+        var t = new Timer { Interval = 50 };
+        t.Tick += (s, e) =>
+        {
+            foreach (Form d in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "DialogForm").ToList())
+            {
+                var fd = (FileDialog)d.GetType().GetField("owner", Programma.BF).GetValue(d);
+                if (file != null) ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Programma.BF).GetValue(fd)).Text = file;
+                ((Button)typeof(FileDialog).GetField(file == null ? "cancelButton" : "openSaveButton", Programma.BF).GetValue(fd)).PerformClick();
+            }
+        };
+        t.Start();
+        return t;
+    }
+
+    // Load combinations (frmData) › esporta in formato csv, its save dialog cancelled: no file written; given a name, that file
+    [Fact]
+    public void Combinazioni_export_csv()
+    {
+        string dir = Programma.Cartella("export"), cwd = Environment.CurrentDirectory;
+        var d = new frmData { modo = "combinazioni_carico" };
+        d.Condizioni_Carico.Add(new clCondizioneCarico { numero = 1, descrizione = "G1" });
+        d.Combinazioni_Carico.Add(new clCombinazioneCarico { numero = 1, descrizione = "SLU", coeff_comb = new[] { 1.3 } });
+        try
+        {
+            Environment.CurrentDirectory = dir;
+            using (Dialogo(null))
+                Programma.Call(d, "MsbottonMenuDropDownItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Tag = "combinazioni_export" }));
+        }
+        finally { Environment.CurrentDirectory = cwd; }
+        Assert.Empty(Directory.GetFiles(dir));
+        using (Dialogo(Path.Combine(dir, "c.csv")))
+            Programma.Call(d, "MsbottonMenuDropDownItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Tag = "combinazioni_export" }));
+        Assert.Equal(new[] { ";1;", "G1;" + 1.3 + ";" }, File.ReadAllLines(Path.Combine(dir, "c.csv")));
+    }
 }
