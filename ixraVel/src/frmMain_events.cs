@@ -409,9 +409,9 @@ namespace ixraVel
                     }
 
                 RTB_report.Text += "\n ENTITIES \n";
-                foreach (vdBlock blk in VD2.ActiveDocument.Entities)
+                foreach (vdFigure ent in VD2.ActiveDocument.Entities)
                     {
-                        RTB_report.Text += " - ent : " + blk.Name + " \n";
+                        RTB_report.Text += " - ent : " + ent.Type + " \n";
                     }
             }
             catch (Exception ex)

@@ -104,6 +104,24 @@ public class StartTests : IDisposable
         return t;
     }
 
+    // test › extra › read dxf on the shipped demo/saldatura2004.dxf, three polylines: every entity listed by its type, none taken for a block
+    [Fact]
+    public void Read_dxf_elenca_le_entita()
+    {
+        var visti = Programma.Rispondi(DialogResult.OK);
+        var main = Programma.Avvia();
+        main.Show();
+        using (Dialogo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "demo", "saldatura2004.dxf")))
+            Programma.Call(main, "readDxfToolStripMenuItem_Click", null, EventArgs.Empty);
+        var VD2 = Programma.Get<AxVDProLib5.AxVDPro>(main, "VD2");
+        string testo = Programma.Get<RichTextBox>(main, "RTB_report").Text;
+        Assert.Empty(visti);
+        Assert.True(VD2.ActiveDocument.Entities.Count > 0);
+        Assert.Equal(VD2.ActiveDocument.Entities.Cast<VDProLib5.vdFigure>().Select(x => " - ent : " + x.Type + " "),
+            testo.Substring(testo.IndexOf("ENTITIES")).Split('\n').Where(l => l.StartsWith(" - ent")));
+        main.Dispose();
+    }
+
     // Load combinations (frmData) › esporta in formato csv, its save dialog cancelled: no file written; given a name, that file
     [Fact]
     public void Combinazioni_export_csv()
