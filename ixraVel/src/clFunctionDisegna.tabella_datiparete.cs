@@ -934,7 +934,11 @@ namespace ixraVel
                 min_pt = (double[])blk_tabella.GetBoundingBox();
                 dist_x = min_pt[2] + larg_tabella;
             }
-            catch { }
+            catch (Exception err)
+            {
+                // After an error the user is told, and the partly built table is still bordered and returned.
+                MessageBox.Show("Impossibile disegnare la tabella dati parete:\n" + err.Message, "tabella dati parete", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 
             // fine disegno
 

@@ -102,6 +102,26 @@ public class SolverCallTests : IDisposable
         Assert.Equal(new[] { "calcola", "calcola" }, avvisi);
     }
 
+    // The data table of a platform-frame wall (clFunctionDisegna.disegna_tabella_datiparete), on the first wall of a structure
+    // just generated (GENERA): its studs, as the generation lists them, have no seventh field, so the stud list fails and the
+    // table stops there; the partly drawn table comes back, and the user is told it could not be drawn
+    [Fact]
+    public void Tabella_dati_parete_non_disegnata_avvisa()
+    {
+        var visti = Programma.Rispondi(DialogResult.OK);
+        frmMain f = Programma.Avvia();
+        f.Show();
+        typeof(frmMain).GetField("Glob_mode2", All).SetValue(f, "PF");
+        Programma.Call(f, "nuova_struttura_PF", "");
+        Programma.Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+        var s = Programma.Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        clParete_PlatformFrame p = s.Pareti[0];
+        var VD = new AxVDProLib5.AxVDPro();
+        Assert.NotNull(clFunctionDisegna.disegna_tabella_datiparete(ref frmMain.Progetto, ref s, ref p, 0, ref VD));
+        Assert.Equal(new[] { "tabella dati parete" }, visti);
+        f.Dispose();
+    }
+
     // the truss's support reactions: the vertical forces of its nodes in the solver's first combination
     static double Reazioni(clCapriata cap)
     {
