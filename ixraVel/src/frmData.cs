@@ -466,6 +466,7 @@ namespace ixraVel
 					DialogResult res = MessageBox.Show("Vuoi salvare le modifiche?", "salva", MessageBoxButtons.YesNoCancel);
 					if (res == DialogResult.No) {
 						this.saved = true;
+						this.comunica("calcola", "", null);
 						Close();
 					}
 					if (res == DialogResult.Yes) {
@@ -475,6 +476,7 @@ namespace ixraVel
 						return;
 					}
 				} else {
+					this.comunica("calcola", "", null);
 					Close();
 				}
 			}
@@ -690,7 +692,7 @@ namespace ixraVel
 			sf.Title = "export csv combinazioni carico";
 			sf.InitialDirectory=frmMain.Progetto.DirWork;
 			sf.FileName="combinazioni_calcolo_kip.csv";
-			sf.ShowDialog();
+			if (sf.ShowDialog() != DialogResult.OK) return;
 			
 			if (sf.FileName == null) return;
 			if (sf.FileName=="") return;

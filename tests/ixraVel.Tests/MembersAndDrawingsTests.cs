@@ -146,6 +146,24 @@ public class MembersAndDrawingsTests
         Assert.Contains("scheda tipo : " + frmMain.unioni.Find(x => x.numero == n).scheda_nodo_tipo, File.ReadAllText(dxf));
     }
 
+    // Beads from the section: the shape follows the section's own type, not the weld's. An HEA 200 (h 190, r 18,
+    // flanges 10) under a full-penetration weld gets the double web bead 190 - 2 (18 + 10) = 134 long; a round
+    // tube under a fillet weld is no HEA and gets none.
+    [Fact]
+    public void Saldatura_cordoni_dal_tipo_della_sezione()
+    {
+        var s = new clSaldatura { tipo = 1, a = 5 };
+        var hea = new clSezione { tipo = 0, h = 190, b = 200, a = 6.5, e = 10, r = 18 };
+        Assert.Equal(1, s.imposta_cordoni_da_sezione(hea, 0, 0, 0));
+        clSaldaturaCordone c = Assert.Single(s.Cordoni);
+        Assert.Equal(134, c.L, 6);
+        Assert.Equal(6.5, c.dist_cordoni, 6);
+
+        s = new clSaldatura { tipo = 0, a = 5 };
+        Assert.Equal(0, s.imposta_cordoni_da_sezione(new clSezione { tipo = 5, h = 200, b = 200, a = 6.5, e = 10, r = 18 }, 0, 0, 0));
+        Assert.Empty(s.Cordoni);
+    }
+
     // A plain rectangular plate drawn with its dimensions (disegna_piastra_2D with quote): in this mode only sloped
     // sides are dimensioned, and a rectangle has none, so its block holds no dimension.
     [Fact]
@@ -167,6 +185,22 @@ public class MembersAndDrawingsTests
         clTrave t = new clTrave { b = 200, L = 3000, smussatura_sx_dx = 50, smussatura_sx_dz = 30 };
         double[,] V = t.calcola_VertexList_top();
         Assert.Equal(new double[] { 0, 70, 50, 100, 3000, 100, 3000, -100, 0, -100 }, V.Cast<double>());
+    }
+
+    // Holes at (200, 0) and (300, 0) copied into another pattern, turned 90° about the pivot (100, 0): rotated then
+    // moved by (50, 0) they land at (150, 100) and (150, 200); moved first, at (100, 150) and (100, 250). The pivot
+    // given, not the receiving pattern's own Pin (here 500, 500), is the centre of the turn.
+    [Fact]
+    public void Foratura_copiata_ruotata_attorno_al_perno()
+    {
+        var orig = new clForatura();
+        orig.Fori.Add(new clForo { Pin = new double[] { 200, 0 } });
+        orig.Fori.Add(new clForo { Pin = new double[] { 300, 0 } });
+        var copia = new clForatura { Pin = new double[] { 500, 500, 0 } };
+        copia.copia_fori(orig, true, 50, 0, Math.PI / 2, new double[] { 100, 0 }, 1);
+        Assert.Equal(new[] { 150.0, 100, 150, 200 }, copia.Fori.SelectMany(h => h.Pin).Select(v => Math.Round(v, 6)));
+        copia.copia_fori(orig, true, 50, 0, Math.PI / 2, new double[] { 100, 0 }, 0);
+        Assert.Equal(new[] { 100.0, 150, 100, 250 }, copia.Fori.SelectMany(h => h.Pin).Select(v => Math.Round(v, 6)));
     }
 
     [Fact]

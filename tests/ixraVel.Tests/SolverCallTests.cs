@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -81,6 +82,43 @@ public class SolverCallTests : IDisposable
         typeof(AxXtremePropertyGrid.AxPropertyGrid).GetMethod("CommitValue", All).Invoke(pg, new object[] { pg.FindItem("L [cm]"), "1000" });
         Assert.Equal(10000, cap.L);
         Assert.True(Reazioni(cap) > R0 * 1.1);
+        f.Dispose();
+    }
+
+    // Load combinations (frmData) › "calcola": the program is told to compute when the combinations were saved
+    // already, and when the save it then asks for is declined
+    [Fact]
+    public void Combinazioni_calcola_avvia_il_calcolo()
+    {
+        var visti = Programma.Rispondi(DialogResult.No);
+        var avvisi = new List<string>();
+        foreach (bool modificate in new[] { false, true })
+        {
+            var d = new frmData { modo = "combinazioni_carico", saved = !modificate };
+            d.CommunicateEvent += (azione, tag, obj) => avvisi.Add(azione);
+            Programma.Call(d, "Msmenu_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "calcola" }));
+        }
+        Assert.Equal(new[] { "salva" }, visti);
+        Assert.Equal(new[] { "calcola", "calcola" }, avvisi);
+    }
+
+    // The data table of a platform-frame wall (clFunctionDisegna.disegna_tabella_datiparete), on the first wall of a structure
+    // just generated (GENERA): its studs, as the generation lists them, have no seventh field, so the stud list fails and the
+    // table stops there; the partly drawn table comes back, and the user is told it could not be drawn
+    [Fact]
+    public void Tabella_dati_parete_non_disegnata_avvisa()
+    {
+        var visti = Programma.Rispondi(DialogResult.OK);
+        frmMain f = Programma.Avvia();
+        f.Show();
+        typeof(frmMain).GetField("Glob_mode2", All).SetValue(f, "PF");
+        Programma.Call(f, "nuova_struttura_PF", "");
+        Programma.Call(f, "toolstrip_struttura_platformframe_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripButton { Tag = "IS" }));
+        var s = Programma.Get<clStruttura_platform_frame>(f, "struttura_platformframe");
+        clParete_PlatformFrame p = s.Pareti[0];
+        var VD = new AxVDProLib5.AxVDPro();
+        Assert.NotNull(clFunctionDisegna.disegna_tabella_datiparete(ref frmMain.Progetto, ref s, ref p, 0, ref VD));
+        Assert.Equal(new[] { "tabella dati parete" }, visti);
         f.Dispose();
     }
 

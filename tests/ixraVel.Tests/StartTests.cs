@@ -86,4 +86,60 @@ public class StartTests : IDisposable
         main.Dispose();
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "files", "ArchivioComponenti.xml"), archivio, true);
     }
+
+    // The program's file dialog answered as it opens: OK on the file given, or Cancel where none is given.
+    static Timer Dialogo(string file)
+    {
+        var t = new Timer { Interval = 50 };
+        t.Tick += (s, e) =>
+        {
+            foreach (Form d in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "DialogForm").ToList())
+            {
+                var fd = (FileDialog)d.GetType().GetField("owner", Programma.BF).GetValue(d);
+                if (file != null) ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Programma.BF).GetValue(fd)).Text = file;
+                ((Button)typeof(FileDialog).GetField(file == null ? "cancelButton" : "openSaveButton", Programma.BF).GetValue(fd)).PerformClick();
+            }
+        };
+        t.Start();
+        return t;
+    }
+
+    // test › extra › read dxf on the shipped demo/saldatura2004.dxf, three polylines: every entity listed by its type, none taken for a block
+    [Fact]
+    public void Read_dxf_elenca_le_entita()
+    {
+        var visti = Programma.Rispondi(DialogResult.OK);
+        var main = Programma.Avvia();
+        main.Show();
+        using (Dialogo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "demo", "saldatura2004.dxf")))
+            Programma.Call(main, "readDxfToolStripMenuItem_Click", null, EventArgs.Empty);
+        var VD2 = Programma.Get<AxVDProLib5.AxVDPro>(main, "VD2");
+        string testo = Programma.Get<RichTextBox>(main, "RTB_report").Text;
+        Assert.Empty(visti);
+        Assert.True(VD2.ActiveDocument.Entities.Count > 0);
+        Assert.Equal(VD2.ActiveDocument.Entities.Cast<VDProLib5.vdFigure>().Select(x => " - ent : " + x.Type + " "),
+            testo.Substring(testo.IndexOf("ENTITIES")).Split('\n').Where(l => l.StartsWith(" - ent")));
+        main.Dispose();
+    }
+
+    // Load combinations (frmData) › esporta in formato csv, its save dialog cancelled: no file written; given a name, that file
+    [Fact]
+    public void Combinazioni_export_csv()
+    {
+        string dir = Programma.Cartella("export"), cwd = Environment.CurrentDirectory;
+        var d = new frmData { modo = "combinazioni_carico" };
+        d.Condizioni_Carico.Add(new clCondizioneCarico { numero = 1, descrizione = "G1" });
+        d.Combinazioni_Carico.Add(new clCombinazioneCarico { numero = 1, descrizione = "SLU", coeff_comb = new[] { 1.3 } });
+        try
+        {
+            Environment.CurrentDirectory = dir;
+            using (Dialogo(null))
+                Programma.Call(d, "MsbottonMenuDropDownItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Tag = "combinazioni_export" }));
+        }
+        finally { Environment.CurrentDirectory = cwd; }
+        Assert.Empty(Directory.GetFiles(dir));
+        using (Dialogo(Path.Combine(dir, "c.csv")))
+            Programma.Call(d, "MsbottonMenuDropDownItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Tag = "combinazioni_export" }));
+        Assert.Equal(new[] { ";1;", "G1;" + 1.3 + ";" }, File.ReadAllLines(Path.Combine(dir, "c.csv")));
+    }
 }

@@ -52,6 +52,30 @@ public class XLamTests : IDisposable
         f.Dispose();
     }
 
+    // Forces of a wall that cannot be read (a section named 1' breaks the search of its rows): the import tells
+    // the error and returns false, as its other failures do, not true as if the forces had been read.
+    [Fact]
+    public void Sollecitazioni_XLam_non_lette_import_fallito()
+    {
+        var visti = Programma.Rispondi(DialogResult.OK);
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, File.ReadAllText(Path.Combine(DataDir(), "xlam_soll.xml")).Replace("num=\"1\"", "num=\"1'\""));
+        var w = new clParete_PlatformFrame { numero = 1 };
+        var comb = new System.Collections.Generic.List<clCombinazioneCarico> { new clCombinazioneCarico { numero = 1, tipo = 1, idurata_car_min = 4 } };
+        Assert.False(clFunctionsGen.parete_XLAM_importa_sollecitazioni(ref w, "", file, ref comb, true));
+        Assert.Single(visti);
+    }
+
+    // The solid stretches of a 4 m wall with a door from 1000 to 2200 mm, at 50 mm: 0-1000 and 2200-4000 (the wall's end).
+    [Fact]
+    public void Tratti_XLam_ai_lati_della_porta()
+    {
+        var w = new clParete_PlatformFrame { b = 4000 };
+        w.Aperture.Add(new clApertura { x = 1000, b = 1200, y = 0, h = 2100 });
+        clFunctionsGen.parete_XLAM_calcola_tratti(ref w, 50);
+        Assert.Equal(new[] { new[] { 0.0, 1000 }, new[] { 2200.0, 4000 } }, w.XLam.ListTratti.Select(t => new[] { t[0], t[1] }));
+    }
+
     [Fact]
     public void Connessione_solaio_parete_XLam_salvata_e_riaperta()
     {
