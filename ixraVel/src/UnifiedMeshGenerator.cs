@@ -190,28 +190,18 @@ namespace ixraVel
             }
 
             // Caso ideale: 2 nodi condivisi e 2 nodi unici, e quad convesso: le diagonali
-            // shared[0]-shared[1] e unique[0]-unique[1] si incrociano
+            // shared[0]-shared[1] e unique[0]-unique[1] si incrociano all'interno di entrambe
+            double s1, s2;
             if (shared.Count == 2 && unique.Count == 2
-                && OppositeSides(shared[0].Position, shared[1].Position, unique[0].Position, unique[1].Position)
-                && OppositeSides(unique[0].Position, unique[1].Position, shared[0].Position, shared[1].Position))
+                && new IntersectionDetector(tolerance).LineSegmentIntersection(shared[0].Position, shared[1].Position,
+                    unique[0].Position, unique[1].Position, out Point3D incrocio, out s1, out s2)
+                && s1 > 0 && s1 < 1 && s2 > 0 && s2 < 1)
             {
                 // Crea quad con ordinamento appropriato
                 return new QuadElement(shared[0], unique[0], shared[1], unique[1], t1.Origine, 0);
             }
 
             return null;
-        }
-
-        /// <summary>
-        /// True when p and q lie strictly on opposite sides of the line through a and b, in the
-        /// plane of the four points.
-        /// </summary>
-        private bool OppositeSides(Point3D a, Point3D b, Point3D p, Point3D q)
-        {
-            var ab = new Point3D(b.X - a.X, b.Y - a.Y, b.Z - a.Z);
-            var cp = CrossProduct(ab, new Point3D(p.X - a.X, p.Y - a.Y, p.Z - a.Z));
-            var cq = CrossProduct(ab, new Point3D(q.X - a.X, q.Y - a.Y, q.Z - a.Z));
-            return cp.X * cq.X + cp.Y * cq.Y + cp.Z * cq.Z < 0;
         }
 
         /// <summary>
