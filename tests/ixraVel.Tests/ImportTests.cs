@@ -17,8 +17,13 @@ public class ImportTests : IDisposable
     static object Call(object o, string name, params object[] a) => o.GetType().GetMethod(name, Any).Invoke(o, a);
     static string DataDir([CallerFilePath] string p = "") => Path.Combine(Path.GetDirectoryName(p), "data");
 
-    // the answering timer of the program's boxes (Programma.Rispondi) stopped after each test
-    public void Dispose() => Programma.Ferma();
+    // the answering timer of the program's boxes (Programma.Rispondi) stopped after each test, and the import windows
+    // closed: under Mono their web view fails when a box or dialog shown later disables the open windows
+    public void Dispose()
+    {
+        Programma.Ferma();
+        foreach (frmImportCDS f in Application.OpenForms.OfType<frmImportCDS>().ToList()) f.Dispose();
+    }
 
     static frmImportCDS LeggiJasp(frmMain main)
     {
