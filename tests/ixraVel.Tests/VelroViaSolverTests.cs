@@ -78,4 +78,12 @@ public class VelroViaSolverTests
         Assert.Equal(750, Val(nodes, "node n1", "condizione 1:", "Fz"), 3);
         Assert.Equal(250, Val(nodes, "node n2", "condizione 1:", "Fz"), 3);
     }
+
+    [Fact]
+    public void Numero_con_migliaia_e_decimali()
+    {
+        // the method's own example: "1.312,03" is 1312.03, the last separator the decimal one
+        object gen = Activator.CreateInstance(typeof(velroVia.frmSolver).Assembly.GetType("velroVia.clFunctionGen"), true);
+        Assert.Equal(1312.03, (double)Programma.Call(gen, "converti_str_to_db", "1.312,03"), 6);
+    }
 }

@@ -37,14 +37,14 @@ namespace velroVia
                 if (sepchar.Length > 0)
                 {
                     string[] Separata = str.Split(sepchar[0]);
-                    // With more than one separator only the first is kept as the decimal point and
-                    // the others are dropped. Example: "1,312,03" is rebuilt as "1,31203" and
-                    // parsed as 1.31203.
+                    // With more than one separator only the last is kept as the decimal point and
+                    // the others (thousands grouping) are dropped. Example: "1,312,03" is rebuilt
+                    // as "1312,03" and parsed as 1312.03.
                     if (Separata.Length > 2)
                     {
                         //Meno i punti e meno le virgole
-                        string rebuild = Separata[0] + Virgoladecimale;
-                        for (int i = 1; i < Separata.Length; i++) rebuild += Separata[i];
+                        string rebuild = Separata[0];
+                        for (int i = 1; i < Separata.Length; i++) rebuild += (i == Separata.Length - 1 ? Virgoladecimale : "") + Separata[i];
                         str = rebuild;
                     }
                 }
