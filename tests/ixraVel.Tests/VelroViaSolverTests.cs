@@ -80,6 +80,21 @@ public class VelroViaSolverTests
     }
 
     [Fact]
+    public void Massimi_asta_all_inizio()
+    {
+        // simply supported beam with a moment at node 1: My and the rotation RY are largest at the bar's start (xi -1)
+        Run("NODES:[\nnode:1;X=0;Y=0;Z=0;constrain=1|1|1|1|0|0\nnode:2;X=4000;Y=0;Z=0;constrain=0|1|1|0|0|0\n]\n" + Head
+            + "NODAL_LOADS:[\nnode:1;case=1;My=1000000\n]\n");
+        var bar = (BriefFiniteElementNet.Elements.BarElement)velroVia.frmSolver.modelB.Elements[0];
+        var lc = velroVia.frmSolver.modelB.Nodes[0].Loads[0].Case;
+        var gen = typeof(velroVia.frmSolver).Assembly.GetType("velroVia.clFunctionGen");
+        var f = (double[])gen.GetMethod("Brief_get_max_bar_force").Invoke(null, new object[] { bar, lc, null, "My", -1, 0 });
+        var d = (double[])gen.GetMethod("Brief_get_max_bar_displacement").Invoke(null, new object[] { bar, lc, null, "RY", -1, 0 });
+        Assert.Equal(-1, f[1], 3);
+        Assert.Equal(-1, d[1], 3);
+    }
+
+    [Fact]
     public void Numero_con_migliaia_e_decimali()
     {
         // the method's own example: "1.312,03" is 1312.03, the last separator the decimal one

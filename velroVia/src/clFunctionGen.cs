@@ -1049,9 +1049,9 @@ namespace velroVia
             if (opt_sign > 0 && value > 0) Fm_val = value;
             if (opt_sign < 0 && value < 0) Fm_val = value;
 
-            // From here the reported position is 0 unless a later sample strictly exceeds the
-            // current envelope in absolute value.
-            pos_max = 0;
+            // From here the reported position is the start's if its value seeded the envelope,
+            // else 0, unless a later sample strictly exceeds the current envelope in absolute value.
+            pos_max = Fm_val != 0 ? x0 : 0;
             x0 = 0;
 
             fx = bar.GetExactInternalForceAt(x0);
@@ -1164,7 +1164,7 @@ namespace velroVia
             if (opt_sign > 0 && value > 0) Fm_val = value;
             if (opt_sign < 0 && value < 0) Fm_val = value;
 
-            pos_max = 0;
+            pos_max = Fm_val != 0 ? x0 : 0;
             x0 = 0;
 
             fx = bar.GetInternalDisplacementAt(x0);
