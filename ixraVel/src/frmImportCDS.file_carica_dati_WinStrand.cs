@@ -529,13 +529,13 @@ namespace ixraVel
 									if (str.Length < 5) { rileggi = true; break; }
 									str_a2 = str.Split(new Char[] { '\t' });
 									if (str_a2.Length < 5) break;
-									if (str_a2[0].Trim() != "")
+									if (str_a2[noff].Trim() != "")
 									{
 										try
 										{
 											xn = datiXd.CreateElement("sezione");
 											xnode_r.AppendChild(xn);
-											((XmlElement)xn).SetAttribute("numero", str_a2[0].Trim());
+											((XmlElement)xn).SetAttribute("numero", str_a2[noff].Trim());
 											// The scale from the unit in the dimension column is
 											// set only once per table. For example, "[cm]" gives
 											// mun = 10, so b = 10 is stored as 100 mm.
@@ -560,18 +560,20 @@ namespace ixraVel
 											}
 
 											// The unit in brackets after the dimensions becomes
-											// the archive UM. It replaces the "mm" set above.
-											descrizione = str_a2[3].Trim();
+											// the archive UM. It replaces the "mm" set above, and
+											// is "mm" itself once mun has turned the sizes into mm,
+											// so that readers do not scale them a second time.
+											descrizione = str_a2[noff + 3].Trim();
 											string[] str_u = descrizione.Split(new Char[] { '[' });
 											if (str_u.Length == 2)
 											{
 												UM = str_u[1].Replace("]", "").Trim();
-												((XmlElement)xnode_r).SetAttribute("UM", UM);
+												((XmlElement)xnode_r).SetAttribute("UM", mun != 1 ? "mm" : UM);
 											}
 											string descr_sez = str_u[0].Trim(); // solo la descrizione della sezione
 											((XmlElement)xn).SetAttribute("descrizione", descr_sez);
 											string type0 = "";
-											descrizione = str_a2[2].Trim().ToLower();
+											descrizione = str_a2[noff + 2].Trim().ToLower();
 											if (descrizione.Contains("rettangolare") || descrizione.StartsWith("rett"))
 												type0 = "rettangolare";
 											((XmlElement)xn).SetAttribute("tipo", type0);
@@ -591,7 +593,7 @@ namespace ixraVel
 												((XmlElement)xn).SetAttribute("h", d1.ToString());
 											}
 											string matnum = "";
-											matnum = str_a2[1].Trim();
+											matnum = str_a2[noff + 1].Trim();
 											((XmlElement)xn).SetAttribute("materiale", matnum);
 											((XmlElement)xn).SetAttribute("matnum", matnum);
 											((XmlElement)xn).SetAttribute("tab", "impieg");

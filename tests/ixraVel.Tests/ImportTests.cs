@@ -348,6 +348,31 @@ public class ImportTests : IDisposable
         Assert.Equal(Cursors.Default, i.Cursor);
     }
 
+    // WinStrand (Importa › WinStrand): the "Sezioni Impiegate" table of a beam block whose rows start with a tab, as its
+    // header does, gives its sections; a size in cm reaches the beam once in mm (b = 12 h = 24 [cm]: 120 x 240).
+    [Fact]
+    public void WinStrand_sezioni_con_tabulazione()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var main = Programma.Avvia();
+        main.Show();
+        Call(main, "inserisci_nuova_unione", "TT_01");
+        clTrave tr = ((clUnione)typeof(frmMain).GetField("UnioneGlob", Any).GetValue(main)).travi[0];
+        tr.CDS_asta3D_tipo = "trave"; tr.CDS_Nodi = new[] { "3.001", "3.002" }; // the beam's nodes in the report
+        var i = Apri(main);
+        frmMain.Progetto.stampe_import_tipo = 11; // as its menu sets it
+        i.fileSwGen = Path.Combine(Programma.Cartella("winstrand"), "relazione.txt");
+        File.WriteAllText(i.fileSwGen, "Elementi tipo Trave\nSezioni Impiegate:\n\t#\tMat.\tTipo\tDim. [cm]\n\t1\t1\tRettangolare\tb = 12 h = 24 [cm]\n\n"
+            + "Travata\tTrave\tNodo i\tNodo j\tNodo k\tMateriale\tSezione\tLuce [m]\tVi12\tVj12\tVi13\tVj13\tAng[deg]\n"
+            + "1\t1022\t3.001\t3.002\t3.0014\t1\t1\t4\t0\t0\t0\t0\t0\n\n");
+        Call(i, "file_carica_dati_WinStrand", "input");
+
+        main.xmlFileDatiSwGen = i.fileXmlSwGen_temp; // the data saved back to the main window
+        Call(main, "cerca_dati_trave_SW", tr, false);
+        Assert.Equal(120, tr.b, 6);
+        Assert.Equal(240, tr.h, 6);
+    }
+
     // X-LAM walls from a CDS project (Importa › X-Lam › CDS): the spatial print saved in the project, kept with Yes,
     // is followed by the output print of the folder, as a spatial print chosen in the dialog is (the prints here are
     // ones the conversion refuses, so only the steps taken are followed).
