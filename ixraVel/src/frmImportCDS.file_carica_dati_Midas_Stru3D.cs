@@ -11,9 +11,10 @@ namespace ixraVel
     {
         /// <summary>
         /// Reads a Midas text printout into the project XML. modo "input" or "" rebuilds the whole
-        /// ROOT, "sollecitazioni" replaces only the combinations and beam forces and needs an XML
-        /// already written by an input pass. Returns 1 when the import ran, 0 when the file, the
-        /// reader or the XML could not be opened or created.
+        /// ROOT, "sollecitazioni" replaces only the beam forces, and the combinations when its
+        /// printout holds a combination table, and needs an XML already written by an input pass.
+        /// Returns 1 when the import ran, 0 when the file, the reader or the XML could not be
+        /// opened or created.
         /// </summary>
         private int file_carica_dati_Midas(string modo)
         {
@@ -32,12 +33,13 @@ namespace ixraVel
             }
             // Only printouts other than .txt and under 500000 bytes are converted to the temporary
             // copy. Any printout other than .txt is read from xTemp, which therefore has to exist
-            // after conversion or the File.Exists check below stops the import.
-            if (new FileInfo(fileSwGen).Extension != ".txt" && new FileInfo(fileSwGen).Length < 500000) {
+            // after conversion or the File.Exists check below stops the import. The printout is
+            // fileRTF, so the forces pass reads the forces printout chosen for it.
+            if (new FileInfo(fileRTF).Extension != ".txt" && new FileInfo(fileRTF).Length < 500000) {
                 file_RTF_txt(fileRTF, xTemp);
             }
-            string nomefile = fileSwGen;
-            if (new FileInfo(fileSwGen).Extension != ".txt") {
+            string nomefile = fileRTF;
+            if (new FileInfo(fileRTF).Extension != ".txt") {
                 nomefile = xTemp;
             }
             if (!File.Exists(nomefile)) {
@@ -148,15 +150,12 @@ namespace ixraVel
                 ((XmlElement)root).SetAttribute("fileRTF", fileRTF);
                 ((XmlElement)root).SetAttribute("sw", "Midas");
             }
-            // In forces mode only the combination list and the beam forces are dropped, so
-            // materials, sections, nodes and ASTE survive from the input pass.
+            // In forces mode only the beam forces are dropped, so materials, sections, nodes, ASTE
+            // and the combinations survive from the input pass; a combination table in the forces
+            // printout replaces the combinations when it is read.
             if (modo == "sollecitazioni") {
                 XmlNode node = default(XmlNode);
                 node = root.SelectSingleNode("CARATTERISTICHE_COMBINATE_ASTE");
-                if (!(node == null)) {
-                    node.ParentNode.RemoveChild(node);
-                }
-                node = root.SelectSingleNode(xCombinazioni_name);
                 if (!(node == null)) {
                     node.ParentNode.RemoveChild(node);
                 }

@@ -373,6 +373,36 @@ public class ImportTests : IDisposable
         Assert.Equal(240, tr.h, 6);
     }
 
+    // Midas (Importa › Midas), the forces read after the input: a forces printout without a combination table keeps the
+    // combinations of the input printout, and its forces are stored under them.
+    [Fact]
+    public void Midas_sollecitazioni_senza_tabella_combinazioni()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 12; // as its menu sets it
+        string dir = Programma.Cartella("midas");
+        i.fileSwGen = Path.Combine(dir, "relazione.txt");
+        File.WriteAllText(i.fileSwGen, " L.COMB   TYPE      COMBINATION DETAIL\n ------ --------- --------------------\n"
+            + " SLU1   Gen.Comb  1.35 x G1 + 1.5 x Q1\n\n");
+        Call(i, "file_carica_dati_Midas", "input");
+        i.fileSwGen_Sollecitazioni = Path.Combine(dir, "sollecitazioni.txt"); // the file dialog's choice for the forces
+        File.WriteAllText(i.fileSwGen_Sollecitazioni, "BEAM ELEMENT FORCES & MOMENTS DEFAULT PRINTOUT  Unit System : kN , m\n"
+            + " ELEM MAT SEC LOAD POS AXIAL SHEAR-y SHEAR-z TORSION MOMENT-y MOMENT-z\n"
+            + " ---- --- --- ---- --- ----- ------- ------- ------- -------- --------\n"
+            + "    1   1   1 SLU1   I    -5      12       0       0        0        4\n"
+            + "                     J    -5     -12       0       0        0       -5\n");
+        Call(i, "file_carica_dati_Midas", "sollecitazioni");
+
+        var x = new XmlDocument();
+        x.Load(i.fileXmlSwGen_temp);
+        Assert.Equal("SLU1", ((XmlElement)x.SelectSingleNode("ROOT/COMBINAZIONI_CALCOLO/combinazione[@numero='1']")).GetAttribute("sigla"));
+        var a = (XmlElement)x.SelectSingleNode("ROOT/CARATTERISTICHE_COMBINATE_ASTE/CARATTERISTICHE_ASTE_COMBINAZIONE/asta[@numero='1']");
+        Assert.Equal("1", a.GetAttribute("comb"));
+        Assert.Equal(-5, double.Parse(a.GetAttribute("N_in")), 6);
+        Assert.Equal(-5, double.Parse(a.GetAttribute("My_fin")), 6);
+    }
+
     // X-LAM walls from a CDS project (Importa › X-Lam › CDS): the spatial print saved in the project, kept with Yes,
     // is followed by the output print of the folder, as a spatial print chosen in the dialog is (the prints here are
     // ones the conversion refuses, so only the steps taken are followed).
