@@ -1258,10 +1258,10 @@ namespace ixraVel {
                             n1 = UM_fx;
                             // UM_fx is taken from the M3 legend line seen earlier in the file,
                             // such as "kn*m". If no legend came before this table it is empty and
-                            // both scales stay 0.
+                            // both scales stay 0, so the table is not read (see below).
                             n2 = n1.Split('*')[0];
-                            // Both scales start at 0, so an unrecognised force or length unit
-                            // stores every force or moment as 0 rather than an unscaled number.
+                            // Both scales start at 0, so with an unrecognised force or length
+                            // unit scalaM stays 0 and the table is not read.
                             scalaM = 0;
                             scalaF = 0;
                             if (n2.ToLower() == "dan" ||n2.ToLower() == "kg") {
@@ -1327,6 +1327,12 @@ namespace ixraVel {
                             // fdx1 stays 0 when the header row has no F1 column. In that case the
                             // table is not read at all, because column 0 holds the member number.
                             if (fdx1 == 0) {
+                                flag = false;
+                            }
+                            // Without a known unit the forces can't be scaled: the user is told
+                            // and no force is stored, rather than every one as 0.
+                            if (flag && scalaM == 0) {
+                                MessageBox.Show("Unità di misura delle sollecitazioni aste non riconosciute ('" + n1 + "'): la tabella non è stata importata", "warning sollecitazioni aste");
                                 flag = false;
                             }
 

@@ -403,6 +403,33 @@ public class ImportTests : IDisposable
         Assert.Equal(-5, double.Parse(a.GetAttribute("My_fin")), 6);
     }
 
+    // SISMICAD members report (Importa › SISMICAD aste): member forces take their unit from the M3 legend before the
+    // table; a table with no such legend is not stored as zero forces, the user is told it was not read.
+    [Fact]
+    public void Sismicad_aste_sollecitazioni_senza_unita()
+    {
+        var visti = Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 3; // as its menu sets it
+        i.fileSwGen = Path.Combine(Programma.Cartella("sismicad"), "relazione.txt");
+        string tabelle = "Nome\tNome breve\tPesi\tPort.\tG1\n1\tSLU 1\t1\t1\t1.3\n\n"
+            + "Sollecitazioni aste in combinazioni di carico\nAsta\tCont.\tPos.\tPosizione\tSoll.traslazionale\tSoll.rotazionale\t\n"
+            + "\t\t\t\tF1\tF2\tF3\tM1\tM2\tM3\n1\tSLU 1\t0\t0\t-5\t12\t0\t0\t0\t0\n1\tSLU 1\t30\t4\t-5\t-12\t0\t0\t0\t0\n\n";
+        Func<XmlNode> asta = () =>
+        {
+            Call(i, "file_carica_dati_Sismicad_VerAste", "");
+            var x = new XmlDocument();
+            x.Load(i.fileXmlSwGen_temp);
+            return x.SelectSingleNode("ROOT/CARATTERISTICHE_COMBINATE_ASTE/CARATTERISTICHE_ASTE_COMBINAZIONE/asta[@numero='1']");
+        };
+        File.WriteAllText(i.fileSwGen, "M3: componente M3 della sollecitazione dell'asta. [kN*m]\n" + tabelle);
+        Assert.Equal(-5, double.Parse(((XmlElement)asta()).GetAttribute("N_in")), 6);
+
+        File.WriteAllText(i.fileSwGen, tabelle);
+        Assert.Null(asta());
+        Assert.Contains("warning sollecitazioni aste", visti);
+    }
+
     // X-LAM walls from a CDS project (Importa › X-Lam › CDS): the spatial print saved in the project, kept with Yes,
     // is followed by the output print of the folder, as a spatial print chosen in the dialog is (the prints here are
     // ones the conversion refuses, so only the steps taken are followed).
