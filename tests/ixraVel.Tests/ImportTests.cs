@@ -348,6 +348,88 @@ public class ImportTests : IDisposable
         Assert.Equal(Cursors.Default, i.Cursor);
     }
 
+    // WinStrand (Importa › WinStrand): the "Sezioni Impiegate" table of a beam block whose rows start with a tab, as its
+    // header does, gives its sections; a size in cm reaches the beam once in mm (b = 12 h = 24 [cm]: 120 x 240).
+    [Fact]
+    public void WinStrand_sezioni_con_tabulazione()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var main = Programma.Avvia();
+        main.Show();
+        Call(main, "inserisci_nuova_unione", "TT_01");
+        clTrave tr = ((clUnione)typeof(frmMain).GetField("UnioneGlob", Any).GetValue(main)).travi[0];
+        tr.CDS_asta3D_tipo = "trave"; tr.CDS_Nodi = new[] { "3.001", "3.002" }; // the beam's nodes in the report
+        var i = Apri(main);
+        frmMain.Progetto.stampe_import_tipo = 11; // as its menu sets it
+        i.fileSwGen = Path.Combine(Programma.Cartella("winstrand"), "relazione.txt");
+        File.WriteAllText(i.fileSwGen, "Elementi tipo Trave\nSezioni Impiegate:\n\t#\tMat.\tTipo\tDim. [cm]\n\t1\t1\tRettangolare\tb = 12 h = 24 [cm]\n\n"
+            + "Travata\tTrave\tNodo i\tNodo j\tNodo k\tMateriale\tSezione\tLuce [m]\tVi12\tVj12\tVi13\tVj13\tAng[deg]\n"
+            + "1\t1022\t3.001\t3.002\t3.0014\t1\t1\t4\t0\t0\t0\t0\t0\n\n");
+        Call(i, "file_carica_dati_WinStrand", "input");
+
+        main.xmlFileDatiSwGen = i.fileXmlSwGen_temp; // the data saved back to the main window
+        Call(main, "cerca_dati_trave_SW", tr, false);
+        Assert.Equal(120, tr.b, 6);
+        Assert.Equal(240, tr.h, 6);
+    }
+
+    // Midas (Importa › Midas), the forces read after the input: a forces printout without a combination table keeps the
+    // combinations of the input printout, and its forces are stored under them.
+    [Fact]
+    public void Midas_sollecitazioni_senza_tabella_combinazioni()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 12; // as its menu sets it
+        string dir = Programma.Cartella("midas");
+        i.fileSwGen = Path.Combine(dir, "relazione.txt");
+        File.WriteAllText(i.fileSwGen, " L.COMB   TYPE      COMBINATION DETAIL\n ------ --------- --------------------\n"
+            + " SLU1   Gen.Comb  1.35 x G1 + 1.5 x Q1\n\n");
+        Call(i, "file_carica_dati_Midas", "input");
+        i.fileSwGen_Sollecitazioni = Path.Combine(dir, "sollecitazioni.txt"); // the file dialog's choice for the forces
+        File.WriteAllText(i.fileSwGen_Sollecitazioni, "BEAM ELEMENT FORCES & MOMENTS DEFAULT PRINTOUT  Unit System : kN , m\n"
+            + " ELEM MAT SEC LOAD POS AXIAL SHEAR-y SHEAR-z TORSION MOMENT-y MOMENT-z\n"
+            + " ---- --- --- ---- --- ----- ------- ------- ------- -------- --------\n"
+            + "    1   1   1 SLU1   I    -5      12       0       0        0        4\n"
+            + "                     J    -5     -12       0       0        0       -5\n");
+        Call(i, "file_carica_dati_Midas", "sollecitazioni");
+
+        var x = new XmlDocument();
+        x.Load(i.fileXmlSwGen_temp);
+        Assert.Equal("SLU1", ((XmlElement)x.SelectSingleNode("ROOT/COMBINAZIONI_CALCOLO/combinazione[@numero='1']")).GetAttribute("sigla"));
+        var a = (XmlElement)x.SelectSingleNode("ROOT/CARATTERISTICHE_COMBINATE_ASTE/CARATTERISTICHE_ASTE_COMBINAZIONE/asta[@numero='1']");
+        Assert.Equal("1", a.GetAttribute("comb"));
+        Assert.Equal(-5, double.Parse(a.GetAttribute("N_in")), 6);
+        Assert.Equal(-5, double.Parse(a.GetAttribute("My_fin")), 6);
+    }
+
+    // SISMICAD members report (Importa › SISMICAD aste): member forces take their unit from the M3 legend before the
+    // table; a table with no such legend is not stored as zero forces, the user is told it was not read.
+    [Fact]
+    public void Sismicad_aste_sollecitazioni_senza_unita()
+    {
+        var visti = Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 3; // as its menu sets it
+        i.fileSwGen = Path.Combine(Programma.Cartella("sismicad"), "relazione.txt");
+        string tabelle = "Nome\tNome breve\tPesi\tPort.\tG1\n1\tSLU 1\t1\t1\t1.3\n\n"
+            + "Sollecitazioni aste in combinazioni di carico\nAsta\tCont.\tPos.\tPosizione\tSoll.traslazionale\tSoll.rotazionale\t\n"
+            + "\t\t\t\tF1\tF2\tF3\tM1\tM2\tM3\n1\tSLU 1\t0\t0\t-5\t12\t0\t0\t0\t0\n1\tSLU 1\t30\t4\t-5\t-12\t0\t0\t0\t0\n\n";
+        Func<XmlNode> asta = () =>
+        {
+            Call(i, "file_carica_dati_Sismicad_VerAste", "");
+            var x = new XmlDocument();
+            x.Load(i.fileXmlSwGen_temp);
+            return x.SelectSingleNode("ROOT/CARATTERISTICHE_COMBINATE_ASTE/CARATTERISTICHE_ASTE_COMBINAZIONE/asta[@numero='1']");
+        };
+        File.WriteAllText(i.fileSwGen, "M3: componente M3 della sollecitazione dell'asta. [kN*m]\n" + tabelle);
+        Assert.Equal(-5, double.Parse(((XmlElement)asta()).GetAttribute("N_in")), 6);
+
+        File.WriteAllText(i.fileSwGen, tabelle);
+        Assert.Null(asta());
+        Assert.Contains("warning sollecitazioni aste", visti);
+    }
+
     // X-LAM walls from a CDS project (Importa › X-Lam › CDS): the spatial print saved in the project, kept with Yes,
     // is followed by the output print of the folder, as a spatial print chosen in the dialog is (the prints here are
     // ones the conversion refuses, so only the steps taken are followed).
