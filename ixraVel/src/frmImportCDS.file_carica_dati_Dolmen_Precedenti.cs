@@ -37,14 +37,13 @@ namespace ixraVel
                 fileRTF = fileSwGen_Sollecitazioni;
             }
 
-            //per i file di dati txt di grandezza inferiore a 500kb si ricorre ad un file RTF i quali problemi di sintassi vengono corretti in seguito
-            //a questo inconveniente
+            //i file diversi da .txt (rtf, .TXT) vengono convertiti in un file di testo temporaneo
             FileInfo ff1 = new FileInfo(fileSwGen);
             string strFile = fileSwGen;
-            // A small .txt is still converted through file_RTF_txt. Because strFile stays
-            // fileSwGen for a .txt, that converted copy is not the file parsed here. Only non-.txt
-            // inputs are parsed from the temporary copy.
-            if (ff1.Extension == ".txt" && ff1.Length < 500000)
+            // A .txt is parsed as it is. Any other input (an .rtf, or a name ending in upper-case
+            // .TXT) is converted through file_RTF_txt into the temporary copy, which is the file
+            // parsed for it.
+            if (ff1.Extension != ".txt")
             {
                 file_RTF_txt(fileRTF, file_temp_0);
             }

@@ -319,6 +319,22 @@ public class ImportTests : IDisposable
         Assert.Equal("240", s.GetAttribute("h"));
     }
 
+    // A report whose name ends in upper-case .TXT (listed by the dialog's *.txt too) is read as a .txt is.
+    [Fact]
+    public void Dolmen_precedenti_relazione_TXT_maiuscolo()
+    {
+        Programma.Rispondi(DialogResult.No);
+        var i = Apri(Programma.Avvia());
+        frmMain.Progetto.stampe_import_tipo = 15;
+        File.Delete(i.fileXmlSwGen_temp);
+        i.fileSwGen = Path.Combine(Programma.Cartella("dolmen"), "RELAZIONE.TXT");
+        File.Copy(Path.Combine(DataDir(), "dolmen_precedenti.txt"), i.fileSwGen);
+        Call(i, "file_carica_dati_Dolmen_Precedenti", "txt_old");
+        var x = new XmlDocument();
+        x.Load(i.fileXmlSwGen_temp);
+        Assert.Equal("120", ((XmlElement)x.SelectSingleNode("ROOT/ARCHIVIO_SEZIONI/sezione[@numero='1']")).GetAttribute("b"));
+    }
+
     // A print report that cannot be loaded (an RTF with font size 0, which Mono's RichTextBox refuses; on Windows
     // one in another format): the conversion fails (-1) and leaves the data file as it was.
     [Fact]
