@@ -1421,10 +1421,11 @@ namespace ixraVel
 
                 if (tirafondo.Punti_Ancoraggio.Count > 0) { p0[0] = bp.Pins[1] + tirafondo.Punti_Ancoraggio[0][1]; }
 
-                // Configurations 0 and 3 with bracket layout 0 mirror the anchor x to the negative
-                // side. This reads Punti_Ancoraggio[0], so that list must hold a point here.
-                if (tipo_config_piastre == 3 && bp.angolare_disposizione == 0) { p0[0] = -bp.Pins[1] - tirafondo.Punti_Ancoraggio[0][1]; }
-                if (tipo_config_piastre == 0 && bp.angolare_disposizione == 0) { p0[0] = -bp.Pins[1] - tirafondo.Punti_Ancoraggio[0][1]; }
+                // Configurations 0 and 3 with bracket layout 0 mirror the anchor x just found (from
+                // Punti_Ancoraggio[0], or from the anchor's Pins when it has no points) to the
+                // negative side.
+                if (tipo_config_piastre == 3 && bp.angolare_disposizione == 0) { p0[0] = -p0[0]; }
+                if (tipo_config_piastre == 0 && bp.angolare_disposizione == 0) { p0[0] = -p0[0]; }
                 p0[1] = bp.Pins[2] + 0 * tirafondo.Pins[2];
 
                 for (j = 0; j < anc.tirafondi_numero_Y; j++)

@@ -154,4 +154,26 @@ public class JointFamiliesTests : IDisposable
                 Assert.InRange(u.status_verifica_csic, 1, 999);
             }
     }
+
+    // A beam on a concrete member (TC_CA_TOP_01) with a plate block in the default configuration (0), one
+    // bracket per joint, and an anchor with no anchor points (only aluminium brackets give it some): its
+    // 2D drawing is made, the anchor's section position mirrored from the anchor's own.
+    [Fact]
+    public void TC_CA_TOP_01_disegnata_tirafondo_senza_punti_di_ancoraggio()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain m = Avvia())
+        {
+            F<ToolStripDropDownItem>(m, "mnu_unioni_ca").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "TC_CA_TOP_01").PerformClick();
+            clUnione u = F<clUnione>(m, "UnioneGlob");
+            var bp = new clBloccoPiastre { angolare_disposizione = 0 };
+            bp.piastre.Add(new clPiastra());
+            bp.piastre.Add(new clPiastra());
+            u.blocchiPiastre.Add(bp);
+            u.asteCA.Add(new clAstaCA());
+            foreach (clTrave t in u.travi) t.calcola_VertexList_long(false, 0);
+            Assert.Empty(bp.Ancoraggio.tirafondo.Punti_Ancoraggio);
+            Assert.True((bool)Programma.Call(m, "disegna_unione_2D", u, true));
+        }
+    }
 }
