@@ -528,8 +528,16 @@ namespace ixraVel
         }
 
         num_fori_ancoranti = anchorF.Fori.Count;
-        // Unlike types 1 and 3, the requested count is not corrected here. Zero or less selects
-        // only the odd holes, and a count above the hole count selects all.
+        // As in types 1 and 3, a requested count of zero or less means all holes, and a count
+        // above the hole count is capped to it, written back into saSel.ancoranti_num.
+        if (saSel.ancoranti_num[saSel.ancorante_tipo] <= 0)
+        {
+          saSel.ancoranti_num[saSel.ancorante_tipo] = num_fori_ancoranti;
+        }
+        if (saSel.ancoranti_num[saSel.ancorante_tipo] > num_fori_ancoranti)
+        {
+          saSel.ancoranti_num[saSel.ancorante_tipo] = num_fori_ancoranti;
+        }
         num_ancoranti_selez = saSel.ancoranti_num[saSel.ancorante_tipo];
         num_ancoranti_max = num_fori_ancoranti / 2;
         ignora_controllo = true;
