@@ -34,6 +34,9 @@ namespace ixraVel
             double Md_tir = 0;
 
             clTirafondo tirafondo = bloccoAngoraggio.tirafondo as clTirafondo;
+            // shear resistance of all the rods and withdrawal resistance of one rod [N]
+            Vrd = tirafondo.fdv * bloccoAngoraggio.tirafondi_numero;
+            Nrd = tirafondo.FtRd_ader;
             clCarico Carico;
             clPiastra piastra_base = bloccoAngoraggio.contropiastra as clPiastra;
             // --- verifica piastra
@@ -112,7 +115,7 @@ namespace ixraVel
 
             double mmStatus_sisma = 999;
             msg = "";
-            foreach (clCarico cr in carichi)
+            foreach (clCarico cr in Carichi)
             {
                 mminstatus = 999;
                 if (cr.combinazione_tipo == 2)
@@ -274,6 +277,9 @@ namespace ixraVel
                 ret.Add("Tirafondo non definito");
                 return ret;
             }
+            // shear resistance of all the rods and withdrawal resistance of one rod [N]
+            Vrd = tirafondo.fdv * bloccoAngoraggio.tirafondi_numero;
+            Nrd = tirafondo.FtRd_ader;
             clPiastra piastra = bloccoAngoraggio.contropiastra as clPiastra;
             if (piastra_base != null)
             {
@@ -369,7 +375,7 @@ namespace ixraVel
 
             double mmStatus_sisma = 999;
             msg = "";
-            foreach (clCarico cr in carichi)
+            foreach (clCarico cr in Carichi)
             {
                 mminstatus = 999;
                 if (cr.combinazione_tipo == 2)

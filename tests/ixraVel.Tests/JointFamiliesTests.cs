@@ -192,4 +192,35 @@ public class JointFamiliesTests : IDisposable
             Assert.Equal(6, bp.StaffaAlu.ancoranti_num[0]);
         }
     }
+
+    // The anchorage checks of a concrete joint's anchor block (T_CA_dorm_01 from its menu, checked) under a
+    // combination of shear alone and one of tension alone, each half the joint's own factor: the rods' shear
+    // resistance (fdv each) and their withdrawal one (FtRd_ader, within the steel's fdN) bring it to half.
+    [Fact]
+    public void Verifica_ancoraggio_a_taglio_e_a_trazione()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain m = Avvia())
+        {
+            F<ToolStripDropDownItem>(m, "mnu_unioni_ca").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "T_CA_dorm_01").PerformClick();
+            clUnione u = Verifica(m);
+            double cs = u.status_verifica_csic;
+            clBloccoAncoraggio a = u.blocchiPiastre[0].Ancoraggio;
+            clTirafondo t = a.tirafondo;
+            int n = a.tirafondi_numero;
+            var carichi = new[] {
+                new clCarico { numero = 1, durata = 2, Fy = n * t.fdv / 1000 / (cs / 2) },
+                new clCarico { numero = 1, durata = 2, Fz = n * Math.Min(t.fdN, t.FtRd_ader) / 1000 / (cs / 2) } };
+            foreach (string verifica in new[] { "verifica_ancoraggio", "verifica_ancoraggio_e_piatto_base" })
+                foreach (clCarico c in carichi)
+                {
+                    u.status_verifica_csic = cs;
+                    var l = new List<clCarico> { c };
+                    object[] arg = verifica == "verifica_ancoraggio" ? new object[] { u, a, l, new[] { 0, 1, 2, 3, 4, 5 }, F<AxVDProLib5.AxVDPro>(m, "VD2"), "" }
+                        : new object[] { u, a, null, null, null, l, "" };
+                    typeof(frmMain).GetMethod(verifica, Any).Invoke(m, arg);
+                    Assert.Equal(cs / 2, u.status_verifica_csic, 6);
+                }
+        }
+    }
 }
