@@ -528,13 +528,9 @@ namespace ixraVel
         }
 
         num_fori_ancoranti = anchorF.Fori.Count;
-        // As in types 1 and 3, a requested count of zero or less means all holes, and a count
-        // above the hole count is capped to it, written back into saSel.ancoranti_num.
+        // As in types 1 and 3, a requested count of zero or less means all holes; a count above
+        // the hole count is not corrected here and selects all.
         if (saSel.ancoranti_num[saSel.ancorante_tipo] <= 0)
-        {
-          saSel.ancoranti_num[saSel.ancorante_tipo] = num_fori_ancoranti;
-        }
-        if (saSel.ancoranti_num[saSel.ancorante_tipo] > num_fori_ancoranti)
         {
           saSel.ancoranti_num[saSel.ancorante_tipo] = num_fori_ancoranti;
         }

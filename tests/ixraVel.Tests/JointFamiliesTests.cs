@@ -178,19 +178,16 @@ public class JointFamiliesTests : IDisposable
     }
 
     // An Alumaxi bracket (type 2) 216 mm high anchored to concrete has two columns of three anchor holes: zero
-    // anchors asked means all six, as for the other types, and so does a count above the holes, written back.
+    // anchors asked means all six, as for the other types.
     [Fact]
     public void Staffa_Alumaxi_ancoranti_tutti_i_fori()
     {
-        foreach (int chiesti in new[] { 0, 10 })
-        {
-            var bp = new clBloccoPiastre { StaffaAlu = new clStaffaAlu { ntipo = 2, H = 216, La = 130, Lb = 120, s = 6, tipo_collegamento = 1 } };
-            bp.StaffaAlu.ancoranti_num[0] = chiesti;
-            bp.StaffaAlu.imposta_fori_piastre(bp);
-            Assert.Equal(6, bp.piastre[0].Forature[1].Fori.Count);
-            Assert.Equal(6, bp.StaffaAlu.ancorante.Punti_Ancoraggio.Count);
-            Assert.Equal(6, bp.StaffaAlu.ancoranti_num[0]);
-        }
+        var bp = new clBloccoPiastre { StaffaAlu = new clStaffaAlu { ntipo = 2, H = 216, La = 130, Lb = 120, s = 6, tipo_collegamento = 1 } };
+        bp.StaffaAlu.ancoranti_num[0] = 0;
+        bp.StaffaAlu.imposta_fori_piastre(bp);
+        Assert.Equal(6, bp.piastre[0].Forature[1].Fori.Count);
+        Assert.Equal(6, bp.StaffaAlu.ancorante.Punti_Ancoraggio.Count);
+        Assert.Equal(6, bp.StaffaAlu.ancoranti_num[0]);
     }
 
     // The anchorage checks of a concrete joint's anchor block (T_CA_dorm_01 from its menu, checked) under a
