@@ -154,4 +154,70 @@ public class JointFamiliesTests : IDisposable
                 Assert.InRange(u.status_verifica_csic, 1, 999);
             }
     }
+
+    // A beam on a concrete member (TC_CA_TOP_01) with a plate block in the default configuration (0), one
+    // bracket per joint, and an anchor with no anchor points (only aluminium brackets give it some): its
+    // 2D drawing is made, the anchor's section position mirrored from the anchor's own.
+    [Fact]
+    public void TC_CA_TOP_01_disegnata_tirafondo_senza_punti_di_ancoraggio()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain m = Avvia())
+        {
+            F<ToolStripDropDownItem>(m, "mnu_unioni_ca").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "TC_CA_TOP_01").PerformClick();
+            clUnione u = F<clUnione>(m, "UnioneGlob");
+            var bp = new clBloccoPiastre { angolare_disposizione = 0 };
+            bp.piastre.Add(new clPiastra());
+            bp.piastre.Add(new clPiastra());
+            u.blocchiPiastre.Add(bp);
+            u.asteCA.Add(new clAstaCA());
+            foreach (clTrave t in u.travi) t.calcola_VertexList_long(false, 0);
+            Assert.Empty(bp.Ancoraggio.tirafondo.Punti_Ancoraggio);
+            Assert.True((bool)Programma.Call(m, "disegna_unione_2D", u, true));
+        }
+    }
+
+    // An Alumaxi bracket (type 2) 216 mm high anchored to concrete has two columns of three anchor holes: zero
+    // anchors asked means all six, as for the other types.
+    [Fact]
+    public void Staffa_Alumaxi_ancoranti_tutti_i_fori()
+    {
+        var bp = new clBloccoPiastre { StaffaAlu = new clStaffaAlu { ntipo = 2, H = 216, La = 130, Lb = 120, s = 6, tipo_collegamento = 1 } };
+        bp.StaffaAlu.ancoranti_num[0] = 0;
+        bp.StaffaAlu.imposta_fori_piastre(bp);
+        Assert.Equal(6, bp.piastre[0].Forature[1].Fori.Count);
+        Assert.Equal(6, bp.StaffaAlu.ancorante.Punti_Ancoraggio.Count);
+        Assert.Equal(6, bp.StaffaAlu.ancoranti_num[0]);
+    }
+
+    // The anchorage checks of a concrete joint's anchor block (T_CA_dorm_01 from its menu, checked) under a
+    // combination of shear alone and one of tension alone, each half the joint's own factor: the rods' shear
+    // resistance (fdv each) and their withdrawal one (FtRd_ader, within the steel's fdN) bring it to half.
+    [Fact]
+    public void Verifica_ancoraggio_a_taglio_e_a_trazione()
+    {
+        Programma.Rispondi(DialogResult.Yes);
+        using (frmMain m = Avvia())
+        {
+            F<ToolStripDropDownItem>(m, "mnu_unioni_ca").DropDownItems.Cast<ToolStripItem>().First(i => (i.Tag as string) == "T_CA_dorm_01").PerformClick();
+            clUnione u = Verifica(m);
+            double cs = u.status_verifica_csic;
+            clBloccoAncoraggio a = u.blocchiPiastre[0].Ancoraggio;
+            clTirafondo t = a.tirafondo;
+            int n = a.tirafondi_numero;
+            var carichi = new[] {
+                new clCarico { numero = 1, durata = 2, Fy = n * t.fdv / 1000 / (cs / 2) },
+                new clCarico { numero = 1, durata = 2, Fz = n * Math.Min(t.fdN, t.FtRd_ader) / 1000 / (cs / 2) } };
+            foreach (string verifica in new[] { "verifica_ancoraggio", "verifica_ancoraggio_e_piatto_base" })
+                foreach (clCarico c in carichi)
+                {
+                    u.status_verifica_csic = cs;
+                    var l = new List<clCarico> { c };
+                    object[] arg = verifica == "verifica_ancoraggio" ? new object[] { u, a, l, new[] { 0, 1, 2, 3, 4, 5 }, F<AxVDProLib5.AxVDPro>(m, "VD2"), "" }
+                        : new object[] { u, a, null, null, null, l, "" };
+                    typeof(frmMain).GetMethod(verifica, Any).Invoke(m, arg);
+                    Assert.Equal(cs / 2, u.status_verifica_csic, 6);
+                }
+        }
+    }
 }
