@@ -809,9 +809,9 @@ namespace ixraVel
                                     break;
                                 }
 
-                                // Nails blocks are matched when the type name appears anywhere in
-                                // the line, not only in the first field.
-                                if (sLetto.ToLower().Contains(sCodiceFind.ToLower()))
+                                // Nails blocks are matched by type name in the first field,
+                                // ignoring case, as the geometry blocks.
+                                if (sSplit[0].Trim().ToLower() == sCodiceFind.ToLower())
                                 {
 
                                     if (sCodiceFind != "")

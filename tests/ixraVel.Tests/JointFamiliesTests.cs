@@ -154,4 +154,20 @@ public class JointFamiliesTests : IDisposable
                 Assert.InRange(u.status_verifica_csic, 1, 999);
             }
     }
+
+    // A hanger loaded from its catalogue (DATA CALC, GEOMETRY and nails sections): the nails of "04 kombi" come
+    // from its own block, not from the "04 kombi I" block listed before it, whose name contains "04 kombi".
+    [Fact]
+    public void Scarpa_04_kombi_chiodi_dal_proprio_blocco()
+    {
+        string f = Path.GetTempFileName();
+        File.WriteAllLines(f, new[] { "DATA CALC", "04 kombi;;ali;ext;eta;08/0264", "code;B;H;nH;nJ", "-;mm;mm;-;-", "K60100;60;100;12;8", "end",
+            "GEOMETRY", "04 kombi", "blank;D;F;C;s", "260;80;20;40;2", "end",
+            "number of nails in the joist", "04 kombi I", "blank;nJ;nJp;nH;nHp", "260;6;4;6;4", "", "04 kombi", "blank;nJ;nJp;nH;nHp", "260;10;8;10;8", "end" });
+        var s = new clScarpa();
+        Assert.True(clFunctionsGen.scarpa_imposta_da_archivio(s, "K60100", f, false, false));
+        Assert.Equal("10", s.xData.SelectSingleNode("nails/nJ").InnerText);
+        File.Delete(f);
+    }
+
 }
