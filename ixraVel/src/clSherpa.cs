@@ -1720,7 +1720,7 @@ namespace ixraVel
                         if (vite_UVT_90 == 1) Bhmin = 120;
                         bjmin = 80;
                         hjmin = 180;
-                        if (vite_UVT_90 == 1) hjmin = 120;
+                        if (vite_UVT_90 == 1) hjmin = 220;
                         dist_bot_min_end = 10;
                         dist_top_min_end = 10;
                         dist_bot_min_side = dist_bot_min_end;

@@ -170,4 +170,27 @@ public class JointFamiliesTests : IDisposable
         File.Delete(f);
     }
 
+    // A UV-T 60x115 read back from a saved project (its xml_read sets it up): with the second 90° screw the
+    // secondary beam must be taller (hj,min) than with the first, as for every other size.
+    [Fact]
+    public void UVT_60x115_seconda_vite_90_alza_hj_min()
+    {
+        Programma.Rispondi(DialogResult.OK);
+        var hj = new List<double>();
+        using (Programma.Avvia())
+            foreach (string vite in new[] { "0", "1" })
+            {
+                var e = new System.Xml.XmlDocument().CreateElement("sherpa");
+                e.SetAttribute("tipo", "1");
+                e.SetAttribute("type", "UVT 60x115");
+                e.SetAttribute("nType", "2");
+                e.SetAttribute("ndim", "0");
+                e.SetAttribute("vite_UVT_90", vite);
+                var s = new clSherpa();
+                s.xml_read(e);
+                Assert.Equal("UV-T 60x115", s.descrizione);
+                hj.Add(s.hjmin);
+            }
+        Assert.True(hj[1] > hj[0], string.Join(" ", hj));
+    }
 }
