@@ -220,4 +220,43 @@ public class JointFamiliesTests : IDisposable
                 }
         }
     }
+
+    // A hanger loaded from its catalogue (DATA CALC, GEOMETRY and nails sections): the nails of "04 kombi" come
+    // from its own block, not from the "04 kombi I" block listed before it, whose name contains "04 kombi".
+    [Fact]
+    public void Scarpa_04_kombi_chiodi_dal_proprio_blocco()
+    {
+        string f = Path.GetTempFileName();
+        File.WriteAllLines(f, new[] { "DATA CALC", "04 kombi;;ali;ext;eta;08/0264", "code;B;H;nH;nJ", "-;mm;mm;-;-", "K60100;60;100;12;8", "end",
+            "GEOMETRY", "04 kombi", "blank;D;F;C;s", "260;80;20;40;2", "end",
+            "number of nails in the joist", "04 kombi I", "blank;nJ;nJp;nH;nHp", "260;6;4;6;4", "", "04 kombi", "blank;nJ;nJp;nH;nHp", "260;10;8;10;8", "end" });
+        var s = new clScarpa();
+        Assert.True(clFunctionsGen.scarpa_imposta_da_archivio(s, "K60100", f, false, false));
+        Assert.Equal("10", s.xData.SelectSingleNode("nails/nJ").InnerText);
+        File.Delete(f);
+    }
+
+    // A UV-T 60x115 read back from a saved project (its xml_read sets it up): with the second 90° screw the
+    // secondary beam must be taller (hj,min) than with the first, as for every other size.
+    [Fact]
+    public void UVT_60x115_seconda_vite_90_alza_hj_min()
+    {
+        Programma.Rispondi(DialogResult.OK);
+        var hj = new List<double>();
+        using (Programma.Avvia())
+            foreach (string vite in new[] { "0", "1" })
+            {
+                var e = new System.Xml.XmlDocument().CreateElement("sherpa");
+                e.SetAttribute("tipo", "1");
+                e.SetAttribute("type", "UVT 60x115");
+                e.SetAttribute("nType", "2");
+                e.SetAttribute("ndim", "0");
+                e.SetAttribute("vite_UVT_90", vite);
+                var s = new clSherpa();
+                s.xml_read(e);
+                Assert.Equal("UV-T 60x115", s.descrizione);
+                hj.Add(s.hjmin);
+            }
+        Assert.True(hj[1] > hj[0], string.Join(" ", hj));
+    }
 }
