@@ -1554,7 +1554,7 @@ namespace ixraVel
 								minBulloniSolaio = System.Math.Round(minBulloniSolaio,4);
 								if(P.status_verifica_cordolo_solaio[0] != -1)
 								{
-									struttura_platformframe.status_ver_cordoli_solai = Math.Min(struttura_platformframe.status_ver_cordoli_solai, P.status_verifica_scorrimento_fond);
+									struttura_platformframe.status_ver_cordoli_solai = Math.Min(struttura_platformframe.status_ver_cordoli_solai, P.status_verifica_cordolo_solaio[0]);
 								}
 							
 								minBulloniRadCA = Math.Round(minBulloniRadCA, 4);
