@@ -650,9 +650,10 @@ namespace ixraVel
 					}
 				}
 			}
-			catch 
+			catch (Exception err)
 			{
-
+				// After an error the user is told, and the studs placed so far are kept.
+				MessageBox.Show("Errore in fase di calcolo dei montanti della parete " + parete.numero.ToString() + " : " + "\n" + err.Message, "calcolo montanti", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			//'-- BLOCCO NUOVA FINESTRA
 			foreach (clApertura apertura_loop in parete.Aperture)
