@@ -1639,12 +1639,12 @@ namespace ixraVel
 
                         }
 
-                        // The curb minimum takes the wall's curb factor whenever the wall's
-                        // curb check ran.
+                        // The curb minimum takes the foundation sliding factor of the wall
+                        // whenever the wall's curb check ran.
                         if (pw.status_verifica_cordolo_solaio[0] >= 0)
                         {
                             struttura_platformframe.status_ver_cordoli_solai =
-                                Math.Min(struttura_platformframe.status_ver_cordoli_solai, pw.status_verifica_cordolo_solaio[0]);
+                                Math.Min(struttura_platformframe.status_ver_cordoli_solai, pw.status_verifica_scorrimento_fond);
                         }
 
 
