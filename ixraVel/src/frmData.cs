@@ -673,6 +673,7 @@ namespace ixraVel
 					// earlier return leaves it untouched.
 					this.Combinazioni_Carico=new List<clCombinazioneCarico>();
 					this.Combinazioni_Carico=combs;
+					this.saved = false;
 					s="Import combinazioni di carico dal file \n - " + filename + " \n eseguita correttamente. \n";
 					s = s + "\nSono state trovate " + nr_comb.ToString() + " combinazioni di carico.";
 					MessageBox.Show(s, "import combinazioni da csv", MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -142,4 +142,24 @@ public class StartTests : IDisposable
             Programma.Call(d, "MsbottonMenuDropDownItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Tag = "combinazioni_export" }));
         Assert.Equal(new[] { ";1;", "G1;" + 1.3 + ";" }, File.ReadAllLines(Path.Combine(dir, "c.csv")));
     }
+
+    // Load combinations (frmData) › importa da csv, then the window closed: the save prompt comes, and its Yes hands the imported combinations to the program
+    [Fact]
+    public void Combinazioni_import_csv_poi_chiusura()
+    {
+        string dir = Programma.Cartella("import");
+        File.WriteAllLines(Path.Combine(dir, "c.csv"), new[] { ";1;2;", "G1;1.3;1;" });
+        var visti = Programma.Rispondi(DialogResult.OK, "warning");
+        var d = new frmData { modo = "combinazioni_carico" };
+        d.Condizioni_Carico.Add(new clCondizioneCarico { numero = 1, descrizione = "G1" });
+        d.Combinazioni_Carico.Add(new clCombinazioneCarico { numero = 1, descrizione = "SLU", coeff_comb = new[] { 1.0 } });
+        object salvate = null;
+        d.CommunicateEvent += (a, t, o) => { if (t == "combinazioni") salvate = o; };
+        d.Show();
+        using (Dialogo(Path.Combine(dir, "c.csv")))
+            Programma.Call(d, "MsbottonMenuDropDownItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Tag = "combinazioni_import" }));
+        d.Close();
+        Assert.Contains("warning", visti);
+        Assert.Equal(new[] { 1.3, 1 }, ((System.Collections.Generic.List<clCombinazioneCarico>)salvate).Select(c => c.coeff_comb[0]));
+    }
 }
